@@ -1,0 +1,3 @@
+namespace ESRI.Production.Aeronautical.Engine.Interfaces
+{
+}

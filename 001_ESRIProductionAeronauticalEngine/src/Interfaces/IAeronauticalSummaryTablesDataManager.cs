@@ -1,0 +1,6 @@
+using ESRI.ArcGIS.Geodatabase;
+
+
+namespace ESRI.Production.Aeronautical.Engine.Interfaces
+{
+}

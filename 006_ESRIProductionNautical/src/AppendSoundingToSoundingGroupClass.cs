@@ -1,0 +1,104 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+namespace ESRI.Production.Nautical
+{
+	/// <summary>
+	/// ComImport with a fixed Guid: the runtime creates the native coclass by this identifier, so
+	/// altering it breaks activation.
+	/// </summary>
+	[Guid("EA263233-1475-4E75-8DDC-827F44740EE2")]
+	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
+	[ClassInterface(ClassInterfaceType.None)]
+	[ComImport]
+	public class AppendSoundingToSoundingGroupClass : AppendSoundingToSoundingGroup, ESRI.ArcGIS.SystemUI.ICommand, IAppendSoundingToSoundingGroup
+	{
+		/// <summary>
+		/// All members are extern InternalCall and forward to the native object; their order must
+		/// match the interface layout.
+		/// </summary>
+		public virtual extern bool Enabled
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			get;
+		}
+
+		public virtual extern bool Checked
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			get;
+		}
+
+		public virtual extern string Name
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		public virtual extern string Caption
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		public virtual extern string Tooltip
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		public virtual extern string Message
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		public virtual extern string HelpFile
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		public virtual extern int HelpContextID
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			get;
+		}
+
+		/// <summary>
+		/// Returned as an OLE_HANDLE carried in an int, so treat it as a handle rather than a
+		/// count.
+		/// </summary>
+		public virtual extern int Bitmap
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[return: ComAliasName("esriSystem.OLE_HANDLE")]
+			get;
+		}
+
+		public virtual extern string Category
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		/// <summary>
+		/// Hook is marshalled as IDispatch and has to be a COM-visible object the native side can
+		/// query.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		public virtual extern void OnCreate([In][MarshalAs(UnmanagedType.IDispatch)] object Hook);
+
+		/// <summary>
+		/// Runs the native command, which relies on OnCreate having been called with its hook.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		public virtual extern void OnClick();
+	}
+}

@@ -1,0 +1,94 @@
+namespace ESRI.Production.Nautical
+{
+    using ESRI.ArcGIS.ArcMapUI;
+    using ESRI.ArcGIS.Framework;
+    using ESRI.ArcGIS.Geodatabase;
+    using ESRI.ArcGIS.Geoprocessing;
+    using ESRI.ArcGIS.SystemUI;
+    using System;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Resources;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
+
+    /// <summary>
+    /// Values are fixed by the native type library, so the member order here does not matter, but
+    /// changing a number breaks the match with the COM side.
+    /// </summary>
+    [Guid("AD413161-DDEB-449C-9EDE-4B19CF47A965")]
+    public enum pltsProductUpdateType
+    {
+        pltsPUTAll = 0,
+        pltsPUTCancel = 2,
+        pltsPUTOldest = 1
+    }
+
+    /// <summary>
+    /// Only pltsVDYes (1) means the database passed the check; zero is pltsVDUnknown, so a
+    /// default-initialized value never reads as valid.
+    /// </summary>
+    [Guid("34BAAD7C-709B-468D-9CAB-2BDB90622522")]
+    public enum pltsValidDatabase
+    {
+        pltsVDInvalidPL = 4,
+        pltsVDUnknown = 0,
+        pltsVDNoCheckOut = 6,
+        pltsVDNoDefinedInstance = 2,
+        pltsVDNoPLSet = 5,
+        pltsVDNotACDR = 3,
+        pltsVDPDOutOfDate = 7,
+        pltsVDYes = 1
+    }
+
+    /// <summary>
+    /// ComImport with an empty body: the runtime creates the native COM object from this Guid, and
+    /// every member forwards to it.
+    /// </summary>
+    [ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("7A7C6105-2BE0-47BE-AAB6-FAC6F708A896")]
+    public class TrackDeleteCommandClass : TrackDeleteCommand, ICommand, ITrackDeleteCommand
+    {
+        /// <summary>
+        /// SpecialName with the get_ prefix lets these methods serve as the ICommand property
+        /// getters.
+        /// </summary>
+        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern bool get_Enabled();
+        /// <summary>
+        /// The bitmap comes back as a native OLE handle passed as an int.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+        [return: ComAliasName("esriSystem.OLE_HANDLE")]
+        public virtual extern int get_Bitmap();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+        public virtual extern string get_Category();
+        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern bool get_Checked();
+        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        public virtual extern string get_Caption();
+        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+        public virtual extern int get_HelpContextID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+        public virtual extern string get_HelpFile();
+        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        public virtual extern string get_Message();
+        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        public virtual extern string get_Name();
+        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        public virtual extern string get_Tooltip();
+        /// <summary>
+        /// The hook must be marshaled as IDispatch, and this should run before OnClick so the
+        /// command has its application context.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void OnCreate([In, MarshalAs(UnmanagedType.IDispatch)] object Hook);
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void OnClick();
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Runtime.InteropServices;
+
+using ESRI.Production.Engine;
+
+namespace ESRI.Production.Nautical
+{
+	/// <summary>
+	/// Silence and Wake are separate calls, and WakeAsLicensed also takes a product configuration.
+	/// </summary>
+	[ComImport]
+	[Guid("D8DB8C9E-A12D-4F1C-81C7-E2BA9EEE0A68")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	[TypeLibType(TypeLibTypeFlags.FOleAutomation)]
+	public interface IEditExtension
+	{
+		void Silence();
+
+		void Wake();
+
+		void WakeAsLicensed([In, MarshalAs(UnmanagedType.Interface)] IProductConfiguration ipProductConfiguration);
+
+		/// <summary>
+		/// The rounding rule is passed as a plain int.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.Interface)]
+		ESRI.Production.Engine.IUnitsRounder GetUnitsRounder([In] int lRoundingRule);
+
+		[return: MarshalAs(UnmanagedType.Interface)]
+		ESRI.Production.Engine.IUnitsConverter GetUnitsConverter();
+	}
+}
