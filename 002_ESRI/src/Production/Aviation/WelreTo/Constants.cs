@@ -4,9 +4,6 @@ using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Framework;
 using ESRI.Production.Aviation.WelreTo.Properties;
 using ESRI.Production.Engine;
-using ESRI.Production.Engine.AttributeSettings;
-using ESRI.Production.Settings;
-using ESRI.ProductionInternal.Aeronautical.Engine;
 
 namespace ESRI.Production.Aviation.WelreTo
 {

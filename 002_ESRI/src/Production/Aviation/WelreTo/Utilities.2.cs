@@ -10,7 +10,6 @@ using ESRI.ArcGIS.esriSystem;
 
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine;
-using ESRI.Production.Aeronautical.Engine.PLTS_DotNET_Utilities;
 
 namespace ESRI.Production.Aviation.WelreTo
 {

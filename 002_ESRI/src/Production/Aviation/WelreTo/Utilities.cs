@@ -109,6 +109,14 @@ namespace ESRI.Production.Aviation.WelreTo
         }
 
         /// <summary>
+        /// Returns the value as a string, or an empty string when it is NULL or DBNull.
+        /// </summary>
+        public static string NzString(object oVal)
+        {
+            return GetValueIsNull(oVal) ? string.Empty : oVal.ToString();
+        }
+
+        /// <summary>
         /// Buffers a point by dBufferDistance in the linear units of an azimuthal equidistant
         /// projection centred on the point. Any other geometry is returned unbuffered. The input
         /// point itself is projected in place.

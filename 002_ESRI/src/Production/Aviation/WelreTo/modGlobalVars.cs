@@ -208,6 +208,28 @@ namespace ESRI.Production.Aviation.WelreTo
         /// Keys are not assigned anywhere here. Callers decide what the int identifies.
         /// </summary>
         public static Dictionary<int, IRevResultEnum> g_pRevResultEnumDictionary;
+        #region ATS field names
+        /// <summary>
+        /// The ATS route layer and the names of the ATSRoutes fields that modATSUtilities reads and writes.
+        /// </summary>
+        public const string ATSLayerName = "ATSRoutes";
+        public const string g_ATSField = "ats_ident";
+        public const string g_WptIdent1Field = "wpt1_ident";
+        public const string g_WptIdent2Field = "wpt2_ident";
+        public const string g_LLimitFieldName = "lower_limit";
+        public const string g_ULimitFieldName = "upper_limit";
+        public const string g_WidthFldName = "width";
+        public const string g_ConcatFieldName = "ident_concat";
+        public const string g_DescCode3WptFieldName1 = "wpt1_desc_3";
+        public const string g_DescCode3WptFieldName2 = "wpt2_desc_3";
+        public const string g_DistFieldName = "distance";
+        public const string g_TotDistFieldName = "total_dist";
+        public const int g_TotDistDefaultValue = 0;
+        public const string g_FreqClsFieldName = "freq_class";
+        public const string g_SubTypeFldName = "fc_subtype";
+        public const string g_ADVFlgFieldName = "advisory_flag";
+        #endregion ATS field names
+
         #region Delimiters
         /// <summary>
         /// Separates product from instance name in short MapIds, as in "Product::Instance".

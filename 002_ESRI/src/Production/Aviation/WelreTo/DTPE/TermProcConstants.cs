@@ -9,7 +9,6 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Desktop;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Desktop;
 
 namespace ESRI.Production.Aviation.WelreTo.DTPE
 {

@@ -3,7 +3,6 @@ using System;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Engine;
-using ESRI.Aeronautical.WorkspaceManagement.Business;
 using ESRI.Production.Aeronautical.Engine;
 
 namespace ESRI.Production.Aviation.WelreTo.MultiFeatures

@@ -141,6 +141,71 @@ namespace ESRI.Production.Aviation.WelreTo.cartoFeatures
             }
         }
 
+        /// <summary>
+        /// Makes the cartographic copy of a master feature for one chart: a new feature of the same
+        /// class with the master's shape and attributes, the chart's MAPID and, where the class has
+        /// the field, the master's ObjectID in MasterOID.
+        /// </summary>
+        public IFeature MakeCartoFeature(IFeature pFeature, string strMapId, string strClassName, IFeatureWorkspace pFeatureWorkspace, ITraceDebugger pTrace, ESRI.ArcGIS.esriSystem.ITrackCancel pCancelTracker)
+        {
+            try
+            {
+                IFeatureClass pFeatureClass = (IFeatureClass)pFeature.Class;
+                IFeature pCartoFeature = pFeatureClass.CreateFeature();
+                IFields pFields = pFeatureClass.Fields;
+                for (int i = 0; i < pFields.FieldCount; i++)
+                {
+                    IField pField = pFields.get_Field(i);
+                    if (!pField.Editable || pField.Type == esriFieldType.esriFieldTypeOID || pField.Type == esriFieldType.esriFieldTypeGeometry)
+                    {
+                        continue;
+                    }
+                    pCartoFeature.set_Value(i, pFeature.get_Value(i));
+                }
+                if (pFeature.Shape != null)
+                {
+                    pCartoFeature.Shape = pFeature.ShapeCopy;
+                }
+                pCartoFeature.set_Value(pFields.FindField("MAPID"), strMapId);
+                int iMasterOIDIndex = pFields.FindField("MasterOID");
+                if (iMasterOIDIndex != -1)
+                {
+                    pCartoFeature.set_Value(iMasterOIDIndex, pFeature.OID);
+                }
+                pCartoFeature.Store();
+                if (pTrace != null)
+                {
+                    pTrace.PrintDebug(string.Format("{0} {1}: {2} -> {3} ({4})", ((IDataset)pFeatureClass).Name, strMapId, pFeature.OID, pCartoFeature.OID, strClassName));
+                }
+                return pCartoFeature;
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.HandleException(typeof(CartoFeatures).Namespace, ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Records in CartoFeatureCreateLUT that the cartographic features of a class were made for
+        /// a chart.
+        /// </summary>
+        public void WriteLutRecord(IFeatureWorkspace pFeatureWorkspace, string strMapId, string strFCName)
+        {
+            try
+            {
+                ITable pLUT = pFeatureWorkspace.OpenTable("CartoFeatureCreateLUT");
+                IRow pRow = pLUT.CreateRow();
+                pRow.set_Value(pLUT.FindField("MapID"), strMapId);
+                pRow.set_Value(pLUT.FindField("FeatureClassName"), strFCName);
+                pRow.Store();
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.HandleException(typeof(CartoFeatures).Namespace, ex);
+            }
+        }
+
         // doubles single quotes so that a value can be placed inside a quoted SQL literal
         private static string EscapeSqlValue(object value)
         {

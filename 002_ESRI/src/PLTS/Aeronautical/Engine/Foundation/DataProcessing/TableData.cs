@@ -1,7 +1,6 @@
 using System;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Engine;
-using ESRI.PLTS.Aeronautical.Engine.Foundation.DataAccess;
 
 namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 {

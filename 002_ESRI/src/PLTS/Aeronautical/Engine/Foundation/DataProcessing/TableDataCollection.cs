@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ESRI.Production.Aeronautical.Engine;
-using ESRI.PLTS.Aeronautical.Engine.Foundation.DataAccess;
 
 namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 {
