@@ -1,0 +1,247 @@
+// The host's part, as the desktop host plays it for its add-ins: registration of the add-in assemblies, the
+// application with its document on a store file, and running one component as the host runs it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using ESRI.ArcGIS.ADF;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Editor;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.SystemUI;
+
+namespace HostExample
+{
+    public static class AddInHost
+    {
+        /// <summary>Loads each add-in assembly and registers it as registration would.</summary>
+        public static List<Assembly> LoadAddIns(IEnumerable<string> paths, TextWriter log)
+        {
+            List<Assembly> loaded = new List<Assembly>();
+            foreach (string path in paths)
+            {
+                Assembly a = Assembly.LoadFrom(Path.GetFullPath(path));
+                int n = Register(a);
+                log.WriteLine("loaded {0}: {1} registration function(s) called", Path.GetFileName(path), n);
+                loaded.Add(a);
+            }
+            return loaded;
+        }
+
+        /// <summary>Calls the [ComRegisterFunction] method of each COM-visible class (its own or the nearest
+        /// base class's), with the class's registry key or its Type, as registration does.</summary>
+        public static int Register(Assembly assembly)
+        {
+            int called = 0;
+            Type[] types;
+            try { types = assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            foreach (Type t in types)
+            {
+                if (!t.IsClass || t.IsAbstract || !t.IsPublic || !ComVisible(t)) continue;
+                MethodInfo register = null;
+                for (Type b = t; b != null && register == null; b = b.BaseType)
+                    register = b.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(m => m.IsDefined(typeof(ComRegisterFunctionAttribute), false));
+                if (register == null) continue;
+                ParameterInfo[] ps = register.GetParameters();
+                object arg = ps.Length == 1 && ps[0].ParameterType == typeof(string)
+                    ? (object)string.Format(@"HKEY_CLASSES_ROOT\CLSID\{{{0}}}", t.GUID.ToString().ToUpperInvariant())
+                    : t;
+                register.Invoke(null, new[] { arg });
+                called++;
+            }
+            return called;
+        }
+
+        /// <summary>A class is COM-visible by its own [ComVisible], else by its assembly's (visible when unset).</summary>
+        private static bool ComVisible(Type t)
+        {
+            ComVisibleAttribute v = (ComVisibleAttribute)Attribute.GetCustomAttribute(t, typeof(ComVisibleAttribute), false)
+                ?? (ComVisibleAttribute)Attribute.GetCustomAttribute(t.Assembly, typeof(ComVisibleAttribute));
+            return v == null || v.Value;
+        }
+
+        /// <summary>The application with a document whose focus map has a layer for each feature class of the
+        /// store (and a table for each table), its page layout and status bar; the editor and the registered
+        /// extensions are started.</summary>
+        public static ApplicationClass CreateApplication(IWorkspace workspace, TextWriter log)
+        {
+            ApplicationClass app = new ApplicationClass(Path.GetFileNameWithoutExtension(workspace.PathName) + ".mxd");
+            IMap map = ((IMxDocument)app.Document).FocusMap;
+            foreach (IDataset ds in Datasets(workspace))
+            {
+                IFeatureClass fc = ds as IFeatureClass;
+                if (fc != null)
+                {
+                    FeatureLayerClass layer = fc.FeatureType == esriFeatureType.esriFTAnnotation ? new FDOGraphicsLayerClass() : new FeatureLayerClass();
+                    layer.FeatureClass = fc;
+                    layer.Name = ds.Name;
+                    map.AddLayer(layer);
+                }
+                else if (ds is ITable)
+                    ((IStandaloneTableCollection)map).AddStandaloneTable(new StandaloneTableClass { Table = (ITable)ds });
+            }
+            app.AddExtension(new EditorClass());
+            foreach (string clsid in ComponentRegistry.ClassesIn("MxExtension"))
+            {
+                try
+                {
+                    app.AddExtension((IExtension)ComponentRegistry.CreateInstance(clsid));
+                }
+                catch (Exception e)
+                {
+                    log.WriteLine("extension {0} did not start: {1}", clsid, (e.InnerException ?? e).Message);
+                }
+            }
+            log.WriteLine("document {0}: {1} layer(s), {2} table(s)", app.Document.Title, map.LayerCount, ((IStandaloneTableCollection)map).StandaloneTableCount);
+            return app;
+        }
+
+        /// <summary>The feature classes and tables of a workspace, those in feature datasets included.</summary>
+        public static List<IDataset> Datasets(IWorkspace workspace)
+        {
+            List<IDataset> all = new List<IDataset>();
+            foreach (esriDatasetType type in new[] { esriDatasetType.esriDTFeatureClass, esriDatasetType.esriDTTable, esriDatasetType.esriDTFeatureDataset })
+            {
+                IEnumDataset e = workspace.get_Datasets(type);
+                e.Reset();
+                for (IDataset ds = e.Next(); ds != null; ds = e.Next())
+                {
+                    if (type != esriDatasetType.esriDTFeatureDataset) { all.Add(ds); continue; }
+                    IEnumDataset sub = ds.Subsets;
+                    sub.Reset();
+                    for (IDataset s = sub.Next(); s != null; s = sub.Next()) if (s is IFeatureClass) all.Add(s);
+                }
+            }
+            return all;
+        }
+
+        /// <summary>Selects the features of a layer that meet a where clause, as a user would (Select By Attributes).</summary>
+        public static int SelectWhere(IApplication app, string layerName, string whereClause)
+        {
+            IMap map = ((IMxDocument)app.Document).FocusMap;
+            IEnumLayer layers = map.get_Layers(null, true);
+            layers.Reset();
+            for (ILayer l = layers.Next(); l != null; l = layers.Next())
+            {
+                if (!string.Equals(l.Name, layerName, StringComparison.OrdinalIgnoreCase) || !(l is IFeatureSelection)) continue;
+                IQueryFilter filter = new QueryFilterClass();
+                filter.WhereClause = whereClause;
+                IFeatureSelection sel = (IFeatureSelection)l;
+                sel.SelectFeatures(filter, esriSelectionResultEnum.esriSelectionResultNew, false);
+                ((ISelectionEvents)map).SelectionChanged();
+                return sel.SelectionSet.Count;
+            }
+            throw new ArgumentException("No layer named " + layerName);
+        }
+
+        /// <summary>Creates a component by "{CLSID}" or ProgID and sets it going as the host does; returns what
+        /// kind of component it was.</summary>
+        public static string Run(ApplicationClass app, string id, RunOptions options, TextWriter log)
+        {
+            Type type = ComponentRegistry.FindType(id);
+            if (type == null) throw new ArgumentException("No class registered as " + id);
+            string categories = string.Join(", ", ComponentRegistry.CategoriesOf(type.GUID.ToString("B")).ToArray());
+            log.WriteLine("component {0} ({1}){2}", type.FullName, type.GUID.ToString("B").ToUpperInvariant(), categories.Length > 0 ? " in " + categories : "");
+
+            if (typeof(IDockableWindowDef).IsAssignableFrom(type))
+            {
+                UID uid = new UIDClass();
+                uid.Value = type.GUID.ToString("B");
+                IDockableWindow w = app.GetDockableWindow(uid);
+                w.Show(true);
+                log.WriteLine("dockable window \"{0}\" shown: {1}", w.Caption, w.IsVisible());
+                return "dockable window";
+            }
+
+            object component = Activator.CreateInstance(type);
+            if (component is IExtension)
+            {
+                app.AddExtension((IExtension)component);
+                log.WriteLine("extension \"{0}\" started", ((IExtension)component).Name);
+                return "extension";
+            }
+            if (component is IToolBarDef || component is IMenuDef)
+            {
+                ListItems(component, log);
+                return component is IMenuDef ? "menu" : "toolbar";
+            }
+            ICommand command = component as ICommand;
+            if (command == null) throw new ArgumentException(type.FullName + " is not a command, tool, toolbar, menu, dockable window or extension");
+
+            command.OnCreate(app);
+            if (!command.Enabled)
+            {
+                log.WriteLine("command \"{0}\" is disabled", command.Caption);
+                return "disabled";
+            }
+            ITool tool = command as ITool;
+            if (tool != null) app.CurrentTool = new CommandItemClass(command, type.GUID.ToString("B"), 0);
+            command.OnClick();
+            log.WriteLine("{0} \"{1}\" clicked", tool != null ? "tool" : "command", command.Caption);
+            if (tool != null && options.MousePoints.Count > 0)
+                Mouse(app, tool, options.MousePoints, log);
+            return tool != null ? "tool" : "command";
+        }
+
+        /// <summary>Mouse down at the first map point, moves through the others, up at the last; the points of a
+        /// drag are those the display's rubber-band trackers read.</summary>
+        private static void Mouse(IApplication app, ITool tool, IList<IPoint> points, TextWriter log)
+        {
+            IActiveView view = ((IMxDocument)app.Document).ActiveView;
+            ESRI.ArcGIS.Display.ScreenDisplayClass screen = view.ScreenDisplay as ESRI.ArcGIS.Display.ScreenDisplayClass;
+            if (screen != null) { screen.TrackPoints.Clear(); screen.TrackPoints.AddRange(points); }
+            for (int i = 0; i < points.Count; i++)
+            {
+                int x, y;
+                view.ScreenDisplay.DisplayTransformation.FromMapPoint(points[i], out x, out y);
+                if (i == 0) tool.OnMouseDown(1, 0, x, y);
+                if (i > 0 || points.Count == 1) tool.OnMouseMove(1, 0, x, y);
+                if (i == points.Count - 1) tool.OnMouseUp(1, 0, x, y);
+                log.WriteLine("mouse {0} at {1},{2} (pixel {3},{4})", i == 0 ? "down" : i == points.Count - 1 ? "up" : "move", points[i].X, points[i].Y, x, y);
+            }
+        }
+
+        private static void ListItems(object bar, TextWriter log)
+        {
+            IToolBarDef t = bar as IToolBarDef;
+            IMenuDef m = bar as IMenuDef;
+            int count = t != null ? t.ItemCount : m.ItemCount;
+            log.WriteLine("{0} \"{1}\": {2} item(s)", m != null ? "menu" : "toolbar", t != null ? t.Caption : m.Caption, count);
+            for (int i = 0; i < count; i++)
+            {
+                ItemDef item = new ItemDef();
+                if (t != null) t.GetItemInfo(i, item); else m.GetItemInfo(i, item);
+                Type it = ComponentRegistry.FindType(item.ID);
+                string caption = "(not found)";
+                if (it != null && typeof(ICommand).IsAssignableFrom(it))
+                {
+                    try { caption = ((ICommand)Activator.CreateInstance(it)).Caption; }
+                    catch (Exception e) { caption = "(" + (e.InnerException ?? e).Message + ")"; }
+                }
+                log.WriteLine("  {0}{1} {2}", item.Group ? "| " : "", item.ID, caption);
+            }
+        }
+
+        private class ItemDef : IItemDef
+        {
+            public bool Group { get; set; }
+            public string ID { get; set; }
+            public int SubType { get; set; }
+        }
+    }
+
+    public class RunOptions
+    {
+        public List<IPoint> MousePoints = new List<IPoint>();
+        public List<string> Parameters = new List<string>();
+    }
+}
