@@ -280,7 +280,7 @@ namespace ESRI.Production.Nautical
             sDisplayText = sDisplayText + " {" + RelationManagerUtility.GetSecondaryFieldDisplayValue(pSubtypes.get_SubtypeName(System.Convert.ToInt32(pSlaveFeature.get_Value(iIndex))), iSubtypePrecisionDigits) + "}";
           }
 
-          ESRI.Production.Nautical.Engine.IFeatureInfo info = new ESRI.Production.Nautical.Engine.FeatureInfo(sUID, sFCName, pSlaveFeature.OID);
+          IFeatureInfo info = new FeatureInfo(sUID, sFCName, pSlaveFeature.OID);
           PotentialSlaveNode potentialSlaveNode = new PotentialSlaveNode(this.Application, sDisplayText, info);
           PotentialSlaveList.Add(potentialSlaveNode);
         }

@@ -204,7 +204,7 @@ namespace ESRI.Production.Nautical
         }
 
 
-        public static IFeature FeatureInfo_GetFeature(NauticalEngine.IFeatureInfo pFeatureInfo, WorkspaceProductConfig productConfig)
+        public static IFeature FeatureInfo_GetFeature(IFeatureInfo pFeatureInfo, WorkspaceProductConfig productConfig)
         {
             IFeature retFeature = null;
 

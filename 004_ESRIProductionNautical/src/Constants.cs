@@ -353,5 +353,16 @@ namespace ESRI.Production.Nautical
         public static string USE_BSB = "USE_BSB";
 
         public static string CLASS_PRSP_VALUE = "PRSP_Value";
+
+        // Product specification (PRSP) codes of the S-57 solutions; const, as they are case labels.
+        public const int ENCSolutionType = 1;
+        public const int MFFSolutionType = 3;
+        public const int RALSolutionType = 4;
+        public const int LBOSolutionType = 5;
+        public const int CLBSolutionType = 6;
+        public const int ESBSolutionType = 7;
+        public const int SBOSolutionType = 8;
+        public const int AMLSolutionType = 9;
+        public const int IDENCSolutionType = 10;
     }
 }

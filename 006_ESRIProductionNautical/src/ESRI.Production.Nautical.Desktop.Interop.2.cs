@@ -21,7 +21,10 @@ namespace ESRI.Production.Nautical
     {
         pltsPUTAll = 0,
         pltsPUTCancel = 2,
-        pltsPUTOldest = 1
+        pltsPUTOldest = 1,
+        pltsProductUpdateTypeAll = pltsPUTAll,
+        pltsProductUpdateTypeOldest = pltsPUTOldest,
+        pltsProductUpdateTypeNone = pltsPUTCancel
     }
 
     /// <summary>
@@ -49,39 +52,21 @@ namespace ESRI.Production.Nautical
     public class TrackDeleteCommandClass : TrackDeleteCommand, ICommand, ITrackDeleteCommand
     {
         /// <summary>
-        /// SpecialName with the get_ prefix lets these methods serve as the ICommand property
-        /// getters.
+        /// The ICommand properties, read from the native object.
         /// </summary>
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_Enabled();
+        public virtual extern bool Enabled { [MethodImpl(MethodImplOptions.InternalCall)] get; }
         /// <summary>
         /// The bitmap comes back as a native OLE handle passed as an int.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: ComAliasName("esriSystem.OLE_HANDLE")]
-        public virtual extern int get_Bitmap();
-        [return: MarshalAs(UnmanagedType.BStr)]
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern string get_Category();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_Checked();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Caption();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern int get_HelpContextID();
-        [return: MarshalAs(UnmanagedType.BStr)]
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern string get_HelpFile();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Message();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Name();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Tooltip();
+        public virtual extern int Bitmap { [MethodImpl(MethodImplOptions.InternalCall)] [return: ComAliasName("esriSystem.OLE_HANDLE")] get; }
+        public virtual extern string Category { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern bool Checked { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern string Caption { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern int HelpContextID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern string HelpFile { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Message { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Name { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Tooltip { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         /// <summary>
         /// The hook must be marshaled as IDispatch, and this should run before OnClick so the
         /// command has its application context.

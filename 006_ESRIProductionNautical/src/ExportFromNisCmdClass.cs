@@ -11,41 +11,24 @@ namespace ESRI.Production.Nautical
     [ClassInterface(ClassInterfaceType.None), Guid("6AE8A285-D2DE-4786-BEBA-5BA8D1AD4CFA"), ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class ExportFromNisCmdClass : ExportFromNisCmd, ESRI.ArcGIS.SystemUI.ICommand, IExportFromNisCmd
     {
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern bool get_Enabled();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern bool get_Checked();
+        public virtual extern bool Enabled { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern bool Checked { [MethodImpl(MethodImplOptions.InternalCall)] get; }
         /// <summary>
         /// BStr return values are allocated by the native side and turned into managed strings by
         /// the marshaler.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Name();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Caption();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Tooltip();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Message();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_HelpFile();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern int get_HelpContextID();
+        public virtual extern string Name { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Caption { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Tooltip { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Message { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string HelpFile { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern int HelpContextID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
         /// <summary>
         /// The bitmap comes back as an OLE_HANDLE aliased to int, a raw handle and not a managed
         /// image.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: ComAliasName("esriSystem.OLE_HANDLE")]
-        public virtual extern int get_Bitmap();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Category();
+        public virtual extern int Bitmap { [MethodImpl(MethodImplOptions.InternalCall)] [return: ComAliasName("esriSystem.OLE_HANDLE")] get; }
+        public virtual extern string Category { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         /// <summary>
         /// Hook is marshaled as IDispatch, so the host application object must support late
         /// binding.

@@ -14,36 +14,19 @@ namespace ESRI.Production.Nautical
         /// <summary>
         /// The host polls Enabled and Checked to set the state of the command's button.
         /// </summary>
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_Enabled();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern bool get_Checked();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Name();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Caption();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Tooltip();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Message();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_HelpFile();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern int get_HelpContextID();
+        public virtual extern bool Enabled { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern bool Checked { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern string Name { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Caption { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Tooltip { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Message { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string HelpFile { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern int HelpContextID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
         /// <summary>
         /// The bitmap is an OLE_HANDLE aliased to int, a raw handle and not a managed image.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: ComAliasName("esriSystem.OLE_HANDLE")]
-        public virtual extern int get_Bitmap();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Category();
+        public virtual extern int Bitmap { [MethodImpl(MethodImplOptions.InternalCall)] [return: ComAliasName("esriSystem.OLE_HANDLE")] get; }
+        public virtual extern string Category { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         /// <summary>
         /// The host calls OnCreate once with its application object as an IDispatch hook, before
         /// any OnClick.

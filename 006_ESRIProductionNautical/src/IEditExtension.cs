@@ -28,5 +28,21 @@ namespace ESRI.Production.Nautical
 
 		[return: MarshalAs(UnmanagedType.Interface)]
 		ESRI.Production.Engine.IUnitsConverter GetUnitsConverter();
+
+		/// <summary>
+		/// True while the edits of the session are being posted.
+		/// </summary>
+		bool IsPosting { get; set; }
+
+		/// <summary>
+		/// The product configuration of the workspace being edited, or null outside a nautical
+		/// edit session.
+		/// </summary>
+		IProductConfiguration ProductConfiguration { [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+		/// <summary>
+		/// The workspace being edited.
+		/// </summary>
+		ESRI.ArcGIS.Geodatabase.IWorkspace Workspace { [return: MarshalAs(UnmanagedType.Interface)] get; }
 	}
 }

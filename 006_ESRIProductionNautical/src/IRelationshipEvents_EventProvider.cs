@@ -25,8 +25,9 @@ namespace ESRI.Production.Nautical
             #endregion
         }
 
-        public void add_Refresh(IRelationshipEvents_RefreshEventHandler handler)
+        public event IRelationshipEvents_RefreshEventHandler Refresh { add
         {
+            IRelationshipEvents_RefreshEventHandler handler = value;
             lock(this)
             {
                 if (this.m_ConnectionPoint == null) this.Init();
@@ -42,8 +43,9 @@ namespace ESRI.Production.Nautical
             }
         }
 
-        public void remove_Refresh(IRelationshipEvents_RefreshEventHandler handler)
+        remove
         {
+            IRelationshipEvents_RefreshEventHandler handler = value;
             lock(this)
             {
                 // The list is null before the first add and after the last removal, so removing
@@ -74,7 +76,7 @@ namespace ESRI.Production.Nautical
                     }
                 }
             }
-        }
+        } }
 
         public IRelationshipEvents_EventProvider(Object MappingContainerObject)
         {
@@ -84,7 +86,6 @@ namespace ESRI.Production.Nautical
 
         public void Dispose()
         {
-            Finalize();
             GC.SuppressFinalize(this);
         }
     }

@@ -9,7 +9,7 @@ namespace ESRI.Production.Nautical
 	/// </summary>
 	[ComImport]
 	[ClassInterface(ClassInterfaceType.None)]
-	[Guid("2029GARMETIX9-6B69-4A4D-914F-33D8D9AA3BC0")]
+	[Guid("309EABD2-5E68-4FF3-8425-C5C72861C863")]
 	[TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	public class NauticalDeleteCommandClass : NauticalDeleteCommand, ESRI.ArcGIS.SystemUI.ICommand, INauticalDeleteCommand
 	{

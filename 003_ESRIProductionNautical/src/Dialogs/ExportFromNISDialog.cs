@@ -17,7 +17,7 @@ namespace ESRI.Production.Nautical.Dialogs
     /// QC cell export, and remembers the folder between sessions.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None)]
-    [Guid("96B230D6-67E7-40D0-8GARMETIX-5EAC1D3ACB9A")]
+    [Guid("94D00822-4AB9-4C08-AB42-26B532508C5F")]
     [ComVisible(true)]
     public class ExportFromNISDialog : BaseDialog, IExportFromNISDialog
     {

@@ -17,7 +17,7 @@ namespace ESRI.Production.Nautical.Dialogs
     /// Initialize takes the cancel tracker by reference, so an implementation may replace the
     /// caller's instance.
     /// </summary>
-    void Initialize(string strGeoDatasetName, ESRI.Production.Nautical.IProductConfiguration pProductConfiguration, ESRI.Production.Engine.IUnitConversionsCollection pUnitConversionsCollection, ESRI.Production.Engine.IRoundingRulesCollection pRoundingRulesCollection, ref ESRI.ArcGIS.esriSystem.ITrackCancel pTrackCancel);
+    void Initialize(string strGeoDatasetName, ESRI.Production.Engine.IProductConfiguration pProductConfiguration, ESRI.Production.Engine.IUnitConversionsCollection pUnitConversionsCollection, ESRI.Production.Engine.IRoundingRulesCollection pRoundingRulesCollection, ref ESRI.ArcGIS.esriSystem.ITrackCancel pTrackCancel);
     string[] GetInputS57Cells { get; }
     bool IncludeERs { get; }
 
