@@ -114,7 +114,7 @@ namespace ESRI.Production.Aeronautical.Engine
                     SetPDEnvironment();
                     if (m_ipPDEnvironment != null && m_ipAeroPDVersionInfo == null)
                     {
-                        m_ipAeroPDVersionInfo = new AeroPDVersionInfoClass();
+                        m_ipAeroPDVersionInfo = new DataAccess.AeroPDVersionInfo();
                     }
                 }
                 catch (Exception e)

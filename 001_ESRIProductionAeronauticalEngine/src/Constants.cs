@@ -24,5 +24,21 @@ namespace ESRI.Production.Aeronautical.Engine
         public const string LineBypass_JSON_Option = "Option";
         public const string LineBypass_JSON_PointOptions = "PointOptions";
         public const string LineBypass_BypassOptionFieldName = "BypassOptions";
+
+        /// <summary>
+        /// The FC_SUBTYPE codes of the ATS route (parent) features: the route kind and its width.
+        /// </summary>
+        public enum ATSRouteParentType
+        {
+            StandardMclLowAlt1Nm = 1,
+            StandardMEALowAlt5Nm = 2,
+            StandardAdvAlt1Nm = 3,
+            StandardAdvAlt5Nm = 4,
+            NonStandardLowAlt3Nm = 5,
+            NonStandardHighAlt4Nm = 6,
+            NonStandardAdvAlt4Nm = 7,
+            Advisory1Nm = 8,
+            Advisory2Nm = 9
+        }
     }
 }

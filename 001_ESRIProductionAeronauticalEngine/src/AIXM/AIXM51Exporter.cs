@@ -1,8 +1,6 @@
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine.Log;
-using ESRI.ProductionInternal.Aeronautical.Engine.Interop;
 using System;
 using System.Collections.Generic;
 using System.IO;

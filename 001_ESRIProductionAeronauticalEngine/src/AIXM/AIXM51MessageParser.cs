@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.Production.Aeronautical.Engine.Utilities;
-using ESRI.Production.Engine.Interop;
 using ESRI.ArcGIS.esriSystem;
 
 namespace ESRI.Production.Aeronautical.Engine.AIXM

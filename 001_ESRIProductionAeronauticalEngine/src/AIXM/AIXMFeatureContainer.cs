@@ -1,6 +1,5 @@
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using ESRI.Production.Engine.Interop;
 using System;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;

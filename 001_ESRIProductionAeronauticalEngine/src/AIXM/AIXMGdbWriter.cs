@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Aeronautical.Engine.AIXM;
-using ESRI.Production.Aeronautical.Engine.ConfigurationMgmt;
 using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 

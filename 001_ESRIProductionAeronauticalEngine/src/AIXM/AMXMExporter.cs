@@ -1,5 +1,4 @@
 using System;
-using ESRI.Production.Solution.Engine;
 using System.Runtime.InteropServices;
 using System.IO;
 using ESRI.Production.Engine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine;
 using System.Runtime.InteropServices;
 using System.IO;
 using ESRI.Production.Aeronautical.Engine.AIXM.AMXM;

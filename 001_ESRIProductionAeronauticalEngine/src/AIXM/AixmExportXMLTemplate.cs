@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using ESRI.Production.AeronauticalEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Linq;

@@ -3,16 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
-using ESRI.Production.Aeronautical.Engine.ConstructAirspace;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Carto;
-using ESRI.ArcGIS.DataSourcesRaster;
-using ESRI.ArcGIS.Geoprocessor;
-using ESRI.ArcGIS.Geoprocessing;
-using ESRI.ArcGIS.DataManagementTools;
-using ESRI.ArcGIS.AnalysisTools;
-using ESRI.ArcGIS.CartographyTools;
 using ESRI.ArcGIS.Geodatabase;
 
 namespace ESRI.Production.Aeronautical.Engine.AIXM

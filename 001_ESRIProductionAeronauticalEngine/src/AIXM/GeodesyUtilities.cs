@@ -253,8 +253,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         /// <summary>
         /// This function creates an IPolyline from two ESRI.ArcGIS.Geometry.IPoints.
         /// </summary>
-        public static ESRI.ArcGIS.Geometry.IPolyline BuildLine(IPoint ipInputFromOriginalPoint
-            , IPoint ipInputToOriginalPoint
+        public static ESRI.ArcGIS.Geometry.IPolyline4 BuildLine(IGeometry ipInputFromOriginalPoint
+            , IGeometry ipInputToOriginalPoint
             , esriGeodeticType enumGeodeticType
             , ILinearUnit ipLinearUnit
             , double dblMultiplier)
@@ -340,7 +340,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
             }
             catch (Exception ex) { throw ex; }
 
-            return ipPolyline;
+            return ipPolyline as IPolyline4;
         }
 
         /// <summary>

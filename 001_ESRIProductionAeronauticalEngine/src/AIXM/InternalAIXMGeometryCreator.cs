@@ -306,7 +306,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
             if (startIndex < endIndex)
                 return geoBorder.GetRange(startIndex, (endIndex - startIndex));
 
-            return geoBorder.GetRange(endIndex, (startIndex - endIndex)).Reverse().ToList();
+            return geoBorder.GetRange(endIndex, (startIndex - endIndex)).AsEnumerable().Reverse().ToList();
         }
 
         /// <summary>

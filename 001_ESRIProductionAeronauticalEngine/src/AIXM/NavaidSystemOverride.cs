@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.esriSystem;
-using ESRI.ArcGIS.Geoprocessor;
 using System.Xml.Linq;
 using ESRI.ArcGIS.Geometry;
 

@@ -11,7 +11,6 @@ using System.Reflection.Emit;
 using ESRI.ArcGIS.esriSystem;
 using System.Collections;
 using ESRI.Production.Engine;
-using ESRI.Production.Engine.Interop;
 using System.Xml;
 
 namespace ESRI.Production.Aeronautical.Engine.AeroSignage

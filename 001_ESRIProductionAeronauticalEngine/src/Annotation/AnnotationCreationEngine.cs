@@ -5,11 +5,7 @@ using ESRI.ArcGIS.Geoprocessor;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
-using Miscellaneous = ESRI.Production.Aeronautical.Engine.Definitions.Miscellaneous;
-using ESRI.Production.Aeronautical.Engine.Common;
-using ESRI.Production.Aeronautical.Engine.Definitions;
 using ESRI.ArcGIS.DataSourcesRaster;
-using ESRI.Production.Core.TOCEngine;
 
 namespace ESRI.Production.Aeronautical.Engine.Annotation
 {

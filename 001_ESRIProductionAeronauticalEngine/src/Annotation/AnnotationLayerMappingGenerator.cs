@@ -6,8 +6,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Engine.Interfaces;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine;
-using ESRI.Production.Solution.Engine.Interop;
 
 namespace ESRI.Production.Aeronautical.Engine.Annotation
 {

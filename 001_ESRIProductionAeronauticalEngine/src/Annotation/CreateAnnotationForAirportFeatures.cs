@@ -10,7 +10,6 @@ using ESRI.Production.Aeronautical.Engine.AeroSignage;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
 using ESRI.ArcGIS.Geometry;
-using ESRI.Production.Aeronautical.Engine.Interop;
 
 namespace ESRI.Production.Aeronautical.Engine.Annotation
 {

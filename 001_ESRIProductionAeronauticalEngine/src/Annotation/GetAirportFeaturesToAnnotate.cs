@@ -6,7 +6,6 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine.Utilities;
 
 namespace ESRI.Production.Aeronautical.Engine.Annotation
 {

@@ -1,4 +1,3 @@
-using ESRI.Production.Engine.Framework;
 using System;
 using System.Collections.Generic;
 using ESRI.ArcGIS.Carto;
@@ -7,7 +6,6 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Display;
 using ESRI.Production.Engine.Utilities;
-using ESRI.Production.Aeronautical.Engine.Framework;
 using ESRI.Production.Aeronautical.Engine.Cartographic;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;

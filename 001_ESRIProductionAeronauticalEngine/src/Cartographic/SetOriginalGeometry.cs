@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using ESRI.Production.Aeronautical.Engine.Utilities;
-using ESRI.Production.Solution.Engine.Cartographic;
 
 namespace ESRI.Production.Aeronautical.Engine.Cartographic
 {

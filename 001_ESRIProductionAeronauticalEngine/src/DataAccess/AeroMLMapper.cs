@@ -4,7 +4,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Engine;
-using ESRI.Production.Engine.LogFile;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Engine.Aeronautical.GARMETIX;
 

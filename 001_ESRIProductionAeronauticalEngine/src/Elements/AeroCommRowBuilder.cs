@@ -2,7 +2,6 @@ using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.Production.Aeronautical.Engine.Interfaces;
 using ESRI.Production.Engine;
-using ESRI.Production.Engine.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

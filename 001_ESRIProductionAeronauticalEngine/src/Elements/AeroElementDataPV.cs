@@ -1,7 +1,5 @@
 using ESRI.ArcGIS.Geodatabase;
-using ESRI.Production.Aeronautical.Engine.Constants;
 using ESRI.Production.Aeronautical.Engine.Interfaces;
-using ESRI.Production.Aeronautical.Engine.Internal.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

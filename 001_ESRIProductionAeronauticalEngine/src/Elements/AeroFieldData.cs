@@ -1,5 +1,4 @@
 using ESRI.ArcGIS.Geodatabase;
-using ESRI.ArcGIS.Geoprocessor;
 using ESRI.Production.Aeronautical.Engine.Interfaces;
 using ESRI.Production.Engine;
 using System;

@@ -74,5 +74,14 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
             this.RequiresValueList = oRequiresValueList;
             
         }
+
+        /// <summary>
+        /// Constructor for a visible string field by default: an editable field shows its value,
+        /// a required one must have it, and the principal value is its default.
+        /// </summary>
+        public AeroUIElementField(string sName, bool blnRequired = false, bool blnVisible = true, aeroUIElementFieldType? eFieldType = null, bool isEditable = false, bool isRequired = false, string principalValue = null)
+            : this(sName, blnRequired || isRequired, blnVisible || isEditable, eFieldType ?? aeroUIElementFieldType.aeroUIEFTString, -1, principalValue)
+        {
+        }
     }
 }

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using ESRI.Production.Engine;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.esriSystem;
-using ESRI.ProductionInternal.Aeronautical.Engine.Interop;
 using System.Linq;
 
 namespace ESRI.Production.Aeronautical.Engine.Utilities

@@ -2,10 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using ESRI.Production.Engine;
 using ESRI.ArcGIS.esriSystem;
-using ESRI.Production.Aeronautical.Engine.PhotoValidator;
 using ESRI.ArcGIS.Geodatabase;
 using System.Windows.Forms;
-using ESRI.ProductionInternal.Aeronautical.Engine.Interop;
 
 namespace ESRI.Production.Aeronautical.Engine.Utilities
 {
@@ -95,7 +93,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                 {
                     if (m_ipAeroPDVersionInfo == null)
                     {
-                        m_ipAeroPDVersionInfo = new AeroPDVersionInfoClass();
+                        m_ipAeroPDVersionInfo = new DataAccess.AeroPDVersionInfo();
                     }
 
                     if (m_ipProductLibrary != null && m_ipProductionDatabase != null )
@@ -182,7 +180,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
 
                             if (m_ipAeroPDVersionInfo == null)
                             {
-                                m_ipAeroPDVersionInfo = new AeroPDVersionInfoClass();
+                                m_ipAeroPDVersionInfo = new DataAccess.AeroPDVersionInfo();
                             }
 
                             m_ipAeroPDVersionInfo.Initialize(pModelVesion);

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using ESRI.ProductionInternal.Aeronautical.Engine.Interop;
 
 namespace ESRI.Production.Aeronautical.Engine.Utilities
 {

@@ -1,4 +1,3 @@
-using ESRI.Production.Aeronautical.Engine.Qa;
 using System;
 using System.Collections.Generic;
 using System.Linq;

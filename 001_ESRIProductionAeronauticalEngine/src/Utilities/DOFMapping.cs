@@ -1,4 +1,3 @@
-using ESRI.Production.Aeronautical.Engine.Qa;
 using System.Collections.Generic;
 
 namespace ESRI.Production.Aeronautical.Engine.Utilities

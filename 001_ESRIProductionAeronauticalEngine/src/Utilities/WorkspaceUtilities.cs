@@ -5,7 +5,6 @@ using System.Linq;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Engine;
-using ESRI.Production.EngineInterop;
 
 namespace ESRI.Production.Aeronautical.Engine.Utilities
 {

@@ -18,6 +18,14 @@ namespace ESRI.Production.Aeronautical.Engine.VFR
 {
     class VFRUtilities
     {
+        /// <summary>
+        /// The STARTPOINTTYPE_CODE/ENDPOINTTYPE_CODE values of an airway floor's end points.
+        /// </summary>
+        internal static class CODE_DESIGNATEDPOINT_TYPE
+        {
+            public const int DesignatedPoint = 1;
+        }
+
         #region Internal methods
         
         /// <summary>

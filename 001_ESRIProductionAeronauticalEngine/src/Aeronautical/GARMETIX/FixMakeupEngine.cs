@@ -10,8 +10,6 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.ArcGIS.DataSourcesGDB;
 using System.Web.Script.Serialization;
-using ESRI.Production.Solution.Engine;
-using ESRI.Production.Solution.Engine.Logging;
 
 namespace ESRI.Production.Aeronautical.Engine.Aeronautical.GARMETIX
 {

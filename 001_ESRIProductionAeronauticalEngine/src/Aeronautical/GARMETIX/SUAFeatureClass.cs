@@ -3,7 +3,6 @@ using ESRI.ArcGIS.Geodatabase;
 
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
-using ESRI.Production.Engine.LogFile;
 
 namespace ESRI.Production.Aeronautical.Engine.Aeronautical.GARMETIX
 {

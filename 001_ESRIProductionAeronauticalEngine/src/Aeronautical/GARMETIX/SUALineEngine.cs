@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using ESRI.Production.Solution.Engine;
-using ESRI.Production.Solution.Engine.Interop;
 
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
@@ -13,7 +11,6 @@ using System.Runtime.InteropServices;
 using ESRI.ArcGIS.DataSourcesRaster;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Engine.AIXM;
-using ESRI.Production.Aeronautical.Engine.Airport;
 
 
 using sa = System.Action;
@@ -380,7 +377,7 @@ namespace ESRI.Production.Aeronautical.Engine.Aeronautical.GARMETIX
                 // A group that the classifier did not mark Complete is still kept together if its
                 // union has fewer outer rings than members. That means at least two members touch
                 // or overlap. Otherwise each member becomes its own selection.
-                if (grouping.State == SUAStringClassifier.State.Complete || Clustered(ipNewSelection, grouping.ObjectIDs.Count))
+                if (grouping.State == SUACategoryState.Definite || Clustered(ipNewSelection, grouping.ObjectIDs.Count))
                 {
                     GroupedSelection.Add(ipNewSelection);
                 }

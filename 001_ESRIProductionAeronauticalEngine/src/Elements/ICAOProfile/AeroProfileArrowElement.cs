@@ -6,7 +6,6 @@ using ESRI.Production.Aeronautical.Engine.Interfaces;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine;
 
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geodatabase;

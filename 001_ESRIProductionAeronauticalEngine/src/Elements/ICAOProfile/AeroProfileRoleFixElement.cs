@@ -10,8 +10,6 @@ using ESRI.ArcGIS.esriSystem;
 
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.Elements;
-using ESRI.Production.Aeronautical.Engine.ICAOReview;
-using ESRI.Production.Aeronautical.Engine.Elements.ICAOMarginSpec;
 using ESRI.Production.Aeronautical.Engine.Interfaces;
 using ESRI.Production.Engine;
 

@@ -12,7 +12,6 @@ using ESRI.ArcGIS.Geoprocessor;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
-using ESRI.ProductionInternal.Aeronautical.Engine;
 
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {

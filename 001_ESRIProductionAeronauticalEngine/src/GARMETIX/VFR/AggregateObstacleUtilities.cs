@@ -13,13 +13,10 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geoprocessing;
 using ESRI.ArcGIS.Geoprocessor;
 
-using ESRI.ProductionInternal.Aeronautical.Engine.Interop;
-using ESRI.ProductionInternal.Solution.Engine.Interop;
 
 using ESRI.Production.Aeronautical.Engine.Utilities;
 
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine;
 
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {

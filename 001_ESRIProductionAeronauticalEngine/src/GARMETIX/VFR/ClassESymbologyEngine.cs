@@ -14,7 +14,6 @@ using System.Runtime.InteropServices;
 using System.IO;
 using System.Xml.Linq;
 using ESRI.Reviewer.Public.Engine;
-using ESRI.ProductionInternal.Aeronautical.Engine;
 
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {

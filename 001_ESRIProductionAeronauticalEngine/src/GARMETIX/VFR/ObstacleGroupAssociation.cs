@@ -9,7 +9,6 @@ using ESRI.Production.Engine.Display;
 using ESRI.Production.Engine.Editor;
 using ESRI.Production.Engine.ProductDesignForm;
 using ESRI.Production.Engine.Utilities;
-using ESRI.ProductionInternal.Aeronautical.Engine.Interop;
 
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {

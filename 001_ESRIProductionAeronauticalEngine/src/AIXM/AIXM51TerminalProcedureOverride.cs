@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace ESRI.Production.Aeronautical.Engine.AIXM
+{
+    /// <summary>
+    /// The AIXM 5.1 terminal procedure legs and transitions.
+    /// The features are written as the mappings read them, so this override adds none.
+    /// </summary>
+    internal class AIXM51TerminalProcedureOverride : IAIXMLogicOverride
+    {
+        public AIXM51TerminalProcedureOverride(AIXMMappings mappings, IAIXMLogicOverride domainOverride)
+        {
+        }
+
+        public List<AIXMFeatureContainer> ApplyOverride(AIXMFeatureContainer feature)
+        {
+            return new List<AIXMFeatureContainer>();
+        }
+
+        public List<AIXMFeatureContainer> FlushRemaining()
+        {
+            return new List<AIXMFeatureContainer>();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace ESRI.Production.Aeronautical.Engine.AIXM
+{
+    /// <summary>
+    /// How a feature of a message is applied to the geodatabase.
+    /// </summary>
+    internal enum UpdateType
+    {
+        New,
+        Changed,
+        Withdrawn,
+        Snapshot,
+        Update,
+        Unchanged
+    }
+}

@@ -1,0 +1,13 @@
+namespace ESRI.Production.Aeronautical.Engine.Utilities
+{
+    /// <summary>
+    /// The altitude structure of an enroute chart.
+    /// </summary>
+    public enum aeroEnumChartType
+    {
+        Low,
+        High,
+        Both,
+        Unknown
+    }
+}
