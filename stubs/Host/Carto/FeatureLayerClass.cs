@@ -1,0 +1,124 @@
+// Stand-in for the host's FeatureLayer coclass (carto): a feature class shown on a map, with its renderer,
+// labelling properties, definition expression and feature selection (a selection set of the class,
+// combined by the selection method); nothing is drawn.
+using System;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+
+namespace ESRI.ArcGIS.Carto
+{
+    [System.Runtime.InteropServices.Guid("1E0B5591-71A6-4705-ADFA-0A3A5FA8E9BA")]
+    public class FeatureLayerClass : LayerBase, IGeoFeatureLayer, IFeatureSelection, IFeatureLayerDefinition, IDataLayer2, ITableSelection
+    {
+        private IFeatureClass m_featureClass;
+        private ISelectionSet m_selection;
+
+        public event Action<FeatureLayerClass> SelectionChangedEvent;
+
+        public IFeatureClass FeatureClass
+        {
+            get { return m_featureClass; }
+            set
+            {
+                m_featureClass = value;
+                m_selection = null;
+                if (value != null && string.IsNullOrEmpty(Name)) Name = ((IDataset)value).Name;
+            }
+        }
+
+        public IFeatureClass DisplayFeatureClass { get { return m_featureClass; } set { FeatureClass = value; } }
+        public string DataSourceType { get; set; }
+        public string DisplayField { get; set; }
+        public bool Selectable { get; set; } = true;
+        public bool ScaleSymbols { get; set; } = true;
+        public IFeatureRenderer Renderer { get; set; } = new SimpleRendererClass();
+        public IAnnotateLayerPropertiesCollection AnnotationProperties { get; set; } = new AnnotateLayerPropertiesCollectionClass();
+        public bool DisplayAnnotation { get; set; }
+        public IFeatureIDSet ExclusionSet { get; set; }
+        public string DefinitionExpression { get; set; } = "";
+
+        public override ISpatialReference SpatialReference
+        {
+            get { IGeoDataset gd = m_featureClass as IGeoDataset; return gd != null ? gd.SpatialReference : base.SpatialReference; }
+            set { base.SpatialReference = value; }
+        }
+
+        public override IEnvelope AreaOfInterest
+        {
+            get { IGeoDataset gd = m_featureClass as IGeoDataset; return gd != null ? gd.Extent : base.AreaOfInterest; }
+            set { base.AreaOfInterest = value; }
+        }
+
+        public override bool Valid { get { return m_featureClass != null; } }
+
+        public bool InWorkspace(IWorkspace Workspace)
+        {
+            return m_featureClass != null && ReferenceEquals(((IDataset)m_featureClass).Workspace, Workspace);
+        }
+
+        /// <summary>The filter narrowed by the layer's definition expression.</summary>
+        private IQueryFilter Defined(IQueryFilter filter)
+        {
+            if (string.IsNullOrEmpty(DefinitionExpression)) return filter;
+            IQueryFilter f = filter == null ? new QueryFilterClass() : (IQueryFilter)((IClone)filter).Clone();
+            f.WhereClause = string.IsNullOrEmpty(f.WhereClause) ? DefinitionExpression : "(" + DefinitionExpression + ") AND (" + f.WhereClause + ")";
+            return f;
+        }
+
+        public IFeatureCursor Search(IQueryFilter QueryFilter, bool Recycling)
+        {
+            return m_featureClass.Search(Defined(QueryFilter), Recycling);
+        }
+
+        // IFeatureSelection / ITableSelection
+        public ISelectionSet SelectionSet
+        {
+            get
+            {
+                if (m_selection == null && m_featureClass != null)
+                    m_selection = m_featureClass.Select(null, esriSelectionType.esriSelectionTypeIDSet, esriSelectionOption.esriSelectionOptionEmpty, null);
+                return m_selection;
+            }
+            set { m_selection = value; }
+        }
+
+        public double BufferDistance { get; set; }
+        public IColor SelectionColor { get; set; } = new RgbColorClass { Red = 0, Green = 255, Blue = 255 };
+        public bool SetSelectionSymbol { get; set; }
+        public ISymbol SelectionSymbol { get; set; }
+
+        public void Add(IFeature Feature) { SelectionSet.Add(Feature.OID); }
+        public void Clear() { m_selection = null; }
+
+        public void SelectFeatures(IQueryFilter Filter, esriSelectionResultEnum Method, bool justOne)
+        {
+            ISelectionSet found = m_featureClass.Select(Defined(Filter), esriSelectionType.esriSelectionTypeIDSet,
+                justOne ? esriSelectionOption.esriSelectionOptionOnlyOne : esriSelectionOption.esriSelectionOptionNormal, null);
+            if (Method == esriSelectionResultEnum.esriSelectionResultNew || m_selection == null && Method != esriSelectionResultEnum.esriSelectionResultAnd)
+            {
+                m_selection = found;
+                return;
+            }
+            esriSetOperation op;
+            switch (Method)
+            {
+                case esriSelectionResultEnum.esriSelectionResultSubtract: op = esriSetOperation.esriSetDifference; break;
+                case esriSelectionResultEnum.esriSelectionResultAnd: op = esriSetOperation.esriSetIntersection; break;
+                case esriSelectionResultEnum.esriSelectionResultXOR: op = esriSetOperation.esriSetSymDifference; break;
+                default: op = esriSetOperation.esriSetUnion; break;
+            }
+            ISelectionSet result;
+            SelectionSet.Combine(found, op, out result);
+            m_selection = result;
+        }
+
+        public void SelectRows(IQueryFilter Filter, esriSelectionResultEnum Method, bool justOne) { SelectFeatures(Filter, Method, justOne); }
+
+        public void SelectionChanged()
+        {
+            if (SelectionChangedEvent != null) SelectionChangedEvent(this);
+        }
+    }
+}

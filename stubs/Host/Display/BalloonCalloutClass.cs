@@ -1,0 +1,26 @@
+// Stand-in for the host's BalloonCallout coclass (display): anchor point, style and fill symbol held.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.SystemUI;
+using ESRI.ArcGIS.Editor;
+using stdole;
+
+namespace ESRI.ArcGIS.Display
+{
+    [System.Runtime.InteropServices.Guid("64F762A3-B533-4C83-AD01-CB8B1790C2A8")]
+    public class BalloonCalloutClass : IBalloonCallout, ITextBackground
+    {
+        public IFillSymbol Symbol { get; set; } = new SimpleFillSymbolClass();
+        public int Style { get; set; }
+        public IPoint AnchorPoint { get; set; }
+        public double LeaderTolerance { get; set; }
+    }
+}

@@ -1,0 +1,42 @@
+// Stand-in for the host's CartographicLineSymbol coclass (display): its properties held; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.SystemUI;
+using ESRI.ArcGIS.Editor;
+using stdole;
+
+namespace ESRI.ArcGIS.Display
+{
+    [System.Runtime.InteropServices.Guid("5A1DE738-5C0D-4F55-92CA-33D5ECF3D63C")]
+    public class CartographicLineSymbolClass : ICartographicLineSymbol, ISymbol
+    {
+        public IColor Color { get; set; } = new RgbColorClass();
+        public double Width { get; set; } = 1;
+        public esriLineCapStyle Cap { get; set; }
+        public esriLineJoinStyle Join { get; set; }
+        public double MiterLimit { get; set; }
+
+
+        public void SetupDC(int hDC, ITransformation transformation) { m_transformation = transformation; }
+        public void ResetDC() { m_transformation = null; }
+
+        /// <summary>Nothing is drawn.</summary>
+        public void Draw(IGeometry Geometry) { }
+
+        public void QueryBoundary(int hDC, ITransformation displayTransform, IGeometry Geometry, IPolygon boundary)
+        {
+            SymbolBoundary.Fill(boundary, Geometry, displayTransform, Width, Width, 0);
+        }
+
+        private ITransformation m_transformation;
+        public esriRasterOpCode ROP2 { get; set; } = esriRasterOpCode.esriROPCopyPen;
+    }
+}

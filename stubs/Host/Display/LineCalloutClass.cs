@@ -1,0 +1,25 @@
+// Stand-in for the host's LineCallout coclass (display): anchor point and leader symbol held.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.SystemUI;
+using ESRI.ArcGIS.Editor;
+using stdole;
+
+namespace ESRI.ArcGIS.Display
+{
+    [System.Runtime.InteropServices.Guid("56C2ED6A-F316-4D1B-94E0-3D8BCC78040A")]
+    public class LineCalloutClass : ILineCallout, ITextBackground, LineCallout
+    {
+        public ILineSymbol LeaderLine { get; set; } = new SimpleLineSymbolClass();
+        public IPoint AnchorPoint { get; set; }
+        public double LeaderTolerance { get; set; }
+    }
+}

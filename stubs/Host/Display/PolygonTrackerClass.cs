@@ -1,0 +1,26 @@
+// Stand-in for the host's PolygonTracker selection tracker (display): the tracked geometry, display and handles held; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.SystemUI;
+using ESRI.ArcGIS.Editor;
+using stdole;
+
+namespace ESRI.ArcGIS.Display
+{
+    [System.Runtime.InteropServices.Guid("06F6304D-93C7-4C79-9F9D-A3F63E55930D")]
+    public class PolygonTrackerClass : ISelectionTracker
+    {
+        public bool Locked { get; set; }
+        public bool ShowHandles { get; set; }
+        public IGeometry Geometry { get; set; }
+        public IScreenDisplay Display { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for the host's RgbColor coclass (display): red, green and blue held, RGB packed from them (red lowest byte).
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.SystemUI;
+using ESRI.ArcGIS.Editor;
+using stdole;
+
+namespace ESRI.ArcGIS.Display
+{
+    [System.Runtime.InteropServices.Guid("1CACB3FD-914E-4374-9A20-DC98AC7A5C08")]
+    public class RgbColorClass : IRgbColor, RgbColor
+    {
+        public bool NullColor { get; set; }
+        public bool UseWindowsDithering { get; set; }
+        public byte Transparency { get; set; }
+
+
+        public int Red { get; set; }
+        public int Green { get; set; }
+        public int Blue { get; set; }
+        public int RGB
+        {
+            get { return (Red & 0xFF) | ((Green & 0xFF) << 8) | ((Blue & 0xFF) << 16); }
+            set { Red = value & 0xFF; Green = (value >> 8) & 0xFF; Blue = (value >> 16) & 0xFF; }
+        }
+    }
+}

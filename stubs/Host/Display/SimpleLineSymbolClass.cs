@@ -1,0 +1,40 @@
+// Stand-in for the host's SimpleLineSymbol coclass (display): its properties held; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.SystemUI;
+using ESRI.ArcGIS.Editor;
+using stdole;
+
+namespace ESRI.ArcGIS.Display
+{
+    [System.Runtime.InteropServices.Guid("A463A889-591C-4C16-AB15-EACF7314AFDE")]
+    public class SimpleLineSymbolClass : ISimpleLineSymbol, ISymbol, SimpleLineSymbol
+    {
+        public IColor Color { get; set; } = new RgbColorClass();
+        public double Width { get; set; } = 1;
+        public esriSimpleLineStyle Style { get; set; }
+
+
+        public void SetupDC(int hDC, ITransformation transformation) { m_transformation = transformation; }
+        public void ResetDC() { m_transformation = null; }
+
+        /// <summary>Nothing is drawn.</summary>
+        public void Draw(IGeometry Geometry) { }
+
+        public void QueryBoundary(int hDC, ITransformation displayTransform, IGeometry Geometry, IPolygon boundary)
+        {
+            SymbolBoundary.Fill(boundary, Geometry, displayTransform, Width, Width, 0);
+        }
+
+        private ITransformation m_transformation;
+        public esriRasterOpCode ROP2 { get; set; } = esriRasterOpCode.esriROPCopyPen;
+    }
+}

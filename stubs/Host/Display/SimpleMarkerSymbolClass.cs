@@ -1,0 +1,46 @@
+// Stand-in for the host's SimpleMarkerSymbol coclass (display): its properties held; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.SystemUI;
+using ESRI.ArcGIS.Editor;
+using stdole;
+
+namespace ESRI.ArcGIS.Display
+{
+    [System.Runtime.InteropServices.Guid("E0574A9A-29AB-4289-A312-BFE90DB5237D")]
+    public class SimpleMarkerSymbolClass : ISimpleMarkerSymbol, ISymbol, SimpleMarkerSymbol
+    {
+        public double Size { get; set; } = 8;
+        public IColor Color { get; set; } = new RgbColorClass();
+        public double Angle { get; set; }
+        public double XOffset { get; set; }
+        public double YOffset { get; set; }
+        public esriSimpleMarkerStyle Style { get; set; }
+        public bool Outline { get; set; }
+        public IColor OutlineColor { get; set; }
+        public double OutlineSize { get; set; } = 1;
+
+
+        public void SetupDC(int hDC, ITransformation transformation) { m_transformation = transformation; }
+        public void ResetDC() { m_transformation = null; }
+
+        /// <summary>Nothing is drawn.</summary>
+        public void Draw(IGeometry Geometry) { }
+
+        public void QueryBoundary(int hDC, ITransformation displayTransform, IGeometry Geometry, IPolygon boundary)
+        {
+            SymbolBoundary.Fill(boundary, Geometry, displayTransform, Size, Size, Angle);
+        }
+
+        private ITransformation m_transformation;
+        public esriRasterOpCode ROP2 { get; set; } = esriRasterOpCode.esriROPCopyPen;
+    }
+}

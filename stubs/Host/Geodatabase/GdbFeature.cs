@@ -1,0 +1,72 @@
+// Stand-in for the host's feature and feature buffer objects (geodatabase): a GdbRow with a shape.
+using System;
+using System.Data;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geometry;
+
+namespace ESRI.ArcGIS.Geodatabase
+{
+    public class GdbFeature : GdbRow, IFeature, IFeatureBuffer, ESRI.ArcGIS.Carto.IAnnotationFeature2
+    {
+        public GdbFeature(GdbFeatureClass owner, DataRow dr) : base(owner, dr)
+        {
+        }
+
+        public GdbFeature(GdbFeatureClass owner, object[] values) : base(owner, values)
+        {
+        }
+
+        public IGeometry Shape
+        {
+            get
+            {
+                int i = Owner.Def.ShapeIndex;
+                return i >= 0 ? get_Value(i) as IGeometry : null;
+            }
+            set
+            {
+                int i = Owner.Def.ShapeIndex;
+                if (i >= 0) set_Value(i, value);
+            }
+        }
+
+        public IGeometry ShapeCopy
+        {
+            get
+            {
+                IGeometry g = Shape;
+                return g is IClone ? (IGeometry)((IClone)g).Clone() : g;
+            }
+        }
+
+        public IEnvelope Extent
+        {
+            get
+            {
+                IGeometry g = Shape;
+                return g != null ? g.Envelope : GdbGeometryText.NewEnvelope();
+            }
+        }
+
+        public esriFeatureType FeatureType { get { return Owner.Def.FeatureType; } }
+
+        // The feature of an annotation class is an annotation feature (host's carto machinery).
+        public ESRI.ArcGIS.Carto.IElement Annotation
+        {
+            get { return ESRI.ArcGIS.Carto.AnnotationFeatureSupport.GetAnnotation(this); }
+            set { ESRI.ArcGIS.Carto.AnnotationFeatureSupport.SetAnnotation(this, value); }
+        }
+
+        public int LinkedFeatureID
+        {
+            get { return ESRI.ArcGIS.Carto.AnnotationFeatureSupport.GetLinkedFeatureID(this); }
+            set { ESRI.ArcGIS.Carto.AnnotationFeatureSupport.SetLinkedFeatureID(this, value); }
+        }
+
+        public ESRI.ArcGIS.Carto.esriAnnotationStatus Status
+        {
+            get { return ESRI.ArcGIS.Carto.AnnotationFeatureSupport.GetStatus(this); }
+            set { ESRI.ArcGIS.Carto.AnnotationFeatureSupport.SetStatus(this, value); }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+' Stand-in for the host's IToolBarDef interface (SystemUI).
+Imports System.Runtime.InteropServices
+Imports ESRI.ArcGIS.esriSystem
+Imports ESRI.ArcGIS.Geometry
+Imports ESRI.ArcGIS.Geodatabase
+Imports ESRI.ArcGIS.Carto
+Imports ESRI.ArcGIS.Display
+Imports ESRI.ArcGIS.Framework
+Imports ESRI.ArcGIS.ArcMapUI
+Imports ESRI.ArcGIS.Editor
+Imports ESRI.ArcGIS.Output
+Imports ESRI.ArcGIS.Controls
+Imports ESRI.ArcGIS.CartoUI
+Imports ESRI.ArcGIS.DisplayUI
+Imports ESRI.ArcGIS.GeoprocessingUI
+Imports stdole
+
+Namespace ESRI.ArcGIS.SystemUI
+    <ComImport, Guid("3200D235-0BA5-4650-9C15-E2012C378A0D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IToolBarDef
+        ReadOnly Property Caption As String
+        Sub GetItemInfo(pos As Integer, itemDef As IItemDef)
+        ReadOnly Property ItemCount As Integer
+        ReadOnly Property Name As String
+    End Interface
+End Namespace

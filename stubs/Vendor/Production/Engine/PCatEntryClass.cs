@@ -1,0 +1,66 @@
+// Stand-in for the vendor product catalog's entries: one node of the solution / class / series / product / instance tree.
+using ESRI.ArcGIS.Geometry;
+
+namespace ESRI.Production.Engine
+{
+    public class PCatEntryClass : IPCatEntry, IPCatSolution, IPCatClass, IPCatSeries, IPCatProduct, IPCatInstance, IPCatSpatialReference
+    {
+        private readonly PCatEntryCollection m_children = new PCatEntryCollection();
+        private readonly PCatEntryCollection m_aois = new PCatEntryCollection();
+
+        public PCatEntryClass(pcatEntryLevel eLevel, string sName, IPCatID ipPCatID, PCatEntryClass pParent)
+        {
+            Level = eLevel;
+            Name = sName;
+            PCatID = ipPCatID;
+            Parent = pParent;
+            if (pParent != null)
+                pParent.m_children.Add(this);
+        }
+
+        public pcatEntryLevel Level { get; private set; }
+        public PCatEntryClass Parent { get; private set; }
+        public string Name { get; private set; }
+        public IPCatID PCatID { get; private set; }
+
+        /// <summary>The child entries (classes of a solution, series of a class, ...).</summary>
+        public PCatEntryCollection Children { get { return m_children; } }
+
+        public void AddAOI(IPCatAOI ipAOI) { m_aois.Add(ipAOI); }
+
+        public IPCatClassCollection RelatedClasses { get { return m_children; } }
+        public IPCatSeriesCollection RelatedSeries { get { return m_children; } }
+        public IPCatProductCollection RelatedProducts { get { return m_children; } }
+        public IPCatInstanceCollection RelatedInstances { get { return m_children; } }
+        public IPCatAOICollection RelatedAOIs { get { return m_aois; } }
+
+        public IPCatClass ParentClass { get { return Parent; } }
+        public IPCatSeries ParentSeries { get { return Parent; } }
+        public IPCatProduct ParentProduct { get { return Parent; } }
+
+        public IPCatClass GetClassByName(string sName)
+        {
+            for (int i = 0; i < m_children.Count; i++)
+            {
+                IPCatClass ipClass = ((IPCatClassCollection)m_children).Item(i);
+                if (string.Equals(ipClass.Name, sName, System.StringComparison.OrdinalIgnoreCase))
+                    return ipClass;
+            }
+            return null;
+        }
+
+        /// <summary>The instance's spatial reference: that of its first AOI.</summary>
+        IPCatSpatialReference IPCatInstance.SpatialReference { get { return m_aois.Count > 0 ? this : null; } }
+
+        ISpatialReference IPCatSpatialReference.SpatialReference
+        {
+            get
+            {
+                IGeometry ipShape = ((IPCatAOICollection)m_aois).Item(0).Shape;
+                return ipShape == null ? null : ipShape.SpatialReference;
+            }
+        }
+
+        public override string ToString() { return Name; }
+    }
+}

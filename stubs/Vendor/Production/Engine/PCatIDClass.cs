@@ -1,0 +1,21 @@
+// Stand-in for the vendor product catalog's PCat identifier: the names of an entry and its parents, and its path (the MAPID of a chart).
+namespace ESRI.Production.Engine
+{
+    public class PCatIDClass : IPCatID
+    {
+        public PCatIDClass(string sPath, string sClassName, string sSeriesName, string sProductName, string sInstanceName)
+        {
+            Path = sPath;
+            ClassName = sClassName;
+            SeriesName = sSeriesName;
+            ProductName = sProductName;
+            InstanceName = sInstanceName;
+        }
+
+        public string Path { get; private set; }
+        public string ClassName { get; private set; }
+        public string SeriesName { get; private set; }
+        public string ProductName { get; private set; }
+        public string InstanceName { get; private set; }
+    }
+}

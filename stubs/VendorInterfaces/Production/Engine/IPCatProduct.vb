@@ -1,0 +1,12 @@
+' Stand-in for the vendor product catalog's product (the parent of instances).
+Imports System.Runtime.InteropServices
+
+Namespace ESRI.Production.Engine
+    <ComImport, Guid("6A32BC9B-BAC3-4ECC-B3C3-FC189C293706"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IPCatProduct
+        ReadOnly Property PCatID As IPCatID
+        ReadOnly Property Name As String
+        ReadOnly Property ParentSeries As IPCatSeries
+        ReadOnly Property RelatedInstances As IPCatInstanceCollection
+    End Interface
+End Namespace

@@ -1,0 +1,12 @@
+' Stand-in for the vendor framework's product library: the workspace that holds the product catalog.
+Imports System.Runtime.InteropServices
+
+Namespace ESRI.Production.Engine
+    <ComImport, Guid("BA5AAAAD-E741-457D-ABA0-FD407E193456"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IProductLibrary
+        Inherits IProductEnvironment
+        Shadows Function FindComponentByName(ByVal sName As String) As Object
+        ReadOnly Property Workspace As Global.ESRI.ArcGIS.Geodatabase.IWorkspace
+        ReadOnly Property Owner As String
+    End Interface
+End Namespace

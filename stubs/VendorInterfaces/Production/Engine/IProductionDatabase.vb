@@ -1,0 +1,12 @@
+' Stand-in for the vendor framework's production database: the workspace that holds the production data.
+Imports System.Runtime.InteropServices
+
+Namespace ESRI.Production.Engine
+    <ComImport, Guid("9F4AC751-2807-4D18-A521-E561574160F5"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IProductionDatabase
+        Inherits IProductEnvironment
+        Shadows Function FindComponentByName(ByVal sName As String) As Object
+        ReadOnly Property Workspace As Global.ESRI.ArcGIS.Geodatabase.IWorkspace
+        ReadOnly Property Owner As String
+    End Interface
+End Namespace

@@ -1,0 +1,13 @@
+' Stand-in for the vendor framework's IStatusDialog interface (a progress dialog that collects messages).
+Imports System.Runtime.InteropServices
+
+Namespace ESRI.Production.Engine
+    <ComImport, Guid("CFABC58C-0FE4-45D3-B974-0AEDDDAD98C9"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IStatusDialog
+        Property Cancellable As Boolean
+        ReadOnly Property TrackCancel As Global.ESRI.ArcGIS.esriSystem.ITrackCancel
+        ReadOnly Property GPMessages As Global.ESRI.ArcGIS.Geodatabase.IGPMessages
+        Sub DoModal()
+        Sub ProcessFinished()
+    End Interface
+End Namespace
