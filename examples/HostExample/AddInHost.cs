@@ -8,7 +8,9 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ESRI.ArcGIS.ADF;
+using ESRI.ArcGIS.ArcCatalog;
 using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.Catalog;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Editor;
 using ESRI.ArcGIS.esriSystem;
@@ -177,7 +179,17 @@ namespace HostExample
             ICommand command = component as ICommand;
             if (command == null) throw new ArgumentException(type.FullName + " is not a command, tool, toolbar, menu, dockable window or extension");
 
-            command.OnCreate(app);
+            // A catalog command gets the catalog application with the store (or one of its datasets) selected.
+            bool catalog = options.CatalogSelection != null || categories.Contains("GxCommands");
+            if (catalog)
+            {
+                IGxObject selected = GxItem.For(options.StorePath, null);
+                if (!string.IsNullOrEmpty(options.CatalogSelection))
+                    selected = new GxDatasetItem(selected, (IDataset)((IFeatureWorkspace)GdbStore.Open(options.StorePath)).OpenTable(options.CatalogSelection));
+                log.WriteLine("catalog: {0} selected", selected.FullName);
+                command.OnCreate(new GxApplicationClass(selected));
+            }
+            else command.OnCreate(app);
             if (!command.Enabled)
             {
                 log.WriteLine("command \"{0}\" is disabled", command.Caption);
@@ -243,5 +255,7 @@ namespace HostExample
     {
         public List<IPoint> MousePoints = new List<IPoint>();
         public List<string> Parameters = new List<string>();
+        public string StorePath;
+        public string CatalogSelection;
     }
 }

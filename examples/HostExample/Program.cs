@@ -16,16 +16,17 @@ namespace HostExample
     {
         private const string Usage =
             "usage: HostExample <store file> (<ProgID or {CLSID}> | --list) [--addin <dll>]... [--select <layer> <where clause>]\n" +
-            "                   [--mouse <x>,<y>]... [--param <value>]... [--accept]";
+            "                   [--mouse <x>,<y>]... [--param <value>]... [--catalog [<dataset>]] [--accept]";
 
         [STAThread]
         public static int Main(string[] args)
         {
+            RunOptions options = new RunOptions();
             if (args.Length < 2) { Console.Error.WriteLine(Usage); return 2; }
             string store = args[0], id = args[1];
+            options.StorePath = store;
             List<string> addins = new List<string>();
             List<string[]> selections = new List<string[]>();
-            RunOptions options = new RunOptions();
             bool accept = false;
             for (int i = 2; i < args.Length; i++)
             {
@@ -36,6 +37,7 @@ namespace HostExample
                     case "--mouse": options.MousePoints.Add(ParsePoint(args[++i])); break;
                     case "--param": options.Parameters.Add(args[++i]); break;
                     case "--accept": accept = true; break;
+                    case "--catalog": options.CatalogSelection = i + 1 < args.Length && !args[i + 1].StartsWith("--") ? args[++i] : ""; break;
                     default: Console.Error.WriteLine(Usage); return 2;
                 }
             }
