@@ -7,12 +7,9 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 using ESRI.Production.Aeronautical.Desktop.Commands;
-using ESRI.PLTS.Aeronautical.Desktop.Aeronautical.Reports;
-using ESRI.PLTS.Aeronautical.Desktop.Forms;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
 using ESRI.Production.Engine;
 using ESRI.Production.Aviation.WelreTo.Properties;
-using ESRI.Production.Aeronautical.Desktop.Aeronautical.CoordinatesForm;
 
 namespace ESRI.Production.Aviation.WelreTo
 {

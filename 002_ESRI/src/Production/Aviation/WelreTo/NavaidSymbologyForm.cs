@@ -14,7 +14,6 @@ using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
 using ESRI.Production.Aeronautical.Desktop.Forms;
-using ESRI.Production.WelreToUIUtilities;
 using ESRI.Production.Aviation.WelreTo.NavaidSymbology;
 using System.Runtime.InteropServices;
 namespace ESRI.Production.Aviation.WelreTo

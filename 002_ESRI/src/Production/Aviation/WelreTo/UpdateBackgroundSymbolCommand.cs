@@ -8,7 +8,6 @@ using ESRI.ArcGIS.Framework;
 // Production
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Desktop.Commands;
-using ESRI.Production.WelreToUIUtilities;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
 using ESRI.Production.Aeronautical.Desktop.Forms;
 using ESRI.Production.Engine.Geodatabase;

@@ -5,7 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;
-using ESRI.Production.Aeronautical.Desktop.Aeronautical.LDB;
 using ESRI.ArcGIS.ArcMapUI;
 
 

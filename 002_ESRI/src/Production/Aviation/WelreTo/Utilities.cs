@@ -15,11 +15,9 @@ using ESRI.ArcGIS.GeoDatabaseUI;
 
 using ESRI.Production.Desktop.Utilities;
 
-using ESRI.Production.Aeronautical.Desktop.AeronauticalUI;
 using ESRI.Production.Desktop.Layouts;
 using ESRI.Production.Engine;
 
-using ESRI.Production.Aeronautical.Desktop.Aeronautical.FixAerMakeup;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 

@@ -7,7 +7,6 @@ using ESRI.Production.Aeronautical.Desktop.Forms;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using Managed = ESRI.Production.Aeronautical.Engine.IAeroProcess;
 using ESRI.Production.Engine;
-using ESRI.Production.Aviation.WelreTo.ProcessesCommands;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
 using Infragistics.Win.UltraWinTree;

@@ -18,14 +18,11 @@ using ESRI.Production.Desktop;
 using ESRI.ArcGIS.Catalog;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
-using ESRI.Production.Aeronautical.Desktop.View;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Carto;
-using ESRI.Production.Aeronautical.Desktop.Aeronautical.MinimumReliefAltitudes;
 using System.Linq.Expressions;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;
-using ESRI.Production.Aeronautical.Desktop.Aeronautical.MinimumOperatingAltitudes;
 using ESRI.ArcGIS.Editor;
 
 namespace ESRI.Production.Aviation.WelreTo.CartoMigration

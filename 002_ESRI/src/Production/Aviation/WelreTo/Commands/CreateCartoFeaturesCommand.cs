@@ -13,7 +13,6 @@ using ESRI.Production.Code;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.ArcGIS.Geodatabase;
-using ESRI.Production.Aviation.WelreTo.Layers;
 
 namespace ESRI.Production.Aviation.WelreTo.Commands
 {

@@ -13,7 +13,6 @@ using ESRI.Production.Aeronautical.Desktop.Forms;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.Forms;
 using ESRI.Production.Aeronautical.Desktop.Dialogs;
 using ESRI.Production.Aeronautical.Engine.Utilities;
-using ESRI.Production.Aeronautical.Desktop.Aeronautical.RulesBase.ReviewerSolution;
 using ESRI.ProductionInternal.Aeronautical.Desktop.Interop;
 using ESRI.Production.Desktop;
 using ESRI.Production.Desktop.ArcObjectHelpers;
@@ -27,7 +26,6 @@ using ESRI.Production.Engine;
 using ESRI.ArcGIS.Editor;
 using ESRI.Production.Aeronautical.Engine.PCat;
 using System.Web.Script.Serialization;
-using ESRI.Production.Aeronautical.Desktop.Aeronautical.Administration;
 using ESRI.ArcGIS.Framework;
 using ESRI.Production.Aeronautical.Desktop.Foundation.Forms;
 

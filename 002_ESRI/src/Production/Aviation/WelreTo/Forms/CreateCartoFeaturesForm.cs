@@ -6,7 +6,6 @@ using ESRI.Production.Aeronautical.Desktop.Forms;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.PCat;
 using ESRI.Production.Aeronautical.Engine.Utilities;
-using ESRI.Production.Aviation.WelreTo.cartoData;
 using ESRI.Production.Aviation.WelreTo.cartoFeatures;
 using ESRI.Production.Aviation.WelreTo.Properties;
 using ESRI.Production.Engine;

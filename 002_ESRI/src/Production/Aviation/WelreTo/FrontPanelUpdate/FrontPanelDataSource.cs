@@ -5,7 +5,6 @@ using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;
 using ESRI.ArcGIS.Geodatabase;
-using ESRI.Production.Aeronautical.Engine.Workspaces;
 using System.Collections;
 using ESRI.Production.Aeronautical.Engine;
 using System.Runtime.InteropServices;

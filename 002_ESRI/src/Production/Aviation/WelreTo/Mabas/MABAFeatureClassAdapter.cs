@@ -12,7 +12,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aviation.WelreTo.Mabas;
-using ESRI.Production.Aeronautical.EngineInterop;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;
 using ESRI.Production.Aviation.WelreTo.MultiFeatures;
 using ESRI.Production.Aviation.WelreTo.Properties;

@@ -19,7 +19,6 @@ using ESRI.Production.Engine;
 using ESRI.Production.Aviation.WelreTo.Properties;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Desktop.Forms;
-using ESRI.Production.Aeronautical.Engine.Adapters;
 
 namespace ESRI.Production.Aviation.WelreTo.Mabas
 {

@@ -3,7 +3,6 @@
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
-using ESRI.Production.Aeronautical.Engine.Workspaces;
 using ESRI.Production.Engine;
 using System.Runtime.InteropServices;
 

@@ -7,8 +7,6 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Carto;
 using ESRI.Production.Aeronautical.Engine;
-using ESRI.Production.Aeronautical.Engine.Common;
-using ESRI.Production.Aviation.WelreTo.MultiNavaids.Common;
 using ESRI.Reviewer.Public.Desktop.Interop;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Desktop.Commands;

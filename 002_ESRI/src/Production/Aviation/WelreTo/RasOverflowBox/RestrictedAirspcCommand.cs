@@ -16,7 +16,6 @@ using ESRI.ArcGIS.ArcMapUI;
 using ESRI.Production.Aviation.WelreTo;
 using ESRI.Production.Aeronautical.Desktop.Commands;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
-using ESRI.Production.Aeronautical.Engine.BaseClasses;
 using ESRI.Production.Engine;
 
 

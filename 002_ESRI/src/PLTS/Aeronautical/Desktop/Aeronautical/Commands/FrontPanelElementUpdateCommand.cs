@@ -7,7 +7,6 @@ using ESRI.Production.Aviation.WelreTo.FrontPanelUpdate;
 using ESRI.Production.Aeronautical.Desktop;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
 using ESRI.ArcGIS.ArcMapUI;
-using ESRI.Production.Aeronautical.Desktop.AeronauticalSolution;
 using ESRI.ArcGIS.Carto;
 using ESRI.Production.Aeronautical.Desktop.Commands;
 using ESRI.Production.Aeronautical.Engine.Utilities;

@@ -8,7 +8,6 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geometry;
-using ESRI.Production.Aeronautical.Desktop.Elements;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
