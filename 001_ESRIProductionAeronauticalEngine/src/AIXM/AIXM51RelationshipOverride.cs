@@ -15,7 +15,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         {
         }
 
-        protected override string GetReferencedKey(XElement reference)
+        protected override string GetReferencedKey(XElement reference, string uidElementName)
         {
             XAttribute href = reference.Attributes().FirstOrDefault(a => a.Name.LocalName.ToLower() == "href");
             return href == null ? null : StripUuid(href.Value);

@@ -9,8 +9,10 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
     /// Gives every feature its GFID, one per UID, and fills the foreign key fields of a table from
     /// the UIDs of the features it refers to. The JSON file maps a table name to the reference
     /// elements of its features and the key field each one fills, e.g.
-    /// { "runway": { "ahpuid": "airportheliport_id" } }. In an update, the GFIDs of the rows
-    /// already stored are kept for their client keys.
+    /// { "runway": { "ahpuid": "airportheliport_id" } }; a reference element named otherwise than
+    /// the UID element of the feature it refers to names that after a colon, e.g.
+    /// { "designatedpoint": { "ahpuidassoc": "airportheliport_id:AhpUid" } }. In an update, the
+    /// GFIDs of the rows already stored are kept for their client keys.
     /// </summary>
     internal class RelationshipOverride : IAIXMLogicOverride, IAIXMLogicPrePopulate
     {
@@ -23,7 +25,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         {
             _relationships = new JsonLoader<Dictionary<string, string>, Dictionary<string, string>>(relationshipJson,
                 (table, keys) => new KeyValuePair<string, Dictionary<string, string>>(table.ToLower(),
-                    keys.ToDictionary(k => k.Key.ToLower(), k => k.Value.ToLower()))).Values;
+                    keys.ToDictionary(k => k.Key.ToLower(), k => k.Value))).Values;
         }
 
         public List<AIXMFeatureContainer> ApplyOverride(AIXMFeatureContainer feature)
@@ -41,7 +43,9 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                     string keyField;
                     if (keys.TryGetValue(reference.Name.LocalName.ToLower(), out keyField))
                     {
-                        string referencedKey = GetReferencedKey(reference);
+                        string[] keyParts = keyField.Split(':');
+                        keyField = keyParts[0].ToLower();
+                        string referencedKey = GetReferencedKey(reference, keyParts.Length > 1 ? keyParts[1] : reference.Name.LocalName);
                         if (!string.IsNullOrEmpty(referencedKey) && referencedKey != feature.UID)
                         {
                             feature.FieldData[keyField] = GetGfid(referencedKey);
@@ -87,9 +91,9 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         /// The key of the feature a reference element names: its element name and text values, as
         /// the UID of the referenced feature is made.
         /// </summary>
-        protected virtual string GetReferencedKey(XElement reference)
+        protected virtual string GetReferencedKey(XElement reference, string uidElementName)
         {
-            List<string> tokens = new List<string>() { reference.Name.LocalName };
+            List<string> tokens = new List<string>() { uidElementName };
             tokens.AddRange(reference.DescendantNodes().OfType<XText>().Select(t => t.Value));
             return string.Join(":", tokens.ToArray());
         }

@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.StandIn;
+
+namespace Tests.P001
+{
+    /// <summary>
+    /// Store files made for the jobs of part 001: tables and feature classes with the fields the code reads.
+    /// </summary>
+    internal static class TestStore
+    {
+        public static string DataDirectory([CallerFilePath] string sourceFile = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(sourceFile), "Data");
+        }
+
+        public static string NewDirectory()
+        {
+            ComObjectRelease.Install();
+            string dir = Path.Combine(Path.GetTempPath(), "p001-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>Creates the store file with the given classes; a class is "Name:point|polygon|polyline|table:FIELD,FIELD=type,..."
+        /// (type s string, d double, i integer, g guid, t date; s by default). GFID and CLIENTKEY_ID come with every class.</summary>
+        public static IFeatureWorkspace Create(string path, params string[] classes)
+        {
+            GdbStore.Forget(path);
+            if (File.Exists(path))
+                File.Delete(path);
+            IFeatureWorkspace workspace = (IFeatureWorkspace)GdbStore.Open(path);
+            foreach (string definition in classes)
+            {
+                string[] parts = definition.Split(':');
+                IFieldsEdit fields = new FieldsClass();
+                fields.AddField(NewField("OBJECTID", esriFieldType.esriFieldTypeOID));
+                fields.AddField(NewField("GFID", esriFieldType.esriFieldTypeGUID));
+                fields.AddField(NewField("CLIENTKEY_ID", esriFieldType.esriFieldTypeString));
+                foreach (string field in parts[2].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] nameType = field.Split('=');
+                    fields.AddField(NewField(nameType[0], FieldType(nameType.Length > 1 ? nameType[1] : "s")));
+                }
+                if (parts[1] == "table")
+                {
+                    workspace.CreateTable(parts[0], (IFields)fields, null, null, "");
+                    continue;
+                }
+                IGeometryDefEdit geometryDef = new GeometryDefClass();
+                geometryDef.GeometryType_2 = parts[1] == "point" ? esriGeometryType.esriGeometryPoint
+                    : parts[1] == "polygon" ? esriGeometryType.esriGeometryPolygon : esriGeometryType.esriGeometryPolyline;
+                geometryDef.HasZ_2 = true;
+                geometryDef.SpatialReference_2 = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
+                IFieldEdit shape = NewField("SHAPE", esriFieldType.esriFieldTypeGeometry);
+                shape.GeometryDef_2 = (IGeometryDef)geometryDef;
+                fields.AddField((IField)shape);
+                workspace.CreateFeatureClass(parts[0], (IFields)fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
+            }
+            GdbStore.Save(workspace);
+            return workspace;
+        }
+
+        /// <summary>Reopens the store file as it was written.</summary>
+        public static IFeatureWorkspace Reopen(string path)
+        {
+            GdbStore.Forget(path);
+            return (IFeatureWorkspace)GdbStore.Open(path);
+        }
+
+        private static IFieldEdit NewField(string name, esriFieldType type)
+        {
+            IFieldEdit field = new FieldClass();
+            field.Name_2 = name;
+            field.Type_2 = type;
+            if (type == esriFieldType.esriFieldTypeString)
+                field.Length_2 = 255;
+            return field;
+        }
+
+        private static esriFieldType FieldType(string code)
+        {
+            switch (code)
+            {
+                case "d": return esriFieldType.esriFieldTypeDouble;
+                case "i": return esriFieldType.esriFieldTypeInteger;
+                case "g": return esriFieldType.esriFieldTypeGUID;
+                case "t": return esriFieldType.esriFieldTypeDate;
+                default: return esriFieldType.esriFieldTypeString;
+            }
+        }
+    }
+}
