@@ -6,8 +6,6 @@ using System.Collections;
 using System.Security;
 using Microsoft.Win32;
 using System.IO;
-using Utility = ESRI.Production.Nautical.Common.Utilities.Utility;
-using Utils = ESRI.Production.Client.Utils;
 
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Controls;
@@ -21,7 +19,6 @@ using ESRI.ArcGIS.SystemUI;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Output;
 
-using EMCCfgHlpr = ESRI.Production.Nautical.Common.Utilities.EditManagerConfigurationHelperClass;
 using Infragistics.Win.UltraWinTree;
 using Editor = ESRI.ArcGIS.Editor;
 using ESRI.Production.Engine;

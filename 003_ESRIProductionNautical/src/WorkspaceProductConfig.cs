@@ -2,9 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Geodatabase;
 
-using KeyManager = ESRI.Production.Nautical.Engine.KeyManager;
-
-using KeyValuePair = System.Collections.Generic.KeyValuePair<ESRI.Production.Nautical.Engine.KeyManager, ESRI.Production.Nautical.Engine.Interop.IProductConfiguration>;
 using ESRI.Production.Engine;
 using ESRI.Production.Nautical.Engine.Interop;
 using ESRI.Production.Nautical.Common.Utilities;
@@ -32,31 +29,31 @@ namespace ESRI.Production.Nautical
             private set;
         }
 
-        public Interop.IProductConfigurationManager ProductConfigurationManager
+        public IProductConfigurationManager ProductConfigurationManager
         {
             get;
             private set;
         }
 
-        public Interop.IProductConfiguration ProdConfig
+        public IProductConfiguration ProdConfig
         {
             get;
             private set;
         }
 
-        public Interop.IRelationshipConfiguration RelationshipConfig
+        public IRelationshipConfiguration RelationshipConfig
         {
             get;
             private set;
         }
 
-        public Interop.IProductWorkspace ProdWorkspace
+        public IProductWorkspace ProdWorkspace
         {
             get;
             private set;
         }
 
-        public Interop.IRelationshipManager RelationshipManager
+        public IRelationshipManager RelationshipManager
         {
             get;
             private set;
@@ -68,13 +65,13 @@ namespace ESRI.Production.Nautical
 			private set;
 		}
 
-		public Interop.ICollectionsManager CollectionsManager
+		public ICollectionsManager CollectionsManager
 		{
 			get;
 			private set;
 		}
 
-		public Interop.IMasterSlaveManager MasterSlaveManager
+		public IMasterSlaveManager MasterSlaveManager
 		{
 			get;
 			private set;

@@ -15,7 +15,7 @@ using ESRI.Production.Engine;
 using ESRI.Production.Nautical.Utilities;
 using ESRI.Production.Desktop;
 using ESRI.Production.Nautical.Properties;
-using StaticUtilities;
+using static ESRI.Production.Nautical.StaticUtilities;
 
 namespace ESRI.Production.Nautical.Commands {
 	/// <summary>

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.ADF.CATIDs;
 using ESRI.ArcGIS.SystemUI;
-using StaticUtilities;
+using static ESRI.Production.Nautical.StaticUtilities;
 using ESRI.Production.Desktop;
 using ESRI.Production.Nautical.Properties;
 

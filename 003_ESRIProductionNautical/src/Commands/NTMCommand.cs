@@ -42,7 +42,7 @@ using ESRI.Production.Nautical.Dialogs;
 using ESRI.Production.Nautical.Engine;
 using ESRI.Production.Nautical.Engine.Interop;
 using ESRI.Production.Nautical.Properties;
-using ESRI.Production.Nautical.StaticUtilities;
+using static ESRI.Production.Nautical.StaticUtilities;
 using ESRI.Production.Nautical.Utilities;
 using ESRI.Production.Solution.Desktop;
 

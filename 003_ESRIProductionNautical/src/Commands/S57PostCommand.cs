@@ -6,7 +6,7 @@ using ESRI.Production.Desktop;
 using ESRI.Production.Engine;
 using ESRI.Production.Nautical.Common;
 using ESRI.Production.Nautical.Properties;
-using StaticUtilities;
+using static ESRI.Production.Nautical.StaticUtilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,7 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
 using ESRI.Production.Engine;
 using ESRI.Production.Nautical.Properties;
-using ESRI.Production.Nautical.StaticUtilities;
+using static ESRI.Production.Nautical.StaticUtilities;
 
 namespace ESRI.Production.Nautical.Commands
 {

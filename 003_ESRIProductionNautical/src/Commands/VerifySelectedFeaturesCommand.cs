@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using pltsSolution = ESRI.Production.Nautical.TableManagement.pltsSolution;
+using pltsSolution = ESRI.Production.Nautical.pltsSolution;
 
 namespace ESRI.Production.Nautical.Commands
 {

@@ -59,7 +59,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
             // reread on every step.
             for (int i = 0; i < maps.Count; i++)
             {
-                yield return maps[i];
+                yield return maps.get_Item(i);
             }
         }
 

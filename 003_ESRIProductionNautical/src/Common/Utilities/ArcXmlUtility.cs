@@ -68,7 +68,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
         /// <summary>
         /// Serializes the property set into an xml string.
         /// </summary>
-        public static string SerializePropertySet(IPropertySet propset)
+        public static string SerializePropertySet(this IPropertySet propset)
         {
             return new XMLSerializerClass().SaveToString(propset, null, null);
         }
@@ -76,7 +76,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
         /// <summary>
         /// Deserializes a property set from the xml string.
         /// </summary>
-        public static IPropertySet DeserializePropertySet(string xml)
+        public static IPropertySet DeserializePropertySet(this string xml)
         {
             return (IPropertySet)new XMLSerializerClass().LoadFromString(xml, null, null);
         }

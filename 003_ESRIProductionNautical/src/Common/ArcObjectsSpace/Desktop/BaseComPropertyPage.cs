@@ -35,14 +35,14 @@ namespace ESRI.Production.Nautical.Common.ArcObjectsSpace.Desktop
             // own CLSID.
             string regKey = string.Format("HKEY_CLASSES_ROOT\\CLSID\\{{{0}}}", registerType.GUID);
             ElementPropertyPages.Register(regKey);
-            PropertyPages.Register(regKey);
+            ESRI.ArcGIS.ADF.CATIDs.PropertyPages.Register(regKey);
         }
 
         static void ArcGISCategoryUnregistration(Type registerType)
         {
             string regKey = string.Format("HKEY_CLASSES_ROOT\\CLSID\\{{{0}}}", registerType.GUID);
             ElementPropertyPages.Unregister(regKey);
-            PropertyPages.Unregister(regKey);
+            ESRI.ArcGIS.ADF.CATIDs.PropertyPages.Unregister(regKey);
         }
 
         protected IComPropertyPageSite m_ipPageSite;
