@@ -73,6 +73,7 @@ namespace ESRI.ArcGIS.ArcMapUI
         public ILayer SelectedLayer { get { return m_contents.SelectedItem as ILayer; } }
         public void UpdateContents() { }
         public void AddLayer(ILayer layer) { FocusMap.AddLayer(layer); }
+        public ESRI.ArcGIS.Display.IStyleGallery StyleGallery { get; } = new StyleGalleryClass();
 
         /// <summary>The datasets of the focus map's layers and tables.</summary>
         public IEnumDataset Datasets

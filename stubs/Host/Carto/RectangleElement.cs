@@ -4,5 +4,5 @@ using System.Runtime.InteropServices;
 namespace ESRI.ArcGIS.Carto
 {
     [ComImport, Guid("F09F0E99-4AED-45E2-BBBD-7C7B10BBDBA0"), CoClass(typeof(RectangleElementClass))]
-    public interface RectangleElement : IElement { }
+    public interface RectangleElement : IElement, IFillShapeElement { }
 }

@@ -16,11 +16,16 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("64F762A3-B533-4C83-AD01-CB8B1790C2A8")]
-    public class BalloonCalloutClass : IBalloonCallout, ITextBackground
+    public class BalloonCalloutClass : IBalloonCallout, ITextBackground, IClone
     {
         public IFillSymbol Symbol { get; set; } = new SimpleFillSymbolClass();
         public int Style { get; set; }
         public IPoint AnchorPoint { get; set; }
         public double LeaderTolerance { get; set; }
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("5A1DE738-5C0D-4F55-92CA-33D5ECF3D63C")]
-    public class CartographicLineSymbolClass : ICartographicLineSymbol, ISymbol
+    public class CartographicLineSymbolClass : ICartographicLineSymbol, ISymbol, IClone
     {
         public IColor Color { get; set; } = new RgbColorClass();
         public double Width { get; set; } = 1;
@@ -38,5 +38,10 @@ namespace ESRI.ArcGIS.Display
 
         private ITransformation m_transformation;
         public esriRasterOpCode ROP2 { get; set; } = esriRasterOpCode.esriROPCopyPen;
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

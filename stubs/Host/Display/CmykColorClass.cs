@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("A811B621-E4FD-4722-B146-8F72DEA00293")]
-    public class CmykColorClass : ICmykColor
+    public class CmykColorClass : ICmykColor, IClone
     {
         public bool NullColor { get; set; }
         public bool UseWindowsDithering { get; set; }
@@ -48,5 +48,10 @@ namespace ESRI.ArcGIS.Display
                 Yellow = (int)Math.Round((1 - b - k) / (1 - k) * 255);
             }
         }
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

@@ -16,10 +16,15 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("56C2ED6A-F316-4D1B-94E0-3D8BCC78040A")]
-    public class LineCalloutClass : ILineCallout, ITextBackground, LineCallout
+    public class LineCalloutClass : ILineCallout, ITextBackground, LineCallout, IClone
     {
         public ILineSymbol LeaderLine { get; set; } = new SimpleLineSymbolClass();
         public IPoint AnchorPoint { get; set; }
         public double LeaderTolerance { get; set; }
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("02C9E4DA-9FA6-427F-B069-A6D2251CC2B5")]
-    public class LineFillSymbolClass : ILineFillSymbol, ISymbol
+    public class LineFillSymbolClass : ILineFillSymbol, ISymbol, IClone
     {
         public IColor Color { get; set; } = new RgbColorClass();
         public ILineSymbol Outline { get; set; } = new SimpleLineSymbolClass();
@@ -39,5 +39,10 @@ namespace ESRI.ArcGIS.Display
 
         private ITransformation m_transformation;
         public esriRasterOpCode ROP2 { get; set; } = esriRasterOpCode.esriROPCopyPen;
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("1CACB3FD-914E-4374-9A20-DC98AC7A5C08")]
-    public class RgbColorClass : IRgbColor, RgbColor
+    public class RgbColorClass : IRgbColor, RgbColor, IClone
     {
         public bool NullColor { get; set; }
         public bool UseWindowsDithering { get; set; }
@@ -31,5 +31,10 @@ namespace ESRI.ArcGIS.Display
             get { return (Red & 0xFF) | ((Green & 0xFF) << 8) | ((Blue & 0xFF) << 16); }
             set { Red = value & 0xFF; Green = (value >> 8) & 0xFF; Blue = (value >> 16) & 0xFF; }
         }
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("9654CDCA-9C49-436B-A5B0-FB5EA781FB5D")]
-    public class SimpleFillSymbolClass : ISimpleFillSymbol, ISymbol, SimpleFillSymbol
+    public class SimpleFillSymbolClass : ISimpleFillSymbol, ISymbol, SimpleFillSymbol, IClone
     {
         public IColor Color { get; set; } = new RgbColorClass();
         public ILineSymbol Outline { get; set; } = new SimpleLineSymbolClass();
@@ -36,5 +36,10 @@ namespace ESRI.ArcGIS.Display
 
         private ITransformation m_transformation;
         public esriRasterOpCode ROP2 { get; set; } = esriRasterOpCode.esriROPCopyPen;
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

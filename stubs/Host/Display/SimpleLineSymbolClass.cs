@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("A463A889-591C-4C16-AB15-EACF7314AFDE")]
-    public class SimpleLineSymbolClass : ISimpleLineSymbol, ISymbol, SimpleLineSymbol
+    public class SimpleLineSymbolClass : ISimpleLineSymbol, ISymbol, SimpleLineSymbol, IClone
     {
         public IColor Color { get; set; } = new RgbColorClass();
         public double Width { get; set; } = 1;
@@ -36,5 +36,10 @@ namespace ESRI.ArcGIS.Display
 
         private ITransformation m_transformation;
         public esriRasterOpCode ROP2 { get; set; } = esriRasterOpCode.esriROPCopyPen;
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("E0574A9A-29AB-4289-A312-BFE90DB5237D")]
-    public class SimpleMarkerSymbolClass : ISimpleMarkerSymbol, ISymbol, SimpleMarkerSymbol
+    public class SimpleMarkerSymbolClass : ISimpleMarkerSymbol, ISymbol, SimpleMarkerSymbol, IClone
     {
         public double Size { get; set; } = 8;
         public IColor Color { get; set; } = new RgbColorClass();
@@ -42,5 +42,10 @@ namespace ESRI.ArcGIS.Display
 
         private ITransformation m_transformation;
         public esriRasterOpCode ROP2 { get; set; } = esriRasterOpCode.esriROPCopyPen;
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

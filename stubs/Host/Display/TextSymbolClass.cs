@@ -17,7 +17,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("30D37B28-B2FE-44F3-BBDE-F5228420E958")]
-    public class TextSymbolClass : ITextSymbol, IFormattedTextSymbol, ISimpleTextSymbol, ISymbol, IMask, TextSymbol
+    public class TextSymbolClass : ITextSymbol, IFormattedTextSymbol, ISimpleTextSymbol, ISymbol, IMask, TextSymbol, IClone
     {
         public IFontDisp Font { get; set; } = new StdFontClass();
         public double Size { get; set; } = 8;
@@ -83,5 +83,10 @@ namespace ESRI.ArcGIS.Display
 
         private ITransformation m_transformation;
         public esriRasterOpCode ROP2 { get; set; } = esriRasterOpCode.esriROPCopyPen;
+
+        public IClone Clone() { return DisplayClone.Copy(this); }
+        public void Assign(IClone src) { DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
     }
 }

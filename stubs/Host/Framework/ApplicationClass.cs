@@ -24,7 +24,7 @@ namespace ESRI.ArcGIS.Framework
         private readonly StatusBarClass m_statusBar = new StatusBarClass();
         private MxDocumentClass m_document;
 
-        public static IApplication Current { get; private set; }
+        public static IApplication Current { get; internal set; }
 
         public ApplicationClass() : this("Untitled") { }
 

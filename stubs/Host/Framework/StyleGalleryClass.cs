@@ -30,6 +30,7 @@ namespace ESRI.ArcGIS.Framework
         private class EnumStyleGalleryItemClass : IEnumStyleGalleryItem
         {
             public IStyleGalleryItem Next() { return null; }
+            public void Reset() { }
         }
     }
 }

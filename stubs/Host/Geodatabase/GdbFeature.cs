@@ -26,8 +26,24 @@ namespace ESRI.ArcGIS.Geodatabase
             set
             {
                 int i = Owner.Def.ShapeIndex;
-                if (i >= 0) set_Value(i, value);
+                if (i >= 0) set_Value(i, InClassSpatialReference(value));
             }
+        }
+
+        /// <summary>A shape given in another spatial reference is projected into the class's (a copy; the
+        /// caller's geometry is left as it was), as the host does when a shape is set.</summary>
+        private IGeometry InClassSpatialReference(IGeometry g)
+        {
+            ISpatialReference classReference = Owner.Def.SpatialReference;
+            if (g == null || classReference == null || g.SpatialReference == null || ReferenceEquals(g.SpatialReference, classReference))
+                return g;
+            ISpatialReferenceInfo from = g.SpatialReference as ISpatialReferenceInfo;
+            ISpatialReferenceInfo to = classReference as ISpatialReferenceInfo;
+            if (from != null && to != null && from.FactoryCode != 0 && from.FactoryCode == to.FactoryCode)
+                return g;
+            IGeometry copy = g is IClone ? (IGeometry)((IClone)g).Clone() : g;
+            copy.Project(classReference);
+            return copy;
         }
 
         public IGeometry ShapeCopy

@@ -32,5 +32,6 @@ Namespace ESRI.ArcGIS.ArcMapUI
         ReadOnly Property SelectedLayer As ILayer
         Sub UpdateContents()
         Sub AddLayer(layer As ILayer)
+        ReadOnly Property StyleGallery As IStyleGallery
     End Interface
 End Namespace

@@ -18,6 +18,7 @@ Imports stdole
 Namespace ESRI.ArcGIS.Carto
     <ComImport, Guid("86D51719-62B8-4BD5-A044-E5BE7EBEDD4C"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IGroupElement
+        Inherits IElement
         Sub AddElement(Element As IElement)
         Sub AddElements(Elements As IElementCollection)
         Sub ClearElements()

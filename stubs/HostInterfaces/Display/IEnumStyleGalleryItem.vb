@@ -19,5 +19,6 @@ Namespace ESRI.ArcGIS.Display
     <ComImport, Guid("91788CEB-5568-476C-9905-C87AADA24804"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IEnumStyleGalleryItem
         Function [Next]() As IStyleGalleryItem
+        Sub Reset()
     End Interface
 End Namespace
