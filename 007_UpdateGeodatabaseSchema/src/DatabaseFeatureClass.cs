@@ -296,10 +296,8 @@ namespace UpdateGeodatabaseSchema
                         fieldTypeMismatch.Add(oField.Name + ": " + property);
                 }
             }
-            // Note the argument order: the first value printed after "schema" is the target's
-            // geometry and the second is this class's.
             if ((this.enumDatasetType == esriDatasetType.esriDTFeatureClass) && (oFeatureClass.enumGeometryType != this.enumGeometryType))
-                fieldTypeMismatch.Add(String.Format("SHAPE: schema is {0} while target is {1}", Convert.ToString(oFeatureClass.enumGeometryType), Convert.ToString(this.enumGeometryType)));
+                fieldTypeMismatch.Add(String.Format("SHAPE: schema is {0} while target is {1}", Convert.ToString(this.enumGeometryType), Convert.ToString(oFeatureClass.enumGeometryType)));
 
             List<string> lsCompareResult = new List<string>();
 

@@ -24,7 +24,7 @@ namespace UpdateGeodatabaseSchema
             CodedValues = new List<DatabaseSubtype>();
 
             // Load the subtypes
-            List<XElement> oSubtypes = Utilities.GetAttributeElements(oDataset, "Subtype");
+            List<XElement> oSubtypes = Utilities.GetAttributeElements(oDataset, "Subtype").ToList();
             foreach (XElement oSubtype in oSubtypes)
             {
                 CodedValues.Add(new DatabaseSubtype(oSubtype));
@@ -132,7 +132,7 @@ namespace UpdateGeodatabaseSchema
                     IsCodedValueDomain = true;
                     DomainType = "CodedValue";
 
-                    List<XElement> oElements = Utilities.GetAttributeElements(oDomainElement, "CodedValue");
+                    List<XElement> oElements = Utilities.GetAttributeElements(oDomainElement, "CodedValue").ToList();
                     foreach (XElement oElement in oElements)
                     {
                         string sName = Utilities.GetElementValue(oElement, "Name");

@@ -1328,18 +1328,21 @@ namespace UpdateGeodatabaseSchema
                 foreach (DatabaseRelationshipRule ipRule in ipMissingRelationshipClass.RelationshipRules)
                 {
                     IRelationshipRule ipRelationshipRule = new RelationshipRuleClass();
-                    // Rule class IDs and subtype codes are taken from the XML as they stand and
-                    // converted to int. Each value must parse as a whole number, or Convert
+                    // The rule's classes are the target's origin and destination classes (class IDs
+                    // differ between geodatabases). Subtype codes and cardinalities are taken from
+                    // the XML and converted to int; each must parse as a whole number, or Convert
                     // throws.
-                    ipRelationshipRule.OriginClassID = Convert.ToInt32(ipRule.OriginClassID);
+                    ipRelationshipRule.OriginClassID = ipOriginClass.ObjectClassID;
                     ipRelationshipRule.OriginSubtypeCode = Convert.ToInt32(ipRule.OriginSubtypeCode);
                     ipRelationshipRule.OriginMinimumCardinality = Convert.ToInt32(ipRule.OriginMinimumCardinality);
                     ipRelationshipRule.OriginMaximumCardinality = Convert.ToInt32(ipRule.OriginMaximumCardinality);
-                    ipRelationshipRule.DestinationClassID = Convert.ToInt32(ipRule.DestinationClassID);
+                    ipRelationshipRule.DestinationClassID = ipDestinationClass.ObjectClassID;
                     ipRelationshipRule.DestinationSubtypeCode = Convert.ToInt32(ipRule.DestinationSubtypeCode);
                     ipRelationshipRule.DestinationMinimumCardinality = Convert.ToInt32(ipRule.DestinationMinimumCardinality);
                     ipRelationshipRule.DestinationMaximumCardinality = Convert.ToInt32(ipRule.DestinationMaximumCardinality);
                     ipRelationshipRule.Helpstring = ipRule.HelpString;
+                    // The rule keeps its ID, which the compare matches rules by.
+                    ipRelationshipRule.ID = Convert.ToInt32(ipRule.RuleID);
 
                     ipRelationshipClass.AddRelationshipRule(ipRelationshipRule);
                 }
@@ -1497,7 +1500,7 @@ namespace UpdateGeodatabaseSchema
                                 {
                                     // Domains are read from the Domain elements under the Domains
                                     // node, independently of the dataset definitions.
-                                    List<XElement> ipDomainsList = Utilities.GetAttributeElements(ipNode, "Domain");
+                                    List<XElement> ipDomainsList = Utilities.GetAttributeElements(ipNode, "Domain").ToList();
 
                                     foreach (XElement ipDomainElement in ipDomainsList)
                                     {

@@ -209,8 +209,8 @@ namespace UpdateGeodatabaseSchema
         }
 
         /// <summary>
-        /// Only the eight listed types are recognised. Any other name, including a null one,
-        /// becomes esriFieldTypeString.
+        /// The listed types are recognised. Any other name (a geometry field, for one), including a
+        /// null one, becomes esriFieldTypeString.
         /// </summary>
         public static esriFieldType ConvertFieldTypeValue(string value)
         {
@@ -243,6 +243,18 @@ namespace UpdateGeodatabaseSchema
 
                         case "esriFieldTypeGUID":
                             return esriFieldType.esriFieldTypeGUID;
+
+                        case "esriFieldTypeGlobalID":
+                            return esriFieldType.esriFieldTypeGlobalID;
+
+                        case "esriFieldTypeBlob":
+                            return esriFieldType.esriFieldTypeBlob;
+
+                        case "esriFieldTypeRaster":
+                            return esriFieldType.esriFieldTypeRaster;
+
+                        case "esriFieldTypeXML":
+                            return esriFieldType.esriFieldTypeXML;
                     }
                 }
 
