@@ -16,7 +16,7 @@ namespace HostExample
     {
         private const string Usage =
             "usage: HostExample <store file> (<ProgID or {CLSID}> | --list) [--addin <dll>]... [--select <layer> <where clause>]\n" +
-            "                   [--mouse <x>,<y>]... [--param <value>]... [--catalog [<dataset>]] [--accept]";
+            "                   [--mouse <x>,<y>]... [--param <value>]... [--catalog [<dataset>]] [--layout] [--accept]";
 
         [STAThread]
         public static int Main(string[] args)
@@ -27,7 +27,7 @@ namespace HostExample
             options.StorePath = store;
             List<string> addins = new List<string>();
             List<string[]> selections = new List<string[]>();
-            bool accept = false;
+            bool accept = false, layout = false;
             for (int i = 2; i < args.Length; i++)
             {
                 switch (args[i])
@@ -37,6 +37,7 @@ namespace HostExample
                     case "--mouse": options.MousePoints.Add(ParsePoint(args[++i])); break;
                     case "--param": options.Parameters.Add(args[++i]); break;
                     case "--accept": accept = true; break;
+                    case "--layout": layout = true; break;
                     case "--catalog": options.CatalogSelection = i + 1 < args.Length && !args[i + 1].StartsWith("--") ? args[++i] : ""; break;
                     default: Console.Error.WriteLine(Usage); return 2;
                 }
@@ -61,6 +62,7 @@ namespace HostExample
             IWorkspace workspace = GdbStore.Open(store);
             Dictionary<string, int> before = RowCounts(workspace);
             ApplicationClass app = AddInHost.CreateApplication(workspace, log);
+            if (layout) ((ESRI.ArcGIS.ArcMapUI.IMxDocument)app.Document).ActiveView = (ESRI.ArcGIS.Carto.IActiveView)((ESRI.ArcGIS.ArcMapUI.IMxDocument)app.Document).PageLayout;
             foreach (string[] s in selections)
                 log.WriteLine("selected {0} feature(s) of {1} where {2}", AddInHost.SelectWhere(app, s[0], s[1]), s[0], s[1]);
 
@@ -137,6 +139,9 @@ namespace HostExample
             {
                 if (!f.Visible || !m_seen.Add(f)) continue;
                 string text = string.Join(" ", f.Controls.Cast<Control>().Where(c => c is Label).Select(c => c.Text).ToArray());
+                // Mono's message box draws its text itself: read it from the form.
+                System.Reflection.FieldInfo message = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                if (message != null) text = Convert.ToString(message.GetValue(f));
                 m_log.WriteLine("{0} \"{1}\" ({2}){3}", f.Modal ? "dialog" : "window", f.Text, f.GetType().Name, text.Length > 0 ? ": " + text : "");
                 if (!f.Modal) continue;
                 if (m_accept && f.AcceptButton != null) f.AcceptButton.PerformClick();
