@@ -397,7 +397,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                             Marshal.FinalReleaseComObject(originalPoint);
                             originalPoint = null;
                         }
-                        else if (oGeom.GeometryType == AIXM51_GeometryType.None || oGeom.GeometryType == AIXM51_GeometryType.AIXM51LineString)
+                        else if (oGeom.GeometryType == AIXM51_GeometryType.None || oGeom.GeometryType == AIXM51_GeometryType.AIXM51GeodesicString || oGeom.GeometryType == AIXM51_GeometryType.AIXM51LineString)
                         {
                             // Each consecutive pair of points forms one densified segment; a list
                             // with fewer than two points adds nothing.
@@ -407,9 +407,9 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                                 IPoint ipEnd = new PointClass();
                                 ipCS = PopulateAndProjectPoint(ipCS, ipStart, oGeom.PointList[j]);
                                 ipCS = PopulateAndProjectPoint(ipCS, ipEnd, oGeom.PointList[j + 1]);
-                                // Geometry type None is joined with geodesic segments and a
-                                // LineString with loxodromes (rhumb lines).
-                                esriGeodeticType curveType = oGeom.GeometryType == AIXM51_GeometryType.None
+                                // A geodesic string (or an untyped part) is joined with geodesic
+                                // segments and a LineString with loxodromes (rhumb lines).
+                                esriGeodeticType curveType = oGeom.GeometryType != AIXM51_GeometryType.AIXM51LineString
                                                                  ? esriGeodeticType.esriGeodeticTypeGeodesic
                                                                  : esriGeodeticType.esriGeodeticTypeLoxodrome;
                                 IPolyline4 ipPolyline = (IPolyline4)GeodesyUtilities.BuildLine((IGeometry)ipStart,

@@ -3,18 +3,15 @@ using System.Collections.Generic;
 namespace ESRI.Production.Aeronautical.Engine.AIXM
 {
     /// <summary>
-    /// The AIXM 5.1 ATS route segments, handed on after geometry creation.
-    /// The features are written as the mappings read them, so this override adds none.
+    /// The last step of an AIXM 5.1 feature before it is queued, after its geometry is read: it
+    /// hands on the features to write for it. The ATS route segments are written as the mappings
+    /// read them, so each feature is handed on as it is.
     /// </summary>
     internal class AIXM51_ATSRouteOverride : IAIXMLogicOverride
     {
-        public AIXM51_ATSRouteOverride()
-        {
-        }
-
         public List<AIXMFeatureContainer> ApplyOverride(AIXMFeatureContainer feature)
         {
-            return new List<AIXMFeatureContainer>();
+            return new List<AIXMFeatureContainer>() { feature };
         }
 
         public List<AIXMFeatureContainer> FlushRemaining()
