@@ -59,7 +59,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 string sTableName;
                 string fieldName = ExtractField(kv.Key, out sTableName);
                 //if parent table name is at index 0 when splitting on '.', then there is no tableName included
-                sTableName = string.IsNullOrEmpty(sTableName) ? tableName : sTableName;
+                // The domain tables are keyed in lower case, as the JSON loader stores them.
+                sTableName = (string.IsNullOrEmpty(sTableName) ? tableName : sTableName).ToLower();
                 if (_tablemappings.ContainsKey(sTableName))
                 {
                     Dictionary<string, Dictionary<string, string>> map = _tablemappings[sTableName];
