@@ -72,6 +72,37 @@ namespace Tests.P001
             return (IFeatureWorkspace)GdbStore.Open(path);
         }
 
+        /// <summary>Adds a row (with a shape for a feature class) and gives back its OID; values are field, value pairs.</summary>
+        public static int Add(IFeatureWorkspace workspace, string className, IGeometry shape, params object[] values)
+        {
+            ITable table = workspace.OpenTable(className);
+            IRow row = table.CreateRow();
+            if (shape != null)
+                ((IFeature)row).Shape = shape;
+            for (int i = 0; i < values.Length; i += 2)
+                row.set_Value(row.Fields.FindField((string)values[i]), values[i + 1]);
+            row.Store();
+            GdbStore.Save(workspace);
+            return row.OID;
+        }
+
+        /// <summary>A polygon in WGS 1984 through the given x, y pairs.</summary>
+        public static IPolygon Polygon(params double[] xy)
+        {
+            IPointCollection points = new PolygonClass();
+            object missing = System.Type.Missing;
+            for (int i = 0; i < xy.Length; i += 2)
+            {
+                IPoint point = new PointClass();
+                point.PutCoords(xy[i], xy[i + 1]);
+                points.AddPoint(point, ref missing, ref missing);
+            }
+            IPolygon polygon = (IPolygon)points;
+            polygon.Close();
+            polygon.SpatialReference = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
+            return polygon;
+        }
+
         private static IFieldEdit NewField(string name, esriFieldType type)
         {
             IFieldEdit field = new FieldClass();
