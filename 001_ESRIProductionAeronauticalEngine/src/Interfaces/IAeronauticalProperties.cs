@@ -1,5 +1,6 @@
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.Production.Engine;
 
 namespace ESRI.Production.Aeronautical.Engine.Interfaces
 {

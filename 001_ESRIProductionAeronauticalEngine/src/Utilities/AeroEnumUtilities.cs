@@ -3,7 +3,6 @@ using System.Data;
 using System.Resources;
 using System.Reflection;
 using ESRI.Production.Aeronautical.Engine.Utilities;
-using ESRI.Reviewer.Public.Utilities;
 using ESRI.ArcGIS.esriSystem;
 using ExceptionHandler = ESRI.Production.Engine.ExceptionHandler;
 

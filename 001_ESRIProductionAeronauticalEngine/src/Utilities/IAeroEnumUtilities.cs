@@ -4,7 +4,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.AnalysisTools;
 using ESRI.ArcGIS.Display;
-using ESRI.ArcGIS.DataSourcesRaster;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.Geoprocessing;
