@@ -25,14 +25,12 @@ using Infragistics.Win.UltraWinTree;
 
 using IAppRef = ESRI.ArcGIS.Framework.IAppRef;
 using ProgressDialog = ESRI.Production.Desktop.Utilities.ProgressDialog;
-using reviewerResultsContext = ESRI.ProductionInternal.Aeronautical.Desktop.Interop.reviewerResultsContext;
 using IProgressDialog2 = ESRI.ArcGIS.Framework.IProgressDialog2;
 using ProgressDialogFactoryClass = ESRI.ArcGIS.Framework.ProgressDialogFactoryClass;
 using IProgressDialogFactory = ESRI.ArcGIS.Framework.IProgressDialogFactory;
 using esriProgressAnimationTypes = ESRI.ArcGIS.Framework.esriProgressAnimationTypes;
 using ProductionException = ESRI.Production.Engine.ProductionException;
 using IApplication = ESRI.ArcGIS.Framework.IApplication;
-using Result = ESRI.ProductionInternal.Aeronautical.Desktop.Interop.Result;
 
 
 namespace ESRI.Production.Aviation.WelreTo
