@@ -121,7 +121,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         private bool Parse(string aixmMessagePath, string workspaceName, string logPath, List<string> includedTables)
         {
 
-            var watch = new Stopwatch();
+            var watch = new System.Diagnostics.Stopwatch();
             watch.Start();
 
             AIXMMappings mappings = new AIXMMappings(JoinFullPath(m_c_tableJson), JoinFullPath(m_c_fieldJson));

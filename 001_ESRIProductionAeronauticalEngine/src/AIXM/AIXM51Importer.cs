@@ -130,7 +130,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         /// </summary>
         private bool Parse(string aixmMessagePath, string workspaceName, string logPath, List<string> includedTables)
         {
-            Stopwatch stopwatch = new Stopwatch();
+            System.Diagnostics.Stopwatch stopwatch = new System.Diagnostics.Stopwatch();
             stopwatch.Start();
 
             AIXMMappings 
