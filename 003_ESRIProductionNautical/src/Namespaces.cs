@@ -31,6 +31,7 @@ namespace ESRI.Production.Solution.Dex.Engine.Reviewer { }
 namespace ESRI.Production.Solution.AddIns.Desktop { }
 namespace ESRI.Production.Carto.Engine { }
 namespace ESRI.Production.Editor { }
+namespace ESRI.Production.Geodatabase { }
 namespace ESRI.Production.Desktop.Utilities { }
 namespace ESRI.ProductionDiagnostics { }
 namespace ESRI.Reviewer.BaseObjects { }

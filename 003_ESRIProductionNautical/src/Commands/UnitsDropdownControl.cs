@@ -32,7 +32,7 @@ namespace ESRI.Production.Nautical.Commands
         public UnitsDropdownControl()
         {
             m_ipS57utils = new S57Utils();
-            m_ipPropertyManager = new PropertyManager();
+            m_ipPropertyManager = new ESRI.Production.Engine.PropertyManager();
 
             // -1 means no unit has been stored for this property.
             m_iCurrentUnit = -1; // invalid

@@ -1,6 +1,7 @@
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.Production.Engine;
 using ESRI.Production.Desktop;
 using ESRI.Production.Nautical.Common.ArcObjectsSpace.Desktop;
 using ESRI.Production.Nautical.Common.ArcObjectsSpace.Engine;
