@@ -44,3 +44,10 @@ namespace ESRI.Reviewer.MQUI { }
 namespace ESRI.Reviewer.WQUI { }
 namespace ESRI.Reviewer.Public.Desktop.Interop { }
 namespace ESRI.Reviewer.Public.Engine.Interop { }
+
+// Namespaces of the host that files import without using a type from them.
+namespace ESRI.ArcGIS.DataSourcesOleDB { }
+namespace ESRI.ArcGIS.ADF.Connection.Local { }
+namespace ESRI.ArcGIS.Version { }
+namespace ESRI.ArcGIS.AxControls { }
+namespace ESRI.ArcGIS.OutputUI { }
