@@ -31,6 +31,7 @@ namespace ESRI.Production.Solution.Dex.Engine.Reviewer { }
 namespace ESRI.Production.Solution.AddIns.Desktop { }
 namespace ESRI.Production.Carto.Engine { }
 namespace ESRI.Production.Editor { }
+namespace ESRI.Production.Geodatabase { }
 namespace ESRI.Production.Desktop.Utilities { }
 namespace ESRI.ProductionDiagnostics { }
 namespace ESRI.Reviewer.BaseObjects { }
@@ -43,3 +44,10 @@ namespace ESRI.Reviewer.MQUI { }
 namespace ESRI.Reviewer.WQUI { }
 namespace ESRI.Reviewer.Public.Desktop.Interop { }
 namespace ESRI.Reviewer.Public.Engine.Interop { }
+
+// Namespaces of the host that files import without using a type from them.
+namespace ESRI.ArcGIS.DataSourcesOleDB { }
+namespace ESRI.ArcGIS.ADF.Connection.Local { }
+namespace ESRI.ArcGIS.Version { }
+namespace ESRI.ArcGIS.AxControls { }
+namespace ESRI.ArcGIS.OutputUI { }
