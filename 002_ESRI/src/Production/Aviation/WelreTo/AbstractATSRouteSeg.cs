@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
-using ESRI.Production.Solution.Engine;
 using ESRI.Production.Engine;
 using System.Reflection;
-using ESRI.Production.Solution.Engine.Interop;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Engine;
 

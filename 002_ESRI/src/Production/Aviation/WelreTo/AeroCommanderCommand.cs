@@ -9,7 +9,6 @@ using ESRI.Production.Aeronautical.Engine;
 using ESRI.ArcGIS.Geodatabase;
 using System.Collections.Generic;
 using ESRI.Production.Aeronautical.Engine.Utilities;
-using ESRI.ProductionInternal.Aeronautical.Desktop.Utilities;
 
 namespace ESRI.Production.Aviation.WelreTo
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using ESRI.ProductionInternal.Aeronautical.Desktop.Interop;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.PCat;
 using ESRI.Production.Aeronautical.Engine.Utilities;

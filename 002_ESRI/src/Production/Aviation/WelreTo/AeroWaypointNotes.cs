@@ -14,7 +14,6 @@ using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;
 using ESRI.PLTS.Aeronautical.Desktop.Aeronautical.Processes;
 using ESRI.Production.Desktop;
-using ESRI.Production.Aeronautical.Desktop.Aeronautical.Utilities;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using ESRI.Production.Aeronautical.Engine.PCat;

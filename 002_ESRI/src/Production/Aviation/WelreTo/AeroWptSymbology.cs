@@ -21,7 +21,6 @@ using System.Windows.Forms;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;
 using Infragistics.Win.UltraWinGrid;
-using ESRI.Production.Solution.Engine;
 
 namespace ESRI.Production.Aviation.WelreTo
 {

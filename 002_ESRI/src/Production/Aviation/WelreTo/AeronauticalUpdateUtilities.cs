@@ -9,7 +9,6 @@ using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using Infragistics.Win;
-using ESRI.Production.Solution.Engine;
 using System.Text.RegularExpressions;
 using System.Data.OleDb;
 using System.Data;

@@ -11,7 +11,6 @@ using ESRI.ArcGIS.ArcMapUI;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Desktop.Commands;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
-using ESRI.Production.Engine.Geodatabase;
 using ESRI.Production.Engine;
 
 namespace ESRI.Production.Aviation.WelreTo

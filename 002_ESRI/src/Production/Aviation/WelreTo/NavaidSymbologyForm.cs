@@ -9,7 +9,6 @@ using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.esriSystem;
 //Production
 using ESRI.Production.Engine;
-using ESRI.Production.Engine.Geodatabase;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Desktop.Utilities;

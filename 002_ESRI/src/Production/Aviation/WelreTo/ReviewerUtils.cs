@@ -16,7 +16,6 @@ using ESRI.Production.Engine;
 
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
-using ESRI.Production.Desktop.CoreApplication;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.Forms;
 
 using ESRI.Reviewer.Public.Desktop;

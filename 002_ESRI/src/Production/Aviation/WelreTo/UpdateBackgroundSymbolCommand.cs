@@ -10,7 +10,6 @@ using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Desktop.Commands;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
 using ESRI.Production.Aeronautical.Desktop.Forms;
-using ESRI.Production.Engine.Geodatabase;
 using ESRI.Production.Engine;
 
 

@@ -11,11 +11,8 @@ using ESRI.ArcGIS.CatalogUI;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using ESRI.ArcGIS.GeoDatabaseUI;
 
-using ESRI.Production.Desktop.Utilities;
 
-using ESRI.Production.Desktop.Layouts;
 using ESRI.Production.Engine;
 
 using ESRI.Production.Aeronautical.Engine;
@@ -24,12 +21,10 @@ using ESRI.Production.Aeronautical.Engine.Utilities;
 using Infragistics.Win.UltraWinTree;
 
 using IAppRef = ESRI.ArcGIS.Framework.IAppRef;
-using ProgressDialog = ESRI.Production.Desktop.Utilities.ProgressDialog;
 using IProgressDialog2 = ESRI.ArcGIS.Framework.IProgressDialog2;
 using ProgressDialogFactoryClass = ESRI.ArcGIS.Framework.ProgressDialogFactoryClass;
 using IProgressDialogFactory = ESRI.ArcGIS.Framework.IProgressDialogFactory;
 using esriProgressAnimationTypes = ESRI.ArcGIS.Framework.esriProgressAnimationTypes;
-using ProductionException = ESRI.Production.Engine.ProductionException;
 using IApplication = ESRI.ArcGIS.Framework.IApplication;
 
 

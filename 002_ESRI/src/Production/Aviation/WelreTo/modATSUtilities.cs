@@ -20,7 +20,6 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geoprocessing;
 using ESRI.ArcGIS.Geometry;
-using ESRI.ProductionInternal.Aeronautical.Desktop.Utilities;
 
 namespace ESRI.Production.Aviation.WelreTo
 {

@@ -2,19 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Desktop;
 using ESRI.ArcGIS.Geodatabase;
-using ESRI.ProductionInternal.Aeronautical.Engine.Interop;
-using ESRI.ProductionInternal.Aeronautical.Desktop.Interop;
 using ESRI.ArcGIS.DataSourcesGDB;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Interop;
 using Microsoft.Office.Interop.Access;
 using System.Windows.Forms;
-using ESRI.Production.Solution.Engine;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Desktop;
-using ESRI.Production.Solution.Desktop.Interop;
 using System.Data.OleDb;
 
 namespace ESRI.Production.Aviation.WelreTo

@@ -21,7 +21,6 @@ using ESRI.ArcGIS.Geoprocessing;
 using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine;
-using ESRI.ProductionInternal.Aeronautical.Desktop.Interop;
 using ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing;
 using ESRI.Production.Aeronautical.Engine.Interfaces;
 

@@ -11,18 +11,11 @@ using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Carto;
-using ESRI.ProductionInternal.Aeronautical.Engine;
 using ESRI.ArcGIS.DataSourcesGDB;
 
 using ESRI.Production.Engine;
-using ESRI.Reviewer.Public.Desktop.Interop;
-using ESRI.Reviewer.Public.Engine.Interop;
 using ESRI.Production.Aeronautical.Engine;
 
-using ESRI.Production.Solution.Engine.Interop;
-using ESRI.Production.Solution.Desktop.Interop;
-using ESRI.Production.Solution.Engine;
-using ESRI.Production.Solution.Desktop;
 using ESRI.ArcGIS.Framework;
 
 using System.Data;

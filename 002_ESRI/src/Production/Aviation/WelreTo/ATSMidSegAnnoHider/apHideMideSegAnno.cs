@@ -15,7 +15,6 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Editor;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using Microsoft.Win32;

@@ -21,7 +21,6 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.SystemUI;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Desktop;
 namespace ESRI.Production.Aviation.WelreTo.ATSRouteHider
 {
     [ComVisible(true), Guid("9969FEC0-7912-4BFC-ACA7-720FFBF6BADC"), ClassInterface(ClassInterfaceType.None)]

@@ -10,6 +10,7 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Desktop;
 using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aviation.WelreTo.Properties;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Engine;

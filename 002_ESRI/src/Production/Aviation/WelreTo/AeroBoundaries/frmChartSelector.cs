@@ -24,8 +24,6 @@ using ESRI.Production.Aeronautical.Desktop.Forms;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.PCat;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine;
-using ESRI.Production.Solution.Desktop;
 using ESRI.Production.Desktop;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;

@@ -12,6 +12,7 @@ using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.ADF.CATIDs;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.CartoUI;
 using ESRI.Production.Desktop;

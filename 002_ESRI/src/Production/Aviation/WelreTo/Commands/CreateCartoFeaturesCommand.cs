@@ -1,15 +1,12 @@
 using System;
 
 using System.Runtime.InteropServices;
-using ESRI.Production.Data.Aeronautical;
 using ESRI.Production.Aviation.WelreTo.Forms;
 using System.Windows.Forms;
 using ESRI.Production.Aeronautical.Desktop.Commands;
-using ESRI.Production.Cache;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
 using ESRI.Production.Desktop;
-using ESRI.Production.Code;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.ArcGIS.Geodatabase;

@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Desktop;
-using ESRI.Production.Desktop.Utilities;
 using ESRI.Production.Engine;
 using Microsoft.Office.Interop.Access;
 

@@ -7,7 +7,6 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using ESRI.ProductionInternal.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Desktop.Dialogs;
 using ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables;

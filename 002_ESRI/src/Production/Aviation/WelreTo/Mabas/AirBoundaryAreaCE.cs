@@ -9,7 +9,6 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine;
 using ESRI.Production.Aeronautical.Engine;
 using System.Runtime.InteropServices;
 

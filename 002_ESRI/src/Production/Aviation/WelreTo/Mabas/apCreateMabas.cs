@@ -10,7 +10,6 @@ using ESRI.Production.Aeronautical.Engine.PCat;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aviation.WelreTo.Properties;
 using ESRI.Production.Engine;
-using ESRI.Production.Solution.Engine;
 using ESRI.Production.Aviation.WelreTo;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
 

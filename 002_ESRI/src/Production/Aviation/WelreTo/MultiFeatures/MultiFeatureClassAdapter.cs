@@ -6,7 +6,6 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.Production.Aeronautical;
 using ESRI.Production.Aviation.WelreTo.Properties;
 using ESRI.Production.Aeronautical.Engine;
-using ESRI.Production.Engine.Utilities;
 
 
 

@@ -6,7 +6,6 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Carto;
 using ESRI.Production.Aeronautical;
 using ESRI.Production.Aviation.WelreTo.Properties;
-using ESRI.Production.Engine.Utilities;
 using ESRI.Production.Aeronautical.Engine;
 
 namespace ESRI.Production.Aviation.WelreTo.MultiFeatures

@@ -5,7 +5,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine.PCat;
-using ESRI.ArcGIS.ADF.COMSupport;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.esriSystem;
 

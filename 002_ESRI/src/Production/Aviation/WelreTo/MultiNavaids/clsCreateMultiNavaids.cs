@@ -7,12 +7,9 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Carto;
 using ESRI.Production.Aeronautical.Engine;
-using ESRI.Reviewer.Public.Desktop.Interop;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Desktop.Commands;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
-using ESRI.Reviewer.Public.Engine.Interop;
-using ESRI.Production.Engine.Interop;
 using ESRI.ArcGIS.Framework;
 
 namespace ESRI.Production.Aviation.WelreTo.MultiNavaids

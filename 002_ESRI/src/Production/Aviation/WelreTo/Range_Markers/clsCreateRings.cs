@@ -5,17 +5,10 @@ using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.Production.Aviation.WelreTo.Forms;
 using System.Windows.Forms;
-using ESRI.Production.Account;
-using ESRI.Production.Account.ArcMapUI;
-using ESRI.Production.Dialogs;
-using ESRI.Production.Server;
 using ESRI.Production.Aeronautical.Desktop.Commands;
-using ESRI.Production.Cache;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Desktop.Utilities;
 using ESRI.Production.Desktop;
-using ESRI.Production.Code;
-using ESRI.Production.Data.Core;
 
 namespace ESRI.Production.Aviation.WelreTo.Range_Markers
 {

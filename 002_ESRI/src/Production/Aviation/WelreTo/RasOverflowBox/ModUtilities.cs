@@ -9,7 +9,6 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
     using ESRI.Production.Aeronautical.Engine.Utilities;
     using ESRI.Production.Aviation.WelreTo.Properties;
     using ESRI.Production.Engine;
-    using ESRI.Production.Solution.Engine;
     using stdole;
     using System;
     using System.IO;

@@ -81,6 +81,32 @@ namespace ESRI.PLTS.Aeronautical.Engine.Aeronautical.DataProcessing
         /// <summary>
         /// ClearChildren
         /// </summary>
+        /// <summary>
+        /// The master of a chart feature is the MASTER feature cached by SetChildren with the same
+        /// CLIENT_KEY.
+        /// </summary>
+        public pltsParentFinderResult GetParent(IRow childRow, out IRow parentRow)
+        {
+            parentRow = null;
+            try
+            {
+                int ClientKeyIdx = FieldIndex(childRow.Fields, "CLIENT_KEY");
+                string strKey = childRow.get_Value(ClientKeyIdx) as string;
+                IFeature pMaster;
+                if (m_masterFeatures != null && strKey != null && m_masterFeatures.TryGetValue(strKey, out pMaster))
+                {
+                    parentRow = pMaster;
+                    return pltsParentFinderResult.OneParent;
+                }
+                return pltsParentFinderResult.NoParents;
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.HandleException(GetType().Namespace, ex);
+                return pltsParentFinderResult.ExceptionThrown;
+            }
+        }
+
         public void ClearChildren()
         {
             try

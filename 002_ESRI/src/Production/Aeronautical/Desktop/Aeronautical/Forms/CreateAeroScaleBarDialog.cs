@@ -11,8 +11,6 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
-using ESRI.ProductionInternal.Aeronautical.Desktop.Interop;
-using ESRI.ProductionInternal.Aeronautical.Engine.Interop;
 using System.Globalization;
 using System.Diagnostics.CodeAnalysis;
 

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace ESRI.Production.Aeronautical.Desktop.Utilities
+namespace ESRI.Production.Aeronautical.Desktop
 {
     /// <summary>
     /// The enable conditions of an aeronautical command.
