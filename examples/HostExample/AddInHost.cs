@@ -17,6 +17,7 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geoprocessing;
 using ESRI.ArcGIS.SystemUI;
 
 namespace HostExample
@@ -171,6 +172,8 @@ namespace HostExample
                 log.WriteLine("extension \"{0}\" started", ((IExtension)component).Name);
                 return "extension";
             }
+            if (component is IGPFunctionFactory)
+                return RunFunction((IGPFunctionFactory)component, options, log);
             if (component is IToolBarDef || component is IMenuDef)
             {
                 ListItems(component, log);
@@ -222,6 +225,47 @@ namespace HostExample
             }
         }
 
+        /// <summary>The factory's function (the one named, else its first) run with the parameter values given, in
+        /// order, as the tool dialog runs it: validated, then executed if its licence is there.</summary>
+        private static string RunFunction(IGPFunctionFactory factory, RunOptions options, TextWriter log)
+        {
+            string name = options.FunctionName;
+            if (name == null)
+            {
+                IEnumGPName names = factory.GetFunctionNames();
+                names.Reset();
+                IGPName first = names.Next();
+                name = first == null ? null : first.Name;
+            }
+            IGPFunction function = name == null ? null : factory.GetFunction(name);
+            if (function == null) throw new ArgumentException("The factory " + factory.Name + " has no function " + name);
+            IArray parameters = function.ParameterInfo;
+            for (int i = 0; i < parameters.Count && i < options.Parameters.Count; i++)
+            {
+                IGPParameter p = (IGPParameter)parameters.get_Element(i);
+                ((IGPParameterEdit3)p).Value = p.DataType.CreateValue(options.Parameters[i]);
+                log.WriteLine("  {0} = {1}", p.Name, options.Parameters[i]);
+            }
+            log.WriteLine("function {0} of {1}", function.Name, factory.Name);
+            IGPEnvironmentManager environment = new GPEnvironmentManagerClass();
+            PrintMessages(function.Validate(parameters, true, environment), log);
+            if (!function.IsLicensed())
+            {
+                log.WriteLine("function {0} is not licensed: not run", function.Name);
+                return "function not licensed";
+            }
+            IGPMessages messages = new GPMessagesClass();
+            function.Execute(parameters, new ESRI.ArcGIS.Display.CancelTrackerClass(), environment, messages);
+            PrintMessages(messages, log);
+            return "function";
+        }
+
+        private static void PrintMessages(IGPMessages messages, TextWriter log)
+        {
+            for (int i = 0; messages != null && i < messages.Count; i++)
+                log.WriteLine("  {0}: {1}", messages.GetMessage(i).Type, messages.GetMessage(i).Description);
+        }
+
         private static void ListItems(object bar, TextWriter log)
         {
             IToolBarDef t = bar as IToolBarDef;
@@ -257,5 +301,6 @@ namespace HostExample
         public List<string> Parameters = new List<string>();
         public string StorePath;
         public string CatalogSelection;
+        public string FunctionName;
     }
 }

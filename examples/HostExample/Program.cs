@@ -16,7 +16,7 @@ namespace HostExample
     {
         private const string Usage =
             "usage: HostExample <store file> (<ProgID or {CLSID}> | --list) [--addin <dll>]... [--select <layer> <where clause>]\n" +
-            "                   [--mouse <x>,<y>]... [--param <value>]... [--catalog [<dataset>]] [--layout] [--accept]";
+            "                   [--mouse <x>,<y>]... [--function <name>] [--param <value>]... [--catalog [<dataset>]] [--layout] [--accept]";
 
         [STAThread]
         public static int Main(string[] args)
@@ -36,6 +36,7 @@ namespace HostExample
                     case "--select": selections.Add(new[] { args[++i], args[++i] }); break;
                     case "--mouse": options.MousePoints.Add(ParsePoint(args[++i])); break;
                     case "--param": options.Parameters.Add(args[++i]); break;
+                    case "--function": options.FunctionName = args[++i]; break;
                     case "--accept": accept = true; break;
                     case "--layout": layout = true; break;
                     case "--catalog": options.CatalogSelection = i + 1 < args.Length && !args[i + 1].StartsWith("--") ? args[++i] : ""; break;
