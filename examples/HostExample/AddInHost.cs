@@ -97,7 +97,10 @@ namespace HostExample
             {
                 try
                 {
-                    app.AddExtension((IExtension)ComponentRegistry.CreateInstance(clsid));
+                    IExtension extension = (IExtension)ComponentRegistry.CreateInstance(clsid);
+                    app.AddExtension(extension);
+                    IExtensionConfig config = extension as IExtensionConfig;
+                    log.WriteLine("extension \"{0}\" started{1}", extension.Name, config == null ? "" : ", " + config.State);
                 }
                 catch (Exception e)
                 {
@@ -195,7 +198,12 @@ namespace HostExample
             else command.OnCreate(app);
             if (!command.Enabled)
             {
-                log.WriteLine("command \"{0}\" is disabled", command.Caption);
+                // What a command's Enabled usually looks at: the edit session, the selection, the active view.
+                IMxDocument doc = app.Document as IMxDocument;
+                IEditor editor = (IEditor)app.FindExtensionByName("ESRI Object Editor");
+                log.WriteLine("command \"{0}\" is disabled ({1}, {2} feature(s) selected, {3} view)", command.Caption,
+                    editor.EditState == esriEditState.esriStateEditing ? "editing" : "not editing",
+                    doc.FocusMap.SelectionCount, doc.ActiveView is IPageLayout ? "layout" : "data");
                 return "disabled";
             }
             ITool tool = command as ITool;
