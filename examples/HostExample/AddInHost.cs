@@ -17,6 +17,7 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geoprocessing;
 using ESRI.ArcGIS.SystemUI;
 
 namespace HostExample
@@ -96,7 +97,10 @@ namespace HostExample
             {
                 try
                 {
-                    app.AddExtension((IExtension)ComponentRegistry.CreateInstance(clsid));
+                    IExtension extension = (IExtension)ComponentRegistry.CreateInstance(clsid);
+                    app.AddExtension(extension);
+                    IExtensionConfig config = extension as IExtensionConfig;
+                    log.WriteLine("extension \"{0}\" started{1}", extension.Name, config == null ? "" : ", " + config.State);
                 }
                 catch (Exception e)
                 {
@@ -171,6 +175,8 @@ namespace HostExample
                 log.WriteLine("extension \"{0}\" started", ((IExtension)component).Name);
                 return "extension";
             }
+            if (component is IGPFunctionFactory)
+                return RunFunction((IGPFunctionFactory)component, options, log);
             if (component is IToolBarDef || component is IMenuDef)
             {
                 ListItems(component, log);
@@ -192,7 +198,12 @@ namespace HostExample
             else command.OnCreate(app);
             if (!command.Enabled)
             {
-                log.WriteLine("command \"{0}\" is disabled", command.Caption);
+                // What a command's Enabled usually looks at: the edit session, the selection, the active view.
+                IMxDocument doc = app.Document as IMxDocument;
+                IEditor editor = (IEditor)app.FindExtensionByName("ESRI Object Editor");
+                log.WriteLine("command \"{0}\" is disabled ({1}, {2} feature(s) selected, {3} view)", command.Caption,
+                    editor.EditState == esriEditState.esriStateEditing ? "editing" : "not editing",
+                    doc.FocusMap.SelectionCount, doc.ActiveView is IPageLayout ? "layout" : "data");
                 return "disabled";
             }
             ITool tool = command as ITool;
@@ -220,6 +231,47 @@ namespace HostExample
                 if (i == points.Count - 1) tool.OnMouseUp(1, 0, x, y);
                 log.WriteLine("mouse {0} at {1},{2} (pixel {3},{4})", i == 0 ? "down" : i == points.Count - 1 ? "up" : "move", points[i].X, points[i].Y, x, y);
             }
+        }
+
+        /// <summary>The factory's function (the one named, else its first) run with the parameter values given, in
+        /// order, as the tool dialog runs it: validated, then executed if its licence is there.</summary>
+        private static string RunFunction(IGPFunctionFactory factory, RunOptions options, TextWriter log)
+        {
+            string name = options.FunctionName;
+            if (name == null)
+            {
+                IEnumGPName names = factory.GetFunctionNames();
+                names.Reset();
+                IGPName first = names.Next();
+                name = first == null ? null : first.Name;
+            }
+            IGPFunction function = name == null ? null : factory.GetFunction(name);
+            if (function == null) throw new ArgumentException("The factory " + factory.Name + " has no function " + name);
+            IArray parameters = function.ParameterInfo;
+            for (int i = 0; i < parameters.Count && i < options.Parameters.Count; i++)
+            {
+                IGPParameter p = (IGPParameter)parameters.get_Element(i);
+                ((IGPParameterEdit3)p).Value = p.DataType.CreateValue(options.Parameters[i]);
+                log.WriteLine("  {0} = {1}", p.Name, options.Parameters[i]);
+            }
+            log.WriteLine("function {0} of {1}", function.Name, factory.Name);
+            IGPEnvironmentManager environment = new GPEnvironmentManagerClass();
+            PrintMessages(function.Validate(parameters, true, environment), log);
+            if (!function.IsLicensed())
+            {
+                log.WriteLine("function {0} is not licensed: not run", function.Name);
+                return "function not licensed";
+            }
+            IGPMessages messages = new GPMessagesClass();
+            function.Execute(parameters, new ESRI.ArcGIS.Display.CancelTrackerClass(), environment, messages);
+            PrintMessages(messages, log);
+            return "function";
+        }
+
+        private static void PrintMessages(IGPMessages messages, TextWriter log)
+        {
+            for (int i = 0; messages != null && i < messages.Count; i++)
+                log.WriteLine("  {0}: {1}", messages.GetMessage(i).Type, messages.GetMessage(i).Description);
         }
 
         private static void ListItems(object bar, TextWriter log)
@@ -257,5 +309,6 @@ namespace HostExample
         public List<string> Parameters = new List<string>();
         public string StorePath;
         public string CatalogSelection;
+        public string FunctionName;
     }
 }
