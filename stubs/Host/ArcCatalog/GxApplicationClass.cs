@@ -11,7 +11,7 @@ using ESRI.ArcGIS.Framework;
 namespace ESRI.ArcGIS.ArcCatalog
 {
     [System.Runtime.InteropServices.Guid("6F0A1C2B-83D4-4E5F-A9B6-2C7D8E9F0A1B")]
-    public class GxApplicationClass : IApplication, IGxApplication, IObjectFactory
+    public class GxApplicationClass : IApplication, IGxApplication, IObjectFactory, IExtensionManager
     {
         private readonly List<IExtension> m_extensions = new List<IExtension>();
         private readonly StatusBarClass m_statusBar = new StatusBarClass();
@@ -53,5 +53,13 @@ namespace ESRI.ArcGIS.ArcCatalog
         }
 
         public object Create(string p1) { return ComponentRegistry.CreateInstance(p1); }
+
+        /// <summary>An extension by name, or by the CLSID or ProgID a UID holds.</summary>
+        public IExtension FindExtension(object nameOrID)
+        {
+            IUID uid = nameOrID as IUID;
+            if (uid != null) { UID u = new UIDClass(); u.Value = uid.Value; return FindExtensionByCLSID(u); }
+            return FindExtensionByName(System.Convert.ToString(nameOrID));
+        }
     }
 }

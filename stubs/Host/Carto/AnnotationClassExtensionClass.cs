@@ -36,6 +36,16 @@ namespace ESRI.ArcGIS.Carto
         public bool UpdateOnShapeChange { get { return Setting("UpdateOnShapeChange", true); } }
         public IOverposterProperties OverposterProperties { get { return new AnnotationEngineClass(); } }
 
+        /// <summary>The label classes of the annotation class, one for each of its annotation classes (by class
+        /// id); kept with the feature class for the run.</summary>
+        public IAnnotateLayerPropertiesCollection AnnoProperties
+        {
+            get { return s_annoProperties.GetValue(m_class, c => new AnnotateLayerPropertiesCollectionClass()); }
+        }
+
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<IFeatureClass, IAnnotateLayerPropertiesCollection> s_annoProperties =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<IFeatureClass, IAnnotateLayerPropertiesCollection>();
+
         private bool Setting(string name, bool byDefault)
         {
             IPropertySet p = m_class.ExtensionProperties;

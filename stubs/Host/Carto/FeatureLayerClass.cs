@@ -10,7 +10,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("1E0B5591-71A6-4705-ADFA-0A3A5FA8E9BA")]
-    public class FeatureLayerClass : LayerBase, IGeoFeatureLayer, IFeatureSelection, IFeatureLayerDefinition, IDataLayer2, ITableSelection
+    public class FeatureLayerClass : LayerBase, IGeoFeatureLayer, IFeatureSelection, IFeatureLayerDefinition, IDataLayer2, ITableSelection, IDataset
     {
         private IFeatureClass m_featureClass;
         private ISelectionSet m_selection;
@@ -53,6 +53,22 @@ namespace ESRI.ArcGIS.Carto
 
         public override bool Valid { get { return m_featureClass != null; } }
 
+        // IDataset: a feature layer stands for its feature class's dataset.
+        private IDataset Dataset { get { return (IDataset)m_featureClass; } }
+        string IDataset.BrowseName { get { return Dataset.BrowseName; } }
+        string IDataset.Category { get { return Dataset.Category; } }
+        IName IDataset.FullName { get { return Dataset.FullName; } }
+        esriDatasetType IDataset.Type { get { return Dataset.Type; } }
+        IWorkspace IDataset.Workspace { get { return Dataset.Workspace; } }
+        IEnumDataset IDataset.Subsets { get { return Dataset.Subsets; } }
+        IPropertySet IDataset.PropertySet { get { return Dataset.PropertySet; } }
+        bool IDataset.CanCopy() { return false; }
+        bool IDataset.CanDelete() { return false; }
+        bool IDataset.CanRename() { return false; }
+        IDataset IDataset.Copy(string copyName, IWorkspace copyWorkspace) { throw new NotSupportedException(); }
+        void IDataset.Delete() { throw new NotSupportedException(); }
+        void IDataset.Rename(string Name) { throw new NotSupportedException(); }
+
         public bool InWorkspace(IWorkspace Workspace)
         {
             return m_featureClass != null && ReferenceEquals(((IDataset)m_featureClass).Workspace, Workspace);
@@ -65,6 +81,12 @@ namespace ESRI.ArcGIS.Carto
             IQueryFilter f = filter == null ? new QueryFilterClass() : (IQueryFilter)((IClone)filter).Clone();
             f.WhereClause = string.IsNullOrEmpty(f.WhereClause) ? DefinitionExpression : "(" + DefinitionExpression + ") AND (" + f.WhereClause + ")";
             return f;
+        }
+
+        /// <summary>The features the layer displays (its definition query applies), as Search gives them.</summary>
+        public IFeatureCursor SearchDisplayFeatures(IQueryFilter queryFilter, bool recycling)
+        {
+            return Search(queryFilter, recycling);
         }
 
         public IFeatureCursor Search(IQueryFilter QueryFilter, bool Recycling)

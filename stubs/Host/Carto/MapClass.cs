@@ -30,7 +30,8 @@ namespace ESRI.ArcGIS.Carto
 
         public string Name { get; set; }
         public string Description { get; set; }
-        public bool DelayDrawing { get; set; }
+        /// <summary>Drawing is held back between DelayDrawing(true) and DelayDrawing(false); nothing is drawn here.</summary>
+        public void DelayDrawing(bool delay) { }
         public double ReferenceScale { get; set; }
         public esriUnits DistanceUnits { get; set; }
         public ISelection FeatureSelection { get; set; }

@@ -17,5 +17,12 @@ namespace ESRI.ArcGIS.DataSourcesFile
         {
             return Path.Combine(path, "shapefiles.gdbstore");
         }
+
+        /// <summary>Any existing folder is a shapefile workspace (an empty one when it has no store file yet).</summary>
+        public override IWorkspace OpenFromFile(string fileName, int hWnd)
+        {
+            if (Directory.Exists(fileName)) return GdbStore.Get(StorePath(fileName), Kind, true).GetWorkspace(null);
+            return base.OpenFromFile(fileName, hWnd);
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace ESRI.ArcGIS.Display
     public class BalloonCalloutClass : IBalloonCallout, ITextBackground, IClone
     {
         public IFillSymbol Symbol { get; set; } = new SimpleFillSymbolClass();
-        public int Style { get; set; }
+        public esriBalloonCalloutStyle Style { get; set; }
         public IPoint AnchorPoint { get; set; }
         public double LeaderTolerance { get; set; }
 

@@ -15,7 +15,7 @@ using ESRI.ArcGIS.Geodatabase;
 namespace ESRI.ArcGIS.Editor
 {
     [Guid("F8842F20-BB23-11D0-802B-0000F8037368"), ProgId("esriEditor.Editor")]
-    public class EditorClass : IEditor, IEditEvents_Event, IEditLayers, IEditTaskSearch, ISnapEnvironment, IExtension
+    public class EditorClass : IEditor, IEditEvents_Event, Editor, IEditLayers, IEditTaskSearch, ISnapEnvironment, IExtension
     {
         private IApplication m_app;
         private IWorkspace m_workspace;

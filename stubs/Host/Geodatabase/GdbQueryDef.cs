@@ -11,7 +11,7 @@ using System.Text.RegularExpressions;
 
 namespace ESRI.ArcGIS.Geodatabase
 {
-    public class GdbQueryDef : IQueryDef
+    public class GdbQueryDef : IQueryDef, IQueryDef2
     {
         private readonly GdbWorkspace m_workspace;
 

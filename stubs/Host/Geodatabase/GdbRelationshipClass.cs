@@ -11,7 +11,7 @@ using ESRI.ArcGIS.esriSystem;
 
 namespace ESRI.ArcGIS.Geodatabase
 {
-    public class GdbRelationshipClass : GdbDatasetBase, IRelationshipClass, ITable, IObjectClass, ISubtypes, ISchemaLock
+    public class GdbRelationshipClass : GdbDatasetBase, IRelationshipClass, IRelationshipClass2, ITable, IObjectClass, ISubtypes, ISchemaLock
     {
         public GdbRelDef Def { get; private set; }
 

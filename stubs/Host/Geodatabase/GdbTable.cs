@@ -559,6 +559,8 @@ namespace ESRI.ArcGIS.Geodatabase
 
         /// <summary>The store grants every privilege (select 1, update 2, insert 4, delete 8).</summary>
         public int SQLPrivileges { get { return 15; } }
+        /// <summary>Every user has every privilege on the store already: nothing to record.</summary>
+        public void Grant(string user, int privileges, bool withGrant) { }
 
         public bool CanEdit { get { return true; } }
 

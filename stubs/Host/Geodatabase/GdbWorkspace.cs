@@ -13,7 +13,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Geodatabase
 {
     public class GdbWorkspace : IWorkspace, IWorkspace2, IFeatureWorkspace, IWorkspaceEdit, IWorkspaceEdit2,
-        IWorkspaceDomains2, IDataset, IWorkspaceConfiguration, ISQLSyntax, IDatabaseConnectionInfo2, IWorkspaceExtensionManager
+        IWorkspaceDomains2, IDataset, IWorkspaceConfiguration, ISQLSyntax, IDatabaseConnectionInfo2, IWorkspaceExtensionManager, IFeatureWorkspaceManage
     {
         public GdbStore Store { get; private set; }
         public GdbVersionData Version { get; private set; }
@@ -163,7 +163,11 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public string PathName
         {
-            get { return Store.Path ?? InMemoryName ?? ""; }
+            get
+            {
+                if (Store.Kind == "Shapefile" && Store.Path != null) return System.IO.Path.GetDirectoryName(Store.Path);
+                return Store.Path ?? InMemoryName ?? "";
+            }
         }
 
         public esriWorkspaceType Type
@@ -536,6 +540,13 @@ namespace ESRI.ArcGIS.Geodatabase
             Store.Domains[copy.Name] = copy;
             Store.SchemaChanged();
             return copy.DomainID;
+        }
+
+        /// <summary>IFeatureWorkspaceManage: deletes the named table, feature class or feature dataset.</summary>
+        public void DeleteByName(IDatasetName aName)
+        {
+            IDataset ds = aName.Type == esriDatasetType.esriDTFeatureDataset ? (IDataset)OpenFeatureDataset(aName.Name) : (IDataset)OpenTable(aName.Name);
+            ds.Delete();
         }
 
         public void DeleteDomain(string DomainName)

@@ -8,7 +8,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Geodatabase
 {
     [ComVisible(true), Guid("3A7E9C51-0B4D-4F28-86E3-5C9A1D7F3B40")]
-    public class QueryFilterClass : QueryFilter, IQueryFilter, IQueryFilter2, IQueryFilterDefinition, IClone
+    public class QueryFilterClass : QueryFilter, IQueryFilter, IQueryFilter2, IQueryFilterDefinition, IClone, IQueryFilterDefinition3
     {
         private readonly Dictionary<string, ISpatialReference> m_outputSR = new Dictionary<string, ISpatialReference>(StringComparer.OrdinalIgnoreCase);
 
@@ -21,6 +21,8 @@ namespace ESRI.ArcGIS.Geodatabase
         public string WhereClause { get; set; }
         public string SubFields { get; set; }
         public string PostfixClause { get; set; }
+        /// <summary>IQueryFilterDefinition3: kept; the store's searches give every row (callers remove repeats).</summary>
+        public string PrefixClause { get; set; }
 
         public ISpatialReference get_OutputSpatialReference(string FieldName)
         {

@@ -12,18 +12,22 @@ namespace ESRI.ArcGIS.StandIn
 {
     public static class ComObjectRelease
     {
+        private static readonly object s_lock = new object();
         private static bool s_installed;
 
         public static void Install()
         {
-            if (s_installed)
-                return;
-            s_installed = true;
-            Harmony harmony = new Harmony("stand-in.com-object-release");
-            HarmonyMethod release = new HarmonyMethod(typeof(ComObjectRelease).GetMethod("ReleasePrefix"));
-            harmony.Patch(typeof(Marshal).GetMethod("ReleaseComObject"), prefix: release);
-            harmony.Patch(typeof(Marshal).GetMethod("FinalReleaseComObject"), prefix: release);
-            harmony.Patch(typeof(Marshal).GetMethod("GetExceptionCode"), prefix: new HarmonyMethod(typeof(ComObjectRelease).GetMethod("ExceptionCodePrefix")));
+            lock (s_lock)
+            {
+                if (s_installed)
+                    return;
+                Harmony harmony = new Harmony("stand-in.com-object-release");
+                HarmonyMethod release = new HarmonyMethod(typeof(ComObjectRelease).GetMethod("ReleasePrefix"));
+                harmony.Patch(typeof(Marshal).GetMethod("ReleaseComObject"), prefix: release);
+                harmony.Patch(typeof(Marshal).GetMethod("FinalReleaseComObject"), prefix: release);
+                harmony.Patch(typeof(Marshal).GetMethod("GetExceptionCode"), prefix: new HarmonyMethod(typeof(ComObjectRelease).GetMethod("ExceptionCodePrefix")));
+                s_installed = true;
+            }
         }
 
         public static bool ReleasePrefix(object o, ref int __result)

@@ -26,5 +26,6 @@ Namespace ESRI.ArcGIS.Carto
         ReadOnly Property UpdateOnShapeChange As Boolean
         ReadOnly Property StatusFieldIndex As Integer
         ReadOnly Property OverposterProperties As IOverposterProperties
+        ReadOnly Property AnnoProperties As IAnnotateLayerPropertiesCollection
     End Interface
 End Namespace

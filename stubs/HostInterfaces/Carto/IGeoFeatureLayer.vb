@@ -25,5 +25,6 @@ Namespace ESRI.ArcGIS.Carto
         Property DisplayAnnotation As Boolean
         Property DisplayFeatureClass As IFeatureClass
         Property ExclusionSet As IFeatureIDSet
+        Function SearchDisplayFeatures(queryFilter As IQueryFilter, recycling As Boolean) As IFeatureCursor
     End Interface
 End Namespace

@@ -39,7 +39,7 @@ Namespace ESRI.ArcGIS.Carto
         Property DistanceUnits As esriUnits
         ReadOnly Property AnnotationEngine As IAnnotationEngine
         Sub DelayEvents(delay As Boolean)
-        Property DelayDrawing As Boolean
+        Sub DelayDrawing(delay As Boolean)
         Property Description As String
     End Interface
 End Namespace

@@ -20,6 +20,6 @@ Namespace ESRI.ArcGIS.Display
     Public Interface IBalloonCallout
         Inherits ICallout
         Property Symbol As IFillSymbol
-        Property Style As Integer
+        Property Style As esriBalloonCalloutStyle
     End Interface
 End Namespace

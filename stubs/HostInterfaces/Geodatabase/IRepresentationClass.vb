@@ -6,5 +6,6 @@ Namespace ESRI.ArcGIS.Geodatabase
     Public Interface IRepresentationClass
         ReadOnly Property Name As String
         ReadOnly Property FeatureClass As IFeatureClass
+        ReadOnly Property RuleIDFieldIndex As Integer
     End Interface
 End Namespace

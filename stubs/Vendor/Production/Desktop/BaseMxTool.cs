@@ -1,5 +1,6 @@
 // Stand-in for the vendor framework's BaseMxTool base class: a map-view tool enabled only while every product
-// extension it was tied to (AddLicensedExtension) is enabled (licensed) in the application.
+// extension it was tied to (AddLicensedExtension) is licensed and enabled in the application (the licence is never
+// granted, see ProductExtensionLicence).
 using System.Collections.Generic;
 using ESRI.ArcGIS.ADF.BaseClasses;
 using ESRI.ArcGIS.esriSystem;
@@ -34,6 +35,8 @@ namespace ESRI.Production.Desktop
                     return false;
                 foreach (string sExtensionName in m_lstLicensedExtensions)
                 {
+                    if (!ProductExtensionLicence.IsGranted(sExtensionName))
+                        return false;
                     IExtensionConfig ipExtensionConfig = m_ipApplication.FindExtensionByName(sExtensionName) as IExtensionConfig;
                     if (ipExtensionConfig == null || ipExtensionConfig.State != esriExtensionState.esriESEnabled)
                         return false;

@@ -39,6 +39,12 @@ namespace ESRI.Production.Desktop
                 PageSite.PageChanged();
         }
 
+        /// <summary>Marks the page unchanged (e.g. once it shows what was loaded).</summary>
+        protected void SetClean()
+        {
+            m_bDirty = false;
+        }
+
         /// <summary>Marks the page unchanged (after it was applied).</summary>
         internal void ClearDirty()
         {

@@ -1,5 +1,6 @@
 // Stand-in for the vendor framework's PLTSBaseCommand base class: a command bound to a product extension,
-// enabled only while that extension is enabled (licensed) in the application it was created in.
+// enabled only while that extension is licensed and enabled in the application it was created in (the licence is
+// never granted, see ProductExtensionLicence, so a command bound to an extension stays disabled).
 using ESRI.ArcGIS.ADF.BaseClasses;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
@@ -36,6 +37,8 @@ namespace ESRI.Production.Desktop
                     return false;
                 if (string.IsNullOrEmpty(m_sExtensionName))
                     return true;
+                if (!ProductExtensionLicence.IsGranted(m_sExtensionName))
+                    return false;
                 IExtensionConfig ipExtensionConfig = m_ipApplication.FindExtensionByName(m_sExtensionName) as IExtensionConfig;
                 return ipExtensionConfig != null && ipExtensionConfig.State == esriExtensionState.esriESEnabled;
             }

@@ -6,5 +6,10 @@ namespace ESRI.Production.Desktop
         protected PLTSBaseGxCommand(string sProductName, string sExtensionName) : base(sProductName, sExtensionName)
         {
         }
+
+        /// <summary>A command bound to no product extension.</summary>
+        protected PLTSBaseGxCommand() : base(null, null)
+        {
+        }
     }
 }

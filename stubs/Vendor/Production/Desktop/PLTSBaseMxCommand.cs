@@ -6,5 +6,10 @@ namespace ESRI.Production.Desktop
         protected PLTSBaseMxCommand(string sProductName, string sExtensionName) : base(sProductName, sExtensionName)
         {
         }
+
+        /// <summary>A command bound to no product extension.</summary>
+        protected PLTSBaseMxCommand() : base(null, null)
+        {
+        }
     }
 }

@@ -15,13 +15,16 @@ namespace ESRI.Production.Engine
         /// <summary>True until a derived dialog accepts (its OK sets it false).</summary>
         protected bool m_blnWasCanceled = true;
 
+        /// <summary>True once a derived dialog's OK was pressed.</summary>
+        protected bool m_blnWasOKed;
+
         public bool WasCanceled
         {
             get { return m_blnWasCanceled; }
         }
 
         /// <summary>Shows the dialog modally, owned by the given window handle (0: no owner).</summary>
-        public void DoModal(int hWndParent)
+        public virtual void DoModal(int hWndParent)
         {
             if (hWndParent == 0)
                 ShowDialog();

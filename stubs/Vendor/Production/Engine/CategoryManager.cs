@@ -51,7 +51,7 @@ namespace ESRI.Production.Engine
 
             public ComponentCategoryEnum(List<object> items) { m_items = items; }
 
-            public object Current { get { return (m_index >= 0 && m_index < m_items.Count) ? m_items[m_index] : null; } }
+            public Guid Current { get { return (m_index >= 0 && m_index < m_items.Count) ? (Guid)m_items[m_index] : Guid.Empty; } }
 
             public bool MoveNext() { return ++m_index < m_items.Count; }
 

@@ -32,5 +32,9 @@ namespace ESRI.Production.Engine
         {
             get { return new ArcApplicationPropertiesClass(); }
         }
+
+        /// <summary>The production databases the application works with.</summary>
+        public IProductionDataManager ProductionDataManager { get { return m_ipProductionDataManager; } }
+        private readonly IProductionDataManager m_ipProductionDataManager = new ProductionDataManagerClass();
     }
 }

@@ -70,10 +70,51 @@ namespace ESRI.Production.Engine
             }
         }
 
+        /// <summary>The qualified name of the workspace's dataset of the type whose last name part is sName ("" if none).</summary>
+        public static string Workspace_FindQualifiedDatasetName(IWorkspace ipWorkspace, esriDatasetType eType, string sName)
+        {
+            IEnumDatasetName ipNames = ipWorkspace.get_DatasetNames(eType);
+            IDatasetName ipName;
+            while ((ipName = ipNames.Next()) != null)
+                if (string.Equals(Unqualify(ipName.Name), Unqualify(sName), StringComparison.OrdinalIgnoreCase))
+                    return ipName.Name;
+            return "";
+        }
+
+        /// <summary>The code of the table's subtype with the given name (-1 if none).</summary>
+        public static int Table_GetSubtypeFromName(ITable ipTable, string sSubtypeName)
+        {
+            ISubtypes ipSubtypes = ipTable as ISubtypes;
+            if (ipSubtypes == null || !ipSubtypes.HasSubtype)
+                return -1;
+            IEnumSubtype ipEnum = ipSubtypes.Subtypes;
+            ipEnum.Reset();
+            int iCode;
+            string sName;
+            while ((sName = ipEnum.Next(out iCode)) != null)
+                if (string.Equals(sName, sSubtypeName, StringComparison.OrdinalIgnoreCase))
+                    return iCode;
+            return -1;
+        }
+
+        /// <summary>The where clause selecting the class's subtype with the given name ("SubtypeField = code"); without
+        /// the field name when bIncludeFieldName is false.</summary>
+        public static string Query_CreateSubtypeClause(IFeatureClass ipFeatureClass, string sSubtypeName, bool bIncludeFieldName)
+        {
+            int iCode = Table_GetSubtypeFromName((ITable)ipFeatureClass, sSubtypeName);
+            string sCode = iCode.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            return bIncludeFieldName ? ((ISubtypes)ipFeatureClass).SubtypeFieldName + " = " + sCode : sCode;
+        }
+
         private static string Unqualify(string sName)
         {
             int iDot = sName.LastIndexOf('.');
             return iDot < 0 ? sName : sName.Substring(iDot + 1);
+        }
+
+        public static bool Workspace_TableExists(IFeatureWorkspace ipFeatureWorkspace, string sName)
+        {
+            return Workspace_TableExists((IWorkspace)ipFeatureWorkspace, sName);
         }
     }
 }

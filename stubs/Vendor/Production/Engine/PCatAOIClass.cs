@@ -15,5 +15,11 @@ namespace ESRI.Production.Engine
         public IGeometry Shape { get; private set; }
         public double MapScale { get; private set; }
         public double ReferenceScale { get; private set; }
+
+        /// <summary>The AOI's type (e.g. a chart type); none unless set.</summary>
+        public IPCatEntryType AOIType { get; set; }
+
+        /// <summary>The AOI's data is used (always).</summary>
+        public bool UseData { get { return true; } }
     }
 }

@@ -37,6 +37,7 @@ namespace ESRI.Production.Engine
         public IPCatClass ParentClass { get { return Parent; } }
         public IPCatSeries ParentSeries { get { return Parent; } }
         public IPCatProduct ParentProduct { get { return Parent; } }
+        public IPCatEntry ParentEntry { get { return Parent; } }
 
         public IPCatClass GetClassByName(string sName)
         {
@@ -62,5 +63,57 @@ namespace ESRI.Production.Engine
         }
 
         public override string ToString() { return Name; }
+
+        /// <summary>The instance's description; empty unless set.</summary>
+        public string Description { get; set; } = "";
+        /// <summary>The product's type; none unless set.</summary>
+        public IPCatEntryType ProductType { get; set; }
+
+        /// <summary>The environment the entry was read into (the library's files of the entry).</summary>
+        internal PCatEnvironmentClass Environment { get; set; }
+
+        private string m_sAlias;
+        private IPCatClassVersion m_ipClassVersion;
+
+        /// <summary>The entry's alias (its name unless one is stored or set); a set alias is written when the library is saved.</summary>
+        public string Alias
+        {
+            get { return string.IsNullOrEmpty(m_sAlias) ? Name : m_sAlias; }
+            set
+            {
+                m_sAlias = value;
+                AliasChanged = true;
+            }
+        }
+
+        internal bool AliasChanged { get; set; }
+
+        /// <summary>The alias read from the catalog.</summary>
+        internal void SetStoredAlias(string sAlias) { m_sAlias = sAlias; }
+
+        /// <summary>The product's reference code; empty unless stored.</summary>
+        public string ReferenceCode { get; set; } = "";
+
+        /// <summary>The product's map document: its related library file (.mxd), or null.</summary>
+        public ICKBFile MXD { get { return Environment == null ? null : Environment.FindFile(this, ".mxd"); } }
+
+        /// <summary>The instance's database: its related library file (a zipped file geodatabase, .zip), or null.</summary>
+        public ICKBDatabase Database
+        {
+            get
+            {
+                ICKBFile ipFile = Environment == null ? null : Environment.FindFile(this, ".zip");
+                return ipFile == null ? null : new CKBDatabaseClass(ipFile);
+            }
+        }
+
+        /// <summary>The class's current version.</summary>
+        public IPCatClassVersion DefaultClassVersion
+        {
+            get { return m_ipClassVersion ?? (m_ipClassVersion = new PCatClassVersionClass(Name)); }
+        }
+
+        /// <summary>The class's data model version: the stand-in library keeps no data models, so none.</summary>
+        public ICKBModelVersion DefaultDataModelVersion { get { return null; } }
     }
 }

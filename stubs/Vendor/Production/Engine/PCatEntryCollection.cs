@@ -18,5 +18,8 @@ namespace ESRI.Production.Engine
         IPCatProduct IPCatProductCollection.Item(int lIndex) { return (IPCatProduct)m_items[lIndex]; }
         IPCatInstance IPCatInstanceCollection.Item(int lIndex) { return (IPCatInstance)m_items[lIndex]; }
         IPCatAOI IPCatAOICollection.Item(int lIndex) { return (IPCatAOI)m_items[lIndex]; }
+
+        /// <summary>The entry at the index (a solution or a class).</summary>
+        public IPCatEntry Entry(int lIndex) { return (IPCatEntry)m_items[lIndex]; }
     }
 }

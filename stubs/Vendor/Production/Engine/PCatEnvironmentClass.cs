@@ -15,8 +15,13 @@ namespace ESRI.Production.Engine
         private readonly PCatEntryCollection m_solutions = new PCatEntryCollection();
         private readonly Dictionary<string, IPCatEntry> m_entriesByPath = new Dictionary<string, IPCatEntry>(StringComparer.OrdinalIgnoreCase);
 
+        private readonly IWorkspace m_ipWorkspace;
+        private PCatEntryFileRelationshipManagerClass m_oFileRelationships;
+        private readonly PCatClassVersionDatasetRelationshipManagerClass m_oClassVersionDatasets = new PCatClassVersionDatasetRelationshipManagerClass();
+
         public PCatEnvironmentClass(IWorkspace ipWorkspace)
         {
+            m_ipWorkspace = ipWorkspace;
             Name = "PCatEnvironment";
             IFeatureClass ipCatalog = null;
             try
@@ -49,6 +54,13 @@ namespace ESRI.Production.Engine
                 PCatEntryClass pInstance = new PCatEntryClass(pcatEntryLevel.pcatEntryLevelInstance, string.IsNullOrEmpty(sName) ? sInstance : sName,
                     new PCatIDClass(sPath, sClass, sSeries, sProduct, sInstance), pProduct);
                 pInstance.AddAOI(new PCatAOIClass(ipRow.ShapeCopy, Number(ipRow, "MAPSCALE"), Number(ipRow, "REFERENCESCALE")));
+                pInstance.Environment = this;
+                if (Text(ipRow, "INSTANCEALIAS").Length > 0)
+                    pInstance.SetStoredAlias(Text(ipRow, "INSTANCEALIAS"));
+                if (Text(ipRow, "PRODUCTALIAS").Length > 0 && !pProduct.AliasChanged)
+                    pProduct.SetStoredAlias(Text(ipRow, "PRODUCTALIAS"));
+                if (Text(ipRow, "REFERENCECODE").Length > 0)
+                    pProduct.ReferenceCode = Text(ipRow, "REFERENCECODE");
                 m_entriesByPath[sPath] = pInstance;
                 ipRow = ipCursor.NextFeature();
             }
@@ -98,6 +110,7 @@ namespace ESRI.Production.Engine
             if (!nodes.TryGetValue(eLevel + ":" + sPath, out pNode))
             {
                 pNode = new PCatEntryClass(eLevel, sName, new PCatIDClass(sPath, sClass, sSeries, sProduct, sInstance), pParent);
+                pNode.Environment = this;
                 nodes[eLevel + ":" + sPath] = pNode;
                 if (pParent == null)
                     m_solutions.Add(pNode);
@@ -119,5 +132,66 @@ namespace ESRI.Production.Engine
             object o = i < 0 ? null : ipRow.get_Value(i);
             return (o == null || o is DBNull) ? 0.0 : Convert.ToDouble(o);
         }
+
+        /// <summary>The stand-in library has one user, who administers it.</summary>
+        public bool IsAdministrator { get { return true; } }
+
+        public IPCatEntryFileRelationshipManager PCatEntryFileRelationshipManager
+        {
+            get { return m_oFileRelationships ?? (m_oFileRelationships = new PCatEntryFileRelationshipManagerClass(m_ipWorkspace)); }
+        }
+
+        public IPCatPermissionManager PCatPermissionManager { get { return new PCatPermissionManagerClass(); } }
+
+        public IPCatClassVersionDatasetRelationshipManager PCatClassVersionDatasetRelationshipManager { get { return m_oClassVersionDatasets; } }
+
+        /// <summary>The entry's first related library file with the extension, or null.</summary>
+        internal ICKBFile FindFile(IPCatEntry ipEntry, string sExtension)
+        {
+            return ((PCatEntryFileRelationshipManagerClass)PCatEntryFileRelationshipManager).FindFile(ipEntry, sExtension);
+        }
+
+        /// <summary>Writes the aliases set on products to their catalog rows (PRODUCTALIAS, added when missing).</summary>
+        internal void Save()
+        {
+            IFeatureClass ipCatalog;
+            try
+            {
+                ipCatalog = ((IFeatureWorkspace)m_ipWorkspace).OpenFeatureClass(CatalogClassName);
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            foreach (IPCatEntry ipEntry in m_entriesByPath.Values)
+            {
+                PCatEntryClass pProduct = ipEntry as PCatEntryClass;
+                if (pProduct == null || pProduct.Level != pcatEntryLevel.pcatEntryLevelProduct || !pProduct.AliasChanged)
+                    continue;
+                if (ipCatalog.FindField("PRODUCTALIAS") < 0)
+                {
+                    IFieldEdit ipField = new FieldClass();
+                    ipField.Name_2 = "PRODUCTALIAS";
+                    ipField.Type_2 = esriFieldType.esriFieldTypeString;
+                    ipField.Length_2 = 255;
+                    ipCatalog.AddField(ipField);
+                }
+                IQueryFilter ipFilter = new QueryFilterClass
+                {
+                    WhereClause = "CLASSNAME = '" + Quote(pProduct.PCatID.ClassName) + "' AND SERIESNAME = '" + Quote(pProduct.PCatID.SeriesName)
+                        + "' AND PRODUCTNAME = '" + Quote(pProduct.PCatID.ProductName) + "'"
+                };
+                IFeatureCursor ipCursor = ipCatalog.Update(ipFilter, false);
+                int iAlias = ipCatalog.FindField("PRODUCTALIAS");
+                for (IFeature ipRow = ipCursor.NextFeature(); ipRow != null; ipRow = ipCursor.NextFeature())
+                {
+                    ipRow.set_Value(iAlias, pProduct.Alias);
+                    ipCursor.UpdateFeature(ipRow);
+                }
+                pProduct.AliasChanged = false;
+            }
+        }
+
+        private static string Quote(string s) { return (s ?? "").Replace("'", "''"); }
     }
 }

@@ -17,5 +17,18 @@ namespace ESRI.Production.Engine
         public string SeriesName { get; private set; }
         public string ProductName { get; private set; }
         public string InstanceName { get; private set; }
+
+        /// <summary>The level of the entry, from the names its ID holds.</summary>
+        public pcatEntryLevel EntryLevel
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(InstanceName)) return pcatEntryLevel.pcatEntryLevelInstance;
+                if (!string.IsNullOrEmpty(ProductName)) return pcatEntryLevel.pcatEntryLevelProduct;
+                if (!string.IsNullOrEmpty(SeriesName)) return pcatEntryLevel.pcatEntryLevelSeries;
+                if (!string.IsNullOrEmpty(ClassName)) return pcatEntryLevel.pcatEntryLevelClass;
+                return pcatEntryLevel.pcatEntryLevelSolution;
+            }
+        }
     }
 }

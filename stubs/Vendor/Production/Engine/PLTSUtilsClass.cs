@@ -2,6 +2,7 @@
 // handed on to the host's geodatabase, carto and geometry stand-ins.
 using System;
 using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 
@@ -194,5 +195,57 @@ namespace ESRI.Production.Engine
                 }
             return null;
         }
+
+        /// <summary>A length of paper in meters, in the page's units.</summary>
+        public double MetersToPage(double dMeters, IPage ipPage)
+        {
+            return SystemUtilities.Units_ConvertUnits(dMeters, ESRI.ArcGIS.esriSystem.esriUnits.esriMeters, ipPage.Units);
+        }
+
+        public double DegreesToRadians(double dDegrees) { return MathUtilities.DegreesToRadians(dDegrees); }
+        public string DatasetName_GetUnqualifiedName(IDatasetName ipDatasetName) { return GeodatabaseUtilities.DatasetName_GetUnqualifiedName(ipDatasetName); }
+        public IRgbColor Color_BuildRGB(int iRed, int iGreen, int iBlue) { return DisplayUtilities.Color_BuildRGB(iRed, iGreen, iBlue); }
+        public ICmykColor Color_BuildCMYK(int iCyan, int iMagenta, int iYellow, int iBlack) { return DisplayUtilities.Color_BuildCMYK(iCyan, iMagenta, iYellow, iBlack); }
+        public ILineSymbol Symbol_BuildLineSymbol(double dWidth, esriSimpleLineStyle eStyle, int iRed, int iGreen, int iBlue) { return DisplayUtilities.Symbol_BuildLineSymbol(dWidth, eStyle, iRed, iGreen, iBlue); }
+        public IFillSymbol Symbol_BuildFillSymbol(ILineSymbol ipOutline, esriSimpleFillStyle eStyle, int iRed, int iGreen, int iBlue) { return DisplayUtilities.Symbol_BuildFillSymbol(ipOutline, eStyle, iRed, iGreen, iBlue); }
+        public ISimpleMarkerSymbol Symbol_BuildMarkerSymbol(double dSize, esriSimpleMarkerStyle eStyle, int iRed, int iGreen, int iBlue) { return DisplayUtilities.Symbol_BuildMarkerSymbol(dSize, eStyle, iRed, iGreen, iBlue); }
+        public IPolygon Polygon_BuildPolygon(double dX, double dY, double dWidth, double dHeight) { return GeometryUtilities.Polygon_BuildPolygon(dX, dY, dWidth, dHeight); }
+        public IPolygon Envelope_GetPolygon(IEnvelope ipEnvelope) { return GeometryUtilities.Envelope_GetPolygon(ipEnvelope); }
+        public ITextElement Element_BuildTextElement(IPoint ipPoint, ITextSymbol ipTextSymbol, string sText, double dAngle) { return CartoUtilities.Element_BuildTextElement(ipPoint, ipTextSymbol, sText, dAngle); }
+        public IFillShapeElement Element_BuildPolygonElement(IPolygon ipPolygon, IFillSymbol ipFillSymbol) { return CartoUtilities.Element_BuildPolygonElement(ipPolygon, ipFillSymbol); }
+        public IEnvelope Element_GetTextElementEnvelope(ITextElement ipTextElement, IDisplay ipDisplay) { return MapUtilities.GetTextBounds(ipTextElement, ipDisplay); }
+        public IFeatureLayer Map_GetFeatureLayer(IMap ipMap, string sLayerName, esriGeometryType eGeometryType, bool bSelectableOnly) { return CartoUtilities.Map_GetFeatureLayer(ipMap, sLayerName, eGeometryType, bSelectableOnly); }
+        public IFeatureLayer Map_GetFeatureLayerFromFeatureClassName(IMap ipMap, string sClassName, esriGeometryType eGeometryType, bool bSelectableOnly) { return CartoUtilities.Map_GetFeatureLayerFromFeatureClassName(ipMap, sClassName, eGeometryType, bSelectableOnly); }
+
+        /// <summary>The frame of the map among the container's elements.</summary>
+        public IMapFrame GraphicsContainer_FindMapFrame(IGraphicsContainer ipGraphicsContainer, IMap ipMap)
+        {
+            ipGraphicsContainer.Reset();
+            IElement ipElement;
+            while ((ipElement = ipGraphicsContainer.Next()) != null)
+            {
+                IMapFrame ipMapFrame = ipElement as IMapFrame;
+                if (ipMapFrame != null && ipMapFrame.Map == ipMap)
+                    return ipMapFrame;
+            }
+            return null;
+        }
+
+        /// <summary>Nothing is drawn, so nothing flashes.</summary>
+        public void ActiveView_FlashGeometry(IActiveView ipActiveView, IGeometry ipGeometry, ISymbol ipSymbol)
+        {
+        }
+
+        /// <summary>The store grants every privilege.</summary>
+        public bool DatasetName_CheckPrivileges(ESRI.ArcGIS.esriSystem.IName ipName, int lPrivilege)
+        {
+            return true;
+        }
+
+        /// <summary>The stand-in databases carry no data model versions, so there is none to make active.</summary>
+        public void ProductionDatabase_SetActiveModelVersion(IProductionDatabase ipDatabase, IProductLibrary ipProductLibrary, ICKBModelVersion ipModelVersion)
+        {
+        }
     }
 }
+

@@ -25,7 +25,8 @@ namespace ESRI.Production.Engine
         public int ReadInt32(IStream pstm) { return Reader(pstm).ReadInt32(); }
         public long ReadInt64(IStream pstm) { return Reader(pstm).ReadInt64(); }
         public short ReadInt16(IStream pstm) { return Reader(pstm).ReadInt16(); }
-        public object ReadObject(IStream pstm) { return ReadObjectSafely(pstm); }
+        public IPersist ReadObject(IStream pstm) { return ReadObjectSafely(pstm); }
+        public IPersist ReadObject(IMemoryBlobStream pstm) { return ReadObjectSafely((IStream)pstm); }
         public string ReadString(IStream pstm) { return Reader(pstm).ReadBoolean() ? Reader(pstm).ReadString() : null; }
 
         public void SaveBoolean(IStream pstm, bool value) { Writer(pstm).Write(value); }
@@ -43,6 +44,15 @@ namespace ESRI.Production.Engine
                 writer.Write(value);
         }
 
+        /// <summary>Writes the object to the blob stream; the number of bytes written.</summary>
+        public uint SaveObject(IMemoryBlobStream pstm, IPersist value)
+        {
+            Stream stream = GetStream((IStream)pstm);
+            long lStart = stream.Position;
+            SaveObjectSafely((IStream)pstm, value);
+            return (uint)(stream.Position - lStart);
+        }
+
         public void SaveObjectSafely(IStream pstm, object value)
         {
             IPersistStream ipPersist = value as IPersistStream;
@@ -51,7 +61,7 @@ namespace ESRI.Production.Engine
                 ipPersist.Save(pstm, 0);
         }
 
-        public object ReadObjectSafely(IStream pstm)
+        public IPersist ReadObjectSafely(IStream pstm)
         {
             string sTypeName = ReadString(pstm);
             if (sTypeName == null)

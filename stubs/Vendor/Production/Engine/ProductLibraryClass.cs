@@ -7,6 +7,14 @@ namespace ESRI.Production.Engine
     {
         private IPCatEnvironment m_ipPCatEnvironment;
 
+        private IPLEnvironment m_ipPLEnvironment;
+
+        /// <summary>A library to be initialized with its owner and workspace.</summary>
+        public ProductLibraryClass()
+        {
+            Owner = string.Empty;
+        }
+
         public ProductLibraryClass(IWorkspace ipWorkspace, string sOwner)
         {
             Workspace = ipWorkspace;
@@ -20,6 +28,12 @@ namespace ESRI.Production.Engine
         /// <summary>The product catalog environment (asked for by its component name); no other component.</summary>
         public object FindComponentByName(string sName)
         {
+            if (sName == "PLEnvironment")
+            {
+                if (m_ipPLEnvironment == null)
+                    m_ipPLEnvironment = new PLEnvironmentClass(Workspace);
+                return m_ipPLEnvironment;
+            }
             if (sName == "PCatEnvironment")
             {
                 if (m_ipPCatEnvironment == null)
@@ -27,6 +41,38 @@ namespace ESRI.Production.Engine
                 return m_ipPCatEnvironment;
             }
             return null;
+        }
+
+        /// <summary>The library's components, found by name as FindComponentByName finds them.</summary>
+        public IComponentManager ComponentManager { get { return new ComponentManagerClass(this); } }
+
+        public void Initialize(string sOwner, IWorkspace ipWorkspace)
+        {
+            Owner = sOwner ?? string.Empty;
+            Workspace = ipWorkspace;
+            Refresh();
+        }
+
+        /// <summary>The library's table of that name.</summary>
+        public ITable OpenTable(string sName)
+        {
+            return ((IFeatureWorkspace)Workspace).OpenTable(sName);
+        }
+
+        /// <summary>The catalog and files are read again when next asked for.</summary>
+        public void Refresh()
+        {
+            m_ipPCatEnvironment = null;
+            m_ipPLEnvironment = null;
+        }
+
+        /// <summary>Writes the catalog's changes (product aliases) and saves the library's store.</summary>
+        public void Save(ESRI.ArcGIS.esriSystem.ITrackCancel ipTrackCancel, IGPMessages ipMessages)
+        {
+            PCatEnvironmentClass oPCat = m_ipPCatEnvironment as PCatEnvironmentClass;
+            if (oPCat != null)
+                oPCat.Save();
+            GdbStore.Save(Workspace);
         }
     }
 }

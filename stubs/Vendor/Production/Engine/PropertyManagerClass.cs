@@ -56,7 +56,7 @@ namespace ESRI.Production.Engine
         public void SetLongProperty(string sProject, string sProperty, int lValue) { Set(sProject, sProperty, lValue); }
         public double GetDoubleProperty(string sProject, string sProperty) { return Convert.ToDouble(Get(sProject, sProperty)); }
         public void SetDoubleProperty(string sProject, string sProperty, double dValue) { Set(sProject, sProperty, dValue); }
-        public object GetBlobProperty(string sProject, string sProperty) { return Get(sProject, sProperty); }
+        public ESRI.ArcGIS.esriSystem.IPersist GetBlobProperty(string sProject, string sProperty) { return Get(sProject, sProperty) as ESRI.ArcGIS.esriSystem.IPersist; }
         public void SetBlobProperty(string sProject, string sProperty, object pValue) { Set(sProject, sProperty, pValue); }
     }
 }

@@ -39,5 +39,12 @@ namespace ESRI.Production.Engine
             Directory.CreateDirectory(sPath);
             return sPath;
         }
+
+        /// <summary>The installed version of a production solution ("major.minor"): the framework stand-in's own.</summary>
+        public static string GetRealVersion(productionSolutionName eSolution)
+        {
+            Version oVersion = typeof(ResourceUtilities).Assembly.GetName().Version;
+            return oVersion.Major + "." + oVersion.Minor;
+        }
     }
 }

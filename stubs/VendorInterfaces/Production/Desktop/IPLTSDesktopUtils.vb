@@ -6,5 +6,7 @@ Namespace ESRI.Production.Desktop
     Public Interface IPLTSDesktopUtils
         Function Extension_IsEnabled(ByVal sExtensionName As String, ByVal ipApp As Global.ESRI.ArcGIS.Framework.IApplication) As Boolean
         Function BrowseForTextFile(ByVal hWnd As Integer, ByVal sTitle As String, ByVal sButtonCaption As String, ByVal sInitialFile As String) As String
+        Function BrowseForWorkspace(ByVal hWnd As Integer, ByVal sTitle As String, ByVal sButtonCaption As String, ByVal sStartingLocation As String) As Global.ESRI.ArcGIS.Geodatabase.IWorkspace
+        Function BrowseForFeatureClass(ByVal hWnd As Integer, ByVal sTitle As String, ByVal sButtonCaption As String, ByVal sStartingLocation As String) As Global.ESRI.ArcGIS.Geodatabase.IFeatureClass
     End Interface
 End Namespace

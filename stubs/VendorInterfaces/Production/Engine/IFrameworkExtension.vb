@@ -6,5 +6,6 @@ Namespace ESRI.Production.Engine
     Public Interface IFrameworkExtension
         ReadOnly Property ProductLibrary As IProductLibrary
         ReadOnly Property ApplicationProperties As IArcApplicationProperties
+        ReadOnly Property ProductionDataManager As IProductionDataManager
     End Interface
 End Namespace

@@ -7,5 +7,7 @@ Namespace ESRI.Production.Engine
         ReadOnly Property Shape As Global.ESRI.ArcGIS.Geometry.IGeometry
         ReadOnly Property MapScale As Double
         ReadOnly Property ReferenceScale As Double
+        ReadOnly Property AOIType As IPCatEntryType
+        ReadOnly Property UseData As Boolean
     End Interface
 End Namespace

@@ -6,5 +6,6 @@ Namespace ESRI.Production.Engine
     Public Interface IPCatClassCollection
         ReadOnly Property Count As Integer
         Function Item(ByVal lIndex As Integer) As IPCatClass
+        Function Entry(ByVal lIndex As Integer) As IPCatEntry
     End Interface
 End Namespace

@@ -6,5 +6,6 @@ Namespace ESRI.Production.Engine
     Public Interface IPCatEntry
         ReadOnly Property PCatID As IPCatID
         ReadOnly Property Name As String
+        ReadOnly Property ParentEntry As IPCatEntry
     End Interface
 End Namespace

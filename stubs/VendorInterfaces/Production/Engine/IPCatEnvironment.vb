@@ -9,5 +9,9 @@ Namespace ESRI.Production.Engine
         Property FocusMapPCatInstance As IPCatInstance
         Function GetPCatEntryByPath(ByVal sPath As String) As IPCatEntry
         Function GetDescendants(ByVal eLevel As pcatEntryLevel, ByVal pEntry As IPCatEntry) As Object
+        ReadOnly Property IsAdministrator As Boolean
+        ReadOnly Property PCatEntryFileRelationshipManager As IPCatEntryFileRelationshipManager
+        ReadOnly Property PCatPermissionManager As IPCatPermissionManager
+        ReadOnly Property PCatClassVersionDatasetRelationshipManager As IPCatClassVersionDatasetRelationshipManager
     End Interface
 End Namespace

@@ -9,5 +9,6 @@ Namespace ESRI.Production.Engine
         ReadOnly Property SeriesName As String
         ReadOnly Property ProductName As String
         ReadOnly Property InstanceName As String
+        ReadOnly Property EntryLevel As pcatEntryLevel
     End Interface
 End Namespace

@@ -9,5 +9,8 @@ Namespace ESRI.Production.Engine
         ReadOnly Property RelatedAOIs As IPCatAOICollection
         ReadOnly Property SpatialReference As IPCatSpatialReference
         ReadOnly Property ParentProduct As IPCatProduct
+        ReadOnly Property Description As String
+        ReadOnly Property [Alias] As String
+        ReadOnly Property Database As ICKBDatabase
     End Interface
 End Namespace

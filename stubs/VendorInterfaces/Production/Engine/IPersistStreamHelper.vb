@@ -11,8 +11,8 @@ Namespace ESRI.Production.Engine
         Function ReadInt32(pstm As IStream) As Integer
         Function ReadInt64(pstm As IStream) As Long
         Function ReadString(pstm As IStream) As String
-        Function ReadObject(pstm As IStream) As Object
-        Function ReadObjectSafely(pstm As IStream) As Object
+        Function ReadObject(pstm As IStream) As IPersist
+        Function ReadObjectSafely(pstm As IStream) As IPersist
         Sub SaveBoolean(pstm As IStream, Value As Boolean)
         Sub SaveDouble(pstm As IStream, Value As Double)
         Sub SaveInt16(pstm As IStream, Value As Short)
@@ -21,5 +21,6 @@ Namespace ESRI.Production.Engine
         Sub SaveString(pstm As IStream, Value As String)
         Sub SaveObject(pstm As IStream, Value As Object)
         Sub SaveObjectSafely(pstm As IStream, Value As Object)
+        Function ReadObject(pstm As IMemoryBlobStream) As IPersist
     End Interface
 End Namespace

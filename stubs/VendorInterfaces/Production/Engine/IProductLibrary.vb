@@ -8,5 +8,9 @@ Namespace ESRI.Production.Engine
         Shadows Function FindComponentByName(ByVal sName As String) As Object
         ReadOnly Property Workspace As Global.ESRI.ArcGIS.Geodatabase.IWorkspace
         ReadOnly Property Owner As String
+        ReadOnly Property ComponentManager As IComponentManager
+        Function OpenTable(ByVal sName As String) As Global.ESRI.ArcGIS.Geodatabase.ITable
+        Sub Refresh()
+        Sub Initialize(ByVal sOwner As String, ByVal ipWorkspace As Global.ESRI.ArcGIS.Geodatabase.IWorkspace)
     End Interface
 End Namespace

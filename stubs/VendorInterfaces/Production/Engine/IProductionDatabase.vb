@@ -8,5 +8,9 @@ Namespace ESRI.Production.Engine
         Shadows Function FindComponentByName(ByVal sName As String) As Object
         ReadOnly Property Workspace As Global.ESRI.ArcGIS.Geodatabase.IWorkspace
         ReadOnly Property Owner As String
+        ReadOnly Property ActiveModelVersion As ICDRModelVersion
+        Sub Save(ByVal pTrackCancel As Object, ByVal pStepProgressor As Object)
+        Function TableExists(ByVal sTableName As String) As Boolean
+        Function OpenTable(ByVal sName As String) As Global.ESRI.ArcGIS.Geodatabase.ITable
     End Interface
 End Namespace

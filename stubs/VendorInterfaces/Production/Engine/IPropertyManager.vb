@@ -14,7 +14,7 @@ Namespace ESRI.Production.Engine
         Sub SetLongProperty(ByVal sProject As String, ByVal sProperty As String, ByVal lValue As Integer)
         Function GetDoubleProperty(ByVal sProject As String, ByVal sProperty As String) As Double
         Sub SetDoubleProperty(ByVal sProject As String, ByVal sProperty As String, ByVal dValue As Double)
-        Function GetBlobProperty(ByVal sProject As String, ByVal sProperty As String) As Object
+        Function GetBlobProperty(ByVal sProject As String, ByVal sProperty As String) As Global.ESRI.ArcGIS.esriSystem.IPersist
         Sub SetBlobProperty(ByVal sProject As String, ByVal sProperty As String, ByVal pValue As Object)
     End Interface
 End Namespace

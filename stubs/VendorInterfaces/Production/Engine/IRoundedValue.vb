@@ -12,6 +12,6 @@ Namespace ESRI.Production.Engine
         ReadOnly Property IntegerUnits As Integer
         ReadOnly Property Value As Double
         ReadOnly Property ValueString As String
-        Sub GetDelimitedValueString(ByVal sDelim As String, ByRef sDelimValue As String)
+        Sub GetDelimitedValueString(ByVal sDelim As String, <Out> ByRef sDelimValue As String)
     End Interface
 End Namespace

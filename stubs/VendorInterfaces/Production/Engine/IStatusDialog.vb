@@ -9,5 +9,6 @@ Namespace ESRI.Production.Engine
         ReadOnly Property GPMessages As Global.ESRI.ArcGIS.Geodatabase.IGPMessages
         Sub DoModal()
         Sub ProcessFinished()
+        Sub InitializeWithProgression(ByVal sTitle As String, ByVal sCaption As String, ByVal sDescription As String, ByVal hWnd As Integer, ByVal eProgressorType As productionProgressorType)
     End Interface
 End Namespace

@@ -1,0 +1,12 @@
+// Stand-in for the control suite's CellClickAction enumeration (grid).
+namespace Infragistics.Win.UltraWinGrid
+{
+    public enum CellClickAction
+    {
+        Default,
+        Edit,
+        RowSelect,
+        CellSelect,
+        EditAndSelectText
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the control suite's ScrollBounds enumeration (grid).
+namespace Infragistics.Win.UltraWinGrid
+{
+    public enum ScrollBounds
+    {
+        ScrollToLastItem,
+        ScrollToFill
+    }
+}
