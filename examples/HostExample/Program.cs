@@ -67,6 +67,7 @@ namespace HostExample
             foreach (string[] s in selections)
                 log.WriteLine("selected {0} feature(s) of {1} where {2}", AddInHost.SelectWhere(app, s[0], s[1]), s[0], s[1]);
 
+            int[] graphicsBefore = Graphics(app);
             DialogWatcher watcher = new DialogWatcher(log, accept);
             try
             {
@@ -82,6 +83,12 @@ namespace HostExample
                 watcher.Stop();
             }
 
+            int[] graphicsAfter = Graphics(app);
+            if (graphicsAfter[0] != graphicsBefore[0]) log.WriteLine("layout: {0} element(s), was {1}", graphicsAfter[0], graphicsBefore[0]);
+            if (graphicsAfter[1] != graphicsBefore[1]) log.WriteLine("map graphics: {0} element(s), was {1}", graphicsAfter[1], graphicsBefore[1]);
+            ESRI.ArcGIS.ArcMapUI.IMxDocument document = (ESRI.ArcGIS.ArcMapUI.IMxDocument)app.Document;
+            log.WriteLine("selected: {0} feature(s), {1} element(s) in the active view", document.FocusMap.SelectionCount,
+                ((ESRI.ArcGIS.Carto.IGraphicsContainerSelect)document.ActiveView.GraphicsContainer).ElementSelectionCount);
             GdbStore store0 = GdbStore.Of(workspace);
             Dictionary<string, int> after = RowCounts(workspace);
             foreach (string name in after.Keys.Union(before.Keys).OrderBy(n => n))
@@ -98,6 +105,20 @@ namespace HostExample
             }
             else log.WriteLine("store not edited");
             return 0;
+        }
+
+        /// <summary>The number of elements on the page layout and in the focus map's graphics.</summary>
+        private static int[] Graphics(ApplicationClass app)
+        {
+            ESRI.ArcGIS.ArcMapUI.IMxDocument document = (ESRI.ArcGIS.ArcMapUI.IMxDocument)app.Document;
+            int[] counts = new int[2];
+            ESRI.ArcGIS.Carto.IGraphicsContainer[] containers = { (ESRI.ArcGIS.Carto.IGraphicsContainer)document.PageLayout, (ESRI.ArcGIS.Carto.IGraphicsContainer)document.FocusMap };
+            for (int i = 0; i < 2; i++)
+            {
+                containers[i].Reset();
+                while (containers[i].Next() != null) counts[i]++;
+            }
+            return counts;
         }
 
         private static IPoint ParsePoint(string text)
