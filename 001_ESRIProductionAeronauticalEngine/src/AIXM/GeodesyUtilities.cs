@@ -257,7 +257,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
             , IGeometry ipInputToOriginalPoint
             , esriGeodeticType enumGeodeticType
             , ILinearUnit ipLinearUnit
-            , double dblMultiplier)
+            , double dblMultiplier = 1)
         {
             IPolyline ipPolyline = null;
             try

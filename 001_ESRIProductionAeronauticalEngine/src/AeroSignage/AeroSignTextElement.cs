@@ -12,6 +12,7 @@ using ESRI.ArcGIS.esriSystem;
 using System.Collections;
 using ESRI.Production.Engine;
 using System.Xml;
+using eSignType = ESRI.Production.Aeronautical.Engine.AeroSignage.aeroSignType;
 
 namespace ESRI.Production.Aeronautical.Engine.AeroSignage
 {
@@ -285,7 +286,7 @@ namespace ESRI.Production.Aeronautical.Engine.AeroSignage
                     ISegmentCollection pSegCollection = new RingClass();
                     ISegmentCollection ipSegItems = pSegCollection as ISegmentCollection;
                     ISegment ipSeg = ipCircle as ISegment;
-                    object oMissing = Type.Missing;
+                    object oMissing = System.Type.Missing;
                     ipSegItems.AddSegment(ipSeg, ref oMissing, ref oMissing);
 
                     IGeometry pGeom = pSegCollection as IGeometry;
@@ -392,7 +393,7 @@ namespace ESRI.Production.Aeronautical.Engine.AeroSignage
             if (dblWidth >= 0)
             {
                 ICallout ipCallout = new BalloonCalloutClass();
-                ((ipCallout as ITextMargins).PutMargins(dblLeft, dblTop, dblRight, dblBottom));
+                (ipCallout as ITextMargins).PutMargins(dblLeft, dblTop, dblRight, dblBottom);
                 (ipCallout as IBalloonCallout).Style = esriBalloonCalloutStyle.esriBCSRectangle;
                 // A very large leader tolerance keeps the balloon from drawing its own leader
                 // line, since the leader is handled by the base element.
@@ -400,9 +401,9 @@ namespace ESRI.Production.Aeronautical.Engine.AeroSignage
                 ILineSymbol ipOutline = DisplayUtilities.Symbol_BuildLineSymbol(dblWidth > 0 ? dblWidth : 0.2
                     , dblWidth > 0 ? esriSimpleLineStyle.esriSLSSolid : esriSimpleLineStyle.esriSLSNull
                     , 0, 0, 0);
-                ((ipCallout as IBalloonCallout).Symbol = (IFillSymbol)DisplayUtilities.Symbol_BuildFillSymbol(ipOutline
+                (ipCallout as IBalloonCallout).Symbol = (IFillSymbol)DisplayUtilities.Symbol_BuildFillSymbol(ipOutline
                     , esriSimpleFillStyle.esriSFSSolid
-                    , iRed, iGreen, iBlue));
+                    , iRed, iGreen, iBlue);
 
                 (Symbol as IFormattedTextSymbol).Background = ipCallout as ITextBackground;
             }

@@ -6,7 +6,6 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Carto;
-using ESRI.ArcGIS.Production.Annotation;
 using ESRI.ArcGIS.Display;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;

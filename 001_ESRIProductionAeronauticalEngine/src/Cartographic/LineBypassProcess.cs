@@ -5,7 +5,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Display;
-using ESRI.Production.Engine.Utilities;
 using ESRI.Production.Aeronautical.Engine.Cartographic;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;

@@ -117,7 +117,7 @@ namespace ESRI.Production.Aeronautical.Engine.Geometry
                     m_ipGeodesyUtilities = new GeodesyUtilitiesClass();
                     // Results are built in this reference and then projected back to the caller's
                     // reference.
-                    CompSysSpatialReference = Utilities.SpatialReference_CreateGeographicCoordinateSystem(esriSRGeoCSType.esriSRGeoCS_GRS1980);
+                    CompSysSpatialReference = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_GRS1980);
                 }
                 catch (Exception escg)
                 {
@@ -713,7 +713,7 @@ namespace ESRI.Production.Aeronautical.Engine.Geometry
         private void ProjectToCompSysCoordSys(ref IPoint point)
         {
             // Project to CompSys spatial reference
-            point.Project(Utilities.SpatialReference_CreateGeographicCoordinateSystem(esriSRGeoCSType.esriSRGeoCS_GRS1980));
+            point.Project(new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_GRS1980));
         }
 
         /// <summary>

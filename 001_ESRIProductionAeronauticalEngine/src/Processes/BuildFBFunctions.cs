@@ -384,10 +384,10 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
 
                     // Radius must be non-zero. Both this check and the one below report the radius
                     // error string.
-                    if (!base.ValidateParamsForZero(ipParameterList, ref ipMessages, Constants.RadiusZeroErrorString, new string[] { FBConstants.inDistance1Name }))
+                    if (!base.ValidateParamsForZero(ipParameterList, ref ipMessages, ESRI.Production.Engine.Constants.RadiusZeroErrorString, new string[] { FBConstants.inDistance1Name }))
                         return false;
 
-                    if (!base.ValidateParamsLessThanZero(ipParameterList, ref ipMessages, Constants.RadiusZeroErrorString, new string[] { FBConstants.inDistance1Name }))
+                    if (!base.ValidateParamsLessThanZero(ipParameterList, ref ipMessages, ESRI.Production.Engine.Constants.RadiusZeroErrorString, new string[] { FBConstants.inDistance1Name }))
                         return false;
 
                     return true;
@@ -727,8 +727,8 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
             {
                 // The &= operator runs every check even after one fails, so all error messages are
                 // reported together. Zero altitudes and a missing start point are rejected.
-                l_bResult = base.ValidateParamsForZero(ipParameterList, ref ipMessages, Constants.DistanceZeroErrorString, new string[] { FBConstants.inDistance1Name });
-                l_bResult &= base.ValidateParamsForZero(ipParameterList, ref ipMessages, Constants.DistanceZeroErrorString, new string[] { FBConstants.inDistance2Name });
+                l_bResult = base.ValidateParamsForZero(ipParameterList, ref ipMessages, ESRI.Production.Engine.Constants.DistanceZeroErrorString, new string[] { FBConstants.inDistance1Name });
+                l_bResult &= base.ValidateParamsForZero(ipParameterList, ref ipMessages, ESRI.Production.Engine.Constants.DistanceZeroErrorString, new string[] { FBConstants.inDistance2Name });
                 l_bResult &= base.ValidatePointsForNull(ipParameterList, ref ipMessages, new string[] { FBConstants.inPoint1Name });
             }
             return l_bResult;

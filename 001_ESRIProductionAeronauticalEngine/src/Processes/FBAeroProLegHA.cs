@@ -371,9 +371,9 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
           {
               // Both distances must be non-zero and the radius must not be negative. The &=
               // operator makes every check run, so all of their errors are reported together.
-              bSucceeded = base.ValidateParamsForZero(ipParameterList, ref ipMessages, Constants.BufferZeroErrorString,
+              bSucceeded = base.ValidateParamsForZero(ipParameterList, ref ipMessages, ESRI.Production.Engine.Constants.BufferZeroErrorString,
                                                           FBConstants.inDistance1Name, FBConstants.inDistance2Name);
-              bSucceeded &= base.ValidateParamsLessThanZero(ipParameterList, ref ipMessages, Constants.BufferZeroErrorString,
+              bSucceeded &= base.ValidateParamsLessThanZero(ipParameterList, ref ipMessages, ESRI.Production.Engine.Constants.BufferZeroErrorString,
                                                           FBConstants.inDistance2Name);
               bSucceeded &= base.ValidatePointsForNull(ipParameterList, ref ipMessages, FBConstants.inPoint1Name);
           }

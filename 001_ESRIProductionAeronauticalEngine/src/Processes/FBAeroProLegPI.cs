@@ -249,7 +249,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
             {
                 // All three distances must be non-zero. The &= operator makes every check run, so
                 // every error is reported, including the radius check in CheckPIInputs.
-                bSucceeded = base.ValidateParamsForZero(ipParameterList, ref ipMessages, Constants.DistanceZeroErrorString, FBConstants.inDistance1Name,
+                bSucceeded = base.ValidateParamsForZero(ipParameterList, ref ipMessages, ESRI.Production.Engine.Constants.DistanceZeroErrorString, FBConstants.inDistance1Name,
                                                                                                         FBConstants.inDistance2Name, FBConstants.inDistance3Name);
                 bSucceeded &= base.ValidatePointsForNull(ipParameterList, ref ipMessages, FBConstants.inPoint1Name);
                 bSucceeded &= CheckPIInputs(ipParameterList, ref ipMessages);

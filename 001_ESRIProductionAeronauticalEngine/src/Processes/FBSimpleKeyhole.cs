@@ -14,7 +14,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
     [Guid("AF86D963-41E6-4009-982C-CB80B4652975"),
      ClassInterface(ClassInterfaceType.None),
      ComVisible(true)]
-    public sealed class FBSimpleKeyhole : BaseFBFunction
+    public sealed class FBSimpleKeyhole : Engine.BaseFBFunction
     {
         #region private variables
 
@@ -48,8 +48,8 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
 
                 //Point Parameter property setup.
                 pParameter.Initialize("Center Point",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inPoint1Name,
-                    "Center Point for Geodesic Circle", ESRI.Production.Aeronautical.Engine.FBConstants.inAzimuth1Name,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inPoint1Name,
+                    "Center Point for Geodesic Circle", ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inAzimuth1Name,
                     Engine.pltsFBMeasurementType.esriFBMTNoMeasurement, Engine.pltsFBParameterType.esriFBPTPoint,
                     esriDirectionUnits.esriDURadians, Engine.pltsFBLinearUnits.esriFBLUMeters,
                     false,
@@ -64,8 +64,8 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                 // The value is stored in nautical miles. Execute passes it to the circle builder
                 // with that unit, so the unit here and the unit there must match.
                 pParameter.Initialize("Radius",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inDistance1Name,
-                    "Radius of Geodesic Circle.", ESRI.Production.Aeronautical.Engine.FBConstants.NullRefParameter,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inDistance1Name,
+                    "Radius of Geodesic Circle.", ESRI.Production.Aeronautical.Engine.Processes.FBConstants.NullRefParameter,
                     Engine.pltsFBMeasurementType.esriFBMTDistance,
                     Engine.pltsFBParameterType.esriFBPTPoint,
                     esriDirectionUnits.esriDURadians,
@@ -81,8 +81,8 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                 // The azimuth is held in radians. Execute subtracts the magnetic variation, also
                 // in radians, before projecting the corridor end point.
                 pParameter.Initialize("Azimuth",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inAzimuth1Name,
-                    "Azimuth from input point.", ESRI.Production.Aeronautical.Engine.FBConstants.NullRefParameter,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inAzimuth1Name,
+                    "Azimuth from input point.", ESRI.Production.Aeronautical.Engine.Processes.FBConstants.NullRefParameter,
                     Engine.pltsFBMeasurementType.esriFBMTAzimuth,
                     Engine.pltsFBParameterType.esriFBPTPoint,
                     esriDirectionUnits.esriDURadians,
@@ -98,9 +98,9 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                 // Length of the corridor from the centre point, in nautical miles. It is passed
                 // directly to Forward with the same unit.
                 pParameter.Initialize("Azimuth Distance",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inDistance2Name,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inDistance2Name,
                     "Distance on azimuth vector from point 1.",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.NullRefParameter,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.NullRefParameter,
                     Engine.pltsFBMeasurementType.esriFBMTDistance,
                     Engine.pltsFBParameterType.esriFBPTPoint,
                     esriDirectionUnits.esriDURadians,
@@ -116,9 +116,9 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                 // The left and right buffers are the corridor half-widths on each side of the
                 // centre line. Validate rejects the pair when one is the negative of the other.
                 pParameter.Initialize("Left Buffer",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inDistance3Name,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inDistance3Name,
                     "Left buffer distance.",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.NullRefParameter,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.NullRefParameter,
                     Engine.pltsFBMeasurementType.esriFBMTDistance,
                     Engine.pltsFBParameterType.esriFBPTPoint,
                     esriDirectionUnits.esriDURadians,
@@ -132,9 +132,9 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                 //Right Buffer dist property setup.  No Environment needs able to convert regardless.
                 pParameter = new Engine.FBParameterClass();
                 pParameter.Initialize("Right Buffer",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inDistance4Name,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inDistance4Name,
                     "Right buffer distance.",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.NullRefParameter,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.NullRefParameter,
                     Engine.pltsFBMeasurementType.esriFBMTDistance,
                     Engine.pltsFBParameterType.esriFBPTPoint,
                     esriDirectionUnits.esriDURadians,
@@ -150,8 +150,8 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                 // Declared as an environment parameter tied to the centre point, so the magnetic
                 // variation can be resolved at that location. The value is in radians.
                 pParameter.InitializeMagVar("MagVar Value",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inMagVarValue1, "MagVar value for azimuth.",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inPoint1Name,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inMagVarValue1, "MagVar value for azimuth.",
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inPoint1Name,
                     Engine.pltsFBMeasurementType.esriFBMTAzimuth,
                     Engine.pltsFBParameterType.esriFBPTEnvironment,
                     esriDirectionUnits.esriDURadians,
@@ -166,8 +166,8 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                 pParameter = new Engine.FBParameterClass();
                 // The default source is the declination at the point. Reset restores this value.
                 pParameter.InitializeEnum("MagVar Source",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inMagVarSource, "Source for MagVar value.",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.NullRefParameter,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inMagVarSource, "Source for MagVar value.",
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.NullRefParameter,
                     Engine.pltsFBMeasurementType.esriFBMTNone,
                     Engine.pltsFBParameterType.esriFBPTEnvironment,
                     esriDirectionUnits.esriDURadians,
@@ -182,9 +182,9 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                 pParameter = new Engine.FBParameterClass();
                 // The default year is the current year.
                 pParameter.InitializeEnum("MagVar Year",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.inMagVarYear,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.inMagVarYear,
                     "MagVar Year.",
-                    ESRI.Production.Aeronautical.Engine.FBConstants.NullRefParameter,
+                    ESRI.Production.Aeronautical.Engine.Processes.FBConstants.NullRefParameter,
                     Engine.pltsFBMeasurementType.esriFBMTNone,
                     Engine.pltsFBParameterType.esriFBPTEnvironment,
                     esriDirectionUnits.esriDURadians,

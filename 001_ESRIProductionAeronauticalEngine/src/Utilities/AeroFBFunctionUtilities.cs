@@ -348,7 +348,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                 ipFBParameterInfo.GetParameterByName(Engine.Processes.FBConstants.inPoint2Name).Value = ipFBEndPointProperties;
                 ipFBParameterInfo.GetParameterByName(Engine.Processes.FBConstants.inAzimuth1Name).Value = dOutAzimuth1;
                 ipFBParameterInfo.GetParameterByName(Engine.Processes.FBConstants.inAzimuth2Name).Value = dCurrentAzimuth;
-                ipFBParameterInfo.GetParameterByName(Constants.SpatialCutoff).Value = dblSpatialCutOff;
+                ipFBParameterInfo.GetParameterByName(ESRI.Production.Engine.Constants.SpatialCutoff).Value = dblSpatialCutOff;
 
                 // The intersection of the closing azimuth from the third point with the inbound
                 // azimuth at the end point closes the pattern.
@@ -361,7 +361,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                 ipFBGeometry.Environment = ipFBEnvironment;
                 ipFBGeometry.Shape = ipStartToEndPolyline;
                 ipFBGeometry.GeometryType = pltsFBGeometryType.esriFBGTPolyline;
-                ipFBGeometry.Name = Constants.RhumblineArcName;
+                ipFBGeometry.Name = ESRI.Production.Engine.Constants.RhumblineArcName;
                 ipFBGeometry.FunctionName = FoundationEngine.BearingDistanceRhumbline;
 
                 // Add the geometry to the Geometry Collection
@@ -370,7 +370,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                 // Create a geometry collection and set the value
                 ipFBEndGeometry.Shape = ipEndToCNLPolyline;
                 ipFBEndGeometry.GeometryType = pltsFBGeometryType.esriFBGTPolyline;
-                ipFBEndGeometry.Name = Constants.RhumblineArcName;
+                ipFBEndGeometry.Name = ESRI.Production.Engine.Constants.RhumblineArcName;
                 ipFBEndGeometry.FunctionName = FoundationEngine.BearingDistanceRhumbline;
 
                 //Add the geometry to the geometry collection.
@@ -382,7 +382,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                 //Set the newly created geometry into the pblGeometry
                 ipFBGeom.Shape = ipArcPolyline;
                 ipFBGeom.GeometryType = pltsFBGeometryType.esriFBGTPolycurve;
-                ipFBGeom.Name = Constants.GeodesicArcName;
+                ipFBGeom.Name = ESRI.Production.Engine.Constants.GeodesicArcName;
                 ipFBGeom.FunctionName = FoundationEngine.PiLeg;
 
                 //Add the geometry to the geometry collection.

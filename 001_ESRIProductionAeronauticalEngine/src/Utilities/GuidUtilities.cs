@@ -22,12 +22,12 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
         }
 
         /// <summary>
-        /// The GUID value in braced upper-case form; a value that is not a GUID is returned as
-        /// its text.
+        /// The GUID value (text or a UID) in braced upper-case form; a value that is not a GUID
+        /// is returned as its text.
         /// </summary>
-        public static string ConvertGUID(object oValue)
+        public static string ConvertGUID(this object oValue)
         {
-            string sValue = Convert.ToString(oValue);
+            string sValue = oValue is IUID ? Convert.ToString(((IUID)oValue).Value) : Convert.ToString(oValue);
             Guid oGuid;
             return Guid.TryParse(sValue, out oGuid) ? oGuid.ToString("B").ToUpper() : sValue;
         }

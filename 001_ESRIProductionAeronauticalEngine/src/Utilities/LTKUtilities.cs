@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 
 namespace ESRI.Production.Aeronautical.Engine.Utilities
@@ -17,9 +18,9 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
             return TryParseDouble(sValue, out dValue) ? dValue : 0.0;
         }
 
-        public static double ToDouble(string sValue)
+        public static double ToDouble(this object oValue)
         {
-            return ToDoubleForce(sValue);
+            return ToDoubleForce(Convert.ToString(oValue, CultureInfo.InvariantCulture));
         }
 
         public static bool TryParseDouble(string sValue, out double dValue)

@@ -8,7 +8,7 @@ using ESRI.Production.Engine;
 
 namespace ESRI.Production.Aeronautical.Engine.Utilities
 {
-    internal class WorkspaceUtilities
+    internal static class WorkspaceUtilities
     {
         private static IAeroUtilities m_ipAeroUtilties;
 
@@ -445,7 +445,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
         
         //takes a source list of type T, and a maximum # of entries to have in a chunk.
         //returns a list containing lists of type T with no more than iMaxCount of each nested list
-        public static List<List<T>> Split<T>(List<T> source,int iMaxCount)
+        public static List<List<T>> Split<T>(this List<T> source,int iMaxCount)
         {
             return source
                 .Select((x, i) => new { Index = i, Value = x })
@@ -457,7 +457,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
         /// <summary>
         /// blnSetDBNull takes priority and oValue is ignored then.
         /// </summary>
-        public static void SetValue(IRow ipRow, int iIndex, object oValue, bool blnSetDBNull)
+        public static void SetValue(IRow ipRow, int iIndex, object oValue, bool blnSetDBNull = false)
         {
             if (blnSetDBNull)
             {
@@ -469,7 +469,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
             }
         }
 
-        public static void SetValue(IFeatureBuffer ipRow, int iIndex, object oValue, bool blnSetDBNull)
+        public static void SetValue(IFeatureBuffer ipRow, int iIndex, object oValue, bool blnSetDBNull = false)
         {
             if (blnSetDBNull)
             {

@@ -10,9 +10,6 @@ using ESRI.ArcGIS.Geoprocessing;
 using ESRI.ArcGIS.Geoprocessor;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
-using ESRI.Production.Engine.Display;
-using ESRI.Production.Engine.Editor;
-using ESRI.Production.Engine.ProductDesignForm;
 
 namespace ESRI.Production.Aeronautical.Engine.VFR
 {

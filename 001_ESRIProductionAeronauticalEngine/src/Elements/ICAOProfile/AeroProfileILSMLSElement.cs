@@ -150,14 +150,14 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
             // style gives a four-sided shape with the antenna as a vertex; the other style gives a
             // triangle whose far edge passes through the antenna.
             IPointCollection ipPointCollection = new PolygonClass();
-            ipPointCollection.AddPoint(ipRunwayLocation, Type.Missing, Type.Missing);
-            ipPointCollection.AddPoint(ipOrthogonalBottomPoint as IPoint, Type.Missing, Type.Missing);
+            ipPointCollection.AddPoint(ipRunwayLocation, System.Type.Missing, System.Type.Missing);
+            ipPointCollection.AddPoint(ipOrthogonalBottomPoint as IPoint, System.Type.Missing, System.Type.Missing);
             if (m_eDisplayStyle == aeroProfileLocalizerDisplayStyle.aeroPLDSAcross)
             {
-                ipPointCollection.AddPoint(ipAntennaLocation, Type.Missing, Type.Missing);
+                ipPointCollection.AddPoint(ipAntennaLocation, System.Type.Missing, System.Type.Missing);
             }
-            ipPointCollection.AddPoint(ipOrthogonalTopPoint as IPoint, Type.Missing, Type.Missing);
-            ipPointCollection.AddPoint(ipRunwayLocation, Type.Missing, Type.Missing);
+            ipPointCollection.AddPoint(ipOrthogonalTopPoint as IPoint, System.Type.Missing, System.Type.Missing);
+            ipPointCollection.AddPoint(ipRunwayLocation, System.Type.Missing, System.Type.Missing);
             (ipPointCollection as IPolygon).Close();
 
             return ipPointCollection as IGeometry;

@@ -129,10 +129,10 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
                 esriSegmentExtension.esriNoExtension, 0.95, true);
 
             IPointCollection ipPointCollection = new PolylineClass();
-            ipPointCollection.AddPoint(ipFirstPoint as IPoint, Type.Missing, Type.Missing);
-            ipPointCollection.AddPoint(ipThirdPoint as IPoint, Type.Missing, Type.Missing);
-            ipPointCollection.AddPoint(ipFourthPoint as IPoint, Type.Missing, Type.Missing);
-            ipPointCollection.AddPoint(ipFifthPoint as IPoint, Type.Missing, Type.Missing);
+            ipPointCollection.AddPoint(ipFirstPoint as IPoint, System.Type.Missing, System.Type.Missing);
+            ipPointCollection.AddPoint(ipThirdPoint as IPoint, System.Type.Missing, System.Type.Missing);
+            ipPointCollection.AddPoint(ipFourthPoint as IPoint, System.Type.Missing, System.Type.Missing);
+            ipPointCollection.AddPoint(ipFifthPoint as IPoint, System.Type.Missing, System.Type.Missing);
 
             return ipPointCollection as IGeometry;
         }

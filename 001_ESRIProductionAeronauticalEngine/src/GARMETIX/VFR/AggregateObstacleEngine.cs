@@ -12,6 +12,7 @@ using ESRI.ArcGIS.Geoprocessor;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
+using ESRI.Production.Aeronautical.Engine.VFR;
 
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {
@@ -157,7 +158,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 					ipBuiltUpPointsProximity.method = "GEODESIC";
 					VFRUtilities.RunGP(ipBuiltUpPointsProximity, null, false);
 					ITable ipTable = ((IFeatureWorkspace)ipScratchWorkspace).OpenTable("BuiltUppoint_Distance");
-					int idxIN_FID = ipTable.FindField("IN_FID");
+					int idxBuiltUpIN_FID = ipTable.FindField("IN_FID");
 					ICursor ipCursor = ipTable.Search(null, true);
 					IRow ipRow = ipCursor.NextRow();
 					while (ipRow != null)
@@ -165,7 +166,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 						// IN_FID is the obstacle OID from the input layer, so it matches the
 						// dictionary key. Rows without a value give -1 and are skipped. Removing a
 						// key that is absent does nothing.
-						int nObstacleID = WorkspaceUtilities.GetValue<int>(ipRow, idxIN_FID, -1);
+						int nObstacleID = WorkspaceUtilities.GetValue<int>(ipRow, idxBuiltUpIN_FID, -1);
 						if (nObstacleID >= 0)
 						{
 							ipObstacleDictionary.Remove(nObstacleID);

@@ -17,6 +17,7 @@ using ESRI.ArcGIS.Geoprocessor;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 
 using ESRI.Production.Engine;
+using ESRI.Production.Aeronautical.Engine.VFR;
 
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {

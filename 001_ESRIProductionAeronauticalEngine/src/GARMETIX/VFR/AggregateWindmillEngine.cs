@@ -17,6 +17,7 @@ using System.IO;
 using ESRI.Production.Engine;
 using ESRI.Production.Aeronautical.Engine.AIXM;
 using ESRI.Production.Aeronautical.Engine.Utilities;
+using ESRI.Production.Aeronautical.Engine.VFR;
 
 
 

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using ESRI.Production.Aeronautical.Engine.VFR;
 
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {

@@ -1,12 +1,13 @@
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {
     /// <summary>
-    /// The line symbol and the left and right labels of a Class E airspace boundary line.
+    /// The line symbol and the left and right labels of a Class E airspace boundary line (a value,
+    /// filled field by field).
     /// </summary>
-    internal class ClassESymbologyAttributes
+    internal struct ClassESymbologyAttributes
     {
-        public string LineSymbol { get; set; }
-        public string LeftLabel { get; set; }
-        public string RightLabel { get; set; }
+        public string LineSymbol;
+        public string LeftLabel;
+        public string RightLabel;
     }
 }

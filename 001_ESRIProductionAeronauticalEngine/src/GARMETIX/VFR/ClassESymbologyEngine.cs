@@ -14,6 +14,7 @@ using System.Runtime.InteropServices;
 using System.IO;
 using System.Xml.Linq;
 using ESRI.Reviewer.Public.Engine;
+using ESRI.Production.Aeronautical.Engine.VFR;
 
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {

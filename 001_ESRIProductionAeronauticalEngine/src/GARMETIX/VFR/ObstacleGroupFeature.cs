@@ -8,10 +8,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aeronautical.Engine.VFR;
-using ESRI.Production.Engine.Display;
-using ESRI.Production.Engine.Editor;
-using ESRI.Production.Engine.ProductDesignForm;
-using ESRI.Production.Engine.Utilities;
 
 namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 {

@@ -1232,6 +1232,11 @@ namespace ESRI.Production.Engine
           (m_ipGroupElement as IGroupElement3).AddElement(Element);
       }
 
+      public void AddElements(ESRI.ArcGIS.Carto.IElementCollection Elements)
+      {
+          (m_ipGroupElement as IGroupElement3).AddElements(Elements);
+      }
+
       public void ClearElements()
       {
           (m_ipGroupElement as IGroupElement3).ClearElements();
