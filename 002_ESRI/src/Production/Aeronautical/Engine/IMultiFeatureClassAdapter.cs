@@ -18,6 +18,7 @@ namespace ESRI.Production.Aeronautical.Engine
         IFeatureClass SourceFeatureClass { get; set; }
         IMultiFeatureAdapter Create(IFeature pSourceFeature, IPCatInstance pPCatInstance);
         IMultiFeatureAdapter GetMultiFeature(IFeature pMultiFeature);
+        void CombineElegibleMultiFeatures(ISelectionSet pMultiFeatures, IPCatInstance pPCatInstance, ITrackCancel pTrackCancel);
         bool CanFeatureBeInMultiFeature(IFeature pFeature, IMultiFeatureAdapter pMultiFeature);
     }
 }

@@ -7,7 +7,7 @@ namespace ESRI.Production.Aeronautical.Engine
     /// </summary>
     [ComVisible(true)]
     [Guid("8286B9A3-182A-4F2B-B6AB-14E9F0546E6E")]
-    public interface ITableData
+    public interface ITableData : IFieldSyncCriteria
     {
         string TableName { get; set; }
     }

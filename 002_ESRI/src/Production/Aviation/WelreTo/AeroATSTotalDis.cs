@@ -9,6 +9,7 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
 
 namespace ESRI.Production.Aviation.WelreTo

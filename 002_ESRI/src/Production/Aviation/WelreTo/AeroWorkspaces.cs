@@ -48,7 +48,7 @@ namespace ESRI.Production.Aviation.WelreTo
         /// Check to see if the workspace is in AIXM model
         /// </summary>
         /// <returns>bool</returns>
-        public static bool IsAixmModel(ESRI.ArcGIS.Geodatabase.IWorkspace ipWorkspace)
+        public static bool IsAixmModel(this ESRI.ArcGIS.Geodatabase.IWorkspace ipWorkspace)
         {
             try
             {

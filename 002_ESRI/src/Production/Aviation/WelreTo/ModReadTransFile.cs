@@ -397,7 +397,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
             try
             {
-                var featureClassName = Utilities.WorkspaceUtilities.GetDatasetLessUser(FC as IDataset);
+                var featureClassName = ESRI.Production.Aeronautical.Engine.Utilities.WorkspaceUtilities.GetDatasetLessUser(FC as IDataset);
 
                 if (!(Utilities.GetValueIsNull(Flds["tran_code"])))
                 {

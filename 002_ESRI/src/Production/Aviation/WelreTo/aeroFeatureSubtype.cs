@@ -1,4 +1,4 @@
-namespace ESRI.Production.Aeronautical.Engine
+namespace ESRI.Production.Aviation.WelreTo
 {
     /// <summary>
     /// Subtype codes of the ATS route segments drawn on Mercator charts.
