@@ -1,11 +1,13 @@
 // Stand-in for the host's AnnotateLayerPropertiesCollection coclass (carto): a layer's label classes, each
 // with the elements placed and not placed when the layer was last annotated.
+using System;
 using System.Collections.Generic;
+using ESRI.ArcGIS.esriSystem;
 
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("709AE831-3305-4252-9887-6C2D025079FD")]
-    public class AnnotateLayerPropertiesCollectionClass : IAnnotateLayerPropertiesCollection
+    public class AnnotateLayerPropertiesCollectionClass : IAnnotateLayerPropertiesCollection, IPersistStream
     {
         private readonly List<IAnnotateLayerProperties> m_items = new List<IAnnotateLayerProperties>();
         private readonly Dictionary<IAnnotateLayerProperties, IElementCollection[]> m_placed = new Dictionary<IAnnotateLayerProperties, IElementCollection[]>();
@@ -22,5 +24,12 @@ namespace ESRI.ArcGIS.Carto
             p3 = e[0];
             p4 = e[1];
         }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

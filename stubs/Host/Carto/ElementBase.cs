@@ -8,7 +8,7 @@ using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.ArcGIS.Carto
 {
-    public abstract class ElementBase : IElement, IElementProperties3, IGraphicElement, ITransform2D, IBoundsProperties, IClone
+    public abstract class ElementBase : IElement, IElementProperties3, IGraphicElement, ITransform2D, IBoundsProperties, IClone, IPersistStream
     {
         protected IGeometry m_geometry;
         protected IDisplay m_display;
@@ -114,5 +114,12 @@ namespace ESRI.ArcGIS.Carto
 
         public bool IsEqual(IClone other) { return ReferenceEquals(this, other); }
         public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

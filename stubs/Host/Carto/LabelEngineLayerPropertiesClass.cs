@@ -17,7 +17,7 @@ using stdole;
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("DE39624B-5A4B-4FE8-855D-C1C3BAE2645F")]
-    public class LabelEngineLayerPropertiesClass : ILabelEngineLayerProperties2, IAnnotateLayerProperties
+    public class LabelEngineLayerPropertiesClass : ILabelEngineLayerProperties2, IAnnotateLayerProperties, IPersistStream
     {
         public string Expression { get; set; } = "";
         public IAnnotationExpressionEngine ExpressionParser { get; set; } = new AnnotationVBScriptEngineClass();
@@ -34,5 +34,12 @@ namespace ESRI.ArcGIS.Carto
         public bool UseOutput { get; set; }
         public IGraphicsContainer GraphicsContainer { get; set; }
         public string WhereClause { get; set; } = "";
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("EAC8C092-B587-4969-A17F-AA8F3195A04A")]
-    public class LegendGroupClass : ILegendGroup
+    public class LegendGroupClass : ILegendGroup, IPersistStream
     {
         public string Heading { get; set; }
         public bool Visible { get; set; } = true;
@@ -28,5 +28,12 @@ namespace ESRI.ArcGIS.Carto
         public ILegendClass get_Class(int Index) { return m_classes[Index]; }
         public void AddClass(ILegendClass LegendClass) { m_classes.Add(LegendClass); }
         public void ClearClasses() { m_classes.Clear(); }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("49EA1586-0444-4E4D-BF2A-5CCF815712F7")]
-    public class PointPlacementPrioritiesClass : IPointPlacementPriorities
+    public class PointPlacementPrioritiesClass : IPointPlacementPriorities, IPersistStream
     {
         public int AboveLeft { get; set; }
         public int BelowCenter { get; set; }
@@ -26,5 +26,12 @@ namespace ESRI.ArcGIS.Carto
         public int CenterRight { get; set; }
         public int AboveRight { get; set; }
         public int AboveCenter { get; set; }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

@@ -1,12 +1,13 @@
 // Part of the host's renderer stand-ins (not a host type): what the simple, unique-value and class-breaks
 // renderers share. A renderer picks each feature's symbol; nothing is drawn.
+using System;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 
 namespace ESRI.ArcGIS.Carto
 {
-    public abstract class RendererBase : IFeatureRenderer, ILegendInfo
+    public abstract class RendererBase : IFeatureRenderer, ILegendInfo, IPersistStream
     {
         public IFeatureIDSet ExclusionSet { get; set; }
         public bool SymbolsAreGraduated { get; set; }
@@ -34,5 +35,12 @@ namespace ESRI.ArcGIS.Carto
         {
             return v == null || v is System.DBNull ? "" : System.Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
         }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("64F762A3-B533-4C83-AD01-CB8B1790C2A8")]
-    public class BalloonCalloutClass : IBalloonCallout, ITextBackground, IClone
+    public class BalloonCalloutClass : IBalloonCallout, ITextBackground, IClone, IPersistStream
     {
         public IFillSymbol Symbol { get; set; } = new SimpleFillSymbolClass();
         public esriBalloonCalloutStyle Style { get; set; }
@@ -27,5 +27,12 @@ namespace ESRI.ArcGIS.Display
         public void Assign(IClone src) { DisplayClone.Assign(this, src); }
         public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
         public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

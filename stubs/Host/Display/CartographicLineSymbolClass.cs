@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("5A1DE738-5C0D-4F55-92CA-33D5ECF3D63C")]
-    public class CartographicLineSymbolClass : ICartographicLineSymbol, ISymbol, IClone
+    public class CartographicLineSymbolClass : ICartographicLineSymbol, ISymbol, IClone, IPersistStream
     {
         public IColor Color { get; set; } = new RgbColorClass();
         public double Width { get; set; } = 1;
@@ -43,5 +43,12 @@ namespace ESRI.ArcGIS.Display
         public void Assign(IClone src) { DisplayClone.Assign(this, src); }
         public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
         public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("A811B621-E4FD-4722-B146-8F72DEA00293")]
-    public class CmykColorClass : ICmykColor, IClone
+    public class CmykColorClass : ICmykColor, IClone, IPersistStream
     {
         public bool NullColor { get; set; }
         public bool UseWindowsDithering { get; set; }
@@ -53,5 +53,12 @@ namespace ESRI.ArcGIS.Display
         public void Assign(IClone src) { DisplayClone.Assign(this, src); }
         public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
         public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("56C2ED6A-F316-4D1B-94E0-3D8BCC78040A")]
-    public class LineCalloutClass : ILineCallout, ITextBackground, LineCallout, IClone
+    public class LineCalloutClass : ILineCallout, ITextBackground, LineCallout, IClone, IPersistStream
     {
         public ILineSymbol LeaderLine { get; set; } = new SimpleLineSymbolClass();
         public IPoint AnchorPoint { get; set; }
@@ -26,5 +26,12 @@ namespace ESRI.ArcGIS.Display
         public void Assign(IClone src) { DisplayClone.Assign(this, src); }
         public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
         public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

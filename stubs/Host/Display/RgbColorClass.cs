@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("1CACB3FD-914E-4374-9A20-DC98AC7A5C08")]
-    public class RgbColorClass : IRgbColor, RgbColor, IClone
+    public class RgbColorClass : IRgbColor, RgbColor, IClone, IPersistStream
     {
         public bool NullColor { get; set; }
         public bool UseWindowsDithering { get; set; }
@@ -36,5 +36,12 @@ namespace ESRI.ArcGIS.Display
         public void Assign(IClone src) { DisplayClone.Assign(this, src); }
         public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
         public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

@@ -16,7 +16,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("9654CDCA-9C49-436B-A5B0-FB5EA781FB5D")]
-    public class SimpleFillSymbolClass : ISimpleFillSymbol, ISymbol, SimpleFillSymbol, IClone
+    public class SimpleFillSymbolClass : ISimpleFillSymbol, ISymbol, SimpleFillSymbol, IClone, IPersistStream
     {
         public IColor Color { get; set; } = new RgbColorClass();
         public ILineSymbol Outline { get; set; } = new SimpleLineSymbolClass();
@@ -41,5 +41,12 @@ namespace ESRI.ArcGIS.Display
         public void Assign(IClone src) { DisplayClone.Assign(this, src); }
         public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
         public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

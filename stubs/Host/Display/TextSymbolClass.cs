@@ -17,7 +17,7 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("30D37B28-B2FE-44F3-BBDE-F5228420E958")]
-    public class TextSymbolClass : ITextSymbol, IFormattedTextSymbol, ISimpleTextSymbol, ISymbol, IMask, TextSymbol, IClone
+    public class TextSymbolClass : ITextSymbol, IFormattedTextSymbol, ISimpleTextSymbol, ISymbol, IMask, TextSymbol, IClone, IPersistStream
     {
         public IFontDisp Font { get; set; } = new StdFontClass();
         public double Size { get; set; } = 8;
@@ -88,5 +88,12 @@ namespace ESRI.ArcGIS.Display
         public void Assign(IClone src) { DisplayClone.Assign(this, src); }
         public bool IsEqual(IClone other) { return DisplayClone.Equal(this, other); }
         public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
+
+        // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
+        public void IsDirty() { }
+        public void Load(IStream pstm) { ESRI.ArcGIS.Display.PersistSupport.Load(this, pstm); }
+        public void Save(IStream pstm, int fClearDirty) { ESRI.ArcGIS.Display.PersistSupport.Save(this, pstm); }
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
     }
 }

@@ -25,6 +25,9 @@ namespace ESRI.ArcGIS.Geodatabase
         public string SubFields { get; set; }
         public string WhereClause { get; set; }
 
+        /// <summary>Evaluates the query; a recycling cursor is not needed by the stand-in, so both kinds return fresh rows.</summary>
+        public ICursor Evaluate2(bool Recycling) { return Evaluate(); }
+
         public ICursor Evaluate()
         {
             List<GdbTable> tables = (Tables ?? "").Split(',').Select(t => t.Trim()).Where(t => t.Length > 0)

@@ -3,7 +3,7 @@ using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.Production.Engine
 {
-    public class PCatAOIClass : IPCatAOI
+    public class PCatAOIClass : IPCatAOI, IPCatEntry
     {
         public PCatAOIClass(IGeometry ipShape, double dMapScale, double dReferenceScale)
         {
@@ -21,5 +21,10 @@ namespace ESRI.Production.Engine
 
         /// <summary>The AOI's data is used (always).</summary>
         public bool UseData { get { return true; } }
+
+        /// <summary>An AOI is a catalog entry of its instance (its name; it has no PCat ID or parent of its own).</summary>
+        public string Name { get { return "AOI"; } }
+        public IPCatID PCatID { get { return null; } }
+        public IPCatEntry ParentEntry { get { return null; } }
     }
 }

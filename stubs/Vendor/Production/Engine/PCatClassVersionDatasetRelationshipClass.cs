@@ -12,5 +12,8 @@ namespace ESRI.Production.Engine
         public IPCatClassVersion ClassVersion { get; private set; }
 
         public object Dataset { get; private set; }
+
+        /// <summary>The product library dataset of the relationship (its dataset).</summary>
+        public object CKBDataset { get { return Dataset; } }
     }
 }

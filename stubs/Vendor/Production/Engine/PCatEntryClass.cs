@@ -3,7 +3,7 @@ using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.Production.Engine
 {
-    public class PCatEntryClass : IPCatEntry, IPCatSolution, IPCatClass, IPCatSeries, IPCatProduct, IPCatInstance, IPCatSpatialReference
+    public class PCatEntryClass : IPCatEntry, IPCatSolution, IPCatClass, IPCatSeries, IPCatProduct, IPCatInstance, IPCatSpatialReference, IProductEntry
     {
         private readonly PCatEntryCollection m_children = new PCatEntryCollection();
         private readonly PCatEntryCollection m_aois = new PCatEntryCollection();
@@ -115,5 +115,19 @@ namespace ESRI.Production.Engine
 
         /// <summary>The class's data model version: the stand-in library keeps no data models, so none.</summary>
         public ICKBModelVersion DefaultDataModelVersion { get { return null; } }
+
+        /// <summary>Undoes the check-out of the product's map document and of its instances' databases.</summary>
+        public void UndoCheckOut(ESRI.ArcGIS.esriSystem.ITrackCancel ipTrackCancel, ESRI.ArcGIS.Geodatabase.IGPMessages ipMessages)
+        {
+            ICKBFile ipMXD = MXD;
+            if (ipMXD != null && ipMXD.Status == ckbFileStatus.ESRIProductionCKBFileCheckedOut)
+                ipMXD.UndoCheckOut();
+            for (int i = 0; i < m_children.Count; i++)
+            {
+                ICKBDatabase ipDatabase = ((IPCatInstanceCollection)m_children).Item(i).Database;
+                if (ipDatabase != null && ipDatabase.Database.Status == ckbFileStatus.ESRIProductionCKBFileCheckedOut)
+                    ipDatabase.Database.UndoCheckOut();
+            }
+        }
     }
 }

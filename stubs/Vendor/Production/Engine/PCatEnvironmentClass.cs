@@ -7,7 +7,7 @@ using ESRI.ArcGIS.Geodatabase;
 
 namespace ESRI.Production.Engine
 {
-    public class PCatEnvironmentClass : IPCatEnvironment
+    public class PCatEnvironmentClass : IPCatEnvironment, IProductComponent
     {
         /// <summary>The name of the catalog feature class in the product library workspace.</summary>
         public const string CatalogClassName = "PCAT_INSTANCE";

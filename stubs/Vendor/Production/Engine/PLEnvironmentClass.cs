@@ -4,7 +4,7 @@ using ESRI.ArcGIS.Geodatabase;
 
 namespace ESRI.Production.Engine
 {
-    public class PLEnvironmentClass : IPLEnvironment
+    public class PLEnvironmentClass : IPLEnvironment, IProductComponent
     {
         private readonly CKBFileManagerClass m_oFileManager;
 

@@ -34,6 +34,8 @@ namespace ESRI.Production.Engine
                     m_ipPLEnvironment = new PLEnvironmentClass(Workspace);
                 return m_ipPLEnvironment;
             }
+            if (sName == "PNEnvironment")
+                return new PNEnvironmentClass();
             if (sName == "PCatEnvironment")
             {
                 if (m_ipPCatEnvironment == null)
@@ -73,6 +75,11 @@ namespace ESRI.Production.Engine
             if (oPCat != null)
                 oPCat.Save();
             GdbStore.Save(Workspace);
+        }
+
+        IProductComponent IProductEnvironment.FindComponentByName(string sName)
+        {
+            return FindComponentByName(sName) as IProductComponent;
         }
     }
 }

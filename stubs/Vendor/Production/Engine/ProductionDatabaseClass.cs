@@ -40,5 +40,10 @@ namespace ESRI.Production.Engine
         {
             GdbStore.Save(Workspace);
         }
+
+        IProductComponent IProductEnvironment.FindComponentByName(string sName)
+        {
+            return FindComponentByName(sName) as IProductComponent;
+        }
     }
 }

@@ -9,5 +9,6 @@ Namespace ESRI.Production.Engine
     Public Interface IPCatClassVersionDatasetRelationship
         ReadOnly Property ClassVersion As IPCatClassVersion
         ReadOnly Property Dataset As Object
+        ReadOnly Property CKBDataset As Object
     End Interface
 End Namespace

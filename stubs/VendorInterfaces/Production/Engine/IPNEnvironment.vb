@@ -4,6 +4,7 @@ Imports System.Runtime.InteropServices
 Namespace ESRI.Production.Engine
     <ComImport, Guid("3CE8E0B9-65E1-4875-9852-EAC33379513B"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IPNEnvironment
-
+        ReadOnly Property PNClassVersionQueryManager As IPNClassVersionQueryManager
+        ReadOnly Property PNExtractionQueryManager As IPNExtractionQueryManager
     End Interface
 End Namespace
