@@ -9,12 +9,47 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
     {
         private const esriDirectionUnits DecimalDegreeUnits = (esriDirectionUnits)2;
 
+        // The native library is found before the first call into it (see NativeGeodesyLoader).
+        static GeodesyUtilities() { ESRI.Production.Aeronautical.Engine.Utilities.NativeGeodesyLoader.EnsureLoaded(); }
+
         class ProjectionEngineWrapper
         {
             public const string PEDllName = "pe.dll";
 
+            // Mono binds a native function when it compiles the method that calls it. The calls below go
+            // through these small methods, compiled at their first call (after the class's static
+            // constructor has loaded the library), not with the callers.
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            public static double Forward(
+                double dblSemiMajorAxis,
+                double dblEccentricitySquared,
+                double dblLon1,
+                double dblLat1,
+                double dblDistance,
+                double dblAzimuth12,
+                ref double dblLon2,
+                ref double dblLat2)
+            {
+                return pe_geodesic_coordinate(dblSemiMajorAxis, dblEccentricitySquared, dblLon1, dblLat1, dblDistance, dblAzimuth12, ref dblLon2, ref dblLat2);
+            }
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            public static double Inverse(
+                double dblSemiMajorAxis,
+                double dblEccentricitySquared,
+                double dblLon1,
+                double dblLat1,
+                double dblLon2,
+                double dblLat2,
+                ref double dblDistance,
+                ref double dblAzimuth12,
+                ref double dblAzimuth21)
+            {
+                return pe_geodesic_distance(dblSemiMajorAxis, dblEccentricitySquared, dblLon1, dblLat1, dblLon2, dblLat2, ref dblDistance, ref dblAzimuth12, ref dblAzimuth21);
+            }
+
             [DllImport(PEDllName, EntryPoint = "pe_geodesic_coordinate")]
-            public static extern double Forward(
+            private static extern double pe_geodesic_coordinate(
                 double dblSemiMajorAxis,
                 double dblEccentricitySquared,
                 double dblLon1,
@@ -25,7 +60,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 ref double dblLat2);
 
             [DllImport(PEDllName, EntryPoint = "pe_geodesic_distance")]
-            public static extern double Inverse(
+            private static extern double pe_geodesic_distance(
                 double dblSemiMajorAxis,
                 double dblEccentricitySquared,
                 double dblLon1,

@@ -105,6 +105,8 @@ namespace ESRI.Production.Aeronautical.Engine.Geometry
         /// </summary>
         static CompSysFBSpatialLibrary()
         {
+            // The native library is found before the first call into it (see NativeGeodesyLoader).
+            ESRI.Production.Aeronautical.Engine.Utilities.NativeGeodesyLoader.EnsureLoaded();
             try
             {
                 // Hard code the ellipsoid value rather than using
@@ -156,6 +158,12 @@ namespace ESRI.Production.Aeronautical.Engine.Geometry
         /// </summary>
         public bool CanRun()
         {
+            // Off Windows the CompSys entry points come from the stand-in native library
+            // (libaerogeodesy.so); it can run when that library loads.
+            if (System.Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return ESRI.Production.Aeronautical.Engine.Utilities.NativeGeodesyLoader.EnsureLoaded();
+            }
             // Can not run on systems that do not have CompSys installed
             string stCompSysDir = ProgramFilesx86() + @"\COMPSYS21\";
             bool dirExists = Directory.Exists(stCompSysDir);
