@@ -16,7 +16,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         private const string m_c_domainOverrideJson = "45DomainOverrides.json";
         private const string m_c_elementOverrideJson = "45ElementOverrides.json";
         private const string m_c_relationshipOverrideJson = "45RelationshipOverrides.json";
-        private const string m_c_supportFilesDirectoryPath = "DataExchange\\AIXM\\Importer\\45";
+        private const string m_c_supportFilesDirectoryPath = "DataExchange/AIXM/Importer/45";
         private const string m_c_catalogPath = "ArcCatalog";
         private const string m_c_connectionPathString = "Database Connections";
         private const string m_c_defaultLogName = "ImportAIXM45_";

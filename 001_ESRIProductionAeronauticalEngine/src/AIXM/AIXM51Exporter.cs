@@ -21,8 +21,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM {
         private const string m_c_relJson = "51ExportRelationships.json";
         private const string m_c_domJson = "51DomainOverrides.json";
         private const string m_c_templateXML = "51ExportTemplate.xml";
-        private const string m_c_exportFilesDirectoryPath = "DataExchange\\AIXM\\Exporter\\51";
-        private const string m_c_importFilesDirectoryPath = "DataExchange\\AIXM\\Importer\\51";
+        private const string m_c_exportFilesDirectoryPath = "DataExchange/AIXM/Exporter/51";
+        private const string m_c_importFilesDirectoryPath = "DataExchange/AIXM/Importer/51";
         private const string m_c_connectionPathString = "Database Connections";
         private const string m_c_catalogPath = "ArcCatalog";
         private const string m_c_defaultLogName = "AIXM51Export_";

@@ -21,7 +21,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         const string m_c_AttributedRelationshipJson = "51AttributedRelationship.json";
         //End Aeronautical Support Files
 
-        const string m_c_supportFilesDirectoryPath = @"DataExchange\AIXM\Importer\51";
+        const string m_c_supportFilesDirectoryPath = "DataExchange/AIXM/Importer/51";
         const string m_c_catalogPath = "ArcCatalog";
         const string m_c_connectionPathString = "Database Connections";
         const string m_c_defaultLogName = "ImportAIXM51_";

@@ -22,8 +22,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         private const string m_c_domJson = "AMXMDomainOverrides.json";
         private const string m_c_templateXML = "AMXMExportTemplate.xml";
 
-        private const string m_c_exportFilesDirectoryPath = @"DataExchange\AMXM\Exporter";
-        private const string m_c_importFilesDirectoryPath = @"DataExchange\AMXM\Importer";
+        private const string m_c_exportFilesDirectoryPath = "DataExchange/AMXM/Exporter";
+        private const string m_c_importFilesDirectoryPath = "DataExchange/AMXM/Importer";
         private const string m_c_connectionPathString = @"Database Connections";
         private const string m_c_catalogPath = @"ArcCatalog";
 

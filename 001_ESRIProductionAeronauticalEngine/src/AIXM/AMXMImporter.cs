@@ -15,7 +15,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         private const string m_c_domainOverrideJson = "DomainOverrides.json";
         private const string m_c_relationshipOverrideJson = "RelationshipOverrides.json";
 
-        private const string m_c_supportFilesDirectoryPath = @"DataExchange\AMXM\Importer";
+        private const string m_c_supportFilesDirectoryPath = "DataExchange/AMXM/Importer";
         private const string m_c_catalogPath = @"ArcCatalog";
         private const string m_c_connectionPathString = @"Database Connections";
         private const string m_c_defaultLogName = "ImportAMXM_";
