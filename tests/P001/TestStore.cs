@@ -27,7 +27,7 @@ namespace Tests.P001
         }
 
         /// <summary>Creates the store file with the given classes; a class is "Name:point|polygon|polyline|table:FIELD,FIELD=type,..."
-        /// (type s string, d double, i integer, g guid, t date; s by default). GFID and CLIENTKEY_ID come with every class.</summary>
+        /// (type s string, d double, i integer, h short integer, g guid, t date; s by default). GFID and CLIENTKEY_ID come with every class.</summary>
         public static IFeatureWorkspace Create(string path, params string[] classes)
         {
             GdbStore.Forget(path);
@@ -119,6 +119,7 @@ namespace Tests.P001
             {
                 case "d": return esriFieldType.esriFieldTypeDouble;
                 case "i": return esriFieldType.esriFieldTypeInteger;
+                case "h": return esriFieldType.esriFieldTypeSmallInteger;
                 case "g": return esriFieldType.esriFieldTypeGUID;
                 case "t": return esriFieldType.esriFieldTypeDate;
                 default: return esriFieldType.esriFieldTypeString;

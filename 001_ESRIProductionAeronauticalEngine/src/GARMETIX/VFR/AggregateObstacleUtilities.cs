@@ -363,48 +363,8 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
                 }
                 #endregion
 
-                #region Inserts for ObstacleAssociation if any obstacles didnt ever exist.
-                if (lstNewAssociations.Count > 0)
-                {
-                    // Add new obstacles - Mainly this is for records which do not have any Association
-                    ICursor ipNewAssociationCursor = ipObstacleAssociationTable.Insert(true);
-                    IRowBuffer ipNewRowBuffer = ipObstacleAssociationTable.CreateRowBuffer();
-                    int iCommitCounter = 0;
-
-                    VFRUtilities.CheckContinue(ipTrackCancel, AeronauticalEngine.VFRObstacleGroup_CreatingObstacleAssociationFeatures);
-
-                    foreach (KeyValuePair<string, List<string>> kvPair in lstNewAssociations)
-                    {
-                        foreach (string pair in kvPair.Value)
-                        {
-                            iNewAssociations++;
-                            // Create a row
-                            iCommitCounter++;
-                            ipNewRowBuffer.set_Value(iGroupGFIDIndex, kvPair.Key);
-                            ipNewRowBuffer.set_Value(iObstacleGFIDIndex, pair);
-                            ipNewRowBuffer.set_Value(iLabelIndex, sMapID_Txt);
-                            ipNewAssociationCursor.InsertRow(ipNewRowBuffer);
-                            if (iCommitCounter++ > 999)
-                            {
-                                // Flush every 1000 rows written
-                                ipNewAssociationCursor.Flush();
-                                iCommitCounter = 0;
-                            }
-                        }
-                    }
-
-                    // last set of obstacles on the Association table FC.
-                    if (iCommitCounter != 0)
-                    {
-                        ipNewAssociationCursor.Flush();
-                        iCommitCounter = 0;
-                    }
-
-                    Marshal.ReleaseComObject(ipNewRowBuffer);
-                    Marshal.ReleaseComObject(ipNewAssociationCursor);
-                }
-                #endregion
-
+                // The new groups' association rows are inserted once, after the deletions below (they were
+                // also inserted here before, which wrote every association twice).
                 #region Updates for ObstacleAssociationTable if their is a deletion from the grouping
                 VFRUtilities.CheckContinue(ipTrackCancel, AeronauticalEngine.VFRObstacleGroup_DeletingObstacleAssociationFeatures);
                 
