@@ -8,7 +8,8 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
     /// Off Windows, the native geodesy functions (pe.dll, radm32.dll) come from libaerogeodesy.so, which
     /// the assembly's .dll.config maps both names to. When the assembly runs from a copy (a test runner's
     /// shadow copy), the library is not beside it, so it is loaded once from the folder the assembly was
-    /// first found in; the loader then finds it by its name.
+    /// first found in, and both names are mapped to it for the whole runtime (the copied assembly's
+    /// .dll.config is not always read); the loader then finds it by its name.
     /// </summary>
     internal static class NativeGeodesyLoader
     {
@@ -21,6 +22,23 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
 
         [DllImport("libdl.so.2")]
         private static extern IntPtr dlopen(string fileName, int flags);
+
+        // Mono's own mapping of a library name to a file, for every assembly (assembly = null).
+        [DllImport("__Internal")]
+        private static extern void mono_dllmap_insert(IntPtr assembly, string dll, string func, string tdll, string tfunc);
+
+        private static void MapNames(string path)
+        {
+            try
+            {
+                mono_dllmap_insert(IntPtr.Zero, "pe.dll", null, path, null);
+                mono_dllmap_insert(IntPtr.Zero, "radm32.dll", null, path, null);
+            }
+            catch (Exception)
+            {
+                // Not running on Mono: the names resolve through the runtime's own search.
+            }
+        }
 
         /// <summary>Loads the library once; true when it was found and loaded (always false on Windows).</summary>
         public static bool EnsureLoaded()
@@ -36,7 +54,11 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                     {
                         if (string.IsNullOrEmpty(folder)) continue;
                         string path = Path.Combine(folder, LibraryName);
-                        if (File.Exists(path) && dlopen(path, RTLD_NOW | RTLD_GLOBAL) != IntPtr.Zero) return s_loaded = true;
+                        if (File.Exists(path) && dlopen(path, RTLD_NOW | RTLD_GLOBAL) != IntPtr.Zero)
+                        {
+                            MapNames(path);
+                            return s_loaded = true;
+                        }
                     }
                 }
                 catch (Exception)
