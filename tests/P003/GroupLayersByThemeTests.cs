@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Tests.P003
 {
+    [Collection(NauticalStore.Collection)]
     public class GroupLayersByThemeTests
     {
         // J3.20: the layers are put in group layers named by the theme DBS_FC_VVT gives their feature class.

@@ -19,6 +19,10 @@ namespace Tests.P003
     /// </summary>
     internal static class NauticalStore
     {
+        /// <summary>The tests that start an application run one at a time: the code finds "the" application of
+        /// the process (ArcApplication), the last one started.</summary>
+        public const string Collection = "P003 application";
+
         /// <summary>Creates a store file; a class is "[Dataset/]Name:point|polygon|polyline|table:FIELD,FIELD=type,..."
         /// (type s string, d double, i integer; s by default), in the feature dataset named before a slash.</summary>
         public static IFeatureWorkspace Create(params string[] classes)

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Tests.P003
 {
+    [Collection(NauticalStore.Collection)]
     public class VerifyFeaturesTests
     {
         // J3.7: the selected features are marked verified (by whom, when); then the unverified ones are selected.
