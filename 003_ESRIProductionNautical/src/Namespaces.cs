@@ -47,7 +47,6 @@ namespace ESRI.Reviewer.Public.Engine.Interop { }
 
 // Namespaces of the host that files import without using a type from them.
 namespace ESRI.ArcGIS.DataSourcesOleDB { }
-namespace ESRI.ArcGIS.ADF.Connection.Local { }
 namespace ESRI.ArcGIS.Version { }
 namespace ESRI.ArcGIS.AxControls { }
 namespace ESRI.ArcGIS.OutputUI { }

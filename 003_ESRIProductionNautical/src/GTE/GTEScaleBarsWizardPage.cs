@@ -97,7 +97,7 @@ namespace ESRI.Production.Nautical.GTE
             // 
             // gteScaleBarUserControl
             // 
-            this.gteScaleBarUserControl.Location = new Point(0, 4);
+            this.gteScaleBarUserControl.Location = new System.Drawing.Point(0, 4);
             this.gteScaleBarUserControl.Name = "gteScaleBarUserControl";
             this.gteScaleBarUserControl.Size = new Size(393, 264);
             this.gteScaleBarUserControl.TabIndex = 0;
