@@ -50,3 +50,4 @@ namespace ESRI.ArcGIS.DataSourcesOleDB { }
 namespace ESRI.ArcGIS.Version { }
 namespace ESRI.ArcGIS.AxControls { }
 namespace ESRI.ArcGIS.OutputUI { }
+namespace ESRI.ArcGIS.GeoDatabaseDistributed { }

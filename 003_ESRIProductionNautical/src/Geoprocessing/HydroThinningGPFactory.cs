@@ -30,12 +30,12 @@ namespace ESRI.Production.Nautical.Geoprocessing
         {
             // Registration under the GP function factory category lets geoprocessing discover this
             // factory's tools.
-            CATIDs.GPFunctionFactories.Register(regKey);
+            ESRI.ArcGIS.ADF.CATIDs.GPFunctionFactories.Register(regKey);
         }
         [ComUnregisterFunction()]
         private static void Unreg(string regKey)
         {
-            CATIDs.GPFunctionFactories.Unregister(regKey);
+            ESRI.ArcGIS.ADF.CATIDs.GPFunctionFactories.Unregister(regKey);
         }
 
         #endregion
