@@ -34,7 +34,13 @@ namespace ESRI.ArcGIS.Carto
         public void DelayDrawing(bool delay) { }
         public double ReferenceScale { get; set; }
         public esriUnits DistanceUnits { get; set; }
-        public ISelection FeatureSelection { get; set; }
+        private ISelection m_featureSelection;
+        /// <summary>The selected features of the feature layers (an IEnumFeature), unless another selection was set.</summary>
+        public ISelection FeatureSelection
+        {
+            get { return m_featureSelection ?? new MapFeatureSelection(this); }
+            set { m_featureSelection = value; }
+        }
         public IAnnotationEngine AnnotationEngine { get; } = new AnnotationEngineClass();
 
         public esriUnits MapUnits

@@ -6,7 +6,7 @@ using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.ArcGIS.Geodatabase
 {
-    public class GdbFeature : GdbRow, IFeature, IFeatureBuffer, ESRI.ArcGIS.Carto.IAnnotationFeature2
+    public class GdbFeature : GdbRow, IFeature, IFeatureBuffer, ESRI.ArcGIS.Carto.IAnnotationFeature2, IFeatureEdit
     {
         public GdbFeature(GdbFeatureClass owner, DataRow dr) : base(owner, dr)
         {
@@ -84,5 +84,35 @@ namespace ESRI.ArcGIS.Geodatabase
             get { return ESRI.ArcGIS.Carto.AnnotationFeatureSupport.GetStatus(this); }
             set { ESRI.ArcGIS.Carto.AnnotationFeatureSupport.SetStatus(this, value); }
         }
+
+        // ---- IFeatureEdit: the features of a set moved or rotated, each stored ----
+        public void MoveSet(ISet Set, ILine MoveVector)
+        {
+            double dx = MoveVector.ToPoint.X - MoveVector.FromPoint.X, dy = MoveVector.ToPoint.Y - MoveVector.FromPoint.Y;
+            Set.Reset();
+            for (IFeature f = Set.Next() as IFeature; f != null; f = Set.Next() as IFeature)
+            {
+                IGeometry g = f.ShapeCopy;
+                ((ITransform2D)g).Move(dx, dy);
+                f.Shape = g;
+                f.Store();
+            }
+        }
+
+        public void RotateSet(ISet Set, IPoint Origin, double Angle)
+        {
+            Set.Reset();
+            for (IFeature f = Set.Next() as IFeature; f != null; f = Set.Next() as IFeature)
+            {
+                IGeometry g = f.ShapeCopy;
+                ((ITransform2D)g).Rotate(Origin, Angle);
+                f.Shape = g;
+                f.Store();
+            }
+        }
+
+        /// <summary>Splitting a feature by a geometry is not in the stand-in.</summary>
+        public ISet Split(IGeometry Point) { throw new NotSupportedException("IFeatureEdit.Split is not in the stand-in"); }
+        public void SplitAttributes(IFeature feature) { }
     }
 }

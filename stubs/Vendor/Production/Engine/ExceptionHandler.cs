@@ -10,6 +10,12 @@ namespace ESRI.Production.Engine
         /// </summary>
         public static Exception LastException { get; private set; }
 
+        /// <summary>Forgets the last exception (for a run that looks at what it handled).</summary>
+        public static void Clear()
+        {
+            LastException = null;
+        }
+
         public static void HandleException(string source, Exception exception)
         {
             LastException = exception;

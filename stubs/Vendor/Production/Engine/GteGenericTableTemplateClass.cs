@@ -65,6 +65,16 @@ namespace ESRI.Production.Engine
                     ipRange.StartRowIndex += iCount;
         }
 
+        public void InsertColumns(int iIndex, int iCount)
+        {
+            for (int i = 0; i < iCount; i++)
+            {
+                m_columnWidths.Insert(iIndex + i, DefaultSize);
+                foreach (List<Cell> row in m_cells)
+                    row.Insert(iIndex + i, new Cell());
+            }
+        }
+
         public void AddColumns(int iCount)
         {
             for (int i = 0; i < iCount; i++)

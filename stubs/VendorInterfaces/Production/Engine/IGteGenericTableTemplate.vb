@@ -16,6 +16,7 @@ Namespace ESRI.Production.Engine
         Sub AddRows(iCount As Integer)
         Sub AddColumns(iCount As Integer)
         Sub InsertRows(iIndex As Integer, iCount As Integer)
+        Sub InsertColumns(iIndex As Integer, iCount As Integer)
         Function GetCellContent(iRow As Integer, iColumn As Integer) As IGteCellContentElements
         Sub SetCellBorder(iRow As Integer, iColumn As Integer, eBorder As gteBorderType, ipSymbol As Global.ESRI.ArcGIS.Display.ILineSymbol)
         Function MergeCellsRange(ipRange As IGteCellsRange) As Boolean
