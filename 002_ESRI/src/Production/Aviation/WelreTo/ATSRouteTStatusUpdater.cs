@@ -12,7 +12,6 @@ using ESRI.ArcGIS.Geometry;
 using System.Data;
 using ESRI.Production.Aviation.WelreTo.Properties;
 using ESRI.Production.Aeronautical.Engine;
-using ESRI.Production.Aeronautical.Engine.Interop;
 using ESRI.ArcGIS.CatalogUI;
 using ESRI.ArcGIS.esriSystem;
 

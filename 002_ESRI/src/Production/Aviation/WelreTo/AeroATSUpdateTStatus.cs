@@ -162,8 +162,8 @@ namespace ESRI.Production.Aviation.WelreTo
 					List<ATSUpdtTStatusRow> filteredRows = new List<ATSUpdtTStatusRow>();
 					// ENROUTE and AACDTD charts also drop segments whose special exclusion matches
 					// the chart class; every other class only drops subtypes 7 and 8.
-					aeroSpecialExclusions eAeroSpecialExclusion = (chartClassName.ToUpper() == "ENROUTE".ToUpper()) ? aeroSpecialExclusions.aeroSpecialExclusionsEnroute : ((chartClassName.ToUpper() == "AACDTD".ToUpper()) ? aeroSpecialExclusions.aeroSpecialExclusionsAACDTD : aeroSpecialExclusions.aeroSpecialExclusionsNone);
-					if (eAeroSpecialExclusion != aeroSpecialExclusions.aeroSpecialExclusionsNone)
+					aeroSpecialExclusions eAeroSpecialExclusion = (chartClassName.ToUpper() == "ENROUTE".ToUpper()) ? aeroSpecialExclusions.Enroute : ((chartClassName.ToUpper() == "AACDTD".ToUpper()) ? aeroSpecialExclusions.AACDTD : aeroSpecialExclusions.None);
+					if (eAeroSpecialExclusion != aeroSpecialExclusions.None)
 					{
 						filteredRows = allRows.Where(delegate (ATSUpdtTStatusRow oATSRouteRow)
 						{

@@ -175,7 +175,7 @@ namespace ESRI.Production.Aviation.WelreTo
                                                 // Onroute. In a shared location only the first row
                                                 // after sorting is Onroute and the rest become
                                                 // Waypoint.
-                                                oRow.NewClassification = (lstPRS.Count > 1 ? (id > 0 ? aeroMTRPointPosition.aeroMTRPointPositionWaypoint : aeroMTRPointPosition.aeroMTRPointPositionOnroute) : aeroMTRPointPosition.aeroMTRPointPositionOnroute);
+                                                oRow.NewClassification = (lstPRS.Count > 1 ? (id > 0 ? aeroMTRPointPosition.aeroMTRPointPositionOffroute : aeroMTRPointPosition.aeroMTRPointPositionOnroute) : aeroMTRPointPosition.aeroMTRPointPositionOnroute);
                                                 id++;
                                                 lstAlreadySet.Add(oRow.OID);
                                           }

@@ -374,7 +374,7 @@ namespace ESRI.Production.Aviation.WelreTo
 				}
                 
 				if(null == modGlobalVars.g_pToolResultStatisticCollection)
-					modGlobalVars.g_pToolResultStatisticCollection = new ESRI.Production.Aeronautical.Engine.ToolResultStatisticCollectionClass();
+					modGlobalVars.g_pToolResultStatisticCollection = new ESRI.Production.Engine.ToolResultStatisticCollectionClass();
 
 				// update statistic
 				if(!string.IsNullOrEmpty(strChangeType))
@@ -387,7 +387,7 @@ namespace ESRI.Production.Aviation.WelreTo
 					int nIndex = modGlobalVars.g_pToolResultStatisticCollection.GetIndex(strMapID, pDS.Name);
 
 					// get statistic or create new one
-                    ESRI.Production.Aeronautical.Engine.IToolResultStatistic pStatObj = (nIndex < 0) ? new ESRI.Production.Aeronautical.Engine.ToolResultStatisticClass() : modGlobalVars.g_pToolResultStatisticCollection.GetItem(nIndex);
+                    ESRI.Production.Engine.IToolResultStatistic pStatObj = (nIndex < 0) ? new ESRI.Production.Engine.ToolResultStatisticClass() : modGlobalVars.g_pToolResultStatisticCollection.GetItem(nIndex);
 
 					// get/create property set
                     IPropertySet pPS = (nIndex >= 0) ? pStatObj.PropertySet : new ESRI.ArcGIS.esriSystem.PropertySetClass();

@@ -265,8 +265,8 @@ namespace ESRI.Production.Aviation.WelreTo
                 // Grab the first for product and parent keyword 
                 IPCatInstance ipPCatInstance = ipPCatInstanceList.Item(0);
 
-                IToolResultStatisticCollection ipToolResultStatisticCollection = new ToolResultStatisticCollection();
-                IToolResultStatistic ipToolResultStatistic = new ToolResultStatistic();
+                IToolResultStatisticCollection ipToolResultStatisticCollection = new ToolResultStatisticCollectionClass();
+                IToolResultStatistic ipToolResultStatistic = new ToolResultStatisticClass();
                 ipToolResultStatistic.GroupKeyword = ipPCatInstance.PCatID.Path;
                 ipToolResultStatistic.LayerName = "NAVAIDS";
 

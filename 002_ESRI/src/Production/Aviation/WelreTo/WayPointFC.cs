@@ -94,7 +94,7 @@ namespace ESRI.Production.Aviation.WelreTo
             this.WayPointLastUpdate = WorkspaceUtilities.GetValue<DateTime>(ipFeature, ipFieldIndexDictionary["LastUpdate"], new DateTime());
             // True only for conventional, fly-by and fly-over subtypes, and it is derived from the
             // subtype rather than read from a field.
-            this.Collocated = (this.FCSubtype == aeroWaypointsSubtype.Conventional_Waypoint || this.FCSubtype == aeroWaypointsSubtype.RNAV_FlyBy_Wpt || this.FCSubtype == aeroWaypointsSubtype.RNAV_FlyOver_Wpt);
+            this.Collocated = (this.FCSubtype == aeroWaypointsSubtype.CompRepPt || this.FCSubtype == aeroWaypointsSubtype.RNAV_FlyBy_Wpt || this.FCSubtype == aeroWaypointsSubtype.RNAV_FlyOver_Wpt);
             this.IsMileageBreakdown = (this.FCSubtype == aeroWaypointsSubtype.MileageBreakdown);
             // ShapeCopy keeps the stored geometry independent of the feature and of any recycled
             // cursor.

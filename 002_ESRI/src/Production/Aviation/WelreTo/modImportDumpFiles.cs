@@ -39,7 +39,7 @@ namespace ESRI.Production.Aviation.WelreTo
               {"SPECIALUSEAIRSPACE",        new List<string>(){"suas", "dbo_chg_suas"}},
               {"WAYPOINTS",                 new List<string>(){"wpt", "dbo_chg_wpt"}}};
 
-        private static IAeroUtilities m_ipAeroUtilities = new ESRI.Production.Aeronautical.Engine.AeroUtilitiesClass();
+        private static IAeroUtilities m_ipAeroUtilities = new ESRI.Production.Aeronautical.Engine.Utilities.AeroUtilitiesClass();
         #endregion
 
         #region -- Methods --

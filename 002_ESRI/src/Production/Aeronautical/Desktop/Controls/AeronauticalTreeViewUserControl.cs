@@ -37,14 +37,15 @@ namespace ESRI.Production.Aeronautical.Desktop.Controls
         public bool AllowMultipleCheck { get; set; }
 
         /// <summary>
-        /// Fills the tree from the product catalog of the product library.
+        /// Fills the tree from the product catalog of the product library; false when the library has no
+        /// product catalog.
         /// </summary>
-        public void Initialize(IProductLibrary ipProductLibrary)
+        public bool Initialize(IProductLibrary ipProductLibrary)
         {
             m_treeView.Nodes.Clear();
             IPCatEnvironment ipPCatEnvironment = (ipProductLibrary == null) ? null : ipProductLibrary.FindComponentByName(ProductionMappingConstants.PCatEnvironmentName) as IPCatEnvironment;
             if (ipPCatEnvironment == null)
-                return;
+                return false;
             for (int i = 0; i < ipPCatEnvironment.Solutions.Count; i++)
             {
                 IPCatSolution ipSolution = ipPCatEnvironment.Solutions.Item(i);
@@ -70,6 +71,7 @@ namespace ESRI.Production.Aeronautical.Desktop.Controls
                 }
             }
             m_treeView.ExpandAll();
+            return true;
         }
 
         /// <summary>

@@ -3428,7 +3428,7 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                             // Radar intersections are held apart for MigrateChangeovers, which
                             // relinks them to ATSRoutes. Waypoints whose key reads UNK (trimmed,
                             // any case) are logged and go into neither list.
-                            if ((int)pSrcFeat.get_Value(idxFC_SUBTYPE) == (int)aeroWaypointsSubtype.RadarIntersection)
+                            if ((int)pSrcFeat.get_Value(idxFC_SUBTYPE) == (int)aeroWaypointsSubtype.Chover)
                             {
                                 cDicsChovers.Add(pSrcFeat);
 

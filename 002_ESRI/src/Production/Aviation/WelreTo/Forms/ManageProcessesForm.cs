@@ -267,7 +267,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
 				// Get the requested components.
 				ipResultDictionary = new Dictionary<string, T>();
 
-				IComponentCategoryEnum ipIDs = System.Runtime.InteropServices.CategoryManager.GetCLSIDsInCategory(inCompCatGuid);
+				IComponentCategoryEnum ipIDs = ESRI.Production.Engine.CategoryManager.GetCLSIDsInCategory(inCompCatGuid);
 
 				ipIDs.Reset();
 				while (ipIDs.MoveNext())

@@ -694,7 +694,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
             {
                 return missingTables.ToArray();
             }
-            ESRI.Production.Aeronautical.Engine.IAeroUtilities ipAeroUtilities = new ESRI.Production.Aeronautical.Engine.AeroUtilitiesClass();
+            ESRI.Production.Aeronautical.Engine.Utilities.IAeroUtilities ipAeroUtilities = new ESRI.Production.Aeronautical.Engine.Utilities.AeroUtilitiesClass();
             missingTables.RemoveAll(tableName => ipAeroUtilities.Workspace_TableExists(ipWorkspace, tableName));
             return missingTables.ToArray();
         }

@@ -169,7 +169,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
             }
             catch (Exception e)
             {
-                ESRI.Production.Engine.ExceptionHandler.HandleException(typeof(ESRI.Production.Aviation.WelreTo.Forms.SuaRendererBtn).Namespace, e);
+                ESRI.Production.Engine.ExceptionHandler.HandleException(typeof(ESRI.Production.Aviation.WelreTo.SuaRendererBtn).Namespace, e);
             }
 
             // This is reached only after an exception has been handled.
@@ -282,14 +282,14 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
                 aeroSpecialUseAirspaceSubtype SUASubtype = (aeroSpecialUseAirspaceSubtype)SummaryTableUtilities.GetValue<Int32>(pFeature, m_iFCSubTypeIndex, -1);
                 switch (SUASubtype)
                 {
-                    case aeroSpecialUseAirspaceSubtype.aeroSpecialUseAirspaceSubtype_SUA:
+                    case aeroSpecialUseAirspaceSubtype.SUAS:
                         // Areas strictly below the threshold get a point rule and others get an
                         // outline rule. The AP1B checkbox only switches between the two SUA
                         // variants. If no AP1B rules exist in the domain, they fall back to the
                         // plain SUA codes set in Initialize.
                         iDrawCatalogValue = (dArea < dMinimumArea ? chkAp1b.Checked ? m_iSUA_AP1B_PointValue : m_iSUA_PointValue : (chkAp1b.Checked ? m_iSUA_AP1BValue : m_iSUAValue));
                         break;
-                    case aeroSpecialUseAirspaceSubtype.aeroSpecialUseAirspaceSubtype_MOA:
+                    case aeroSpecialUseAirspaceSubtype.MOA:
                         // MOA has no AP1B variant, so the checkbox does not affect it.
                         iDrawCatalogValue = (dArea < dMinimumArea ? m_iMOA_PointValue : m_iMOAValue);
                         break;
@@ -342,7 +342,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
             }
             catch (Exception ex)
             {
-                ExceptionHandler.HandleException(typeof (ESRI.Production.Aviation.WelreTo.Forms.SuaRendererBtn).Namespace, ex);
+                ExceptionHandler.HandleException(typeof (ESRI.Production.Aviation.WelreTo.SuaRendererBtn).Namespace, ex);
             }
 
             // Null is returned when representations are unsupported, when none exist, or after an

@@ -23,6 +23,12 @@ namespace ESRI.Production.Aviation.WelreTo.Point_Offset_Renderer
     [Guid("40DF58A7-3A38-4C4A-B0CC-33F0075DA7B8")]
     public static class Utilities
     {
+        /// <summary>True when the value is null or the database null.</summary>
+        public static bool GetValueIsNull(this object oVal)
+        {
+            return oVal == null || oVal == DBNull.Value;
+        }
+
         /// <summary>
         /// Offset values shared through static fields; every caller in the process sees and can
         /// overwrite the same pair.

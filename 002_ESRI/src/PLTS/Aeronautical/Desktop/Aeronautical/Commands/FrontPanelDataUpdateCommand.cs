@@ -28,7 +28,7 @@ namespace ESRI.PLTS.Aeronautical.Desktop.Aeronautical.Commands
         public FrontPanelDataUpdateCommand()
             : base(@"ESRI.Production.Aviation.WelreTo.Images.Aero_FrontPanelDataUpdate1.png")
         {
-            m_category = Constants.BELVEDORCategory;
+            m_category = ESRI.Production.Aviation.WelreTo.Constants.BELVEDORCategory;
             m_caption = Properties.Resources.FrontPanelDataUpdate;
             m_name = m_category + "_Front Panel Data Update"; //localizable text
             m_message = Properties.Resources.FrontPanelDataUpdateMessage; //localizable text

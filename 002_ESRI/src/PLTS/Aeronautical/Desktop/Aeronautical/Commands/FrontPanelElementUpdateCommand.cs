@@ -30,7 +30,7 @@ namespace ESRI.PLTS.Aeronautical.Desktop.Aeronautical.Commands
         public FrontPanelElementUpdateCommand()
             : base(@"ESRI.Production.Aviation.WelreTo.Images.Aero_FrontPanelElementUpdate2.png")
         {
-            m_category = Constants.BELVEDORCategory;
+            m_category = ESRI.Production.Aviation.WelreTo.Constants.BELVEDORCategory;
             m_caption = Properties.Resources.FrontPanelElementUpdate;
             m_name = m_category + "_Front Panel Element Update"; //localizable text
             m_message = Properties.Resources.FrontPanelElementUpdateMessage; //localizable text

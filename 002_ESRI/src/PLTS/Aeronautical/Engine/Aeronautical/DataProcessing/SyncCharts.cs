@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.DataProcessing;
 using ESRI.Production.Aeronautical.Engine.Cartographic;
 using ESRI.Production.Engine;
 using ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing;

@@ -261,7 +261,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
                         dictNamesTable.DeleteSearchedRows(null);
 
                         // Get all the keys to the dictionaries
-                        keys = this.m_pltsDictionaries.Keys;
+                        keys = m_pltsDictionaries.Keys;
                                     
                         foreach(string dictionaryKey in keys)
                         {

@@ -4,6 +4,7 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.DataProcessing;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
 using System.Runtime.InteropServices;
