@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using ESRI.ArcGIS.StandIn;
+using ESRI.Production.Aviation.WelreTo.DB_Synch;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// J2.18 DB sync (cmdDBSynch, frmDBSynch): Analyze builds its output database through Office Access and reads
+    /// the dump through OleDb. Neither is here: Mono has no OleDb, and the click stops at its first line that
+    /// makes an OleDb connection (before its try block, so the error leaves the handler).
+    /// </summary>
+    public class DBSyncJobTests
+    {
+        private static void SetText(Form form, string field, string text)
+        {
+            ((Control)form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form)).Text = text;
+        }
+
+        [Fact]
+        public void AnalyzeStopsAtItsFirstOleDbConnection()
+        {
+            ComObjectRelease.Install();
+            string dir = Path.Combine(Path.GetTempPath(), "p002-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            using (frmDBSynch form = new frmDBSynch())
+            {
+                SetText(form, "txtAeroGDB", Path.Combine(dir, "aero.gdb"));
+                SetText(form, "txtNGADB", Path.Combine(dir, "dump.mdb"));
+                TargetInvocationException e = Assert.Throws<TargetInvocationException>(() =>
+                    form.GetType().GetMethod("cmdAnalyze_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(form, new object[] { form, EventArgs.Empty }));
+                Assert.IsType<NotImplementedException>(e.InnerException);
+                Assert.Contains("OleDb", e.InnerException.Message);
+                Assert.Contains("OleDbConnection", e.InnerException.StackTrace);
+            }
+            Assert.False(File.Exists(Path.Combine(dir, "sync_output.mdb")));
+        }
+    }
+}
