@@ -6,7 +6,7 @@ using ESRI.ArcGIS.Geodatabase;
 
 namespace ESRI.ArcGIS.Carto
 {
-    public class MapFeatureSelection : ISelection, IEnumFeature
+    public class MapFeatureSelection : ISelection, IEnumFeature, IEnumFeatureSetup
     {
         private readonly MapClass m_map;
         private List<IFeature> m_features;
@@ -15,6 +15,10 @@ namespace ESRI.ArcGIS.Carto
         public MapFeatureSelection(MapClass map) { m_map = map; }
 
         public bool CanClear { get { return true; } }
+
+        /// <summary>IEnumFeatureSetup: the features handed out are the stored rows, all fields, never recycled.</summary>
+        public bool AllFields { get; set; }
+        public bool Recycling { get; set; }
         public void Clear() { m_map.ClearSelection(); }
 
         /// <summary>The features are read when the enumeration starts (Reset, or the first Next).</summary>

@@ -24,6 +24,9 @@ namespace ESRI.ArcGIS.Catalog
         public virtual IName InternalObjectName { get { return null; } }
         public virtual bool IsValid { get { return File.Exists(FullName) || Directory.Exists(FullName); } }
 
+        /// <summary>Re-reads the object: the items are read from disk whenever they are asked for, so nothing is cached.</summary>
+        public virtual void Refresh() { }
+
         /// <summary>True for a file the store can open: a geodatabase extension, or an XML file whose root is a store.</summary>
         public static bool IsStoreFile(string path)
         {

@@ -88,8 +88,15 @@ namespace ESRI.ArcGIS.Display
             }
         }
 
+        /// <summary>Map rectangle to device pixels; with esriTransformToMap (4) in the options, the other way.</summary>
         public void TransformRect(IEnvelope mapRect, ref tagRECT deviceRect, int options)
         {
+            if ((options & (int)esriDisplayTransformationEnum.esriTransformToMap) != 0)
+            {
+                IPoint a = ToMapPoint(deviceRect.left, deviceRect.bottom), b = ToMapPoint(deviceRect.right, deviceRect.top);
+                mapRect.PutCoords(a.X, a.Y, b.X, b.Y);
+                return;
+            }
             IPoint ll = new PointClass(), ur = new PointClass();
             ll.PutCoords(mapRect.XMin, mapRect.YMin); ur.PutCoords(mapRect.XMax, mapRect.YMax);
             int x1, y1, x2, y2;
@@ -98,7 +105,25 @@ namespace ESRI.ArcGIS.Display
             deviceRect.top = Math.Min(y1, y2); deviceRect.bottom = Math.Max(y1, y2);
         }
 
-        public void TransformCoords(WKSPoint mapPoints, tagPOINT devPoints, int numPoints, int options) { }
+        /// <summary>One point (or size, with esriTransformSize) between device pixels and map units: to the map with
+        /// esriTransformToMap, to the device otherwise.</summary>
+        public void TransformCoords(ref WKSPoint mapPoints, ref tagPOINT devPoints, int numPoints, int options)
+        {
+            bool size = (options & (int)esriDisplayTransformationEnum.esriTransformSize) != 0;
+            if ((options & (int)esriDisplayTransformationEnum.esriTransformToMap) != 0)
+            {
+                if (size) { mapPoints.X = devPoints.x * MapPerPixel; mapPoints.Y = devPoints.y * MapPerPixel; return; }
+                IPoint p = ToMapPoint(devPoints.x, devPoints.y);
+                mapPoints.X = p.X; mapPoints.Y = p.Y;
+                return;
+            }
+            if (size) { devPoints.x = (int)Math.Round(mapPoints.X / MapPerPixel); devPoints.y = (int)Math.Round(mapPoints.Y / MapPerPixel); return; }
+            IPoint m = new PointClass();
+            m.PutCoords(mapPoints.X, mapPoints.Y);
+            int x, y;
+            FromMapPoint(m, out x, out y);
+            devPoints.x = x; devPoints.y = y;
+        }
 
         public static double MetersPerUnit(esriUnits units)
         {

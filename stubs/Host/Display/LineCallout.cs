@@ -4,5 +4,5 @@ using System.Runtime.InteropServices;
 namespace ESRI.ArcGIS.Display
 {
     [ComImport, Guid("9D25FAB5-D611-438F-82C3-DE150642DDF2"), CoClass(typeof(LineCalloutClass))]
-    public interface LineCallout : ILineCallout { }
+    public interface LineCallout : ILineCallout, ITextMargins { }
 }

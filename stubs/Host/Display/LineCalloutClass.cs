@@ -21,6 +21,18 @@ namespace ESRI.ArcGIS.Display
         public ILineSymbol LeaderLine { get; set; } = new SimpleLineSymbolClass();
         public IPoint AnchorPoint { get; set; }
         public double LeaderTolerance { get; set; }
+        public esriLineCalloutStyle Style { get; set; }
+        public double Gap { get; set; }
+        public ILineSymbol AccentBar { get; set; }
+        public IFillSymbol Border { get; set; }
+
+        // ITextMargins: the space between the text and the callout's border.
+        public double LeftMargin { get; set; }
+        public double TopMargin { get; set; }
+        public double RightMargin { get; set; }
+        public double BottomMargin { get; set; }
+        public void PutMargins(double Left, double Top, double Right, double Bottom) { LeftMargin = Left; TopMargin = Top; RightMargin = Right; BottomMargin = Bottom; }
+        public void QueryMargins(out double Left, out double Top, out double Right, out double Bottom) { Left = LeftMargin; Top = TopMargin; Right = RightMargin; Bottom = BottomMargin; }
 
         public IClone Clone() { return DisplayClone.Copy(this); }
         public void Assign(IClone src) { DisplayClone.Assign(this, src); }

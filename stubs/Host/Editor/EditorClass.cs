@@ -24,6 +24,9 @@ namespace ESRI.ArcGIS.Editor
         public event IEditEvents_OnStartEditingEventHandler OnStartEditing;
         public event IEditEvents_OnStopEditingEventHandler OnStopEditing;
         public event IEditEvents_OnSelectionChangedEventHandler OnSelectionChanged;
+        public event IEditEvents_OnDeleteFeatureEventHandler OnDeleteFeature;
+        public event IEditEvents_OnUndoEventHandler OnUndo;
+        public event IEditEvents_OnRedoEventHandler OnRedo;
 
         // IExtension
         public string Name { get { return "ESRI Object Editor"; } }
@@ -59,7 +62,7 @@ namespace ESRI.ArcGIS.Editor
         public void StartOperation() { Edit().StartEditOperation(); }
         public void StopOperation(string menuText) { Edit().StopEditOperation(); }
         public void AbortOperation() { Edit().AbortEditOperation(); }
-        public void UndoOperation() { Edit().UndoEditOperation(); }
+        public void UndoOperation() { Edit().UndoEditOperation(); if (OnUndo != null) OnUndo(); }
 
         private IWorkspaceEdit Edit()
         {

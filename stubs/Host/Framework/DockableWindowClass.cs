@@ -33,6 +33,14 @@ namespace ESRI.ArcGIS.Framework
                 if (m_frame == null)
                 {
                     m_frame = new Form { Text = Caption, ShowInTaskbar = false };
+                    // A form as child (a modeless dialog) is set in the frame as a plain control.
+                    Form childForm = child as Form;
+                    if (childForm != null)
+                    {
+                        childForm.TopLevel = false;
+                        childForm.FormBorderStyle = FormBorderStyle.None;
+                        childForm.Visible = true;
+                    }
                     child.Dock = DockStyle.Fill;
                     m_frame.Controls.Add(child);
                 }

@@ -243,7 +243,23 @@ namespace ESRI.ArcGIS.Geometry
                 p.m_spatialReference = m_spatialReference;
                 return p;
             }
-            set { m_parts[0].FromPoint = value; }
+            set
+            {
+                // An empty polycurve gets its first vertex; setting the to point then draws a line to it.
+                if (m_parts.Count == 0) { AddLoneVertex(value); return; }
+                m_parts[0].FromPoint = value;
+            }
+        }
+
+        private void AddLoneVertex(IPoint value)
+        {
+            PartBase part = NewPart();
+            part.m_spatialReference = m_spatialReference;
+            part.m_zAware = m_zAware;
+            part.m_mAware = m_mAware;
+            part.InsertVertex(0, PartBase.PointOf(value));
+            m_parts.Add(part);
+            Touch();
         }
 
         public void QueryFromPoint(IPoint from)
@@ -263,7 +279,13 @@ namespace ESRI.ArcGIS.Geometry
                 p.m_spatialReference = m_spatialReference;
                 return p;
             }
-            set { m_parts[m_parts.Count - 1].ToPoint = value; }
+            set
+            {
+                if (m_parts.Count == 0) { AddLoneVertex(value); return; }
+                PartBase last = m_parts[m_parts.Count - 1];
+                if (last.VertexCount == 1) { last.InsertVertex(1, PartBase.PointOf(value)); Touch(); return; }
+                last.ToPoint = value;
+            }
         }
 
         public void QueryToPoint(IPoint toPoint)

@@ -14,5 +14,6 @@ Namespace ESRI.ArcGIS.Catalog
         ReadOnly Property InternalObjectName As IName
         ReadOnly Property Parent As IGxObject
         ReadOnly Property IsValid As Boolean
+        Sub Refresh()
     End Interface
 End Namespace

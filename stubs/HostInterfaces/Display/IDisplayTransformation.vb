@@ -33,7 +33,7 @@ Namespace ESRI.ArcGIS.Display
         Function FromPoints(pointDistance As Double) As Double
         Function ToPoints(mapDistance As Double) As Double
         Sub TransformRect(mapRect As IEnvelope, ByRef deviceRect As tagRECT, options As Integer)
-        Sub TransformCoords(mapPoints As WKSPoint, devPoints As tagPOINT, numPoints As Integer, options As Integer)
+        Sub TransformCoords(ByRef mapPoints As WKSPoint, ByRef devPoints As tagPOINT, numPoints As Integer, options As Integer)
         Sub SetDeviceFrame(ByRef deviceFrame As tagRECT)
         ReadOnly Property DeviceFrame As tagRECT
     End Interface

@@ -20,5 +20,9 @@ Namespace ESRI.ArcGIS.Display
     Public Interface ILineCallout
         Inherits ICallout
         Property LeaderLine As ILineSymbol
+        Property Style As esriLineCalloutStyle
+        Property Gap As Double
+        Property AccentBar As ILineSymbol
+        Property Border As IFillSymbol
     End Interface
 End Namespace

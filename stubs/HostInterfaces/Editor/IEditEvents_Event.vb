@@ -21,5 +21,8 @@ Namespace ESRI.ArcGIS.Editor
         Event OnStopEditing As IEditEvents_OnStopEditingEventHandler
         Event OnStartEditing As IEditEvents_OnStartEditingEventHandler
         Event OnSelectionChanged As IEditEvents_OnSelectionChangedEventHandler
+        Event OnDeleteFeature As IEditEvents_OnDeleteFeatureEventHandler
+        Event OnUndo As IEditEvents_OnUndoEventHandler
+        Event OnRedo As IEditEvents_OnRedoEventHandler
     End Interface
 End Namespace

@@ -6,5 +6,8 @@ Namespace ESRI.ArcGIS.Geoprocessing
     Public Interface IGPTool
         ReadOnly Property Name As String
         ReadOnly Property DisplayName As String
+        ReadOnly Property Description As String
+        ReadOnly Property HelpFile As String
+        ReadOnly Property HelpContext As Integer
     End Interface
 End Namespace

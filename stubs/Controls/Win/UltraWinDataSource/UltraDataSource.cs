@@ -5,8 +5,12 @@ using System.ComponentModel;
 
 namespace Infragistics.Win.UltraWinDataSource
 {
-    public class UltraDataSource : Component
+    public class UltraDataSource : Component, System.ComponentModel.ISupportInitialize
     {
+        /// <summary>The designer brackets the settings with BeginInit/EndInit; nothing is deferred here.</summary>
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public UltraDataSource()
         {
             Band = new UltraDataBand();

@@ -3,7 +3,11 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinEditors
 {
-    public class UltraTextEditor : TextBox
+    public class UltraTextEditor : TextBox, System.ComponentModel.ISupportInitialize
     {
+        /// <summary>The designer brackets the settings with BeginInit/EndInit; nothing is deferred here.</summary>
+        public void BeginInit() { }
+        public void EndInit() { }
+
     }
 }

@@ -7,8 +7,12 @@ using Infragistics.Win.UltraWinDataSource;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-    public class UltraGrid : UserControl
+    public class UltraGrid : UserControl, System.ComponentModel.ISupportInitialize
     {
+        /// <summary>The designer brackets the settings with BeginInit/EndInit; nothing is deferred here.</summary>
+        public void BeginInit() { }
+        public void EndInit() { }
+
         private readonly DataGridView m_view;
         private object m_dataSource;
 

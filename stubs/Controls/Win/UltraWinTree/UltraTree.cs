@@ -6,8 +6,12 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTree
 {
-    public class UltraTree : TreeView
+    public class UltraTree : TreeView, System.ComponentModel.ISupportInitialize
     {
+        /// <summary>The designer brackets the settings with BeginInit/EndInit; nothing is deferred here.</summary>
+        public void BeginInit() { }
+        public void EndInit() { }
+
         private readonly SelectedNodesCollection m_selectedNodes = new SelectedNodesCollection();
         private int m_iUpdating;
 
