@@ -58,6 +58,7 @@ namespace ESRI.Production.Nautical
             {
                 this.m_eCollType = pltsCollectionType.pltsCollectionTypeUnknown;
             }
+            this.m_blnWasCanceled = false;
             // Hide rather than Close, so the form stays undisposed and the caller can still read
             // CollectionType.
             this.Hide();

@@ -38,6 +38,7 @@ namespace ESRI.Reviewer.BaseObjects { }
 namespace ESRI.Reviewer.CheckUI { }
 namespace ESRI.Reviewer.Common { }
 namespace ESRI.Reviewer.CommonUI { }
+namespace Infragistics.Shared { }
 namespace ESRI.Reviewer.Desktop { }
 namespace ESRI.Reviewer.Framework { }
 namespace ESRI.Reviewer.MQUI { }

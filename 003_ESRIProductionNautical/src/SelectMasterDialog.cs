@@ -110,6 +110,7 @@ namespace ESRI.Production.Nautical
             if (this.MasterListBox.SelectedItem != null)
             {
                 m_sSelectedMaster = this.MasterListBox.SelectedItem.ToString();
+                m_blnWasCanceled = false;
                 // The dialog is hidden rather than disposed, so the caller can still read
                 // SelectedMaster.
                 this.Hide();

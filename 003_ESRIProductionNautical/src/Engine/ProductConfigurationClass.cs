@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Engine;
 
@@ -10,7 +11,7 @@ namespace ESRI.Production.Nautical
     /// (frel, srel, collections, ...) are the database's tables of those names, the common fields
     /// keep their names, the features lie in the database's first feature dataset, and features
     /// must be verified before they are posted. The relationship manager names features by their
-    /// NAME and then their UID. New features' values are entered in the units its populator holds.
+    /// NAME and then their subtype (FCSUBTYPE). New features' values are entered in the units its populator holds.
     /// </summary>
     [ComVisible(true), Guid("7834DB37-1E3C-4704-8FD8-AE664C07F3F1"), ClassInterface(ClassInterfaceType.None)]
     public class ProductConfigurationClass : IProductConfiguration, IRelationshipConfiguration, IProductWorkspace, IPopulateCustomFieldsCollection
@@ -59,15 +60,19 @@ namespace ESRI.Production.Nautical
             get { return true; }
         }
 
-        /// <summary>The database's table for the support table key, as named there.</summary>
+        /// <summary>The database's table for the support table key, as named there: the key itself,
+        /// or the key with the PLTS_ prefix (frel: PLTS_FREL, MasterSlaves: PLTS_MASTER_SLAVES).</summary>
         public string GetSupportTable(string sTableKey)
         {
             if (m_ipWorkspace != null)
             {
-                string sQualified = new PLTSUtilsClass().Workspace_FindQualifiedDatasetName(m_ipWorkspace, esriDatasetType.esriDTTable, sTableKey);
-                if (!string.IsNullOrEmpty(sQualified))
+                foreach (string sName in new[] { sTableKey, "PLTS_" + sTableKey, "PLTS_" + Regex.Replace(sTableKey, "(?<=[a-z])(?=[A-Z])", "_") })
                 {
-                    return sQualified;
+                    string sQualified = new PLTSUtilsClass().Workspace_FindQualifiedDatasetName(m_ipWorkspace, esriDatasetType.esriDTTable, sName);
+                    if (!string.IsNullOrEmpty(sQualified))
+                    {
+                        return sQualified;
+                    }
                 }
             }
             return sTableKey;
@@ -85,7 +90,7 @@ namespace ESRI.Production.Nautical
 
         public string SecondaryDisplayField
         {
-            get { return Constants.COMMON_FIELD_UID; }
+            get { return Constants.HC_FIELD_FCSUBTYPE; }
         }
 
         public int SecondaryFieldLength

@@ -1,0 +1,83 @@
+using System.Linq;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Editor;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.Production.Desktop;
+using ESRI.Production.Nautical;
+using ESRI.Production.Nautical.Properties;
+using Infragistics.Win.UltraWinTree;
+using Xunit;
+
+namespace Tests.P003
+{
+    [Collection(NauticalStore.Collection)]
+    public class ClusterARelationshipManagerTests
+    {
+        private static ApplicationClass Start(IFeatureWorkspace ws)
+        {
+            ApplicationClass app = NauticalStore.Application(ws);
+            app.AddExtension(new PLTSEditorClass());
+            app.AddExtension(new EditExtensionClass());
+            ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
+            return app;
+        }
+
+        /// <summary>The command opens the dockable window; its tree is refreshed as the refresh button does.</summary>
+        private static RelationshipTree OpenManager(ApplicationClass app)
+        {
+            RelationshipManagerCommand command = new RelationshipManagerCommand();
+            command.OnCreate(app);
+            command.OnClick();
+            UID id = new UIDClass { Value = "{558B9B59-F192-4f17-89AC-1DD84D2C1E66}" };
+            IDockableWindow window = app.GetDockableWindow(id);
+            Assert.True(window.IsVisible());
+            Control dialog = Control.FromHandle(new System.IntPtr(((IDockableWindowDef)window.UserData).ChildHWND));
+            Button refresh = (Button)dialog.Controls.Find("ultraButtonRefresh", true).Single();
+            refresh.PerformClick();
+            return dialog.Controls.OfType<RelationshipTree>().Single();
+        }
+
+        private static UltraTreeNode[] Children(UltraTreeNode node)
+        {
+            return node.Nodes.ToArray();
+        }
+
+        // J3.15: a buoy with its light and top mark becomes their master, two selected features a collection,
+        // through the relationship manager's window and its tree's menus.
+        [Fact]
+        public void MasterSlaveAndCollectionAreCreatedFromTheManagerTree()
+        {
+            IFeatureWorkspace ws = ClusterATestSupport.RelationshipStore();
+            ClusterATestSupport.Aid(ws, "B1", "Buoy 1", 1, 1, 1);
+            ClusterATestSupport.Aid(ws, "L1", "Light 1", 2, 1, 1);
+            ClusterATestSupport.Aid(ws, "T1", "Mark 1", 3, 1, 1);
+            ClusterATestSupport.Aid(ws, "B2", "Buoy 2", 1, 5, 5);
+            ClusterATestSupport.Aid(ws, "L2", "Light 2", 2, 6, 6);
+            ApplicationClass app = Start(ws);
+            RelationshipTree tree = OpenManager(app);
+            WorkspaceNode workspace = tree.WorkspaceNodes.Single();
+
+            ClusterATestSupport.Select(app, "AidsToNavigationP", "UID IN ('B1', 'L1', 'T1')");
+            Assert.Empty(NauticalStore.Run(() => ClusterATestSupport.ClickMenu(workspace.MasterSlaveGroupNode, Resources.Create)));
+
+            Assert.Equal(new[] { "SRC_UID=B1,DEST_UID=L1,RIND=2", "SRC_UID=B1,DEST_UID=T1,RIND=2" },
+                ClusterATestSupport.Rows(ws, "PLTS_FREL", null, "SRC_UID", "DEST_UID", "RIND"));
+            MasterNode master = (MasterNode)Children(workspace.MasterSlaveGroupNode).Single();
+            Assert.Equal("Buoy 1 {BOYLAT}", master.Text);
+            Assert.Equal(new[] { "Light 1 {LIGHTS}", "Mark 1 {TOPMAR}" },
+                Children(master).OfType<SlaveNode>().Select(n => n.Text).OrderBy(t => t).ToArray());
+
+            ClusterATestSupport.Select(app, "AidsToNavigationP", "UID IN ('B2', 'L2')");
+            ClusterATestSupport.RunAccepting(() => ClusterATestSupport.ClickMenu(workspace.CollectionGroupNode, Resources.Create));
+
+            string collection = ClusterATestSupport.Rows(ws, "PLTS_COLLECTIONS", null, "NOID").Single().Substring(5);
+            Assert.Equal(new[] { "FCSUBTYPE=1" }, ClusterATestSupport.Rows(ws, "PLTS_COLLECTIONS", null, "FCSUBTYPE"));
+            Assert.Equal(new[] { "SRC_FC=PLTS_COLLECTIONS,DEST_UID=B2,RIND=3", "SRC_FC=PLTS_COLLECTIONS,DEST_UID=L2,RIND=3" },
+                ClusterATestSupport.Rows(ws, "PLTS_FREL", "SRC_UID = '" + collection + "'", "SRC_FC", "DEST_UID", "RIND"));
+            CollectionNode collectionNode = (CollectionNode)Children(workspace.CollectionGroupNode).Single();
+            Assert.Equal(new[] { "Buoy 2 {BOYLAT}", "Light 2 {LIGHTS}" }, Children(collectionNode).Select(n => n.Text).ToArray());
+        }
+    }
+}
