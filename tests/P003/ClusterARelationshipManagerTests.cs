@@ -13,10 +13,16 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterARelationshipManagerTests
+    public class ClusterARelationshipManagerTests : System.IDisposable
     {
+        public void Dispose()
+        {
+            ClusterATestSupport.ForgetEditorWrapper();
+        }
+
         private static ApplicationClass Start(IFeatureWorkspace ws)
         {
+            ClusterATestSupport.ForgetEditorWrapper();
             ApplicationClass app = NauticalStore.Application(ws);
             app.AddExtension(new PLTSEditorClass());
             app.AddExtension(new EditExtensionClass());
@@ -79,5 +85,53 @@ namespace Tests.P003
             CollectionNode collectionNode = (CollectionNode)Children(workspace.CollectionGroupNode).Single();
             Assert.Equal(new[] { "Buoy 2 {BOYLAT}", "Light 2 {LIGHTS}" }, Children(collectionNode).Select(n => n.Text).ToArray());
         }
-    }
+    
+        // A light stands as master only while no master-capable feature is at its place: appending a daymark
+        // (master of lights, slave of buoys) to the light makes the daymark master of the light and its top mark.
+        [Fact]
+        public void ALightMasterGivesWayToAMasterAppendedToIt()
+        {
+            IFeatureWorkspace ws = ClusterATestSupport.RelationshipStore();
+            ((ISubtypes)ws.OpenTable("AidsToNavigationP")).AddSubtype(4, "DAYMAR");
+            NauticalStore.Add(ws, "PLTS_MASTER_SLAVES", null, "MASTER_FC", "AidsToNavigationP", "MASTER_SUBTYPE", 4, "SLAVE_FC", "AidsToNavigationP", "SLAVE_SUBTYPE", 2);
+            NauticalStore.Add(ws, "PLTS_MASTER_SLAVES", null, "MASTER_FC", "AidsToNavigationP", "MASTER_SUBTYPE", 1, "SLAVE_FC", "AidsToNavigationP", "SLAVE_SUBTYPE", 4);
+            ClusterATestSupport.Aid(ws, "L4", "Light 4", 2, 9, 9);
+            ClusterATestSupport.Aid(ws, "T4", "Mark 4", 3, 9, 9);
+            ClusterATestSupport.Aid(ws, "D4", "Day 4", 4, 9, 9);
+            ApplicationClass app = Start(ws);
+            WorkspaceNode workspace = OpenManager(app).WorkspaceNodes.Single();
+
+            ClusterATestSupport.Select(app, "AidsToNavigationP", "UID IN ('L4', 'T4')");
+            NauticalStore.Run(() => ClusterATestSupport.ClickMenu(workspace.MasterSlaveGroupNode, Resources.Create));
+            Assert.Equal(new[] { "SRC_UID=L4,DEST_UID=T4" }, ClusterATestSupport.Rows(ws, "PLTS_FREL", null, "SRC_UID", "DEST_UID"));
+
+            ClusterATestSupport.Select(app, "AidsToNavigationP", "UID = 'D4'");
+            MasterNode light = (MasterNode)Children(workspace.MasterSlaveGroupNode).Single();
+            NauticalStore.Run(() => ClusterATestSupport.ClickMenu(light, Resources.Append));
+            Assert.Equal(new[] { "SRC_UID=D4,DEST_UID=L4", "SRC_UID=D4,DEST_UID=T4" }, ClusterATestSupport.Rows(ws, "PLTS_FREL", null, "SRC_UID", "DEST_UID"));
+        }
+
+        // Batch creation links each buoy to the lights at its place; two buoys at one place, and their light, are
+        // left for review.
+        [Fact]
+        public void BatchCreationLinksLonelyMastersAndLeavesCoincidentMastersAlone()
+        {
+            IFeatureWorkspace ws = ClusterATestSupport.RelationshipStore();
+            ClusterATestSupport.Aid(ws, "B5", "Buoy 5", 1, 20, 20);
+            ClusterATestSupport.Aid(ws, "L5", "Light 5", 2, 20, 20);
+            ClusterATestSupport.Aid(ws, "B6", "Buoy 6", 1, 30, 30);
+            ClusterATestSupport.Aid(ws, "B7", "Buoy 7", 1, 30, 30);
+            ClusterATestSupport.Aid(ws, "L6", "Light 6", 2, 30, 30);
+            ApplicationClass app = Start(ws);
+            WorkspaceNode workspace = OpenManager(app).WorkspaceNodes.Single();
+
+            ClusterATestSupport.Select(app, "AidsToNavigationP", "UID LIKE '%'");
+            string message = ClusterATestSupport.RunAccepting(() => ClusterATestSupport.ClickMenu(workspace.MasterSlaveGroupNode, Resources.BatchCreateSelectedFeatures)).Single();
+
+            Assert.Equal(Resources.RelationshipManagerBatchCreate + ": " + string.Format(Resources.RelationshipManagerSingleMasterSlaveCreated, 1)
+                + System.Environment.NewLine + string.Format(Resources.RelationshipManagerManyMasterSlavesAmbiguous, 3), message);
+
+            Assert.Equal(new[] { "SRC_UID=B5,DEST_UID=L5" }, ClusterATestSupport.Rows(ws, "PLTS_FREL", null, "SRC_UID", "DEST_UID"));
+        }
+}
 }

@@ -40,6 +40,15 @@ namespace Tests.P003
                 subtypes.AddSubtype(i + 1, names[i]);
         }
 
+        /// <summary>Forgets the editor wrapper of an earlier test's application: the code keeps one for the
+        /// process, as the host runs one application a process.</summary>
+        public static void ForgetEditorWrapper()
+        {
+            typeof(ESRI.Production.Nautical.Common.ArcObjectsSpace.Desktop.EditorWrapper)
+                .GetField("m_ipEditorWrapper", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, null);
+        }
+
         /// <summary>An aid to navigation at a point.</summary>
         public static void Aid(IFeatureWorkspace ws, string uid, string name, int subtype, double x, double y)
         {
@@ -88,7 +97,7 @@ namespace Tests.P003
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     {
                         if (!f.Modal || !f.Visible) continue;
-                        dialogs.Add(f.Text);
+                        dialogs.Add(f.Text + ": " + MessageText(f));
                         Button ok = f.Controls.Find("btnOk", true).Concat(f.Controls.Find("cmdOK", true)).OfType<Button>().FirstOrDefault();
                         if (ok == null)
                         {
@@ -104,6 +113,13 @@ namespace Tests.P003
                 action();
             }
             return dialogs;
+        }
+
+        /// <summary>The text of a message box (Mono's message box form keeps it in a field), or "".</summary>
+        public static string MessageText(Form form)
+        {
+            System.Reflection.FieldInfo field = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            return field == null ? "" : System.Convert.ToString(field.GetValue(form));
         }
 
         private static void Assert(bool condition, string message)
