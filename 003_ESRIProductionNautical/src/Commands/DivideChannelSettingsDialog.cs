@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using ESRI.Production.Engine;
+using PropertyManager = ESRI.Production.Engine.PropertyManager;
 using ESRI.Production.Nautical.Properties;
 
 namespace ESRI.Production.Nautical.Commands

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Engine;
 using ESRI.Production.Nautical.Engine;

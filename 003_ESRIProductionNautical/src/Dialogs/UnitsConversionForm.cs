@@ -83,6 +83,45 @@ namespace ESRI.Production.Nautical.Dialogs
     }
 
     /// <summary>
+    /// Takes the edit workspace of the editor, reads its depth and elevation fields from DBS_FC_VVT
+    /// and keeps the classes loaded in the focus map; false (with a message) when none is loaded.
+    /// The form closes itself when the document changes or the edit session stops.
+    /// </summary>
+    public bool Init(IApplication ipApp, IEditor ipEditor)
+    {
+      m_ipApp = ipApp;
+      m_ipEditor = ipEditor;
+      m_ipDoc = ipApp.Document as IMxDocument;
+      m_ipMap = m_ipDoc.FocusMap;
+      m_ipEditWorkspace = ipEditor.EditWorkspace;
+
+      m_listOfFCObjs = ReadDBS_FC_VVT(m_ipEditWorkspace as IFeatureWorkspace);
+      m_listFilteredFCcls = FilterFCclses();
+      if (m_listFilteredFCcls.Count == 0)
+      {
+        MessageBox.Show(Properties.Resources.NoLayersMessage, Properties.Resources.UnitsConversion);
+        return false;
+      }
+      m_listDQYAreas = GetDQYAreas();
+      m_lSelectFeatures = IsThereASelectedSet();
+
+      m_ipDocEvent = m_ipDoc as IDocumentEvents_Event;
+      m_ipNewDocHandler = new IDocumentEvents_NewDocumentEventHandler(OnNewDocument);
+      m_ipCloseDocHandler = new IDocumentEvents_CloseDocumentEventHandler(OnCloseDocument);
+      m_ipDocEvent.NewDocument += m_ipNewDocHandler;
+      m_ipDocEvent.CloseDocument += m_ipCloseDocHandler;
+
+      m_ipEditEvents = ipEditor as IEditEvents_Event;
+      m_ipStopEditingEventHandler = new IEditEvents_OnStopEditingEventHandler(OnStopEditing);
+      m_ipEditEvents.OnStopEditing += m_ipStopEditingEventHandler;
+
+      m_ipAVEvents = m_ipMap as IActiveViewEvents_Event;
+      m_ipAVSelChangeEventHandler = new IActiveViewEvents_SelectionChangedEventHandler(ActiveViewSelectionChanged);
+      m_ipAVEvents.SelectionChanged += m_ipAVSelChangeEventHandler;
+      return true;
+    }
+
+    /// <summary>
     /// Runs only at garbage collection, so the log writer and event sinks stay live until then.
     /// Each unsubscribe is guarded, because the COM source may already be released.
     /// </summary>

@@ -354,9 +354,9 @@ namespace ESRI.Production.Nautical.Commands
                     // Check to see if cell name is the same as the DSNM.
                     if (ipS57Importer.S57File.DSID.DSNM != sCellName.Substring(iPos))
                     {
-                        System.Windows.Forms.DialogResult responce = MessageBox.Show(ipAppWindow, ESRI.Production.Nautical.Properties.Resources.S57ImportErrorFilenameNotSameAsDSNM, ESRI.Production.Nautical.Properties.Resources.S57ImporterCommandName, MessageBoxButtons.YesNo, MessageBoxIcon.Information);
+                        System.Windows.Forms.DialogResult responceDSNM = MessageBox.Show(ipAppWindow, ESRI.Production.Nautical.Properties.Resources.S57ImportErrorFilenameNotSameAsDSNM, ESRI.Production.Nautical.Properties.Resources.S57ImporterCommandName, MessageBoxButtons.YesNo, MessageBoxIcon.Information);
 
-                        if (responce == DialogResult.No)
+                        if (responceDSNM == DialogResult.No)
                         {
                             ipProgressDialog.HideDialog();
                             return;
@@ -1014,6 +1014,25 @@ namespace ESRI.Production.Nautical.Commands
             // Writes back the value saved by the last SetCompScale, so the two must always be
             // called as a pair.
             ipPropMgr.SetDoubleProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_COMP_SCALE_VALUE, m_dCompScale);
+        }
+
+        /// <summary>
+        /// Reads the unit conversion and rounding rules of the product library (its PLTS_UCE
+        /// tables), which the import dialog offers for the converted fields.
+        /// </summary>
+        private void InitializeUnitConversionAndRoundingRules()
+        {
+            m_pUnitConversionColl = new UnitConversionsCollectionClass(m_ipProductLibrary.OpenTable(Constants.HC_TABLE_UCE_CONVERSIONS));
+            m_pRoundingRulesColl = new RoundingRulesCollectionClass(m_ipProductLibrary.OpenTable(Constants.HC_TABLE_UCE_ROUNDING_RULES));
+        }
+
+        /// <summary>
+        /// True when the product library defines unit conversions and rounding rules to import with.
+        /// </summary>
+        private bool VerifyUnitConversionAndRoundingRules()
+        {
+            return m_pUnitConversionColl != null && m_pUnitConversionColl.Count > 0
+                && m_pRoundingRulesColl != null && m_pRoundingRulesColl.Count > 0;
         }
 
         private bool VerifyAgencyFIDSSettings ()

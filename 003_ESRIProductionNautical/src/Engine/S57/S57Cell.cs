@@ -10,7 +10,7 @@ namespace ESRI.Production.Nautical
     /// spatial (vector) records and feature records, with the geometry of a feature built from
     /// the edges and nodes it points to.
     /// </summary>
-    internal sealed class S57Cell
+    internal sealed class S57Cell : IS57File, IS57DSID, IS57DSPM
     {
         public const int RCNM_FE = 100;
         public const int RCNM_VI = 110;
@@ -69,6 +69,82 @@ namespace ESRI.Production.Nautical
         public int COMF { get; set; }
         public int SOMF { get; set; }
         public List<Feature> Features { get; private set; }
+
+        /// <summary>The data set identification and parameters of the cell, read from its DSID and DSPM fields.</summary>
+        public IS57DSID DSID { get { return this; } }
+        public IS57DSPM DSPM { get { return this; } }
+
+        /// <summary>
+        /// Applies an update file (.001, .002, ...) of the cell: a feature or vector record with
+        /// update instruction RUIN 1 is inserted, 2 deleted, 3 modified (the attributes and the
+        /// coordinates the update carries replace those of the record).
+        /// </summary>
+        public void ApplyUpdate(string sPath)
+        {
+            Iso8211File oFile = Iso8211File.Read(sPath);
+            foreach (List<Iso8211Field> lstRecord in oFile.Records)
+            {
+                Iso8211Field oFrid = lstRecord.Find(f => f.Tag == "FRID");
+                Iso8211Field oVrid = lstRecord.Find(f => f.Tag == "VRID");
+                Iso8211Field oId = oFrid ?? oVrid;
+                int iRuin = oId == null ? 1 : GetInt(oFile, oId, 0, "RUIN");
+                if (oId == null || iRuin == 1)
+                {
+                    AddRecord(oFile, lstRecord);
+                    continue;
+                }
+                int iRcid = GetInt(oFile, oId, 0, "RCID");
+                if (oFrid != null)
+                {
+                    Feature oFeature = Features.Find(f => f.RCID == iRcid);
+                    if (oFeature == null)
+                    {
+                        continue;
+                    }
+                    if (iRuin == 2)
+                    {
+                        Features.Remove(oFeature);
+                        continue;
+                    }
+                    foreach (Iso8211Field oField in lstRecord.FindAll(f => f.Tag == "ATTF"))
+                    {
+                        for (int r = 0; r < oField.Rows.Count; r++)
+                        {
+                            string sValue = Convert.ToString(Get(oFile, oField, r, "ATVL"), CultureInfo.InvariantCulture);
+                            int iAttl = GetInt(oFile, oField, r, "ATTL");
+                            if (string.IsNullOrEmpty(sValue))
+                            {
+                                oFeature.Attributes.Remove(iAttl);
+                            }
+                            else
+                            {
+                                oFeature.Attributes[iAttl] = sValue;
+                            }
+                        }
+                    }
+                    continue;
+                }
+                long lKey = Key(GetInt(oFile, oVrid, 0, "RCNM"), iRcid);
+                Vector oVector;
+                if (!m_dicVectors.TryGetValue(lKey, out oVector))
+                {
+                    continue;
+                }
+                if (iRuin == 2)
+                {
+                    m_dicVectors.Remove(lKey);
+                    continue;
+                }
+                foreach (Iso8211Field oField in lstRecord.FindAll(f => f.Tag == "SG2D" || f.Tag == "SG3D"))
+                {
+                    oVector.Points.Clear();
+                    for (int r = 0; r < oField.Rows.Count; r++)
+                    {
+                        oVector.Points.Add(new[] { (double)GetInt(oFile, oField, r, "XCOO") / COMF, (double)GetInt(oFile, oField, r, "YCOO") / COMF });
+                    }
+                }
+            }
+        }
 
         public static S57Cell Load(string sPath)
         {
