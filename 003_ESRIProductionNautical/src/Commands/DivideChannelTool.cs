@@ -87,6 +87,27 @@ namespace ESRI.Production.Nautical.Commands
 
         #region Overriden Class Methods
         /// <summary>
+        /// Keeps the application, its window and its editor, and listens to the editor's selection
+        /// changes (see OnSelectionChanged).
+        /// </summary>
+        public override void OnCreate(object hook)
+        {
+            base.OnCreate(hook);
+            m_ipApp = hook as IApplication;
+            if (m_ipApp == null)
+                return;
+
+            m_ipAppNWin = NativeWindow.FromHandle(new IntPtr(m_ipApp.hWnd));
+            m_ipEditor = DesktopUtilities.Application_GetEditor(m_ipApp);
+            m_ipEditEvents_Event = m_ipEditor as IEditEvents_Event;
+            if (null != m_ipEditEvents_Event)
+            {
+                m_ipOnSelectionChangedEventHandler = new IEditEvents_OnSelectionChangedEventHandler(OnSelectionChanged);
+                m_ipEditEvents_Event.OnSelectionChanged += m_ipOnSelectionChangedEventHandler;
+            }
+        }
+
+        /// <summary>
         /// This method is called when the tool is selected.  
         /// We check that a single channel polygon is selected and
         /// create the channel feature from it.
