@@ -1982,7 +1982,7 @@ namespace ESRI.Production.Nautical.Dialogs
 
         private void m_listViewNotes_MouseClick(object sender, MouseEventArgs e)
         {
-            var hit = m_listViewNotes.HitTest(new Point(e.X, e.Y)).Item;
+            var hit = m_listViewNotes.HitTest(new System.Drawing.Point(e.X, e.Y)).Item;
             bool bMixedState = (hit.Text == "Mixed State");
         }
 

@@ -44,7 +44,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
         /// <param name="value"></param>
         /// <param name="inUnits"></param>
         /// <param name="outUnits"></param>
-        public static double ConvertUnit(double value, esriUnits inUnits, ISpatialReference outSpatialReference)
+        public static double ConvertUnit(this double value, esriUnits inUnits, ISpatialReference outSpatialReference)
         {
             // A null or unrecognised spatial reference returns the value unchanged, so the result
             // is then still in inUnits.
@@ -447,7 +447,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
         /// 0 at point0, 1 at point1. Example: point0 (0,0), point1 (10,0), point2 (4,3) gives 0.4.
         /// Identical point0 and point1 divide by zero.
         /// </summary>
-        public static double CalculateCoeff(IPoint point0, IPoint point1, IPoint point2)
+        public static double CalculateCoeff(this IPoint point0, IPoint point1, IPoint point2)
         {
             double numerator = ((point0.X - point2.X) * (point0.X - point1.X)) + ((point0.Y - point2.Y) * (point0.Y - point1.Y));
             double denominator = (Math.Pow((point1.X - point0.X), 2)) + (Math.Pow((point1.Y - point0.Y), 2));
@@ -462,7 +462,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
         /// <param name="point1"></param>
         /// <param name="t">if t = 0, then the point is equal to point0, and else if t = 1,then the point is equal to point1</param>
         /// <returns></returns>
-        public static IPoint CreatePoint(IPoint point0, IPoint point1, double t)
+        public static IPoint CreatePoint(this IPoint point0, IPoint point1, double t)
         {
             // t outside 0..1 extrapolates beyond the segment; this pairs with CalculateCoeff to
             // find the foot of a perpendicular.
