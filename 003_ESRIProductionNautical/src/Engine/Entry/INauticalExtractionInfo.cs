@@ -4,10 +4,9 @@ using ESRI.Production.Engine;
 namespace ESRI.Production.Nautical
 {
     /// <summary>
-    /// One extraction query of a product instance: the class-version dataset it reads and the
-    /// where clause it extracts with.
+    /// An extraction query of an instance: the class version dataset it reads and its where clause.
     /// </summary>
-    [Guid("6E0C2B8A-47D1-4F3B-9A52-1C8E7D4B0F36")]
+    [Guid("FE78EAD3-219A-4606-BFD7-C53030E6A4F7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface INauticalExtractionInfo
     {
