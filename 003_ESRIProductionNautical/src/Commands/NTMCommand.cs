@@ -177,6 +177,40 @@ namespace ESRI.Production.Nautical.Commands
     }
     #endregion
     #region "Event Handlers"
+    /// <summary>
+    /// Keeps the document and the editor, listens to the document and edit session events and
+    /// sets up the (hidden) NTM dockable window.
+    /// </summary>
+    public override void OnCreate(object hook)
+    {
+      base.OnCreate(hook);
+      if (this.Application == null)
+        return;
+
+      this.m_ipMxDoc = this.Application.Document as IMxDocument;
+      ESRI.ArcGIS.esriSystem.UID ipEditorID = new ESRI.ArcGIS.esriSystem.UIDClass();
+      ipEditorID.Value = "esriEditor.Editor";
+      this.m_ipEditor = this.Application.FindExtensionByCLSID(ipEditorID) as IEditor;
+
+      this.m_ipDocEvent = this.m_ipMxDoc as ESRI.ArcGIS.ArcMapUI.IDocumentEvents_Event;
+      if (this.m_ipDocEvent != null)
+      {
+        this.m_ipNewDocHandler = new IDocumentEvents_NewDocumentEventHandler(this.OnNewDocument);
+        this.m_ipCloseDocHandler = new IDocumentEvents_CloseDocumentEventHandler(this.OnCloseDocument);
+        this.m_ipDocEvent.NewDocument += this.m_ipNewDocHandler;
+        this.m_ipDocEvent.CloseDocument += this.m_ipCloseDocHandler;
+      }
+      this.m_ipEditEvents = this.m_ipEditor as IEditEvents_Event;
+      if (this.m_ipEditEvents != null)
+      {
+        this.m_ipStopEditingEventHandler = new IEditEvents_OnStopEditingEventHandler(this.OnStopEditing);
+        this.m_ipStartEditingEventHandler = new IEditEvents_OnStartEditingEventHandler(this.OnStartEditing);
+        this.m_ipEditEvents.OnStopEditing += this.m_ipStopEditingEventHandler;
+        this.m_ipEditEvents.OnStartEditing += this.m_ipStartEditingEventHandler;
+      }
+      this.SetupDockableWindow();
+    }
+
     public override void OnClick()
 		{
 		  try

@@ -297,6 +297,67 @@ namespace ESRI.Production.Nautical.Dialogs
 
 		#region -- Public Functions --
 
+		public NTMForm()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Called once the application, editor, DBS_FC_VVT table, selected workspace and notice
+		/// file are set: listens to the editor and the focus map, reads the notice file into the
+		/// grid and lists the target layers (those of the workspace named in DBS_FC_VVT).
+		/// </summary>
+		public void InitForm()
+		{
+			m_ipMxDoc = (IMxDocument)m_ipApp.Document;
+
+			// No column is known until the notice file names it.
+			m_iColumnChart = m_iColumnIDAction = m_iColumnIDSubject = m_iColumnIDNoticeDate = -1;
+			m_iColumnIDCompletedFlag = m_iColumnIDEditorName = m_iColumnIDEditDate = m_iColumnIDTargetLayer = -1;
+			m_iColumnIDAngle = m_iColumnIDDistance = m_iColumnIDBearing = m_iColumnIDRadius = m_iColumnIDRadiusUnit = -1;
+			m_iColumnIDWidth = m_iColumnVerified = m_iColumnVerName = m_iColumnVerDate = m_iColumnIDXY = -1;
+			m_iColumnComment = m_iColumnShift = -1;
+
+			m_ipStartEditingEventHandler = new IEditEvents_OnStartEditingEventHandler(OnStartEditing);
+			if (m_ipEditEvents != null)
+			{
+				m_ipEditEvents.OnStartEditing += m_ipStartEditingEventHandler;
+			}
+			m_ipAVEvents = m_ipMxDoc.FocusMap as IActiveViewEvents_Event;
+			m_ipItemAddedEventHandler = new IActiveViewEvents_ItemAddedEventHandler(ActiveViewEvents_ItemAdded);
+			m_ipItemDeletedEventHandler = new IActiveViewEvents_ItemDeletedEventHandler(ActiveViewEvents_ItemDeleted);
+			m_ipSelChangedEventHandler = new IActiveViewEvents_SelectionChangedEventHandler(ActiveViewEvents_SelectionChanged);
+			m_ipAVEvents.ItemAdded += m_ipItemAddedEventHandler;
+			m_ipAVEvents.ItemDeleted += m_ipItemDeletedEventHandler;
+			m_ipAVEvents.SelectionChanged += m_ipSelChangedEventHandler;
+
+			m_sSourceFileDir = Path.GetDirectoryName(m_sNtmTxtFileName);
+			Text = ESRI.Production.Nautical.Properties.Resources.NoticeToMariners + " - " + Path.GetFileName(m_sNtmTxtFileName);
+			m_textBoxEditor.Text = Environment.UserName;
+
+			ITable ipNoticesTable;
+			if (!OpenTextFile(m_ipApp, m_sNtmTxtFileName, out ipNoticesTable) || !PopulateGridTable(ipNoticesTable))
+			{
+				MessageBox.Show(ESRI.Production.Nautical.Properties.Resources.OpenNTMFileErr + m_sNtmTxtFileName,
+					ESRI.Production.Nautical.Properties.Resources.NoticeToMariners);
+			}
+
+			m_cmbTargetLayer.Items.Clear();
+			m_cmbTargetLayer.Items.Add("<Not Set>");
+			IList<string> listLayerNames;
+			if (GetLayerNames(m_ipApp, out listLayerNames))
+			{
+				foreach (string sLayerName in listLayerNames)
+				{
+					m_cmbTargetLayer.Items.Add(sLayerName);
+				}
+			}
+			m_cmbTargetLayer.SelectedIndex = 0;
+
+			m_bDocWindowOpened = true;
+			FormLoaded = true;
+		}
+
         public void OnStartEditing()
         {
             if (m_bDocWindowOpened)
