@@ -91,13 +91,14 @@ namespace Tests.P007
         /// so an error path cannot block the test.</summary>
         private void Run(Action action)
         {
+            List<Form> before = Application.OpenForms.Cast<Form>().ToList();
             using (Timer timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (s, e) =>
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     {
-                        if (f is FormUpdateGeodatabaseModel) continue;
+                        if (f is FormUpdateGeodatabaseModel || before.Contains(f)) continue;
                         m_dialogs.Add(f.Text);
                         f.Close();
                     }

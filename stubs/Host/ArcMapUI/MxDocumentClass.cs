@@ -12,7 +12,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.ArcMapUI
 {
     [System.Runtime.InteropServices.Guid("7589860A-115D-4A9A-B65F-69087B57D6B1")]
-    public class MxDocumentClass : IMxDocument, IDocument, IDocumentEvents_Event, IDocumentDatasets, IDocumentDirty
+    public class MxDocumentClass : IMxDocument, IDocument, IDocumentEvents_Event, IDocumentDatasets, IDocumentDirty, IMapDocument
     {
         private readonly IApplication m_app;
         private readonly MapsClass m_maps = new MapsClass();
@@ -39,6 +39,10 @@ namespace ESRI.ArcGIS.ArcMapUI
         }
 
         public string Title { get; private set; }
+
+        /// <summary>The document's file: its title (the .mxd name it was opened under).</summary>
+        public string DocumentFilename { get { return Title; } }
+        object IMapDocument.PageLayout { get { return m_pageLayout; } }
         public IApplication Parent { get { return m_app; } }
         public ICommandBars CommandBars { get { return m_app is ApplicationClass ? ((ApplicationClass)m_app).CommandBars : null; } }
         public object Accelerators { get { return null; } }

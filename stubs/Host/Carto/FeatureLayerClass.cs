@@ -10,7 +10,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("1E0B5591-71A6-4705-ADFA-0A3A5FA8E9BA")]
-    public class FeatureLayerClass : LayerBase, IGeoFeatureLayer, IFeatureSelection, IFeatureLayerDefinition, IDataLayer2, ITableSelection, IDataset
+    public class FeatureLayerClass : LayerBase, IGeoFeatureLayer, IFeatureSelection, IFeatureLayerDefinition, IDataLayer2, ITableSelection, IDataset, ITable, IGeoDataset
     {
         private IFeatureClass m_featureClass;
         private ISelectionSet m_selection;
@@ -137,6 +137,34 @@ namespace ESRI.ArcGIS.Carto
         }
 
         public void SelectRows(IQueryFilter Filter, esriSelectionResultEnum Method, bool justOne) { SelectFeatures(Filter, Method, justOne); }
+
+        // IGeoDataset: the spatial reference and extent of the feature class.
+        ISpatialReference IGeoDataset.SpatialReference { get { return ((IGeoDataset)m_featureClass).SpatialReference; } }
+        IEnvelope IGeoDataset.Extent { get { return ((IGeoDataset)m_featureClass).Extent; } }
+
+        // ITable: a feature layer stands for its feature class's table too.
+        private ITable Table { get { return (ITable)m_featureClass; } }
+        IFields IClass.Fields { get { return Table.Fields; } }
+        bool IClass.HasOID { get { return Table.HasOID; } }
+        string IClass.OIDFieldName { get { return Table.OIDFieldName; } }
+        UID IClass.CLSID { get { return Table.CLSID; } }
+        UID IClass.EXTCLSID { get { return Table.EXTCLSID; } }
+        object IClass.Extension { get { return Table.Extension; } }
+        IPropertySet IClass.ExtensionProperties { get { return Table.ExtensionProperties; } }
+        int IClass.FindField(string Name) { return Table.FindField(Name); }
+        void IClass.AddField(IField Field) { Table.AddField(Field); }
+        void IClass.DeleteField(IField Field) { Table.DeleteField(Field); }
+        IRow ITable.CreateRow() { return Table.CreateRow(); }
+        IRow ITable.GetRow(int OID) { return Table.GetRow(OID); }
+        ICursor ITable.GetRows(object oids, bool Recycling) { return Table.GetRows(oids, Recycling); }
+        IRowBuffer ITable.CreateRowBuffer() { return Table.CreateRowBuffer(); }
+        void ITable.UpdateSearchedRows(IQueryFilter QueryFilter, IRowBuffer buffer) { Table.UpdateSearchedRows(QueryFilter, buffer); }
+        void ITable.DeleteSearchedRows(IQueryFilter QueryFilter) { Table.DeleteSearchedRows(QueryFilter); }
+        int ITable.RowCount(IQueryFilter QueryFilter) { return Table.RowCount(QueryFilter); }
+        ICursor ITable.Search(IQueryFilter QueryFilter, bool Recycling) { return Table.Search(QueryFilter, Recycling); }
+        ICursor ITable.Update(IQueryFilter QueryFilter, bool Recycling) { return Table.Update(QueryFilter, Recycling); }
+        ICursor ITable.Insert(bool useBuffering) { return Table.Insert(useBuffering); }
+        ISelectionSet ITable.Select(IQueryFilter QueryFilter, esriSelectionType selType, esriSelectionOption selOption, IWorkspace selectionContainer) { return Table.Select(QueryFilter, selType, selOption, selectionContainer); }
 
         public void SelectionChanged()
         {

@@ -17,7 +17,7 @@ using stdole;
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("DE39624B-5A4B-4FE8-855D-C1C3BAE2645F")]
-    public class LabelEngineLayerPropertiesClass : ILabelEngineLayerProperties2, IAnnotateLayerProperties, IPersistStream
+    public class LabelEngineLayerPropertiesClass : ILabelEngineLayerProperties2, IAnnotateLayerProperties, IClone, IPersistStream
     {
         public string Expression { get; set; } = "";
         public IAnnotationExpressionEngine ExpressionParser { get; set; } = new AnnotationVBScriptEngineClass();
@@ -34,6 +34,12 @@ namespace ESRI.ArcGIS.Carto
         public bool UseOutput { get; set; }
         public IGraphicsContainer GraphicsContainer { get; set; }
         public string WhereClause { get; set; } = "";
+
+        // IClone: a copy with its own text symbol (ESRI.ArcGIS.Display.DisplayClone).
+        public IClone Clone() { return ESRI.ArcGIS.Display.DisplayClone.Copy(this); }
+        public void Assign(IClone src) { ESRI.ArcGIS.Display.DisplayClone.Assign(this, src); }
+        public bool IsEqual(IClone other) { return ESRI.ArcGIS.Display.DisplayClone.Equal(this, other); }
+        public bool IsIdentical(IClone other) { return ReferenceEquals(this, other); }
 
         // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).
         public void IsDirty() { }

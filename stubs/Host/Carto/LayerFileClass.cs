@@ -1,7 +1,11 @@
 // Stand-in for the host's LayerFile coclass (carto): a layer file (.lyr) holds a layer and its data source in
 // the host's binary form, which the stand-in cannot read; opening one that is not there fails as the host does.
+// A layer file in the stand-in's plain form is read: an XML document <LayerFile> holding one layer, a
+// <FeatureLayer Name=".." Selectable="true|false"/> (no data source: the opener gives it its feature class) or a
+// <GroupLayer Name="..">, in turn holding layers.
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Xml.Linq;
 
 namespace ESRI.ArcGIS.Carto
 {
@@ -13,7 +17,34 @@ namespace ESRI.ArcGIS.Carto
         public void Open(string p1)
         {
             if (!File.Exists(p1)) throw new COMException("Layer file not found: " + p1);
-            throw new COMException("Layer files cannot be read by the host stand-in: " + p1);
+            XElement root;
+            try
+            {
+                root = XElement.Load(p1);
+            }
+            catch (System.Xml.XmlException)
+            {
+                throw new COMException("Layer files cannot be read by the host stand-in: " + p1);
+            }
+            if (root.Name != "LayerFile") throw new COMException("Layer files cannot be read by the host stand-in: " + p1);
+            foreach (XElement layer in root.Elements())
+            {
+                Layer = Read(layer);
+                break;
+            }
+        }
+
+        private static ILayer Read(XElement element)
+        {
+            string name = (string)element.Attribute("Name") ?? "";
+            if (element.Name == "GroupLayer")
+            {
+                GroupLayerClass group = new GroupLayerClass { Name = name };
+                foreach (XElement child in element.Elements())
+                    group.Add(Read(child));
+                return group;
+            }
+            return new FeatureLayerClass { Name = name, Selectable = (bool?)element.Attribute("Selectable") ?? true };
         }
 
         public void Close() { Layer = null; }

@@ -53,7 +53,12 @@ namespace ESRI.ArcGIS.Carto
 
         // IGroupSymbolElement / ISymbolCollectionElement: read and write the text symbol.
         IPoint IGroupSymbolElement.AnchorPoint { get { return m_geometry as IPoint; } set { m_geometry = value; } }
-        IPoint ISymbolCollectionElement.AnchorPoint { get { return m_geometry as IPoint; } set { m_geometry = value; } }
+        // ISymbolCollectionElement.AnchorPoint: the point the text's callout leads to (none without a callout).
+        IPoint ISymbolCollectionElement.AnchorPoint
+        {
+            get { ICallout c = Formatted == null ? null : Formatted.Background as ICallout; return c == null ? null : c.AnchorPoint; }
+            set { ICallout c = Formatted == null ? null : Formatted.Background as ICallout; if (c != null) c.AnchorPoint = value; }
+        }
         public IColor Color { get { return m_symbol.Color; } set { m_symbol.Color = value; } }
         public double Size { get { return m_symbol.Size; } set { m_symbol.Size = value; } }
         public esriTextHorizontalAlignment HorizontalAlignment { get { return m_symbol.HorizontalAlignment; } set { m_symbol.HorizontalAlignment = value; } }

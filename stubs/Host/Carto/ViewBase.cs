@@ -35,7 +35,7 @@ namespace ESRI.ArcGIS.Carto
         public void Refresh() { }
         public void PartialRefresh(esriViewDrawPhase phase, object Data, IEnvelope envelope) { }
         public void Output(int hDC, int Dpi, ref tagRECT pixelBounds, IEnvelope visibleBounds, ITrackCancel TrackCancel) { }
-        public void ExportFrame(out tagRECT pExportFrame) { pExportFrame = m_screen.DisplayTransformation.DeviceFrame; }
+        public tagRECT ExportFrame { get { return m_screen.DisplayTransformation.DeviceFrame; } }
         public void Activate(int hWnd) { }
         public void Deactivate() { }
 

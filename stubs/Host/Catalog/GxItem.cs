@@ -31,7 +31,7 @@ namespace ESRI.ArcGIS.Catalog
         public static bool IsStoreFile(string path)
         {
             string ext = System.IO.Path.GetExtension(path).ToLowerInvariant();
-            if (ext == ".gdb" || ext == ".mdb" || ext == ".accdb" || ext == ".sde") return File.Exists(path);
+            if (ext == ".gdb" || ext == ".mdb" || ext == ".accdb" || ext == ".sde") return File.Exists(GdbStore.StoreFile(path));
             if (!File.Exists(path) || ext != ".gdbstore") return false;
             return true;
         }
@@ -39,8 +39,8 @@ namespace ESRI.ArcGIS.Catalog
         /// <summary>The catalog object of a path on disk.</summary>
         public static GxItem For(string path, IGxObject parent)
         {
-            if (Directory.Exists(path)) return new GxFolderItem(path, parent);
             if (IsStoreFile(path)) return new GxDatabaseItem(path, parent);
+            if (Directory.Exists(path)) return new GxFolderItem(path, parent);
             return new GxFileItem(path, parent);
         }
     }

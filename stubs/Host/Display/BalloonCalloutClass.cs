@@ -16,12 +16,20 @@ using stdole;
 namespace ESRI.ArcGIS.Display
 {
     [System.Runtime.InteropServices.Guid("64F762A3-B533-4C83-AD01-CB8B1790C2A8")]
-    public class BalloonCalloutClass : IBalloonCallout, ITextBackground, IClone, IPersistStream
+    public class BalloonCalloutClass : IBalloonCallout, ITextBackground, ITextMargins, IClone, IPersistStream
     {
         public IFillSymbol Symbol { get; set; } = new SimpleFillSymbolClass();
         public esriBalloonCalloutStyle Style { get; set; }
         public IPoint AnchorPoint { get; set; }
         public double LeaderTolerance { get; set; }
+
+        // ITextMargins: the space between the text and the balloon's border.
+        public double LeftMargin { get; set; }
+        public double TopMargin { get; set; }
+        public double RightMargin { get; set; }
+        public double BottomMargin { get; set; }
+        public void PutMargins(double Left, double Top, double Right, double Bottom) { LeftMargin = Left; TopMargin = Top; RightMargin = Right; BottomMargin = Bottom; }
+        public void QueryMargins(out double Left, out double Top, out double Right, out double Bottom) { Left = LeftMargin; Top = TopMargin; Right = RightMargin; Bottom = BottomMargin; }
 
         public IClone Clone() { return DisplayClone.Copy(this); }
         public void Assign(IClone src) { DisplayClone.Assign(this, src); }

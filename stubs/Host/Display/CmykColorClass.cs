@@ -20,7 +20,8 @@ namespace ESRI.ArcGIS.Display
     {
         public bool NullColor { get; set; }
         public bool UseWindowsDithering { get; set; }
-        public byte Transparency { get; set; }
+        /// <summary>The colour's opacity: 255 (opaque) for a new colour, as the host makes them.</summary>
+        public byte Transparency { get; set; } = 255;
 
 
         public int Cyan { get; set; }

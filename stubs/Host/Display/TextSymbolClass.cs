@@ -56,7 +56,8 @@ namespace ESRI.ArcGIS.Display
         public void Draw(IGeometry Geometry) { }
 
         /// <summary>The box the text takes: each character 0.6 of the font size wide, one line the font size high
-        /// (plus the leading for each further line), in map units through the transformation.</summary>
+        /// (plus the leading for each further line), in map units through the transformation. Formatting tags
+        /// (&lt;FNT&gt;, &lt;CLR&gt;, &lt;UND&gt;, ...) take no room.</summary>
         public void GetTextSize(int hDC, ITransformation transformation, string Text, out double xSize, out double ySize)
         {
             double w, h;
@@ -74,7 +75,9 @@ namespace ESRI.ArcGIS.Display
 
         private void MeasurePoints(string text, out double width, out double height)
         {
-            string[] lines = (text ?? "").Replace("\r", "").Split('\n');
+            string plain = System.Text.RegularExpressions.Regex.Replace(text ?? "", "</?(FNT|CLR|BOL|ITA|UND|CHR|SUB|SUP|ACP|SCP|WRD|LIN|ALL|_BOL|_ITA|_UND|_SUB|_SUP)\\b[^<>]*>", "",
+                System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            string[] lines = plain.Replace("\r", "").Split('\n');
             int longest = 0;
             foreach (string l in lines) longest = Math.Max(longest, l.Length);
             width = longest * Size * 0.6 * (CharacterWidth > 0 ? CharacterWidth / 100.0 : 1) + Math.Max(0, longest - 1) * Size * CharacterSpacing / 100.0;

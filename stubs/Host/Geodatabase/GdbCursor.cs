@@ -37,7 +37,7 @@ namespace ESRI.ArcGIS.Geodatabase
             {
                 DataRow dr = m_rows[m_next++];
                 if (dr.RowState == DataRowState.Detached || dr.RowState == DataRowState.Deleted) continue;
-                m_current = m_table.MakeRow(dr);
+                m_current = m_table.FetchRow(dr);
                 return m_current;
             }
             m_current = null;

@@ -7,7 +7,8 @@ using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.ArcGIS.Geodatabase
 {
-    public class GdbName : IName, IDatasetName, IFeatureClassName, IWorkspaceName, IFeatureDatasetName, IRelationshipClassName
+    public class GdbName : IName, IDatasetName, IFeatureClassName, IWorkspaceName, IFeatureDatasetName, IRelationshipClassName, IPersistStream,
+        IWorkspaceName2
     {
         private GdbWorkspace m_workspace;
         private string m_name;
@@ -53,6 +54,41 @@ namespace ESRI.ArcGIS.Geodatabase
             m_pathName = pathName;
             m_name = pathName;
             m_progID = progID;
+        }
+
+        /// <summary>A name to be read back from a stream.</summary>
+        public GdbName() : this("", null)
+        {
+        }
+
+        // A name persists as what it names: a workspace by its path and factory, a dataset by its
+        // workspace's path and factory, its name and type (the workspace is opened again on loading).
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void IsDirty() { }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
+
+        public void Save(IStream pstm, int fClearDirty)
+        {
+            System.IO.BinaryWriter w = new System.IO.BinaryWriter(((MemoryBlobStreamClass)pstm).Stream);
+            w.Write(m_isWorkspace);
+            w.Write((m_isWorkspace ? m_pathName : m_workspace.PathName) ?? "");
+            w.Write(WorkspaceFactoryProgID ?? "");
+            w.Write(m_name ?? "");
+            w.Write((int)m_type);
+        }
+
+        public void Load(IStream pstm)
+        {
+            System.IO.BinaryReader r = new System.IO.BinaryReader(((MemoryBlobStreamClass)pstm).Stream);
+            m_isWorkspace = r.ReadBoolean();
+            m_pathName = r.ReadString();
+            string progID = r.ReadString();
+            m_progID = progID == "" ? null : progID;
+            string name = r.ReadString();
+            m_type = (esriDatasetType)r.ReadInt32();
+            m_name = m_isWorkspace ? m_pathName : name;
+            if (!m_isWorkspace)
+                m_workspace = (GdbWorkspace)new GdbName(m_pathName, m_progID).Open();
         }
 
         public string NameString
@@ -144,6 +180,12 @@ namespace ESRI.ArcGIS.Geodatabase
         {
             get { return m_featureDatasetName; }
             set { m_featureDatasetName = value; }
+        }
+
+        /// <summary>IWorkspaceName2: the connection string of a workspace name, "DATABASE=" and its path.</summary>
+        public string ConnectionString
+        {
+            get { return "DATABASE=" + PathName; }
         }
 
         public string PathName

@@ -33,6 +33,20 @@ namespace ESRI.ArcGIS.Geodatabase
             m_changed = new bool[Values.Length];
         }
 
+        /// <summary>The row fetched again (see GdbTable.FetchRow): false when it was deleted; the stored values
+        /// are taken unless values were set and not stored.</summary>
+        internal bool Refetch(DataRow dr)
+        {
+            if (m_deleted || m_row == null) return false;
+            m_row = dr;
+            if (Array.IndexOf(m_changed, true) < 0)
+            {
+                Values = dr.ItemArray;
+                m_changed = new bool[Values.Length];
+            }
+            return true;
+        }
+
         public static int OIDOf(GdbTable table, DataRow dr)
         {
             int i = table.Def.OIDIndex;
@@ -66,6 +80,14 @@ namespace ESRI.ArcGIS.Geodatabase
         public object get_Value(int Index)
         {
             CheckIndex(Index);
+            // A blob stream is handed out as a new stream of its bytes, read from the start, as the host does.
+            ESRI.ArcGIS.esriSystem.MemoryBlobStreamClass blob = Values[Index] as ESRI.ArcGIS.esriSystem.MemoryBlobStreamClass;
+            if (blob != null)
+            {
+                ESRI.ArcGIS.esriSystem.MemoryBlobStreamClass copy = new ESRI.ArcGIS.esriSystem.MemoryBlobStreamClass();
+                copy.ImportFromVariant(blob.Stream.ToArray());
+                return copy;
+            }
             return Values[Index] ?? DBNull.Value;
         }
 

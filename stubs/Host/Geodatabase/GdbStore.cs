@@ -8,7 +8,8 @@
 // through GdbWhere to DataTable.Select; spatial filters through the geometry's own IRelationalOperator.
 //
 // One file a workspace: the whole store is loaded from and saved to ONE XML file at the workspace's
-// path (e.g. "C:\data\x.gdb", "x.mdb" or "x.sde" is a file here, not a folder). Schema changes and
+// path (e.g. "C:\data\x.gdb", "x.mdb" or "x.sde" is a file here, not a folder; a folder x.gdb keeps it in
+// its file x.gdb/gdb, as the host's file geodatabase folders do). Schema changes and
 // StopEditing(true) save at once; row edits made outside an edit session are saved by a cursor's
 // Flush, by GdbStore.Save, and at process exit. A workspace of an in-memory factory has no file.
 //
@@ -22,7 +23,7 @@
 //
 // File format (<GdbStore kind=".."> root): <Domains>, <FeatureDatasets>, <Classes> (<Field>, <Subtype>),
 // <RelationshipClasses> (<Rule>), <Versions> (<Version name=..><Rows class=..><R OBJECTID="1" NAME=".."
-// SHAPE="(GeometryText)"/>). A missing attribute is a null value. Numbers and dates are written invariant
+// SHAPE="(GeometryText)"/>), <Replicas> (<Replica>, GdbReplicaDef). A missing attribute is a null value. Numbers and dates are written invariant
 // ("R" / round-trip); geometries and spatial references through ESRI.ArcGIS.Geometry.GeometryText.
 using System;
 using System.Collections.Generic;
@@ -52,6 +53,7 @@ namespace ESRI.ArcGIS.Geodatabase
         public readonly Dictionary<string, IDomain> Domains = new Dictionary<string, IDomain>(StringComparer.OrdinalIgnoreCase);
         public readonly Dictionary<string, GdbRelDef> Relationships = new Dictionary<string, GdbRelDef>(StringComparer.OrdinalIgnoreCase);
         public readonly Dictionary<string, GdbVersionData> Versions = new Dictionary<string, GdbVersionData>(StringComparer.OrdinalIgnoreCase);
+        public readonly List<GdbReplicaDef> Replicas = new List<GdbReplicaDef>();
         public int NextClassID = 1;
         public bool Dirty;
         private DateTime m_fileTime;
@@ -100,6 +102,13 @@ namespace ESRI.ArcGIS.Geodatabase
             return null;
         }
 
+        /// <summary>The file a store is kept in: its path, or the "gdb" file in it when the path is a folder (a file
+        /// geodatabase laid out as the host lays it out: a folder x.gdb holding a file named gdb).</summary>
+        public static string StoreFile(string path)
+        {
+            return Directory.Exists(path) ? System.IO.Path.Combine(path, "gdb") : path;
+        }
+
         internal static string KindFromPath(string path)
         {
             string ext = System.IO.Path.GetExtension(path ?? "").ToLowerInvariant();
@@ -122,10 +131,10 @@ namespace ESRI.ArcGIS.Geodatabase
             {
                 HookExit();
                 GdbStore store;
-                bool exists = File.Exists(full);
+                bool exists = File.Exists(StoreFile(full));
                 if (s_stores.TryGetValue(full, out store))
                 {
-                    if (!exists || store.Dirty || File.GetLastWriteTimeUtc(full) == store.m_fileTime) return store;
+                    if (!exists || store.Dirty || File.GetLastWriteTimeUtc(StoreFile(full)) == store.m_fileTime) return store;
                 }
                 if (exists)
                 {
@@ -217,8 +226,8 @@ namespace ESRI.ArcGIS.Geodatabase
             if (Path == null) { Dirty = false; return; }
             string dir = System.IO.Path.GetDirectoryName(Path);
             if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir)) Directory.CreateDirectory(dir);
-            ToXml().Save(Path);
-            m_fileTime = File.GetLastWriteTimeUtc(Path);
+            ToXml().Save(StoreFile(Path));
+            m_fileTime = File.GetLastWriteTimeUtc(StoreFile(Path));
             Dirty = false;
         }
 
@@ -479,12 +488,13 @@ namespace ESRI.ArcGIS.Geodatabase
                 versions.Add(ve);
             }
             root.Add(versions);
+            if (Replicas.Count > 0) root.Add(new XElement("Replicas", Replicas.Select(r => r.ToXml())));
             return root;
         }
 
         private static GdbStore Load(string full)
         {
-            XElement root = XElement.Load(full);
+            XElement root = XElement.Load(StoreFile(full));
             GdbStore store = new GdbStore(full, (string)root.Attribute("kind") ?? KindFromPath(full));
             store.Versions.Clear();
             store.NextClassID = (int?)root.Attribute("nextClassId") ?? 1;
@@ -563,13 +573,14 @@ namespace ESRI.ArcGIS.Geodatabase
                 }
                 store.Versions[v.Name] = v;
             }
+            foreach (XElement re in root.Elements("Replicas").Elements("Replica")) store.Replicas.Add(GdbReplicaDef.FromXml(re));
             if (store.Versions.Count == 0)
             {
                 GdbVersionData v = new GdbVersionData(store.DefaultVersionName, null);
                 foreach (GdbClassDef def in store.Classes.Values) v.Tables[def.Name] = def.NewDataTable(store.CaseSensitive);
                 store.Versions[v.Name] = v;
             }
-            store.m_fileTime = File.GetLastWriteTimeUtc(full);
+            store.m_fileTime = File.GetLastWriteTimeUtc(StoreFile(full));
             return store;
         }
 

@@ -95,6 +95,10 @@ namespace ESRI.ArcGIS.Geodatabase
         {
             int oidIdx = Def.OIDIndex;
             if (oidIdx >= 0) values[oidIdx] = Def.NextOID++;
+            // A global ID field gets the new row's ID, as the geodatabase assigns it.
+            for (int gi = 0; gi < Def.Fields.Count; gi++)
+                if (Def.Fields[gi].Type == esriFieldType.esriFieldTypeGlobalID && values[gi] is DBNull)
+                    values[gi] = Guid.NewGuid().ToString("B").ToUpperInvariant();
             int si = Def.ShapeIndex;
             if (si >= 0) values[si] = GdbGeometryText.Stored(values[si], Def.SpatialReference);
             DataTable t = Data;
@@ -145,6 +149,26 @@ namespace ESRI.ArcGIS.Geodatabase
         public virtual GdbRow MakeRow(DataRow dr)
         {
             return new GdbRow(this, dr);
+        }
+
+        private readonly Dictionary<int, GdbRow> m_editRows = new Dictionary<int, GdbRow>();
+
+        /// <summary>The object of a fetched row. In an edit session there is one object a row (by OID), as the
+        /// host's geodatabase gives: fetched again, it is the same object, with the stored values unless it has
+        /// values set and not yet stored.</summary>
+        internal GdbRow FetchRow(DataRow dr)
+        {
+            int oid = GdbRow.OIDOf(this, dr);
+            if (oid < 0 || !Workspace.Version.Editing)
+            {
+                m_editRows.Clear();
+                return MakeRow(dr);
+            }
+            GdbRow row;
+            if (m_editRows.TryGetValue(oid, out row) && row.Refetch(dr)) return row;
+            row = MakeRow(dr);
+            m_editRows[oid] = row;
+            return row;
         }
 
         /// <summary>The rows a filter selects (where clause, spatial filter, postfix ORDER BY), in OID order.</summary>
@@ -205,14 +229,14 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public IRow CreateRow()
         {
-            return MakeRow(InsertDataRow(DefaultValues()));
+            return FetchRow(InsertDataRow(DefaultValues()));
         }
 
         public IRow GetRow(int OID)
         {
             DataRow dr = FindDataRow(OID);
             if (dr == null) throw new COMException("A row with this OID was not found: " + OID, unchecked((int)0x80040952));
-            return MakeRow(dr);
+            return FetchRow(dr);
         }
 
         internal List<DataRow> RowsOf(object oids)
@@ -337,6 +361,8 @@ namespace ESRI.ArcGIS.Geodatabase
             GdbSubtype s;
             object v;
             if (Def.Subtypes.TryGetValue(SubtypeCode, out s) && s.DefaultValues.TryGetValue(FieldName, out v)) return v;
+            // The subtype field of a subtype holds the subtype's own code.
+            if (s != null && string.Equals(FieldName, Def.SubtypeFieldName, StringComparison.OrdinalIgnoreCase)) return SubtypeCode;
             return Def.Fields[i].DefaultValue;
         }
 

@@ -13,7 +13,8 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Geodatabase
 {
     public class GdbWorkspace : IWorkspace, IWorkspace2, IFeatureWorkspace, IWorkspaceEdit, IWorkspaceEdit2,
-        IWorkspaceDomains2, IDataset, IWorkspaceConfiguration, ISQLSyntax, IDatabaseConnectionInfo2, IWorkspaceExtensionManager, IFeatureWorkspaceManage
+        IWorkspaceDomains2, IDataset, IWorkspaceConfiguration, ISQLSyntax, IDatabaseConnectionInfo2, IWorkspaceExtensionManager, IFeatureWorkspaceManage,
+        ITopologyWorkspace
     {
         public GdbStore Store { get; private set; }
         public GdbVersionData Version { get; private set; }
@@ -652,6 +653,12 @@ namespace ESRI.ArcGIS.Geodatabase
         }
 
         #endregion
+
+        /// <summary>ITopologyWorkspace: the store keeps no topologies, so none is found (null).</summary>
+        public ITopology OpenTopology(string Name)
+        {
+            return null;
+        }
 
         public IEnumConfigurationKeyword ConfigurationKeywords
         {

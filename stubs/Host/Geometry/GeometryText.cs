@@ -92,6 +92,8 @@ namespace ESRI.ArcGIS.Geometry
 
         private static string Kind(GeometryBase g)
         {
+            if (g is MultiPatchClass)
+                return "MULTIPATCH";
             if (g is PointClass)
                 return "POINT";
             if (g is EnvelopeClass)
@@ -207,6 +209,8 @@ namespace ESRI.ArcGIS.Geometry
                     return new PolylineClass();
                 case "POLYGON":
                     return new PolygonClass();
+                case "MULTIPATCH":
+                    return new MultiPatchClass();
                 case "RING":
                     return new RingClass();
                 case "PATH":

@@ -9,7 +9,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.SystemUI
 {
     [System.Runtime.InteropServices.Guid("57EBF124-D704-4C6D-AE74-837B17E2D493")]
-    public class SelectViewCmdClass : ICommand, ITool
+    public class SelectViewCmdClass : ICommand, ITool, IToolControl
     {
         private IApplication m_app;
 
@@ -53,5 +53,10 @@ namespace ESRI.ArcGIS.SystemUI
         public bool OnContextMenu(int X, int Y) { return false; }
         public void Refresh(int hDC) { }
         public bool Deactivate() { return true; }
+
+        // IToolControl: the tool sits on any bar; it has no window of its own.
+        public int hWnd { get { return 0; } }
+        public bool OnDrop(esriCmdBarType barType) { return true; }
+        public void OnFocus(ICompletionNotify complete) { }
     }
 }

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 namespace ESRI.ArcGIS.esriSystem
 {
     [ComVisible(true), Guid("8E0A2C4D-6F1B-4D39-A5C7-0A2C4D6F8B15")]
-    public class JSONArrayClass : IJSONArray
+    public class JSONArrayClass : IJSONArray, JSONArray
     {
         private readonly List<object> m_items = new List<object>();
 

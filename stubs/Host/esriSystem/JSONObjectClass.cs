@@ -9,7 +9,7 @@ using System.Text;
 namespace ESRI.ArcGIS.esriSystem
 {
     [ComVisible(true), Guid("3C5E7A9B-1D2F-4B64-86A8-5E7A9B1D3F20")]
-    public class JSONObjectClass : IJSONObject
+    public class JSONObjectClass : IJSONObject, JSONObject
     {
         private readonly List<KeyValuePair<string, object>> m_members = new List<KeyValuePair<string, object>>();
 

@@ -35,7 +35,8 @@ namespace ESRI.ArcGIS.esriSystem
 
         public void GetAllProperties(out object names, out object values)
         {
-            names = m_items.Select(kv => (object)kv.Key).ToArray();
+            // The names are strings (callers read them as object[] and as string[]).
+            names = m_items.Select(kv => kv.Key).ToArray();
             values = m_items.Select(kv => kv.Value).ToArray();
         }
 
@@ -122,7 +123,9 @@ namespace ESRI.ArcGIS.esriSystem
                 string name = reader.ReadString();
                 string typeName = reader.ReadString();
                 string text = reader.ReadString();
-                object value = typeName.Length == 0 ? null : Convert.ChangeType(text, Type.GetType(typeName), System.Globalization.CultureInfo.InvariantCulture);
+                object value = typeName.Length == 0 ? null
+                    : typeName == typeof(DBNull).FullName ? DBNull.Value
+                    : Convert.ChangeType(text, Type.GetType(typeName), System.Globalization.CultureInfo.InvariantCulture);
                 m_items.Add(new KeyValuePair<string, object>(name, value));
             }
         }

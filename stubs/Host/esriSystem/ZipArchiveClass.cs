@@ -43,6 +43,16 @@ namespace ESRI.ArcGIS.esriSystem
             }
         }
 
+        /// <summary>Extracts the one entry of that name into the folder; an entry that is not there throws.</summary>
+        public void ExtractFile(string FileName, string OutputDir)
+        {
+            ZipArchiveEntry entry = m_archive.GetEntry(FileName);
+            if (entry == null)
+                throw new FileNotFoundException(FileName);
+            Directory.CreateDirectory(OutputDir);
+            entry.ExtractToFile(Path.Combine(OutputDir, entry.Name), true);
+        }
+
         public void CloseArchive()
         {
             if (m_archive != null)

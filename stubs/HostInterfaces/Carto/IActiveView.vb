@@ -27,7 +27,7 @@ Namespace ESRI.ArcGIS.Carto
         Sub Refresh()
         Sub PartialRefresh(phase As esriViewDrawPhase, Data As Object, envelope As IEnvelope)
         Sub Output(hDC As Integer, Dpi As Integer, ByRef pixelBounds As tagRECT, visibleBounds As IEnvelope, TrackCancel As ITrackCancel)
-        Sub ExportFrame(<Out> ByRef pExportFrame As tagRECT)
+        ReadOnly Property ExportFrame As tagRECT
         Sub Activate(hWnd As Integer)
         Sub Deactivate()
     End Interface

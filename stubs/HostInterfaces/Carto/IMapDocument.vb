@@ -20,5 +20,6 @@ Namespace ESRI.ArcGIS.Carto
     Public Interface IMapDocument
         ReadOnly Property PageLayout As Object
         ReadOnly Property ActiveView As IActiveView
+        ReadOnly Property DocumentFilename As String
     End Interface
 End Namespace

@@ -19,5 +19,6 @@ Namespace ESRI.ArcGIS.Carto
     <ComImport, Guid("B07FAF8E-B4BA-4158-98F6-AD30172A8716"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IRasterLayer
         ReadOnly Property Raster As IRaster
+        Sub CreateFromFilePath(ByVal FilePath As String)
     End Interface
 End Namespace

@@ -6,14 +6,15 @@ Imports ESRI.ArcGIS.Geodatabase
 Namespace ESRI.ArcGIS.esriSystem
     <ComImport, Guid("F8DA82B7-0F3D-4B16-A1A3-7ADF7DEAD754"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IStepProgressor
+        Inherits IProgressor
         Property MinRange As Integer
         Property MaxRange As Integer
         Property StepValue As Integer
         Property Position As Integer
-        Property Message As String
+        Shadows Property Message As String
         Function OffsetPosition(offsetValue As Integer) As Integer
-        Sub [Step]()
-        Sub Show()
-        Sub Hide()
+        Shadows Sub [Step]()
+        Shadows Sub Show()
+        Shadows Sub Hide()
     End Interface
 End Namespace

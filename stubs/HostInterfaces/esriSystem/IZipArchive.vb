@@ -8,6 +8,7 @@ Namespace ESRI.ArcGIS.esriSystem
         Sub OpenArchive(ArchiveName As String)
         Sub AddFile(FileName As String)
         Sub Extract(OutputDir As String)
+        Sub ExtractFile(FileName As String, OutputDir As String)
         Sub CloseArchive()
     End Interface
 End Namespace

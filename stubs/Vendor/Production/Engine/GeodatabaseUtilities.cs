@@ -81,6 +81,27 @@ namespace ESRI.Production.Engine
             return "";
         }
 
+        /// <summary>The qualified name of the workspace's table whose last name part is sName (null if none).</summary>
+        public static string Workspace_GetQualifiedTableName(IWorkspace ipWorkspace, string sName)
+        {
+            string sQualified = Workspace_FindQualifiedDatasetName(ipWorkspace, esriDatasetType.esriDTTable, sName);
+            return sQualified == "" ? null : sQualified;
+        }
+
+        /// <summary>The name object of the workspace's table or feature class of that (qualified) name (null if none).</summary>
+        public static IDatasetName Workspace_OpenDatasetName(IWorkspace ipWorkspace, string sName)
+        {
+            foreach (esriDatasetType eType in new[] { esriDatasetType.esriDTTable, esriDatasetType.esriDTFeatureClass })
+            {
+                IEnumDatasetName ipNames = ipWorkspace.get_DatasetNames(eType);
+                IDatasetName ipName;
+                while ((ipName = ipNames.Next()) != null)
+                    if (string.Equals(ipName.Name, sName, StringComparison.OrdinalIgnoreCase))
+                        return ipName;
+            }
+            return null;
+        }
+
         /// <summary>The code of the table's subtype with the given name (-1 if none).</summary>
         public static int Table_GetSubtypeFromName(ITable ipTable, string sSubtypeName)
         {

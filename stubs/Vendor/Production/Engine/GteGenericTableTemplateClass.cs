@@ -111,15 +111,17 @@ namespace ESRI.Production.Engine
             return m_cells[iRow][iColumn].Borders.TryGetValue(eSide, out ipSymbol) ? ipSymbol : DefaultBorderSymbol;
         }
 
-        /// <summary>Merges the range (false when it is outside the table or overlaps another merged range).</summary>
+        /// <summary>Merges the range, taking in the merged ranges that lie within it (false when it is outside the table or
+        /// overlaps another merged range only in part).</summary>
         public bool MergeCellsRange(IGteCellsRange ipRange)
         {
             if (ipRange.StartRowIndex < 0 || ipRange.StartColumnIndex < 0 || ipRange.RowsCount < 1 || ipRange.ColumnsCount < 1
                 || ipRange.StartRowIndex + ipRange.RowsCount > RowsCount || ipRange.StartColumnIndex + ipRange.ColumnsCount > ColumnsCount)
                 return false;
             foreach (IGteCellsRange ipOther in m_merged)
-                if (Overlaps(ipOther, ipRange))
+                if (Overlaps(ipOther, ipRange) && !Within(ipOther, ipRange))
                     return false;
+            m_merged.RemoveAll(ipOther => Within(ipOther, ipRange));
             m_merged.Add(new GteCellsRangeClass
             {
                 StartRowIndex = ipRange.StartRowIndex,
@@ -128,6 +130,12 @@ namespace ESRI.Production.Engine
                 ColumnsCount = ipRange.ColumnsCount
             });
             return true;
+        }
+
+        private static bool Within(IGteCellsRange a, IGteCellsRange b)
+        {
+            return a.StartRowIndex >= b.StartRowIndex && a.StartRowIndex + a.RowsCount <= b.StartRowIndex + b.RowsCount
+                && a.StartColumnIndex >= b.StartColumnIndex && a.StartColumnIndex + a.ColumnsCount <= b.StartColumnIndex + b.ColumnsCount;
         }
 
         private static bool Overlaps(IGteCellsRange a, IGteCellsRange b)

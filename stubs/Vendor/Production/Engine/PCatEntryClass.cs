@@ -23,6 +23,9 @@ namespace ESRI.Production.Engine
         public string Name { get; private set; }
         public IPCatID PCatID { get; private set; }
 
+        /// <summary>The product's ID (its PCat ID).</summary>
+        public IPCatID ID { get { return PCatID; } }
+
         /// <summary>The child entries (classes of a solution, series of a class, ...).</summary>
         public PCatEntryCollection Children { get { return m_children; } }
 
@@ -46,6 +49,18 @@ namespace ESRI.Production.Engine
                 IPCatClass ipClass = ((IPCatClassCollection)m_children).Item(i);
                 if (string.Equals(ipClass.Name, sName, System.StringComparison.OrdinalIgnoreCase))
                     return ipClass;
+            }
+            return null;
+        }
+
+        /// <summary>The series' product of that name, or null.</summary>
+        public IPCatProduct GetProductByName(string sName)
+        {
+            for (int i = 0; i < m_children.Count; i++)
+            {
+                IPCatProduct ipProduct = ((IPCatProductCollection)m_children).Item(i);
+                if (string.Equals(ipProduct.Name, sName, System.StringComparison.OrdinalIgnoreCase))
+                    return ipProduct;
             }
             return null;
         }

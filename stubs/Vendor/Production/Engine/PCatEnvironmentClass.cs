@@ -17,12 +17,13 @@ namespace ESRI.Production.Engine
 
         private readonly IWorkspace m_ipWorkspace;
         private PCatEntryFileRelationshipManagerClass m_oFileRelationships;
-        private readonly PCatClassVersionDatasetRelationshipManagerClass m_oClassVersionDatasets = new PCatClassVersionDatasetRelationshipManagerClass();
+        private PCatClassVersionDatasetRelationshipManagerClass m_oClassVersionDatasets;
 
         public PCatEnvironmentClass(IWorkspace ipWorkspace)
         {
             m_ipWorkspace = ipWorkspace;
             Name = "PCatEnvironment";
+            m_oClassVersionDatasets = PCatClassVersionDatasetRelationshipManagerClass.Of(ipWorkspace);
             IFeatureClass ipCatalog = null;
             try
             {

@@ -18,6 +18,12 @@ namespace ESRI.Production.Engine
         public string ProductName { get; private set; }
         public string InstanceName { get; private set; }
 
+        /// <summary>Whether the other ID names the same entry (the same path).</summary>
+        public bool Compare(IPCatID other)
+        {
+            return other != null && string.Equals(Path, other.Path, System.StringComparison.OrdinalIgnoreCase);
+        }
+
         /// <summary>The level of the entry, from the names its ID holds.</summary>
         public pcatEntryLevel EntryLevel
         {

@@ -10,5 +10,6 @@ Namespace ESRI.Production.Engine
         ReadOnly Property ProductName As String
         ReadOnly Property InstanceName As String
         ReadOnly Property EntryLevel As pcatEntryLevel
+        Function Compare(ByVal other As IPCatID) As Boolean
     End Interface
 End Namespace

@@ -14,5 +14,6 @@ Namespace ESRI.Production.Engine
         Property [Alias] As String
         ReadOnly Property ReferenceCode As String
         ReadOnly Property MXD As ICKBFile
+        ReadOnly Property ID As IPCatID
     End Interface
 End Namespace

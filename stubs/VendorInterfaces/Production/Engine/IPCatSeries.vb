@@ -8,5 +8,6 @@ Namespace ESRI.Production.Engine
         ReadOnly Property Name As String
         ReadOnly Property ParentClass As IPCatClass
         ReadOnly Property RelatedProducts As IPCatProductCollection
+        Function GetProductByName(ByVal sName As String) As IPCatProduct
     End Interface
 End Namespace
