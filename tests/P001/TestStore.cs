@@ -26,9 +26,16 @@ namespace Tests.P001
             return dir;
         }
 
-        /// <summary>Creates the store file with the given classes; a class is "Name:point|polygon|polyline|table:FIELD,FIELD=type,..."
-        /// (type s string, d double, i integer, h short integer, g guid, t date; s by default). GFID and CLIENTKEY_ID come with every class.</summary>
+        /// <summary>Creates the store file with the given classes; a class is "Name:point|polygon|polyline|multipatch|table:FIELD,FIELD=type,..."
+        /// (type s string, l long string, d double, i integer, h short integer, g guid, t date; s by default). GFID and CLIENTKEY_ID
+        /// come with every class. Feature classes are in WGS 1984.</summary>
         public static IFeatureWorkspace Create(string path, params string[] classes)
+        {
+            return Create(path, new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984), classes);
+        }
+
+        /// <summary>Creates the store file with the given classes (as above) in the given spatial reference.</summary>
+        public static IFeatureWorkspace Create(string path, ISpatialReference spatialReference, params string[] classes)
         {
             GdbStore.Forget(path);
             if (File.Exists(path))
@@ -44,7 +51,10 @@ namespace Tests.P001
                 foreach (string field in parts[2].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     string[] nameType = field.Split('=');
-                    fields.AddField(NewField(nameType[0], FieldType(nameType.Length > 1 ? nameType[1] : "s")));
+                    IFieldEdit added = NewField(nameType[0], FieldType(nameType.Length > 1 ? nameType[1] : "s"));
+                    if (nameType.Length > 1 && nameType[1] == "l")
+                        added.Length_2 = 65536;
+                    fields.AddField(added);
                 }
                 if (parts[1] == "table")
                 {
@@ -53,9 +63,10 @@ namespace Tests.P001
                 }
                 IGeometryDefEdit geometryDef = new GeometryDefClass();
                 geometryDef.GeometryType_2 = parts[1] == "point" ? esriGeometryType.esriGeometryPoint
-                    : parts[1] == "polygon" ? esriGeometryType.esriGeometryPolygon : esriGeometryType.esriGeometryPolyline;
+                    : parts[1] == "polygon" ? esriGeometryType.esriGeometryPolygon
+                    : parts[1] == "multipatch" ? esriGeometryType.esriGeometryMultiPatch : esriGeometryType.esriGeometryPolyline;
                 geometryDef.HasZ_2 = true;
-                geometryDef.SpatialReference_2 = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
+                geometryDef.SpatialReference_2 = spatialReference;
                 IFieldEdit shape = NewField("SHAPE", esriFieldType.esriFieldTypeGeometry);
                 shape.GeometryDef_2 = (IGeometryDef)geometryDef;
                 fields.AddField((IField)shape);
