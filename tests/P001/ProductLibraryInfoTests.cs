@@ -1,6 +1,7 @@
 using System.IO;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Engine;
 using Xunit;
@@ -8,11 +9,119 @@ using Xunit;
 namespace Tests.P001
 {
     /// <summary>
-    /// J1.15 (the rule its input rests on): product-library information is read only from a workspace holding the
-    /// product library's tables; for any other workspace every map id asked for gets the same error.
+    /// J1.15: product-library information and migration. A chart of the library (solution, class, series, product,
+    /// instance and its AOI) gives its map id, scale, rotation, AOI and the extraction query of each dataset (the
+    /// class-wide query, overridden by one set on the chart's series, left out for an excluded dataset); migration
+    /// writes the library's AOIs and extraction queries to an AIS workspace. And the rule the input rests on: only a
+    /// workspace holding the library's tables is read.
     /// </summary>
     public class ProductLibraryInfoTests
     {
+        private const string Solution = "{11111111-0000-0000-0000-000000000001}", Class = "{11111111-0000-0000-0000-000000000002}",
+            Series = "{11111111-0000-0000-0000-000000000003}", Product = "{11111111-0000-0000-0000-000000000004}",
+            Instance = "{11111111-0000-0000-0000-000000000005}", Routes = "{22222222-0000-0000-0000-000000000001}",
+            Navaids = "{22222222-0000-0000-0000-000000000002}", ToRoutes = "{33333333-0000-0000-0000-000000000001}",
+            ToNavaids = "{33333333-0000-0000-0000-000000000002}", ToAll = "{33333333-0000-0000-0000-000000000003}";
+
+        private static IMemoryBlobStream Query(string where, params string[] tables)
+        {
+            IPLTSSQLStatement statement = new PLTSSQLStatementClass();
+            statement.WhereClause = where;
+            foreach (string table in tables)
+                statement.AddTable(table);
+            IMemoryBlobStream blob = new MemoryBlobStreamClass();
+            ((IPersistStream)statement).Save((IStream)blob, 0);
+            return blob;
+        }
+
+        /// <summary>A product library with the chart Aeronautical::ENR::Low::L-1::L-1A and its AOI Main.</summary>
+        private static IFeatureWorkspace Library(string path)
+        {
+            IFeatureWorkspace library = TestStore.Create(path,
+                "PL_Solution:table:NAME",
+                "PL_ProductClass:table:NAME,DEFAULTDMVID,DEFAULTPCVID,GEOGRAPHICEXTENT=i,PARENTID",
+                "PL_DataSet:table:NAME,DATASETTYPE=i,MODELVERSIONID",
+                "PL_Relationship:table:ORIGINID,DESTINATIONID,TOOLID",
+                "PL_ClassVersionQuery:table:CLASSVERSIONDATASETID,SERIESTYPEID,PRODUCTTYPEID,INSTANCETYPEID,AOITYPEID,QUERY=b",
+                "PL_ExtractionQuery:table:CLASSVERSIONDATASETID,ENTRYPATH,QUERY=b",
+                "PL_ExtractionExclusion:table:CLASSVERSIONDATASETID",
+                "PL_SpatialReference:table:SPATIALREFERENCE=b",
+                "PL_ENR_SERIES:table:NAME,PARENTID,ENTRYTYPEID",
+                "PL_ENR_PRODUCT:table:NAME,PARENTID,ENTRYTYPEID",
+                "PL_ENR_INSTANCE:table:NAME,PARENTID,ENTRYTYPEID,ROTATIONANGLE=d,SERIESID,SPATIALREFERENCEID",
+                "PL_ENR_AOI:polygon:NAME,PARENTID,ENTRYTYPEID,REFERENCESCALE=d,SERIESID,PRODUCTID");
+            TestStore.Add(library, "PL_Solution", null, "GFID", Solution, "NAME", "Aeronautical");
+            TestStore.Add(library, "PL_ProductClass", null, "GFID", Class, "NAME", "ENR", "DEFAULTDMVID", "DMV1", "DEFAULTPCVID", "PCV1",
+                "GEOGRAPHICEXTENT", 1, "PARENTID", Solution);
+            TestStore.Add(library, "PL_ENR_SERIES", null, "GFID", Series, "NAME", "Low", "PARENTID", Class);
+            TestStore.Add(library, "PL_ENR_PRODUCT", null, "GFID", Product, "NAME", "L-1", "PARENTID", Series);
+            TestStore.Add(library, "PL_ENR_INSTANCE", null, "GFID", Instance, "NAME", "L-1A", "PARENTID", Product, "ROTATIONANGLE", 12.5);
+            TestStore.Add(library, "PL_ENR_AOI", TestStore.Polygon(0, 0, 0, 10, 10, 10, 10, 0), "GFID", "{11111111-0000-0000-0000-000000000006}",
+                "NAME", "Main", "PARENTID", Instance, "REFERENCESCALE", 250000.0);
+            TestStore.Add(library, "PL_DataSet", null, "GFID", Routes, "NAME", "ATSRoute", "DATASETTYPE", (int)esriDatasetType.esriDTFeatureClass, "MODELVERSIONID", "DMV1");
+            TestStore.Add(library, "PL_DataSet", null, "GFID", Navaids, "NAME", "Navaid", "DATASETTYPE", (int)esriDatasetType.esriDTFeatureClass, "MODELVERSIONID", "DMV1");
+            TestStore.Add(library, "PL_Relationship", null, "GFID", ToRoutes, "ORIGINID", "PCV1", "DESTINATIONID", Routes);
+            TestStore.Add(library, "PL_Relationship", null, "GFID", ToNavaids, "ORIGINID", "PCV1", "DESTINATIONID", Navaids);
+            TestStore.Add(library, "PL_Relationship", null, "GFID", ToAll, "ORIGINID", "PCV1", "DESTINATIONID", ProductLibraryInfoUtility.c_str_NullGFID);
+            TestStore.Add(library, "PL_ClassVersionQuery", null, "CLASSVERSIONDATASETID", ToAll, "QUERY", Query("MAPID = 'MASTER'"));
+            TestStore.Add(library, "PL_ExtractionQuery", null, "CLASSVERSIONDATASETID", ToRoutes, "ENTRYPATH", "Aeronautical::ENR::Low",
+                "QUERY", Query("ROUTE_TYPE = 'LOW'", "ATSRoute"));
+            TestStore.Add(library, "PL_ExtractionExclusion", null, "CLASSVERSIONDATASETID", ToNavaids);
+            return library;
+        }
+
+        [Fact]
+        public void PopulateProductLibraryInfo_GivesEachChartItsAreaScaleAndQueries()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "library.gdb");
+            Library(gdb);
+            IBSTRArray mapIds = new BSTRArrayClass();
+            mapIds.Add("Aeronautical::ENR::Low::L-1::L-1A");
+            mapIds.Add("Aeronautical::ENR::Low::L-9::L-9A");
+
+            IPropertySet info = new ProductLibraryInfoUtility().PopulateProductLibraryInfo(gdb, mapIds);
+
+            IPropertySet chart = (IPropertySet)info.GetProperty("Aeronautical::ENR::Low::L-1::L-1A");
+            Assert.Equal("", chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyError));
+            Assert.Equal("Aeronautical::ENR::Low::L-1::L-1A::Main", chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyMapID));
+            Assert.Equal(250000.0, chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyReferenceScale));
+            Assert.Equal(12.5, chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyRotation));
+            Assert.Equal(true, chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyUseGeographicExtent));
+            Assert.Equal(100, ((IArea)chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyAOIGeometry)).Area, 6);
+            IPropertySet queries = (IPropertySet)chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyExtractionQuery);
+            Assert.Equal(1, queries.Count);
+            Assert.Equal("ROUTE_TYPE = 'LOW'", ((IPLTSSQLStatement)queries.GetProperty("ATSROUTE")).WhereClause);
+            Assert.Equal("Invalid MapID", ((IPropertySet)info.GetProperty("Aeronautical::ENR::Low::L-9::L-9A")).GetProperty(ProductLibraryInfoUtility.c_str_PropertyError));
+        }
+
+        [Fact]
+        public void MigrateProductLibraryInfo_WritesTheAOIsAndQueriesToTheAISWorkspace()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace library = Library(Path.Combine(dir, "library.gdb"));
+            IFeatureWorkspace ais = TestStore.Create(Path.Combine(dir, "ais.gdb"),
+                "AIS_AOI:polygon:MapID,Rotation=d,ReferenceScale=d,SpatialRef,UseGeographicExtent=i,Tag",
+                "AIS_ExtractionQuery:table:Tag,WhereClause,TableName,FromClause");
+
+            Assert.Equal("", new ProductLibraryInfoUtility().MigrateProductLibraryInfo((IWorkspace)library, (IWorkspace)ais));
+
+            IFeatureClass aois = ais.OpenFeatureClass("AIS_AOI");
+            Assert.Equal(1, aois.FeatureCount(null));
+            IFeature aoi = aois.GetFeature(1);
+            Assert.Equal("AERONAUTICAL::ENR::LOW::L-1::L-1A", aoi.get_Value(aois.FindField("MapID")));
+            Assert.Equal(12.5, aoi.get_Value(aois.FindField("Rotation")));
+            Assert.Equal(250000.0, aoi.get_Value(aois.FindField("ReferenceScale")));
+            Assert.Equal(1, aoi.get_Value(aois.FindField("UseGeographicExtent")));
+            Assert.Equal("ENR;LOW", aoi.get_Value(aois.FindField("Tag")));
+            ITable queries = ais.OpenTable("AIS_ExtractionQuery");
+            Assert.Equal(1, queries.RowCount(null));
+            IRow query = queries.GetRow(1);
+            Assert.Equal("ENR;LOW", query.get_Value(queries.FindField("Tag")));
+            Assert.Equal("ATSROUTE", query.get_Value(queries.FindField("TableName")));
+            Assert.Equal("ROUTE_TYPE = 'LOW'", query.get_Value(queries.FindField("WhereClause")));
+            Assert.Equal("ATSRoute", query.get_Value(queries.FindField("FromClause")));
+        }
+
         [Fact]
         public void PopulateProductLibraryInfo_NamesAnInvalidWorkspaceForEachMapId()
         {

@@ -27,7 +27,7 @@ namespace Tests.P001
         }
 
         /// <summary>Creates the store file with the given classes; a class is "Name:point|polygon|polyline|multipatch|table:FIELD,FIELD=type,..."
-        /// (type s string, l long string, d double, i integer, h short integer, g guid, t date; s by default). GFID and CLIENTKEY_ID
+        /// (type s string, l long string, d double, i integer, h short integer, g guid, t date, b blob; s by default). GFID and CLIENTKEY_ID
         /// come with every class. Feature classes are in WGS 1984.</summary>
         public static IFeatureWorkspace Create(string path, params string[] classes)
         {
@@ -133,6 +133,7 @@ namespace Tests.P001
                 case "h": return esriFieldType.esriFieldTypeSmallInteger;
                 case "g": return esriFieldType.esriFieldTypeGUID;
                 case "t": return esriFieldType.esriFieldTypeDate;
+                case "b": return esriFieldType.esriFieldTypeBlob;
                 default: return esriFieldType.esriFieldTypeString;
             }
         }
