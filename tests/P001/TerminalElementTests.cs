@@ -35,6 +35,23 @@ namespace Tests.P001
             public aeroElementLinearUnits SizeUnits { get; set; }
         }
 
+        /// <summary>A preference of the communications row.</summary>
+        private sealed class CommRowPreference : IAeroPreference, IAeroCommRowSettings
+        {
+            public string ToolName { get; set; }
+            public string PreferenceName { get; set; }
+            public List<AeroElementData> ElementDataList { get; set; }
+            public string Query { get; set; }
+            public double Width { get; set; }
+            public double Height { get; set; }
+            public AeroCommRowOrientation Orientation { get; set; }
+            public List<IAeroCommRowServiceDomain> ServiceOrder { get; set; }
+            public ILineSymbol DefaultBorderSymbol { get; set; }
+            public ILineSymbol BoldBorderSymbol { get; set; }
+            public ITextSymbol FrequencyTextSymbol { get; set; }
+            public aeroElementLinearUnits SizeUnits { get; set; }
+        }
+
         private static string Minimum(double altitude, double visibility, double height)
         {
             string fraction = (visibility >= 1 ? ((int)visibility).ToString() : "") + (visibility % 1 == 0.5 ? "½" : visibility % 1 == 0.75 ? "¾" : "");
@@ -93,6 +110,53 @@ namespace Tests.P001
             IGteCellsRange locAll = template.GetMergedRange(2, 4);
             Assert.Equal(new[] { 1, 4 }, new[] { locAll.StartColumnIndex, locAll.ColumnsCount });
             Assert.Contains(table.Elements.OfType<ITextElement>(), e => e.Text == "LOC");
+        }
+
+        [Fact]
+        public void GraphicTable_BuildsTheCommunicationsRowOfTheAirport()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "comm.gdb");
+            IFeatureWorkspace workspace = TestStore.Create(gdb, "TerminalProcedure:table:NAME_TXT,ADHP_ID", "ADHP:point:NAME_TXT",
+                "ServiceAtADHP:table:ADHP_ID,SERVICE_ID", "Service:point:TYPE_CODE,NAME_TXT",
+                "Frequency:table:SERVICE_ID,FREQTRANS_VAL=d,FreqDescPrefix_Txt,FreqDescSuffix_Txt");
+            const string airport = "{C0000000-0000-0000-0000-000000000001}", ground = "{C0000000-0000-0000-0000-000000000002}", tower = "{C0000000-0000-0000-0000-000000000003}";
+            TestStore.Add(workspace, "TerminalProcedure", null, "NAME_TXT", "ILS RWY 27", "ADHP_ID", airport);
+            TestStore.Add(workspace, "ADHP", null, "GFID", airport, "NAME_TXT", "EADD");
+            foreach (string service in new[] { ground, tower })
+                TestStore.Add(workspace, "ServiceAtADHP", null, "ADHP_ID", airport, "SERVICE_ID", service);
+            TestStore.Add(workspace, "Service", null, "GFID", ground, "TYPE_CODE", "GND", "NAME_TXT", "EADD GROUND");
+            TestStore.Add(workspace, "Service", null, "GFID", tower, "TYPE_CODE", "TWR", "NAME_TXT", "EADD TOWER");
+            TestStore.Add(workspace, "Frequency", null, "SERVICE_ID", ground, "FREQTRANS_VAL", 121.9);
+            TestStore.Add(workspace, "Frequency", null, "SERVICE_ID", ground, "FREQTRANS_VAL", 121.75);
+            TestStore.Add(workspace, "Frequency", null, "SERVICE_ID", tower, "FREQTRANS_VAL", 118.1);
+
+            ILineSymbol bold = new SimpleLineSymbolClass();
+            bold.Width = 2;
+            CommRowPreference preference = new CommRowPreference
+            {
+                Width = 5,
+                Height = 0.5,
+                SizeUnits = aeroElementLinearUnits.aeroLinearInches,
+                Orientation = AeroCommRowOrientation.aeroCROHorizontal,
+                ServiceOrder = new List<IAeroCommRowServiceDomain> { new AeroCommRowServiceDomain("Ground", "GND", false, true, "GND", 2), new AeroCommRowServiceDomain("Tower", "TWR", false, true, "TWR", 1) },
+                FrequencyTextSymbol = new TextSymbolClass(),
+                DefaultBorderSymbol = new SimpleLineSymbolClass(),
+                BoldBorderSymbol = bold
+            };
+            preference.ElementDataList = new AeroElementDataCommunicationRow((IWorkspace)workspace, "NAME_TXT = 'ILS RWY 27'", preference).ElementData;
+            GraphicTableClass table = new GraphicTableClass();
+            table.TableUpdater = new AeroTerminalElementUpdater(preference, "TC-EADD-ILS27");
+            table.Refresh();
+
+            // One row, a column a service in the preference's order: its name, then its frequencies in bold.
+            IGteGenericTableTemplate template = ((IGteInteractiveTableBuilder)table.TableBuilder).Template;
+            Assert.Equal(1, template.RowsCount);
+            Assert.Equal(new[] { "TWR" + System.Environment.NewLine + "<BOL>118.1</BOL>", "GND" + System.Environment.NewLine + "<BOL>121.75 121.9</BOL>" },
+                Enumerable.Range(0, template.ColumnsCount).Select(c => ((IGteCellTextElement)template.GetCellContent(0, c).get_element(0)).Text));
+            Assert.Equal(360, template.get_ColumnWidth(0) + template.get_ColumnWidth(1), 6);
+            Assert.Equal(36, template.get_RowHeight(0), 6);
+            // The tower's cell is framed in bold.
+            Assert.Equal(4, table.Elements.OfType<ILineElement>().Count(e => ((ILineElement)e).Symbol.Width == 2));
         }
 
         [Fact]
