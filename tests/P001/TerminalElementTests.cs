@@ -52,6 +52,22 @@ namespace Tests.P001
             public aeroElementLinearUnits SizeUnits { get; set; }
         }
 
+        /// <summary>A preference of the pilot briefing bar.</summary>
+        private sealed class BriefingBarPreference : IAeroPreference, IAeroPilotBriefingBarSettings
+        {
+            public string ToolName { get; set; }
+            public string PreferenceName { get; set; }
+            public List<AeroElementData> ElementDataList { get; set; }
+            public string Query { get; set; }
+            public AeroSizeType WidthSizeType { get; set; }
+            public double Width { get; set; }
+            public AeroSizeType HeightSizeType { get; set; }
+            public double Height { get; set; }
+            public ILineSymbol DefaultBorderSymbol { get; set; }
+            public ITextSymbol DefaultTextSymbol { get; set; }
+            public aeroElementLinearUnits SizeUnits { get; set; }
+        }
+
         private static string Minimum(double altitude, double visibility, double height)
         {
             string fraction = (visibility >= 1 ? ((int)visibility).ToString() : "") + (visibility % 1 == 0.5 ? "½" : visibility % 1 == 0.75 ? "¾" : "");
@@ -157,6 +173,49 @@ namespace Tests.P001
             Assert.Equal(36, template.get_RowHeight(0), 6);
             // The tower's cell is framed in bold.
             Assert.Equal(4, table.Elements.OfType<ILineElement>().Count(e => ((ILineElement)e).Symbol.Width == 2));
+        }
+
+        [Fact]
+        public void GraphicTable_BuildsThePilotBriefingBarOfTheProcedure()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "pbb.gdb");
+            IFeatureWorkspace workspace = TestStore.Create(gdb, "TerminalProcedure:table:NAME_TXT,AltMin_Code",
+                "MinimaApproach:table:TERMINALPROCEDURE_ID,APPROACH_TXT,AltMin_Txt", "ADHPThresholdProcedure:table:TERMINALPROCEDURE_ID,ADHPTHRESHOLD_ID",
+                "ADHPThreshold:point:DESIGNATOR_TXT", "ApproachLightSys:table:ADHPTHRESHOLD_ID,TYPE_CODE,LIGHTINGACTIVATION_CODE=i,SEQUENCEDFLASH_CODE=i",
+                "Notes:point:REFERENCE_ID,REFERENCECLASS_CODE,TYPE_CODE=i,NOTE_TXT");
+            const string procedure = "{D0000000-0000-0000-0000-000000000001}", threshold = "{D0000000-0000-0000-0000-000000000002}";
+            TestStore.Add(workspace, "TerminalProcedure", null, "GFID", procedure, "NAME_TXT", "ILS RWY 27", "AltMin_Code", "AT");
+            TestStore.Add(workspace, "MinimaApproach", null, "TERMINALPROCEDURE_ID", procedure, "APPROACH_TXT", "ILS", "AltMin_Txt", "Standard alternate minima");
+            TestStore.Add(workspace, "ADHPThresholdProcedure", null, "TERMINALPROCEDURE_ID", procedure, "ADHPTHRESHOLD_ID", threshold);
+            TestStore.Add(workspace, "ADHPThreshold", null, "GFID", threshold, "DESIGNATOR_TXT", "27");
+            TestStore.Add(workspace, "ApproachLightSys", null, "ADHPTHRESHOLD_ID", threshold, "TYPE_CODE", "ALSF-2");
+            TestStore.Add(workspace, "Notes", null, "REFERENCE_ID", procedure, "REFERENCECLASS_CODE", "TP", "TYPE_CODE", 6, "NOTE_TXT", "Simultaneous approaches authorized");
+            TestStore.Add(workspace, "Notes", null, "REFERENCE_ID", procedure, "REFERENCECLASS_CODE", "TP", "TYPE_CODE", 1, "NOTE_TXT", "Not a briefing note");
+
+            BriefingBarPreference preference = new BriefingBarPreference
+            {
+                Width = 6,
+                Height = 0.5,
+                SizeUnits = aeroElementLinearUnits.aeroLinearInches,
+                DefaultTextSymbol = new TextSymbolClass(),
+                DefaultBorderSymbol = new SimpleLineSymbolClass()
+            };
+            preference.ElementDataList = new AeroPilotBriefingBarData((IWorkspace)workspace, "NAME_TXT = 'ILS RWY 27'", preference).ElementData;
+            GraphicTableClass table = new GraphicTableClass();
+            table.TableUpdater = new AeroTerminalElementUpdater(preference, "TC-EADD-ILS27");
+            table.Refresh();
+
+            // One row: the alternate minima symbols, the alternate minima, the approach lights, the briefing note.
+            IGteGenericTableTemplate template = ((IGteInteractiveTableBuilder)table.TableBuilder).Template;
+            Assert.Equal(1, template.RowsCount);
+            string nl = System.Environment.NewLine;
+            Assert.Equal(new[] { "<FNT name='DTPE_01'>@" + nl + "A</FNT>", "Standard alternate minima",
+                "ALSF-2" + nl + "<FNT name='DTPE_Lighting01' size = '10.83'>C F</FNT>", "Simultaneous approaches authorized" },
+                Enumerable.Range(0, template.ColumnsCount).Select(c => ((IGteCellTextElement)template.GetCellContent(0, c).get_element(0)).Text));
+            // The bar is the preference's 6 inches wide and half an inch high, the lights' column a third of an inch.
+            Assert.Equal(432, Enumerable.Range(0, 4).Sum(c => template.get_ColumnWidth(c)), 6);
+            Assert.Equal(0.35 * 72, template.get_ColumnWidth(2), 6);
+            Assert.Equal(36, template.get_RowHeight(0), 6);
         }
 
         [Fact]
