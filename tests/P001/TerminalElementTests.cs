@@ -68,6 +68,23 @@ namespace Tests.P001
             public aeroElementLinearUnits SizeUnits { get; set; }
         }
 
+        /// <summary>A preference of the ancillary information box.</summary>
+        private sealed class AncillaryPreference : IAeroPreference, IAeroAncillaryInformationSettings
+        {
+            public string ToolName { get; set; }
+            public string PreferenceName { get; set; }
+            public List<AeroElementData> ElementDataList { get; set; }
+            public string Query { get; set; }
+            public double Width { get; set; }
+            public List<IAeroAncillaryNavaidComponentOrder> NavaidComponentOrder { get; set; }
+            public ILineSymbol DefaultBorderSymbol { get; set; }
+            public ITextSymbol DefaultTextSymbol { get; set; }
+            public ITextSymbol AirportTextSymbol { get; set; }
+            public ITextSymbol RunwayTextSymbol { get; set; }
+            public ITextSymbol ServicingCityTextSymbol { get; set; }
+            public aeroElementLinearUnits SizeUnits { get; set; }
+        }
+
         private static string Minimum(double altitude, double visibility, double height)
         {
             string fraction = (visibility >= 1 ? ((int)visibility).ToString() : "") + (visibility % 1 == 0.5 ? "½" : visibility % 1 == 0.75 ? "¾" : "");
@@ -216,6 +233,63 @@ namespace Tests.P001
             Assert.Equal(432, Enumerable.Range(0, 4).Sum(c => template.get_ColumnWidth(c)), 6);
             Assert.Equal(0.35 * 72, template.get_ColumnWidth(2), 6);
             Assert.Equal(36, template.get_RowHeight(0), 6);
+        }
+
+        [Fact]
+        public void GraphicTable_BuildsTheAncillaryInformationBox()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "ancillary.gdb");
+            IFeatureWorkspace workspace = TestStore.Create(gdb,
+                "TerminalProcedure:table:NAME_TXT,ADHP_ID,NAVAIDSYSTEM_ID,DESIGNATOR_TXT,APPROACHCOURSE_VAL=d",
+                "ADHPThresholdProcedure:table:TERMINALPROCEDURE_ID,ADHPTHRESHOLD_ID", "ADHPThreshold:point:ADHPSURFACEAREA_ID,TDZELEV_VAL=d",
+                "ADHPSurfaceArea:polygon:LENGTH_VAL=d", "NavaidSystem:point:IDENT_TXT,SUBTYPE_CODE=i", "NavaidAssociation:table:NAVAIDSYSTEM_ID,NAVAIDCOMPONENT_ID",
+                "NavaidComponent:point:IDENT_TXT,FREQUENCY_VAL=d,SUBTYPE_CODE=i,CHANNEL_TXT,VOICE_CODE=i",
+                "ADHP:point:IDENT_TXT,NAME_TXT,SERVICINGCITY_TXT,ELEV_VAL=d");
+            string[] id = Enumerable.Range(1, 7).Select(i => "{E0000000-0000-0000-0000-00000000000" + i + "}").ToArray();
+            TestStore.Add(workspace, "TerminalProcedure", null, "GFID", id[0], "NAME_TXT", "ILS RWY 27", "ADHP_ID", id[1], "NAVAIDSYSTEM_ID", id[2],
+                "DESIGNATOR_TXT", "ILS RWY 27", "APPROACHCOURSE_VAL", 272.0);
+            TestStore.Add(workspace, "ADHP", null, "GFID", id[1], "IDENT_TXT", "EADD", "NAME_TXT", "DEMO INTL", "SERVICINGCITY_TXT", "DEMOTOWN", "ELEV_VAL", 400.0);
+            TestStore.Add(workspace, "ADHPThresholdProcedure", null, "TERMINALPROCEDURE_ID", id[0], "ADHPTHRESHOLD_ID", id[3]);
+            TestStore.Add(workspace, "ADHPThreshold", null, "GFID", id[3], "ADHPSURFACEAREA_ID", id[4], "TDZELEV_VAL", 412.0);
+            TestStore.Add(workspace, "ADHPSurfaceArea", null, "GFID", id[4], "LENGTH_VAL", 3000.0);
+            TestStore.Add(workspace, "NavaidSystem", null, "GFID", id[2], "IDENT_TXT", "IDD", "SUBTYPE_CODE", 1);
+            foreach (string component in new[] { id[5], id[6] })
+                TestStore.Add(workspace, "NavaidAssociation", null, "NAVAIDSYSTEM_ID", id[2], "NAVAIDCOMPONENT_ID", component);
+            TestStore.Add(workspace, "NavaidComponent", null, "GFID", id[5], "IDENT_TXT", "IDD", "FREQUENCY_VAL", 110.3, "SUBTYPE_CODE", 1, "CHANNEL_TXT", "40X", "VOICE_CODE", 1);
+            TestStore.Add(workspace, "NavaidComponent", null, "GFID", id[6], "IDENT_TXT", "IDD", "FREQUENCY_VAL", 110.3, "SUBTYPE_CODE", 7, "CHANNEL_TXT", "40X", "VOICE_CODE", 0);
+
+            AncillaryPreference preference = new AncillaryPreference
+            {
+                Width = 6,
+                SizeUnits = aeroElementLinearUnits.aeroLinearInches,
+                NavaidComponentOrder = new List<IAeroAncillaryNavaidComponentOrder> { new AeroAncillaryNavaidComponentOrder(7, "LOC", true, true, 1), new AeroAncillaryNavaidComponentOrder(1, "DME", true, true, 2) },
+                DefaultTextSymbol = new TextSymbolClass(),
+                AirportTextSymbol = new TextSymbolClass(),
+                RunwayTextSymbol = new TextSymbolClass(),
+                ServicingCityTextSymbol = new TextSymbolClass(),
+                DefaultBorderSymbol = new SimpleLineSymbolClass()
+            };
+            preference.ElementDataList = new AeroAncillaryInformationData((IWorkspace)workspace, "NAME_TXT = 'ILS RWY 27'", preference).ElementData;
+            GraphicTableClass table = new GraphicTableClass();
+            table.TableUpdater = new AeroTerminalElementUpdater(preference, "TC-EADD-ILS27");
+            table.Refresh();
+
+            // The servicing city over the box; the first navaid component of the preference's order (the localizer, its
+            // frequency underlined as it has no voice), the approach course, the runway and airport heights, the
+            // procedure and the airport.
+            IGteGenericTableTemplate template = ((IGteInteractiveTableBuilder)table.TableBuilder).Template;
+            System.Func<int, int, string> text = (r, c) => ((IGteCellTextElement)template.GetCellContent(r, c).get_element(0)).Text;
+            string nl = System.Environment.NewLine;
+            Assert.Equal(new[] { 3, 6 }, new[] { template.RowsCount, template.ColumnsCount });
+            Assert.Equal("DEMOTOWN", text(0, 0));
+            Assert.Equal("LOC IDD" + nl + "<BOL><UND>110.3</UND></BOL>" + nl + "Chan <BOL>40</BOL>", text(1, 0));
+            Assert.Equal("APP CRS" + nl + "<BOL>272°</BOL>", text(1, 1));
+            Assert.Equal("<BOL>3000" + nl + "412" + nl + "400</BOL>", text(1, 3));
+            Assert.Equal("ILS RWY 27", text(1, 5));
+            Assert.Equal("DEMO INTL (EADD)", text(2, 5));
+            // The servicing city spans the box, which is the preference's 6 inches wide.
+            Assert.Equal(6, template.GetMergedRange(0, 3).ColumnsCount);
+            Assert.Equal(432, Enumerable.Range(0, 6).Sum(c => template.get_ColumnWidth(c)), 6);
         }
 
         [Fact]
