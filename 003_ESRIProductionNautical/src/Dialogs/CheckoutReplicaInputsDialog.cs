@@ -17,6 +17,7 @@ using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.GeoDatabaseDistributed; // GeoDataServerClass
 using ESRI.ArcGIS.DataSourcesGDB;
+using ESRI.Production.Nautical.Engine;
 
 namespace ESRI.Production.Nautical.Dialogs
 {

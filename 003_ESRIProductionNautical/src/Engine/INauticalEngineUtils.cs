@@ -18,5 +18,6 @@ namespace ESRI.Production.Nautical
         IWorkspace GetCDRWorkspace(IPCatEntry ipPCatEntry);
         bool IsUCRRAvailable(IWorkspace ipWorkspace);
         pltsS57DatasetType CreationTypeToS57DatasetType(pltsNauticalCreationType eCreationType);
+        Engine.IBandCollection LoadScaleBands();
     }
 }

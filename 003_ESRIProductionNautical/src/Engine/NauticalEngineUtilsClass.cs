@@ -1,4 +1,8 @@
 using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
@@ -105,6 +109,20 @@ namespace ESRI.Production.Nautical
                 default:
                     return pltsS57DatasetType.none;
             }
+        }
+
+        /// <summary>
+        /// The scale bands of the nautical products, read from Nautical\ScaleBands.xml in the
+        /// product's install folder.
+        /// </summary>
+        public Engine.IBandCollection LoadScaleBands()
+        {
+            string sPath = Path.Combine(ResourceUtilities.GetDirectoryPath(productionDirectoryPath.esriProductionProductInstallDir), "Nautical", "ScaleBands.xml");
+            if (!File.Exists(sPath))
+            {
+                throw new FileNotFoundException(Properties.Resources.NPWErrorScaleBandsDirectory, sPath);
+            }
+            return new Engine.BandCollectionClass(XElement.Load(sPath).Elements("ScaleBand").Select(e => double.Parse(e.Value, CultureInfo.InvariantCulture)));
         }
 
         private static bool HasProperty(IPropertySet ipProperties, string sName)
