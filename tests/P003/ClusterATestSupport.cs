@@ -40,6 +40,54 @@ namespace Tests.P003
                 subtypes.AddSubtype(i + 1, names[i]);
         }
 
+        /// <summary>Creates classes in a store, each "[Dataset/]Name:point|polygon|table:FIELD,FIELD=i,..." as
+        /// NauticalStore.Create takes them.</summary>
+        public static void CreateClasses(IFeatureWorkspace ws, params string[] classes)
+        {
+            IFeatureWorkspace made = NauticalStore.Create(classes);
+            IEnumDataset all = ((IWorkspace)made).get_Datasets(esriDatasetType.esriDTAny);
+            for (IDataset ds = all.Next(); ds != null; ds = all.Next())
+            {
+                if (ds.Type == esriDatasetType.esriDTFeatureDataset)
+                {
+                    IFeatureDataset dataset = ((IWorkspace2)ws).get_NameExists(esriDatasetType.esriDTFeatureDataset, ds.Name)
+                        ? ws.OpenFeatureDataset(ds.Name) : ws.CreateFeatureDataset(ds.Name, ((IGeoDataset)ds).SpatialReference);
+                    IEnumDataset subsets = ds.Subsets;
+                    for (IDataset s = subsets.Next(); s != null; s = subsets.Next())
+                        dataset.CreateFeatureClass(s.Name, ((IFeatureClass)s).Fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
+                }
+                else if (ds is IFeatureClass)
+                    ws.CreateFeatureClass(ds.Name, ((IFeatureClass)ds).Fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
+                else
+                    ws.CreateTable(ds.Name, ((ITable)ds).Fields, null, null, "");
+            }
+        }
+
+        /// <summary>Runs an action; the dialog on top (the last modal one opened) is handed to the handler at each
+        /// tick of a timer, from the message loop, to take one step on it as a user would (it gives true); the
+        /// others (message boxes) are closed. Gives back the message texts.</summary>
+        public static System.Collections.Generic.List<string> RunDialogs(Action action, Func<Form, bool> step)
+        {
+            System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && f.Opacity > 0);
+                    if (top == null) return;
+                    top.BeginInvoke((Action)(() =>
+                    {
+                        if (top.IsDisposed || !top.Visible || step(top)) return;
+                        messages.Add(MessageText(top));
+                        top.Close();
+                    }));
+                };
+                timer.Start();
+                action();
+            }
+            return messages;
+        }
+
         /// <summary>Forgets the editor wrapper of an earlier test's application: the code keeps one for the
         /// process, as the host runs one application a process.</summary>
         public static void ForgetEditorWrapper()
