@@ -22,6 +22,7 @@ using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
+using Point = System.Drawing.Point;
 
 namespace ESRI.Production.Nautical.Dialogs
 {

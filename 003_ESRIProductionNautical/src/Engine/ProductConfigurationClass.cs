@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Engine;
 
 namespace ESRI.Production.Nautical
@@ -14,7 +16,7 @@ namespace ESRI.Production.Nautical
     /// NAME and then their subtype (FCSUBTYPE). New features' values are entered in the units its populator holds.
     /// </summary>
     [ComVisible(true), Guid("7834DB37-1E3C-4704-8FD8-AE664C07F3F1"), ClassInterface(ClassInterfaceType.None)]
-    public class ProductConfigurationClass : IProductConfiguration, IRelationshipConfiguration, IProductWorkspace, IPopulateCustomFieldsCollection
+    public class ProductConfigurationClass : IProductConfiguration, IRelationshipConfiguration, IProductWorkspace, IPopulateCustomFieldsCollection, IGDBManager
     {
         private readonly IWorkspace m_ipWorkspace;
         private readonly pltsSolution m_eSolution;
@@ -122,6 +124,50 @@ namespace ESRI.Production.Nautical
         public ITable OpenTable(string sName)
         {
             return ((IFeatureWorkspace)m_ipWorkspace).OpenTable(sName);
+        }
+
+        /// <summary>
+        /// The feature class of the database whose shape is the object type's (Area: polygon, Line:
+        /// polyline, Point: point) and which has a subtype named by the object code; the class whose
+        /// name is the object code when none has. A COMException when there is neither.
+        /// </summary>
+        public void GetFeatureClassNameFromCode(string sObjectCode, string sObjectType, out string sFeatureClassName, out string sSubtypeName)
+        {
+            esriGeometryType eShape = sObjectType == "Area" ? esriGeometryType.esriGeometryPolygon
+                : sObjectType == "Line" ? esriGeometryType.esriGeometryPolyline : esriGeometryType.esriGeometryPoint;
+            List<IFeatureClass> classes = new List<IFeatureClass>();
+            IEnumDataset ipDatasets = m_ipWorkspace.get_Datasets(esriDatasetType.esriDTAny);
+            for (IDataset ipDataset = ipDatasets.Next(); ipDataset != null; ipDataset = ipDatasets.Next())
+            {
+                IEnumDataset ipSubsets = ipDataset.Type == esriDatasetType.esriDTFeatureDataset ? ipDataset.Subsets : null;
+                for (IDataset ipSubset = ipSubsets == null ? ipDataset : ipSubsets.Next(); ipSubset != null; ipSubset = ipSubsets == null ? null : ipSubsets.Next())
+                {
+                    IFeatureClass ipClass = ipSubset as IFeatureClass;
+                    if (ipClass != null && ipClass.ShapeType == eShape)
+                    {
+                        classes.Add(ipClass);
+                    }
+                }
+            }
+            foreach (IFeatureClass ipClass in classes)
+            {
+                if (GeodatabaseUtilities.Table_GetSubtypeFromName((ITable)ipClass, sObjectCode) >= 0)
+                {
+                    sFeatureClassName = ((IDataset)ipClass).Name;
+                    sSubtypeName = sObjectCode;
+                    return;
+                }
+            }
+            foreach (IFeatureClass ipClass in classes)
+            {
+                if (string.Equals(GeodatabaseUtilities.Table_GetName((ITable)ipClass), sObjectCode, StringComparison.OrdinalIgnoreCase))
+                {
+                    sFeatureClassName = ((IDataset)ipClass).Name;
+                    sSubtypeName = "";
+                    return;
+                }
+            }
+            throw new COMException("No feature class holds " + sObjectType + " " + sObjectCode, unchecked((int)0x80004005));
         }
     }
 }
