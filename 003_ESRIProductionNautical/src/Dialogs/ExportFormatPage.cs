@@ -12,6 +12,7 @@ namespace ESRI.Production.Nautical.Dialogs
     using ESRI.Production.Nautical.Controls;
     using ESRI.Production.Nautical.Properties;
     using ESRI.Production.Nautical.Wizards.ExportWizard;
+    using Constants = ESRI.Production.Nautical.Constants;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -9,6 +9,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using ESRI.Production.Nautical.Properties;
 using System.IO;
+using PropertyManager = ESRI.Production.Engine.PropertyManager;
 
 namespace ESRI.Production.Nautical.Dialogs
 {

@@ -178,7 +178,7 @@ namespace ESRI.Production.Nautical.Dialogs
 					{
 						// For publishing, the latest stored product version is loaded so the
 						// instance is saved back through that version's manager.
-						IProductMetadataManager ipMetaMgr = new ESRI.Production.Nautical.Common.ProductMetadataManagerClass();
+						IProductMetadataManager ipMetaMgr = new ProductMetadataManagerClass();
 						ipMetaMgr.Initialize();
 						nautMetadata = ipMetaMgr.GetLatestVersion(m_ipNauticalEntryProperties.PCatEntry as IPCatProduct);
 					}

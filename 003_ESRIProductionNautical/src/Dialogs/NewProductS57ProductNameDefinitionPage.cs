@@ -10,6 +10,7 @@ using System.Drawing;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Nautical.Engine;
 using ESRI.Production.Nautical.Engine.Interop;
+using Point = System.Drawing.Point;
 
 namespace ESRI.Production.Nautical.Dialogs
 {

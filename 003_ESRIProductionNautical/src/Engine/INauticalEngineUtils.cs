@@ -19,5 +19,6 @@ namespace ESRI.Production.Nautical
         bool IsUCRRAvailable(IWorkspace ipWorkspace);
         pltsS57DatasetType CreationTypeToS57DatasetType(pltsNauticalCreationType eCreationType);
         Engine.IBandCollection LoadScaleBands();
+        IFeatureClass GetAOIFeatureClassForPCatClass(IProductLibrary ipProductLibrary, IPCatClass ipPCatClass);
     }
 }

@@ -13,5 +13,8 @@ namespace ESRI.Production.Nautical
         pltsNauticalUnits DUNI { get; set; }
         pltsNauticalUnits HUNI { get; set; }
         pltsNauticalUnits PUNI { get; set; }
+        void Initialize(IProductConfiguration ipProductConfiguration);
+        IProductLibrary GetCKB();
+        void ValidateUnitSettings();
     }
 }

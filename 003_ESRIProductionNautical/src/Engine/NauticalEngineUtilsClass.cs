@@ -27,10 +27,10 @@ namespace ESRI.Production.Nautical
             return new StringToEnumConverterClass().StringToSolution(ipPCatEntry.PCatID.ClassName);
         }
 
-        /// <summary>The paper and raster chart solutions make charts; every other one cells.</summary>
+        /// <summary>The chart solutions (computed scale and chart image) make charts; every other one cells.</summary>
         public bool IsChartType(pltsSolution eSolution)
         {
-            return eSolution == pltsSolution.pltsSolutionNauticalPaper || eSolution == pltsSolution.pltsSolutionNauticalRaster;
+            return eSolution == NauticalSolutionType.CSType || eSolution == NauticalSolutionType.CSIType;
         }
 
         public bool IsS57Type(pltsSolution eSolution)
@@ -123,6 +123,17 @@ namespace ESRI.Production.Nautical
                 throw new FileNotFoundException(Properties.Resources.NPWErrorScaleBandsDirectory, sPath);
             }
             return new Engine.BandCollectionClass(XElement.Load(sPath).Elements("ScaleBand").Select(e => double.Parse(e.Value, CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>
+        /// The Product Library's AOI feature class of a product class: PL_&lt;class&gt;_AOI (qualified
+        /// as the library's tables are), or null when the library has none.
+        /// </summary>
+        public IFeatureClass GetAOIFeatureClassForPCatClass(IProductLibrary ipProductLibrary, IPCatClass ipPCatClass)
+        {
+            IWorkspace ipWorkspace = ipProductLibrary.Workspace;
+            string sName = GeodatabaseUtilities.Workspace_FindQualifiedDatasetName(ipWorkspace, esriDatasetType.esriDTFeatureClass, "PL_" + ipPCatClass.Name + "_AOI");
+            return string.IsNullOrEmpty(sName) ? null : ((IFeatureWorkspace)ipWorkspace).OpenFeatureClass(sName);
         }
 
         private static bool HasProperty(IPropertySet ipProperties, string sName)

@@ -6,7 +6,7 @@ namespace ESRI.Production.Nautical
     /// </summary>
     public static class NauticalSolutionType
     {
-        public const pltsSolution CSType = pltsSolution.pltsSolutionNauticalPaper;
-        public const pltsSolution CSIType = pltsSolution.pltsSolutionNauticalRaster;
+        public const pltsSolution CSType = pltsSolution.pltsNSDIFra;
+        public const pltsSolution CSIType = pltsSolution.pltsFraS101Folder;
     }
 }

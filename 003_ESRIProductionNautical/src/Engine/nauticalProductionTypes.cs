@@ -5,6 +5,6 @@ namespace ESRI.Production.Nautical
     /// </summary>
     public static class nauticalProductionTypes
     {
-        public const pltsSolution nautProductType = pltsSolution.pltsSolutionNauticalPaper;
+        public const pltsSolution nautProductType = pltsSolution.pltsNSDIFra;
     }
 }

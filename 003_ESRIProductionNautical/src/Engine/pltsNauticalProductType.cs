@@ -5,6 +5,6 @@ namespace ESRI.Production.Nautical
     /// </summary>
     public static class pltsNauticalProductType
     {
-        public const pltsSolution pltsNautProdCatalog = pltsSolution.pltsSolutionNauticalPaper;
+        public const pltsSolution pltsNautProdCatalog = pltsSolution.pltsNSDIFra;
     }
 }

@@ -3,7 +3,9 @@ namespace ESRI.Production.Nautical
     /// <summary>
     /// The nautical solution (product type) of a Product Library entry. The S-57 product
     /// specifications keep the codes stored in a product's PRSP metadata (Constants.*SolutionType);
-    /// the other solutions are numbered from 1001, the chart (paper) solution being 1003.
+    /// the other solutions are numbered from 1001, the chart solution (computed scale, chart panels) being 1003
+    /// and the chart image solution 1004, as the product and instance wizards treat them. The export
+    /// wizard knows the chart solution as the one exported to BSB and other layout formats (Bsb).
     /// </summary>
     public enum pltsSolution
     {
@@ -21,14 +23,14 @@ namespace ESRI.Production.Nautical
         IDENCSolutionType = Constants.IDENCSolutionType,
         pltsSolutionNIS = 1001,
         pltsSolutionINIS = 1002,
-        pltsSolutionNauticalPaper = 1003,
-        pltsSolutionNauticalRaster = 1004,
-        Bsb = 1005,
+        pltsSolutionNauticalPaper = 1009,
+        pltsSolutionNauticalRaster = 1010,
+        Bsb = pltsNSDIFra,
         pltsS57HC = 1006,
         pltsS57MCS = 1007,
         pltsS57HEOS = 1008,
-        pltsNSDIFra = 1009,
-        pltsFraS101Folder = 1010,
+        pltsNSDIFra = 1003,
+        pltsFraS101Folder = 1004,
         pltsSolutionS57Edit = 1011,
         pltsSolutionS57Terr = 1012,
         pltsSolutionNoaaTerr = 1013,

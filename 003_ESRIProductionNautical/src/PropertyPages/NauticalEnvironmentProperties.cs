@@ -493,10 +493,10 @@ namespace ESRI.Production.Nautical.PropertyPages
                     // Privileges and owners come from the data model version table. A workspace
                     // without that table leaves the previous privileges and owner list as they
                     // were.
-                    string strTableName = Utilities.Workspace_GetQualifiedTableName(m_ipNISWorkspace, Constants.HC_TABLE_DATAMODELVERSION);
+                    string strTableName = GeodatabaseUtilities.Workspace_GetQualifiedTableName(m_ipNISWorkspace, Constants.HC_TABLE_DATAMODELVERSION);
                     if (strTableName != null)
                     {
-                        IDatasetName ipDatasetName = Utilities.Workspace_OpenDatasetName(m_ipNISWorkspace, strTableName);
+                        IDatasetName ipDatasetName = GeodatabaseUtilities.Workspace_OpenDatasetName(m_ipNISWorkspace, strTableName);
                         if (ipDatasetName != null)
                         {
                             ITable ipTable = (ipDatasetName as IName).Open() as ITable;

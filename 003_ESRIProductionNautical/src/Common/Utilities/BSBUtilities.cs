@@ -103,7 +103,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
         /// </summary>
         /// <param name="element"></param>
         /// <returns></returns>
-        public static bool IsBSBNote(IElement element)
+        public static bool IsBSBNote(this IElement element)
         {
             return !string.IsNullOrEmpty(GetBSBNoteGUID(element));
         }
@@ -113,7 +113,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
         /// </summary>
         /// <param name="element"></param>
         /// <returns></returns>
-        public static string GetBSBNoteGUID(IElement element)
+        public static string GetBSBNoteGUID(this IElement element)
         {
             if (element is IElementProperties)
             {

@@ -179,6 +179,18 @@ namespace ESRI.Production.Nautical
             }
         }
 
+        /// <summary>The S-57 object classes (code to acronym) of the catalogue.</summary>
+        internal static Dictionary<int, string> ObjectClasses
+        {
+            get { LoadCatalogue(); return s_dicObjectClasses; }
+        }
+
+        /// <summary>The S-57 attributes (code to acronym) of the catalogue.</summary>
+        internal static Dictionary<int, string> Attributes
+        {
+            get { LoadCatalogue(); return s_dicAttributes; }
+        }
+
         /// <summary>
         /// Reads the codes and acronyms of the S-57 object classes and attributes once.
         /// </summary>

@@ -5,6 +5,8 @@ using ESRI.ArcGIS.Framework;
 using ESRI.Production.Nautical;
 using ESRI.Production.Nautical.Wizards.NIW.Properties;
 using ESRI.Production.Nautical.Engine.Common;
+using ESRI.Production.Engine;
+using ESRI.Production.Nautical.Dialogs;
 
 namespace ESRI.Production.Nautical.Wizards.NIW
 {
@@ -41,6 +43,28 @@ namespace ESRI.Production.Nautical.Wizards.NIW
     #endregion
 
     #region INewInstanceWizardController Members
+    public INauticalEntryProperties NauticalEntryProperties
+    {
+      get { return m_ipNauticalEntryProps; }
+    }
+
+    /// <summary>
+    /// Shows the new instance wizard for the instance's metadata; true when it was finished. On its
+    /// own it publishes an instance of an existing product; inside the new product wizard it keeps
+    /// that wizard's type.
+    /// </summary>
+    public bool DoModal(AppRef ipApp, int hWnd, INauticalMetadata ipInstanceMetadata)
+    {
+      if (!m_bUsedInsideNPW)
+        m_ipNauticalEntryProps.ActiveWizardType = nauticalActiveWizardType.naPublishInstanceWizard;
+      using (NewInstanceWizard oWizard = new NewInstanceWizard())
+      {
+        if (!oWizard.Initialize(ipApp, hWnd, ipInstanceMetadata, m_ipNauticalEntryProps))
+          return false;
+        ((IDialog)oWizard).DoModal(hWnd);
+        return !((IDialog)oWizard).WasCanceled;
+      }
+    }
     #endregion
   }
 }

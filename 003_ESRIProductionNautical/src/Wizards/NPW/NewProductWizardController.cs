@@ -4,6 +4,8 @@ using ESRI.ArcGIS.Framework;
 using ESRI.Production.Nautical;
 using ESRI.Production.Nautical.Wizards.NPW.Properties;
 using ESRI.Production.Nautical.Engine.Common;
+using ESRI.Production.Engine;
+using ESRI.Production.Nautical.Dialogs;
 
 namespace ESRI.Production.Nautical.Wizards.NPW
 {
@@ -30,6 +32,24 @@ namespace ESRI.Production.Nautical.Wizards.NPW
     #endregion 
 
     #region INewProductWizardController Members
+    public INauticalEntryProperties NauticalEntryProperties
+    {
+      get { return m_ipNauticalEntryProps; }
+    }
+
+    /// <summary>
+    /// Shows the new product wizard on the entry properties; true when it was finished.
+    /// </summary>
+    public bool DoModal(AppRef ipApp, int hWnd)
+    {
+      using (NewProductWizard oWizard = new NewProductWizard())
+      {
+        if (!oWizard.Initialize(ipApp, hWnd, m_ipNauticalEntryProps))
+          return false;
+        ((IDialog)oWizard).DoModal(hWnd);
+        return !((IDialog)oWizard).WasCanceled;
+      }
+    }
     #endregion
   }
 }
