@@ -57,7 +57,8 @@ namespace ESRI.Production.Nautical.BSB
             string noteGuid = element.GetBSBNoteGUID();
 
             IPageLayout pl = ((IMxDocument)Application.Document).PageLayout;
-            // The links are materialized first only to test for any before detaching events.
+            // The links are materialized first, as deleting them while the layout's elements are
+            // enumerated would skip some.
             IElement[] links = pl.GetAssociatedLinks(noteGuid).ToArray();
 
             if (links.Length > 0)
@@ -66,7 +67,7 @@ namespace ESRI.Production.Nautical.BSB
                 // reenter OnItemDeleted.
                 DetachFromActiveViewEvents();
 
-                foreach (IElement link in pl.GetAssociatedLinks(noteGuid))
+                foreach (IElement link in links)
                     ((IGraphicsContainer)pl).DeleteElement(link);
 
                 AttachToActiveViewEvents();
