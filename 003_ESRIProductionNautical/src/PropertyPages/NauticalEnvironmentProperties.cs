@@ -185,14 +185,17 @@ namespace ESRI.Production.Nautical.PropertyPages
             // This block will make the ArcGIS Maritime - Nautical Solution entry the property "CDRWorkspace" readonly, which
             // prevents the user from copying and pasting onto this entry - but allows the copy and paste
             // onto the rest of the tree
+            // The attributes keep their value in a private field (a property's backing field on Mono).
             ReadOnlyAttribute oCDRReadOnlyAttr = (ReadOnlyAttribute)TypeDescriptor.GetProperties(this.GetType())["CDRWorkspace"].Attributes[typeof(ReadOnlyAttribute)];
             // ReadOnlyAttribute has no public setter, so reflection writes its private field.
             // TypeDescriptor can hand back one shared attribute instance per type, so this write
             // can reach every instance of the class. That is why each branch below sets the flag
             // explicitly instead of leaving a default.
-            FieldInfo CDRWorkspaceReadOnlyField = oCDRReadOnlyAttr.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic);
+            FieldInfo CDRWorkspaceReadOnlyField = oCDRReadOnlyAttr.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic)
+                ?? oCDRReadOnlyAttr.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
             ReadOnlyAttribute oCDROwnerReadOnlyAttr = (ReadOnlyAttribute)TypeDescriptor.GetProperties(this.GetType())["CDROwner"].Attributes[typeof(ReadOnlyAttribute)];
-            FieldInfo CDROwnerReadOnlyField = oCDROwnerReadOnlyAttr.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic);
+            FieldInfo CDROwnerReadOnlyField = oCDROwnerReadOnlyAttr.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic)
+                ?? oCDROwnerReadOnlyAttr.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
 
             // Read-only for two cases: an entry above production level when the user isn't an
             // administrator, and any entry that isn't editable. Every other entry gets both flags
@@ -215,7 +218,8 @@ namespace ESRI.Production.Nautical.PropertyPages
             BrowsableAttribute oUseBSBReadOnlyAttr = (BrowsableAttribute)oUseBSBPropDesc.Attributes[typeof(BrowsableAttribute)];
             // Same approach for Browsable. The field is set on every path through the branches
             // below, so a hidden state left by an earlier entry never carries over.
-            FieldInfo oUseBSBField = oUseBSBReadOnlyAttr.GetType().GetField("browsable", BindingFlags.Instance | BindingFlags.NonPublic);
+            FieldInfo oUseBSBField = oUseBSBReadOnlyAttr.GetType().GetField("browsable", BindingFlags.Instance | BindingFlags.NonPublic)
+                ?? oUseBSBReadOnlyAttr.GetType().GetField("<Browsable>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
 
             if (m_ipPCatEntry is IPCatClass)
             {
@@ -230,7 +234,8 @@ namespace ESRI.Production.Nautical.PropertyPages
                     // Editability of UseBSB is only set on the chart-class path. On the other
                     // paths the property is hidden, so its read-only flag is left as it was.
                     ReadOnlyAttribute oUseBSBReadOnlyAttr2 = (ReadOnlyAttribute)oUseBSBPropDesc.Attributes[typeof(ReadOnlyAttribute)];
-                    FieldInfo oUseBSBField2 = oUseBSBReadOnlyAttr2.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic);
+                    FieldInfo oUseBSBField2 = oUseBSBReadOnlyAttr2.GetType().GetField("isReadOnly", BindingFlags.Instance | BindingFlags.NonPublic)
+                ?? oUseBSBReadOnlyAttr2.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
 
                     if (PNTreeNodeUtils.IsEditable(m_ipPCatEntry))
                     {
