@@ -395,6 +395,10 @@ namespace ESRI.Production.Nautical
                     }
                 }
             }
+            catch (PlatformNotSupportedException)
+            {
+                // Where the platform keeps no access rules (Mono), none denies writing.
+            }
             catch
             {
                 bRetVal= false;

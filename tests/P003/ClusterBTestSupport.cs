@@ -4,6 +4,7 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Framework;
 using ESRI.Production.Engine;
 using ESRI.Production.Nautical;
+using Constants = ESRI.Production.Nautical.Constants;
 
 namespace Tests.P003
 {
@@ -33,11 +34,13 @@ namespace Tests.P003
             return solution + "::" + className + "::Charts::" + product;
         }
 
-        /// <summary>The application on the data store, with the production framework on the product library.</summary>
+        /// <summary>The application on the data store, with the production framework on the product library and the
+        /// nautical edit extension.</summary>
         public static ApplicationClass Application(IFeatureWorkspace data, IFeatureWorkspace pl)
         {
             ApplicationClass app = NauticalStore.Application(data);
             app.AddExtension(new FrameworkExtensionClass(new ProductLibraryClass((IWorkspace)pl, "")));
+            app.AddExtension(new EditExtensionClass());
             return app;
         }
 
@@ -51,6 +54,54 @@ namespace Tests.P003
         public static IPCatEntry Entry(ESRI.ArcGIS.Framework.IApplication app, string path)
         {
             return ((IPCatEnvironment)ProductLibrary(app).FindComponentByName("PCatEnvironment")).GetPCatEntryByPath(path);
+        }
+
+        /// <summary>The entry's nautical settings: its production database (CDR) and its BSB use, as the environment page keeps them.</summary>
+        public static void Settings(IPCatEntry entry, IWorkspace cdr, bool useBsb)
+        {
+            ESRI.ArcGIS.esriSystem.IPropertySet settings = new ESRI.ArcGIS.esriSystem.PropertySetClass();
+            settings.SetProperty(Constants.PM_PROPERTY_CDR_WORKSPACE, ((IDataset)cdr).FullName);
+            settings.SetProperty(Constants.USE_BSB, useBsb);
+            new NauticalPLPropertyManagerClass().WriteNauticalPLPropertiesToEntry(entry, settings);
+        }
+
+        /// <summary>A product's metadata with one instance: the elements given as name, value pairs (product first,
+        /// then "Instance." names for the instance's).</summary>
+        public static NauticalMetadataClass Metadata(pltsSolution solution, params object[] values)
+        {
+            NauticalMetadataClass product = new NauticalMetadataClass(solution, false);
+            NauticalMetadataClass instance = new NauticalMetadataClass(solution, true);
+            instance.SetItem("InstanceID", new MetadataItemClass("InstanceID", "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}"));
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                string name = (string)values[i];
+                if (name.StartsWith("Instance."))
+                    instance.SetItem(name.Substring(9), new MetadataItemClass(name.Substring(9), values[i + 1]));
+                else
+                    product.SetItem(name, new MetadataItemClass(name, values[i + 1]));
+            }
+            product.SetMetadata(instance);
+            return product;
+        }
+
+        /// <summary>A new folder under the temporary folder.</summary>
+        public static string Folder()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p003b-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>A private field of a form or page (its controls), as the user reaches them.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                System.Reflection.FieldInfo f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+                if (f != null)
+                    return (T)f.GetValue(owner);
+            }
+            throw new ArgumentException(name);
         }
 
         public static IPolygon Square(double x, double y, double size)

@@ -78,6 +78,8 @@ namespace ESRI.Production.Nautical.Controls
                 oOldPage.Visible = false;
             }
             oPage.Visible = true;
+            // The page gets the focus: its Enter event is where pages fill themselves in.
+            oPage.Select();
             RefreshBanner();
             return true;
         }

@@ -104,16 +104,18 @@ namespace ESRI.Production.Nautical
 
         public INauticalMetadata GetMetadataByInfo(INauticalMetadataInfo ipInfo)
         {
-            return Metadata(Rows(ipInfo.Product).FirstOrDefault(r => Number(r, "EDITION") == ipInfo.Edition && Number(r, "UPDATE_NUMBER") == ipInfo.Update));
+            return Metadata(Rows(ipInfo.Product).LastOrDefault(r => Number(r, "EDITION") == ipInfo.Edition && Number(r, "UPDATE_NUMBER") == ipInfo.Update));
         }
 
         /// <summary>
         /// Stores the metadata as the given version of the product: in place of the stored one
-        /// when bReplace is set and the version exists, as a new row otherwise.
+        /// when bReplace is set and the version exists, as a new row otherwise. Where a version
+        /// was stored more than once (an export of the version the product was created as), its
+        /// newest row is the version.
         /// </summary>
         public void SetMetadata(IPCatProduct ipProduct, int iEdition, int iUpdate, bool bReplace, pltsNauticalCreationType eCreationType, INauticalMetadata ipMetadata)
         {
-            IRow ipRow = bReplace ? Rows(ipProduct).FirstOrDefault(r => Number(r, "EDITION") == iEdition && Number(r, "UPDATE_NUMBER") == iUpdate) : null;
+            IRow ipRow = bReplace ? Rows(ipProduct).LastOrDefault(r => Number(r, "EDITION") == iEdition && Number(r, "UPDATE_NUMBER") == iUpdate) : null;
             if (ipRow == null)
             {
                 ipRow = m_ipTable.CreateRow();

@@ -30,7 +30,9 @@ namespace ESRI.Production.Nautical
     {
         private const int COMF = 10000000;
         private const int SOMF = 10;
+        /// <summary>The meta object classes (M_COVR, ...) are coded from 300 to 399.</summary>
         private const int FirstMetaObjectCode = 300;
+        private const int LastMetaObjectCode = 399;
         /// <summary>The records an update inserts are numbered from its update number times this, apart from those of the cell.</summary>
         private const int UpdateRecordBase = 1000000;
 
@@ -148,7 +150,7 @@ namespace ESRI.Production.Nautical
                 string sName = ((IDataset)ipFeatureClass).Name;
                 sName = sName.Substring(sName.LastIndexOf('.') + 1).ToUpperInvariant();
                 int iObjl;
-                if (!dicObjectCodes.TryGetValue(sName, out iObjl) || iObjl >= FirstMetaObjectCode)
+                if (!dicObjectCodes.TryGetValue(sName, out iObjl) || IsMeta(iObjl))
                 {
                     Print(ipDebugger, sName + ": not an S-57 object class, not exported");
                     continue;
@@ -386,7 +388,7 @@ namespace ESRI.Production.Nautical
                 }
             }
             List<Iso8211Field> lstRecord = new List<Iso8211Field> { RecordId(),
-                Field("FRID", S57Cell.RCNM_FE, m_iNextId++, oFeature.PRIM, oFeature.OBJL >= FirstMetaObjectCode ? 3 : 2, oFeature.OBJL, m_iFeatureVersion, iRuin),
+                Field("FRID", S57Cell.RCNM_FE, m_iNextId++, oFeature.PRIM, IsMeta(oFeature.OBJL) ? 3 : 2, oFeature.OBJL, m_iFeatureVersion, iRuin),
                 Field("FOID", m_iAgency, oFeature.FIDN, oFeature.FIDS) };
             if (oFeature.Attributes.Count > 0)
             {
@@ -399,7 +401,7 @@ namespace ESRI.Production.Nautical
             }
             lstRecord.Add(oFspt);
             m_oFile.Records.Add(lstRecord);
-            AddCount(oFeature.OBJL >= FirstMetaObjectCode ? "NOMR" : "NOGR");
+            AddCount(IsMeta(oFeature.OBJL) ? "NOMR" : "NOGR");
         }
 
         /// <summary>One M_COVR area (CATCOV 1 coverage, 2 no coverage) for each polygon of the geometry.</summary>
@@ -440,7 +442,7 @@ namespace ESRI.Production.Nautical
                         oPrevious.ApplyUpdate(sFile);
                     }
                 }
-                foreach (S57Cell.Feature oFeature in oPrevious.Features.Where(f => f.OBJL < FirstMetaObjectCode))
+                foreach (S57Cell.Feature oFeature in oPrevious.Features.Where(f => !IsMeta(f.OBJL)))
                 {
                     dicPrevious[Key(oFeature.FIDN, oFeature.FIDS)] = oFeature;
                 }
@@ -522,6 +524,11 @@ namespace ESRI.Production.Nautical
 
         #endregion
 
+        private static bool IsMeta(int iObjl)
+        {
+            return iObjl >= FirstMetaObjectCode && iObjl <= LastMetaObjectCode;
+        }
+
         private static string Key(long lFidn, int iFids)
         {
             return lFidn.ToString(CultureInfo.InvariantCulture) + "/" + iFids.ToString(CultureInfo.InvariantCulture);
@@ -529,7 +536,7 @@ namespace ESRI.Production.Nautical
 
         private static Dictionary<string, int> Reverse(Dictionary<int, string> dicCodes)
         {
-            Dictionary<string, int> dicReverse = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+            Dictionary<string, int> dicReverse = new Dictionary<string, int>(StringComparer.Ordinal);
             foreach (KeyValuePair<int, string> kvp in dicCodes)
             {
                 dicReverse[kvp.Value] = kvp.Key;

@@ -1,0 +1,152 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.Production.Engine;
+using ESRI.Production.Nautical;
+using Constants = ESRI.Production.Nautical.Constants;
+using ESRI.Production.Nautical.Dialogs;
+using Xunit;
+
+namespace Tests.P003
+{
+    [Collection(NauticalStore.Collection)]
+    public class ClusterBExportWizardTests
+    {
+        private IFeatureWorkspace m_cdr;
+        private ESRI.ArcGIS.Framework.ApplicationClass m_app;
+        private IPCatProduct m_product;
+        private string m_output;
+
+        /// <summary>An ENC product US5TEST over (0,0)-(1,1), version 1.0 published, whose production database has a depth
+        /// area and two lights, one outside the product.</summary>
+        private void Product()
+        {
+            m_cdr = NauticalStore.Create("Nautical/DEPARE:polygon:DRVAL1=d,DRVAL2=d", "Nautical/LIGHTS:point:OBJNAM");
+            NauticalStore.Add(m_cdr, "DEPARE", ClusterBTestSupport.Square(0.1, 0.1, 0.4), "DRVAL1", 5.0, "DRVAL2", 10.0);
+            NauticalStore.Add(m_cdr, "LIGHTS", NauticalStore.Point(0.3, 0.3), "OBJNAM", "North light");
+            NauticalStore.Add(m_cdr, "LIGHTS", NauticalStore.Point(5, 5), "OBJNAM", "Far light");
+            IFeatureWorkspace pl = ClusterBTestSupport.Library("ENC", ClusterBTestSupport.Square(0, 0, 1), "US5TEST");
+            m_app = ClusterBTestSupport.Application(m_cdr, pl);
+            IPCatEnvironment pcat = (IPCatEnvironment)ClusterBTestSupport.ProductLibrary(m_app).FindComponentByName("PCatEnvironment");
+            m_product = ((IPCatProductCollection)pcat.GetDescendants(pcatEntryLevel.pcatEntryLevelProduct, null)).Item(0);
+            IPCatClass productClass = m_product.ParentSeries.ParentClass;
+            ClusterBTestSupport.Settings(productClass, (IWorkspace)m_cdr, false);
+            pcat.PCatClassVersionDatasetRelationshipManager.CreateClassVersionDatasetRelationship(productClass.DefaultClassVersion, null);
+            IProductMetadataManager metadata = new ProductMetadataManagerClass();
+            metadata.Initialize();
+            metadata.SetMetadata(m_product, 1, 0, false, pltsNauticalCreationType.NewDataSet, ClusterBTestSupport.Metadata(pltsSolution.ENCSolutionType,
+                "ProductID", "US5TEST", "DSNM", "US5TEST", "EDTN", 1, "UPDN", 0, "PRSP", Constants.ENCSolutionType, "INTU", 5, "AGEN", "550",
+                "CreationType", pltsNauticalCreationType.NewDataSet, "Published", Constants.NAUTICAL_PUBLISHED_DOMAIN_TRUE,
+                "Instance.DSNM", "US5TEST", "Instance.CSCL", 22000, "Instance.DUNI", 1, "Instance.HUNI", 1, "Instance.PUNI", 1));
+            m_output = ClusterBTestSupport.Folder();
+            // The output folder chosen in an earlier export (the page's path box only takes a folder browsed to).
+            new PropertyManagerClass().SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_EXPORT_OUTPUT_PATH, m_output);
+            new PropertyManagerClass().SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_SCRATCH_WORKSPACE_DIRECTORY, ClusterBTestSupport.Folder());
+        }
+
+        /// <summary>Runs the export wizard on the product as the user would: the export type chosen, Next to the end,
+        /// Finish. The captions of the dialogs it showed.</summary>
+        private string[] Export(int exportType)
+        {
+            ExportWizard wizard = new ExportWizard();
+            bool initialized = false;
+            string[] dialogs = NauticalStore.Run(() =>
+            {
+                if (!(initialized = wizard.Initialize(m_app, 0, null, m_product)))
+                    return;
+                wizard.Show();
+                Application.DoEvents();
+                ExportInformationPage info = wizard.ExportInformationPage;
+                ClusterBTestSupport.Field<ComboBox>(info, "cboExportType").SelectedIndex = exportType;
+                Assert.True(wizard.PressNext());
+                Application.DoEvents();
+                Assert.True(wizard.PressNext());
+                Application.DoEvents();
+                Assert.True(wizard.PressFinish());
+            }).ToArray();
+            Assert.True(initialized, string.Join(" | ", dialogs));
+            wizard.Dispose();
+            return dialogs;
+        }
+
+        // J3.3: a new data set of an S-57 product is written as its cell (the features within the product's coverage,
+        // with their attributes, and the coverage area), zipped into the product library as version 1.0, and its metadata
+        // kept as a new, unpublished version.
+        [Fact]
+        public void ANewDataSetIsExportedAsItsCell()
+        {
+            Product();
+            Export(0);
+
+            string cellPath = Path.Combine(m_output, "US5TEST.000");
+            Assert.True(File.Exists(cellPath));
+            S57Cell cell = S57Cell.Load(cellPath);
+            Assert.Equal("US5TEST.000", cell.DSNM);
+            Assert.Equal(1, cell.EDTN);
+            Assert.Equal(0, cell.UPDN);
+            Assert.Equal(22000, cell.CSCL);
+            Assert.Equal(new[] { "DEPARE", "LIGHTS", "M_COVR" }, cell.Features.Select(f => S57ImporterClass.ObjectClasses[f.OBJL]).OrderBy(n => n).ToArray());
+            S57Cell.Feature light = cell.Features.Single(f => S57ImporterClass.ObjectClasses[f.OBJL] == "LIGHTS");
+            Assert.Equal("North light", light.Attributes[S57ImporterClass.Attributes.Single(a => a.Value == "OBJNAM").Key]);
+            IPoint at = (IPoint)cell.GetGeometry(light, null);
+            Assert.Equal(0.3, at.X, 7);
+            S57Cell.Feature area = cell.Features.Single(f => S57ImporterClass.ObjectClasses[f.OBJL] == "DEPARE");
+            Assert.Equal(0.16, Math.Abs(((IArea)cell.GetGeometry(area, null)).Area), 6);
+
+            ICKBFile zip = ZipFile();
+            Assert.NotNull(zip.GetVersion(new tagCDBVersionData { Major = 1, Minor = 0 }));
+            Assert.Equal(ckbFileStatus.ESRIProductionCKBFileCheckedIn, zip.Status);
+            IProductMetadataManager metadata = new ProductMetadataManagerClass();
+            metadata.Initialize();
+            Assert.Equal(2, metadata.GetAllVersions(m_product).Count);
+            Assert.Equal(Constants.NAUTICAL_PUBLISHED_DOMAIN_FALSE, Convert.ToInt32(((IProductCommonMetadata)metadata.GetLatestVersion(m_product)).Published.Value));
+        }
+
+        // J3.3: an update of the exported cell holds what changed in the database since (an attribute, a light removed,
+        // one added); the cell with its update read back is the database's content again, and the product library's zip
+        // holds both files as version 1.1.
+        [Fact]
+        public void AnUpdateHoldsWhatChangedSinceTheCell()
+        {
+            Product();
+            Export(0);
+            IProductMetadataManager metadata = new ProductMetadataManagerClass();
+            metadata.Initialize();
+            INauticalMetadata exported = metadata.GetLatestVersion(m_product);
+            exported.SetItem("Published", new MetadataItemClass("Published", Constants.NAUTICAL_PUBLISHED_DOMAIN_TRUE));
+            metadata.SetMetadata(m_product, 1, 0, true, (pltsNauticalCreationType)((IProductCommonMetadata)exported).CreationType.Value, exported);
+
+            IFeature depthArea = m_cdr.OpenFeatureClass("DEPARE").GetFeature(1);
+            depthArea.set_Value(depthArea.Fields.FindField("DRVAL1"), 6.0);
+            depthArea.Store();
+            m_cdr.OpenFeatureClass("LIGHTS").GetFeature(1).Delete();
+            NauticalStore.Add(m_cdr, "LIGHTS", NauticalStore.Point(0.6, 0.6), "OBJNAM", "South light");
+            Export(1);
+
+            S57Cell cell = S57Cell.Load(Path.Combine(m_output, "US5TEST.000"));
+            cell.ApplyUpdate(Path.Combine(m_output, "US5TEST.001"));
+            Assert.Equal(1, cell.UPDN);
+            int objnam = S57ImporterClass.Attributes.Single(a => a.Value == "OBJNAM").Key;
+            Assert.Equal(new[] { "South light" }, cell.Features.Where(f => S57ImporterClass.ObjectClasses[f.OBJL] == "LIGHTS").Select(f => f.Attributes[objnam]).ToArray());
+            S57Cell.Feature light = cell.Features.Single(f => S57ImporterClass.ObjectClasses[f.OBJL] == "LIGHTS");
+            Assert.Equal(0.6, ((IPoint)cell.GetGeometry(light, null)).Y, 7);
+            int drval1 = S57ImporterClass.Attributes.Single(a => a.Value == "DRVAL1").Key;
+            Assert.Equal("6", cell.Features.Single(f => S57ImporterClass.ObjectClasses[f.OBJL] == "DEPARE").Attributes[drval1]);
+            Assert.NotNull(ZipFile().GetVersion(new tagCDBVersionData { Major = 1, Minor = 1 }));
+            Assert.Equal(1, Convert.ToInt32(((IProductCommonMetadata)metadata.GetLatestVersion(m_product)).UPDN.Value));
+        }
+
+        private ICKBFile ZipFile()
+        {
+            IPCatEntryFileRelationshipCollection files = ((IPCatEnvironment)ClusterBTestSupport.ProductLibrary(m_app).FindComponentByName("PCatEnvironment"))
+                .PCatEntryFileRelationshipManager.GetRelationshipsByEntry(m_product);
+            for (int i = 0; i < files.Count; i++)
+                if (files.Item(i).CKBFile.Name == "US5TEST.zip")
+                    return files.Item(i).CKBFile;
+            return null;
+        }
+    }
+}
