@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Framework;
@@ -13,6 +14,26 @@ namespace Tests.P003
     /// </summary>
     internal static class ClusterBTestSupport
     {
+        [System.Runtime.InteropServices.DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string fileName, int flags);
+
+        /// <summary>
+        /// The stand-in window functions (libnauticaluser32.so, which the add-in's .dll.config names for user32.dll) are
+        /// loaded from the test's folder, as installed beside the add-in: the runner runs a copy of the add-in, beside which
+        /// the library is not; loaded once, it is found by its name.
+        /// </summary>
+        public static void LoadWindowFunctions()
+        {
+            dlopen(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libnauticaluser32.so"), 2 | 0x100);
+        }
+
+        /// <summary>The solution of the library's entries.</summary>
+        public static string Solution(ESRI.ArcGIS.Framework.IApplication app)
+        {
+            IPCatEnvironment pcat = (IPCatEnvironment)ProductLibrary(app).FindComponentByName("PCatEnvironment");
+            return ((IPCatEntry)pcat.Solutions.Entry(0)).Name;
+        }
+
         /// <summary>The class name a product library gives the chart solution's products.</summary>
         public static string ChartClass { get { return new EnumToStringConverterClass().SolutionToString(NauticalSolutionType.CSType); } }
 
@@ -20,8 +41,14 @@ namespace Tests.P003
         /// with one product a name in the class's series Charts, each with one instance over the area given.</summary>
         public static IFeatureWorkspace Library(string className, IGeometry area, params string[] products)
         {
-            IFeatureWorkspace pl = NauticalStore.Create(
-                "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH,MAPSCALE=d");
+            return Library(className, area, products, new string[0]);
+        }
+
+        /// <summary>The same with more classes in the library (NauticalStore.Create's form).</summary>
+        public static IFeatureWorkspace Library(string className, IGeometry area, string[] products, params string[] classes)
+        {
+            IFeatureWorkspace pl = NauticalStore.Create(new[] {
+                "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH,MAPSCALE=d" }.Concat(classes).ToArray());
             string solution = "Nautical" + Guid.NewGuid().ToString("N");
             foreach (string product in products)
                 NauticalStore.Add(pl, "PCAT_INSTANCE", area, "SOLUTION", solution, "CLASSNAME", className, "SERIESNAME", "Charts",

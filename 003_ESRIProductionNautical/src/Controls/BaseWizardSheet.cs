@@ -68,8 +68,13 @@ namespace ESRI.Production.Nautical.Controls
             WizardPage oPage = m_lstPages[iIndex];
             WizardPage oOldPage = ActivePage;
             m_iActivePage = iIndex;
+            // The page is shown before it is activated, so that it has loaded (its Load event) when its
+            // SetActive handler runs, as a property sheet creates a page before activating it.
+            bool bWasVisible = oPage.Visible;
+            oPage.Visible = true;
             if (!oPage.OnSetActive())
             {
+                oPage.Visible = bWasVisible;
                 m_iActivePage = oOldPage == null ? -1 : m_lstPages.IndexOf(oOldPage);
                 return false;
             }
@@ -77,7 +82,6 @@ namespace ESRI.Production.Nautical.Controls
             {
                 oOldPage.Visible = false;
             }
-            oPage.Visible = true;
             // The page gets the focus: its Enter event is where pages fill themselves in.
             oPage.Select();
             RefreshBanner();
