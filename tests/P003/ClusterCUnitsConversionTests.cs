@@ -1,0 +1,46 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Editor;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.Production.Nautical.Commands;
+using ESRI.Production.Nautical.Dialogs;
+using Xunit;
+
+namespace Tests.P003
+{
+    [Collection(NauticalStore.Collection)]
+    public class ClusterCUnitsConversionTests
+    {
+        // J3.11: the depths of the selected soundings are converted from feet to metres, the old values kept in orig_<field>.
+        [Fact]
+        public void SelectedDepthsAreConvertedFromFeetAndTheOldValuesKept()
+        {
+            IFeatureWorkspace ws = NauticalStore.Create("DBS_FC_VVT:table:FEATURECLASS,ELEVATION,DEPTH", "SOUNDP:point:DEP=d,orig_DEP=d");
+            NauticalStore.Add(ws, "DBS_FC_VVT", null, "FEATURECLASS", "SOUNDP", "DEPTH", "DEP");
+            NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(1, 1), "DEP", 10.0, "orig_DEP", 0.0);
+            NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(2, 2), "DEP", 20.0, "orig_DEP", 0.0);
+            NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(3, 3), "DEP", 30.0, "orig_DEP", 0.0);
+            var app = NauticalStore.Application(ws);
+            ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
+            ((IFeatureSelection)NauticalStore.Layer(app, "SOUNDP")).SelectFeatures(new QueryFilterClass { WhereClause = "OBJECTID < 3" }, esriSelectionResultEnum.esriSelectionResultNew, false);
+
+            UnitsConversionCommand command = new UnitsConversionCommand();
+            command.OnCreate(app);
+            command.OnClick();
+            UnitsConversionForm form = Application.OpenForms.OfType<UnitsConversionForm>().Single();
+            ClusterCTestSupport.Click(form, "btnNext");
+            ((TreeView)ClusterCTestSupport.Field(form, "trvFLayers")).Nodes[0].Checked = true;
+            ClusterCTestSupport.Click(form, "optDepthFeet");
+            var dialogs = NauticalStore.Run(() => ClusterCTestSupport.Click(form, "btnApply"));
+
+            Assert.Single(dialogs);
+            Assert.False(form.Visible);
+            ITable table = ws.OpenTable("SOUNDP");
+            Func<int, string, double> value = (oid, field) => Convert.ToDouble(table.GetRow(oid).get_Value(table.FindField(field)));
+            Assert.Equal(new[] { 3.0, 6.1, 30.0 }, new[] { value(1, "DEP"), value(2, "DEP"), value(3, "DEP") });
+            Assert.Equal(new[] { 10.0, 20.0, 0.0 }, new[] { value(1, "orig_DEP"), value(2, "orig_DEP"), value(3, "orig_DEP") });
+        }
+    }
+}
