@@ -125,7 +125,7 @@ namespace ESRI.Production.Nautical.Commands
                         {
                             // The cell name is the file name after the last backslash, for example
                             // "C:\cells\US5MA10M.000" gives "US5MA10M" once ".000" is removed.
-                            string sCellName = sCellPath.Substring(sCellPath.LastIndexOf("\\") + 1);
+                            string sCellName = sCellPath.Substring(sCellPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                             // Remove the .000 extension from the cell name
                             sCellName = sCellName.Replace(".000","");
 

@@ -313,7 +313,7 @@ namespace ESRI.Production.Nautical.Commands
 
                     UpdateLog(ipTraceDebugger, sCellName);
                     //get short name
-                    int iPos = sCellName.LastIndexOf('\\') + 1;
+                    int iPos = sCellName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1;
                     // Takes the first eight characters after the last backslash as the short cell
                     // name. A file name shorter than eight characters makes Substring throw, and
                     // the outer catch then ends the whole run.
@@ -760,7 +760,7 @@ namespace ESRI.Production.Nautical.Commands
 
         private void UpdateLog(ESRI.Production.Engine.ITraceDebugger ipTraceDebugger, string sCell)
         {
-            int iPos = sCell.LastIndexOf('\\') + 1;
+            int iPos = sCell.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1;
             sCell = sCell.Substring (iPos);
             int iPos1 = sCell.LastIndexOf('.');
             sCell = sCell.Remove(iPos1);            
