@@ -93,6 +93,16 @@ namespace Tests.P003
             file.Write(path);
         }
 
+        /// <summary>Writes an update file of a cell written by WriteCell: the light at index i (0, 1, ...) deleted.</summary>
+        public static void WriteUpdateDeletingLight(string path, int light)
+        {
+            Iso8211File file = new Iso8211File();
+            Define(file, "0001", "Record identifier", false, new[] { "" }, new[] { "b12" });
+            Define(file, "FRID", "Feature record identifier field", false, new[] { "RCNM", "RCID", "PRIM", "GRUP", "OBJL", "RVER", "RUIN" }, new[] { "b11", "b14", "b11", "b11", "b12", "b12", "b11" });
+            file.Records.Add(new List<Iso8211Field> { Row("0001", 1), Row("FRID", 100, 10 + 3 * light, 1, 1, 75, 2, 2) });
+            file.Write(path);
+        }
+
         private static byte[] Name(int rcnm, int rcid)
         {
             byte[] name = new byte[5];
