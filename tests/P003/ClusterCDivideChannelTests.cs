@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Editor;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.Production.Nautical.Commands;
+using Xunit;
+
+namespace Tests.P003
+{
+    [Collection(NauticalStore.Collection)]
+    public class ClusterCDivideChannelTests
+    {
+        // J3.25: the selected channel, its four corners clicked (one bank 1-4, the other 2-3), is divided along its
+        // banks into the default four parts of equal width, which replace it with its attributes.
+        [Fact]
+        public void ChannelIsDividedIntoFourPartsAlongItsBanks()
+        {
+            IFeatureWorkspace ws = NauticalStore.Create("CHANNEL:polygon:CATCHN");
+            IEnvelope extent = new EnvelopeClass();
+            extent.PutCoords(0, 0, 10, 2);
+            IPolygon channel = new PolygonClass();
+            ((ISegmentCollection)channel).SetRectangle(extent);
+            channel.SpatialReference = NauticalStore.Point(0, 0).SpatialReference;
+            NauticalStore.Add(ws, "CHANNEL", channel, "CATCHN", "2");
+            var app = NauticalStore.Application(ws);
+            IEditor editor = (IEditor)app.FindExtensionByName("ESRI Object Editor");
+            editor.StartEditing((IWorkspace)ws);
+            IMxDocument document = (IMxDocument)app.Document;
+            document.ActiveView.Extent = extent.Envelope;
+            ((IFeatureSelection)NauticalStore.Layer(app, "CHANNEL")).SelectFeatures(null, esriSelectionResultEnum.esriSelectionResultNew, false);
+
+            DivideChannelTool tool = new DivideChannelTool();
+            tool.OnCreate(app);
+            var dialogs = NauticalStore.Run(() =>
+            {
+                tool.OnClick();
+                IDisplayTransformation transformation = document.ActiveView.ScreenDisplay.DisplayTransformation;
+                foreach (double[] corner in new[] { new[] { 0.0, 0 }, new[] { 0.0, 2 }, new[] { 10.0, 2 }, new[] { 10.0, 0 } })
+                {
+                    int x, y;
+                    transformation.FromMapPoint(NauticalStore.Point(corner[0], corner[1]), out x, out y);
+                    tool.OnMouseUp(1, 0, x, y);
+                }
+                tool.OnDblClick();
+            });
+
+            Assert.Empty(dialogs);
+            IFeatureClass channels = ws.OpenFeatureClass("CHANNEL");
+            List<IFeature> parts = new List<IFeature>();
+            IFeatureCursor cursor = channels.Search(null, false);
+            for (IFeature f = cursor.NextFeature(); f != null; f = cursor.NextFeature())
+                parts.Add(f);
+            Assert.Equal(4, parts.Count);
+            Assert.All(parts, p => Assert.Equal(5.0, ((IArea)p.Shape).Area, 3));
+            Assert.All(parts, p => Assert.Equal(10.0, p.Shape.Envelope.Width, 3));
+            Assert.All(parts, p => Assert.Equal("2", p.get_Value(p.Fields.FindField("CATCHN"))));
+        }
+    }
+}
