@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Carto;
@@ -59,6 +60,39 @@ namespace Tests.P003
         public static void NewEditorWrapper()
         {
             typeof(EditorWrapper).GetField("m_ipEditorWrapper", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        /// <summary>Adds a table with fields of the given types ("NAME:type" pairs, esriFieldType names without
+        /// their prefix, e.g. "notes:Blob", "globalid:GlobalID").</summary>
+        public static ITable Table(IFeatureWorkspace workspace, string name, params string[] fields)
+        {
+            IFieldsEdit all = new FieldsClass();
+            IFieldEdit oid = new FieldClass();
+            oid.Name_2 = "OBJECTID";
+            oid.Type_2 = esriFieldType.esriFieldTypeOID;
+            all.AddField((IField)oid);
+            foreach (string field in fields)
+            {
+                string[] nameType = field.Split(':');
+                IFieldEdit f = new FieldClass();
+                f.Name_2 = nameType[0];
+                f.Type_2 = (esriFieldType)Enum.Parse(typeof(esriFieldType), "esriFieldType" + nameType[1]);
+                if (f.Type == esriFieldType.esriFieldTypeString) f.Length_2 = 255;
+                all.AddField((IField)f);
+            }
+            return workspace.CreateTable(name, (IFields)all, null, null, "");
+        }
+
+        /// <summary>Calls a form's event handler as the control it is wired to would.</summary>
+        public static void Raise(object form, string handler, object sender, EventArgs e)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new[] { sender, e });
+        }
+
+        /// <summary>A control of a form by its name.</summary>
+        public static T Control<T>(System.Windows.Forms.Control form, string name) where T : System.Windows.Forms.Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
         }
     }
 }

@@ -80,6 +80,14 @@ namespace ESRI.Production.Nautical.Dialogs
             MixedState
         }
 
+        public NotesEditorDialog()
+        {
+            InitializeComponent();
+            m_ipAVSelChangeEventHandler = new IActiveViewEvents_SelectionChangedEventHandler(ActiveViewSelectionChanged);
+            m_ipStartEditingEventHandler = new IEditEvents_OnStartEditingEventHandler(OnStartEditing);
+            m_ipStopEditingEventHandler = new IEditEvents_OnStopEditingEventHandler(OnStopEditing);
+        }
+
         /// <summary>
         /// Event handlers are removed so the map and the editor stop calling into a disposed form.
         /// m_bDisposed makes the COM clean-up run only once, even if Dispose is called again.
