@@ -8,7 +8,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("36A07F92-92E8-4237-9D64-8E3689DC328E")]
-    public class GroupElementClass : ElementBase, IGroupElement3, GroupElement, IGraphicsComposite
+    public class GroupElementClass : ElementBase, IGroupElement3, GroupElement, IGraphicsComposite, IElement
     {
         private List<IElement> m_elements = new List<IElement>();
 
@@ -25,6 +25,13 @@ namespace ESRI.ArcGIS.Carto
             }
         }
         public void ClearElements() { m_elements.Clear(); }
+
+        /// <summary>IElement.Activate: the members are readied for the display as well.</summary>
+        void IElement.Activate(IDisplay Display)
+        {
+            Activate(Display);
+            foreach (IElement e in m_elements) e.Activate(Display);
+        }
         public void DeleteElement(IElement Element) { m_elements.Remove(Element); }
         public int ElementCount { get { return m_elements.Count; } }
         public IElement get_Element(int Index) { return m_elements[Index]; }

@@ -13,6 +13,13 @@ namespace ESRI.ArcGIS.Carto
 
         public IMap Map { get; set; }
         public object Object { get { return Map; } }
+
+        /// <summary>A data frame's name is its map's name: naming the frame names the map.</summary>
+        public new string Name
+        {
+            get { return base.Name; }
+            set { base.Name = value; if (Map != null) Map.Name = value; }
+        }
         public IBorder Border { get; set; }
         public IBackground Background { get; set; }
         public bool DraftMode { get; set; }

@@ -10,6 +10,7 @@ namespace ESRI.ArcGIS.Carto
 
         public int Count { get { return m_maps.Count; } }
         public IMap get_Item(int Index) { return m_maps[Index]; }
+        IMap IMaps.this[int Index] { get { return get_Item(Index); } }
         public void Add(IMap Map) { m_maps.Add(Map); }
         public IMap Create() { return new MapClass(); }
         public void Remove(IMap Map) { m_maps.Remove(Map); }

@@ -6,7 +6,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Geodatabase
 {
     [ComVisible(true), Guid("2A4C6E80-B1D3-4F57-9A1C-4C6E80B1D375")]
-    public class FeatureClassDescriptionClass : ObjectClassDescriptionClass
+    public class FeatureClassDescriptionClass : ObjectClassDescriptionClass, FeatureClassDescription
     {
         public override IFields RequiredFields
         {

@@ -19,7 +19,7 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public string Name { get; private set; }
         public IFeatureClass FeatureClass { get; private set; }
-        public IRepresentationRules RepresentationRules { get; private set; }
+        public IRepresentationRules RepresentationRules { get; set; }
         public int RuleIDFieldIndex { get { return FeatureClass.FindField(m_ruleIDFieldName); } }
 
         public IRepresentation GetRepresentation(IFeature Feature, IMapContext mapContext)

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace ESRI.ArcGIS.Geodatabase
 {
-    public class GdbRow : IRow, IObject, IRowBuffer, IRowSubtypes, IRowEdit
+    public class GdbRow : IRow, IObject, IRowBuffer, IRowSubtypes, IRowEdit, IRowChanges
     {
         public GdbTable Owner { get; private set; }
         internal object[] Values;
@@ -98,6 +98,17 @@ namespace ESRI.ArcGIS.Geodatabase
             if (f.Type == esriFieldType.esriFieldTypeOID) return;
             Values[Index] = GdbClassDef.ToColumnValue(f, Value);
             m_changed[Index] = true;
+        }
+
+        /// <summary>IRowChanges: a value set since the row was fetched or stored that differs from the stored one
+        /// (any value set on a row not stored yet).</summary>
+        public bool get_ValueChanged(int Index)
+        {
+            CheckIndex(Index);
+            if (!m_changed[Index]) return false;
+            DataRow dr = StoredRow();
+            if (dr == null || Index >= dr.ItemArray.Length) return true;
+            return !Equals(dr[Index], Values[Index] ?? DBNull.Value);
         }
 
         public IFields Fields { get { return Owner.Fields; } }

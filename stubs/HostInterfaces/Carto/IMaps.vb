@@ -20,6 +20,8 @@ Namespace ESRI.ArcGIS.Carto
     Public Interface IMaps
         ReadOnly Property Count As Integer
         ReadOnly Property Item(Index As Integer) As IMap
+        ' The same map as Item, as the default member: C# callers write both maps.get_Item(i) and maps[i].
+        Default ReadOnly Property DefaultItem(Index As Integer) As IMap
         Sub Add(Map As IMap)
         Function Create() As IMap
         Sub Remove(Map As IMap)

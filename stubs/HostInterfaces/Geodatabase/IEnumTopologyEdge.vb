@@ -7,5 +7,6 @@ Namespace ESRI.ArcGIS.Geodatabase
     Public Interface IEnumTopologyEdge
         Function [Next]() As ITopologyEdge
         Sub Reset()
+        ReadOnly Property Count As Integer
     End Interface
 End Namespace

@@ -6,5 +6,6 @@ Namespace ESRI.ArcGIS.Geodatabase
     Public Interface IEnumTopologyParent
         Function [Next]() As esriTopologyParent
         Sub Reset()
+        ReadOnly Property Count As Integer
     End Interface
 End Namespace

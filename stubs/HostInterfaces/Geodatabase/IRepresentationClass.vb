@@ -7,7 +7,7 @@ Namespace ESRI.ArcGIS.Geodatabase
         ReadOnly Property Name As String
         ReadOnly Property FeatureClass As IFeatureClass
         ReadOnly Property RuleIDFieldIndex As Integer
-        ReadOnly Property RepresentationRules As IRepresentationRules
+        Property RepresentationRules As IRepresentationRules
         Function GetRepresentation(Feature As IFeature, mapContext As ESRI.ArcGIS.Geometry.IMapContext) As IRepresentation
     End Interface
 End Namespace

@@ -7,6 +7,7 @@ Namespace ESRI.ArcGIS.Geodatabase
     Public Interface IRepresentationRules
         Sub Reset()
         Sub [Next](<Out> ByRef ID As Integer, <Out> ByRef Rule As IRepresentationRule)
-        ReadOnly Property Name(ID As Integer) As String
+        Property Name(ID As Integer) As String
+        Function Add(Rule As IRepresentationRule) As Integer
     End Interface
 End Namespace

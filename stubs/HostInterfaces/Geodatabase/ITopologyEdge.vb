@@ -9,5 +9,6 @@ Namespace ESRI.ArcGIS.Geodatabase
         ReadOnly Property Geometry As IGeometry
         ReadOnly Property LeftParents(bUseSelection As Boolean) As IEnumTopologyParent
         ReadOnly Property RightParents(bUseSelection As Boolean) As IEnumTopologyParent
+        ReadOnly Property Parents As IEnumTopologyParent
     End Interface
 End Namespace

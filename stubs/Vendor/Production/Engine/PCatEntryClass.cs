@@ -1,9 +1,10 @@
 // Stand-in for the vendor product catalog's entries: one node of the solution / class / series / product / instance tree.
+// An entry is of its level only (a product is an IPCatProduct and no IPCatClass): Create makes the level's class.
 using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.Production.Engine
 {
-    public class PCatEntryClass : IPCatEntry, IPCatSolution, IPCatClass, IPCatSeries, IPCatProduct, IPCatInstance, IPCatSpatialReference, IProductEntry
+    public class PCatEntryClass : IPCatEntry, IPCatSpatialReference, IProductEntry
     {
         private readonly PCatEntryCollection m_children = new PCatEntryCollection();
         private readonly PCatEntryCollection m_aois = new PCatEntryCollection();
@@ -16,6 +17,20 @@ namespace ESRI.Production.Engine
             Parent = pParent;
             if (pParent != null)
                 pParent.m_children.Add(this);
+        }
+
+        /// <summary>An entry of the level: a solution, class, series, product or instance.</summary>
+        public static PCatEntryClass Create(pcatEntryLevel eLevel, string sName, IPCatID ipPCatID, PCatEntryClass pParent)
+        {
+            switch (eLevel)
+            {
+                case pcatEntryLevel.pcatEntryLevelSolution: return new PCatSolutionEntryClass(sName, ipPCatID, pParent);
+                case pcatEntryLevel.pcatEntryLevelClass: return new PCatClassEntryClass(sName, ipPCatID, pParent);
+                case pcatEntryLevel.pcatEntryLevelSeries: return new PCatSeriesEntryClass(sName, ipPCatID, pParent);
+                case pcatEntryLevel.pcatEntryLevelProduct: return new PCatProductEntryClass(sName, ipPCatID, pParent);
+                case pcatEntryLevel.pcatEntryLevelInstance: return new PCatInstanceEntryClass(sName, ipPCatID, pParent);
+                default: return new PCatEntryClass(eLevel, sName, ipPCatID, pParent);
+            }
         }
 
         public pcatEntryLevel Level { get; private set; }
@@ -37,9 +52,9 @@ namespace ESRI.Production.Engine
         public IPCatInstanceCollection RelatedInstances { get { return m_children; } }
         public IPCatAOICollection RelatedAOIs { get { return m_aois; } }
 
-        public IPCatClass ParentClass { get { return Parent; } }
-        public IPCatSeries ParentSeries { get { return Parent; } }
-        public IPCatProduct ParentProduct { get { return Parent; } }
+        public IPCatClass ParentClass { get { return Parent as IPCatClass; } }
+        public IPCatSeries ParentSeries { get { return Parent as IPCatSeries; } }
+        public IPCatProduct ParentProduct { get { return Parent as IPCatProduct; } }
         public IPCatEntry ParentEntry { get { return Parent; } }
 
         public IPCatClass GetClassByName(string sName)
@@ -66,7 +81,7 @@ namespace ESRI.Production.Engine
         }
 
         /// <summary>The instance's spatial reference: that of its first AOI.</summary>
-        IPCatSpatialReference IPCatInstance.SpatialReference { get { return m_aois.Count > 0 ? this : null; } }
+        internal IPCatSpatialReference InstanceSpatialReference { get { return m_aois.Count > 0 ? this : null; } }
 
         ISpatialReference IPCatSpatialReference.SpatialReference
         {

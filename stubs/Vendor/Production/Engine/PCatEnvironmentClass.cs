@@ -52,7 +52,7 @@ namespace ESRI.Production.Engine
                 PCatEntryClass pSeries = Node(nodes, pcatEntryLevel.pcatEntryLevelSeries, sSeries, pClass, pClass.PCatID.Path + "::" + sSeries, sClass, sSeries, "", "");
                 PCatEntryClass pProduct = Node(nodes, pcatEntryLevel.pcatEntryLevelProduct, sProduct, pSeries, pSeries.PCatID.Path + "::" + sProduct, sClass, sSeries, sProduct, "");
                 string sName = Text(ipRow, "NAME");
-                PCatEntryClass pInstance = new PCatEntryClass(pcatEntryLevel.pcatEntryLevelInstance, string.IsNullOrEmpty(sName) ? sInstance : sName,
+                PCatEntryClass pInstance = PCatEntryClass.Create(pcatEntryLevel.pcatEntryLevelInstance, string.IsNullOrEmpty(sName) ? sInstance : sName,
                     new PCatIDClass(sPath, sClass, sSeries, sProduct, sInstance), pProduct);
                 pInstance.AddAOI(new PCatAOIClass(ipRow.ShapeCopy, Number(ipRow, "MAPSCALE"), Number(ipRow, "REFERENCESCALE")));
                 pInstance.Environment = this;
@@ -96,7 +96,7 @@ namespace ESRI.Production.Engine
         {
             for (int i = 0; i < pEntry.Children.Count; i++)
             {
-                PCatEntryClass pChild = (PCatEntryClass)((IPCatClassCollection)pEntry.Children).Item(i);
+                PCatEntryClass pChild = (PCatEntryClass)pEntry.Children.Entry(i);
                 if (pChild.Level == eLevel)
                     result.Add(pChild);
                 else if (pChild.Level < eLevel)
@@ -110,7 +110,7 @@ namespace ESRI.Production.Engine
             PCatEntryClass pNode;
             if (!nodes.TryGetValue(eLevel + ":" + sPath, out pNode))
             {
-                pNode = new PCatEntryClass(eLevel, sName, new PCatIDClass(sPath, sClass, sSeries, sProduct, sInstance), pParent);
+                pNode = PCatEntryClass.Create(eLevel, sName, new PCatIDClass(sPath, sClass, sSeries, sProduct, sInstance), pParent);
                 pNode.Environment = this;
                 nodes[eLevel + ":" + sPath] = pNode;
                 if (pParent == null)

@@ -25,9 +25,12 @@ namespace ESRI.Production.Engine
 
         public string Owner { get; private set; }
 
-        /// <summary>The product catalog environment (asked for by its component name); no other component.</summary>
+        /// <summary>The product catalog environment, the library environment and the data model versions (asked for by
+        /// their component names); no other component.</summary>
         public object FindComponentByName(string sName)
         {
+            if (sName == "CKBModelVersionManager")
+                return new CKBModelVersionManagerClass(Workspace);
             if (sName == "PLEnvironment")
             {
                 if (m_ipPLEnvironment == null)

@@ -1,5 +1,7 @@
-// Stand-in for the vendor framework's production database: a workspace and its owner. It has no data model
-// version and no components of its own; saving it saves its store.
+// Stand-in for the vendor framework's production database: a workspace and its owner. Its data model version is the
+// one its PD_DataModelVersion table names (CDRModelVersionClass); it has no components of its own; saving it saves
+// its store.
+using System;
 using ESRI.ArcGIS.Geodatabase;
 
 namespace ESRI.Production.Engine
@@ -14,7 +16,20 @@ namespace ESRI.Production.Engine
 
         public IWorkspace Workspace { get; private set; }
         public string Owner { get; private set; }
-        public ICDRModelVersion ActiveModelVersion { get { return null; } }
+        /// <summary>The version named by the first row of the database's PD_DataModelVersion table; null without one.</summary>
+        public ICDRModelVersion ActiveModelVersion
+        {
+            get
+            {
+                ITable ipTable = Workspace == null ? null : GeodatabaseUtilities.Workspace_OpenTable(Workspace, CDRModelVersionClass.TableName);
+                int iField = ipTable == null ? -1 : ipTable.FindField("MODELVERSIONID");
+                if (iField < 0)
+                    return null;
+                ICursor ipCursor = ipTable.Search(null, false);
+                IRow ipRow = ipCursor.NextRow();
+                return ipRow == null || ipRow.get_Value(iField) is DBNull ? null : new CDRModelVersionClass(Convert.ToInt32(ipRow.get_Value(iField)));
+            }
+        }
 
         public object FindComponentByName(string sName)
         {

@@ -1,6 +1,7 @@
 // Stand-in for the vendor framework's ProductionDatabaseEngineUtilities: registering production databases with the
-// production data manager. The stand-in databases carry no data model versions, so there is none to update or
-// make active.
+// production data manager, and a database's active data model version as registered in the product library. A
+// database's version is the one its PD_DataModelVersion table names (see ProductionDatabaseClass), so there is none
+// to update or make active here.
 using ESRI.ArcGIS.Geodatabase;
 
 namespace ESRI.Production.Engine
@@ -25,9 +26,12 @@ namespace ESRI.Production.Engine
         {
         }
 
+        /// <summary>The library's registered version that the database's active version names; null when either has none.</summary>
         public static ICKBModelVersion ProductionDatabase_GetActiveModelVersion(IProductionDatabase ipProductionDatabase, IProductLibrary ipProductLibrary)
         {
-            return null;
+            ICDRModelVersion ipActive = ipProductionDatabase == null ? null : ipProductionDatabase.ActiveModelVersion;
+            ICKBModelVersionManager ipManager = ipProductLibrary == null ? null : ipProductLibrary.ComponentManager.FindComponentByName("CKBModelVersionManager") as ICKBModelVersionManager;
+            return ipActive == null || ipManager == null ? null : ipManager.GetModelVersion(ipActive.ModelVersionID);
         }
     }
 }

@@ -37,6 +37,9 @@ namespace ESRI.Production.Engine
             }
             string sPath = Path.Combine(sRoot, sSubFolder);
             Directory.CreateDirectory(sPath);
+            // The root directory is handed out as a folder path ending in its separator (callers append file paths to it).
+            if (eDirectory == productionDirectoryPath.directoryRoot)
+                return sPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             return sPath;
         }
 
