@@ -92,6 +92,7 @@ namespace ESRI.Production.Nautical.Dialogs
             }
             // Hiding instead of closing raises no FormClosed, so the handler below does not mark
             // an accepted dialog as canceled. The instance also keeps its values for the caller.
+            m_blnWasCanceled = false;
             this.Hide();
         }
 
