@@ -1,0 +1,101 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Controls;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.Production.Engine;
+using ESRI.Production.Nautical;
+using ESRI.Production.Nautical.Controls;
+using ESRI.Production.Nautical.Dialogs;
+using ESRI.Production.Nautical.Engine;
+using ESRI.Production.Nautical.Metadata;
+using Xunit;
+using Constants = ESRI.Production.Nautical.Constants;
+
+namespace Tests.P003
+{
+    [Collection(NauticalStore.Collection)]
+    public class ClusterBChartPanelTests
+    {
+        // J3.2: a chart product gets its panel through the chart panel page: Add opens the new instance wizard, where the
+        // panel's AOI is picked and its title given; the panel's scale comes from the AOI, its extraction query from the
+        // scale band, and the product's metadata holds the panel when the product wizard is finished.
+        [Fact]
+        public void AChartPanelIsAddedThroughTheInstanceWizard()
+        {
+            string chartClass = ClusterBTestSupport.ChartClass;
+            IFeatureWorkspace pl = ClusterBTestSupport.Library(chartClass, ClusterBTestSupport.Square(0, 0, 1), new[] { "Chart 100" },
+                "PL_" + chartClass + "_AOI:polygon:Name,UseData=i,CompilationScale=i");
+            NauticalStore.Add(pl, "PL_" + chartClass + "_AOI", ClusterBTestSupport.Square(0.2, 0.2, 0.3), "Name", "Approaches", "UseData", -1, "CompilationScale", 50000);
+            var app = ClusterBTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
+            INauticalMetadata product = new NauticalMetadataClass(NauticalSolutionType.CSType, false);
+            product.SetItem("EDTN", new MetadataItemClass("EDTN", 1));
+            product.SetItem("ChartTitle", new MetadataItemClass("ChartTitle", "Harbour approaches"));
+            INauticalEntryProperties entry = new NauticalEntryPropertiesClass
+            {
+                PCatEntry = ClusterBTestSupport.Entry(app, ClusterBTestSupport.Solution(app) + "::" + chartClass + "::Charts"),
+                ProductLibrary = ClusterBTestSupport.ProductLibrary(app),
+                Metadata = product,
+                ActiveWizardType = nauticalActiveWizardType.naCreateWizard,
+                ScaleBands = new BandCollectionClass(new[] { 22000.0, 50000, 90000 })
+            };
+            ClusterBTestSupport.LoadWindowFunctions();
+
+            NewProductWizard wizard = new NewProductWizard();
+            Assert.True(wizard.Initialize(app, 0, entry));
+            wizard.Show();
+            Application.DoEvents();
+            if (wizard.ActivePage is NewProductOverviewPage)
+                Assert.True(wizard.PressNext());
+            Assert.IsType<NewChartProductOnlyMetadataPage>(wizard.ActivePage);
+            Assert.True(wizard.PressNext());
+            ChartPanelCreationPage panels = Assert.IsType<ChartPanelCreationPage>(wizard.ActivePage);
+
+            bool driven = false;
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    NewInstanceWizard instance = Application.OpenForms.OfType<NewInstanceWizard>().FirstOrDefault(f => f.Modal);
+                    if (instance == null || driven)
+                        return;
+                    driven = true;
+                    NewProductAOISelectionPage aois = ClusterBTestSupport.Field<NewProductAOISelectionPage>(instance, "m_oNewProductAOISelectionPage");
+                    IMap map = ClusterBTestSupport.Field<AxMapControl>(aois, "axMapControl1").ActiveView.FocusMap;
+                    map.SelectFeature(ClusterBTestSupport.Field<ILayer>(aois, "m_ipAOILayer"), pl.OpenFeatureClass("PL_" + chartClass + "_AOI").GetFeature(1));
+                    Assert.True(instance.PressNext());
+                    Application.DoEvents();
+                    NewProductMetadataAndCompScalePage metadataPage = ClusterBTestSupport.Field<NewProductMetadataAndCompScalePage>(instance, "m_oNewInstanceMetadataPage");
+                    MetadataControl grid = ClusterBTestSupport.Field<MetadataControl>(metadataPage, "metadataPropertyGrid");
+                    MetadataCustomProperty title = Enumerable.Range(0, grid.MetadataProperties.Count).Select(i => grid.MetadataProperties[i]).Single(p => p.Name == "PanelTitle");
+                    grid.SetValue(title, "Panel A");
+                    Assert.True(instance.PressFinish());
+                };
+                timer.Start();
+                ClusterBTestSupport.Field<Button>(panels, "addButton").PerformClick();
+            }
+
+            Assert.True(driven);
+            Assert.Equal("Panel A", ClusterBTestSupport.Field<DataGridView>(panels, "dataGridView1")[0, 0].Value);
+            Assert.True(wizard.PressNext());
+            Assert.IsType<NewProductSummaryPage>(wizard.ActivePage);
+            Assert.True(wizard.PressFinish());
+            Assert.False(wizard.WasCanceled);
+
+            INauticalMetadata panel = ((IInstanceMetadataManager)entry.Metadata).GetAllInstanceMetadata().Next();
+            Assert.Equal("Panel A", ((IInstanceChartMetadata)panel).PanelTitle.Value);
+            Assert.Equal(50000, ((IInstanceChartMetadata)panel).PanelScale.Value);
+            string instanceId = (string)((IInstanceCommonMetadata)panel).InstanceID.Value;
+            Assert.Equal(Constants.NAUTICAL_CREATION_TYPE_DOMAIN_NEW_CELL, ((IProductCommonMetadata)entry.Metadata).CreationType.Value);
+            entry.NauticalAOISet.Reset();
+            Assert.Equal(instanceId, ((INauticalAOI)entry.NauticalAOISet.Next()).PCatInstanceID);
+            entry.ExtractionQueries.Reset();
+            INauticalExtractionInfo query = (INauticalExtractionInfo)entry.ExtractionQueries.Next();
+            Assert.Equal(instanceId, query.InstanceID);
+            Assert.Contains("PLTS_COMP_SCALE >= 50000 AND PLTS_COMP_SCALE < 90000", query.SQLStatement.WhereClause);
+            Assert.Contains("NIS_PRODUCTS IN (1,3)", query.SQLStatement.WhereClause);
+            wizard.Dispose();
+        }
+    }
+}
