@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Engine;
@@ -137,6 +139,100 @@ namespace Tests.P003
             Assert.Equal("6", cell.Features.Single(f => S57ImporterClass.ObjectClasses[f.OBJL] == "DEPARE").Attributes[drval1]);
             Assert.NotNull(ZipFile().GetVersion(new tagCDBVersionData { Major = 1, Minor = 1 }));
             Assert.Equal(1, Convert.ToInt32(((IProductCommonMetadata)metadata.GetLatestVersion(m_product)).UPDN.Value));
+        }
+
+        // J3.3: a chart product is exported from its page layout to the formats chosen on the format page: here BSB, with
+        // the BSB options page's resolution; the chart file is written and the product's zip checked in as the new edition.
+        [Fact]
+        public void AChartIsExportedToBsb()
+        {
+            string chartClass = ClusterBTestSupport.ChartClass;
+            m_cdr = NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM");
+            IFeatureWorkspace pl = ClusterBTestSupport.Library(chartClass, ClusterBTestSupport.Square(0, 0, 1), "Chart 100");
+            m_app = ClusterBTestSupport.Application(m_cdr, pl);
+            IProductLibrary library = ClusterBTestSupport.ProductLibrary(m_app);
+            IPCatEnvironment pcat = (IPCatEnvironment)library.FindComponentByName("PCatEnvironment");
+            m_product = ((IPCatProductCollection)pcat.GetDescendants(pcatEntryLevel.pcatEntryLevelProduct, null)).Item(0);
+            IPCatInstance panel = m_product.RelatedInstances.Item(0);
+            ClusterBTestSupport.Settings(m_product.ParentSeries.ParentClass, (IWorkspace)m_cdr, true);
+            // The product's map document and the panel's database, checked out as they are while the chart is made.
+            string work = ClusterBTestSupport.Folder();
+            File.WriteAllText(Path.Combine(work, "Chart 100.mxd"), "map");
+            File.WriteAllText(Path.Combine(work, "Chart 100_1.zip"), "database");
+            ICKBFileManager files = ((IPLEnvironment)library.FindComponentByName("PLEnvironment")).CKBFileManager;
+            foreach (var file in new[] { Tuple.Create("Chart 100.mxd", (IPCatEntry)m_product), Tuple.Create("Chart 100_1.zip", (IPCatEntry)panel) })
+            {
+                ICKBFile stored = files.CreateCKBFile(file.Item1, "", Path.GetExtension(file.Item1).Substring(1), work, "", null);
+                pcat.PCatEntryFileRelationshipManager.CreateEntryFileRelationship(file.Item2, stored);
+                Assert.True(stored.CheckOut(work, null, true));
+            }
+            pcat.FocusMapPCatInstance = panel;
+            IMxDocument document = (IMxDocument)m_app.Document;
+            document.ActiveView = (IActiveView)document.PageLayout;
+            INauticalMetadata chart = ClusterBTestSupport.Metadata(NauticalSolutionType.CSType, "ProductID", "Chart 100", "EDTN", 1, "UPDN", 0,
+                "ChartTitle", "Harbour approaches", "CreationType", pltsNauticalCreationType.NewCell, "Published", Constants.NAUTICAL_PUBLISHED_DOMAIN_TRUE,
+                "Instance.PanelTitle", "Panel A", "Instance.PanelScale", 50000);
+            IProductMetadataManager metadata = new ProductMetadataManagerClass();
+            metadata.Initialize();
+            metadata.SetMetadata(m_product, 1, 0, false, pltsNauticalCreationType.NewCell, chart);
+            m_output = ClusterBTestSupport.Folder();
+            new PropertyManagerClass().SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_EXPORT_OUTPUT_PATH, m_output);
+            // Registration: the BSB format in the host's export formats, the BSB options page among the export option pages.
+            typeof(ExportBSBClass).GetMethod("RegisterFunction", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(null, new object[] { typeof(ExportBSBClass) });
+            CategoryManager.AddClassToComponentCategory(typeof(ExportPropertiesBsbGeneralFormat).GUID, ExportOptionsDialog.ExportPropertiesPagesCategory);
+
+            ExportWizard wizard = new ExportWizard();
+            bool initialized = false;
+            string[] dialogs = NauticalStore.Run(() =>
+            {
+                if (!(initialized = wizard.Initialize(m_app, 0, null, m_product)))
+                    return;
+                wizard.Show();
+                Application.DoEvents();
+                Assert.True(wizard.PressNext());
+                Application.DoEvents();
+                ExportFormatPage formats = Assert.IsType<ExportFormatPage>(wizard.ActivePage);
+                ClusterBTestSupport.Field<Button>(formats, "btnAdd").PerformClick();
+                DataGridView grid = ClusterBTestSupport.Field<DataGridView>(formats, "dataGridView1");
+                // The format picked in the row's format cell, as its combo box reports it.
+                Invoke(formats, "dataGridView1_CellBeginEdit", grid, new DataGridViewCellCancelEventArgs(0, 0));
+                DataGridViewComboBoxEditingControl combo = new DataGridViewComboBoxEditingControl();
+                combo.Items.AddRange(((DataGridViewComboBoxColumn)grid.Columns[0]).Items.Cast<object>().ToArray());
+                combo.SelectedItem = "BSB";
+                combo.EditingControlFormattedValue = "BSB";
+                Invoke(formats, "oCombo_SelectedValueChanged", combo, EventArgs.Empty);
+                grid[0, 0].Value = "BSB";
+                grid.CurrentCell = grid[2, 0];
+                Invoke(formats, "dataGridView1_CellContentClick", grid, new DataGridViewCellEventArgs(2, 0));
+                Assert.True(wizard.PressNext());
+                Application.DoEvents();
+                Assert.True(wizard.PressNext());
+                Application.DoEvents();
+                Assert.True(wizard.PressFinish());
+            }).ToArray();
+            Assert.True(initialized, string.Join(" | ", dialogs));
+
+            string kap = Path.Combine(m_output, "Chart 100.kap");
+            Assert.True(File.Exists(kap), string.Join(" | ", dialogs) + " / " + string.Join(",", Directory.GetFiles(m_output)));
+            string header = System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(kap).TakeWhile(b => b != 0x1A).ToArray());
+            Assert.Contains("BSB/NA=Harbour approaches,NU=Chart 100,", header);
+            Assert.Contains(",DU=254", header);
+            Assert.Contains("KNP/SC=50000", header);
+            Assert.Contains("CED/SE=2", header);
+            ICKBFile zip = null;
+            IPCatEntryFileRelationshipCollection related = pcat.PCatEntryFileRelationshipManager.GetRelationshipsByEntry(m_product);
+            for (int i = 0; i < related.Count; i++)
+                if (related.Item(i).CKBFile.Name == "Chart 100.zip")
+                    zip = related.Item(i).CKBFile;
+            Assert.NotNull(zip.GetVersion(new tagCDBVersionData { Major = 2, Minor = 0 }));
+            Assert.Equal(2, Convert.ToInt32(((IProductCommonMetadata)metadata.GetLatestVersion(m_product)).EDTN.Value));
+            wizard.Dispose();
+        }
+
+        private static void Invoke(object owner, string method, params object[] args)
+        {
+            owner.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(owner, args);
         }
 
         private ICKBFile ZipFile()
