@@ -141,10 +141,11 @@ namespace Tests.P003
             Assert.Equal(1, Convert.ToInt32(((IProductCommonMetadata)metadata.GetLatestVersion(m_product)).UPDN.Value));
         }
 
-        // J3.3: a chart product is exported from its page layout to the formats chosen on the format page: here BSB, with
-        // the BSB options page's resolution; the chart file is written and the product's zip checked in as the new edition.
+        // J3.3: a chart product is exported from its page layout to the formats chosen on the format page: BSB, with the BSB
+        // options page's resolution, and GeoTIFF, georeferenced from the chart's map; the files are written and the
+        // product's zip checked in as the new edition.
         [Fact]
-        public void AChartIsExportedToBsb()
+        public void AChartIsExportedToBsbAndGeoTiff()
         {
             string chartClass = ClusterBTestSupport.ChartClass;
             m_cdr = NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM");
@@ -178,8 +179,11 @@ namespace Tests.P003
             m_output = ClusterBTestSupport.Folder();
             new PropertyManagerClass().SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_EXPORT_OUTPUT_PATH, m_output);
             // Registration: the BSB format in the host's export formats, the BSB options page among the export option pages.
-            typeof(ExportBSBClass).GetMethod("RegisterFunction", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(null, new object[] { typeof(ExportBSBClass) });
+            foreach (Type format in new[] { typeof(ExportBSBClass), typeof(ESRI.ArcGIS.Output.ExportTIFFClass) })
+                format.GetMethod("RegisterFunction", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { format });
+            IEnvelope extent = new EnvelopeClass();
+            extent.PutCoords(0.2, 0.2, 0.5, 0.6);
+            ((IActiveView)document.FocusMap).Extent = extent;
             CategoryManager.AddClassToComponentCategory(typeof(ExportPropertiesBsbGeneralFormat).GUID, ExportOptionsDialog.ExportPropertiesPagesCategory);
 
             ExportWizard wizard = new ExportWizard();
@@ -195,14 +199,9 @@ namespace Tests.P003
                 ExportFormatPage formats = Assert.IsType<ExportFormatPage>(wizard.ActivePage);
                 ClusterBTestSupport.Field<Button>(formats, "btnAdd").PerformClick();
                 DataGridView grid = ClusterBTestSupport.Field<DataGridView>(formats, "dataGridView1");
-                // The format picked in the row's format cell, as its combo box reports it.
-                Invoke(formats, "dataGridView1_CellBeginEdit", grid, new DataGridViewCellCancelEventArgs(0, 0));
-                DataGridViewComboBoxEditingControl combo = new DataGridViewComboBoxEditingControl();
-                combo.Items.AddRange(((DataGridViewComboBoxColumn)grid.Columns[0]).Items.Cast<object>().ToArray());
-                combo.SelectedItem = "BSB";
-                combo.EditingControlFormattedValue = "BSB";
-                Invoke(formats, "oCombo_SelectedValueChanged", combo, EventArgs.Empty);
-                grid[0, 0].Value = "BSB";
+                ClusterBTestSupport.Field<Button>(formats, "btnAdd").PerformClick();
+                Pick(formats, grid, 0, "BSB");
+                Pick(formats, grid, 1, "TIFF");
                 grid.CurrentCell = grid[2, 0];
                 Invoke(formats, "dataGridView1_CellContentClick", grid, new DataGridViewCellEventArgs(2, 0));
                 Assert.True(wizard.PressNext());
@@ -220,6 +219,9 @@ namespace Tests.P003
             Assert.Contains(",DU=254", header);
             Assert.Contains("KNP/SC=50000", header);
             Assert.Contains("CED/SE=2", header);
+            byte[] tiff = File.ReadAllBytes(Path.Combine(m_output, "Chart 100.tif"));
+            double[] tiepoint = GeoTiffTiepoint(tiff);
+            Assert.Equal(new[] { 0.0, 0, 0, 0.2, 0.6, 0 }, tiepoint.Select(v => Math.Round(v, 9)).ToArray());
             ICKBFile zip = null;
             IPCatEntryFileRelationshipCollection related = pcat.PCatEntryFileRelationshipManager.GetRelationshipsByEntry(m_product);
             for (int i = 0; i < related.Count; i++)
@@ -228,6 +230,35 @@ namespace Tests.P003
             Assert.NotNull(zip.GetVersion(new tagCDBVersionData { Major = 2, Minor = 0 }));
             Assert.Equal(2, Convert.ToInt32(((IProductCommonMetadata)metadata.GetLatestVersion(m_product)).EDTN.Value));
             wizard.Dispose();
+        }
+
+        /// <summary>The format picked in a row's format cell, as its combo box reports it.</summary>
+        private static void Pick(ExportFormatPage formats, DataGridView grid, int row, string format)
+        {
+            Invoke(formats, "dataGridView1_CellBeginEdit", grid, new DataGridViewCellCancelEventArgs(0, row));
+            DataGridViewComboBoxEditingControl combo = new DataGridViewComboBoxEditingControl();
+            combo.Items.AddRange(((DataGridViewComboBoxColumn)grid.Columns[0]).Items.Cast<object>().ToArray());
+            combo.SelectedItem = format;
+            combo.EditingControlFormattedValue = format;
+            Invoke(formats, "oCombo_SelectedValueChanged", combo, EventArgs.Empty);
+            grid[0, row].Value = format;
+        }
+
+        /// <summary>The values of a little-endian TIFF's model tiepoint tag (33922).</summary>
+        private static double[] GeoTiffTiepoint(byte[] tiff)
+        {
+            Assert.Equal("II*", System.Text.Encoding.ASCII.GetString(tiff, 0, 3));
+            int directory = BitConverter.ToInt32(tiff, 4);
+            for (int i = 0; i < BitConverter.ToUInt16(tiff, directory); i++)
+            {
+                int entry = directory + 2 + i * 12;
+                if (BitConverter.ToUInt16(tiff, entry) == 33922)
+                {
+                    int offset = BitConverter.ToInt32(tiff, entry + 8);
+                    return Enumerable.Range(0, BitConverter.ToInt32(tiff, entry + 4)).Select(k => BitConverter.ToDouble(tiff, offset + 8 * k)).ToArray();
+                }
+            }
+            return null;
         }
 
         private static void Invoke(object owner, string method, params object[] args)
