@@ -20,7 +20,7 @@ namespace Tests.P003
     public class ClusterACheckoutReplicaTests
     {
         private const string Aids = "AidsToNavigationP:point:UID,PLTS_COMP_SCALE=i,IS_CONFLATE=i";
-        private const string Frel = "PLTS_FREL:table:SRC_UID,DEST_UID,PLTS_COMP_SCALE=i,IS_CONFLATE=i";
+        private const string Frel = "PLTS_FREL:table:SRC_FC,SRC_UID,DEST_FC,DEST_UID,RIND=i,PLTS_COMP_SCALE=i,IS_CONFLATE=i";
         private const string Names = "PLTS_NAME:table:NAME";
 
         private static IPolygon Square(double size)
@@ -35,7 +35,8 @@ namespace Tests.P003
         }
 
         // J3.13: the aids to navigation and relationships of the 1:22000 band inside the selected cell are checked
-        // out of a version of the enterprise database into the file geodatabase, and the replica is registered.
+        // out of a version of the enterprise database into the file geodatabase, the relationship to an aid left
+        // outside is removed as an orphan, and the replica is registered.
         [Fact]
         public void TheSelectedCellsBandIsCheckedOutOfTheVersionAndTheReplicaRegistered()
         {
@@ -52,8 +53,9 @@ namespace Tests.P003
             object[][] aids = { new object[] { "A1", 22000, 1, 1 }, new object[] { "A2", 50000, 2, 2 }, new object[] { "A3", 100000, 3, 3 }, new object[] { "A4", 22000, 20, 20 } };
             foreach (object[] a in aids)
                 NauticalStore.Add(source, "AidsToNavigationP", NauticalStore.Point((int)a[2], (int)a[3]), "UID", a[0], "PLTS_COMP_SCALE", a[1], "IS_CONFLATE", 0);
-            NauticalStore.Add(source, "PLTS_FREL", null, "SRC_UID", "A1", "DEST_UID", "A2", "PLTS_COMP_SCALE", 22000, "IS_CONFLATE", 0);
-            NauticalStore.Add(source, "PLTS_FREL", null, "SRC_UID", "A3", "DEST_UID", "A4", "PLTS_COMP_SCALE", 100000, "IS_CONFLATE", 0);
+            foreach (object[] r in new[] { new object[] { "A1", "A2", 22000 }, new object[] { "A1", "A4", 22000 }, new object[] { "A3", "A4", 100000 } })
+                NauticalStore.Add(source, "PLTS_FREL", null, "SRC_FC", "AidsToNavigationP", "SRC_UID", r[0], "DEST_FC", "AidsToNavigationP", "DEST_UID", r[1],
+                    "RIND", 2, "PLTS_COMP_SCALE", r[2], "IS_CONFLATE", 0);
             IFeatureWorkspace edits = (IFeatureWorkspace)((IVersion)source).CreateVersion("EDITS");
             NauticalStore.Add(edits, "AidsToNavigationP", NauticalStore.Point(4, 4), "UID", "A5", "PLTS_COMP_SCALE", 30000, "IS_CONFLATE", 0);
             GdbStore.Save(source);
@@ -89,7 +91,6 @@ namespace Tests.P003
                         break;
                     default:
                         ((ComboBox)Find("scalebandComboBox")).SelectedItem = 22000.0;
-                        ((CheckBox)Find("cbFilterRelationships")).Checked = false;
                         ((Button)Find("okButton")).PerformClick();
                         break;
                 }
@@ -100,7 +101,7 @@ namespace Tests.P003
             GdbStore.Forget(Path.Combine(dir, "cell.gdb"));
             target = (IFeatureWorkspace)GdbStore.Open(Path.Combine(dir, "cell.gdb"));
             Assert.Equal(new[] { "UID=A1", "UID=A2", "UID=A5" }, ClusterATestSupport.Rows(target, "AidsToNavigationP", null, "UID"));
-            Assert.Equal(new[] { "SRC_UID=A1" }, ClusterATestSupport.Rows(target, "PLTS_FREL", null, "SRC_UID"));
+            Assert.Equal(new[] { "SRC_UID=A1,DEST_UID=A2" }, ClusterATestSupport.Rows(target, "PLTS_FREL", null, "SRC_UID", "DEST_UID"));
             Assert.Empty(ClusterATestSupport.Rows(target, "PLTS_NAME", null, "NAME"));
             foreach (IFeatureWorkspace ws in new[] { source, target })
             {

@@ -403,6 +403,21 @@ namespace ESRI.Production.Nautical
 
         #endregion
 
+        #region Used by the repair tool
+
+        /// <summary>
+        /// Deletes the relationships whose source or destination row is not in the database (as
+        /// after an extraction of part of it); gives their number.
+        /// </summary>
+        internal int RemoveOrphanRelationships()
+        {
+            List<FrelRow> orphans = FrelRows().ToList().Where(l => FindRow(l.SrcClass, l.SrcUID) == null || FindRow(l.DestClass, l.DestUID) == null).ToList();
+            DeleteFrelRows(l => orphans.Any(o => o.OID == l.OID));
+            return orphans.Count;
+        }
+
+        #endregion
+
         #region Used by the collections
 
         internal string CollectionsTableName
