@@ -43,12 +43,27 @@ namespace ESRI.Production.Nautical
             get { return Properties.Resources.NauticalSolutionExtension_Name; }
         }
 
+        private BSB.BSBManager m_oBSBManager;
+
+        /// <summary>
+        /// The BSB manager follows the application's documents for the life of the application:
+        /// a chart note's links are deleted with the note.
+        /// </summary>
         public void Startup(ref object initializationData)
         {
+            if (initializationData is ESRI.ArcGIS.Framework.IApplication)
+            {
+                m_oBSBManager = new BSB.BSBManager((ESRI.ArcGIS.Framework.IApplication)initializationData);
+            }
         }
 
         public void Shutdown()
         {
+            if (m_oBSBManager != null)
+            {
+                m_oBSBManager.Dispose();
+                m_oBSBManager = null;
+            }
         }
 
         /// <summary>

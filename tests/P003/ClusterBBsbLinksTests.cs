@@ -2,7 +2,7 @@ using System;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geometry;
-using ESRI.Production.Nautical.BSB;
+using ESRI.Production.Nautical;
 using ESRI.Production.Nautical.Commands;
 using Xunit;
 
@@ -41,7 +41,8 @@ namespace Tests.P003
             Assert.Equal(new[] { ESRI.Production.Nautical.Properties.Resources.ErrorNoBSBLinksInMapDocumentCaption }, NauticalStore.Run(command.OnClick));
         }
 
-        // The BSB manager deletes a note's links together with the note, and no other links.
+        // The BSB manager, started with the nautical solution's extension, deletes a note's links together with the note,
+        // and no other links.
         [Fact]
         public void DeletingANoteDeletesItsLinks()
         {
@@ -52,8 +53,8 @@ namespace Tests.P003
             Link(layout, guid, 1, 1);
             Link(layout, guid, 2, 2);
             IMarkerElement kept = Link(layout, other, 3, 3);
-            using (new BSBManager(app))
-                layout.DeleteElement((IElement)note);
+            app.AddExtension(new NauticalSolutionExtension());
+            layout.DeleteElement((IElement)note);
 
             layout.Reset();
             int count = 0;
