@@ -216,7 +216,7 @@ namespace Tests.P003
             Assert.True(File.Exists(kap), string.Join(" | ", dialogs) + " / " + string.Join(",", Directory.GetFiles(m_output)));
             string header = System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(kap).TakeWhile(b => b != 0x1A).ToArray());
             Assert.Contains("BSB/NA=Harbour approaches,NU=Chart 100,", header);
-            Assert.Contains(",DU=254", header);
+            Assert.Contains(",RA=2709,2032,DU=254", header);
             Assert.Contains("KNP/SC=50000", header);
             Assert.Contains("CED/SE=2", header);
             byte[] tiff = File.ReadAllBytes(Path.Combine(m_output, "Chart 100.tif"));

@@ -348,7 +348,7 @@ namespace ESRI.Production.Nautical.Dialogs
             // Scales the active view's pixel frame from screen DPI to the exporter's resolution,
             // e.g. a resolution of 300 over a default of 96 multiplies right and bottom by 3.125,
             // truncating any fraction.
-            double num = export.Resolution / Constants.HC_WINDOWS_DEFAULT_DPI;
+            double num = (double)export.Resolution / Constants.HC_WINDOWS_DEFAULT_DPI;
             exportFrame.bottom = (int)Math.Truncate((double)(exportFrame.bottom * num));
             exportFrame.right = (int)Math.Truncate((double)(exportFrame.right * num));
             IEnvelope envelope = new EnvelopeClass();

@@ -449,7 +449,7 @@ namespace ESRI.Production.Nautical.Dialogs
                         // Scales the export frame from the constant default DPI to the file's
                         // resolution. A resolution twice the constant doubles right and bottom.
                         // Left and top stay unscaled because the frame origin is the corner.
-                        double dblDPIMultiplier = exportExportFile.Resolution / Constants.HC_WINDOWS_DEFAULT_DPI;
+                        double dblDPIMultiplier = (double)exportExportFile.Resolution / Constants.HC_WINDOWS_DEFAULT_DPI;
                         exportRect.bottom = (int)Math.Truncate(exportRect.bottom * dblDPIMultiplier);
                         exportRect.right = (int)Math.Truncate(exportRect.right * dblDPIMultiplier);;
                         IEnvelope ipEnvPixels = new EnvelopeClass();
