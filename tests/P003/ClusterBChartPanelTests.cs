@@ -97,5 +97,65 @@ namespace Tests.P003
             Assert.Contains("NIS_PRODUCTS IN (1,3)", query.SQLStatement.WhereClause);
             wizard.Dispose();
         }
+
+        // J3.2: a new panel of an existing chart product, through the instance wizard controller the engine creates: the
+        // panel's AOI picked, its scale and extraction query from the AOI, the panel added to the product's metadata.
+        [Fact]
+        public void APanelIsAddedToAProductThroughTheController()
+        {
+            string chartClass = ClusterBTestSupport.ChartClass;
+            IFeatureWorkspace pl = ClusterBTestSupport.Library(chartClass, ClusterBTestSupport.Square(0, 0, 1), new[] { "Chart 100" },
+                "PL_" + chartClass + "_AOI:polygon:Name,UseData=i,CompilationScale=i");
+            NauticalStore.Add(pl, "PL_" + chartClass + "_AOI", ClusterBTestSupport.Square(0.5, 0.5, 0.2), "Name", "Inset", "UseData", -1, "CompilationScale", 22000);
+            var app = ClusterBTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
+            IProductLibrary library = ClusterBTestSupport.ProductLibrary(app);
+            IPCatProduct chart = ((IPCatProductCollection)((IPCatEnvironment)library.FindComponentByName("PCatEnvironment"))
+                .GetDescendants(pcatEntryLevel.pcatEntryLevelProduct, null)).Item(0);
+            INauticalMetadata product = ClusterBTestSupport.Metadata(NauticalSolutionType.CSType, "EDTN", 1, "ChartTitle", "Harbour",
+                "Instance.PanelTitle", "Main", "Instance.PanelScale", 50000);
+            INauticalMetadata inset = new NauticalMetadataClass(NauticalSolutionType.CSType, true);
+            inset.SetItem("InstanceID", new MetadataItemClass("InstanceID", "{INSET}"));
+            ClusterBTestSupport.LoadWindowFunctions();
+
+            ESRI.Production.Nautical.Wizards.NIW.NewInstanceWizardController controller = new ESRI.Production.Nautical.Wizards.NIW.NewInstanceWizardController();
+            INauticalEntryProperties entry = controller.NauticalEntryProperties;
+            entry.PCatEntry = (IPCatEntry)chart;
+            entry.ProductLibrary = library;
+            entry.Metadata = product;
+            entry.ActiveWizardType = nauticalActiveWizardType.nauticalActiveWizardType_NPP;
+            entry.ScaleBands = new BandCollectionClass(new[] { 22000.0, 50000, 90000 });
+            bool driven = false;
+            bool finished;
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    NewInstanceWizard wizard = Application.OpenForms.OfType<NewInstanceWizard>().FirstOrDefault(f => f.Modal);
+                    if (wizard == null || driven)
+                        return;
+                    driven = true;
+                    NewProductAOISelectionPage aois = ClusterBTestSupport.Field<NewProductAOISelectionPage>(wizard, "m_oNewProductAOISelectionPage");
+                    IMap map = ClusterBTestSupport.Field<AxMapControl>(aois, "axMapControl1").ActiveView.FocusMap;
+                    map.SelectFeature(ClusterBTestSupport.Field<ILayer>(aois, "m_ipAOILayer"), pl.OpenFeatureClass("PL_" + chartClass + "_AOI").GetFeature(1));
+                    Assert.True(wizard.PressNext());
+                    Application.DoEvents();
+                    Assert.True(wizard.PressFinish());
+                };
+                timer.Start();
+                finished = controller.DoModal(app, 0, inset);
+            }
+
+            Assert.True(driven);
+            Assert.True(finished);
+            INauticalMetadataCollection panels = ((IInstanceMetadataManager)entry.Metadata).GetAllInstanceMetadata();
+            Assert.Equal(2, panels.Count);
+            INauticalMetadata added = Enumerable.Range(0, panels.Count).Select(i => panels.Next())
+                .Single(m => "{INSET}".Equals(((IInstanceCommonMetadata)m).InstanceID.Value));
+            Assert.Equal(22000, ((IInstanceChartMetadata)added).PanelScale.Value);
+            entry.ExtractionQueries.Reset();
+            INauticalExtractionInfo query = (INauticalExtractionInfo)entry.ExtractionQueries.Next();
+            Assert.Equal("{INSET}", query.InstanceID);
+            Assert.Contains("PLTS_COMP_SCALE >= 22000 AND PLTS_COMP_SCALE < 50000", query.SQLStatement.WhereClause);
+        }
     }
 }

@@ -49,14 +49,11 @@ namespace ESRI.Production.Nautical.Wizards.NIW
     }
 
     /// <summary>
-    /// Shows the new instance wizard for the instance's metadata; true when it was finished. On its
-    /// own it publishes an instance of an existing product; inside the new product wizard it keeps
-    /// that wizard's type.
+    /// Shows the new instance wizard for the instance's metadata on the entry properties (the
+    /// caller sets the kind of wizard); true when it was finished.
     /// </summary>
     public bool DoModal(AppRef ipApp, int hWnd, INauticalMetadata ipInstanceMetadata)
     {
-      if (!m_bUsedInsideNPW)
-        m_ipNauticalEntryProps.ActiveWizardType = nauticalActiveWizardType.naPublishInstanceWizard;
       using (NewInstanceWizard oWizard = new NewInstanceWizard())
       {
         if (!oWizard.Initialize(ipApp, hWnd, ipInstanceMetadata, m_ipNauticalEntryProps))
