@@ -45,5 +45,40 @@ namespace Tests.P003
             Assert.Equal(1.8288, Convert.ToDouble(added.get_Value(conversions.FindField("FACTOR"))));
             Assert.Equal(2, conversions.RowCount(null));
         }
+
+        // J3.10: a rounding rule created in the definition dialog, with one interval, is stored in the rounding rules table.
+        [Fact]
+        public void RoundingRuleCreatedInTheDialogIsStored()
+        {
+            IFeatureWorkspace pl = NauticalStore.Create("PLTS_UCE_CONVERSIONS:table:NAME,FACTOR=d,FROM_UNITS=i,TO_UNITS=i,CONVERSION_ID=i",
+                "PLTS_UCE_MAPPINGS:table:MAPPING_ID=i,MAPPING,MIN_INCLUSIVE=i,MIN_VALUE=d,MAX_VALUE=d,MAX_INCLUSIVE=i",
+                "PLTS_UCE_ROUNDINGRULES:table:NAME,ROUNDING_RULE_ID=i,UNITS=i,MIN_INCLUSIVE=i,MIN_VALUE=d,MAX_VALUE=d,MAX_INCLUSIVE=i,"
+                + "INTERVAL_PRECISION=d,PRESERVE_LEADING_ZERO=i,PRESERVE_TRAILING_ZEROS=i,PRIMARY_MAPPINGS=i,SECONDARY_MAPPINGS=i,PRIMU_2_SECU_CONVERSION_ID=i");
+            var app = NauticalStore.Application(pl);
+            app.AddExtension(new FrameworkExtensionClass(new ProductLibraryClass((IWorkspace)pl, "")));
+
+            RoundingRuleDefinitionCommand command = new RoundingRuleDefinitionCommand();
+            command.OnCreate(app);
+            var dialogs = ClusterCTestSupport.Drive(command.OnClick, form =>
+            {
+                if (!(form is RoundingRuleDefinitionDialog)) return false;
+                ((System.Windows.Forms.TextBox)ClusterCTestSupport.Field(form, "m_textBoxNew")).Text = "Depths";
+                ClusterCTestSupport.Click(form, "m_buttonCreate");
+                ClusterCTestSupport.Click(form, "m_buttonAddInterval");
+                ClusterCTestSupport.Click(form, "m_buttonPrimaryAdd");
+                ClusterCTestSupport.Click(form, "m_buttonOK");
+                return true;
+            });
+
+            Assert.Single(dialogs);
+            ITable rules = pl.OpenTable("PLTS_UCE_ROUNDINGRULES");
+            Assert.Equal(1, rules.RowCount(null));
+            IRow rule = rules.GetRow(1);
+            Assert.Equal("Depths", rule.get_Value(rules.FindField("NAME")));
+            Assert.Equal(1, Convert.ToInt32(rule.get_Value(rules.FindField("UNITS"))));
+            ITable mappings = pl.OpenTable("PLTS_UCE_MAPPINGS");
+            Assert.Equal(1, mappings.RowCount(null));
+            Assert.Equal(Convert.ToInt32(rule.get_Value(rules.FindField("PRIMARY_MAPPINGS"))), Convert.ToInt32(mappings.GetRow(1).get_Value(mappings.FindField("MAPPING_ID"))));
+        }
     }
 }

@@ -31,7 +31,8 @@ namespace Tests.P003
                         if (handled.Contains(f) || !f.Visible) continue;
                         handled.Add(f);
                         seen.Add(f.Text);
-                        if (!handler(f) && f.Modal) f.Close();
+                        Form form = f;
+                        form.BeginInvoke(new MethodInvoker(() => { if (!handler(form) && form.Modal) form.Close(); }));
                     }
                 };
                 timer.Start();
