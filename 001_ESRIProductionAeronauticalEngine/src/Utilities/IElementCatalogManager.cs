@@ -11,5 +11,8 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
     public interface IElementCatalogManager
     {
         void AddEntry(string strProductid, string strGFID, string strFieldName, string strTableName, string strElementName, aeroCDElementType eElementType);
+
+        /// <summary>Saves the entries added.</summary>
+        void Store();
     }
 }

@@ -9,7 +9,7 @@ namespace ESRI.Production.Aviation.WelreTo
   [Guid("038dbe21-4d4a-4d25-9295-4be5a91f5e71")]
   [ComVisible(true)]
   [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
-  public interface IGraphicsContainerMatchEnum
+  public interface IGraphicsContainerMatchEnum : System.Collections.IEnumerable
   {
     void Add(IGraphicsContainerMatch graphicsContainerMatch);
     int Count();

@@ -23,7 +23,7 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
     [Guid("96E98B4C-4D70-403C-B8E3-9F83C656C79D")]
     [ClassInterface(ClassInterfaceType.None)]
     [ComVisible(true)]
-    public class ChartIndicator : AeroBaseElement, IChartIndicator
+    public class ChartIndicator : AeroBaseElement, IChartIndicator, IElementGraphics
     {
         #region Member Variables
         //member variables
@@ -507,6 +507,34 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
         }
 
         #endregion Private methods
+
+        #region IElementGraphics Members
+
+        /// <summary>
+        /// Adds the arrow and the text, as plain elements, to the active view's graphics container.
+        /// </summary>
+        public void AddElementGraphics()
+        {
+            try
+            {
+                if (m_pElementCollection == null)
+                {
+                    BuildElement();
+                }
+                IMxDocument pMxDocument = FrameworkUtilities.GetCurrentDocument() as IMxDocument;
+                IGraphicsContainer pGraphicsContainer = pMxDocument.ActiveView.GraphicsContainer;
+                for (int i = 0; i < m_pElementCollection.ElementCount; i++)
+                {
+                    pGraphicsContainer.AddElement(m_pElementCollection.get_Element(i), 0);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.HandleException((this.GetType()).Namespace, ex);
+            }
+        }
+
+        #endregion
 
         #region IChartIndicator Members
 

@@ -109,9 +109,7 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
         IElementGraphics pEG = (IElementGraphics)m_pCI;
         pEG.AddElementGraphics();
 
-        // The application object is cast straight to IMxDocument. If that cast gives null, the
-        // next line throws and the catch handles it.
-        IMxDocument pDoc = FrameworkUtilities.GetCurrentApplication() as IMxDocument;
+        IMxDocument pDoc = FrameworkUtilities.GetCurrentDocument() as IMxDocument;
 
         IGraphicsContainer pGC = pDoc.ActiveView.GraphicsContainer;
         IElement pChartIndicatorElement = (IElement)m_pCI;
