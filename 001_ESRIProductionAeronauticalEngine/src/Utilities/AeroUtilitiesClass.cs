@@ -89,5 +89,15 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
             ipFilter.WhereClause = "1 = 0";
             return ipFeatureClass.Select(ipFilter, esriSelectionType.esriSelectionTypeIDSet, esriSelectionOption.esriSelectionOptionEmpty, null);
         }
+
+        /// <summary>
+        /// Readies the session's reviewer workspace for the aeronautical results: it must hold the
+        /// reviewer tables the results are written to.
+        /// </summary>
+        public void Reviewer_InitializeReviewerWorkspace(ESRI.Reviewer.Public.Engine.IRevSession ipRevSession)
+        {
+            if (!new ESRI.Reviewer.Public.Engine.RevSessionManagerClass().WorkspaceContainsRevTables(ipRevSession.ReviewerTableWorkspace, false))
+                throw new ArgumentException("The reviewer session's workspace holds no reviewer tables.");
+        }
     }
 }

@@ -18,5 +18,6 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
         IPropertySet Workspace_GetDatasets(IWorkspace ipWorkspace);
         IFeatureClass Geodatabase_CloneFeatureClass(IFeatureClass ipFeatureClass, IWorkspace ipTargetWorkspace, string sName);
         ISelectionSet Geodatabase_SelectionSetUtilities_GetEmptySelectionSet(IFeatureClass ipFeatureClass);
+        void Reviewer_InitializeReviewerWorkspace(ESRI.Reviewer.Public.Engine.IRevSession ipRevSession);
     }
 }

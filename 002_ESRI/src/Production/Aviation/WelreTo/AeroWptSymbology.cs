@@ -628,15 +628,15 @@ namespace ESRI.Production.Aviation.WelreTo
                     // or end report is empty or "C". Example: one start route with "X" and one end
                     // route with "Y" gives "N". With no end routes the result is "C".
                     string sEndStart = (!isEmptyOrConvStart || !isEnd) ? "C" : "N";
-                    WaypointSymbologyUpdate status = new WaypointSymbologyUpdate();
-                    status.rep_atc_start_end = sEndStart;
+                    WaypointSymbologyUpdate startEndStatus = new WaypointSymbologyUpdate();
+                    startEndStatus.rep_atc_start_end = sEndStart;
                     if (!m_ATSRouteDict.ContainsKey(pAeroWptRow.OID))
                     {
-                        m_ATSRouteDict.Add(pAeroWptRow.OID, status);
+                        m_ATSRouteDict.Add(pAeroWptRow.OID, startEndStatus);
                     }
                     else
                     {
-                        m_ATSRouteDict[pAeroWptRow.OID] = status;
+                        m_ATSRouteDict[pAeroWptRow.OID] = startEndStatus;
                     }
 
                     return true;

@@ -114,7 +114,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     double move_dist = 0;
                     // A failed calculation only flags the report. The returned distances are still
                     // used, and total_dist below 1 stops the method.
-                    if (!modChoverUtils.CalcChangeOverLoc((IRow)pATSFeat, ref move_dist, ref total_dist))
+                    if (!modChoverUtils.CalcChangeOverLoc(pATSFeat, ref move_dist, ref total_dist))
                     {
                         ShowChangeOverReport = true;
                     }

@@ -370,7 +370,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
             }
             catch (Exception ex)
             {
-                ExceptionHandler.HandleException(typeof(frmDVOFLoad).Namespace, ex);
+                ExceptionHandler.HandleException(typeof(DVOFLoad).Namespace, ex);
             }
         }
 
@@ -1004,7 +1004,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
             }
             catch (Exception ex)
             {
-                ExceptionHandler.HandleException(typeof(frmDVOFLoad).Namespace, ex);
+                ExceptionHandler.HandleException(typeof(DVOFLoad).Namespace, ex);
             }
         }
 

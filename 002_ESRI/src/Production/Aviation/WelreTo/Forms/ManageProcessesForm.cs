@@ -399,7 +399,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
 			{
 				UpdateProducts();
 				EditSessionHelper oEditSessionHelper = new EditSessionHelper(m_ipProcessInfoTable);
-				oEditSessionHelper.StartEditing(withUndoRedo: false);
+				oEditSessionHelper.StartEditing(false);
 				String[] strNamesArray = new string[] { "Name", "ClassName", "Description", "PROC_CLSID" };
 				String[] strProcessStatusNamesArray = new string[] { "MapID", "Product", "Status", "ProcID" };
 				Dictionary<string, int> ipProcessInfoFieldIndicesDictionary = SummaryTableUtilities.GetFieldIndices(m_ipProcessInfoTable.Fields, strNamesArray, true);
@@ -550,7 +550,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
 						}
 					}
 				}
-				oEditSessionHelper.StopEditing(saveEdits: true);
+				oEditSessionHelper.StopEditing(true);
 
 				m_blnWasCanceled = false;
 				m_blnWasOKed = true;
