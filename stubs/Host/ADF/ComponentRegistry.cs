@@ -25,7 +25,8 @@ namespace ESRI.ArcGIS.ADF
         public static void Register(string category, string regKeyOrClsid)
         {
             string clsid = ClsidOf(regKeyOrClsid);
-            if (clsid == null) return;
+            // A class without a class ID (a base class with no [Guid] of its own) is not registered.
+            if (clsid == null || new Guid(clsid) == Guid.Empty) return;
             lock (s_lock)
             {
                 List<string> list;
@@ -90,6 +91,8 @@ namespace ESRI.ArcGIS.ADF
                 foreach (Type t in types)
                 {
                     if (!t.IsClass || t.IsAbstract) continue;
+                    // A [ComImport] class only declares a native class, which is not among the loaded components.
+                    if (t.IsImport) continue;
                     if (clsid != null)
                     {
                         if (t.GUID == guid) return t;

@@ -20,7 +20,7 @@ namespace ESRI.ArcGIS.Carto
         }
 
         public bool Locked { get; set; }
-        public string Name { get; set; }
+        public string Name { get; set; } = "";
         public string Type { get; set; }
         public object CustomProperty { get; set; }
         public bool AutoTransform { get; set; } = true;

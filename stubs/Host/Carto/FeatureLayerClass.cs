@@ -10,7 +10,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("1E0B5591-71A6-4705-ADFA-0A3A5FA8E9BA")]
-    public class FeatureLayerClass : LayerBase, IGeoFeatureLayer, IFeatureSelection, IFeatureLayerDefinition, IDataLayer2, ITableSelection, IDataset, ITable, IGeoDataset
+    public class FeatureLayerClass : LayerBase, IGeoFeatureLayer, IFeatureSelection, IFeatureLayerDefinition, ITableDefinition, IDataLayer2, ITableSelection, IDataset, ITable, IGeoDataset
     {
         private IFeatureClass m_featureClass;
         private ISelectionSet m_selection;

@@ -56,20 +56,7 @@ namespace ESRI.ArcGIS.Carto
 
         public override IGeometry Geometry
         {
-            get
-            {
-                IEnvelope all = new EnvelopeClass();
-                IEnvelope one = new EnvelopeClass();
-                bool any = false;
-                foreach (IElement e in m_elements)
-                {
-                    e.QueryBounds(m_display, one);
-                    if (one.IsEmpty) continue;
-                    if (!any) { all.PutCoords(one.XMin, one.YMin, one.XMax, one.YMax); all.SpatialReference = one.SpatialReference; any = true; }
-                    else all.Union(one);
-                }
-                return all;
-            }
+            get { return BoundsOn(m_display); }
             set
             {
                 // Setting the group's geometry moves its members by the shift of the lower left corner.
@@ -80,9 +67,25 @@ namespace ESRI.ArcGIS.Carto
             }
         }
 
+        /// <summary>The union of the members' bounds on the display (text sizes depend on it).</summary>
+        private IEnvelope BoundsOn(IDisplay display)
+        {
+            IEnvelope all = new EnvelopeClass();
+            IEnvelope one = new EnvelopeClass();
+            bool any = false;
+            foreach (IElement e in m_elements)
+            {
+                e.QueryBounds(display, one);
+                if (one.IsEmpty) continue;
+                if (!any) { all.PutCoords(one.XMin, one.YMin, one.XMax, one.YMax); all.SpatialReference = one.SpatialReference; any = true; }
+                else all.Union(one);
+            }
+            return all;
+        }
+
         public override void QueryBounds(IDisplay Display, IEnvelope Bounds)
         {
-            IEnvelope g = (IEnvelope)Geometry;
+            IEnvelope g = BoundsOn(Display ?? m_display);
             if (g.IsEmpty) Bounds.SetEmpty(); else { Bounds.PutCoords(g.XMin, g.YMin, g.XMax, g.YMax); Bounds.SpatialReference = g.SpatialReference; }
         }
 

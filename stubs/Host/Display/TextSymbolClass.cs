@@ -77,7 +77,10 @@ namespace ESRI.ArcGIS.Display
         {
             string plain = System.Text.RegularExpressions.Regex.Replace(text ?? "", "</?(FNT|CLR|BOL|ITA|UND|CHR|SUB|SUP|ACP|SCP|WRD|LIN|ALL|_BOL|_ITA|_UND|_SUB|_SUP)\\b[^<>]*>", "",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            string[] lines = plain.Replace("\r", "").Split('\n');
+            plain = plain.Replace("\r", "");
+            // A line break at the very end starts no further line.
+            if (plain.EndsWith("\n")) plain = plain.Substring(0, plain.Length - 1);
+            string[] lines = plain.Split('\n');
             int longest = 0;
             foreach (string l in lines) longest = Math.Max(longest, l.Length);
             width = longest * Size * 0.6 * (CharacterWidth > 0 ? CharacterWidth / 100.0 : 1) + Math.Max(0, longest - 1) * Size * CharacterSpacing / 100.0;

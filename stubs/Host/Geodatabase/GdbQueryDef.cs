@@ -1,6 +1,7 @@
 // Stand-in for the host's query definitions (geodatabase): "SELECT SubFields FROM Tables WHERE ..." over
 // one or more tables of a GdbStore. Tables are joined on the column equalities of the where clause
-// (hash join), then the whole where clause filters the joined rows; result fields are "TABLE.FIELD".
+// (hash join), then the whole where clause filters the joined rows; result fields are "TABLE.FIELD"; sub fields
+// "DISTINCT(..)" give each combination of values once.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -92,7 +93,11 @@ namespace ESRI.ArcGIS.Geodatabase
             if (string.IsNullOrWhiteSpace(SubFields) || SubFields.Trim() == "*") return new GdbCursor(joinedTable, rows, GdbCursor.Mode.Search);
             List<int> pick = new List<int>();
             GdbClassDef result = new GdbClassDef("QueryDef", false);
-            foreach (string sf in SubFields.Split(','))
+            // "DISTINCT(a, b)" or "DISTINCT a, b": each combination of values once.
+            string subFields = SubFields.Trim();
+            Match distinct = Regex.Match(subFields, @"^DISTINCT\s*(\((?<f>.*)\)|\s(?<f>.*))$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            if (distinct.Success) subFields = distinct.Groups["f"].Value;
+            foreach (string sf in subFields.Split(','))
             {
                 int i = joined.FindField(sf.Trim().Replace("\"", ""));
                 if (i < 0) throw new COMException("Field not found in query: " + sf.Trim(), unchecked((int)0x80040653));
@@ -100,7 +105,13 @@ namespace ESRI.ArcGIS.Geodatabase
                 result.Fields.Add(joined.Fields[i]);
             }
             DataTable rdata = result.NewDataTable(m_workspace.Store.CaseSensitive);
-            foreach (DataRow r in rows) rdata.Rows.Add(pick.Select(i => r[i]).ToArray());
+            HashSet<string> seen = new HashSet<string>();
+            foreach (DataRow r in rows)
+            {
+                object[] values = pick.Select(i => r[i]).ToArray();
+                if (distinct.Success && !seen.Add(string.Join("\u0001", values.Select(Key)))) continue;
+                rdata.Rows.Add(values);
+            }
             GdbTable resultTable = new GdbTable(m_workspace, result, rdata);
             return new GdbCursor(resultTable, rdata.Rows.Cast<DataRow>().ToList(), GdbCursor.Mode.Search);
         }

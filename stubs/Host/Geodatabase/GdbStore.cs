@@ -373,6 +373,7 @@ namespace ESRI.ArcGIS.Geodatabase
             if (v is float) return ((float)v).ToString("R", CultureInfo.InvariantCulture);
             if (v is DateTime) return ((DateTime)v).ToString("o", CultureInfo.InvariantCulture);
             if (v is byte[]) return Convert.ToBase64String((byte[])v);
+            if (v is MemoryBlobStreamClass) return Convert.ToBase64String(((MemoryBlobStreamClass)v).Stream.ToArray());
             if (v is bool) return (bool)v ? "true" : "false";
             if (v is IGeometry) return GdbGeometryText.Write((IGeometry)v);
             if (v is IConvertible) return Convert.ToString(v, CultureInfo.InvariantCulture);
@@ -392,6 +393,10 @@ namespace ESRI.ArcGIS.Geodatabase
                 case esriFieldType.esriFieldTypeDate: return DateTime.Parse(s, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
                 case esriFieldType.esriFieldTypeGeometry: return (object)GdbGeometryText.Read(s) ?? DBNull.Value;
                 case esriFieldType.esriFieldTypeBlob:
+                    // A blob is read back as the stream it was stored as.
+                    MemoryBlobStreamClass blob = new MemoryBlobStreamClass();
+                    blob.ImportFromVariant(Convert.FromBase64String(s));
+                    return blob;
                 case esriFieldType.esriFieldTypeRaster: return Convert.FromBase64String(s);
                 default: return s;
             }

@@ -32,6 +32,20 @@ namespace ESRI.ArcGIS.Geoprocessing
                 .Select(m => m.Description));
         }
 
+        /// <summary>Runs a function tool with the values given (an array of them, in the function's parameter
+        /// order) and makes its result: failed when the function reported an error.</summary>
+        public static GeoProcessorResultClass Run(IGPFunction function, IVariantArray parameters, ITrackCancel trackCancel)
+        {
+            GPMessagesClass messages = new GPMessagesClass();
+            IArray values = new ArrayClass();
+            for (int i = 0; parameters != null && i < parameters.Count; i++) values.Add(parameters.get_Element(i));
+            messages.AddMessage("Executing: " + function.Name);
+            function.Execute(values, trackCancel, null, messages);
+            bool failed = messages.MaxSeverity == esriGPMessageSeverity.esriGPMessageSeverityError;
+            if (!failed) messages.AddMessage("Succeeded: " + function.Name);
+            return new GeoProcessorResultClass(failed ? esriJobStatus.esriJobFailed : esriJobStatus.esriJobSucceeded, null, messages);
+        }
+
         /// <summary>Runs a tool and makes its result; a failing tool gives a COMException carrying its messages.</summary>
         public static GeoProcessorResultClass Run(string name, object parameters)
         {

@@ -1,5 +1,6 @@
 // Stand-in for the host's toolbox (geoprocessing). A toolbox file is XML here, listing its tools:
 //   <Toolbox Alias="..."><Tool Name="..." DisplayName="..." Description="..." HelpFile="..." HelpContext="0"/></Toolbox>
+// A tool whose entry names a Function (the ProgID of an IGPFunction class) is run by the Geoprocessor through it.
 // Opening a tool gives its GPToolClass; a name not listed raises an error.
 using System;
 using System.Globalization;

@@ -14,7 +14,15 @@ namespace Infragistics.Win.UltraWinGrid
 
         private UltraDataSource Source { get { return m_grid.DataSource as UltraDataSource; } }
 
-        public int Count { get { return Source == null ? 0 : Source.Rows.Count; } }
+        /// <summary>The rows of the data source: an UltraDataSource, or a DataTable shown as it is.</summary>
+        public int Count
+        {
+            get
+            {
+                System.Data.DataTable table = m_grid.DataSource as System.Data.DataTable;
+                return table != null ? table.Rows.Count : Source == null ? 0 : Source.Rows.Count;
+            }
+        }
 
         public UltraGridRow this[int index] { get { return new UltraGridRow(m_grid, Source.Rows[index]); } }
     }

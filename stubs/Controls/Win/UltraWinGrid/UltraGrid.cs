@@ -1,4 +1,4 @@
-// Stand-in for the control suite's grid: shows the rows of its data source (an UltraDataSource) in a WinForms grid,
+// Stand-in for the control suite's grid: shows the rows of its data source (an UltraDataSource; a DataTable read-only) in a WinForms grid,
 // one column a data column (caption and visibility from the layout's first band); an edited value is written to
 // the data source row, which reports it. Binding raises InitializeLayout, as the suite's grid does.
 using System;
@@ -104,6 +104,15 @@ namespace Infragistics.Win.UltraWinGrid
         private void BuildColumns()
         {
             m_view.Columns.Clear();
+            System.Data.DataTable table = m_dataSource as System.Data.DataTable;
+            if (table != null)
+            {
+                // A DataTable is shown read-only, a text column a data column.
+                foreach (System.Data.DataColumn dataColumn in table.Columns)
+                    m_view.Columns.Add(new DataGridViewTextBoxColumn { Name = dataColumn.ColumnName, HeaderText = dataColumn.ColumnName, ReadOnly = true });
+                m_view.RowCount = table.Rows.Count;
+                return;
+            }
             UltraDataSource source = m_dataSource as UltraDataSource;
             if (source == null)
                 return;
@@ -127,6 +136,9 @@ namespace Infragistics.Win.UltraWinGrid
         private void Source_RowsChanged(object sender, EventArgs e)
         {
             UltraDataSource source = m_dataSource as UltraDataSource;
+            // A source bound before the designer gave it its columns gets them now.
+            if (source != null && m_view.ColumnCount == 0 && source.Band.Columns.Count > 0)
+                BuildColumns();
             if (source != null && m_view.ColumnCount > 0)
                 m_view.RowCount = source.Rows.Count;
             m_view.Invalidate();
@@ -134,6 +146,13 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void View_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
         {
+            System.Data.DataTable table = m_dataSource as System.Data.DataTable;
+            if (table != null)
+            {
+                if (e.RowIndex < table.Rows.Count)
+                    e.Value = table.Rows[e.RowIndex][e.ColumnIndex];
+                return;
+            }
             UltraDataSource source = m_dataSource as UltraDataSource;
             if (source == null || e.RowIndex >= source.Rows.Count)
                 return;
