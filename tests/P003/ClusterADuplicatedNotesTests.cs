@@ -42,6 +42,7 @@ namespace Tests.P003
                 NauticalStore.Add(ws, "notesjointable", null, "GFID", j[0], "rat_gfid", j[1], "FEATURE_CLASS", "CoastA");
             string path = ((IWorkspace)ws).PathName;
             GdbStore.Save(ws);
+            GdbStore.Forget(path);
 
             DuplicatedNotesCommand command = new DuplicatedNotesCommand();
             command.OnCreate(new GxApplicationClass(GxItem.For(path, null)));
