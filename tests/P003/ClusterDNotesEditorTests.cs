@@ -6,6 +6,7 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Editor;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.SystemUI;
 using ESRI.Production.Nautical.Commands;
 using ESRI.Production.Nautical.Dialogs;
 using ESRI.Production.Nautical.Tools;
@@ -105,6 +106,43 @@ namespace Tests.P003
             Assert.Equal(1, ((IFeatureSelection)NauticalStore.Layer(app, "LightsP")).SelectionSet.Count);
             Assert.Equal(0, ((IFeatureSelection)NauticalStore.Layer(app, "BuoysP")).SelectionSet.Count);
             Assert.Same(previous, app.CurrentTool);
+        }
+
+        // "Get notes" hands the user the host's Select Features tool; of the features it selects, only those with notes
+        // stay selected and are shown.
+        [Fact]
+        public void GetNotesKeepsOnlyTheSelectedFeaturesWithNotes()
+        {
+            IFeatureWorkspace ws = DncStore();
+            var app = NauticalStore.Application(ws);
+            ITable notes = ws.OpenTable("RATS_NOTES");
+            IRow note = notes.CreateRow();
+            DNCUtilities.SaveToBlob("Fog signal", note, notes.FindField("notes"), app);
+            note.Store();
+            NauticalStore.Add(ws, "NotesJoinTable", null, "feature_class", "LightsP", "gfid", "G2",
+                "rat_gfid", note.get_Value(notes.FindField("globalid")));
+            IActiveView view = (IActiveView)((IMxDocument)app.Document).FocusMap;
+            ((ESRI.ArcGIS.Display.ScreenDisplayClass)view.ScreenDisplay).TrackPoints.AddRange(new[] { NauticalStore.Point(0, 0), NauticalStore.Point(6, 6) });
+
+            NotesEditorCommand command = new NotesEditorCommand();
+            command.OnCreate(app);
+            command.OnClick();
+            NotesEditorDialog dialog = Application.OpenForms.OfType<NotesEditorDialog>().Single();
+            try
+            {
+                ClusterDTestSupport.Control<CheckBox>(dialog, "m_chbtnGetNotes").Checked = true;
+                ((ITool)app.CurrentTool.Command).OnMouseDown(1, 0, 0, 0);
+
+                IFeatureSelection lights = (IFeatureSelection)NauticalStore.Layer(app, "LightsP");
+                Assert.Equal(1, lights.SelectionSet.Count);
+                Assert.Equal("G2", ws.OpenTable("LightsP").GetRow(lights.SelectionSet.IDs.Next()).get_Value(ws.OpenTable("LightsP").FindField("gfid")));
+                Assert.Equal(new[] { "2" }, ClusterDTestSupport.Control<TreeView>(dialog, "m_treeView").Nodes["LightsP"].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+                Assert.Null(app.CurrentTool);
+            }
+            finally
+            {
+                dialog.Close();
+            }
         }
     }
 }
