@@ -339,8 +339,7 @@ namespace ESRI.Production.Aviation.WelreTo.Point_Offset_Renderer
                 var pPoint = new PointClass();
 
                 pPolyline.QueryPoint(esriSegmentExtension.esriNoExtension, dblOffsetDistance, false, pPoint);
-                // This assigns only the local parameter; the caller's point is left unchanged.
-                pAirport = pPoint;
+                pAirport.PutCoords(pPoint.X, pPoint.Y);
             }
             catch (Exception e)
             {
