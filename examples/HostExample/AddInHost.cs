@@ -19,6 +19,8 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geoprocessing;
 using ESRI.ArcGIS.SystemUI;
+using ESRI.Production.Desktop;
+using ESRI.Production.Engine;
 
 namespace HostExample
 {
@@ -48,7 +50,8 @@ namespace HostExample
             catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
             foreach (Type t in types)
             {
-                if (!t.IsClass || t.IsAbstract || !t.IsPublic || !ComVisible(t)) continue;
+                // A class without a [Guid] has no CLSID here (Mono gives it none), so nothing can create it by one.
+                if (!t.IsClass || t.IsAbstract || !t.IsPublic || !ComVisible(t) || t.GUID == Guid.Empty) continue;
                 MethodInfo register = null;
                 for (Type b = t; b != null && register == null; b = b.BaseType)
                     register = b.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
@@ -73,12 +76,14 @@ namespace HostExample
         }
 
         /// <summary>The application with a document whose focus map has a layer for each feature class of the
-        /// store (and a table for each table), its page layout and status bar; the editor and the registered
-        /// extensions are started.</summary>
+        /// store (and a table for each table), its page layout and status bar; the editor, the vendor's production
+        /// framework (its product library on the store) and production editor, and the registered extensions are
+        /// started.</summary>
         public static ApplicationClass CreateApplication(IWorkspace workspace, TextWriter log)
         {
             ApplicationClass app = new ApplicationClass(Path.GetFileNameWithoutExtension(workspace.PathName) + ".mxd");
             IMap map = ((IMxDocument)app.Document).FocusMap;
+            List<FeatureLayerClass> layers = new List<FeatureLayerClass>();
             foreach (IDataset ds in Datasets(workspace))
             {
                 IFeatureClass fc = ds as IFeatureClass;
@@ -88,27 +93,54 @@ namespace HostExample
                     layer.FeatureClass = fc;
                     layer.Name = ds.Name;
                     map.AddLayer(layer);
+                    layers.Add(layer);
                 }
                 else if (ds is ITable)
                     ((IStandaloneTableCollection)map).AddStandaloneTable(new StandaloneTableClass { Table = (ITable)ds });
             }
+            // The data view opens on the full extent of the layers.
+            IEnvelope full = null;
+            foreach (IEnvelope aoi in layers.Select(l => l.AreaOfInterest).Where(e => e != null && !e.IsEmpty))
+                if (full == null) full = aoi.Envelope; else full.Union(aoi);
+            if (full != null) ((IActiveView)map).Extent = full;
+            // Feature-linked annotation is drawn for the layer of the features it is related to.
+            foreach (FDOGraphicsLayerClass anno in layers.OfType<FDOGraphicsLayerClass>())
+            {
+                IEnumRelationshipClass relationships = anno.FeatureClass.get_RelationshipClasses(esriRelRole.esriRelRoleDestination);
+                relationships.Reset();
+                for (IRelationshipClass r = relationships.Next(); r != null && anno.AssociatedLayer == null; r = relationships.Next())
+                    anno.AssociatedLayer = layers.FirstOrDefault(l => ((IDataset)l.FeatureClass).Name == ((IDataset)r.OriginClass).Name);
+            }
             app.AddExtension(new EditorClass());
+            app.AddExtension(new FrameworkExtensionClass(new ProductLibraryClass(workspace, "")));
+            app.AddExtension(new PLTSEditorClass());
             foreach (string clsid in ComponentRegistry.ClassesIn("MxExtension"))
             {
-                try
-                {
-                    IExtension extension = (IExtension)ComponentRegistry.CreateInstance(clsid);
-                    app.AddExtension(extension);
-                    IExtensionConfig config = extension as IExtensionConfig;
-                    log.WriteLine("extension \"{0}\" started{1}", extension.Name, config == null ? "" : ", " + config.State);
-                }
-                catch (Exception e)
-                {
-                    log.WriteLine("extension {0} did not start: {1}", clsid, (e.InnerException ?? e).Message);
-                }
+                try { app.AddExtension((IExtension)ComponentRegistry.CreateInstance(clsid)); }
+                catch (Exception e) { log.WriteLine("extension {0} did not start: {1}", clsid, (e.InnerException ?? e).Message); }
+            }
+            // The user turns the product extensions on (Customize > Extensions): each checks out its licence.
+            foreach (IExtension extension in app.Extensions)
+            {
+                IExtensionConfig config = extension as IExtensionConfig;
+                if (config != null) config.State = esriExtensionState.esriESEnabled;
+                log.WriteLine("extension \"{0}\" started{1}", extension.Name, config == null ? "" : ", " + State(config));
             }
             log.WriteLine("document {0}: {1} layer(s), {2} table(s)", app.Document.Title, map.LayerCount, ((IStandaloneTableCollection)map).StandaloneTableCount);
             return app;
+        }
+
+        private static string State(IExtensionConfig config)
+        {
+            return config.State == esriExtensionState.esriESEnabled ? "enabled"
+                : config.State == esriExtensionState.esriESUnavailable ? "unavailable (licence refused)" : "disabled";
+        }
+
+        /// <summary>Names the store as the aeronautical production database, as the user's Aviation properties
+        /// keep it (the vendor's property manager), before the add-ins first ask for it.</summary>
+        public static void SetProductionDatabase(IWorkspace workspace)
+        {
+            new PropertyManagerClass().SetBlobProperty("PLTS AERO PROPERTIES", "AeroPDWorkspace", ((IDataset)workspace).FullName);
         }
 
         /// <summary>The feature classes and tables of a workspace, those in feature datasets included.</summary>
@@ -168,7 +200,29 @@ namespace HostExample
                 return "dockable window";
             }
 
-            object component = Activator.CreateInstance(type);
+            bool catalog = options.CatalogSelection != null || categories.Contains("GxCommands");
+            object component;
+            ICommandItem item = null;
+            if (!typeof(ICommand).IsAssignableFrom(type))
+                component = Activator.CreateInstance(type);
+            else if (catalog)
+            {
+                // A catalog command gets the catalog application with the store (or one of its datasets) selected.
+                IGxObject selected = GxItem.For(options.StorePath, null);
+                if (!string.IsNullOrEmpty(options.CatalogSelection))
+                    selected = new GxDatasetItem(selected, (IDataset)((IFeatureWorkspace)GdbStore.Open(options.StorePath)).OpenTable(options.CatalogSelection));
+                log.WriteLine("catalog: {0} selected", selected.FullName);
+                component = Activator.CreateInstance(type);
+                ((ICommand)component).OnCreate(new GxApplicationClass(selected));
+            }
+            else
+            {
+                // The application's command bars hold the one instance of a command, created with OnCreate(application).
+                UID uid = new UIDClass();
+                uid.Value = type.GUID.ToString("B");
+                item = app.CommandBars.Find(uid);
+                component = item.Command;
+            }
             if (component is IExtension)
             {
                 app.AddExtension((IExtension)component);
@@ -184,32 +238,27 @@ namespace HostExample
             }
             ICommand command = component as ICommand;
             if (command == null) throw new ArgumentException(type.FullName + " is not a command, tool, toolbar, menu, dockable window or extension");
-
-            // A catalog command gets the catalog application with the store (or one of its datasets) selected.
-            bool catalog = options.CatalogSelection != null || categories.Contains("GxCommands");
-            if (catalog)
-            {
-                IGxObject selected = GxItem.For(options.StorePath, null);
-                if (!string.IsNullOrEmpty(options.CatalogSelection))
-                    selected = new GxDatasetItem(selected, (IDataset)((IFeatureWorkspace)GdbStore.Open(options.StorePath)).OpenTable(options.CatalogSelection));
-                log.WriteLine("catalog: {0} selected", selected.FullName);
-                command.OnCreate(new GxApplicationClass(selected));
-            }
-            else command.OnCreate(app);
             if (!command.Enabled)
             {
-                // What a command's Enabled usually looks at: the edit session, the selection, the active view.
+                // What a command's Enabled usually looks at: the edit session, the selection, the active view, the licences.
                 IMxDocument doc = app.Document as IMxDocument;
                 IEditor editor = (IEditor)app.FindExtensionByName("ESRI Object Editor");
-                log.WriteLine("command \"{0}\" is disabled ({1}, {2} feature(s) selected, {3} view)", command.Caption,
+                string refused = string.Join(", ", app.Extensions.OfType<IExtensionConfig>()
+                    .Where(c => c.State == esriExtensionState.esriESUnavailable).Select(c => ((IExtension)c).Name).ToArray());
+                log.WriteLine("command \"{0}\" is disabled ({1}, {2} feature(s) selected, {3} view{4})", command.Caption,
                     editor.EditState == esriEditState.esriStateEditing ? "editing" : "not editing",
-                    doc.FocusMap.SelectionCount, doc.ActiveView is IPageLayout ? "layout" : "data");
+                    doc.FocusMap.SelectionCount, doc.ActiveView is IPageLayout ? "layout" : "data",
+                    refused.Length > 0 ? ", licence refused: " + refused : "");
                 return "disabled";
             }
             ITool tool = command as ITool;
-            if (tool != null) app.CurrentTool = new CommandItemClass(command, type.GUID.ToString("B"), 0);
-            command.OnClick();
-            log.WriteLine("{0} \"{1}\" clicked", tool != null ? "tool" : "command", command.Caption);
+            for (int click = 0; click < Math.Max(1, options.Clicks); click++)
+            {
+                // A tool clicked becomes the current tool.
+                if (tool != null) app.CurrentTool = item ?? new CommandItemClass(command, type.GUID.ToString("B"), 0);
+                command.OnClick();
+            }
+            log.WriteLine("{0} \"{1}\" clicked{2}", tool != null ? "tool" : "command", command.Caption, options.Clicks > 1 ? " " + options.Clicks + " times" : "");
             if (tool != null && options.MousePoints.Count > 0)
                 Mouse(app, tool, options.MousePoints, log);
             return tool != null ? "tool" : "command";
@@ -271,7 +320,8 @@ namespace HostExample
         private static void PrintMessages(IGPMessages messages, TextWriter log)
         {
             for (int i = 0; messages != null && i < messages.Count; i++)
-                log.WriteLine("  {0}: {1}", messages.GetMessage(i).Type, messages.GetMessage(i).Description);
+                if (!string.IsNullOrEmpty(messages.GetMessage(i).Description))
+                    log.WriteLine("  {0}: {1}", messages.GetMessage(i).Type, messages.GetMessage(i).Description);
         }
 
         private static void ListItems(object bar, TextWriter log)
@@ -310,5 +360,6 @@ namespace HostExample
         public string StorePath;
         public string CatalogSelection;
         public string FunctionName;
+        public int Clicks = 1;
     }
 }

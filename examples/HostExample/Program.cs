@@ -16,7 +16,8 @@ namespace HostExample
     {
         private const string Usage =
             "usage: HostExample <store file> (<ProgID or {CLSID}> | --list) [--addin <dll>]... [--select <layer> <where clause>]\n" +
-            "                   [--mouse <x>,<y>]... [--function <name>] [--param <value>]... [--catalog [<dataset>]] [--layout] [--accept]";
+            "                   [--mouse <x>,<y>]... [--function <name>] [--param <value>]... [--catalog [<dataset>]] [--layout] [--accept]\n" +
+            "                   [--production-database] [--edit] [--clicks <n>]";
 
         [STAThread]
         public static int Main(string[] args)
@@ -27,7 +28,7 @@ namespace HostExample
             options.StorePath = store;
             List<string> addins = new List<string>();
             List<string[]> selections = new List<string[]>();
-            bool accept = false, layout = false;
+            bool accept = false, layout = false, productionDatabase = false, edit = false;
             for (int i = 2; i < args.Length; i++)
             {
                 switch (args[i])
@@ -39,6 +40,9 @@ namespace HostExample
                     case "--function": options.FunctionName = args[++i]; break;
                     case "--accept": accept = true; break;
                     case "--layout": layout = true; break;
+                    case "--production-database": productionDatabase = true; break;
+                    case "--edit": edit = true; break;
+                    case "--clicks": options.Clicks = int.Parse(args[++i]); break;
                     case "--catalog": options.CatalogSelection = i + 1 < args.Length && !args[i + 1].StartsWith("--") ? args[++i] : ""; break;
                     default: Console.Error.WriteLine(Usage); return 2;
                 }
@@ -56,13 +60,20 @@ namespace HostExample
             {
                 foreach (string category in ComponentRegistry.Categories.OrderBy(c => c))
                     foreach (string clsid in ComponentRegistry.ClassesIn(category))
-                        log.WriteLine("{0}\t{1}\t{2}", category, clsid, ComponentRegistry.FindType(clsid).FullName);
+                        log.WriteLine("{0}\t{1}\t{2}", category, clsid, ComponentRegistry.FindType(clsid) == null ? "(abstract or not loaded)" : ComponentRegistry.FindType(clsid).FullName);
                 return 0;
             }
 
             IWorkspace workspace = GdbStore.Open(store);
             Dictionary<string, int> before = RowCounts(workspace);
+            if (productionDatabase)
+            {
+                AddInHost.SetProductionDatabase(workspace);
+                log.WriteLine("aeronautical production database: {0}", workspace.PathName);
+            }
             ApplicationClass app = AddInHost.CreateApplication(workspace, log);
+            ESRI.ArcGIS.Editor.IEditor editor = (ESRI.ArcGIS.Editor.IEditor)app.FindExtensionByName("ESRI Object Editor");
+            if (edit) editor.StartEditing(workspace);
             if (layout) ((ESRI.ArcGIS.ArcMapUI.IMxDocument)app.Document).ActiveView = (ESRI.ArcGIS.Carto.IActiveView)((ESRI.ArcGIS.ArcMapUI.IMxDocument)app.Document).PageLayout;
             foreach (string[] s in selections)
                 log.WriteLine("selected {0} feature(s) of {1} where {2}", AddInHost.SelectWhere(app, s[0], s[1]), s[0], s[1]);
@@ -89,6 +100,8 @@ namespace HostExample
             ESRI.ArcGIS.ArcMapUI.IMxDocument document = (ESRI.ArcGIS.ArcMapUI.IMxDocument)app.Document;
             log.WriteLine("selected: {0} feature(s), {1} element(s) in the active view", document.FocusMap.SelectionCount,
                 ((ESRI.ArcGIS.Carto.IGraphicsContainerSelect)document.ActiveView.GraphicsContainer).ElementSelectionCount);
+            bool edited = editor.EditState == ESRI.ArcGIS.Editor.esriEditState.esriStateEditing;
+            if (edited) editor.StopEditing(true);
             GdbStore store0 = GdbStore.Of(workspace);
             Dictionary<string, int> after = RowCounts(workspace);
             foreach (string name in after.Keys.Union(before.Keys).OrderBy(n => n))
@@ -98,12 +111,9 @@ namespace HostExample
                 after.TryGetValue(name, out a);
                 if (a != b) log.WriteLine("{0}: {1} row(s), was {2}", name, a, b);
             }
-            if (store0.Dirty)
-            {
-                GdbStore.Save(workspace);
-                log.WriteLine("store edited: saved {0}", workspace.PathName);
-            }
-            else log.WriteLine("store not edited");
+            bool dirty = store0.Dirty;
+            if (dirty) GdbStore.Save(workspace);
+            log.WriteLine(edited ? "edit session saved: {0}" : dirty ? "store edited: saved {0}" : "store not edited", workspace.PathName);
             return 0;
         }
 
