@@ -1,4 +1,4 @@
-// Stand-in for the catalog application (ArcCatalog): the application object catalog commands get, with the
+// Stand-in for the catalog application: the application object catalog commands get, with the
 // object selected in the catalog tree (a geodatabase or one of its datasets), its status bar and extensions.
 // It has no map document. The host example creates it for a catalog command.
 using System.Collections.Generic;
@@ -27,8 +27,8 @@ namespace ESRI.ArcGIS.ArcCatalog
         public IDocument Document { get { return null; } }
         public IStatusBar StatusBar { get { return m_statusBar; } }
         public int hWnd { get { return 0; } }
-        public string Caption { get { return "ArcCatalog"; } }
-        public string Name { get { return "ArcCatalog"; } }
+        public string Caption { get { return "Catalog"; } }
+        public string Name { get { return "Catalog"; } }
         public ICommandItem CurrentTool { get; set; }
         public void RefreshWindow() { }
 

@@ -38,8 +38,8 @@ namespace ESRI.ArcGIS.Framework
         public IDocument Document { get { return m_document; } }
         public IStatusBar StatusBar { get { return m_statusBar; } }
         public int hWnd { get { return 0; } }
-        public string Caption { get { return m_document.Title + " - ArcMap"; } }
-        public string Name { get { return "ArcMap"; } }
+        public string Caption { get { return m_document.Title + " - Map"; } }
+        public string Name { get { return "Map"; } }
         public ICommandItem CurrentTool { get; set; }
         public CommandBarsClass CommandBars { get; private set; }
         public void RefreshWindow() { }

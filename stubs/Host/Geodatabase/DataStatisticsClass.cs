@@ -4,7 +4,7 @@ using ESRI.ArcGIS.esriSystem;
 
 namespace ESRI.ArcGIS.Geodatabase
 {
-    public class DataStatisticsClass : IDataStatistics
+    public class DataStatisticsClass : IDataStatistics, DataStatistics
     {
         private ICursor m_cursor;
         private Results m_results;

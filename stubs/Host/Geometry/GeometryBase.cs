@@ -8,7 +8,7 @@ using NtsGeometry = NetTopologySuite.Geometries.Geometry;
 namespace ESRI.ArcGIS.Geometry
 {
     public abstract class GeometryBase : IGeometry4, IClone, IZAware, ITopologicalOperator4,
-        IRelationalOperator2, IProximityOperator, ITransform2D, IZ
+        IRelationalOperator2, IProximityOperator, ITransform2D, IZ, IPersistStream
     {
         internal ISpatialReference m_spatialReference;
         internal bool m_zAware;
@@ -171,6 +171,23 @@ namespace ESRI.ArcGIS.Geometry
                 shift -= 360.0;
             if (shift != 0)
                 Affine(1, 0, shift, 0, 1, 0);
+        }
+
+        // ---- IPersistStream: the geometry's text (GeometryText) on a host stream (the bytes of a MemoryBlobStream) ----
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void IsDirty() { }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
+
+        public void Save(IStream pstm, int fClearDirty)
+        {
+            new System.IO.BinaryWriter(((MemoryBlobStreamClass)pstm).Stream).Write(GeometryText.Write(this));
+        }
+
+        public void Load(IStream pstm)
+        {
+            IGeometry g = GeometryText.Read(new System.IO.BinaryReader(((MemoryBlobStreamClass)pstm).Stream).ReadString());
+            if (g != null)
+                Assign((IClone)g);
         }
 
         // ---- IClone ----
