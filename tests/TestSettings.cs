@@ -1,5 +1,26 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
+using Xunit.Sdk;
 
 // The stand-in host keeps one process-wide current application, as the real host does; tests that
 // create applications must not run at the same time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Tests.CloseFormsAfterTest]
+
+namespace Tests
+{
+    /// <summary>
+    /// A form that a test leaves open (a dockable window, a dialog shown modeless) is closed after it, so that the
+    /// next test, which finds its dialogs in Application.OpenForms, sees only its own.
+    /// </summary>
+    public sealed class CloseFormsAfterTestAttribute : BeforeAfterTestAttribute
+    {
+        public override void After(MethodInfo methodUnderTest)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                form.Dispose();
+        }
+    }
+}

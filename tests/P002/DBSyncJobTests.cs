@@ -1,9 +1,11 @@
 using System;
+using System.Data.OleDb;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using ESRI.ArcGIS.StandIn;
 using ESRI.Production.Aviation.WelreTo.DB_Synch;
+using HarmonyLib;
 using Xunit;
 
 namespace Tests.P002
@@ -20,10 +22,19 @@ namespace Tests.P002
             ((Control)form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form)).Text = text;
         }
 
+        /// <summary>
+        /// Mono's OleDbConnection constructor throws, yet the half-made connection is finalized and its Dispose throws
+        /// again on the finalizer thread, which ends the test process. Its Dispose is skipped: there is nothing to close.
+        /// </summary>
+        public static bool SkipDispose() { return false; }
+
         [Fact]
         public void AnalyzeStopsAtItsFirstOleDbConnection()
         {
             ComObjectRelease.Install();
+            new Harmony("tests.oledb-finalizer").Patch(
+                typeof(OleDbConnection).GetMethod("Dispose", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { typeof(bool) }, null),
+                prefix: new HarmonyMethod(typeof(DBSyncJobTests).GetMethod("SkipDispose")));
             string dir = Path.Combine(Path.GetTempPath(), "p002-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             ESRI.Production.Engine.ExceptionHandler.Clear();

@@ -92,7 +92,8 @@ namespace Tests.P002
             {
                 foreach (Form form in Application.OpenForms)
                 {
-                    if (!form.Visible) continue;
+                    // Only the dialogs shown modally now: forms that earlier tests left open are not the command's.
+                    if (!form.Visible || !form.Modal) continue;
                     frmCreatRings rings = form as frmCreatRings;
                     if (rings == null)
                     {
