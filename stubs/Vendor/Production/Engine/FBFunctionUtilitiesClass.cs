@@ -159,10 +159,17 @@ namespace ESRI.Production.Engine
             return (IPolyline)Build(new PolylineClass(), points, ipCenterPoint.SpatialReference);
         }
 
-        /// <summary>The azimuths the environment adjusts: none here (an empty set).</summary>
+        /// <summary>The azimuths the environment adjusts: none here. Each azimuth of the list (InAzimuthN) is named, with no
+        /// adjusted value.</summary>
         public void GetAdjustedAzimuths(IFBParameterList ipParameterList, out IPropertySet ipAzimuths)
         {
             ipAzimuths = new PropertySetClass();
+            for (int i = 0; ipParameterList != null && i < ipParameterList.Count; i++)
+            {
+                string sName = ipParameterList.GetParameter(i).Name;
+                if (sName != null && sName.StartsWith("InAzimuth", StringComparison.OrdinalIgnoreCase))
+                    ipAzimuths.SetProperty(sName, null);
+            }
         }
 
         private double SegmentLength

@@ -9,6 +9,6 @@ Namespace ESRI.Production.Engine
         pltsFBValueTypeBoolean = 4
         pltsFBValueTypePoint = 5
         esriFBVTPointProperties = 5
-        pltsFBValueTypeArray = 6
+        pltsFBValueTypeArray = 5
     End Enum
 End Namespace
