@@ -10,7 +10,8 @@ namespace Tests.P001
 {
     /// <summary>
     /// J1.13: obstacles standing close together are grouped into one obstacle group around the tallest, with an
-    /// association row for each member; an obstacle with no neighbour makes a group of its own.
+    /// association row for each member; an obstacle with no neighbour makes a group of its own. Windmills are grouped
+    /// the same way, into an area when the group covers more than the minimum area and into a point otherwise.
     /// </summary>
     public class ObstacleGroupingTests
     {
@@ -47,7 +48,7 @@ namespace Tests.P001
             AggregateObstacleEngine engine = new AggregateObstacleEngine();
             Assert.Equal("", engine.Initialize((IWorkspace)workspace));
             IToolResultStatisticCollection statistics = new ToolResultStatisticCollectionClass();
-            string message = engine.AggregateObstacles(null, null, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1", statistics, new ESRI.ArcGIS.Display.CancelTrackerClass());
+            string message = engine.AggregateObstacles(null, builtUp, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1", statistics, new ESRI.ArcGIS.Display.CancelTrackerClass());
             Assert.Equal("", message);
 
             IFeatureWorkspace stored = TestStore.Reopen(gdb);
@@ -56,6 +57,54 @@ namespace Tests.P001
             Assert.Equal(3, associations.RowCount(null));
             Assert.Equal(GroupOf(associations, "{0B000000-0000-0000-0000-000000000001}"), GroupOf(associations, "{0B000000-0000-0000-0000-000000000002}"));
             Assert.NotEqual(GroupOf(associations, "{0B000000-0000-0000-0000-000000000001}"), GroupOf(associations, "{0B000000-0000-0000-0000-000000000003}"));
+        }
+
+        [Fact]
+        public void AggregateWindmills_GroupsAClusterIntoAnAreaAndALoneWindmillIntoAPoint()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "mills.gdb");
+            IFeatureWorkspace workspace = MakeStore(gdb);
+            workspace.CreateTable("ObstacleGroupAreaAssoc", workspace.OpenTable("ObstacleAssociation").Fields, null, null, "");
+            IFeatureClass builtUp = TestStore.Create(Path.Combine(Path.GetDirectoryName(gdb), "builtup.gdb"), "BuiltUp:polygon:").OpenFeatureClass("BuiltUp");
+            IFeature town = builtUp.CreateFeature();
+            town.Shape = TestStore.Polygon(10.95, 49.95, 11.05, 49.95, 11.05, 50.05, 10.95, 50.05);
+            town.Store();
+            // Three windmills about 0.8 NM apart, one alone 20 NM away, one alone in a town; left out: a windmill under
+            // 201 and a tower among the three.
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000001}", 10.0, 50.0, 300, "WINDMILL");
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000002}", 10.02, 50.0, 320, "WINDMILL");
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000003}", 10.01, 50.012, 310, "WINDMILL");
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000004}", 10.5, 50.0, 400, "WINDMILL");
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000005}", 11.0, 50.0, 250, "WINDMILL");
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000006}", 10.005, 50.005, 150, "WINDMILL");
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000007}", 10.015, 50.005, 350, "TOWER");
+
+            AggregateWindmillEngine engine = new AggregateWindmillEngine();
+            Assert.Equal("", engine.Initialize((IWorkspace)workspace));
+            // A search radius of 1 NM; a group of more than 1 square mile is an area.
+            string message = engine.AggregateObstacles(null, builtUp, 1, esriUnits.esriNauticalMiles, 1, esriUnits.esriMiles, "VFR-1",
+                new ToolResultStatisticCollectionClass(), new ESRI.ArcGIS.Display.CancelTrackerClass());
+            Assert.Equal("", message);
+
+            IFeatureWorkspace stored = TestStore.Reopen(gdb);
+            IFeatureClass areas = stored.OpenFeatureClass("ObstacleGroupArea");
+            Assert.Equal(1, areas.FeatureCount(null));
+            IFeature area = areas.GetFeature(1);
+            Assert.Equal(320.0, area.get_Value(areas.FindField("HEIGHT1_VAL")));
+            Assert.Equal(310.0, area.get_Value(areas.FindField("HEIGHT2_VAL")));
+            Assert.True(System.Convert.ToBoolean(area.get_Value(areas.FindField("WINDTURBINE_CODE"))));
+            ITable areaMembers = stored.OpenTable("ObstacleGroupAreaAssoc");
+            Assert.Equal(3, areaMembers.RowCount(null));
+            Assert.Equal(GroupOf(areaMembers, "{0C000000-0000-0000-0000-000000000001}"), GroupOf(areaMembers, "{0C000000-0000-0000-0000-000000000002}"));
+            Assert.Equal(GroupOf(areaMembers, "{0C000000-0000-0000-0000-000000000001}"), GroupOf(areaMembers, "{0C000000-0000-0000-0000-000000000003}"));
+
+            // The lone windmill is a point group; the one in the town is dropped.
+            IFeatureClass points = stored.OpenFeatureClass("ObstacleGroup");
+            Assert.Equal(1, points.FeatureCount(null));
+            Assert.Equal(400.0, points.GetFeature(1).get_Value(points.FindField("HEIGHT1_VAL")));
+            ITable pointMembers = stored.OpenTable("ObstacleAssociation");
+            Assert.Equal(1, pointMembers.RowCount(null));
+            GroupOf(pointMembers, "{0C000000-0000-0000-0000-000000000004}");
         }
 
         private static string GroupOf(ITable associations, string obstacle)

@@ -218,7 +218,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
                     while (ipObstacle != null)
                     {
                         VFRUtilities.CheckContinue(ipTrackCancel);
-                        DOF ipDOF = new DOF(ipObstacle, m_ipObstacleFieldIndexDictionary);
+                        DOF ipDOF = new DOF(ipObstacle, m_ipObstacleFieldIndexDictionary, false);
 
                         // Obstacles that Aggregate Points left out of every cluster get no buffer
                         // from the first pass. They are copied into the scratch class here so they
