@@ -48,7 +48,7 @@ namespace Tests.P001
             AggregateObstacleEngine engine = new AggregateObstacleEngine();
             Assert.Equal("", engine.Initialize((IWorkspace)workspace));
             IToolResultStatisticCollection statistics = new ToolResultStatisticCollectionClass();
-            string message = engine.AggregateObstacles(null, builtUp, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1", statistics, new ESRI.ArcGIS.Display.CancelTrackerClass());
+            string message = engine.AggregateObstacles(null, null, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1", statistics, new ESRI.ArcGIS.Display.CancelTrackerClass());
             Assert.Equal("", message);
 
             IFeatureWorkspace stored = TestStore.Reopen(gdb);
