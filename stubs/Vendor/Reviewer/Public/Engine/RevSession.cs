@@ -98,6 +98,8 @@ namespace ESRI.Reviewer.Public.Engine
                     string sField = sName.Substring("FIELD_".Length);
                     if (ipRow.Fields.FindField(sField) < 0)
                     {
+                        // The values set so far are stored before the row is read again with the new field.
+                        ipRow.Store();
                         ipTable.AddField(RevSessionManagerClass.NewField(sField, esriFieldType.esriFieldTypeString));
                         ipRow = ipTable.GetRow(ipRow.OID);
                     }

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.Production.Aeronautical.Desktop.Foundation.Forms;
+using ESRI.Production.Engine;
+using ESRI.Production.Aviation.WelreTo.DVOF;
+using ESRI.Production.Aviation.WelreTo.Properties;
+using ESRI.Reviewer.Public.Desktop;
+using ESRI.Reviewer.Public.Engine;
+using HostExample;
+using Tests.P001;
+using Tests.P003;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// Data loading of the aviation add-in. J2.19 DVOF obstacle load (DVOFClass opens DVOFLoad): the obstacles of a
+    /// fixed-width DVOF file that lie on the checked chart are merged into the chart's DVOF features (new ones added,
+    /// changed ones updated, those marked X deleted), collocated obstacles grouped with the highest one shown, and
+    /// each change reported in the reviewer session.
+    /// </summary>
+    public class DataLoadJobTests
+    {
+        private static string DataFile(string name, [CallerFilePath] string sourceFile = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(sourceFile), "Data", name);
+        }
+
+        [Fact]
+        public void TheDvofFileIsMergedIntoTheChartAndReported()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace ws = CartoFeaturesJobTests.AviationStore(path, new[] { "ENR-1:0,0,10,10" },
+                "DVOF:point:fc_subtype=i,LastUpdate=t,ShowIt=i,IsMult=i,hgt=i,elev=i,client_key,MAPID,CollocatedFeature");
+            TestStore.Add(ws, "DVOF", CartoFeaturesJobTests.Point(5, 5), "client_key", "OBST0000001", "MAPID", "ENR-1", "hgt", 150, "elev", 500, "ShowIt", 1, "IsMult", 0);
+            TestStore.Add(ws, "DVOF", CartoFeaturesJobTests.Point(8, 8), "client_key", "OBST0000003", "MAPID", "ENR-1", "hgt", 100, "elev", 200, "ShowIt", 1, "IsMult", 0);
+            IWorkspace reviewer = (IWorkspace)TestStore.Create(Path.Combine(dir, "reviewer.gdb"));
+            IRevSession session = new RevSessionManagerClass().NewRevSession(reviewer, null, "user", null, null);
+
+            ApplicationClass app = CartoFeaturesJobTests.StartAviation(ws);
+            // The reviewer extension of the host, a session in use.
+            RevExtensionClass revExtension = new RevExtensionClass();
+            app.AddExtension(revExtension);
+            revExtension.RevEngineExtension.StartSession(session);
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            string statistics = null;
+            ClusterATestSupport.RunDialogs(
+                () => AddInHost.Run(app, "{DED56C77-46F4-4C31-81F8-1D35551B9B3F}", new RunOptions(), TextWriter.Null),
+                form =>
+                {
+                    ToolResultStatisticsDialog result = form as ToolResultStatisticsDialog;
+                    if (result != null)
+                    {
+                        // The counts the load reports for the chart.
+                        IToolResultStatistic chart = (IToolResultStatistic)result.Controls.OfType<ListView>().First().Items[0].Tag;
+                        statistics = chart.GroupKeyword + ": " + string.Join(",", new[] { Resources.FeaturesCreated, Resources.FeaturesUpdated, Resources.FeaturesDeleted }
+                            .Select(p => chart.PropertySet.GetProperty(p)));
+                        return false;
+                    }
+                    DVOFLoad load = form as DVOFLoad;
+                    if (load == null || statistics != null) return false;
+                    load.ChartTree.CheckInstance("ENR-1");
+                    load.Controls.Find("txtDVOFDB", true)[0].Text = DataFile("DataLoadJobTests.dvof.txt");
+                    Button ok = CartoFeaturesJobTests.Find<Button>(load, "OK");
+                    Assert.True(ok.Enabled);
+                    ok.PerformClick();
+                    return true;
+                });
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal("ENR-1: 1,1,1", statistics);
+            // The obstacle off the chart is not loaded; the two 5.5 km apart are grouped, the higher one shown.
+            Assert.Equal(new[]
+            {
+                "client_key=OBST0000001,MAPID=ENR-1,hgt=150,elev=600,ShowIt=1,IsMult=1",
+                "client_key=OBST0000002,MAPID=ENR-1,hgt=120,elev=300,ShowIt=0,IsMult=1",
+            }, ClusterATestSupport.Rows(TestStore.Reopen(path), "DVOF", null, "client_key", "MAPID", "hgt", "elev", "ShowIt", "IsMult"));
+            Assert.Equal(new[]
+            {
+                "ORIGINOBJECTID=1,REVSTATUS=Attribute modified,Mapid_Txt=ENR-1",
+                "ORIGINOBJECTID=2,REVSTATUS=Deleted,Mapid_Txt=ENR-1",
+                "ORIGINOBJECTID=3,REVSTATUS=Added,Mapid_Txt=ENR-1",
+            }, ClusterATestSupport.Rows((IFeatureWorkspace)reviewer, "REVTABLEMAIN", "SESSIONID = " + session.SessionID, "ORIGINOBJECTID", "REVSTATUS", "Mapid_Txt"));
+        }
+    }
+}
