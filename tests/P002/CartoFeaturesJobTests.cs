@@ -112,5 +112,113 @@ namespace Tests.P002
             string done = ESRI.Production.Aviation.WelreTo.Properties.Resources.CartographicFeatureComp;
             Assert.Equal(new[] { done, done, "" }, messages);
         }
+
+        /// <summary>
+        /// A geodatabase of the aeronautical schema as the migration wizard asks for it: the classes in the Aeronautical
+        /// feature dataset (those it checks for, Airports with a MasterOID), and CartoFeatureCreateLUT.
+        /// </summary>
+        private static IFeatureWorkspace MigrationStore(string path)
+        {
+            IFeatureWorkspace ws = TestStore.Create(path, "CartoFeatureCreateLUT:table:MapID,FeatureClassName");
+            IFeatureWorkspace definitions = TestStore.Create(path + ".definitions", "Airports:point:MAPID,client_key,NAME,MasterOID=i",
+                "ATSRoutes:polyline:MAPID", "ORTCA:point:MAPID", "Airspace:polygon:MAPID", "MultiNavaids:point:MAPID", "Waypoints:point:MAPID,fc_subtype=i");
+            IFeatureDataset dataset = ws.CreateFeatureDataset("Aeronautical", TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference);
+            foreach (string name in new[] { "Airports", "ATSRoutes", "ORTCA", "Airspace", "MultiNavaids", "Waypoints" })
+                dataset.CreateFeatureClass(name, definitions.OpenFeatureClass(name).Fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
+            GdbStore.Save((IWorkspace)ws);
+            return ws;
+        }
+
+        /// <summary>
+        /// J2.20 carto feature migration (CartoFeatMigrationBtn opens frmWizard): the chart's cartographic features of
+        /// the classes chosen are copied from the source geodatabase into the target, replacing the target's, each
+        /// linked to the target's master of the same client key; the chart's lookup rows are copied too.
+        /// </summary>
+        [Fact]
+        public void TheWizardMigratesTheChartsCartoFeatures()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace source = MigrationStore(Path.Combine(dir, "source.gdb"));
+            TestStore.Add(source, "Airports", Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
+            TestStore.Add(source, "Airports", Point(5.1, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", " ZURICH NEW ", "MasterOID", 1);
+            TestStore.Add(source, "Airports", Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2", "MasterOID", 1);
+            TestStore.Add(source, "Airports", Point(6, 6), "MAPID", "ENR-1", "client_key", "A7", "NAME", "NO MASTER IN TARGET");
+            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
+            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-2", "FeatureClassName", "Airports");
+            string targetPath = Path.Combine(dir, "target.gdb");
+            IFeatureWorkspace target = MigrationStore(targetPath);
+            TestStore.Add(target, "Airports", Point(0, 0), "MAPID", "MASTER", "client_key", "B9", "NAME", "OTHER");
+            int master = TestStore.Add(target, "Airports", Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
+            TestStore.Add(target, "Airports", Point(5, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", "ZURICH OLD", "MasterOID", master);
+            TestStore.Add(target, "Airports", Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2 KEPT", "MasterOID", master);
+            TestStore.Add(target, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
+            IFeatureWorkspace production = AviationStore(Path.Combine(dir, "aero.gdb"), new string[0]);
+            ApplicationClass app = StartAviation(production);
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            int stage = 0;
+            string browseFor = null;
+            System.Collections.Generic.List<string> messages = ClusterATestSupport.RunDialogs(
+                () => AddInHost.Run(app, "CartoFeatMigrationBtn_NET.CartoFeatMigrationBtn", new RunOptions(), TextWriter.Null),
+                form =>
+                {
+                    ESRI.ArcGIS.CatalogUI.GxDialogForm browse = form as ESRI.ArcGIS.CatalogUI.GxDialogForm;
+                    if (browse != null)
+                    {
+                        browse.Navigate(dir);
+                        browse.Controls.OfType<TextBox>().ElementAt(1).Text = browseFor;
+                        browse.AcceptButton.PerformClick();
+                        return true;
+                    }
+                    Button yes = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                    if (yes != null)
+                    {
+                        // The wizard asks before it replaces the target's features.
+                        yes.PerformClick();
+                        return true;
+                    }
+                    ESRI.Production.Aviation.WelreTo.CartoMigration.frmWizard wizard = form as ESRI.Production.Aviation.WelreTo.CartoMigration.frmWizard;
+                    if (wizard == null) return false;
+                    Control Named(string name) => wizard.Controls.Find(name, true).Single();
+                    switch (stage++)
+                    {
+                        case 0:
+                            browseFor = "source.gdb";
+                            ((Button)Named("cmdOpenSourceGDB")).PerformClick();
+                            return true;
+                        case 1:
+                            browseFor = "target.gdb";
+                            ((Button)Named("cmdOpenTargetGDB")).PerformClick();
+                            return true;
+                        case 2:
+                            ((Button)Named("cmdNext")).PerformClick();
+                            return true;
+                        case 3:
+                            CheckedListBox classes = (CheckedListBox)Named("lstFeatClasses");
+                            classes.SetItemChecked(classes.Items.IndexOf("Airports"), true);
+                            ((Button)Named("cmdNext")).PerformClick();
+                            return true;
+                        case 4:
+                            CheckedListBox maps = (CheckedListBox)Named("lstMapIDs");
+                            Assert.Equal(new object[] { "ENR-1", "ENR-2" }, maps.Items.Cast<object>().ToArray());
+                            maps.SetItemChecked(maps.Items.IndexOf("ENR-1"), true);
+                            ((Button)Named("cmdNext")).PerformClick();
+                            return true;
+                    }
+                    return false;
+                });
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.CFMigComplete }, messages);
+            IFeatureWorkspace saved = TestStore.Reopen(targetPath);
+            // The chart's copy replaces the target's, its name trimmed, linked to the target's master; one without a master in the
+            // target is not copied; the other chart's stays.
+            Assert.Equal(new[]
+            {
+                "MAPID=ENR-1,NAME=ZURICH NEW,MasterOID=" + master,
+                "MAPID=ENR-2,NAME=ZURICH 2 KEPT,MasterOID=" + master,
+            }, ClusterATestSupport.Rows(saved, "Airports", "MAPID <> 'MASTER'", "MAPID", "NAME", "MasterOID"));
+            Assert.Equal(new[] { "MapID=ENR-1,FeatureClassName=Airports" }, ClusterATestSupport.Rows(saved, "CartoFeatureCreateLUT", null, "MapID", "FeatureClassName"));
+        }
     }
 }

@@ -1669,7 +1669,7 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                                 iMastersClientKeyIndex = pSrcFeat.Fields.FindField(SOURCE_KEY_FIELD);
                             }
 
-                            if ((!(idxMasterOID == -1)) && (!(iMastersClientKeyIndex == -1)) && dicTrgMasters == null)
+                            if ((!(idxMasterOID == -1)) && (!(iMastersClientKeyIndex == -1)) && dicTrgMasters != null)
                             {
                                 string sClientKeyValue;
                                 if (Utilities.GetValueIsNull(pSrcFeat.get_Value(iMastersClientKeyIndex)))
