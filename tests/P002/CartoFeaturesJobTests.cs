@@ -15,9 +15,8 @@ using Xunit;
 namespace Tests.P002
 {
     /// <summary>
-    /// J2.21 cartographic copies per chart (CreateCartoFeaturesCommand opens CreateCartoFeaturesForm): the master
-    /// features of the checked classes that lie on the checked chart are copied for it, with the chart's MAPID, and
-    /// the class is recorded for the chart in CartoFeatureCreateLUT.
+    /// Cartographic features of the aviation add-in, each job started from its command on a store named the
+    /// production database: J2.21 cartographic copies per chart, J2.20 carto feature migration between geodatabases.
     /// </summary>
     public class CartoFeaturesJobTests
     {
@@ -77,6 +76,11 @@ namespace Tests.P002
             return null;
         }
 
+        /// <summary>
+        /// J2.21 (CreateCartoFeaturesCommand opens CreateCartoFeaturesForm): the master features of the checked classes
+        /// that lie on the checked chart are copied for it, with the chart's MAPID, and the class is recorded for the
+        /// chart in CartoFeatureCreateLUT; a second run makes no second copy.
+        /// </summary>
         [Fact]
         public void TheCommandCopiesTheMastersOnTheChart()
         {
@@ -130,7 +134,7 @@ namespace Tests.P002
         }
 
         /// <summary>
-        /// J2.20 carto feature migration (CartoFeatMigrationBtn opens frmWizard): the chart's cartographic features of
+        /// J2.20 (CartoFeatMigrationBtn opens frmWizard): the chart's cartographic features of
         /// the classes chosen are copied from the source geodatabase into the target, replacing the target's, each
         /// linked to the target's master of the same client key; the chart's lookup rows are copied too.
         /// </summary>

@@ -1,17 +1,22 @@
 using System;
 using System.Collections.Generic;
+using System.Data.OleDb;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Desktop.Foundation.Forms;
-using ESRI.Production.Engine;
+using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aviation.WelreTo;
 using ESRI.Production.Aviation.WelreTo.DVOF;
 using ESRI.Production.Aviation.WelreTo.Properties;
+using ESRI.Production.Engine;
 using ESRI.Reviewer.Public.Desktop;
 using ESRI.Reviewer.Public.Engine;
+using HarmonyLib;
 using HostExample;
 using Tests.P001;
 using Tests.P003;
@@ -20,10 +25,8 @@ using Xunit;
 namespace Tests.P002
 {
     /// <summary>
-    /// Data loading of the aviation add-in. J2.19 DVOF obstacle load (DVOFClass opens DVOFLoad): the obstacles of a
-    /// fixed-width DVOF file that lie on the checked chart are merged into the chart's DVOF features (new ones added,
-    /// changed ones updated, those marked X deleted), collocated obstacles grouped with the highest one shown, and
-    /// each change reported in the reviewer session.
+    /// Data loading of the aviation add-in, each job started from its command on a store named the production
+    /// database: J2.19 DVOF obstacle load, J2.17 aeronautical update from source databases (up to its OleDb call).
     /// </summary>
     public class DataLoadJobTests
     {
@@ -32,6 +35,11 @@ namespace Tests.P002
             return Path.Combine(Path.GetDirectoryName(sourceFile), "Data", name);
         }
 
+        /// <summary>
+        /// J2.19 (DVOFClass opens DVOFLoad): the obstacles of a fixed-width DVOF file that lie on the checked chart are
+        /// merged into the chart's DVOF features (new ones added, changed ones updated, those marked X deleted),
+        /// collocated obstacles grouped with the highest one shown, and each change reported in the reviewer session.
+        /// </summary>
         [Fact]
         public void TheDvofFileIsMergedIntoTheChartAndReported()
         {
@@ -89,6 +97,58 @@ namespace Tests.P002
                 "ORIGINOBJECTID=2,REVSTATUS=Deleted,Mapid_Txt=ENR-1",
                 "ORIGINOBJECTID=3,REVSTATUS=Added,Mapid_Txt=ENR-1",
             }, ClusterATestSupport.Rows((IFeatureWorkspace)reviewer, "REVTABLEMAIN", "SESSIONID = " + session.SessionID, "ORIGINOBJECTID", "REVSTATUS", "Mapid_Txt"));
+        }
+
+        /// <summary>
+        /// J2.17 (AeroUpdateCommand opens frmAeroUpdate): the update of the checked classes from
+        /// the source (dump) database first imports the class's change table into the specification database through
+        /// OleDb, which Mono does not implement: the run stops there, the class is reported as not imported, and the
+        /// production database is left as it was.
+        /// </summary>
+        [Fact]
+        public void TheUpdateStopsAtItsFirstOleDbConnection()
+        {
+            new Harmony("tests.oledb-finalizer").Patch(
+                typeof(OleDbConnection).GetMethod("Dispose", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { typeof(bool) }, null),
+                prefix: new HarmonyMethod(typeof(DBSyncJobTests).GetMethod("SkipDispose")));
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace ws = CartoFeaturesJobTests.AviationStore(path, new string[0], "Navaids:point:IDENT,MAPID");
+            TestStore.Add(ws, "Navaids", CartoFeaturesJobTests.Point(5, 5), "IDENT", "ZUE", "MAPID", "MASTER");
+            ApplicationClass app = CartoFeaturesJobTests.StartAviation(ws);
+            // The specification database of the user's aviation properties.
+            AeronauticalEngineProperties.CurrentTransSpecWorkspace = (IWorkspace)TestStore.Create(Path.Combine(dir, "spec.mdb"), "Navaids:table:ident");
+            string log = Path.Combine(AeroLogPaths.GetDebugLogPath(), "AeroUpdate.log");
+            long logLength = File.Exists(log) ? new FileInfo(log).Length : 0;
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            bool clicked = false;
+            ClusterATestSupport.RunDialogs(
+                () => AddInHost.Run(app, "{2F6684DD-3F00-4652-8C3B-3F1485ADBFBE}", new RunOptions(), TextWriter.Null),
+                form =>
+                {
+                    frmAeroUpdate update = form as frmAeroUpdate;
+                    if (update == null || clicked) return false;
+                    clicked = true;
+                    update.SourceDatabase = Path.Combine(dir, "dump.mdb");
+                    Assert.True(update.CheckClass("Navaids"));
+                    update.AcceptButton.PerformClick();
+                    return true;
+                });
+
+            Assert.True(clicked);
+            Exception e = ESRI.Production.Engine.ExceptionHandler.LastException;
+            Assert.IsType<NotImplementedException>(e);
+            Assert.Contains("OleDbConnection", e.StackTrace);
+            Assert.Contains("ImportTable", e.StackTrace);
+            string written;
+            using (FileStream stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                stream.Seek(logLength, SeekOrigin.Begin);
+                written = new StreamReader(stream).ReadToEnd();
+            }
+            Assert.Contains("Could not import change table: NAVAIDS", written);
+            Assert.Equal(new[] { "IDENT=ZUE,MAPID=MASTER" }, ClusterATestSupport.Rows(TestStore.Reopen(path), "Navaids", null, "IDENT", "MAPID"));
         }
     }
 }
