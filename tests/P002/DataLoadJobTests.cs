@@ -123,18 +123,25 @@ namespace Tests.P002
             ESRI.Production.Engine.ExceptionHandler.Clear();
 
             bool clicked = false;
-            ClusterATestSupport.RunDialogs(
-                () => AddInHost.Run(app, "{2F6684DD-3F00-4652-8C3B-3F1485ADBFBE}", new RunOptions(), TextWriter.Null),
-                form =>
-                {
-                    frmAeroUpdate update = form as frmAeroUpdate;
-                    if (update == null || clicked) return false;
-                    clicked = true;
-                    update.SourceDatabase = Path.Combine(dir, "dump.mdb");
-                    Assert.True(update.CheckClass("Navaids"));
-                    update.AcceptButton.PerformClick();
-                    return true;
-                });
+            try
+            {
+                ClusterATestSupport.RunDialogs(
+                    () => AddInHost.Run(app, "{2F6684DD-3F00-4652-8C3B-3F1485ADBFBE}", new RunOptions(), TextWriter.Null),
+                    form =>
+                    {
+                        frmAeroUpdate update = form as frmAeroUpdate;
+                        if (update == null || clicked) return false;
+                        clicked = true;
+                        update.SourceDatabase = Path.Combine(dir, "dump.mdb");
+                        Assert.True(update.CheckClass("Navaids"));
+                        update.AcceptButton.PerformClick();
+                        return true;
+                    });
+            }
+            finally
+            {
+                AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
+            }
 
             Assert.True(clicked);
             Exception e = ESRI.Production.Engine.ExceptionHandler.LastException;

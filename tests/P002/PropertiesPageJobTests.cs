@@ -60,34 +60,44 @@ namespace Tests.P002
             AeronauticalEngineProperties.Save();
             ExceptionHandler.Clear();
 
-            ISet objects = new SetClass();
-            objects.Add(app);
-            BELVEDORPropertyPage page = new BELVEDORPropertyPage();
-            // The page is offered only while the Aviation Charting extension is on, which its licence refuses: the
-            // try begins behind it, with the page the host would show.
-            Assert.False(page.Applies(objects));
-            PropertyGrid grid = Open(page, objects);
-            Assert.Equal(spec.PathName, ((IWorkspace)Item(grid, "CurrentTransSpecWorkspace").Value).PathName);
-            Assert.False(page.IsPageDirty);
+            try
+            {
+                ISet objects = new SetClass();
+                objects.Add(app);
+                BELVEDORPropertyPage page = new BELVEDORPropertyPage();
+                // The page is offered only while the Aviation Charting extension is on, which its licence refuses: the
+                // try begins behind it, with the page the host would show.
+                Assert.False(page.Applies(objects));
+                PropertyGrid grid = Open(page, objects);
+                Assert.Equal(spec.PathName, ((IWorkspace)Item(grid, "CurrentTransSpecWorkspace").Value).PathName);
+                Assert.False(page.IsPageDirty);
 
-            // The user turns the hot keys on (a double click on the value) and applies the page.
-            GridItem hotKeys = Item(grid, "HotKeysEnabled");
-            hotKeys.GetType().GetMethod("ToggleValue").Invoke(hotKeys, null);
-            Assert.True(page.IsPageDirty);
-            page.Apply();
-            Assert.False(page.IsPageDirty);
+                // The user turns the hot keys on (a double click on the value) and applies the page.
+                GridItem hotKeys = Item(grid, "HotKeysEnabled");
+                hotKeys.GetType().GetMethod("ToggleValue").Invoke(hotKeys, null);
+                Assert.True(page.IsPageDirty);
+                page.Apply();
+                Assert.False(page.IsPageDirty);
 
-            // Read back: the engine reloads the saved properties (as when the production database changes), and a
-            // new page shows them.
-            AeronauticalEngineProperties.HotKeysEnabled = false;
-            AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
-            AeronauticalEngineProperties.AeronauticalProperties_OnPDChange();
-            Assert.True(new PropertyManagerClass().GetBooleanProperty(AeronauticalEngineProperties.PLTSAeroPropertiesProjectName, "HOTKEYS_ENABLED"));
-            Assert.True(AeronauticalEngineProperties.HotKeysEnabled);
-            Assert.Equal(spec.PathName, AeronauticalEngineProperties.CurrentTransSpecWorkspace.PathName);
-            GridItem reloaded = Item(Open(new BELVEDORPropertyPage(), objects), "HotKeysEnabled");
-            Assert.Equal(true, reloaded.Value);
-            Assert.Null(ExceptionHandler.LastException);
+                // Read back: the engine reloads the saved properties (as when the production database changes), and a
+                // new page shows them.
+                AeronauticalEngineProperties.HotKeysEnabled = false;
+                AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
+                AeronauticalEngineProperties.AeronauticalProperties_OnPDChange();
+                Assert.True(new PropertyManagerClass().GetBooleanProperty(AeronauticalEngineProperties.PLTSAeroPropertiesProjectName, "HOTKEYS_ENABLED"));
+                Assert.True(AeronauticalEngineProperties.HotKeysEnabled);
+                Assert.Equal(spec.PathName, AeronauticalEngineProperties.CurrentTransSpecWorkspace.PathName);
+                GridItem reloaded = Item(Open(new BELVEDORPropertyPage(), objects), "HotKeysEnabled");
+                Assert.Equal(true, reloaded.Value);
+                Assert.Null(ExceptionHandler.LastException);
+            }
+            finally
+            {
+                // The user's properties as before the test.
+                AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
+                AeronauticalEngineProperties.HotKeysEnabled = false;
+                AeronauticalEngineProperties.Save();
+            }
         }
     }
 }
