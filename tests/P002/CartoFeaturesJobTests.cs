@@ -1,0 +1,228 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.Production.Aviation.WelreTo.Forms;
+using HostExample;
+using Tests.P001;
+using Tests.P003;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// Cartographic features of the aviation add-in, each job started from its command on a store named the
+    /// production database: J2.21 cartographic copies per chart, J2.20 carto feature migration between geodatabases.
+    /// </summary>
+    public class CartoFeaturesJobTests
+    {
+        /// <summary>
+        /// A store that is both the product library (its product catalog holds the given charts, each "path:x1,y1,x2,y2")
+        /// and the production database of the ZALTELIO data model, with the classes given.
+        /// </summary>
+        internal static IFeatureWorkspace AviationStore(string path, string[] charts, params string[] classes)
+        {
+            IFeatureWorkspace ws = TestStore.Create(path, new[]
+            {
+                "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH,MAPSCALE=d,REFERENCESCALE=d",
+                "PL_DataModel:table:NAME", "PL_DataModelVersion:table:MODELID=i,MAJOR=i,MINOR=i,EDITION=i,REVISION=i",
+                "PD_DataModelVersion:table:MODELVERSIONID=i",
+            }.Concat(classes).ToArray());
+            TestStore.Add(ws, "PL_DataModel", null, "NAME", "ZALTELIO");
+            TestStore.Add(ws, "PL_DataModelVersion", null, "MODELID", 1, "MAJOR", 10, "MINOR", 2, "EDITION", 1, "REVISION", 0);
+            TestStore.Add(ws, "PD_DataModelVersion", null, "MODELVERSIONID", 1);
+            foreach (string chart in charts)
+            {
+                string[] parts = chart.Split(':');
+                double[] c = parts[1].Split(',').Select(double.Parse).ToArray();
+                TestStore.Add(ws, "PCAT_INSTANCE", TestStore.Polygon(c[0], c[1], c[2], c[1], c[2], c[3], c[0], c[3]), "SOLUTION", "Aeronautical",
+                    "CLASSNAME", "ENR", "SERIESNAME", "Low", "PRODUCTNAME", "L", "INSTANCENAME", parts[0], "PATH", parts[0], "MAPSCALE", 500000.0);
+            }
+            return ws;
+        }
+
+        /// <summary>
+        /// The application as the host example makes it on the store, the store named the aeronautical production
+        /// database (the user's Aviation setting), and the engine started on it.
+        /// </summary>
+        internal static ApplicationClass StartAviation(IFeatureWorkspace ws)
+        {
+            AddInHost.SetProductionDatabase((IWorkspace)ws);
+            ChartLeadTextTests.StartEngine((IWorkspace)ws, (IWorkspace)ws);
+            return AddInHost.CreateApplication((IWorkspace)ws, TextWriter.Null);
+        }
+
+        internal static IPoint Point(double x, double y)
+        {
+            IPoint point = new PointClass();
+            point.PutCoords(x, y);
+            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
+            return point;
+        }
+
+        /// <summary>The control of the type with the text, among all the controls of the form.</summary>
+        internal static T Find<T>(Control parent, string text) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T && c.Text == text) return (T)c;
+                T found = Find<T>(c, text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// J2.21 (CreateCartoFeaturesCommand opens CreateCartoFeaturesForm): the master features of the checked classes
+        /// that lie on the checked chart are copied for it, with the chart's MAPID, and the class is recorded for the
+        /// chart in CartoFeatureCreateLUT; a second run makes no second copy.
+        /// </summary>
+        [Fact]
+        public void TheCommandCopiesTheMastersOnTheChart()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = AviationStore(path, new[] { "ENR-1:0,0,10,10" },
+                "Airports:point:MAPID,client_key,NAME", "CartoFeatureCreateLUT:table:MapID,FeatureClassName");
+            TestStore.Add(ws, "Airports", Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "INSIDE");
+            TestStore.Add(ws, "Airports", Point(15, 5), "MAPID", "MASTER", "client_key", "A2", "NAME", "OUTSIDE");
+            ApplicationClass app = StartAviation(ws);
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            int runs = 0;
+            System.Collections.Generic.List<string> messages = ClusterATestSupport.RunDialogs(
+                () => AddInHost.Run(app, "{8E525C4A-2BED-4E17-BB65-C1E655E78FA5}", new RunOptions(), TextWriter.Null),
+                form =>
+                {
+                    CreateCartoFeaturesForm carto = form as CreateCartoFeaturesForm;
+                    if (carto == null) return false;
+                    if (runs++ == 2) return false;
+                    // A second run for the same chart makes no second copy.
+                    carto.ChartTree.CheckInstance("ENR-1");
+                    CheckedListBox classes = (CheckedListBox)carto.Controls.Find("lstFeatureClasses", true).Single();
+                    classes.SetItemChecked(classes.Items.IndexOf("Airports"), true);
+                    Find<Button>(carto, "OK").PerformClick();
+                    return true;
+                });
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            IFeatureWorkspace saved = TestStore.Reopen(path);
+            Assert.Equal(new[] { "MAPID=ENR-1,client_key=A1,NAME=INSIDE" }, ClusterATestSupport.Rows(saved, "Airports", "MAPID <> 'MASTER'", "MAPID", "client_key", "NAME"));
+            Assert.Equal(new[] { "MapID=ENR-1,FeatureClassName=Airports" }, ClusterATestSupport.Rows(saved, "CartoFeatureCreateLUT", null, "MapID", "FeatureClassName"));
+            // Each run ends with its message; the dialog is closed after the second.
+            string done = ESRI.Production.Aviation.WelreTo.Properties.Resources.CartographicFeatureComp;
+            Assert.Equal(new[] { done, done, "" }, messages);
+        }
+
+        /// <summary>
+        /// A geodatabase of the aeronautical schema as the migration wizard asks for it: the classes in the Aeronautical
+        /// feature dataset (those it checks for, Airports with a MasterOID), and CartoFeatureCreateLUT.
+        /// </summary>
+        private static IFeatureWorkspace MigrationStore(string path)
+        {
+            IFeatureWorkspace ws = TestStore.Create(path, "CartoFeatureCreateLUT:table:MapID,FeatureClassName");
+            IFeatureWorkspace definitions = TestStore.Create(path + ".definitions", "Airports:point:MAPID,client_key,NAME,MasterOID=i",
+                "ATSRoutes:polyline:MAPID", "ORTCA:point:MAPID", "Airspace:polygon:MAPID", "MultiNavaids:point:MAPID", "Waypoints:point:MAPID,fc_subtype=i");
+            IFeatureDataset dataset = ws.CreateFeatureDataset("Aeronautical", TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference);
+            foreach (string name in new[] { "Airports", "ATSRoutes", "ORTCA", "Airspace", "MultiNavaids", "Waypoints" })
+                dataset.CreateFeatureClass(name, definitions.OpenFeatureClass(name).Fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
+            GdbStore.Save((IWorkspace)ws);
+            return ws;
+        }
+
+        /// <summary>
+        /// J2.20 (CartoFeatMigrationBtn opens frmWizard): the chart's cartographic features of
+        /// the classes chosen are copied from the source geodatabase into the target, replacing the target's, each
+        /// linked to the target's master of the same client key; the chart's lookup rows are copied too.
+        /// </summary>
+        [Fact]
+        public void TheWizardMigratesTheChartsCartoFeatures()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace source = MigrationStore(Path.Combine(dir, "source.gdb"));
+            TestStore.Add(source, "Airports", Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
+            TestStore.Add(source, "Airports", Point(5.1, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", " ZURICH NEW ", "MasterOID", 1);
+            TestStore.Add(source, "Airports", Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2", "MasterOID", 1);
+            TestStore.Add(source, "Airports", Point(6, 6), "MAPID", "ENR-1", "client_key", "A7", "NAME", "NO MASTER IN TARGET");
+            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
+            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-2", "FeatureClassName", "Airports");
+            string targetPath = Path.Combine(dir, "target.gdb");
+            IFeatureWorkspace target = MigrationStore(targetPath);
+            TestStore.Add(target, "Airports", Point(0, 0), "MAPID", "MASTER", "client_key", "B9", "NAME", "OTHER");
+            int master = TestStore.Add(target, "Airports", Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
+            TestStore.Add(target, "Airports", Point(5, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", "ZURICH OLD", "MasterOID", master);
+            TestStore.Add(target, "Airports", Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2 KEPT", "MasterOID", master);
+            TestStore.Add(target, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
+            IFeatureWorkspace production = AviationStore(Path.Combine(dir, "aero.gdb"), new string[0]);
+            ApplicationClass app = StartAviation(production);
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            int stage = 0;
+            string browseFor = null;
+            System.Collections.Generic.List<string> messages = ClusterATestSupport.RunDialogs(
+                () => AddInHost.Run(app, "CartoFeatMigrationBtn_NET.CartoFeatMigrationBtn", new RunOptions(), TextWriter.Null),
+                form =>
+                {
+                    ESRI.ArcGIS.CatalogUI.GxDialogForm browse = form as ESRI.ArcGIS.CatalogUI.GxDialogForm;
+                    if (browse != null)
+                    {
+                        browse.Navigate(dir);
+                        browse.Controls.OfType<TextBox>().ElementAt(1).Text = browseFor;
+                        browse.AcceptButton.PerformClick();
+                        return true;
+                    }
+                    Button yes = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                    if (yes != null)
+                    {
+                        // The wizard asks before it replaces the target's features.
+                        yes.PerformClick();
+                        return true;
+                    }
+                    ESRI.Production.Aviation.WelreTo.CartoMigration.frmWizard wizard = form as ESRI.Production.Aviation.WelreTo.CartoMigration.frmWizard;
+                    if (wizard == null) return false;
+                    Control Named(string name) => wizard.Controls.Find(name, true).Single();
+                    switch (stage++)
+                    {
+                        case 0:
+                            browseFor = "source.gdb";
+                            ((Button)Named("cmdOpenSourceGDB")).PerformClick();
+                            return true;
+                        case 1:
+                            browseFor = "target.gdb";
+                            ((Button)Named("cmdOpenTargetGDB")).PerformClick();
+                            return true;
+                        case 2:
+                            ((Button)Named("cmdNext")).PerformClick();
+                            return true;
+                        case 3:
+                            CheckedListBox classes = (CheckedListBox)Named("lstFeatClasses");
+                            classes.SetItemChecked(classes.Items.IndexOf("Airports"), true);
+                            ((Button)Named("cmdNext")).PerformClick();
+                            return true;
+                        case 4:
+                            CheckedListBox maps = (CheckedListBox)Named("lstMapIDs");
+                            Assert.Equal(new object[] { "ENR-1", "ENR-2" }, maps.Items.Cast<object>().ToArray());
+                            maps.SetItemChecked(maps.Items.IndexOf("ENR-1"), true);
+                            ((Button)Named("cmdNext")).PerformClick();
+                            return true;
+                    }
+                    return false;
+                });
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.CFMigComplete }, messages);
+            IFeatureWorkspace saved = TestStore.Reopen(targetPath);
+            // The chart's copy replaces the target's, its name trimmed, linked to the target's master; one without a master in the
+            // target is not copied; the other chart's stays.
+            Assert.Equal(new[]
+            {
+                "MAPID=ENR-1,NAME=ZURICH NEW,MasterOID=" + master,
+                "MAPID=ENR-2,NAME=ZURICH 2 KEPT,MasterOID=" + master,
+            }, ClusterATestSupport.Rows(saved, "Airports", "MAPID <> 'MASTER'", "MAPID", "NAME", "MasterOID"));
+            Assert.Equal(new[] { "MapID=ENR-1,FeatureClassName=Airports" }, ClusterATestSupport.Rows(saved, "CartoFeatureCreateLUT", null, "MapID", "FeatureClassName"));
+        }
+    }
+}

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Data.OleDb;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.Production.Aeronautical.Desktop.Foundation.Forms;
+using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aviation.WelreTo;
+using ESRI.Production.Aviation.WelreTo.DVOF;
+using ESRI.Production.Aviation.WelreTo.Properties;
+using ESRI.Production.Engine;
+using ESRI.Reviewer.Public.Desktop;
+using ESRI.Reviewer.Public.Engine;
+using HarmonyLib;
+using HostExample;
+using Tests.P001;
+using Tests.P003;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// Data loading of the aviation add-in, each job started from its command on a store named the production
+    /// database: J2.19 DVOF obstacle load, J2.17 aeronautical update from source databases (up to its OleDb call).
+    /// </summary>
+    public class DataLoadJobTests
+    {
+        private static string DataFile(string name, [CallerFilePath] string sourceFile = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(sourceFile), "Data", name);
+        }
+
+        /// <summary>
+        /// J2.19 (DVOFClass opens DVOFLoad): the obstacles of a fixed-width DVOF file that lie on the checked chart are
+        /// merged into the chart's DVOF features (new ones added, changed ones updated, those marked X deleted),
+        /// collocated obstacles grouped with the highest one shown, and each change reported in the reviewer session.
+        /// </summary>
+        [Fact]
+        public void TheDvofFileIsMergedIntoTheChartAndReported()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace ws = CartoFeaturesJobTests.AviationStore(path, new[] { "ENR-1:0,0,10,10" },
+                "DVOF:point:fc_subtype=i,LastUpdate=t,ShowIt=i,IsMult=i,hgt=i,elev=i,client_key,MAPID,CollocatedFeature");
+            TestStore.Add(ws, "DVOF", CartoFeaturesJobTests.Point(5, 5), "client_key", "OBST0000001", "MAPID", "ENR-1", "hgt", 150, "elev", 500, "ShowIt", 1, "IsMult", 0);
+            TestStore.Add(ws, "DVOF", CartoFeaturesJobTests.Point(8, 8), "client_key", "OBST0000003", "MAPID", "ENR-1", "hgt", 100, "elev", 200, "ShowIt", 1, "IsMult", 0);
+            IWorkspace reviewer = (IWorkspace)TestStore.Create(Path.Combine(dir, "reviewer.gdb"));
+            IRevSession session = new RevSessionManagerClass().NewRevSession(reviewer, null, "user", null, null);
+
+            ApplicationClass app = CartoFeaturesJobTests.StartAviation(ws);
+            // The reviewer extension of the host, a session in use.
+            RevExtensionClass revExtension = new RevExtensionClass();
+            app.AddExtension(revExtension);
+            revExtension.RevEngineExtension.StartSession(session);
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            string statistics = null;
+            ClusterATestSupport.RunDialogs(
+                () => AddInHost.Run(app, "{DED56C77-46F4-4C31-81F8-1D35551B9B3F}", new RunOptions(), TextWriter.Null),
+                form =>
+                {
+                    ToolResultStatisticsDialog result = form as ToolResultStatisticsDialog;
+                    if (result != null)
+                    {
+                        // The counts the load reports for the chart.
+                        IToolResultStatistic chart = (IToolResultStatistic)result.Controls.OfType<ListView>().First().Items[0].Tag;
+                        statistics = chart.GroupKeyword + ": " + string.Join(",", new[] { Resources.FeaturesCreated, Resources.FeaturesUpdated, Resources.FeaturesDeleted }
+                            .Select(p => chart.PropertySet.GetProperty(p)));
+                        return false;
+                    }
+                    DVOFLoad load = form as DVOFLoad;
+                    if (load == null || statistics != null) return false;
+                    load.ChartTree.CheckInstance("ENR-1");
+                    load.Controls.Find("txtDVOFDB", true)[0].Text = DataFile("DataLoadJobTests.dvof.txt");
+                    Button ok = CartoFeaturesJobTests.Find<Button>(load, "OK");
+                    Assert.True(ok.Enabled);
+                    ok.PerformClick();
+                    return true;
+                });
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal("ENR-1: 1,1,1", statistics);
+            // The obstacle off the chart is not loaded; the two 5.5 km apart are grouped, the higher one shown.
+            Assert.Equal(new[]
+            {
+                "client_key=OBST0000001,MAPID=ENR-1,hgt=150,elev=600,ShowIt=1,IsMult=1",
+                "client_key=OBST0000002,MAPID=ENR-1,hgt=120,elev=300,ShowIt=0,IsMult=1",
+            }, ClusterATestSupport.Rows(TestStore.Reopen(path), "DVOF", null, "client_key", "MAPID", "hgt", "elev", "ShowIt", "IsMult"));
+            Assert.Equal(new[]
+            {
+                "ORIGINOBJECTID=1,REVSTATUS=Attribute modified,Mapid_Txt=ENR-1",
+                "ORIGINOBJECTID=2,REVSTATUS=Deleted,Mapid_Txt=ENR-1",
+                "ORIGINOBJECTID=3,REVSTATUS=Added,Mapid_Txt=ENR-1",
+            }, ClusterATestSupport.Rows((IFeatureWorkspace)reviewer, "REVTABLEMAIN", "SESSIONID = " + session.SessionID, "ORIGINOBJECTID", "REVSTATUS", "Mapid_Txt"));
+        }
+
+        /// <summary>
+        /// J2.17 (AeroUpdateCommand opens frmAeroUpdate): the update of the checked classes from
+        /// the source (dump) database first imports the class's change table into the specification database through
+        /// OleDb, which Mono does not implement: the run stops there, the class is reported as not imported, and the
+        /// production database is left as it was.
+        /// </summary>
+        [Fact]
+        public void TheUpdateStopsAtItsFirstOleDbConnection()
+        {
+            new Harmony("tests.oledb-finalizer").Patch(
+                typeof(OleDbConnection).GetMethod("Dispose", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { typeof(bool) }, null),
+                prefix: new HarmonyMethod(typeof(DBSyncJobTests).GetMethod("SkipDispose")));
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace ws = CartoFeaturesJobTests.AviationStore(path, new string[0], "Navaids:point:IDENT,MAPID");
+            TestStore.Add(ws, "Navaids", CartoFeaturesJobTests.Point(5, 5), "IDENT", "ZUE", "MAPID", "MASTER");
+            ApplicationClass app = CartoFeaturesJobTests.StartAviation(ws);
+            // The specification database of the user's aviation properties.
+            AeronauticalEngineProperties.CurrentTransSpecWorkspace = (IWorkspace)TestStore.Create(Path.Combine(dir, "spec.mdb"), "Navaids:table:ident");
+            string log = Path.Combine(AeroLogPaths.GetDebugLogPath(), "AeroUpdate.log");
+            long logLength = File.Exists(log) ? new FileInfo(log).Length : 0;
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            bool clicked = false;
+            try
+            {
+                ClusterATestSupport.RunDialogs(
+                    () => AddInHost.Run(app, "{2F6684DD-3F00-4652-8C3B-3F1485ADBFBE}", new RunOptions(), TextWriter.Null),
+                    form =>
+                    {
+                        frmAeroUpdate update = form as frmAeroUpdate;
+                        if (update == null || clicked) return false;
+                        clicked = true;
+                        update.SourceDatabase = Path.Combine(dir, "dump.mdb");
+                        Assert.True(update.CheckClass("Navaids"));
+                        update.AcceptButton.PerformClick();
+                        return true;
+                    });
+            }
+            finally
+            {
+                AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
+            }
+
+            Assert.True(clicked);
+            Exception e = ESRI.Production.Engine.ExceptionHandler.LastException;
+            Assert.IsType<NotImplementedException>(e);
+            Assert.Contains("OleDbConnection", e.StackTrace);
+            Assert.Contains("ImportTable", e.StackTrace);
+            string written;
+            using (FileStream stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                stream.Seek(logLength, SeekOrigin.Begin);
+                written = new StreamReader(stream).ReadToEnd();
+            }
+            Assert.Contains("Could not import change table: NAVAIDS", written);
+            Assert.Equal(new[] { "IDENT=ZUE,MAPID=MASTER" }, ClusterATestSupport.Rows(TestStore.Reopen(path), "Navaids", null, "IDENT", "MAPID"));
+        }
+    }
+}
