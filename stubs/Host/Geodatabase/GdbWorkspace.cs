@@ -451,7 +451,8 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public void StopEditOperation()
         {
-            if (!Version.InOperation) throw new COMException("No edit operation is running.", unchecked((int)0x80040359));
+            // Stopping when no operation runs does nothing: callers stop their operation and then have the edit session
+            // helper stop it again before it saves (the aero processes do).
             Version.InOperation = false;
         }
 

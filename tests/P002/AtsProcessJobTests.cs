@@ -1,0 +1,195 @@
+using System;
+using System.IO;
+using System.Linq;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.PCat;
+using ESRI.Production.Aeronautical.Engine.Utilities;
+using ESRI.Production.Aviation.WelreTo;
+using ESRI.Production.Engine;
+using Tests.P001;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// J2.30 the ATS route and waypoint aero processes, each run as the runner runs it: Init with the chart, Validate,
+    /// Execute, on a production database made for it.
+    /// </summary>
+    public class AtsProcessJobTests
+    {
+        internal const string Chart = "ENR::Low::L-1::L-1A";
+
+        /// <summary>The production database, with its product catalog (one chart, L-1A, over 0..10, 0..10) in it.</summary>
+        internal static IFeatureWorkspace MakeStore(params string[] classes)
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            string[] all = new string[classes.Length + 1];
+            all[0] = "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH,MAPSCALE=d,REFERENCESCALE=d";
+            classes.CopyTo(all, 1);
+            IFeatureWorkspace workspace = TestStore.Create(path, all);
+            TestStore.Add(workspace, "PCAT_INSTANCE", TestStore.Polygon(0, 0, 10, 0, 10, 10, 0, 10), "SOLUTION", "Aeronautical", "CLASSNAME", "ENR",
+                "SERIESNAME", "Low", "PRODUCTNAME", "L-1", "INSTANCENAME", "L-1A", "PATH", Chart, "MAPSCALE", 500000.0, "REFERENCESCALE", 500000.0);
+            return workspace;
+        }
+
+        internal static IPolyline Line(params double[] xy)
+        {
+            IPointCollection line = new PolylineClass();
+            object missing = Type.Missing;
+            for (int i = 0; i < xy.Length; i += 2)
+            {
+                IPoint point = new PointClass();
+                point.PutCoords(xy[i], xy[i + 1]);
+                line.AddPoint(point, ref missing, ref missing);
+            }
+            ((IGeometry)line).SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
+            return (IPolyline)line;
+        }
+
+        internal static IPoint Point(double x, double y)
+        {
+            IPoint point = new PointClass();
+            point.PutCoords(x, y);
+            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
+            return point;
+        }
+
+        /// <summary>Runs the process as the runner does on the chart: Init, Validate, Execute.</summary>
+        internal static aeroProcessExecuteResult Run(Func<IAeroProcess> create, IFeatureWorkspace workspace)
+        {
+            ChartLeadTextTests.StartEngine((IWorkspace)workspace, (IWorkspace)workspace);
+            IAeroProcess process = create();
+            IPCatInstanceList charts = new ComPCatInstanceList();
+            charts.Add((IPCatInstance)AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath(Chart));
+            ITrackCancel cancel = new CancelTrackerClass();
+            cancel.Progressor = new StepProgressorClass();
+            ExceptionHandler.Clear();
+            process.Init(charts, 0, cancel);
+            Assert.Equal(aeroProcessValidateResult.aeroProcessValidateSuccess, process.Validate());
+            aeroProcessExecuteResult result = process.Execute();
+            Assert.Null(ExceptionHandler.LastException);
+            return result;
+        }
+
+        private static object Value(IFeatureWorkspace workspace, string className, int oid, string field)
+        {
+            IFeatureClass fc = workspace.OpenFeatureClass(className);
+            return fc.GetFeature(oid).get_Value(fc.FindField(field));
+        }
+
+        [Fact]
+        public void TotalDistanceIsWrittenOnOneSegmentOfEachRoute()
+        {
+            IFeatureWorkspace ws = MakeStore(
+                "ATSRoutes:polyline:MAPID,fc_subtype=i,client_key,ats_ident,wpt1_key,wpt2_key,wpt1_desc_1,wpt2_desc_1,wpt1_desc_3,wpt2_desc_3,total_dist=d,distance=d,AbbrIt=i,MidSegLabelStatus=i,ChartType",
+                "Waypoints:point:MAPID,client_key,nav_coflag=i");
+            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S1", "ats_ident", "V1", "wpt1_key", "A", "wpt2_key", "B", "distance", 10.0);
+            TestStore.Add(ws, "ATSRoutes", Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S2", "ats_ident", "V1", "wpt1_key", "B", "wpt2_key", "C", "distance", 12.0);
+            TestStore.Add(ws, "ATSRoutes", Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S3", "ats_ident", "V1", "wpt1_key", "C", "wpt2_key", "D", "distance", 8.0);
+
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSTotalDis(), ws));
+
+            Assert.Equal(30.0, Value(ws, "ATSRoutes", 1, "total_dist"));
+            Assert.Equal(-1.0, Value(ws, "ATSRoutes", 2, "total_dist"));
+            Assert.Equal(-1.0, Value(ws, "ATSRoutes", 3, "total_dist"));
+        }
+
+        [Fact]
+        public void TFlagsMarkWhereTheAltitudesOfARouteChange()
+        {
+            IFeatureWorkspace ws = MakeStore(
+                "ATSRoutes:polyline:MAPID,fc_subtype=i,ats_ident,wpt1_key,wpt2_key,wpt1_desc_1,wpt2_desc_1,min_alt_west,min_alt_east,lower_limit,upper_limit,maa,ChartType,Direction,Product,t_flag=i,Wpt1AnnoAbbrIt=i,Wpt2AnnoAbbrIt=i,special_exclusion=i,LastUpdate=t");
+            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "ats_ident", "V1", "wpt1_key", "A", "wpt2_key", "B",
+                "lower_limit", "2000", "upper_limit", "17999", "Direction", "BE", "Wpt1AnnoAbbrIt", 1, "Wpt2AnnoAbbrIt", 0);
+            TestStore.Add(ws, "ATSRoutes", Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "ats_ident", "V1", "wpt1_key", "B", "wpt2_key", "C",
+                "lower_limit", "3000", "upper_limit", "17999", "Direction", "BE", "Wpt1AnnoAbbrIt", 0, "Wpt2AnnoAbbrIt", 0);
+            TestStore.Add(ws, "ATSRoutes", Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 1, "ats_ident", "V1", "wpt1_key", "C", "wpt2_key", "D",
+                "lower_limit", "3000", "upper_limit", "17999", "Direction", "BE", "t_flag", 3, "Wpt1AnnoAbbrIt", 0, "Wpt2AnnoAbbrIt", 0);
+
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSUpdateTStatus(), ws));
+
+            Assert.Equal(new object[] { 2, 1, 0 }, new[] { 1, 2, 3 }.Select(oid => Value(ws, "ATSRoutes", oid, "t_flag")).ToArray());
+            Assert.Equal(0, Value(ws, "ATSRoutes", 1, "Wpt1AnnoAbbrIt"));
+        }
+
+        [Fact]
+        public void NoReportFlagFollowsTheReportingWaypointsAndTheDirection()
+        {
+            IFeatureWorkspace ws = MakeStore(
+                "ATSRoutes:polyline:MAPID,fc_subtype=i,wpt1_key,wpt2_key,wpt1_desc_3,wpt2_desc_3,no_rpt=i,Direction,LastUpdate=t",
+                "Waypoints:point:MAPID,fc_subtype=i,client_key");
+            TestStore.Add(ws, "Waypoints", Point(1, 1), "MAPID", Chart, "fc_subtype", 0, "client_key", "W1");
+            TestStore.Add(ws, "Waypoints", Point(2, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "W2");
+            TestStore.Add(ws, "Waypoints", Point(3, 1), "MAPID", Chart, "fc_subtype", 4, "client_key", "W3");
+            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W1", "wpt2_key", "W2", "no_rpt", 4, "Direction", "BE");
+            TestStore.Add(ws, "ATSRoutes", Line(2, 1, 1, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W2", "wpt2_key", "W1", "no_rpt", 4, "Direction", "W");
+            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W1", "wpt2_key", "W3", "no_rpt", 4, "Direction", "E");
+            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W1", "wpt2_key", "W3", "wpt2_desc_3", "C", "no_rpt", 4, "Direction", "BE");
+
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSPopulateNR(), ws));
+
+            Assert.Equal(new object[] { 2, 2, 1, 2 }, new[] { 1, 2, 3, 4 }.Select(oid => Value(ws, "ATSRoutes", oid, "no_rpt")).ToArray());
+        }
+
+        [Fact]
+        public void SegmentsSharedByRoutesGetOneLabelWithAllTheirIdents()
+        {
+            IFeatureWorkspace ws = MakeStore(
+                "ATSRoutes:polyline:MAPID,fc_subtype=i,Flt_Level,client_key,ats_ident,ident_concat,wpt1_key,wpt2_key,lower_limit,upper_limit,min_alt_east,min_alt_west,freq_class,ChartType,MidSegLabelStatus=i,no_rpt=i,total_dist=d,distance=d,direction,LastUpdate=t");
+            foreach (object[] r in new[] { new object[] { "V3", "A", "B" }, new object[] { "J5", "B", "A" }, new object[] { "V1", "A", "B" }, new object[] { "V7", "B", "C" } })
+                TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 5, "Flt_Level", "L", "ats_ident", r[0], "wpt1_key", r[1], "wpt2_key", r[2],
+                    "lower_limit", "2000", "upper_limit", "17999", "min_alt_east", "", "min_alt_west", "", "freq_class", "L", "ChartType", "L", "no_rpt", 1, "distance", 10.0);
+
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSIdentConcat(), ws));
+
+            Assert.Equal(new object[] { "J5 V1 V3", "J5 V1 V3", "J5 V1 V3", "V7" }, new[] { 1, 2, 3, 4 }.Select(oid => Value(ws, "ATSRoutes", oid, "ident_concat")).ToArray());
+            Assert.Equal(new object[] { 1, 0, 0, 1 }, new[] { 1, 2, 3, 4 }.Select(oid => Value(ws, "ATSRoutes", oid, "MidSegLabelStatus")).ToArray());
+        }
+
+        [Fact]
+        public void WaypointNotesGetTheMinimumReceptionAndCrossingAltitudesOfTheirRoutes()
+        {
+            IFeatureWorkspace ws = MakeStore(
+                "Waypoints:point:MAPID,client_key,wpt_ident,original_note,notes,usage_code,LastUpdate=t",
+                "ATSRoutes:polyline:MAPID,client_key,ats_ident,wpt1_key,wpt2_key,wpt_mra=i,wpt_mca=i,wpt1_brg,wpt2_brg,direction,wpt1_desc_1,wpt2_desc_1",
+                "MRA_MCALUT:table:client_key,mra1_alt,mra2_alt,mca1_alt,mca2_alt",
+                "OffRouteMCALUT:table:client_key,wpt_ident,wpt_country,mca,direction,ats_ident");
+            TestStore.Add(ws, "Waypoints", Point(1, 1), "MAPID", Chart, "client_key", "W1", "wpt_ident", "ALPHA");
+            TestStore.Add(ws, "Waypoints", Point(2, 1), "MAPID", Chart, "client_key", "W2", "wpt_ident", "BRAVO", "original_note", "REPORT");
+            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "client_key", "R1", "ats_ident", "V23", "wpt1_key", "W1", "wpt2_key", "W2",
+                "wpt_mra", 1, "wpt_mca", 2, "wpt1_brg", "90", "wpt2_brg", "90");
+            TestStore.Add(ws, "MRA_MCALUT", null, "client_key", "R1", "mra1_alt", "5000", "mca2_alt", "7000");
+
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroWaypointNotes(), ws));
+
+            Assert.Equal("MRA 5000", Value(ws, "Waypoints", 1, "notes"));
+            Assert.Equal("REPORT MCA E V23 7000", Value(ws, "Waypoints", 2, "notes"));
+        }
+
+        [Fact]
+        public void WaypointSymbologyFollowsTheRoutesThroughEachWaypoint()
+        {
+            IFeatureWorkspace ws = MakeStore(
+                "Waypoints:point:MAPID,client_key,wpt_ident,original_note,fc_subtype=i,freq_class,flag_color=i,flag_type=i,ATS_OID=i,NavFlagKey,LastUpdate=t",
+                "ATSRoutes:polyline:MAPID,fc_subtype=i,freq_class,client_key,mileage_breakdown=i,wpt1_key,wpt2_key,wpt1_desc_3,wpt2_desc_3,wpt_mra=i,wpt_mca=i,flt_level,wpt1_flyover=i,wpt2_flyover=i,ShowIt=i,Product,special_exclusion=i,wpt1_ident,wpt2_ident,wpt1_desc_1,wpt2_desc_1",
+                "NAVAIDS:point:MAPID,fc_subtype=i,client_key");
+            foreach (object[] w in new[] { new object[] { "W1", "ALPHA", "" }, new object[] { "W2", "BRAVO", "" }, new object[] { "W3", "CHARLIE", "(.CRP)" } })
+                TestStore.Add(ws, "Waypoints", Point(1, 1), "MAPID", Chart, "client_key", w[0], "wpt_ident", w[1], "original_note", w[2],
+                    "fc_subtype", 1, "freq_class", "B", "flag_color", 0, "flag_type", 0);
+            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "freq_class", "L", "client_key", "R1", "wpt1_key", "W1", "wpt2_key", "W2",
+                "wpt1_ident", "ALPHA", "wpt2_ident", "BRAVO", "wpt1_desc_3", "C", "wpt2_desc_3", "", "wpt1_desc_1", "", "wpt2_desc_1", "V", "wpt_mra", 1, "wpt_mca", 2);
+
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroWptSymbology(), ws));
+
+            string[] fields = { "fc_subtype", "freq_class", "flag_color", "flag_type" };
+            Assert.Equal(new object[] { 0, "B", 0, 2 }, fields.Select(f => Value(ws, "Waypoints", 1, f)).ToArray());
+            Assert.Equal(new object[] { 1, "A", 0, 4 }, fields.Select(f => Value(ws, "Waypoints", 2, f)).ToArray());
+            Assert.Equal(new object[] { 0, "A", 0, 0 }, fields.Select(f => Value(ws, "Waypoints", 3, f)).ToArray());
+        }
+    }
+}
