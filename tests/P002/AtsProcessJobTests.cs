@@ -83,7 +83,7 @@ namespace Tests.P002
         }
 
         [Fact]
-        public void TotalDistanceIsWrittenOnOneSegmentOfEachRoute()
+        public void TotalDistanceIsWrittenOnOneSegmentOfEachRouteBetweenCompulsoryPoints()
         {
             IFeatureWorkspace ws = MakeStore(
                 "ATSRoutes:polyline:MAPID,fc_subtype=i,client_key,ats_ident,wpt1_key,wpt2_key,wpt1_desc_1,wpt2_desc_1,wpt1_desc_3,wpt2_desc_3,total_dist=d,distance=d,AbbrIt=i,MidSegLabelStatus=i,ChartType",
@@ -92,11 +92,16 @@ namespace Tests.P002
             TestStore.Add(ws, "ATSRoutes", Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S2", "ats_ident", "V1", "wpt1_key", "B", "wpt2_key", "C", "distance", 12.0);
             TestStore.Add(ws, "ATSRoutes", Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S3", "ats_ident", "V1", "wpt1_key", "C", "wpt2_key", "D", "distance", 8.0);
 
+            // V2 is reported at the compulsory point Q: two totals. V3 leaves the chart: no total.
+            TestStore.Add(ws, "ATSRoutes", Line(1, 2, 2, 2), "MAPID", Chart, "fc_subtype", 1, "client_key", "S4", "ats_ident", "V2", "wpt1_key", "P", "wpt2_key", "Q", "distance", 10.0, "wpt2_desc_3", "C");
+            TestStore.Add(ws, "ATSRoutes", Line(2, 2, 3, 2), "MAPID", Chart, "fc_subtype", 1, "client_key", "S5", "ats_ident", "V2", "wpt1_key", "Q", "wpt2_key", "R", "distance", 12.0, "wpt1_desc_3", "C");
+            TestStore.Add(ws, "ATSRoutes", Line(3, 2, 4, 2), "MAPID", Chart, "fc_subtype", 1, "client_key", "S6", "ats_ident", "V2", "wpt1_key", "R", "wpt2_key", "S", "distance", 8.0);
+            TestStore.Add(ws, "ATSRoutes", Line(9, 3, 11, 3), "MAPID", Chart, "fc_subtype", 1, "client_key", "S7", "ats_ident", "V3", "wpt1_key", "T", "wpt2_key", "U", "distance", 40.0);
+
             Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSTotalDis(), ws));
 
-            Assert.Equal(30.0, Value(ws, "ATSRoutes", 1, "total_dist"));
-            Assert.Equal(-1.0, Value(ws, "ATSRoutes", 2, "total_dist"));
-            Assert.Equal(-1.0, Value(ws, "ATSRoutes", 3, "total_dist"));
+            Assert.Equal(new object[] { 30.0, -1.0, -1.0, 10.0, 20.0, -1.0, -1.0 },
+                Enumerable.Range(1, 7).Select(oid => Value(ws, "ATSRoutes", oid, "total_dist")).ToArray());
         }
 
         [Fact]
