@@ -142,7 +142,12 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
                     }
                     ipRow.Store();
                     if (row.RowState == DataRowState.Added)
+                    {
+                        // The object ID column is read-only to the user; the new row's ID is written here.
+                        m_rows.Columns[ObjectIdColumn].ReadOnly = false;
                         row[ObjectIdColumn] = ipRow.OID;
+                        m_rows.Columns[ObjectIdColumn].ReadOnly = true;
+                    }
                 }
                 bSaved = true;
             }
