@@ -27,7 +27,7 @@ namespace Tests.P002
     {
         /// <summary>The application as the host example makes it, on the layout; the engine started on the store
         /// (its product library and production database), as the host starts it.</summary>
-        private static ApplicationClass Start(IFeatureWorkspace store)
+        internal static ApplicationClass Start(IFeatureWorkspace store)
         {
             ChartLeadTextTests.StartEngine((IWorkspace)store, (IWorkspace)store);
             ApplicationClass app = AddInHost.CreateApplication((IWorkspace)store, TextWriter.Null);
@@ -36,7 +36,7 @@ namespace Tests.P002
             return app;
         }
 
-        private static List<IElement> LayoutElements(ApplicationClass app)
+        internal static List<IElement> LayoutElements(ApplicationClass app)
         {
             IGraphicsContainer container = (IGraphicsContainer)((IMxDocument)app.Document).PageLayout;
             List<IElement> elements = new List<IElement>();
@@ -47,7 +47,7 @@ namespace Tests.P002
         }
 
         /// <summary>The plain elements inside an element, groups opened.</summary>
-        private static List<IElement> Parts(IElement element)
+        internal static List<IElement> Parts(IElement element)
         {
             List<IElement> parts = new List<IElement>();
             IGroupElement group = element as IGroupElement;
@@ -155,7 +155,7 @@ namespace Tests.P002
         }
 
         /// <summary>A chart store that is also its product library: the chart L-1A of the catalog, its waypoints.</summary>
-        private static IFeatureWorkspace ChartStore(string path, params string[] classes)
+        internal static IFeatureWorkspace ChartStore(string path, params string[] classes)
         {
             IFeatureWorkspace store = TestStore.Create(path, new[]
             {
@@ -167,7 +167,7 @@ namespace Tests.P002
         }
 
         /// <summary>The chart the user opened: the focus map's catalog instance.</summary>
-        private static void OpenChart(string path)
+        internal static void OpenChart(string path)
         {
             ESRI.Production.Engine.IPCatEnvironment pcat = ESRI.Production.Aeronautical.Engine.Utilities.AeroReferenceUtilities.PCatEnvironment;
             pcat.FocusMapPCatInstance = (ESRI.Production.Engine.IPCatInstance)pcat.GetPCatEntryByPath(path);
