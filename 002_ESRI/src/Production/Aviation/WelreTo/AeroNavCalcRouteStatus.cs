@@ -107,7 +107,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 int ncoCxidx = pComplexFClass.Fields.FindField("client_key");
                 int navUsageCodeIdx = pWptFc.Fields.FindField("usage_code");
 
-                int ipLastUpdate = pWptFc.Fields.FindField("LastUpdate");
+                int ipLastUpdate = pComplexFClass.Fields.FindField("LastUpdate");
 
                 pNavEditSessionHelper = (new EditSessionHelper(pFeatureWorkspace as IWorkspaceEdit));
                 // Commit happens only after every chart finishes uncancelled, so a cancel or
