@@ -46,7 +46,7 @@ namespace Tests.P002
             return cancel;
         }
 
-        private static object Value(IFeatureClass featureClass, int oid, string field)
+        internal static object Value(IFeatureClass featureClass, int oid, string field)
         {
             IFeature feature = featureClass.GetFeature(oid);
             return feature.get_Value(feature.Fields.FindField(field));

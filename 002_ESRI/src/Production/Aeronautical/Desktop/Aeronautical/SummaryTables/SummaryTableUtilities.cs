@@ -13,14 +13,19 @@ namespace ESRI.Production.Aeronautical.Desktop.Aeronautical.SummaryTables
         /// <summary>
         /// Returns the value of the field at <paramref name="iFieldIndex"/> as <typeparamref name="T"/>;
         /// a null value, or a missing field (index below zero), gives <paramref name="oDefaultValue"/>
-        /// (or the type's default when that is null).
+        /// (or the type's default when that is null), converted to <typeparamref name="T"/>.
         /// </summary>
         public static T GetValue<T>(IRow ipRow, int iFieldIndex, object oDefaultValue = null)
         {
             object oValue = (ipRow == null || iFieldIndex < 0) ? null : ipRow.get_Value(iFieldIndex);
             if (oValue == null || oValue is DBNull)
             {
-                return (oDefaultValue == null) ? default(T) : (T)oDefaultValue;
+                if (oDefaultValue == null)
+                {
+                    return default(T);
+                }
+                // The default is converted like a value: callers give 0 for a double.
+                oValue = oDefaultValue;
             }
             if (oValue is T)
             {

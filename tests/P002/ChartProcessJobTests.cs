@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aviation.WelreTo;
+using ESRI.Production.Engine;
+using Tests.P001;
+using Xunit;
+using static Tests.P002.NavaidProcessJobTests;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// J2.30 aero processes that work chart by chart on the selected charts of the production database, run as
+    /// their runner runs them: Init(chart list, hWnd, cancel tracker), Validate, Execute.
+    /// </summary>
+    public class ChartProcessJobTests
+    {
+        /// <summary>
+        /// Holding-pattern MagVar (AeroHPVar): the holding pattern at a shown waypoint of the chart takes the
+        /// waypoint's magnetic variation, and its rotation becomes bearing + waypoint angle + variation.
+        /// </summary>
+        [Fact]
+        public void HoldingPatternsTakeTheVariationOfTheirWaypoint()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace data = TestStore.Create(path,
+                "Waypoints:point:MAPID,client_key,mag_var=d,ANGLE=d,ShowIt=i",
+                "HoldingPattern:polyline:MAPID,wptkey,mag_var=d,rotation=d,bearing=d,LastUpdate=t");
+            TestStore.Add(data, "Waypoints", Point(1, 1), "MAPID", "L-1A", "client_key", "W1", "mag_var", -5.0, "ANGLE", 10.0, "ShowIt", 1);
+            TestStore.Add(data, "Waypoints", Point(2, 2), "MAPID", "L-1A", "client_key", "W2", "mag_var", 3.0, "ANGLE", 0.0, "ShowIt", 0);
+            int h1 = TestStore.Add(data, "HoldingPattern", null, "MAPID", "L-1A", "wptkey", "W1", "bearing", 90.0);
+            int h2 = TestStore.Add(data, "HoldingPattern", null, "MAPID", "L-1A", "wptkey", "W2", "bearing", 90.0);
+            IPCatInstanceList charts = StartOn(dir, data);
+            ExceptionHandler.Clear();
+
+            AeroHPVar process = new AeroHPVar();
+            process.Init(charts, 0, Cancel());
+            Assert.Equal(aeroProcessValidateResult.aeroEditAction_Enable, process.Validate());
+            Assert.Equal(aeroProcessExecuteResult.aeroEditResult_Succeeded, process.Execute());
+
+            Assert.Null(ExceptionHandler.LastException);
+            IFeatureClass patterns = TestStore.Reopen(path).OpenFeatureClass("HoldingPattern");
+            Assert.Equal(-5.0, Value(patterns, h1, "mag_var"));
+            Assert.Equal(95.0, Value(patterns, h1, "rotation"));
+            Assert.IsType<DateTime>(Value(patterns, h1, "LastUpdate"));
+            // The waypoint that is not shown is not read.
+            Assert.Equal(DBNull.Value, Value(patterns, h2, "mag_var"));
+        }
+
+        /// <summary>
+        /// MTR point on/off route (AeroMTRPointOffSet): of the MTR points of the chart that lie at one place, the
+        /// first in the order IR before VR (then by number) is on route and the others off route; a point alone
+        /// is on route.
+        /// </summary>
+        [Fact]
+        public void OfTheMtrPointsAtOnePlaceTheFirstIsOnRouteTheOthersOff()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace data = TestStore.Create(path,
+                "MTRPoints:point:MAPID,num_identifier=i,str_identifier,client_key,Classification=i,Route_type,fc_subtype=i,Point_ID,LastUpdate=t");
+            int vr = TestStore.Add(data, "MTRPoints", Point(1, 1), "MAPID", "L-1A", "num_identifier", 10, "str_identifier", "", "client_key", "M1",
+                "Route_type", "VR", "fc_subtype", 1, "Point_ID", "A");
+            int ir = TestStore.Add(data, "MTRPoints", Point(1, 1), "MAPID", "L-1A", "num_identifier", 20, "str_identifier", "", "client_key", "M2",
+                "Route_type", "IR", "fc_subtype", 1, "Point_ID", "B");
+            int alone = TestStore.Add(data, "MTRPoints", Point(4, 4), "MAPID", "L-1A", "num_identifier", 30, "str_identifier", "", "client_key", "M3",
+                "Route_type", "VR", "fc_subtype", 1, "Point_ID", "C", "Classification", 2);
+            int elsewhere = TestStore.Add(data, "MTRPoints", Point(4, 4), "MAPID", "L-2A", "num_identifier", 30, "str_identifier", "", "client_key", "M4",
+                "Route_type", "VR", "fc_subtype", 1, "Point_ID", "D");
+            IPCatInstanceList charts = StartOn(dir, data);
+            ExceptionHandler.Clear();
+
+            AeroMTRPointOffSet process = new AeroMTRPointOffSet();
+            process.Init(charts, 0, Cancel());
+            Assert.Equal(aeroProcessValidateResult.aeroProcessValidateSuccessfull, process.Validate());
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, process.Execute());
+
+            Assert.Null(ExceptionHandler.LastException);
+            IFeatureClass points = TestStore.Reopen(path).OpenFeatureClass("MTRPoints");
+            Assert.Equal(1, Convert.ToInt32(Value(points, ir, "Classification")));
+            Assert.Equal(2, Convert.ToInt32(Value(points, vr, "Classification")));
+            Assert.Equal(1, Convert.ToInt32(Value(points, alone, "Classification")));
+            Assert.Equal(DBNull.Value, Value(points, elsewhere, "Classification"));
+        }
+    }
+}
