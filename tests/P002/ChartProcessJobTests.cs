@@ -84,5 +84,38 @@ namespace Tests.P002
             Assert.Equal(1, Convert.ToInt32(Value(points, alone, "Classification")));
             Assert.Equal(DBNull.Value, Value(points, elsewhere, "Classification"));
         }
+
+        /// <summary>
+        /// Chart type (AeroPopulateChartType): the ATS routes and airports of each selected chart take the chart's
+        /// type, L, H or B, from its description (B when it names none).
+        /// </summary>
+        [Fact]
+        public void RoutesAndAirportsTakeTheTypeOfTheirChart()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace data = TestStore.Create(path,
+                "ATSRoutes:polyline:MAPID,ChartType,LastUpdate=t", "Airports:point:MAPID,ChartType,LastUpdate=t");
+            int low = TestStore.Add(data, "ATSRoutes", null, "MAPID", "L-1A", "ChartType", "B");
+            int both = TestStore.Add(data, "ATSRoutes", null, "MAPID", "L-2A");
+            int other = TestStore.Add(data, "ATSRoutes", null, "MAPID", "L-3A", "ChartType", "H");
+            int airport = TestStore.Add(data, "Airports", Point(1, 1), "MAPID", "L-1A");
+            IPCatInstanceList charts = StartOn(dir, data, "L-1A:Low", "L-2A");
+            ExceptionHandler.Clear();
+
+            AeroPopulateChartType process = new AeroPopulateChartType();
+            process.Init(charts, 0, Cancel());
+            Assert.Equal(aeroProcessValidateResult.eAeroValidated, process.Validate());
+            Assert.Equal(aeroProcessExecuteResult.eAeroSuccess, process.Execute());
+
+            Assert.Null(ExceptionHandler.LastException);
+            IFeatureWorkspace saved = TestStore.Reopen(path);
+            IFeatureClass routes = saved.OpenFeatureClass("ATSRoutes");
+            Assert.Equal("L", Value(routes, low, "ChartType"));
+            Assert.IsType<DateTime>(Value(routes, low, "LastUpdate"));
+            Assert.Equal("B", Value(routes, both, "ChartType"));
+            Assert.Equal("H", Value(routes, other, "ChartType"));
+            Assert.Equal("L", Value(saved.OpenFeatureClass("Airports"), airport, "ChartType"));
+        }
     }
 }

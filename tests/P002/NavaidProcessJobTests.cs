@@ -25,17 +25,25 @@ namespace Tests.P002
             return point;
         }
 
-        /// <summary>The product library with chart L-1A, the engine started on it and the given production database;
-        /// gives back the chart list a process is handed.</summary>
-        internal static IPCatInstanceList StartOn(string dir, IFeatureWorkspace data)
+        /// <summary>The product library with the charts given ("PATH" or "PATH:DESCRIPTION"; L-1A when none is given),
+        /// side by side at 1:500000, the engine started on it and the given production database; gives back the chart list
+        /// a process is handed.</summary>
+        internal static IPCatInstanceList StartOn(string dir, IFeatureWorkspace data, params string[] paths)
         {
             IFeatureWorkspace library = TestStore.Create(Path.Combine(dir, "library.gdb"),
-                "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH,MAPSCALE=d,REFERENCESCALE=d");
-            TestStore.Add(library, "PCAT_INSTANCE", TestStore.Polygon(0, 0, 10, 0, 10, 10, 0, 10), "SOLUTION", "Aeronautical", "CLASSNAME", "ENR",
-                "SERIESNAME", "Low", "PRODUCTNAME", "L-1", "INSTANCENAME", "L-1A", "PATH", "L-1A", "MAPSCALE", 500000.0);
+                "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH,DESCRIPTION,MAPSCALE=d,REFERENCESCALE=d");
+            if (paths.Length == 0) paths = new[] { "L-1A" };
+            for (int i = 0; i < paths.Length; i++)
+            {
+                string[] chart = paths[i].Split(':');
+                TestStore.Add(library, "PCAT_INSTANCE", TestStore.Polygon(10 * i, 0, 10 * i + 10, 0, 10 * i + 10, 10, 10 * i, 10), "SOLUTION", "Aeronautical",
+                    "CLASSNAME", "ENR", "SERIESNAME", "Low", "PRODUCTNAME", "L-" + (i + 1), "INSTANCENAME", chart[0], "PATH", chart[0],
+                    "DESCRIPTION", chart.Length > 1 ? chart[1] : "", "MAPSCALE", 500000.0);
+            }
             ChartLeadTextTests.StartEngine((IWorkspace)library, (IWorkspace)data);
             IPCatInstanceList charts = new ComPCatInstanceList();
-            charts.Add((IPCatInstance)AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("L-1A"));
+            foreach (string path in paths)
+                charts.Add((IPCatInstance)AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath(path.Split(':')[0]));
             return charts;
         }
 

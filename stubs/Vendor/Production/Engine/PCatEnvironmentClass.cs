@@ -1,6 +1,6 @@
 // Stand-in for the vendor product catalog environment. The product library's catalog is read from the
 // PCAT_INSTANCE feature class of its workspace: one row a chart, with its solution, class, series,
-// product and instance names, its path (the chart's MAPID), scales, and its area of interest as shape.
+// product and instance names, its path (the chart's MAPID), scales, its description, and its area of interest as shape.
 using System;
 using System.Collections.Generic;
 using ESRI.ArcGIS.Geodatabase;
@@ -56,6 +56,7 @@ namespace ESRI.Production.Engine
                     new PCatIDClass(sPath, sClass, sSeries, sProduct, sInstance), pProduct);
                 pInstance.AddAOI(new PCatAOIClass(ipRow.ShapeCopy, Number(ipRow, "MAPSCALE"), Number(ipRow, "REFERENCESCALE")));
                 pInstance.Environment = this;
+                pInstance.Description = Text(ipRow, "DESCRIPTION");
                 if (Text(ipRow, "INSTANCEALIAS").Length > 0)
                     pInstance.SetStoredAlias(Text(ipRow, "INSTANCEALIAS"));
                 if (Text(ipRow, "PRODUCTALIAS").Length > 0 && !pProduct.AliasChanged)
