@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.PCat;
 using ESRI.Production.Aviation.WelreTo;
+using ESRI.PLTS.Aeronautical.Desktop.Aeronautical.Processes;
 using ESRI.Production.Engine;
 using Tests.P001;
 using Xunit;
@@ -116,6 +118,38 @@ namespace Tests.P002
             Assert.Equal("B", Value(routes, both, "ChartType"));
             Assert.Equal("H", Value(routes, other, "ChartType"));
             Assert.Equal("L", Value(saved.OpenFeatureClass("Airports"), airport, "ChartType"));
+        }
+
+        /// <summary>
+        /// Chart lead text (ChartLeadTextCalculatorAP): a route of the chart that leaves it gets, at its end off the
+        /// chart, the ident of the waypoint there; the run is reported done without errors.
+        /// </summary>
+        [Fact]
+        public void RoutesLeavingTheChartGetTheIdentOfTheWaypointBeyond()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace data = TestStore.Create(path,
+                "ATSRoutes:polyline:MAPID,FC_SUBTYPE=i,CLIENT_KEY,WPT1_KEY,WPT2_KEY,ChartLeadShowIt=i,FromText,ToText",
+                "Waypoints:point:MAPID,CLIENT_KEY,WPT_IDENT,FREQ_CLASS,NAV_COFLAG=i,NAVFLAGKEY,WGS_LAT,WGS_LONG",
+                "Navaids:point:MAPID,CLIENT_KEY,FC_SUBTYPE=i,NAME,NAV_IDENT");
+            TestStore.Add(data, "Waypoints", Point(5, 5), "MAPID", "MASTER", "CLIENT_KEY", "W1", "WPT_IDENT", "INNER", "NAV_COFLAG", 0);
+            TestStore.Add(data, "Waypoints", Point(15, 5), "MAPID", "MASTER", "CLIENT_KEY", "W2", "WPT_IDENT", "NEXTA", "NAV_COFLAG", 0);
+            int route = TestStore.Add(data, "ATSRoutes", Line(5, 5, 15, 5), "MAPID", "L-1A", "FC_SUBTYPE", 1, "CLIENT_KEY", "R1", "WPT1_KEY", "W1", "WPT2_KEY", "W2");
+            // Both charts are in the catalog; the first is selected.
+            IPCatInstanceList charts = new ComPCatInstanceList();
+            charts.Add(StartOn(dir, data, "L-1A", "L-2A").Item(0));
+            ExceptionHandler.Clear();
+
+            ChartLeadTextCalculatorAP process = new ChartLeadTextCalculatorAP();
+            process.Init(charts, 0, Cancel());
+            Assert.Equal(aeroProcessValidateResult.aeroProcessValidateResultValid, process.Validate());
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultNoErrors, process.Execute());
+
+            Assert.Null(ExceptionHandler.LastException);
+            IFeatureClass routes = data.OpenFeatureClass("ATSRoutes");
+            Assert.Equal("", Value(routes, route, "FromText"));
+            Assert.EndsWith(">NEXTA</CLR></FNT>", (string)Value(routes, route, "ToText"));
         }
     }
 }

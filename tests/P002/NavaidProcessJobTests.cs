@@ -25,13 +25,24 @@ namespace Tests.P002
             return point;
         }
 
+        internal static IPolyline Line(double x1, double y1, double x2, double y2)
+        {
+            IPointCollection line = new PolylineClass();
+            object missing = Type.Missing;
+            line.AddPoint(Point(x1, y1), ref missing, ref missing);
+            line.AddPoint(Point(x2, y2), ref missing, ref missing);
+            ((IGeometry)line).SpatialReference = Point(0, 0).SpatialReference;
+            return (IPolyline)line;
+        }
+
         /// <summary>The product library with the charts given ("PATH" or "PATH:DESCRIPTION"; L-1A when none is given),
-        /// side by side at 1:500000, the engine started on it and the given production database; gives back the chart list
+        /// side by side at 1:500000 (with their enroute areas), the engine started on it and the given production database; gives back the chart list
         /// a process is handed.</summary>
         internal static IPCatInstanceList StartOn(string dir, IFeatureWorkspace data, params string[] paths)
         {
             IFeatureWorkspace library = TestStore.Create(Path.Combine(dir, "library.gdb"),
-                "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH,DESCRIPTION,MAPSCALE=d,REFERENCESCALE=d");
+                "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH,DESCRIPTION,MAPSCALE=d,REFERENCESCALE=d",
+                "PL_ENR_AOI:polygon:NAME");
             if (paths.Length == 0) paths = new[] { "L-1A" };
             for (int i = 0; i < paths.Length; i++)
             {
@@ -39,6 +50,7 @@ namespace Tests.P002
                 TestStore.Add(library, "PCAT_INSTANCE", TestStore.Polygon(10 * i, 0, 10 * i + 10, 0, 10 * i + 10, 10, 10 * i, 10), "SOLUTION", "Aeronautical",
                     "CLASSNAME", "ENR", "SERIESNAME", "Low", "PRODUCTNAME", "L-" + (i + 1), "INSTANCENAME", chart[0], "PATH", chart[0],
                     "DESCRIPTION", chart.Length > 1 ? chart[1] : "", "MAPSCALE", 500000.0);
+                TestStore.Add(library, "PL_ENR_AOI", TestStore.Polygon(10 * i, 0, 10 * i + 10, 0, 10 * i + 10, 10, 10 * i, 10), "NAME", chart[0]);
             }
             ChartLeadTextTests.StartEngine((IWorkspace)library, (IWorkspace)data);
             IPCatInstanceList charts = new ComPCatInstanceList();

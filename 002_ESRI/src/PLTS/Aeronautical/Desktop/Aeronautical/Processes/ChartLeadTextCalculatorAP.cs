@@ -73,8 +73,8 @@ namespace ESRI.PLTS.Aeronautical.Desktop.Aeronautical.Processes
                 if (m_pPCatInstanceList.Count == 0)
                     return aeroProcessExecuteResult.aeroProcessExecuteResultNoWork;
 
-                //Run the ChartLeadTextCalculator
-                success = ChartLeadTextCalculator.ProcessCharts(m_pPCatInstanceList, m_pTrackCancel);
+                //Run the ChartLeadTextCalculator; it returns true when the user cancelled
+                success = !ChartLeadTextCalculator.ProcessCharts(m_pPCatInstanceList, m_pTrackCancel);
 
             }
             catch (Exception excep)
