@@ -9,6 +9,7 @@ using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.PCat;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aviation.WelreTo;
+using ESRI.PLTS.Aeronautical.Desktop.Aeronautical.Processes;
 using ESRI.Production.Engine;
 using Tests.P001;
 using Xunit;
@@ -115,6 +116,39 @@ namespace Tests.P002
             Assert.Equal("0", Value(navaids, n1, "RNav"));
             Assert.Equal(0, Value(navaids, other, "wpt_nav_flg"));
             Assert.Equal(DBNull.Value, Value(navaids, other, "LastUpdate"));
+        }
+
+        /// <summary>
+        /// Collocated FSS (FSSProximityProcessor): a navaid of the selected charts that lies within the buffer of a flight
+        /// service station note (NOTE_TYPE 10) of its chart gets collocatedfss 1, the others 0; navaids of other
+        /// charts are left as they were.
+        /// </summary>
+        [Fact]
+        public void NavaidsNearAFlightServiceStationNoteOfTheirChartAreFlagged()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace data = TestStore.Create(path,
+                "NAVAIDS:point:MAPID,client_key,collocatedfss=i", "ChartNotes:point:MAPID,NOTE_TYPE=i,FC_SUBTYPE=i");
+            int near = TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "L-1A", "client_key", "N1");
+            int far = TestStore.Add(data, "NAVAIDS", Point(3, 3), "MAPID", "L-1A", "client_key", "N2", "collocatedfss", 1);
+            int other = TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "L-2A", "client_key", "N1");
+            TestStore.Add(data, "ChartNotes", Point(1.001, 1), "MAPID", "L-1A", "NOTE_TYPE", 10);
+            TestStore.Add(data, "ChartNotes", Point(3, 3), "MAPID", "L-1A", "NOTE_TYPE", 5);
+            TestStore.Add(data, "ChartNotes", Point(1.001, 1), "MAPID", "L-2A", "NOTE_TYPE", 10);
+            IPCatInstanceList charts = StartOn(dir, data);
+            ExceptionHandler.Clear();
+
+            FSSProximityProcessor process = new FSSProximityProcessor();
+            process.Init(charts, 0, Cancel());
+            Assert.Equal(aeroProcessValidateResult.apvrSUCCEEDED, process.Validate());
+            Assert.Equal(aeroProcessExecuteResult.apxrSUCCEEDED, process.Execute());
+
+            Assert.Null(ExceptionHandler.LastException);
+            IFeatureClass navaids = TestStore.Reopen(path).OpenFeatureClass("NAVAIDS");
+            Assert.Equal(1, Value(navaids, near, "collocatedfss"));
+            Assert.Equal(0, Value(navaids, far, "collocatedfss"));
+            Assert.Equal(DBNull.Value, Value(navaids, other, "collocatedfss"));
         }
     }
 }

@@ -441,6 +441,9 @@ namespace ESRI.Production.Aeronautical.Engine.DataAccess
         private static void SetUpDictionaries()
         {
             //Table dictionary
+            // The two production database classes the aviation add-in asks for by these names (its FSS process).
+            m_oTableNamesDictionary[AeroPDTableNames.NAVAIDS] = GuidUtilities.ConvertStringToUID("{74021222-67FB-43D2-8DD4-07EE3C582617}");
+            m_oTableNamesDictionary[AeroPDTableNames.ChartNotes] = GuidUtilities.ConvertStringToUID("{8C523D13-6A7D-4454-9308-1E7FDD186391}");
             m_oTableNamesDictionary[AeroPDTableNames.tTAXIWAYHOLDSHORTLINEL] = GuidUtilities.ConvertStringToUID("{BE76F638-16F6-4b66-9A72-F134823E4916}");
             // Entries are assigned through the indexer rather than Add. A repeated enum key
             // therefore replaces the earlier UID instead of throwing, and the last assignment
