@@ -150,5 +150,55 @@ namespace Tests.P002
             Assert.Equal(0, Value(navaids, far, "collocatedfss"));
             Assert.Equal(DBNull.Value, Value(navaids, other, "collocatedfss"));
         }
+
+        /// <summary>
+        /// Facility-forming radials (AeroFFRsProcessing): a waypoint of the chart whose master names a secondary
+        /// navaid gets a radial on the chart, from the navaid towards the master waypoint, cut back at the waypoint
+        /// end by the chart's cutback (0.000000022 x scale), with the navaid's frequency and ident and the master's
+        /// bearing and distance; a radial of the chart whose waypoint is gone is deleted.
+        /// </summary>
+        [Fact]
+        public void AWaypointFixedFromANavaidGetsItsRadialOnTheChart()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace data = TestStore.Create(path,
+                "NAVAIDS:point:client_key,fc_subtype=i,nav_ident,usage_code,MAPID,freq,channel,wpt_nav_flg=i,voice=i,special_exclusion=i,LastUpdate=t",
+                "Waypoints:point:client_key,wpt_ident,freq_class,MAPID,secondary_nav_key,secondary_nav_ident,fc_subtype=i,NavFlagKey,"
+                    + "secondary_nav_bearing,secondary_nav_distance=d,LastUpdate=t,MasterOID=i,usage_code",
+                "FacilityFormingRadials:polyline:wptOID=i,facilitylocator=i,freq,distance=d,bearing,MAPID,channel,nav_ident,freq_class,"
+                    + "special_exclusion=i,voice=i,LastUpdate=t,ShowIt=i,fc_subtype=i,dme_abbrit=i");
+            TestStore.Add(data, "NAVAIDS", Point(1, 1), "client_key", "N1", "fc_subtype", 1, "nav_ident", "ABC", "MAPID", "L-1A", "freq", "113.5");
+            int master = TestStore.Add(data, "Waypoints", Point(1, 2), "client_key", "W1", "wpt_ident", "WONE", "MAPID", "MASTER",
+                "secondary_nav_key", "N1", "secondary_nav_bearing", "000", "secondary_nav_distance", 60.0, "freq_class", "H");
+            TestStore.Add(data, "Waypoints", Point(1, 2), "client_key", "W1", "wpt_ident", "WONE", "MAPID", "L-1A",
+                "secondary_nav_key", "N1", "MasterOID", master);
+            int gone = TestStore.Add(data, "FacilityFormingRadials", Line(5, 5, 6, 6), "wptOID", 99, "MAPID", "L-1A");
+            IPCatInstanceList charts = StartOn(dir, data);
+            ExceptionHandler.Clear();
+
+            AeroFFRsProcessing process = new AeroFFRsProcessing();
+            process.Init(charts, 0, Cancel());
+            Assert.Equal(aeroProcessValidateResult.OK, process.Validate());
+            Assert.Equal(aeroProcessExecuteResult.AllSuccessful, process.Execute());
+
+            Assert.Null(ExceptionHandler.LastException);
+            IFeatureClass radials = TestStore.Reopen(path).OpenFeatureClass("FacilityFormingRadials");
+            Assert.Equal(1, radials.FeatureCount(null));
+            IFeature radial = radials.Search(null, false).NextFeature();
+            Assert.NotEqual(gone, radial.OID);
+            Assert.Equal(master, radial.get_Value(radials.FindField("wptOID")));
+            Assert.Equal("L-1A", radial.get_Value(radials.FindField("MAPID")));
+            Assert.Equal("113.5", radial.get_Value(radials.FindField("freq")));
+            Assert.Equal("ABC", radial.get_Value(radials.FindField("nav_ident")));
+            Assert.Equal("360", radial.get_Value(radials.FindField("bearing")));
+            Assert.Equal(60.0, radial.get_Value(radials.FindField("distance")));
+            Assert.Equal("H", radial.get_Value(radials.FindField("freq_class")));
+            IPointCollection line = (IPointCollection)radial.Shape;
+            Assert.Equal(1.0, line.get_Point(0).X, 9);
+            Assert.Equal(1.0, line.get_Point(0).Y, 9);
+            Assert.Equal(1.0, line.get_Point(line.PointCount - 1).X, 9);
+            Assert.Equal(2.0 - 0.011, line.get_Point(line.PointCount - 1).Y, 9);
+        }
     }
 }
