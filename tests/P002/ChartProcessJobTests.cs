@@ -1,12 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.StandIn;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.PCat;
 using ESRI.Production.Aviation.WelreTo;
+using ESRI.Production.Aviation.WelreTo.AeroAnno;
 using ESRI.PLTS.Aeronautical.Desktop.Aeronautical.Processes;
 using ESRI.Production.Engine;
 using Tests.P001;
+using Tests.P003;
 using Xunit;
 using static Tests.P002.NavaidProcessJobTests;
 
@@ -150,6 +158,85 @@ namespace Tests.P002
             IFeatureClass routes = data.OpenFeatureClass("ATSRoutes");
             Assert.Equal("", Value(routes, route, "FromText"));
             Assert.EndsWith(">NEXTA</CLR></FNT>", (string)Value(routes, route, "ToText"));
+        }
+
+        /// <summary>
+        /// Update annotation (apUpdateAnno with frmSelectFeatureClasses): the user picks the feature-linked
+        /// annotation class and agrees to delete annotation of deleted features; the chart's annotation takes the
+        /// text its label class makes from its feature now, and annotation of a deleted feature is deleted. The
+        /// annotation of another chart is left as it was.
+        /// </summary>
+        [Fact]
+        public void TheChartsAnnotationIsRefreshedFromItsFeatures()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace data = TestStore.Create(path, "NAVAIDS:point:MAPID,Name", "Waypoints:point:MAPID");
+            IFeatureClass navaids = data.OpenFeatureClass("NAVAIDS");
+            IFeatureClass annotation = AnnotationConversionTests.CreateAnnotationClass(data, "NAVAIDSAnno");
+            IFieldEdit mapID = new FieldClass();
+            mapID.Name_2 = "MAPID";
+            mapID.Type_2 = esriFieldType.esriFieldTypeString;
+            annotation.AddField(mapID);
+            data.CreateRelationshipClass("NAVAIDSAnno_NAVAIDS", navaids, annotation, "Annotation", "Feature", esriRelCardinality.esriRelCardinalityOneToMany,
+                esriRelNotification.esriRelNotificationForward, true, false, null, navaids.OIDFieldName, "", "FeatureID", "");
+            ILabelEngineLayerProperties2 label = new LabelEngineLayerPropertiesClass();
+            label.Expression = "[Name]";
+            ((IAnnotationClassExtension)annotation.Extension).AnnoProperties.Add((IAnnotateLayerProperties)label);
+            int navaid = TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "L-1A", "Name", "ZURICH EAST");
+            int stale = Annotation(data, annotation, "ZURICH", navaid, "L-1A");
+            int orphan = Annotation(data, annotation, "GONE", 99, "L-1A");
+            int elsewhere = Annotation(data, annotation, "ZURICH", navaid, "L-2A");
+            IPCatInstanceList charts = StartOn(dir, data);
+            ExceptionHandler.Clear();
+
+            apUpdateAnno process = new apUpdateAnno();
+            process.Init(charts, 0, Cancel());
+            string[] offered = null;
+            int steps = 0;
+            List<string> closed = ClusterATestSupport.RunDialogs(() => Assert.Equal(aeroProcessValidateResult.aeroProcessValidateCompleted, process.Validate()), form =>
+            {
+                if (++steps > 20) return false;
+                frmSelectFeatureClasses selector = form as frmSelectFeatureClasses;
+                if (selector != null)
+                {
+                    CheckedListBox list = (CheckedListBox)selector.Controls.Find("lstFeatureClasses", true)[0];
+                    offered = list.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+                    list.SetItemChecked(0, true);
+                    ((Button)selector.Controls.Find("cmdOkay", true)[0]).PerformClick();
+                    return true;
+                }
+                // The question whether to delete annotation of deleted features is answered Yes.
+                Button yes = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                if (yes == null) return false;
+                yes.PerformClick();
+                return true;
+            });
+            Assert.Empty(closed);
+            Assert.Equal(new[] { "NAVAIDSAnno" }, offered);
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteCompleted, process.Execute());
+
+            Assert.Null(ExceptionHandler.LastException);
+            IFeatureClass saved = TestStore.Reopen(path).OpenFeatureClass("NAVAIDSAnno");
+            Assert.Equal(2, saved.FeatureCount(null));
+            Assert.Equal("ZURICH EAST", Value(saved, stale, "TextString"));
+            Assert.Equal("ZURICH", Value(saved, elsewhere, "TextString"));
+            Assert.Throws<COMException>(() => saved.GetFeature(orphan));
+        }
+
+        private static int Annotation(IFeatureWorkspace data, IFeatureClass annotation, string text, int navaid, string chart)
+        {
+            IFeature feature = annotation.CreateFeature();
+            ITextElement element = new TextElementClass();
+            element.Text = text;
+            ((IElement)element).Geometry = Point(1, 1);
+            ((IAnnotationFeature)feature).Annotation = (IElement)element;
+            ((IAnnotationFeature)feature).LinkedFeatureID = navaid;
+            feature.set_Value(annotation.FindField("AnnotationClassID"), 0);
+            feature.set_Value(annotation.FindField("MAPID"), chart);
+            feature.Store();
+            GdbStore.Save((IWorkspace)data);
+            return feature.OID;
         }
     }
 }

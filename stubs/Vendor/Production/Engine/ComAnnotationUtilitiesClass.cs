@@ -3,6 +3,9 @@
 // Map-scale updates resize an annotation's text element by the ratio of the class's reference scale (its extension
 // property ReferenceScale; 0 when absent, which leaves sizes as they are) to the new map scale: its symbol size,
 // callout leader tolerance, leader width and text margins follow that ratio.
+// Updating feature-linked annotation refreshes it from its feature: its text is made again from the feature's
+// attributes by the label class of its annotation class id (its expression, through the label expression engine);
+// annotation whose feature no longer exists is not updated but handed back, and deleting that set deletes it.
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Display;
@@ -191,13 +194,16 @@ namespace ESRI.Production.Engine
             WriteBack(ipFeature, ipText, (ITextSymbol)ipSymbol);
         }
 
-        /// <summary>Resizes and stores every annotation feature of the set for the map scale; returns the set of
-        /// the features updated (null when the set is null or the run is cancelled).</summary>
+        /// <summary>Refreshes (feature-linked: text from its feature) and resizes for the map scale, and stores, every
+        /// annotation feature of the set; gives back the set of the feature-linked annotation whose feature no longer
+        /// exists, which is left as it was (null when the set is null or the run is cancelled).</summary>
         public ISelectionSet UpdateAnnotation(ISelectionSet2 ipSelectionSet, ITrackCancel ipTrackCancel, IDisplay ipDisplay, IPCatInstance ipPCatInstance, double dblMapScale, IToolResultStatistic ipStatistic)
         {
             ISelectionSet ipSet = ipSelectionSet as ISelectionSet;
             if (ipSet == null) return null;
-            ISelectionSet ipUpdated = ipSet.Select(null, esriSelectionType.esriSelectionTypeHybrid, esriSelectionOption.esriSelectionOptionEmpty, null);
+            ISelectionSet ipOrphans = ipSet.Select(null, esriSelectionType.esriSelectionTypeHybrid, esriSelectionOption.esriSelectionOptionEmpty, null);
+            IFeatureClass ipAnnotationClass = ipSet.Target as IFeatureClass;
+            IFeatureClass ipSource = GetSourceFeatureClass(ipAnnotationClass);
             ICursor ipCursor;
             ipSet.Search(null, false, out ipCursor);
             for (IRow ipRow = ipCursor.NextRow(); ipRow != null; ipRow = ipCursor.NextRow())
@@ -207,21 +213,62 @@ namespace ESRI.Production.Engine
                 if (!(ipFeature is IAnnotationFeature)) continue;
                 try
                 {
+                    int iLinkedID = ((IAnnotationFeature)ipFeature).LinkedFeatureID;
+                    if (ipSource != null && iLinkedID >= 0)
+                    {
+                        IFeature ipLinked = null;
+                        try { ipLinked = ipSource.GetFeature(iLinkedID); }
+                        catch (System.Exception) { }
+                        if (ipLinked == null)
+                        {
+                            ipOrphans.Add(ipFeature.OID);
+                            continue;
+                        }
+                        RefreshText(ipFeature, ipAnnotationClass, ipLinked);
+                    }
                     UpdateAnnoSizes(ipFeature, (int)dblMapScale);
                     ipFeature.Store();
-                    ipUpdated.Add(ipFeature.OID);
                 }
                 catch (System.Exception ex)
                 {
                     if (ipStatistic != null) ipStatistic.AddError(ipFeature.OID + ": " + ex.Message);
                 }
             }
-            return ipUpdated;
+            return ipOrphans;
         }
 
-        /// <summary>A selection set holds no resource the stand-in must free.</summary>
+        /// <summary>The text the label class of the annotation's class id makes from the linked feature now.</summary>
+        private static void RefreshText(IFeature ipFeature, IFeatureClass ipAnnotationClass, IFeature ipLinked)
+        {
+            ITextElement ipText = TextOf(ipFeature);
+            IAnnotationClassExtension ipExtension = ipAnnotationClass.Extension as IAnnotationClassExtension;
+            IAnnotateLayerPropertiesCollection ipProperties = ipExtension == null ? null : ipExtension.AnnoProperties;
+            int iClassIndex = ipAnnotationClass.FindField("AnnotationClassID");
+            object oClassID = iClassIndex < 0 ? null : ipFeature.get_Value(iClassIndex);
+            int iClassID = oClassID == null || oClassID is System.DBNull ? 0 : System.Convert.ToInt32(oClassID);
+            if (ipText == null || ipProperties == null || iClassID < 0 || iClassID >= ipProperties.Count) return;
+            IAnnotateLayerProperties ipItem;
+            IElementCollection ipPlaced, ipUnplaced;
+            ipProperties.QueryItem(iClassID, out ipItem, out ipPlaced, out ipUnplaced);
+            ILabelEngineLayerProperties2 ipLabel = ipItem as ILabelEngineLayerProperties2;
+            if (ipLabel == null || string.IsNullOrEmpty(ipLabel.Expression)) return;
+            IAnnotationExpressionEngine ipEngine = ipLabel.ExpressionParser ?? new AnnotationVBScriptEngineClass();
+            IAnnotationExpressionParser ipParser = ipLabel.IsExpressionSimple ? ipEngine.SetExpression("", ipLabel.Expression) : ipEngine.SetCode(ipLabel.Expression, "FindLabel");
+            ipText.Text = ipParser.FindLabel(ipLinked);
+            WriteBack(ipFeature, ipText, ipText.Symbol);
+        }
+
+        /// <summary>Deletes the features of the set.</summary>
         public void DeleteSelectionSet(ISelectionSet ipSelectionSet)
         {
+            if (ipSelectionSet == null) return;
+            System.Collections.Generic.List<IRow> ipRows = new System.Collections.Generic.List<IRow>();
+            ICursor ipCursor;
+            ipSelectionSet.Search(null, false, out ipCursor);
+            for (IRow ipRow = ipCursor.NextRow(); ipRow != null; ipRow = ipCursor.NextRow())
+                ipRows.Add(ipRow);
+            foreach (IRow ipRow in ipRows)
+                ipRow.Delete();
         }
     }
 }
