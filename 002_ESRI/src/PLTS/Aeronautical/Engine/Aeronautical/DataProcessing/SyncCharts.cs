@@ -386,8 +386,8 @@ namespace ESRI.PLTS.Aeronautical.Engine.Aeronautical.DataProcessing
                             // "MAPID in ()".
                             ipQueryFilter.WhereClause = string.Format("{0} in ({1})", "MAPID", sMapIDs);
                             // A snapshot selection fixes the matched rows now, so later edits
-                            // during sync do not change the set.
-                            ISelectionSet ipSelectionSet = ipFeatureClass.Select(ipQueryFilter, esriSelectionType.esriSelectionTypeSnapshot, esriSelectionOption.esriSelectionOptionOnlyOne, ipWorkspace);
+                            // during sync do not change the set; every feature of the charts is in it.
+                            ISelectionSet ipSelectionSet = ipFeatureClass.Select(ipQueryFilter, esriSelectionType.esriSelectionTypeSnapshot, esriSelectionOption.esriSelectionOptionNormal, ipWorkspace);
                             selectionSetSyncCriteria.SelectionSet = ipSelectionSet;
 
                             ((SelectionSetSyncCriteriaCollection)m_selectionSetSyncCriteriaCollection).AddSelectionSetSyncCriteria(selectionSetSyncCriteria);
