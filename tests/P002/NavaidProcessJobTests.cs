@@ -200,5 +200,53 @@ namespace Tests.P002
             Assert.Equal(1.0, line.get_Point(line.PointCount - 1).X, 9);
             Assert.Equal(2.0 - 0.011, line.get_Point(line.PointCount - 1).Y, 9);
         }
+
+        /// <summary>
+        /// The radials follow the chart type and the dates: on a low chart a radial whose navaid serves high charts
+        /// only is deleted, one whose navaid serves low charts is made; an existing radial newer than its waypoint
+        /// and navaid is left as it is.
+        /// </summary>
+        [Fact]
+        public void RadialsFollowTheChartTypeAndAreRewrittenOnlyWhenTheirSourcesChanged()
+        {
+            string dir = TestStore.NewDirectory();
+            string path = Path.Combine(dir, "aero.gdb");
+            IFeatureWorkspace data = TestStore.Create(path,
+                "NAVAIDS:point:client_key,fc_subtype=i,nav_ident,usage_code,MAPID,freq,channel,wpt_nav_flg=i,voice=i,special_exclusion=i,LastUpdate=t",
+                "Waypoints:point:client_key,wpt_ident,freq_class,MAPID,secondary_nav_key,secondary_nav_ident,fc_subtype=i,NavFlagKey,"
+                    + "secondary_nav_bearing,secondary_nav_distance=d,LastUpdate=t,MasterOID=i,usage_code",
+                "FacilityFormingRadials:polyline:wptOID=i,facilitylocator=i,freq,distance=d,bearing,MAPID,channel,nav_ident,freq_class,"
+                    + "special_exclusion=i,voice=i,LastUpdate=t,ShowIt=i,fc_subtype=i,dme_abbrit=i");
+            DateTime past = new DateTime(2020, 1, 1), later = new DateTime(2021, 1, 1);
+            TestStore.Add(data, "NAVAIDS", Point(1, 1), "client_key", "HIGH", "usage_code", "H", "MAPID", "L-1A", "LastUpdate", past);
+            TestStore.Add(data, "NAVAIDS", Point(3, 1), "client_key", "LOW", "usage_code", "L", "MAPID", "L-1A", "LastUpdate", past);
+            TestStore.Add(data, "NAVAIDS", Point(5, 1), "client_key", "BOTH", "usage_code", "B", "MAPID", "L-1A", "LastUpdate", past);
+            int[] masters = new int[3];
+            string[] navaids = { "HIGH", "LOW", "BOTH" };
+            for (int i = 0; i < 3; i++)
+            {
+                masters[i] = TestStore.Add(data, "Waypoints", Point(1 + 2 * i, 2), "client_key", "W" + i, "MAPID", "MASTER", "usage_code", "B",
+                    "secondary_nav_key", navaids[i], "LastUpdate", past);
+                TestStore.Add(data, "Waypoints", Point(1 + 2 * i, 2), "client_key", "W" + i, "MAPID", "L-1A", "secondary_nav_key", navaids[i],
+                    "MasterOID", masters[i]);
+            }
+            int high = TestStore.Add(data, "FacilityFormingRadials", Line(1, 1, 1, 2), "wptOID", masters[0], "MAPID", "L-1A", "LastUpdate", later);
+            int current = TestStore.Add(data, "FacilityFormingRadials", Line(5, 1, 5, 2), "wptOID", masters[2], "MAPID", "L-1A", "LastUpdate", later,
+                "nav_ident", "KEPT");
+            IPCatInstanceList charts = StartOn(dir, data, "L-1A:Low");
+            ExceptionHandler.Clear();
+
+            AeroFFRsProcessing process = new AeroFFRsProcessing();
+            process.Init(charts, 0, Cancel());
+            Assert.Equal(aeroProcessValidateResult.OK, process.Validate());
+            Assert.Equal(aeroProcessExecuteResult.AllSuccessful, process.Execute());
+
+            Assert.Null(ExceptionHandler.LastException);
+            IFeatureClass radials = TestStore.Reopen(path).OpenFeatureClass("FacilityFormingRadials");
+            Assert.Equal(0, radials.FeatureCount(new QueryFilterClass { WhereClause = "OBJECTID = " + high }));
+            Assert.Equal(1, radials.FeatureCount(new QueryFilterClass { WhereClause = "wptOID = " + masters[1] }));
+            Assert.Equal("KEPT", Value(radials, current, "nav_ident"));
+            Assert.Equal(2, radials.FeatureCount(null));
+        }
     }
 }
