@@ -16,6 +16,11 @@ using Xunit;
 
 namespace Tests.P002
 {
+    /// <summary>
+    /// J2.30 navaid aero processes (route status, facility-forming radials, collocated FSS), run as their runner runs
+    /// them on the selected charts of the production database: Init(chart list, hWnd, cancel tracker), Validate,
+    /// Execute. The helpers here make the product library with its charts and start the engine on the two stores.
+    /// </summary>
     public class NavaidProcessJobTests
     {
         internal static IPoint Point(double x, double y)
@@ -36,9 +41,9 @@ namespace Tests.P002
             return (IPolyline)line;
         }
 
-        /// <summary>The product library with the charts given ("PATH" or "PATH:DESCRIPTION"; L-1A when none is given),
-        /// side by side at 1:500000 (with their enroute areas), the engine started on it and the given production database; gives back the chart list
-        /// a process is handed.</summary>
+        /// <summary>The product library with the charts given ("PATH" or "PATH:DESCRIPTION"; L-1A when none is
+        /// given), side by side at 1:500000 with their enroute areas, the engine started on it and the given production
+        /// database; gives back the chart list a process is handed.</summary>
         internal static IPCatInstanceList StartOn(string dir, IFeatureWorkspace data, params string[] paths)
         {
             IFeatureWorkspace library = TestStore.Create(Path.Combine(dir, "library.gdb"),
