@@ -226,7 +226,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     //If not cancel close edit session
                     if (m_pTrackCancel.Continue())
                     {
-                        // The helper stops the edit operation it started before it saves.
+                        pAeroWorkspaceEdit.StopEditOperation();
                         pAirportEditSessionHelper.StopEditing(true);
                     }
                     else
