@@ -254,26 +254,27 @@ namespace ESRI.Production.Aviation.WelreTo.ATSRouteHider
                 while (pWptFeature != null)
                 {
                     Int32 iWptATSOID = Convert.ToInt32(pWptFeature.get_Value(iATSOID1));
-                    // The hide list is checked before the show list here, so a waypoint whose
-                    // ATS_OID appears in both ends up hidden.
-                    if (m_oNWptATSRouteOIDList.Contains(iWptATSOID))
+                    // The show list is checked before the hide list, as for the routes above: the
+                    // winning segment's ATS_OID sits in both lists and its waypoints must end up
+                    // visible.
+                    if (m_oYWptATSRouteOIDList.Contains(iWptATSOID))
                     {
                         // A null or missing ShowIt reads as -1, so it differs from both 0 and 1
                         // and the row is written.
                         Int32 iWptShowIt = SummaryTableUtilities.GetValue<int>(pWptFeature, iShowItFieldIndex1, -1);
-                        if (iWptShowIt != 0)
+                        if (iWptShowIt != 1)
                         {
-                            pWptFeature.set_Value(iShowItFieldIndex1, 0);
+                            pWptFeature.set_Value(iShowItFieldIndex1, 1);
                             pWptFeature.set_Value(iLastUpDateFieldIndex, DateTime.Now);
                             pWptFeature.Store();
                         }
                     }
-                    else if (m_oYWptATSRouteOIDList.Contains(iWptATSOID))
+                    else if (m_oNWptATSRouteOIDList.Contains(iWptATSOID))
                     {
                         Int32 iWptShowIt = SummaryTableUtilities.GetValue<int>(pWptFeature, iShowItFieldIndex1, -1);
-                        if (iWptShowIt != 1)
+                        if (iWptShowIt != 0)
                         {
-                            pWptFeature.set_Value(iShowItFieldIndex1, 1);
+                            pWptFeature.set_Value(iShowItFieldIndex1, 0);
                             pWptFeature.set_Value(iLastUpDateFieldIndex, DateTime.Now);
                             pWptFeature.Store();
                         }

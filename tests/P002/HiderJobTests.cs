@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.Production.Aeronautical.Desktop.Forms;
+using ESRI.Production.Aeronautical.Engine.Utilities;
+using ESRI.Production.Aviation.WelreTo;
+using ESRI.Production.Aviation.WelreTo.ATSRouteHider;
+using HostExample;
+using Tests.P001;
+using Tests.P003;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// J2.1–J2.4, the annotation hiders: each command opens its dialog, the user checks the chart (and the
+    /// annotation classes), and the dialog's process writes the ShowIt flags of the chart's routes, waypoints
+    /// and route annotation.
+    /// </summary>
+    public class HiderJobTests : IDisposable
+    {
+        private const string Chart = "L-1A";
+
+        /// <summary>The production database and product library in one store: the chart L-1A (and L-2A) in the
+        /// product catalog, the ZALTELIO data model, ATSRoutes and Waypoints, and route annotation classes.</summary>
+        internal static IFeatureWorkspace MakeStore(out string path)
+        {
+            path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = TestStore.Create(path,
+                "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH",
+                "PL_DataModel:table:NAME",
+                "PL_DataModelVersion:table:MODELID=i,MAJOR=i,MINOR=i,EDITION=i,REVISION=i",
+                "PD_DataModelVersion:table:MODELVERSIONID=i",
+                "ATSRoutes:polyline:MAPID,fc_subtype=i,ShowIt=i,special_exclusion=i,wpt1_key,wpt2_key,client_key,ident_concat,freq_class,status=i,"
+                + "ChartType,wpt1_brg=d,wpt2_brg=d,wpt1_desc_1,wpt2_desc_1,ats_ident,t_flag=i,total_dist=d,direction,Wpt1AnnoAbbrIt=i,Wpt2AnnoAbbrIt=i,"
+                + "course_grid,LastUpdate=t",
+                "Waypoints:point:MAPID,fc_subtype=i,ShowIt=i,ATS_OID=i,LastUpdate=t");
+            foreach (string chart in new[] { "L-1A", "L-2A" })
+                TestStore.Add(ws, "PCAT_INSTANCE", TestStore.Polygon(0, 0, 10, 0, 10, 10, 0, 10), "SOLUTION", "Aeronautical", "CLASSNAME", "ENR",
+                    "SERIESNAME", "Low", "PRODUCTNAME", "L-1", "INSTANCENAME", chart, "PATH", chart);
+            TestStore.Add(ws, "PL_DataModel", null, "NAME", "ZALTELIO");
+            TestStore.Add(ws, "PL_DataModelVersion", null, "MODELID", 1, "MAJOR", 10, "MINOR", 2, "EDITION", 1, "REVISION", 0);
+            TestStore.Add(ws, "PD_DataModelVersion", null, "MODELVERSIONID", 1);
+            return ws;
+        }
+
+        internal static IPolyline Line(params double[] xy)
+        {
+            IPointCollection line = new PolylineClass();
+            object missing = Type.Missing;
+            for (int i = 0; i < xy.Length; i += 2)
+            {
+                IPoint point = new PointClass();
+                point.PutCoords(xy[i], xy[i + 1]);
+                line.AddPoint(point, ref missing, ref missing);
+            }
+            ((IGeometry)line).SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
+            return (IPolyline)line;
+        }
+
+        private static IPoint Point(double x, double y)
+        {
+            IPoint point = new PointClass();
+            point.PutCoords(x, y);
+            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
+            return point;
+        }
+
+        /// <summary>The application as the host example makes it on the store, with the store the aeronautical
+        /// production database and product library (the user's Aviation setting).</summary>
+        private static ApplicationClass StartHost(IFeatureWorkspace ws)
+        {
+            ChartLeadTextTests.StartEngine((IWorkspace)ws, (IWorkspace)ws);
+            return AddInHost.CreateApplication((IWorkspace)ws, new StringWriter());
+        }
+
+        public void Dispose()
+        {
+            // The production database is a process-wide setting: the next test sets its own.
+            AeroReferenceUtilities.AeronauticalPDWorkspace = null;
+        }
+
+        private static int ShowIt(IFeatureWorkspace ws, string className, int oid)
+        {
+            IFeature feature = ws.OpenFeatureClass(className).GetFeature(oid);
+            return Convert.ToInt32(feature.get_Value(feature.Fields.FindField("ShowIt")));
+        }
+
+        /// <summary>Checks the chart in the dialog's chart tree and presses OK, as the user does.</summary>
+        private static void CheckChartAndPressOK(AeroProductBaseDialog dialog)
+        {
+            Assert.True(dialog.ChartTree.CheckInstance(Chart));
+            Button ok = Buttons(dialog).Single(b => b.Text == "OK");
+            Assert.True(ok.Enabled);
+            ok.PerformClick();
+        }
+
+        private static IEnumerable<Button> Buttons(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is Button) yield return (Button)child;
+                foreach (Button b in Buttons(child)) yield return b;
+            }
+        }
+
+        [Fact]
+        public void RouteHiderShowsTheHighestPriorityRouteOfOverlappingSegments()
+        {
+            string path;
+            IFeatureWorkspace ws = MakeStore(out path);
+            // Two routes join W1 and W2 on the chart: the class A one, hidden by an earlier run, is shown again and
+            // the class B one hidden; W2-W3 overlaps nothing. The route of the other chart is left as it is.
+            int b = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "wpt1_key", "W1", "wpt2_key", "W2",
+                "client_key", "V1", "freq_class", "B", "status", 0, "wpt1_brg", 90.0);
+            int a = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2",
+                "client_key", "J2", "freq_class", "A", "status", 0, "wpt1_brg", 90.0);
+            int single = TestStore.Add(ws, "ATSRoutes", Line(2, 1, 2, 2), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "wpt1_key", "W2", "wpt2_key", "W3",
+                "client_key", "J3", "freq_class", "A", "status", 0, "wpt1_brg", 0.0);
+            int other = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", "L-2A", "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2",
+                "client_key", "J2", "freq_class", "A", "status", 0, "wpt1_brg", 90.0);
+            int wptB = TestStore.Add(ws, "Waypoints", Point(1.5, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 1, "ATS_OID", b);
+            int wptA = TestStore.Add(ws, "Waypoints", Point(1.5, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 0, "ATS_OID", a);
+            ApplicationClass app = StartHost(ws);
+
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            clsAeroATSRouteHider command = new clsAeroATSRouteHider();
+            command.OnCreate(app);
+            Assert.True(command.Enabled);
+            List<string> messages = ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            {
+                frmATSRouteHider dialog = form as frmATSRouteHider;
+                if (dialog == null) return false;
+                CheckChartAndPressOK(dialog);
+                return true;
+            });
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete }, messages);
+            IFeatureWorkspace saved = TestStore.Reopen(path);
+            Assert.Equal("0 1 1 0 0 1", string.Join(" ", ShowIt(saved, "ATSRoutes", b), ShowIt(saved, "ATSRoutes", a), ShowIt(saved, "ATSRoutes", single),
+                ShowIt(saved, "ATSRoutes", other), ShowIt(saved, "Waypoints", wptB), ShowIt(saved, "Waypoints", wptA)));
+        }
+    }
+}
