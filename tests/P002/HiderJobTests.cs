@@ -72,6 +72,30 @@ namespace Tests.P002
             return point;
         }
 
+        /// <summary>A feature-linked annotation class of the routes with the ShowIt, MapID and LastUpdate fields the
+        /// hiders read and write.</summary>
+        internal static IFeatureClass RouteAnnotation(IFeatureWorkspace ws, string name)
+        {
+            IFeatureClass annotation = AnnotationConversionTests.CreateAnnotationClass(ws, name);
+            foreach (string field in new[] { "ShowIt", "MapID", "LastUpdate" })
+            {
+                IFieldEdit added = new FieldClass();
+                added.Name_2 = field;
+                added.Type_2 = field == "ShowIt" ? esriFieldType.esriFieldTypeInteger : field == "MapID" ? esriFieldType.esriFieldTypeString : esriFieldType.esriFieldTypeDate;
+                annotation.AddField(added);
+            }
+            IFeatureClass routes = ws.OpenFeatureClass("ATSRoutes");
+            ws.CreateRelationshipClass(name + "_ATSRoutes", routes, annotation, "Annotation", "Feature", esriRelCardinality.esriRelCardinalityOneToMany,
+                esriRelNotification.esriRelNotificationForward, true, false, null, routes.OIDFieldName, "", "FeatureID", "");
+            return annotation;
+        }
+
+        /// <summary>An annotation of a route on a chart, with its ShowIt.</summary>
+        private static int Label(IFeatureWorkspace ws, string className, int route, string chart, int showIt)
+        {
+            return TestStore.Add(ws, className, TestStore.Polygon(1, 1, 1.2, 1, 1.2, 1.1, 1, 1.1), "FeatureID", route, "MapID", chart, "ShowIt", showIt);
+        }
+
         /// <summary>The application as the host example makes it on the store, with the store the aeronautical
         /// production database and product library (the user's Aviation setting).</summary>
         private static ApplicationClass StartHost(IFeatureWorkspace ws)
@@ -92,13 +116,23 @@ namespace Tests.P002
             return Convert.ToInt32(feature.get_Value(feature.Fields.FindField("ShowIt")));
         }
 
-        /// <summary>Checks the chart in the dialog's chart tree and presses OK, as the user does.</summary>
-        private static void CheckChartAndPressOK(AeroProductBaseDialog dialog)
+        /// <summary>Clicks the command; in the dialog it opens the chart is checked in the chart tree and OK pressed,
+        /// as the user does, and the dialog is closed if it stays open; message boxes are closed. Gives back their
+        /// texts.</summary>
+        private static List<string> RunOnChart(Action click)
         {
-            Assert.True(dialog.ChartTree.CheckInstance(Chart));
-            Button ok = Buttons(dialog).Single(b => b.Text == "OK");
-            Assert.True(ok.Enabled);
-            ok.PerformClick();
+            AeroProductBaseDialog done = null;
+            return ClusterATestSupport.RunDialogs(click, form =>
+            {
+                AeroProductBaseDialog dialog = form as AeroProductBaseDialog;
+                if (dialog == null || dialog == done) return false;
+                done = dialog;
+                Assert.True(dialog.ChartTree.CheckInstance(Chart));
+                Button ok = Buttons(dialog).Single(b => b.Text == "OK");
+                Assert.True(ok.Enabled);
+                ok.PerformClick();
+                return true;
+            }).Where(m => m.Length > 0).ToList();
         }
 
         private static IEnumerable<Button> Buttons(Control control)
@@ -133,19 +167,72 @@ namespace Tests.P002
             clsAeroATSRouteHider command = new clsAeroATSRouteHider();
             command.OnCreate(app);
             Assert.True(command.Enabled);
-            List<string> messages = ClusterATestSupport.RunDialogs(command.OnClick, form =>
-            {
-                frmATSRouteHider dialog = form as frmATSRouteHider;
-                if (dialog == null) return false;
-                CheckChartAndPressOK(dialog);
-                return true;
-            });
+            List<string> messages = RunOnChart(command.OnClick);
 
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete }, messages);
             IFeatureWorkspace saved = TestStore.Reopen(path);
             Assert.Equal("0 1 1 0 0 1", string.Join(" ", ShowIt(saved, "ATSRoutes", b), ShowIt(saved, "ATSRoutes", a), ShowIt(saved, "ATSRoutes", single),
                 ShowIt(saved, "ATSRoutes", other), ShowIt(saved, "Waypoints", wptB), ShowIt(saved, "Waypoints", wptA)));
+        }
+
+        [Fact]
+        public void MidSegmentHiderKeepsTheLabelOfTheLongerSegmentOfARouteLeavingANavaid()
+        {
+            string path;
+            IFeatureWorkspace ws = MakeStore(out path);
+            // V1 leaves the navaid W1 on a short segment and goes on along a longer one: the label of the longer one
+            // is shown, the short one's hidden. V2 joins two navaids: shown. The label of the other chart stays.
+            int s1 = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "ats_ident", "V1", "wpt1_key", "W1", "wpt2_key", "W2",
+                "wpt1_desc_1", "V", "wpt2_desc_1", "R", "t_flag", 0, "total_dist", 180.0);
+            int s2 = TestStore.Add(ws, "ATSRoutes", Line(2, 1, 4, 1), "MAPID", Chart, "ats_ident", "V1", "wpt1_key", "W2", "wpt2_key", "W3",
+                "wpt1_desc_1", "R", "wpt2_desc_1", "R", "t_flag", 0, "total_dist", 180.0);
+            int s3 = TestStore.Add(ws, "ATSRoutes", Line(5, 5, 6, 6), "MAPID", Chart, "ats_ident", "V2", "wpt1_key", "W4", "wpt2_key", "W5",
+                "wpt1_desc_1", "V", "wpt2_desc_1", "N", "t_flag", 0, "total_dist", 80.0);
+            RouteAnnotation(ws, "ATSMidSeg_anno");
+            int a1 = Label(ws, "ATSMidSeg_anno", s1, Chart, 1), a2 = Label(ws, "ATSMidSeg_anno", s2, Chart, 0), a3 = Label(ws, "ATSMidSeg_anno", s3, Chart, 0);
+            int other = Label(ws, "ATSMidSeg_anno", s1, "L-2A", 1);
+            ApplicationClass app = StartHost(ws);
+
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            HideMidSegAnnoCommand command = new HideMidSegAnnoCommand();
+            command.OnCreate(app);
+            Assert.True(command.Enabled);
+            List<string> messages = RunOnChart(command.OnClick);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete }, messages);
+            IFeatureWorkspace saved = TestStore.Reopen(path);
+            Assert.Equal("0 1 1 1", string.Join(" ", new[] { a1, a2, a3, other }.Select(oid => ShowIt(saved, "ATSMidSeg_anno", oid))));
+        }
+
+        [Fact]
+        public void TotalDistanceHiderGivesEachRouteLabelItsRouteShowIt()
+        {
+            string path;
+            IFeatureWorkspace ws = MakeStore(out path);
+            // The labels take their route's ShowIt; a Mercator segment's label and the other chart's are left alone.
+            int hidden = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2");
+            int shown = TestStore.Add(ws, "ATSRoutes", Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "wpt1_key", "W2", "wpt2_key", "W3");
+            int mercator = TestStore.Add(ws, "ATSRoutes", Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 10, "ShowIt", 0, "wpt1_key", "W3", "wpt2_key", "W4");
+            RouteAnnotation(ws, "ATSTotalDistance_Anno");
+            int[] labels =
+            {
+                Label(ws, "ATSTotalDistance_Anno", hidden, Chart, 1), Label(ws, "ATSTotalDistance_Anno", shown, Chart, 0),
+                Label(ws, "ATSTotalDistance_Anno", mercator, Chart, 1), Label(ws, "ATSTotalDistance_Anno", hidden, "L-2A", 1)
+            };
+            ApplicationClass app = StartHost(ws);
+
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            ATSDistAnnoHider command = new ATSDistAnnoHider();
+            command.OnCreate(app);
+            Assert.True(command.Enabled);
+            List<string> messages = RunOnChart(command.OnClick);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete }, messages);
+            IFeatureWorkspace saved = TestStore.Reopen(path);
+            Assert.Equal("0 1 1 1", string.Join(" ", labels.Select(oid => ShowIt(saved, "ATSTotalDistance_Anno", oid))));
         }
     }
 }
