@@ -234,5 +234,45 @@ namespace Tests.P002
             IFeatureWorkspace saved = TestStore.Reopen(path);
             Assert.Equal("0 1 1 1", string.Join(" ", labels.Select(oid => ShowIt(saved, "ATSTotalDistance_Anno", oid))));
         }
+
+        [Fact]
+        public void BearingHiderHidesRepeatedAndStackedBearings()
+        {
+            string path;
+            IFeatureWorkspace ws = MakeStore(out path);
+            // V1 goes on from W2 on the same course: the bearings at W2 repeat and are hidden. J1 lies on V1's first
+            // segment: its bearings are stacked under V1's (class A outranks class B) and are hidden.
+            int[] routes =
+            {
+                Segment(ws, "V1", "W1", "W2", "A", Line(1, 1, 2, 1)), Segment(ws, "V1", "W2", "W3", "A", Line(2, 1, 3, 1)),
+                Segment(ws, "J1", "W1", "W2", "B", Line(1, 1, 2, 1))
+            };
+            RouteAnnotation(ws, "Bearing1_Anno");
+            RouteAnnotation(ws, "Bearing2_Anno");
+            int[] bearings1 = routes.Select(route => Label(ws, "Bearing1_Anno", route, Chart, 1)).ToArray();
+            int[] bearings2 = routes.Select(route => Label(ws, "Bearing2_Anno", route, Chart, 1)).ToArray();
+            int other = Label(ws, "Bearing1_Anno", routes[2], "L-2A", 1);
+            ApplicationClass app = StartHost(ws);
+
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            ATSWPTAnnoHider command = new ATSWPTAnnoHider();
+            command.OnCreate(app);
+            Assert.True(command.Enabled);
+            List<string> messages = RunOnChart(command.OnClick);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete }, messages);
+            IFeatureWorkspace saved = TestStore.Reopen(path);
+            Assert.Equal("1 0 0 1", string.Join(" ", bearings1.Concat(new[] { other }).Select(oid => ShowIt(saved, "Bearing1_Anno", oid))));
+            Assert.Equal("0 1 0", string.Join(" ", bearings2.Select(oid => ShowIt(saved, "Bearing2_Anno", oid))));
+        }
+
+        /// <summary>An eastbound route segment of the chart, bearing 090 from its first waypoint and 270 back.</summary>
+        private static int Segment(IFeatureWorkspace ws, string ident, string from, string to, string frequencyClass, IPolyline shape)
+        {
+            return TestStore.Add(ws, "ATSRoutes", shape, "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "ats_ident", ident, "wpt1_key", from, "wpt2_key", to,
+                "wpt1_brg", 90.0, "wpt2_brg", 270.0, "wpt1_desc_1", "R", "wpt2_desc_1", "R", "t_flag", 0, "direction", "E", "freq_class", frequencyClass,
+                "status", 0, "course_grid", "0", "Wpt1AnnoAbbrIt", 0, "Wpt2AnnoAbbrIt", 0);
+        }
     }
 }

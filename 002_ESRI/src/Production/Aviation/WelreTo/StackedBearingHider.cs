@@ -147,9 +147,8 @@ namespace ESRI.Production.Aviation.WelreTo
                 // true means Bearing1 and false means Bearing2.
                 bChkCalBearing = true;
 
-                // Only rows after indexOfSegToHide are compared in this pass. When nothing is
-                // shown the loop body never runs.
-                for (int i = indexOfSegToHide; i < pOverlappingRoutes.Count(); i++)//every other annotation of the overlapped set is hidden
+                // Every row except indexOfSegToHide is compared, as in the reverse pass.
+                for (int i = 0; i < pOverlappingRoutes.Count(); i++)//every other annotation of the overlapped set is hidden
                 {
                     if (indexOfSegToHide != i)
                     {
@@ -207,8 +206,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                 bChkCalBearing = false;
 
-                // Unlike the forward pass, every row except indexOfSegToHide is visited here,
-                // including rows before it.
+                // Every row except indexOfSegToHide is visited, including rows before it.
                 for (int i = 0; i <= pOverlappingRoutes.Count() - 1; i++)//every other annotation of the overlapped set is hidden
                 {
                     if (i != indexOfSegToHide)
