@@ -267,6 +267,54 @@ namespace Tests.P002
             Assert.Equal("0 1 0", string.Join(" ", bearings2.Select(oid => ShowIt(saved, "Bearing2_Anno", oid))));
         }
 
+        [Fact]
+        public void HiderProcessesRunInTurnOnTheChartsAskingForTheirAnnotationClasses()
+        {
+            string path;
+            IFeatureWorkspace ws = MakeStore(out path);
+            // V1 leaves the navaid W1; J1 lies on its first segment, with a lower frequency class.
+            int s1 = Segment(ws, "V1", "W1", "W2", "A", Line(1, 1, 2, 1)), s2 = Segment(ws, "V1", "W2", "W3", "A", Line(2, 1, 3, 1));
+            int j1 = Segment(ws, "J1", "W1", "W2", "B", Line(1, 1, 2, 1));
+            IFeature first = ws.OpenFeatureClass("ATSRoutes").GetFeature(s1);
+            first.set_Value(first.Fields.FindField("wpt1_desc_1"), "V");
+            first.Store();
+            int[] routes = { s1, s2, j1 };
+            var labels = new Dictionary<string, int[]>();
+            foreach (string name in new[] { "ATSMidSeg_anno", "ATSTotalDistance_Anno", "Bearing1_Anno", "Bearing2_Anno" })
+            {
+                RouteAnnotation(ws, name);
+                labels[name] = routes.Select(route => Label(ws, name, route, Chart, name == "ATSMidSeg_anno" ? 0 : 1)).ToArray();
+            }
+            StartHost(ws);
+            ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
+            charts.Add((ESRI.Production.Engine.IPCatInstance)AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath(Chart));
+
+            // The process runner (the aero commander) runs them in turn: the route hider first, whose ShowIt the
+            // total distance hider then gives the labels. Each annotation hider asks for its classes, the defaults
+            // picked, and the user presses OK.
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            List<string> lines = null;
+            List<string> messages = ClusterATestSupport.RunDialogs(() => lines = ESRI.Production.Aviation.WelreTo.Forms.AeroCommanderForm.RunProcesses(charts,
+                new List<ESRI.Production.Aeronautical.Engine.IAeroProcess> { new clsAeroCmdImp(), new apTotalDistanceHider(), new apBearingHider(),
+                    new ESRI.Production.Aviation.WelreTo.ATSMidSegAnnoHider.apHideMideSegAnno() },
+                0, Utilities.GetCancelTracker(0, "")), form =>
+            {
+                if (!(form is ESRI.Production.Aviation.WelreTo.Forms.SelectAnnotationClassesForm)) return false;
+                form.AcceptButton.PerformClick();
+                return true;
+            }).Where(m => m.Length > 0).ToList();
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Empty(messages);
+            Assert.Equal(4, lines.Count);
+            IFeatureWorkspace saved = TestStore.Reopen(path);
+            Assert.Equal("1 1 0", string.Join(" ", routes.Select(oid => ShowIt(saved, "ATSRoutes", oid))));
+            Assert.Equal("1 1 0", string.Join(" ", labels["ATSTotalDistance_Anno"].Select(oid => ShowIt(saved, "ATSTotalDistance_Anno", oid))));
+            Assert.Equal("1 0 0", string.Join(" ", labels["Bearing1_Anno"].Select(oid => ShowIt(saved, "Bearing1_Anno", oid))));
+            Assert.Equal("0 1 0", string.Join(" ", labels["Bearing2_Anno"].Select(oid => ShowIt(saved, "Bearing2_Anno", oid))));
+            Assert.Equal("1 0 0", string.Join(" ", labels["ATSMidSeg_anno"].Select(oid => ShowIt(saved, "ATSMidSeg_anno", oid))));
+        }
+
         /// <summary>An eastbound route segment of the chart, bearing 090 from its first waypoint and 270 back.</summary>
         private static int Segment(IFeatureWorkspace ws, string ident, string from, string to, string frequencyClass, IPolyline shape)
         {

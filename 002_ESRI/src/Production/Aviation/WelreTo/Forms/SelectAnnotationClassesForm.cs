@@ -15,6 +15,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
         private SelectAnnotationClassControl m_control2;
         private Button m_okButton;
         private Button m_cancelButton;
+        private bool m_bSecondClass;
 
         public SelectAnnotationClassesForm()
         {
@@ -61,8 +62,10 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
             IWorkspace ipWorkspace = (AeroReferenceUtilities.ProductionDatabase == null) ? null : AeroReferenceUtilities.ProductionDatabase.Workspace;
             m_control1.SelectFeatureClassName = sName1;
             var annoClasses = m_control1.Initialize(ipWorkspace, sSourceClassName, sDefaultAnno1);
-            m_control2.Visible = !string.IsNullOrEmpty(sName2);
-            if (m_control2.Visible)
+            // Visible reads false until the form is shown, so the second list is asked for by the name given.
+            m_bSecondClass = !string.IsNullOrEmpty(sName2);
+            m_control2.Visible = m_bSecondClass;
+            if (m_bSecondClass)
             {
                 m_control2.SelectFeatureClassName = sName2;
                 m_control2.Initialize(annoClasses, sDefaultAnno2);
@@ -72,8 +75,8 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             FeatureClass1 = m_control1.SelectedFeatureClass;
-            FeatureClass2 = m_control2.Visible ? m_control2.SelectedFeatureClass : null;
-            WasCanceled = DialogResult != DialogResult.OK || FeatureClass1 == null || (m_control2.Visible && FeatureClass2 == null);
+            FeatureClass2 = m_bSecondClass ? m_control2.SelectedFeatureClass : null;
+            WasCanceled = DialogResult != DialogResult.OK || FeatureClass1 == null || (m_bSecondClass && FeatureClass2 == null);
             base.OnFormClosing(e);
         }
     }
