@@ -98,7 +98,7 @@ namespace Tests.P002
 
         /// <summary>The application as the host example makes it on the store, with the store the aeronautical
         /// production database and product library (the user's Aviation setting).</summary>
-        private static ApplicationClass StartHost(IFeatureWorkspace ws)
+        internal static ApplicationClass StartHost(IFeatureWorkspace ws)
         {
             ChartLeadTextTests.StartEngine((IWorkspace)ws, (IWorkspace)ws);
             return AddInHost.CreateApplication((IWorkspace)ws, new StringWriter());

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.Production.Aeronautical.Desktop.Forms;
+using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.Utilities;
+using ESRI.Production.Aviation.WelreTo;
+using Tests.P001;
+using Tests.P003;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// J2.25 and J2.26, the annotation commands: the background symbol colour of the map's annotation, and the
+    /// annotation margins window.
+    /// </summary>
+    public class AnnotationCommandJobTests : IDisposable
+    {
+        public void Dispose()
+        {
+            // The production and specification databases are process-wide settings: the next test sets its own.
+            AeroReferenceUtilities.AeronauticalPDWorkspace = null;
+            AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
+        }
+
+        /// <summary>An annotation of the class at a point, its text with the given background.</summary>
+        private static int Annotation(IFeatureClass annotation, double x, ITextBackground background)
+        {
+            ITextElement text = new TextElementClass();
+            text.Text = "ZUE";
+            ITextSymbol symbol = new TextSymbolClass();
+            ((IFormattedTextSymbol)symbol).Background = background;
+            text.Symbol = symbol;
+            IPoint anchor = new PointClass();
+            anchor.PutCoords(x, 1);
+            ((IElement)text).Geometry = anchor;
+            IFeature feature = annotation.CreateFeature();
+            ((IAnnotationFeature)feature).Annotation = (IElement)text;
+            feature.Store();
+            GdbStore.Save(((IDataset)annotation).Workspace);
+            return feature.OID;
+        }
+
+        private static ITextBackground Background(IFeatureWorkspace ws, string className, int oid)
+        {
+            IElement element = ((IAnnotationFeature)ws.OpenFeatureClass(className).GetFeature(oid)).Annotation;
+            return ((IFormattedTextSymbol)((ITextElement)element).Symbol).Background;
+        }
+
+        [Fact]
+        public void BackgroundSymbolCommandColoursTheBackgroundsOfTheMapsAnnotation()
+        {
+            string path;
+            IFeatureWorkspace ws = HiderJobTests.MakeStore(out path);
+            IFeatureClass annotation = AnnotationConversionTests.CreateAnnotationClass(ws, "NavaidAnno");
+            int balloon = Annotation(annotation, 1, new BalloonCalloutClass());
+            ILineCallout bordered = new LineCalloutClass();
+            bordered.Border = new SimpleFillSymbolClass();
+            int line = Annotation(annotation, 2, (ITextBackground)bordered);
+            int plain = Annotation(annotation, 3, null);
+            ApplicationClass app = HiderJobTests.StartHost(ws);
+            // The specification database is the user's Aviation setting.
+            AeronauticalEngineProperties.CurrentTransSpecWorkspace = (IWorkspace)ws;
+
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            UpdateBackgroundSymbolCommand command = new UpdateBackgroundSymbolCommand();
+            command.OnCreate(app);
+            Assert.True(command.Enabled);
+            string caption = null;
+            List<string> messages = ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            {
+                if (!(form is AeroAnnoMultiUserForm)) return false;
+                caption = form.Text;
+                // The colour the user picks in the colour dialog.
+                ((AeroAnnoMultiUserForm)form).BackgroundColor = Color.FromArgb(200, 30, 10);
+                form.AcceptButton.PerformClick();
+                return true;
+            });
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Empty(messages);
+            Assert.Equal(ESRI.Production.Aeronautical.Desktop.AeronauticalDesktopConstants.UpdateSymColorCaption, caption);
+            // The edit session was saved (the store file keeps the annotation's text, not its element's symbol).
+            Assert.False(((IWorkspaceEdit)ws).IsBeingEdited());
+            IFeatureWorkspace saved = ws;
+            IRgbColor balloonColor = (IRgbColor)((IBalloonCallout)Background(saved, "NavaidAnno", balloon)).Symbol.Color;
+            IRgbColor lineColor = (IRgbColor)((ILineCallout)Background(saved, "NavaidAnno", line)).Border.Color;
+            Assert.Equal("200 30 10; 200 30 10", string.Format("{0} {1} {2}; {3} {4} {5}", balloonColor.Red, balloonColor.Green, balloonColor.Blue,
+                lineColor.Red, lineColor.Green, lineColor.Blue));
+            Assert.Null(Background(saved, "NavaidAnno", plain));
+        }
+    }
+}
