@@ -98,5 +98,58 @@ namespace Tests.P002
                 lineColor.Red, lineColor.Green, lineColor.Blue));
             Assert.Null(Background(saved, "NavaidAnno", plain));
         }
+
+        private static string Margins(IFeatureWorkspace ws, string className, int oid)
+        {
+            double left, top, right, bottom;
+            ((ITextMargins)((IAnnotationFeature)ws.OpenFeatureClass(className).GetFeature(oid)).Annotation).QueryMargins(out left, out top, out right, out bottom);
+            return string.Join(" ", left, top, right, bottom);
+        }
+
+        [Fact]
+        public void MarginsWindowSetsTheMarginsOfAClassAndOfItsSelectedAnnotations()
+        {
+            string path;
+            IFeatureWorkspace ws = HiderJobTests.MakeStore(out path);
+            IFeatureClass annotation = AnnotationConversionTests.CreateAnnotationClass(ws, "NavaidAnno");
+            int other = Annotation(annotation, 1, new BalloonCalloutClass());
+            int selected = Annotation(annotation, 2, new BalloonCalloutClass());
+            int plain = Annotation(annotation, 3, null);
+            ApplicationClass app = HiderJobTests.StartHost(ws);
+            HostExample.AddInHost.SelectWhere(app, "NavaidAnno", "OBJECTID = " + selected);
+
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            ModifyMarginsCommand command = new ModifyMarginsCommand();
+            command.OnCreate(app);
+            Assert.True(command.Enabled);
+            command.OnClick();
+            Assert.True(command.Checked);
+
+            // The window lists the annotation class with its selected annotation. The user gives the class margins of
+            // 1.5, the selected annotation a left margin of 4, and applies them.
+            Form window = Application.OpenForms.Cast<Form>().Single(f => f.Visible && f.Text == ESRI.Production.Aviation.WelreTo.Properties.Resources.ModifyMargins);
+            Func<string, Control> find = name => window.Controls.Find(name, true).Single();
+            TreeView tree = (TreeView)find("treeMargins");
+            TreeNode layer = tree.Nodes.Cast<TreeNode>().Single();
+            Assert.Equal(new[] { selected + " Top:0 Bottom:0 Left:0 Right:0" }, layer.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            tree.SelectedNode = layer;
+            foreach (string margin in new[] { "numTop", "numBottom", "numLeft", "numRight" })
+                ((NumericUpDown)find(margin)).Value = 1.5m;
+            tree.SelectedNode = layer.Nodes[0];
+            ((NumericUpDown)find("numLeft")).Value = 4;
+            ((Button)find("btnApply")).PerformClick();
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal("1.5 1.5 1.5 1.5", Margins(ws, "NavaidAnno", other));
+            Assert.Equal("4 0 0 0", Margins(ws, "NavaidAnno", selected));
+            // A text without a background has no margins.
+            Assert.Equal("0 0 0 0", Margins(ws, "NavaidAnno", plain));
+            Assert.False(((IWorkspaceEdit)ws).IsBeingEdited());
+
+            // A second click hides the window.
+            command.OnClick();
+            Assert.False(command.Checked);
+            Assert.False(window.Visible);
+        }
     }
 }
