@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
@@ -28,7 +27,7 @@ namespace Tests.P002
         private const string Chart = "L-1A";
 
         /// <summary>The production database and product library in one store: the chart L-1A (and L-2A) in the
-        /// product catalog, the ZALTELIO data model, ATSRoutes and Waypoints, and route annotation classes.</summary>
+        /// product catalog, the ZALTELIO data model, ATSRoutes and Waypoints.</summary>
         internal static IFeatureWorkspace MakeStore(out string path)
         {
             path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
@@ -174,6 +173,35 @@ namespace Tests.P002
             IFeatureWorkspace saved = TestStore.Reopen(path);
             Assert.Equal("0 1 1 0 0 1", string.Join(" ", ShowIt(saved, "ATSRoutes", b), ShowIt(saved, "ATSRoutes", a), ShowIt(saved, "ATSRoutes", single),
                 ShowIt(saved, "ATSRoutes", other), ShowIt(saved, "Waypoints", wptB), ShowIt(saved, "Waypoints", wptA)));
+        }
+
+        [Fact]
+        public void RouteHiderHidesRepeatedRnavRoutesAndRoutesWithinTwoDegreesOfAVector()
+        {
+            string path;
+            IFeatureWorkspace ws = MakeStore(out path);
+            // Two RNAV routes (subtype 9) join W1 and W2: the first is hidden. A route (subtype 0) leaves W3 within
+            // two degrees of a vector (subtype 1) from there: the route and its waypoint are hidden.
+            Func<int, string, string, double, IPolyline, int> route = (subtype, from, to, bearing, shape) => TestStore.Add(ws, "ATSRoutes", shape,
+                "MAPID", Chart, "fc_subtype", subtype, "ShowIt", 1, "wpt1_key", from, "wpt2_key", to, "client_key", from + to + subtype,
+                "freq_class", "A", "status", 0, "wpt1_brg", bearing);
+            int[] routes =
+            {
+                route(9, "W1", "W2", 90, Line(1, 1, 2, 1)), route(9, "W1", "W2", 90, Line(1, 1, 2, 1)),
+                route(0, "W3", "W4", 45, Line(1, 1, 2, 2)), route(1, "W3", "W5", 46, Line(1, 1, 3, 3))
+            };
+            int waypoint = TestStore.Add(ws, "Waypoints", Point(1, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 1, "ATS_OID", routes[2]);
+            ApplicationClass app = StartHost(ws);
+
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            clsAeroATSRouteHider command = new clsAeroATSRouteHider();
+            command.OnCreate(app);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete }, RunOnChart(command.OnClick));
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            IFeatureWorkspace saved = TestStore.Reopen(path);
+            Assert.Equal("0 1 0 1", string.Join(" ", routes.Select(oid => ShowIt(saved, "ATSRoutes", oid))));
+            Assert.Equal(0, ShowIt(saved, "Waypoints", waypoint));
         }
 
         [Fact]
