@@ -1,6 +1,9 @@
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using ESRI.Production.Aeronautical.Engine;
+using ESRI.Production.Aeronautical.Engine.Utilities;
+using ESRI.Production.Engine;
 using Xunit;
 using Xunit.Sdk;
 
@@ -13,7 +16,9 @@ namespace Tests
 {
     /// <summary>
     /// A form that a test leaves open (a dockable window, a dialog shown modeless) is closed after it, so that the
-    /// next test, which finds its dialogs in Application.OpenForms, sees only its own.
+    /// next test, which finds its dialogs in Application.OpenForms, sees only its own; the user's Aviation settings
+    /// (production and specification databases, process-wide) that a test made are forgotten, so that the next
+    /// test's command gates see only its own.
     /// </summary>
     public sealed class CloseFormsAfterTestAttribute : BeforeAfterTestAttribute
     {
@@ -21,6 +26,9 @@ namespace Tests
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 form.Dispose();
+            new PropertyManagerClass().DeleteProperty("PLTS AERO PROPERTIES", "AeroPDWorkspace");
+            AeroReferenceUtilities.AeronauticalPDWorkspace = null;
+            AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
         }
     }
 }

@@ -23,15 +23,8 @@ namespace Tests.P002
     /// J2.25 and J2.26, the annotation commands: the background symbol colour of the map's annotation, and the
     /// annotation margins window.
     /// </summary>
-    public class AnnotationCommandJobTests : IDisposable
+    public class AnnotationCommandJobTests
     {
-        public void Dispose()
-        {
-            // The production and specification databases are process-wide settings: the next test sets its own.
-            AeroReferenceUtilities.AeronauticalPDWorkspace = null;
-            AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
-        }
-
         /// <summary>An annotation of the class at a point, its text with the given background.</summary>
         private static int Annotation(IFeatureClass annotation, double x, ITextBackground background)
         {

@@ -22,7 +22,7 @@ namespace Tests.P002
     /// annotation classes), and the dialog's process writes the ShowIt flags of the chart's routes, waypoints
     /// and route annotation.
     /// </summary>
-    public class HiderJobTests : IDisposable
+    public class HiderJobTests
     {
         private const string Chart = "L-1A";
 
@@ -101,12 +101,6 @@ namespace Tests.P002
         {
             ChartLeadTextTests.StartEngine((IWorkspace)ws, (IWorkspace)ws);
             return AddInHost.CreateApplication((IWorkspace)ws, new StringWriter());
-        }
-
-        public void Dispose()
-        {
-            // The production database is a process-wide setting: the next test sets its own.
-            AeroReferenceUtilities.AeronauticalPDWorkspace = null;
         }
 
         private static int ShowIt(IFeatureWorkspace ws, string className, int oid)
