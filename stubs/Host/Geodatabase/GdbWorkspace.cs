@@ -1,6 +1,7 @@
 // Stand-in for the host's workspace objects (geodatabase): a GdbStore seen through one of its versions.
 // Opens and creates its datasets, holds its domains, and runs edit sessions (an undo journal kept in
-// the version; StopEditing(false) and AbortEditOperation roll back, StopEditing(true) saves the file).
+// the version; StopEditing(false) and AbortEditOperation roll back, StopEditing(true) saves the file). An edit
+// operation started while one runs joins it (its callers pair each start with a stop, nested helpers included).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -440,10 +441,14 @@ namespace ESRI.ArcGIS.Geodatabase
             return Version.Editing;
         }
 
+        /// <summary>Edit operations started inside the running one: they join it, and their stops end nothing.</summary>
+        private int m_joinedOperations;
+
         public void StartEditOperation()
         {
             if (!Version.Editing) throw new COMException("No edit session is running.", unchecked((int)0x80040357));
-            if (Version.InOperation) throw new COMException("An edit operation is already running.", unchecked((int)0x80040358));
+            if (Version.InOperation) { m_joinedOperations++; return; }
+            m_joinedOperations = 0;
             Version.InOperation = true;
             Version.Operations.Add(new List<Action>());
             Version.Redone.Clear();
@@ -452,6 +457,7 @@ namespace ESRI.ArcGIS.Geodatabase
         public void StopEditOperation()
         {
             if (!Version.InOperation) throw new COMException("No edit operation is running.", unchecked((int)0x80040359));
+            if (m_joinedOperations > 0) { m_joinedOperations--; return; }
             Version.InOperation = false;
         }
 

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.Production.Aeronautical.Desktop.Forms;
+using ESRI.Production.Aeronautical.Engine.Utilities;
+using ESRI.Production.Aviation.WelreTo.Mabas;
+using HostExample;
+using Tests.P001;
+using Tests.P003;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// Multi-features of the aviation add-in: J2.7 multi air boundary areas (UpdateMabasButton, AirBoundaryAreaCE),
+    /// J2.8 multi-navaids (clsCreateMultiNavaids), J2.9 boundary lines from areas (CreateBoundaryLines).
+    /// </summary>
+    public class MultiFeatureJobTests
+    {
+        /// <summary>An aeronautical production database of the ZALTELIO data model (the product library is the same
+        /// store) with a product catalog, and the classes given (as TestStore.Create takes them).</summary>
+        internal static IFeatureWorkspace ChartStore(string path, params string[] classes)
+        {
+            IFeatureWorkspace ws = TestStore.Create(path, new[] {
+                "PL_DataModel:table:NAME", "PL_DataModelVersion:table:MODELID=i,MAJOR=i,MINOR=i,EDITION=i,REVISION=i",
+                "PD_DataModelVersion:table:MODELVERSIONID=i",
+                "PCAT_INSTANCE:polygon:SOLUTION,CLASSNAME,SERIESNAME,PRODUCTNAME,INSTANCENAME,PATH,MAPSCALE=d,REFERENCESCALE=d" }.Concat(classes).ToArray());
+            TestStore.Add(ws, "PL_DataModel", null, "NAME", "ZALTELIO");
+            TestStore.Add(ws, "PL_DataModelVersion", null, "MODELID", 1, "MAJOR", 10, "MINOR", 2, "EDITION", 1, "REVISION", 0);
+            TestStore.Add(ws, "PD_DataModelVersion", null, "MODELVERSIONID", 1);
+            return ws;
+        }
+
+        /// <summary>A chart of the catalog: its class (ENROUTE...), series, path (its MAPID) and area.</summary>
+        internal static void AddChart(IFeatureWorkspace ws, string className, string series, string path, IPolygon area, double scale)
+        {
+            TestStore.Add(ws, "PCAT_INSTANCE", area, "SOLUTION", "Aeronautical", "CLASSNAME", className, "SERIESNAME", series,
+                "PRODUCTNAME", path, "INSTANCENAME", path, "PATH", path, "MAPSCALE", scale, "REFERENCESCALE", scale);
+        }
+
+        /// <summary>The host's application on the store, the store named the production database (the user's
+        /// setting): the aeronautical engine takes it as the host starts it.</summary>
+        internal static ApplicationClass Start(IFeatureWorkspace ws, StringWriter log)
+        {
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            AddInHost.SetProductionDatabase((IWorkspace)ws);
+            ApplicationClass app = AddInHost.CreateApplication((IWorkspace)ws, log);
+            // The engine keeps the host's extensions once a process: an earlier test's are dropped.
+            typeof(AeroReferenceUtilities).GetField("m_ipExtensionManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            AeroReferenceUtilities.Initialize(app);
+            return app;
+        }
+
+        /// <summary>Runs the command as the host does; its chart dialog gets the chart checked and OK clicked, the
+        /// message boxes are closed. Gives back the messages.</summary>
+        internal static List<string> RunOnChart(ApplicationClass app, string progId, string chart, StringWriter log)
+        {
+            bool done = false;
+            return ClusterATestSupport.RunDialogs(() => AddInHost.Run(app, progId, new RunOptions(), log), form =>
+            {
+                AeroProductBaseDialog dialog = form as AeroProductBaseDialog;
+                if (dialog == null) return false;
+                if (done) { dialog.Close(); return true; }
+                done = true;
+                Assert.True(dialog.ChartTree.CheckInstance(chart));
+                ((Button)dialog.AcceptButton ?? FindButton(dialog, "OK")).PerformClick();
+                return true;
+            });
+        }
+
+        private static Button FindButton(Form form, string text)
+        {
+            return form.Controls.Cast<Control>().SelectMany(Descendants).OfType<Button>().First(b => b.Text == text);
+        }
+
+        private static IEnumerable<Control> Descendants(Control c)
+        {
+            return new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(Descendants));
+        }
+
+        [Fact]
+        public void UpdateMabasMergesTheBoundaryAreasOfOneNameIntoMultiAreas()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = ChartStore(path,
+                "AirBoundaryArea:polygon:Name,icao,fc_subtype=i,MAPID,special_exclusion=i,bdry_level,bdry_sector,bdry_class,upper_alt,lower_alt,ShowIt=i",
+                "MultiAirBoundaryAreas:point:MAPID,ShowIt=i,LastUpdate=t,PRODUCT,n_1_OBJECTID=i,n_1_Name,n_1_icao,n_2_OBJECTID=i,n_2_Name,n_2_icao,n_3_OBJECTID=i,n_3_Name,n_3_icao");
+            AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
+            TestStore.Add(ws, "AirBoundaryArea", TestStore.Polygon(5, 45, 10, 45, 10, 50, 5, 50), "Name", "ZURICH FIR", "icao", "LSAS", "fc_subtype", 7,
+                "MAPID", "E-1", "special_exclusion", 0, "upper_alt", "FL245", "lower_alt", "GND", "ShowIt", 1);
+            TestStore.Add(ws, "AirBoundaryArea", TestStore.Polygon(5, 45, 10, 45, 10, 50, 5, 50), "Name", "ZURICH UIR", "icao", "LSAS", "fc_subtype", 12,
+                "MAPID", "E-1", "special_exclusion", 0, "upper_alt", "UNLTD", "lower_alt", "FL245", "ShowIt", 1);
+            TestStore.Add(ws, "AirBoundaryArea", TestStore.Polygon(1, 45, 5, 45, 5, 50, 1, 50), "Name", "GENEVA FIR", "icao", "LSGG", "fc_subtype", 7,
+                "MAPID", "E-1", "special_exclusion", 0, "upper_alt", "FL245", "lower_alt", "GND", "ShowIt", 1);
+            TestStore.Add(ws, "AirBoundaryArea", TestStore.Polygon(7, 47, 8, 47, 8, 48, 7, 48), "Name", "ZURICH CTR", "icao", "LSZH", "fc_subtype", 6,
+                "MAPID", "E-1", "special_exclusion", 0, "upper_alt", "2000", "lower_alt", "GND", "ShowIt", 1);
+            StringWriter log = new StringWriter();
+            ApplicationClass app = Start(ws, log);
+
+            List<string> messages = RunOnChart(app, "{" + typeof(UpdateMabasButton).GUID + "}", "E-1", log);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete }, messages);
+            // The areas of one true name and ICAO code (the FIR and UIR of ZURICH) share a multi area, the other FIR has
+            // its own, the control zone none; each is hidden, stamped with the chart and its product class, and placed
+            // at the label point of its first area within the chart.
+            Assert.Equal(new[] {
+                "MAPID=E-1,PRODUCT=ENROUTE,ShowIt=0,n_1_Name=GENEVA FIR,n_1_OBJECTID=3,n_2_Name=UNK,n_2_OBJECTID=-9999,n_3_OBJECTID=-9999",
+                "MAPID=E-1,PRODUCT=ENROUTE,ShowIt=0,n_1_Name=ZURICH FIR,n_1_OBJECTID=1,n_2_Name=ZURICH UIR,n_2_OBJECTID=2,n_3_OBJECTID=-9999" },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiAirBoundaryAreas", null, "MAPID", "PRODUCT", "ShowIt", "n_1_Name", "n_1_OBJECTID", "n_2_Name", "n_2_OBJECTID", "n_3_OBJECTID"));
+            IFeature geneva = ws.OpenFeatureClass("MultiAirBoundaryAreas").Search(new QueryFilterClass { WhereClause = "n_1_OBJECTID = 3" }, false).NextFeature();
+            Assert.True(((IRelationalOperator)TestStore.Polygon(1, 45, 5, 45, 5, 50, 1, 50)).Contains(geneva.Shape));
+        }
+    }
+}
