@@ -9,7 +9,9 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Aeronautical.Desktop.Forms;
 using ESRI.Production.Aeronautical.Engine.Utilities;
+using ESRI.Production.Aviation.WelreTo;
 using ESRI.Production.Aviation.WelreTo.Mabas;
+using ESRI.Production.Aviation.WelreTo.MultiNavaids;
 using HostExample;
 using Tests.P001;
 using Tests.P003;
@@ -116,6 +118,71 @@ namespace Tests.P002
                 ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiAirBoundaryAreas", null, "MAPID", "PRODUCT", "ShowIt", "n_1_Name", "n_1_OBJECTID", "n_2_Name", "n_2_OBJECTID", "n_3_OBJECTID"));
             IFeature geneva = ws.OpenFeatureClass("MultiAirBoundaryAreas").Search(new QueryFilterClass { WhereClause = "n_1_OBJECTID = 3" }, false).NextFeature();
             Assert.True(((IRelationalOperator)TestStore.Polygon(1, 45, 5, 45, 5, 50, 1, 50)).Contains(geneva.Shape));
+        }
+
+        private static readonly string[] NavaidFields = { "fc_subtype=i", "opr_hours=i", "freq", "nav_ident", "channel", "out_of_srvc=i", "voice=i",
+            "freq_prot", "wpt_nav_flg=i", "tacan_dme_mode", "mult_prot=i", "RNAV=i", "paired_freq" };
+
+        private static IPoint Point(double x, double y)
+        {
+            IPoint point = new PointClass();
+            point.PutCoords(x, y);
+            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
+            return point;
+        }
+
+        [Fact]
+        public void CreateMultiNavaidsGroupsTheNavaidsOfOneNameNearEachOther()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            // A multi-navaid holds five navaids, each in its N_<i>_ fields.
+            string slots = string.Join(",", Enumerable.Range(1, 5).SelectMany(i => new[] { "N_" + i + "_OID=i" }.Concat(NavaidFields.Select(f => "N_" + i + "_" + f))));
+            IFeatureWorkspace ws = ChartStore(path,
+                "NAVAIDS:point:Name,wgs_lat,wgs_long,special_exclusion=i,Product,usage_code,MAPID," + string.Join(",", NavaidFields),
+                "MultiNavaids:point:Name,wgs_lat,wgs_long,fc_subtype=i,ShowIt=i,Product,special_exclusion=i,LastUpdate=t,MapID," + slots);
+            AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
+            // A VOR-DME and an NDB of ZURICH 1 km apart, a KLOTEN NDB, another ZURICH NDB 100 km away.
+            TestStore.Add(ws, "NAVAIDS", Point(8.5, 47.5), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.VOR_DME, "nav_ident", "ZUE",
+                "freq", "110.05", "wpt_nav_flg", 1, "special_exclusion", 0);
+            TestStore.Add(ws, "NAVAIDS", Point(8.5, 47.509), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZH",
+                "freq", "370", "wpt_nav_flg", 0, "special_exclusion", 0);
+            TestStore.Add(ws, "NAVAIDS", Point(8.6, 47.45), "Name", "KLOTEN", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "KLO",
+                "freq", "320", "wpt_nav_flg", 0, "special_exclusion", 0);
+            TestStore.Add(ws, "NAVAIDS", Point(8.5, 48.4), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZN",
+                "freq", "390", "wpt_nav_flg", 0, "special_exclusion", 0);
+            StringWriter log = new StringWriter();
+            ApplicationClass app = Start(ws, log);
+
+            List<string> messages = RunOnChart(app, "clsCrteMultiNavaids_NET.clsCrteMultiNavaids", "E-1", log);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            // The VOR-DME and the NDB near it share one multi-navaid, the on-route VOR-DME first; the far NDB and the
+            // KLOTEN NDB have their own.
+            string[] fields = { "Name", "MapID", "N_1_OID", "N_1_nav_ident", "N_2_OID", "N_2_nav_ident", "N_2_freq", "N_3_OID" };
+            Assert.Equal(new[] {
+                "Name=KLOTEN,MapID=E-1,N_1_OID=3,N_1_nav_ident=KLO,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999",
+                "Name=ZURICH,MapID=E-1,N_1_OID=1,N_1_nav_ident=ZUE,N_2_OID=2,N_2_nav_ident=ZH,N_2_freq=370,N_3_OID=-9999",
+                "Name=ZURICH,MapID=E-1,N_1_OID=4,N_1_nav_ident=ZN,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999" },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", null, fields));
+            IFeature zurich = ws.OpenFeatureClass("MultiNavaids").Search(new QueryFilterClass { WhereClause = "N_1_OID = 1" }, false).NextFeature();
+            Assert.Equal(8.5, ((IPoint)zurich.Shape).X, 9);
+            Assert.Equal(47.5, ((IPoint)zurich.Shape).Y, 9);
+
+            // The batch process refreshes them: the NDB's new frequency is written into the multi-navaid it is in.
+            IFeature ndb = ws.OpenFeatureClass("NAVAIDS").GetFeature(2);
+            ndb.set_Value(ndb.Fields.FindField("freq"), "375");
+            ndb.Store();
+            ESRI.Production.Aeronautical.Engine.IAeroProcess process = new apCreateMultiNavaids();
+            ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
+            charts.Add((ESRI.Production.Engine.IPCatInstance)AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("E-1"));
+            ESRI.ArcGIS.esriSystem.ITrackCancel cancel = new ESRI.ArcGIS.Display.CancelTrackerClass { Progressor = new StepProgressorClass() };
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.AERO_PROECSS_VALIDTATE_SUCCEEDED, process.Validate());
+            process.Init(charts, 0, cancel);
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.AERO_PROCESS_EXECUTE_SUCCEEDED, process.Execute());
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal("Name=ZURICH,MapID=E-1,N_1_OID=1,N_1_nav_ident=ZUE,N_2_OID=2,N_2_nav_ident=ZH,N_2_freq=375,N_3_OID=-9999",
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "OBJECTID = " + zurich.OID, fields).Single());
+            Assert.Equal(3, ws.OpenFeatureClass("MultiNavaids").FeatureCount(null));
         }
     }
 }
