@@ -46,6 +46,18 @@ namespace Tests.P002
                 "PRODUCTNAME", path, "INSTANCENAME", path, "PATH", path, "MAPSCALE", scale, "REFERENCESCALE", scale);
         }
 
+        /// <summary>Creates feature classes (as TestStore.Create takes them) in a feature dataset of the store.</summary>
+        internal static void CreateInDataset(IFeatureWorkspace ws, string dataset, params string[] classes)
+        {
+            IFeatureWorkspace made = TestStore.Create(Path.Combine(TestStore.NewDirectory(), "schema.gdb"), classes);
+            IFeatureDataset target = ws.CreateFeatureDataset(dataset, TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference);
+            foreach (string definition in classes)
+            {
+                IFeatureClass fc = made.OpenFeatureClass(definition.Split(':')[0]);
+                target.CreateFeatureClass(definition.Split(':')[0], fc.Fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
+            }
+        }
+
         /// <summary>The host's application on the store, the store named the production database (the user's
         /// setting): the aeronautical engine takes it as the host starts it.</summary>
         internal static ApplicationClass Start(IFeatureWorkspace ws, StringWriter log)
@@ -183,6 +195,39 @@ namespace Tests.P002
             Assert.Equal("Name=ZURICH,MapID=E-1,N_1_OID=1,N_1_nav_ident=ZUE,N_2_OID=2,N_2_nav_ident=ZH,N_2_freq=375,N_3_OID=-9999",
                 ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "OBJECTID = " + zurich.OID, fields).Single());
             Assert.Equal(3, ws.OpenFeatureClass("MultiNavaids").FeatureCount(null));
+        }
+
+        [Fact]
+        public void CreateBoundaryLinesWritesTheLinesBetweenAreasWithTheirLabels()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = ChartStore(path);
+            CreateInDataset(ws, "Aero",
+                "AirBoundaryArea:polygon:Name,fc_subtype=i,icao,bdry_sector,com_freq1,com_freq2,com_freq3,com_freq4,com_freq5,MAPID,ShowIt=i",
+                "AirBoundaryLine:polyline:fc_subtype=i,Left_Label,Right_Label,HasADIZ=i,MapID,ShowIt=i,LastUpdate=t");
+            AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
+            TestStore.Add(ws, "AirBoundaryArea", TestStore.Polygon(5, 45, 10, 45, 10, 50, 5, 50), "Name", "ZURICH FIR", "icao", "LSAS", "fc_subtype", 7,
+                "MAPID", "E-1", "ShowIt", 1);
+            TestStore.Add(ws, "AirBoundaryArea", TestStore.Polygon(1, 45, 5, 45, 5, 50, 1, 50), "Name", "GENEVA FIR", "icao", "LSGG", "fc_subtype", 7,
+                "MAPID", "E-1", "ShowIt", 1);
+            StringWriter log = new StringWriter();
+            ApplicationClass app = Start(ws, log);
+
+            List<string> messages = RunOnChart(app, "CreateBoundaryLines_NET.CreateBoundaryLines", "E-1", log);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            // The border the two FIRs share is labelled with both (name and ICAO code), each outer border with its own
+            // FIR on one side; each line gets the symbology code of the areas beside it.
+            Assert.Equal(new[] {
+                "fc_subtype=5,Left_Label=ZURICH FIR LSAS,Right_Label=GENEVA FIR LSGG,HasADIZ=0,MapID=E-1,ShowIt=1",
+                "fc_subtype=9,Left_Label=GENEVA FIR LSGG,Right_Label=,HasADIZ=0,MapID=E-1,ShowIt=1",
+                "fc_subtype=9,Left_Label=ZURICH FIR LSAS,Right_Label=,HasADIZ=0,MapID=E-1,ShowIt=1" },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "AirBoundaryLine", null, "fc_subtype", "Left_Label", "Right_Label", "HasADIZ", "MapID", "ShowIt"));
+            IFeature border = ws.OpenFeatureClass("AirBoundaryLine").Search(new QueryFilterClass { WhereClause = "fc_subtype = 5" }, false).NextFeature();
+            IPolyline shared = (IPolyline)border.Shape;
+            Assert.Equal(5.0, shared.Envelope.XMin, 9);
+            Assert.Equal(5.0, shared.Envelope.XMax, 9);
+            Assert.Equal(5.0, shared.Length, 9);
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the host's feature dataset objects (geodatabase): a feature dataset of a GdbStore; its
-// feature classes and relationship classes are created in it and enumerated as its subsets.
+// feature classes and relationship classes are created in it and enumerated as its subsets; its topologies
+// (GdbTopology) are created in it.
 using System.Linq;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.esriSystem;
@@ -7,7 +8,8 @@ using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.ArcGIS.Geodatabase
 {
-    public class GdbFeatureDataset : GdbDatasetBase, IFeatureDataset, IGeoDataset, IRelationshipClassContainer, IFeatureClassContainer
+    public class GdbFeatureDataset : GdbDatasetBase, IFeatureDataset, IGeoDataset, IRelationshipClassContainer, IFeatureClassContainer,
+        ITopologyContainer
     {
         public GdbDatasetDef Def { get; private set; }
 
@@ -57,6 +59,25 @@ namespace ESRI.ArcGIS.Geodatabase
         }
 
         public ISpatialReference SpatialReference { get { return Def.SpatialReference; } }
+
+        /// <summary>ITopologyContainer: the dataset's xy tolerance (its spatial reference's), or 0.001.</summary>
+        public double DefaultClusterTolerance
+        {
+            get
+            {
+                ISpatialReferenceTolerance t = Def.SpatialReference as ISpatialReferenceTolerance;
+                return t != null && t.XYTolerance > 0 ? t.XYTolerance : 0.001;
+            }
+        }
+
+        public ITopology CreateTopology(string Name, double ClusterTolerance, int maxGeneratedErrorCount, string ConfigurationKeyword)
+        {
+            if (Def.Topologies.ContainsKey(Name) || Workspace.Store.NameTaken(Name))
+                throw new COMException("The name is taken: " + Name, unchecked((int)0x80040352));
+            GdbTopology topology = new GdbTopology(Workspace, Def, Name, ClusterTolerance);
+            Def.Topologies[Name] = topology;
+            return topology;
+        }
 
         public IEnvelope Extent
         {

@@ -660,9 +660,11 @@ namespace ESRI.ArcGIS.Geodatabase
 
         #endregion
 
-        /// <summary>ITopologyWorkspace: the store keeps no topologies, so none is found (null).</summary>
+        /// <summary>ITopologyWorkspace: the topology of that name in a feature dataset of the store; null when none.</summary>
         public ITopology OpenTopology(string Name)
         {
+            foreach (GdbDatasetDef d in Store.FeatureDatasets.Values)
+                if (d.Topologies.ContainsKey(Name)) return d.Topologies[Name];
             return null;
         }
 
