@@ -132,6 +132,47 @@ namespace Tests.P002
             Assert.True(((IRelationalOperator)TestStore.Polygon(1, 45, 5, 45, 5, 50, 1, 50)).Contains(geneva.Shape));
         }
 
+        [Fact]
+        public void TheClassExtensionKeepsTheMultiAreasInStepWithTheirAreas()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            const string areaFields = "Name,icao,fc_subtype=i,MAPID,special_exclusion=i,bdry_level,bdry_sector,bdry_class,upper_alt,lower_alt,ShowIt=i";
+            IFeatureWorkspace ws = ChartStore(path, "MultiAirBoundaryAreas:point:MAPID,ShowIt=i,LastUpdate=t,PRODUCT,n_1_OBJECTID=i,n_1_Name,n_2_OBJECTID=i,n_2_Name");
+            AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
+            // The boundary areas' class has the aviation class extension, as the production database gives it.
+            IFeatureClass schema = TestStore.Create(Path.Combine(TestStore.NewDirectory(), "schema.gdb"), "AirBoundaryArea:polygon:" + areaFields).OpenFeatureClass("AirBoundaryArea");
+            ESRI.ArcGIS.esriSystem.UID extension = new ESRI.ArcGIS.esriSystem.UIDClass { Value = "{" + typeof(AirBoundaryAreaCE).GUID + "}" };
+            ws.CreateFeatureClass("AirBoundaryArea", schema.Fields, null, extension, esriFeatureType.esriFTSimple, "SHAPE", "");
+            StringWriter log = new StringWriter();
+            Start(ws, log);
+            string[] fields = { "n_1_OBJECTID", "n_1_Name", "n_2_OBJECTID", "n_2_Name" };
+
+            // Areas created are put into multi areas: the UIR joins the FIR of its name.
+            int fir = TestStore.Add(ws, "AirBoundaryArea", TestStore.Polygon(5, 45, 10, 45, 10, 50, 5, 50), "Name", "ZURICH FIR", "icao", "LSAS",
+                "fc_subtype", 7, "MAPID", "E-1", "special_exclusion", 0, "upper_alt", "FL245", "lower_alt", "GND", "ShowIt", 1);
+            int uir = TestStore.Add(ws, "AirBoundaryArea", TestStore.Polygon(5, 45, 10, 45, 10, 50, 5, 50), "Name", "ZURICH UIR", "icao", "LSAS",
+                "fc_subtype", 12, "MAPID", "E-1", "special_exclusion", 0, "upper_alt", "UNLTD", "lower_alt", "FL245", "ShowIt", 1);
+            Assert.Equal(new[] { "n_1_OBJECTID=" + fir + ",n_1_Name=ZURICH FIR,n_2_OBJECTID=" + uir + ",n_2_Name=ZURICH UIR" },
+                ClusterATestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
+
+            // An area renamed out of its multi area leaves it for one of its own.
+            IFeature renamed = ws.OpenFeatureClass("AirBoundaryArea").GetFeature(uir);
+            renamed.set_Value(renamed.Fields.FindField("Name"), "BERN UIR");
+            renamed.Store();
+            Assert.Equal(new[] {
+                "n_1_OBJECTID=" + fir + ",n_1_Name=ZURICH FIR,n_2_OBJECTID=-9999,n_2_Name=UNK",
+                "n_1_OBJECTID=" + uir + ",n_1_Name=BERN UIR,n_2_OBJECTID=-9999,n_2_Name=UNK" },
+                ClusterATestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
+
+            // An area deleted is taken out of its multi area.
+            ws.OpenFeatureClass("AirBoundaryArea").GetFeature(fir).Delete();
+            Assert.Equal(new[] {
+                "n_1_OBJECTID=-9999,n_1_Name=UNK,n_2_OBJECTID=-9999,n_2_Name=UNK",
+                "n_1_OBJECTID=" + uir + ",n_1_Name=BERN UIR,n_2_OBJECTID=-9999,n_2_Name=UNK" },
+                ClusterATestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+        }
+
         private static readonly string[] NavaidFields = { "fc_subtype=i", "opr_hours=i", "freq", "nav_ident", "channel", "out_of_srvc=i", "voice=i",
             "freq_prot", "wpt_nav_flg=i", "tacan_dme_mode", "mult_prot=i", "RNAV=i", "paired_freq" };
 

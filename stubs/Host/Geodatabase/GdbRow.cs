@@ -1,5 +1,6 @@
 // Stand-in for the host's row, object and row buffer objects (geodatabase): the values of one row of a
-// GdbTable, read when fetched and written back by Store(); a buffer (CreateRowBuffer) has no stored row.
+// GdbTable, read when fetched and written back by Store(); a buffer (CreateRowBuffer) has no stored row. Storing and
+// deleting tell the class extension (GdbTable.ObjectEvent).
 using System;
 using System.Data;
 using System.Runtime.InteropServices;
@@ -14,6 +15,8 @@ namespace ESRI.ArcGIS.Geodatabase
         private readonly int m_oid = -1;
         private DataRow m_row;
         private bool m_deleted;
+        /// <summary>Made by CreateRow and not stored yet: its first Store creates the object.</summary>
+        internal bool Created;
 
         /// <summary>A fetched row.</summary>
         public GdbRow(GdbTable owner, DataRow dr)
@@ -137,12 +140,16 @@ namespace ESRI.ArcGIS.Geodatabase
             Owner.UpdateDataRow(dr, (object[])Values.Clone());
             m_row = dr;
             Array.Clear(m_changed, 0, m_changed.Length);
+            bool created = Created;
+            Created = false;
+            Owner.ObjectEvent(this, created, false);
         }
 
         public void Delete()
         {
             DataRow dr = StoredRow();
             if (dr == null) throw new COMException("The row was deleted.", unchecked((int)0x80040950));
+            Owner.ObjectEvent(this, false, true);
             Owner.DeleteDataRow(dr);
             m_deleted = true;
         }

@@ -1,6 +1,8 @@
 // Stand-in for the host's table and object class objects (geodatabase): a class of a GdbStore seen through
 // one workspace (version): rows, cursors, selections, fields, subtypes, schema locks and class schema edits.
-// Feature classes are GdbFeatureClass (this plus IFeatureClass).
+// Feature classes are GdbFeatureClass (this plus IFeatureClass). A class with a class extension (its EXTCLSID, a class
+// found among the loaded assemblies) starts it when first asked for it or when its rows are stored or deleted, and tells
+// it (IObjectClassEvents) of each object created, changed or deleted.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -214,7 +216,35 @@ namespace ESRI.ArcGIS.Geodatabase
             }
         }
 
-        public object Extension { get { return Def.FeatureType == esriFeatureType.esriFTAnnotation && this is IFeatureClass ? new ESRI.ArcGIS.Carto.AnnotationClassExtensionClass((IFeatureClass)this) : null; } }
+        public object Extension { get { return Def.FeatureType == esriFeatureType.esriFTAnnotation && this is IFeatureClass ? new ESRI.ArcGIS.Carto.AnnotationClassExtensionClass((IFeatureClass)this) : ClassExtension; } }
+
+        private object m_classExtension;
+        private bool m_classExtensionStarted;
+
+        /// <summary>The class extension named by the class's EXTCLSID, started with the class (null when none is found).</summary>
+        internal object ClassExtension
+        {
+            get
+            {
+                if (m_classExtensionStarted || Def.EXTCLSID == null) return m_classExtension;
+                m_classExtensionStarted = true;
+                Type type = ESRI.ArcGIS.ADF.ComponentRegistry.FindType(Def.EXTCLSID);
+                if (type == null || !typeof(IClassExtension).IsAssignableFrom(type)) return null;
+                m_classExtension = Activator.CreateInstance(type);
+                ((IClassExtension)m_classExtension).Init(new GdbClassHelper(this), ExtensionProperties);
+                return m_classExtension;
+            }
+        }
+
+        /// <summary>Tells the class extension of an object created (stored the first time), changed or deleted.</summary>
+        internal void ObjectEvent(IObject obj, bool created, bool deleted)
+        {
+            IObjectClassEvents events = ClassExtension as IObjectClassEvents;
+            if (events == null) return;
+            if (deleted) events.OnDelete(obj);
+            else if (created) events.OnCreate(obj);
+            else events.OnChange(obj);
+        }
         public IPropertySet ExtensionProperties { get { return new PropertySetClass(); } }
 
         public void AddField(IField Field)
@@ -229,7 +259,9 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public IRow CreateRow()
         {
-            return FetchRow(InsertDataRow(DefaultValues()));
+            GdbRow row = FetchRow(InsertDataRow(DefaultValues()));
+            row.Created = true;
+            return row;
         }
 
         public IRow GetRow(int OID)

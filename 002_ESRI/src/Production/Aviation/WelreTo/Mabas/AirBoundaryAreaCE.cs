@@ -42,8 +42,9 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
                 pMultiFeatureClass = GeodatabaseUtilities.Workspace_OpenFeatureClass(pSourceDataset.Workspace, "MultiAirBoundaryAreas");
 
                 m_pMabaFCAdapter = new MabaFeatureClassAdapter();
-                m_pMabaFCAdapter.MultiFeatureClass = pMultiFeatureClass;
+                // The source class is set first: setting the combined class counts its slots by the source's OID field.
                 m_pMabaFCAdapter.SourceFeatureClass = (IFeatureClass)pSourceDataset;
+                m_pMabaFCAdapter.MultiFeatureClass = pMultiFeatureClass;
             }
             catch (Exception ex)
             {
