@@ -65,9 +65,11 @@ namespace Tests.P002
             ESRI.Production.Engine.ExceptionHandler.Clear();
             AddInHost.SetProductionDatabase((IWorkspace)ws);
             ApplicationClass app = AddInHost.CreateApplication((IWorkspace)ws, log);
-            // The engine keeps the host's extensions once a process: an earlier test's are dropped.
+            // The engine keeps the host's extensions once a process: an earlier test's are dropped, and with them the
+            // components it found in that test's product library (its product catalog).
             typeof(AeroReferenceUtilities).GetField("m_ipExtensionManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             AeroReferenceUtilities.Initialize(app);
+            typeof(AeroReferenceUtilities).GetField("m_ipWorkspace", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             return app;
         }
 
