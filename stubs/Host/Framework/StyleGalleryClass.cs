@@ -1,5 +1,8 @@
-// Stand-in for the host's StyleGallery coclass (framework): the style files added to it. A style file is a
-// database of symbols the stand-in cannot read, so its galleries list no items.
+// Stand-in for the host's StyleGallery coclass (framework): the style files added to it. A style file is a database
+// with a table a style class ("Representation Rules", "Marker Symbols", ...), a row an item (NAME, CATEGORY); the
+// stand-in reads a style kept as a geodatabase store file (GdbStore). Its symbols are not kept, so only the items of the
+// "Representation Rules" class hold an object (a representation rule item with a plain rule); any other file lists no
+// items.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,12 +28,43 @@ namespace ESRI.ArcGIS.Framework
 
         public void AddFile(string p1) { if (!m_files.Contains(p1)) m_files.Add(p1); }
         public IEnumBSTR get_Categories(string Index) { return new EnumBSTRClass(new string[0]); }
-        public IEnumStyleGalleryItem get_Items(string p1, string p2, string p3) { return new EnumStyleGalleryItemClass(); }
+        /// <summary>The items of a style class (p1) in a style file (p2) of a category (p3; all when empty).</summary>
+        public IEnumStyleGalleryItem get_Items(string p1, string p2, string p3)
+        {
+            List<IStyleGalleryItem> items = new List<IStyleGalleryItem>();
+            ESRI.ArcGIS.Geodatabase.ITable table = null;
+            try
+            {
+                if (!string.IsNullOrEmpty(p2) && File.Exists(p2))
+                    table = ((ESRI.ArcGIS.Geodatabase.IFeatureWorkspace)ESRI.ArcGIS.Geodatabase.GdbStore.Open(p2)).OpenTable(p1);
+            }
+            catch (Exception)
+            {
+                // Not a style the stand-in reads, or no such class in it.
+            }
+            if (table != null)
+            {
+                int name = table.FindField("NAME"), category = table.FindField("CATEGORY");
+                ESRI.ArcGIS.Geodatabase.ICursor cursor = table.Search(null, false);
+                for (ESRI.ArcGIS.Geodatabase.IRow row = cursor.NextRow(); row != null; row = cursor.NextRow())
+                {
+                    string itemCategory = category < 0 ? "" : Convert.ToString(row.get_Value(category));
+                    if (!string.IsNullOrEmpty(p3) && itemCategory != p3) continue;
+                    object item = p1 == "Representation Rules" ? new RepresentationRuleItemClass(new RepresentationRuleClass()) : null;
+                    items.Add(new ServerStyleGalleryItemClass(name < 0 ? "" : Convert.ToString(row.get_Value(name)), itemCategory, item));
+                }
+            }
+            return new EnumStyleGalleryItemClass(items);
+        }
 
         private class EnumStyleGalleryItemClass : IEnumStyleGalleryItem
         {
-            public IStyleGalleryItem Next() { return null; }
-            public void Reset() { }
+            private readonly List<IStyleGalleryItem> m_items;
+            private int m_next;
+
+            public EnumStyleGalleryItemClass(List<IStyleGalleryItem> items) { m_items = items; }
+            public IStyleGalleryItem Next() { return m_next < m_items.Count ? m_items[m_next++] : null; }
+            public void Reset() { m_next = 0; }
         }
     }
 }

@@ -35,6 +35,9 @@ namespace ESRI.ArcGIS.Geodatabase
         public int NextOID = 1;
         /// <summary>Set when this class holds the rows of an attributed (or many-to-many) relationship class.</summary>
         public string RelationshipName;
+        /// <summary>The representation class of a feature class (GdbRepresentationWorkspaceExtension), and its rule ID field.</summary>
+        public string RepresentationName;
+        public string RuleIDFieldName;
 
         public GdbClassDef(string name, bool isFeatureClass)
         {
@@ -182,6 +185,7 @@ namespace ESRI.ArcGIS.Geodatabase
                 new XAttribute("nextOid", NextOID), new XAttribute("featureType", FeatureType.ToString()));
             Add(e, "alias", AliasName); Add(e, "dataset", DatasetName); Add(e, "oidField", OIDFieldName);
             Add(e, "shapeField", ShapeFieldName); Add(e, "clsid", CLSID); Add(e, "extclsid", EXTCLSID);
+            Add(e, "representation", RepresentationName); Add(e, "ruleIDField", RuleIDFieldName);
             Add(e, "configKeyword", ConfigKeyword); Add(e, "subtypeField", SubtypeFieldName);
             Add(e, "relationship", RelationshipName); Add(e, "versionedView", VersionedViewName);
             if (SubtypeFieldName != null) e.Add(new XAttribute("defaultSubtype", DefaultSubtypeCode));
@@ -237,6 +241,8 @@ namespace ESRI.ArcGIS.Geodatabase
             c.ShapeFieldName = (string)e.Attribute("shapeField");
             c.CLSID = (string)e.Attribute("clsid");
             c.EXTCLSID = (string)e.Attribute("extclsid");
+            c.RepresentationName = (string)e.Attribute("representation");
+            c.RuleIDFieldName = (string)e.Attribute("ruleIDField");
             c.ConfigKeyword = (string)e.Attribute("configKeyword");
             c.SubtypeFieldName = (string)e.Attribute("subtypeField");
             c.RelationshipName = (string)e.Attribute("relationship");

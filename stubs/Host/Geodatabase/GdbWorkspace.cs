@@ -93,6 +93,7 @@ namespace ESRI.ArcGIS.Geodatabase
             {
                 case esriDatasetType.esriDTFeatureDataset: return OpenFeatureDataset(name);
                 case esriDatasetType.esriDTRelationshipClass: return OpenRelationshipClass(name);
+                case esriDatasetType.esriDTRepresentationClass: return GdbRepresentationWorkspaceExtension.Open(this, name);
                 default: return OpenTable(name);
             }
         }
@@ -652,9 +653,11 @@ namespace ESRI.ArcGIS.Geodatabase
             get { return Store.IsEnterprise ? esriConnectionDBMS.esriDBMS_SQLServer : esriConnectionDBMS.esriDBMS_Unknown; }
         }
 
-        /// <summary>The store has no workspace extensions (such as representations).</summary>
+        /// <summary>The store's one workspace extension is the representation extension (GdbRepresentationWorkspaceExtension).</summary>
         public object FindExtension(UID extensionCLSID)
         {
+            if (extensionCLSID != null && string.Equals(extensionCLSID.Value as string, GdbRepresentationWorkspaceExtension.CLSID, StringComparison.OrdinalIgnoreCase))
+                return new GdbRepresentationWorkspaceExtension(this);
             return null;
         }
 

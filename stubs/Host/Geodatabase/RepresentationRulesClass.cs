@@ -22,6 +22,14 @@ namespace ESRI.ArcGIS.Geodatabase
             return id;
         }
 
+        /// <summary>A rule under a given ID (as a stored representation class holds it).</summary>
+        internal void Put(int ID, IRepresentationRule Rule, string name)
+        {
+            if (!m_rules.ContainsKey(ID)) m_ids.Add(ID);
+            m_rules[ID] = Rule;
+            m_names[ID] = name;
+        }
+
         public string get_Name(int ID) { string name; return m_names.TryGetValue(ID, out name) ? name : ""; }
         public void set_Name(int ID, string name) { m_names[ID] = name; }
 

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.Production.Aviation.WelreTo;
+using Tests.P001;
+using Tests.P003;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// Symbology of the aviation add-in: J2.5 navaid symbology (NavaidSymbologyCommand: each navaid of a chart gets the
+    /// representation rule of its subtype and of how it sits on the routes), J2.6 SUA symbology (SuaRendererBtn: each
+    /// special use airspace gets its area or point rule by its size at the chart's scale; SpecUseAirRenderer).
+    /// </summary>
+    public class SymbologyJobTests
+    {
+        /// <summary>The navaid rules the product's style holds: for each navaid subtype, off route, on a compulsory,
+        /// non-compulsory or mileage-breakdown point, for the enroute (E) and area charts (AAC); on and off route for the
+        /// AP1B charts (AP) of the five subtypes drawn on them.</summary>
+        private static List<string> NavaidRules()
+        {
+            List<string> rules = new List<string>();
+            foreach (string subtype in Enum.GetNames(typeof(aeroNavaidsSubtype)).Where(n => n != "NULL"))
+            {
+                foreach (string kind in new[] { "OF", "CRP, ON", "NCRP, ON", "MB, ON" })
+                    foreach (string product in new[] { "E", "AAC" })
+                        rules.Add(subtype + ", " + kind + product);
+                if (new[] { "TACAN", "UHF_NDB", "VOR", "VOR_DME", "VORTAC" }.Contains(subtype))
+                    rules.AddRange(new[] { subtype + ", OFAP", subtype + ", ONAP" });
+            }
+            return rules;
+        }
+
+        private static IRepresentationRules Rules(IEnumerable<string> names)
+        {
+            RepresentationRulesClass rules = new RepresentationRulesClass();
+            foreach (string name in names)
+                rules.set_Name(rules.Add(new RepresentationRuleClass()), name);
+            return rules;
+        }
+
+        /// <summary>Gives the feature class a representation class with the rules named, as the production database has.</summary>
+        private static void Represent(IFeatureWorkspace ws, string featureClass, IEnumerable<string> rules)
+        {
+            GdbRepresentationWorkspaceExtension extension = (GdbRepresentationWorkspaceExtension)((IWorkspaceExtensionManager)ws)
+                .FindExtension(new ESRI.ArcGIS.esriSystem.UIDClass { Value = GdbRepresentationWorkspaceExtension.CLSID });
+            extension.CreateRepresentationClass(ws.OpenFeatureClass(featureClass), featureClass + "_Rep", "RuleID", Rules(rules));
+        }
+
+        private static int RuleID(IFeatureWorkspace ws, string featureClass, string rule)
+        {
+            ICodedValueDomain domain = (ICodedValueDomain)ws.OpenFeatureClass(featureClass).Fields.get_Field(ws.OpenFeatureClass(featureClass).FindField("RuleID")).Domain;
+            for (int i = 0; i < domain.CodeCount; i++)
+                if (domain.get_Name(i) == rule) return Convert.ToInt32(domain.get_Value(i));
+            return -1;
+        }
+
+        private static IPoint Point(double x, double y)
+        {
+            IPoint point = new PointClass();
+            point.PutCoords(x, y);
+            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
+            return point;
+        }
+
+        /// <summary>A navaid store: a VOR-DME at a compulsory reporting point, a DME a radial starts at, an NDB off route,
+        /// and a navaid of another chart.</summary>
+        private static IFeatureWorkspace NavaidStore(string path)
+        {
+            IFeatureWorkspace ws = MultiFeatureJobTests.ChartStore(path,
+                "NAVAIDS:point:client_key,fc_subtype=i,nav_ident,usage_code,MAPID,freq,channel,wpt_nav_flg=i,voice=i,special_exclusion=i,LastUpdate=t",
+                "Waypoints:point:client_key,wpt_ident,freq_class,MAPID,secondary_nav_key,secondary_nav_ident,fc_subtype=i,NavFlagKey,secondary_nav_bearing,"
+                    + "secondary_nav_distance=d,LastUpdate=t,MasterOID=i,usage_code,nav_coflag=i",
+                "FacilityFormingRadials:polyline:wptOID=i,facilitylocator=i,freq,distance,bearing,MAPID,channel,nav_ident,freq_class,special_exclusion=i,"
+                    + "voice=i,LastUpdate=t,ShowIt=i,fc_subtype=i,dme_abbrit");
+            MultiFeatureJobTests.AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
+            TestStore.Add(ws, "NAVAIDS", Point(8.5, 47.5), "client_key", "N1", "fc_subtype", (int)aeroNavaidsSubtype.VOR_DME, "nav_ident", "ZUE", "MAPID", "E-1");
+            TestStore.Add(ws, "NAVAIDS", Point(9.5, 47.0), "client_key", "N2", "fc_subtype", (int)aeroNavaidsSubtype.DME, "nav_ident", "KLO", "MAPID", "E-1");
+            TestStore.Add(ws, "NAVAIDS", Point(7.5, 46.5), "client_key", "N3", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZH", "MAPID", "E-1");
+            TestStore.Add(ws, "NAVAIDS", Point(7.0, 46.0), "client_key", "N4", "fc_subtype", (int)aeroNavaidsSubtype.VOR, "nav_ident", "GVA", "MAPID", "E-2");
+            TestStore.Add(ws, "Waypoints", Point(8.5, 47.5), "client_key", "W1", "wpt_ident", "ZUE", "MAPID", "E-1", "fc_subtype", (int)aeroWaypointsSubtype.CompRepPt,
+                "NavFlagKey", "N1", "nav_coflag", 1);
+            IPointCollection radial = new PolylineClass();
+            object missing = Type.Missing;
+            radial.AddPoint(Point(9.5, 47.0), ref missing, ref missing);
+            radial.AddPoint(Point(9.0, 47.3), ref missing, ref missing);
+            TestStore.Add(ws, "FacilityFormingRadials", (IGeometry)radial, "nav_ident", "KLO", "MAPID", "E-1");
+            return ws;
+        }
+
+        [Fact]
+        public void NavaidSymbologyGivesEachNavaidOfTheChartItsRule()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = NavaidStore(path);
+            Represent(ws, "NAVAIDS", NavaidRules());
+            StringWriter log = new StringWriter();
+            ApplicationClass app = MultiFeatureJobTests.Start(ws, log);
+
+            List<string> messages = MultiFeatureJobTests.RunOnChart(app, "{" + typeof(NavaidSymbologyCommand).GUID + "}", "E-1", log);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete, "" }, messages);
+            // The VOR-DME at the compulsory point gets its on-route rule, the DME a radial starts at its non-compulsory
+            // on-route rule, the NDB its off-route rule, all of the enroute chart; the other chart's navaid none.
+            Assert.Equal(new[] {
+                "nav_ident=GVA,RuleID=",
+                "nav_ident=KLO,RuleID=" + RuleID(ws, "NAVAIDS", "DME, NCRP, ONE"),
+                "nav_ident=ZH,RuleID=" + RuleID(ws, "NAVAIDS", "LF_NDB, OFE"),
+                "nav_ident=ZUE,RuleID=" + RuleID(ws, "NAVAIDS", "VOR_DME, CRP, ONE") },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", null, "nav_ident", "RuleID"));
+        }
+
+        [Fact]
+        public void RulesMissingFromTheRepresentationAreTakenFromTheStyleOrRefused()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = NavaidStore(path);
+            string[] missing = { "VOR_DME, CRP, ONE", "LF_NDB, OFE" };
+            Represent(ws, "NAVAIDS", NavaidRules().Except(missing));
+            ApplicationClass app = MultiFeatureJobTests.Start(ws, new StringWriter());
+            string style = Path.Combine(new StyleGalleryClass().DefaultStylePath, "Enroute.style");
+            Func<ESRI.Production.Aeronautical.Engine.IAeroProcess> process = () =>
+            {
+                ESRI.Production.Aeronautical.Engine.IAeroProcess symbology = new ESRI.Production.Aviation.WelreTo.NavaidSymbology.apNavaidSymbology();
+                ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
+                charts.Add((ESRI.Production.Engine.IPCatInstance)ESRI.Production.Aeronautical.Engine.Utilities.AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("E-1"));
+                symbology.Init(charts, 0, new CancelTrackerClass { Progressor = new StepProgressorClass() });
+                return symbology;
+            };
+            try
+            {
+                // Without the style the rules stay missing: the process refuses to run and names them.
+                ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult result = 0;
+                List<string> messages = ClusterATestSupport.RunDialogs(() => result = process().Validate(), f => false);
+                Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.aeroProcessValidateError, result);
+                Assert.Equal(new[] { "following Rule(s) are missing in Representation " + Environment.NewLine + string.Join(Environment.NewLine, missing) }, messages);
+
+                // The style of the enroute charts gives them (its Navaids rules only): they are added to the representation.
+                IFeatureWorkspace styleStore = TestStore.Create(style, "Representation Rules:table:NAME,CATEGORY");
+                TestStore.Add(styleStore, "Representation Rules", null, "NAME", "LF_NDB, OFE", "CATEGORY", "Navaids");
+                TestStore.Add(styleStore, "Representation Rules", null, "NAME", "VOR_DME, CRP, ONE", "CATEGORY", "Navaids");
+                TestStore.Add(styleStore, "Representation Rules", null, "NAME", "FIR", "CATEGORY", "Boundaries");
+                ESRI.Production.Aeronautical.Engine.IAeroProcess symbology = process();
+                Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.aeroProcessValidateSuccess, symbology.Validate());
+                Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, symbology.Execute());
+            }
+            finally
+            {
+                GdbStore.Forget(style);
+                File.Delete(style);
+            }
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(NavaidRules().Count, ((ICodedValueDomain)ws.OpenFeatureClass("NAVAIDS").Fields.get_Field(ws.OpenFeatureClass("NAVAIDS").FindField("RuleID")).Domain).CodeCount);
+            Assert.Equal(-1, RuleID(ws, "NAVAIDS", "FIR"));
+            Assert.Equal(new[] {
+                "nav_ident=GVA,RuleID=",
+                "nav_ident=KLO,RuleID=" + RuleID(ws, "NAVAIDS", "DME, NCRP, ONE"),
+                "nav_ident=ZH,RuleID=" + RuleID(ws, "NAVAIDS", "LF_NDB, OFE"),
+                "nav_ident=ZUE,RuleID=" + RuleID(ws, "NAVAIDS", "VOR_DME, CRP, ONE") },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", null, "nav_ident", "RuleID"));
+        }
+    }
+}
