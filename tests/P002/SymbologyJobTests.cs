@@ -166,5 +166,78 @@ namespace Tests.P002
                 "nav_ident=ZUE,RuleID=" + RuleID(ws, "NAVAIDS", "VOR_DME, CRP, ONE") },
                 ClusterATestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", null, "nav_ident", "RuleID"));
         }
+
+        /// <summary>Special use airspace of a chart at 1:500,000, where an area below 3.8 km² is drawn as a point: a
+        /// restricted area and a MOA of each size, a hidden one and one of another chart.</summary>
+        private static IFeatureWorkspace SuaStore(string path)
+        {
+            IFeatureWorkspace ws = MultiFeatureJobTests.ChartStore(path, "SpecialUseAirspace:polygon:Ident,fc_subtype=i,MAPID,ShowIt=i,symbol_angle=d");
+            MultiFeatureJobTests.AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 0, 60, 20, 60, 20, 40), 500000);
+            TestStore.Add(ws, "SpecialUseAirspace", TestStore.Polygon(8, 46, 8, 47, 9, 47, 9, 46), "Ident", "R-1", "fc_subtype", 0, "MAPID", "E-1", "ShowIt", 1, "symbol_angle", 30.0);
+            TestStore.Add(ws, "SpecialUseAirspace", TestStore.Polygon(8, 46, 8, 46.01, 8.01, 46.01, 8.01, 46), "Ident", "R-2", "fc_subtype", 0, "MAPID", "E-1", "ShowIt", 1);
+            TestStore.Add(ws, "SpecialUseAirspace", TestStore.Polygon(6, 46, 6, 47, 7, 47, 7, 46), "Ident", "M-1", "fc_subtype", 1, "MAPID", "E-1", "ShowIt", 1, "symbol_angle", 60.0);
+            TestStore.Add(ws, "SpecialUseAirspace", TestStore.Polygon(6, 46, 6, 46.01, 6.01, 46.01, 6.01, 46), "Ident", "M-2", "fc_subtype", 1, "MAPID", "E-1", "ShowIt", 1);
+            TestStore.Add(ws, "SpecialUseAirspace", TestStore.Polygon(5, 46, 5, 47, 6, 47, 6, 46), "Ident", "R-3", "fc_subtype", 0, "MAPID", "E-1", "ShowIt", 0);
+            TestStore.Add(ws, "SpecialUseAirspace", TestStore.Polygon(5, 46, 5, 47, 6, 47, 6, 46), "Ident", "R-4", "fc_subtype", 0, "MAPID", "E-2", "ShowIt", 1);
+            return ws;
+        }
+
+        [Fact]
+        public void SuaSymbologyGivesEachAirspaceItsAreaOrPointRule()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = SuaStore(path);
+            Represent(ws, "SpecialUseAirspace", new[] { "SUA", "MOA", "SUA_POINT", "MOA_POINT" });
+            StringWriter log = new StringWriter();
+            ApplicationClass app = MultiFeatureJobTests.Start(ws, log);
+
+            List<string> messages = MultiFeatureJobTests.RunOnChart(app, "{" + typeof(SuaRendererBtn).GUID + "}", "E-1", log);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] {
+                "Ident=M-1,RuleID=" + RuleID(ws, "SpecialUseAirspace", "MOA"),
+                "Ident=M-2,RuleID=" + RuleID(ws, "SpecialUseAirspace", "MOA_POINT"),
+                "Ident=R-1,RuleID=" + RuleID(ws, "SpecialUseAirspace", "SUA"),
+                "Ident=R-2,RuleID=" + RuleID(ws, "SpecialUseAirspace", "SUA_POINT"),
+                "Ident=R-3,RuleID=",
+                "Ident=R-4,RuleID=" },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "SpecialUseAirspace", null, "Ident", "RuleID"));
+        }
+
+        [Fact]
+        public void TheSuaRendererDrawsAreasWithItsLegendSymbolsWhichItSavesAndLoads()
+        {
+            IFeatureWorkspace ws = SuaStore(Path.Combine(TestStore.NewDirectory(), "aero.gdb"));
+            ApplicationClass app = MultiFeatureJobTests.Start(ws, new StringWriter());
+            ESRI.ArcGIS.Carto.IActiveView view = (ESRI.ArcGIS.Carto.IActiveView)((ESRI.ArcGIS.ArcMapUI.IMxDocument)app.Document).FocusMap;
+            view.ScreenDisplay.DisplayTransformation.ScaleRatio = 500000;
+            SpecUseAirRenderer renderer = new SpecUseAirRenderer();
+            Func<SpecUseAirRenderer, int, ILineFillSymbol> areaSymbol = (r, group) => (ILineFillSymbol)r.get_LegendGroup(group).get_Class(0).Symbol;
+
+            // The airspace large enough at the display's scale is drawn with the area symbol of its kind (the
+            // restricted area's, the MOA's), turned to its symbol angle; the small ones as points.
+            List<string> messages = ClusterATestSupport.RunDialogs(() => renderer.Draw(ws.OpenFeatureClass("SpecialUseAirspace").Search(
+                new QueryFilterClass { WhereClause = "MAPID = 'E-1' AND ShowIt = 1" }, false), esriDrawPhase.esriDPGeography, view.ScreenDisplay,
+                new CancelTrackerClass()), f => false);
+            Assert.Empty(messages);
+            Assert.Equal(30.0, areaSymbol(renderer, 1).Angle);
+            Assert.Equal(60.0, areaSymbol(renderer, 0).Angle);
+
+            // The renderer saved with the document keeps its legend and its symbols.
+            ESRI.ArcGIS.esriSystem.MemoryBlobStreamClass stream = new ESRI.ArcGIS.esriSystem.MemoryBlobStreamClass();
+            renderer.Save(stream, 1);
+            stream.Stream.Position = 0;
+            SpecUseAirRenderer loaded = new SpecUseAirRenderer();
+            loaded.Load(stream);
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(4, loaded.LegendGroupCount);
+            Assert.Equal(ESRI.Production.Aviation.WelreTo.Properties.Resources.SpecialUseAirspace, loaded.get_LegendGroup(0).Heading);
+            Assert.Equal(new[] { "MOALAreas", "SUALAreas", "MOASAreas", "SUASAreas" }.Select(n => ESRI.Production.Aviation.WelreTo.Properties.Resources.ResourceManager.GetString(n)),
+                Enumerable.Range(0, 4).Select(i => loaded.get_LegendGroup(i).get_Class(0).Label));
+            Assert.Equal(30.0, areaSymbol(loaded, 1).Angle);
+            Assert.Equal(60.0, areaSymbol(loaded, 0).Angle);
+            Assert.Equal(54, ((ICmykColor)areaSymbol(loaded, 1).Color).Cyan);
+            Assert.Equal(4.75, ((ISimpleMarkerSymbol)loaded.get_LegendGroup(3).get_Class(0).Symbol).Size);
+        }
     }
 }
