@@ -135,7 +135,7 @@ namespace Tests.P002
         }
 
         [Fact]
-        public void TheClassExtensionKeepsTheMultiAreasInStepWithTheirAreas()
+        public void TheClassExtensionAndTheRefreshKeepTheMultiAreasInStepWithTheirAreas()
         {
             string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
             const string areaFields = "Name,icao,fc_subtype=i,MAPID,special_exclusion=i,bdry_level,bdry_sector,bdry_class,upper_alt,lower_alt,ShowIt=i";
@@ -146,7 +146,7 @@ namespace Tests.P002
             ESRI.ArcGIS.esriSystem.UID extension = new ESRI.ArcGIS.esriSystem.UIDClass { Value = "{" + typeof(AirBoundaryAreaCE).GUID + "}" };
             ws.CreateFeatureClass("AirBoundaryArea", schema.Fields, null, extension, esriFeatureType.esriFTSimple, "SHAPE", "");
             StringWriter log = new StringWriter();
-            Start(ws, log);
+            ApplicationClass app = Start(ws, log);
             string[] fields = { "n_1_OBJECTID", "n_1_Name", "n_2_OBJECTID", "n_2_Name" };
 
             // Areas created are put into multi areas: the UIR joins the FIR of its name.
@@ -172,6 +172,11 @@ namespace Tests.P002
                 "n_1_OBJECTID=-9999,n_1_Name=UNK,n_2_OBJECTID=-9999,n_2_Name=UNK",
                 "n_1_OBJECTID=" + uir + ",n_1_Name=BERN UIR,n_2_OBJECTID=-9999,n_2_Name=UNK" },
                 ClusterATestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
+
+            // Updating the MABAs of the chart refreshes them: the emptied multi area is deleted.
+            RunOnChart(app, "{" + typeof(UpdateMabasButton).GUID + "}", "E-1", log);
+            Assert.Equal(new[] { "n_1_OBJECTID=" + uir + ",n_1_Name=BERN UIR,n_2_OBJECTID=-9999,n_2_Name=UNK" },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiAirBoundaryAreas", null, fields));
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
         }
 
