@@ -22,7 +22,7 @@ namespace Tests.P002
                 .ToArray();
             // These read the production database's workspace in their constructor: their commands are enabled only
             // with one open, which only the vendor's product library registers.
-            string[] needProductionDatabase = { "frmATSDistAnnoHider", "frmMidSegAnnoHider", "frmATSWPTAnnoHider" };
+            string[] needProductionDatabase = { "frmATSDistAnnoHider", "frmMidSegAnnoHider", "frmATSWPTAnnoHider", "NavaidSymbologyForm" };
             List<string> failures = new List<string>();
             foreach (Type type in forms)
             {
