@@ -23,8 +23,21 @@ namespace Tests.P002
     /// Multi-features of the aviation add-in: J2.7 multi air boundary areas (UpdateMabasButton, AirBoundaryAreaCE),
     /// J2.8 multi-navaids (clsCreateMultiNavaids), J2.9 boundary lines from areas (CreateBoundaryLines).
     /// </summary>
-    public class MultiFeatureJobTests
+    public class MultiFeatureJobTests : IDisposable
     {
+        public void Dispose()
+        {
+            Stop();
+        }
+
+        /// <summary>The user's setting and the engine's production database are dropped after a test, so that no
+        /// later test finds them.</summary>
+        internal static void Stop()
+        {
+            new ESRI.Production.Engine.PropertyManagerClass().DeleteProperty("PLTS AERO PROPERTIES", "AeroPDWorkspace");
+            AeroReferenceUtilities.AeronauticalPDWorkspace = null;
+        }
+
         /// <summary>An aeronautical production database of the ZALTELIO data model (the product library is the same
         /// store) with a product catalog, and the classes given (as TestStore.Create takes them).</summary>
         internal static IFeatureWorkspace ChartStore(string path, params string[] classes)

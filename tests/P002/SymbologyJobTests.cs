@@ -18,8 +18,13 @@ namespace Tests.P002
     /// representation rule of its subtype and of how it sits on the routes), J2.6 SUA symbology (SuaRendererBtn: each
     /// special use airspace gets its area or point rule by its size at the chart's scale; SpecUseAirRenderer).
     /// </summary>
-    public class SymbologyJobTests
+    public class SymbologyJobTests : IDisposable
     {
+        public void Dispose()
+        {
+            MultiFeatureJobTests.Stop();
+        }
+
         /// <summary>The navaid rules the product's style holds: for each navaid subtype, off route, on a compulsory,
         /// non-compulsory or mileage-breakdown point, for the enroute (E) and area charts (AAC); on and off route for the
         /// AP1B charts (AP) of the five subtypes drawn on them.</summary>
