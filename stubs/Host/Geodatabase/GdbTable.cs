@@ -245,6 +245,7 @@ namespace ESRI.ArcGIS.Geodatabase
             else if (created) events.OnCreate(obj);
             else events.OnChange(obj);
         }
+
         public IPropertySet ExtensionProperties { get { return new PropertySetClass(); } }
 
         public void AddField(IField Field)
