@@ -18,7 +18,8 @@ namespace Tests
     /// A form that a test leaves open (a dockable window, a dialog shown modeless) is closed after it, so that the
     /// next test, which finds its dialogs in Application.OpenForms, sees only its own; the user's Aviation settings
     /// (production and specification databases, process-wide) that a test made are forgotten, so that the next
-    /// test's command gates see only its own.
+    /// test's command gates see only its own; and the engine forgets what it found in that test's stores (the data model
+    /// of its production database, its product catalog), as in a new process.
     /// </summary>
     public sealed class CloseFormsAfterTestAttribute : BeforeAfterTestAttribute
     {
@@ -29,6 +30,8 @@ namespace Tests
             new PropertyManagerClass().DeleteProperty("PLTS AERO PROPERTIES", "AeroPDWorkspace");
             AeroReferenceUtilities.AeronauticalPDWorkspace = null;
             AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
+            foreach (string cache in new[] { "m_ipAeroPDVersionInfo", "m_ipCurrentDataModelVersion", "m_ipPCatEnvironment", "m_ipWorkspace" })
+                typeof(AeroReferenceUtilities).GetField(cache, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the host's workspace objects (geodatabase): a GdbStore seen through one of its versions.
 // Opens and creates its datasets, holds its domains, and runs edit sessions (an undo journal kept in
-// the version; StopEditing(false) and AbortEditOperation roll back, StopEditing(true) saves the file).
+// the version; StopEditing(false) and AbortEditOperation roll back, StopEditing(true) saves the file). An edit
+// operation started while one runs joins it (its callers pair each start with a stop, nested helpers included).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -92,6 +93,7 @@ namespace ESRI.ArcGIS.Geodatabase
             {
                 case esriDatasetType.esriDTFeatureDataset: return OpenFeatureDataset(name);
                 case esriDatasetType.esriDTRelationshipClass: return OpenRelationshipClass(name);
+                case esriDatasetType.esriDTRepresentationClass: return GdbRepresentationWorkspaceExtension.Open(this, name);
                 default: return OpenTable(name);
             }
         }
@@ -440,10 +442,14 @@ namespace ESRI.ArcGIS.Geodatabase
             return Version.Editing;
         }
 
+        /// <summary>Edit operations started inside the running one: they join it, and their stops end nothing.</summary>
+        private int m_joinedOperations;
+
         public void StartEditOperation()
         {
             if (!Version.Editing) throw new COMException("No edit session is running.", unchecked((int)0x80040357));
-            if (Version.InOperation) throw new COMException("An edit operation is already running.", unchecked((int)0x80040358));
+            if (Version.InOperation) { m_joinedOperations++; return; }
+            m_joinedOperations = 0;
             Version.InOperation = true;
             Version.Operations.Add(new List<Action>());
             Version.Redone.Clear();
@@ -452,7 +458,9 @@ namespace ESRI.ArcGIS.Geodatabase
         public void StopEditOperation()
         {
             // Stopping when no operation runs does nothing: callers stop their operation and then have the edit session
-            // helper stop it again before it saves (the aero processes do).
+            // helper stop it again before it saves (the aero processes do). An operation started inside a running one
+            // joined it, and its stop leaves the running one going.
+            if (m_joinedOperations > 0) { m_joinedOperations--; return; }
             Version.InOperation = false;
         }
 
@@ -647,17 +655,21 @@ namespace ESRI.ArcGIS.Geodatabase
             get { return Store.IsEnterprise ? esriConnectionDBMS.esriDBMS_SQLServer : esriConnectionDBMS.esriDBMS_Unknown; }
         }
 
-        /// <summary>The store has no workspace extensions (such as representations).</summary>
+        /// <summary>The store's one workspace extension is the representation extension (GdbRepresentationWorkspaceExtension).</summary>
         public object FindExtension(UID extensionCLSID)
         {
+            if (extensionCLSID != null && string.Equals(extensionCLSID.Value as string, GdbRepresentationWorkspaceExtension.CLSID, StringComparison.OrdinalIgnoreCase))
+                return new GdbRepresentationWorkspaceExtension(this);
             return null;
         }
 
         #endregion
 
-        /// <summary>ITopologyWorkspace: the store keeps no topologies, so none is found (null).</summary>
+        /// <summary>ITopologyWorkspace: the topology of that name in a feature dataset of the store; null when none.</summary>
         public ITopology OpenTopology(string Name)
         {
+            foreach (GdbDatasetDef d in Store.FeatureDatasets.Values)
+                if (d.Topologies.ContainsKey(Name)) return d.Topologies[Name];
             return null;
         }
 
