@@ -35,23 +35,7 @@ namespace Tests.P001
             AeroReferenceUtilities.AeronauticalPDWorkspace = productionDatabase;
         }
 
-        private static IPoint Point(double x, double y)
-        {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return point;
-        }
 
-        private static IPolyline Line(double x1, double y1, double x2, double y2)
-        {
-            IPointCollection line = new PolylineClass();
-            object missing = System.Type.Missing;
-            line.AddPoint(Point(x1, y1), ref missing, ref missing);
-            line.AddPoint(Point(x2, y2), ref missing, ref missing);
-            ((IGeometry)line).SpatialReference = Point(0, 0).SpatialReference;
-            return (IPolyline)line;
-        }
 
         [Fact]
         public void ProcessCharts_WritesTheLeadsOfRoutesLeavingTheChart()
@@ -69,15 +53,15 @@ namespace Tests.P001
                 "ATSRoutes:polyline:MAPID,FC_SUBTYPE=i,CLIENT_KEY,WPT1_KEY,WPT2_KEY,ChartLeadShowIt=i,FromText,ToText",
                 "Waypoints:point:MAPID,CLIENT_KEY,WPT_IDENT,FREQ_CLASS,NAV_COFLAG=i,NAVFLAGKEY,WGS_LAT,WGS_LONG",
                 "Navaids:point:MAPID,CLIENT_KEY,FC_SUBTYPE=i,NAME,NAV_IDENT,CHANNEL,OPR_HOURS=i,PAIRED_FREQ,VOICE=i,FREQ,TACAN_DME_MODE,OUT_OF_SRVC=i,WGS_LAT,WGS_LONG");
-            TestStore.Add(data, "Waypoints", Point(5, 5), "MAPID", "MASTER", "CLIENT_KEY", "W1", "WPT_IDENT", "INNER", "NAV_COFLAG", 0);
-            TestStore.Add(data, "Waypoints", Point(15, 5), "MAPID", "MASTER", "CLIENT_KEY", "W2", "WPT_IDENT", "NEXTA", "NAV_COFLAG", 0,
+            TestStore.Add(data, "Waypoints", TestStore.Point(5, 5), "MAPID", "MASTER", "CLIENT_KEY", "W1", "WPT_IDENT", "INNER", "NAV_COFLAG", 0);
+            TestStore.Add(data, "Waypoints", TestStore.Point(15, 5), "MAPID", "MASTER", "CLIENT_KEY", "W2", "WPT_IDENT", "NEXTA", "NAV_COFLAG", 0,
                 "WGS_LAT", "05 00 00N", "WGS_LONG", "015 00 00E");
-            TestStore.Add(data, "Waypoints", Point(5, -5), "MAPID", "MASTER", "CLIENT_KEY", "W3", "WPT_IDENT", "SOUTH", "NAV_COFLAG", 1,
+            TestStore.Add(data, "Waypoints", TestStore.Point(5, -5), "MAPID", "MASTER", "CLIENT_KEY", "W3", "WPT_IDENT", "SOUTH", "NAV_COFLAG", 1,
                 "NAVFLAGKEY", "N1");
-            TestStore.Add(data, "Navaids", Point(5, -5), "MAPID", "MASTER", "CLIENT_KEY", "N1", "FC_SUBTYPE", 4, "NAME", "SOUTHPORT",
+            TestStore.Add(data, "Navaids", TestStore.Point(5, -5), "MAPID", "MASTER", "CLIENT_KEY", "N1", "FC_SUBTYPE", 4, "NAME", "SOUTHPORT",
                 "NAV_IDENT", "SP", "FREQ", "350", "VOICE", 1, "OPR_HOURS", 0, "OUT_OF_SRVC", 1, "WGS_LAT", "05 00 00S", "WGS_LONG", "005 00 00E");
-            TestStore.Add(data, "ATSRoutes", Line(5, 5, 15, 5), "MAPID", "L-1A", "FC_SUBTYPE", 1, "CLIENT_KEY", "R1", "WPT1_KEY", "W1", "WPT2_KEY", "W2");
-            TestStore.Add(data, "ATSRoutes", Line(5, -5, 5, 5), "MAPID", "L-1A", "FC_SUBTYPE", 1, "CLIENT_KEY", "R2", "WPT1_KEY", "W3", "WPT2_KEY", "W1");
+            TestStore.Add(data, "ATSRoutes", TestStore.Line(5, 5, 15, 5), "MAPID", "L-1A", "FC_SUBTYPE", 1, "CLIENT_KEY", "R1", "WPT1_KEY", "W1", "WPT2_KEY", "W2");
+            TestStore.Add(data, "ATSRoutes", TestStore.Line(5, -5, 5, 5), "MAPID", "L-1A", "FC_SUBTYPE", 1, "CLIENT_KEY", "R2", "WPT1_KEY", "W3", "WPT2_KEY", "W1");
 
             StartEngine((IWorkspace)library, (IWorkspace)data);
             IPCatInstanceList charts = new ComPCatInstanceList();

@@ -69,8 +69,8 @@ namespace Tests.P001
             TestStore.Add(workspace, "RadialBearing", null, "GFID", OnRoute, "COURSE_VAL", 91.0, "DISTHORZ_VAL", 0.0, "NAVAIDSYSTEM_ID", Vor, "REFERENCEPOINTCLASS_CODE", 1, "REFERENCEPOINT_ID", Fix);
             TestStore.Add(workspace, "RadialBearing", null, "GFID", FromNdb, "COURSE_VAL", 200.0, "DISTHORZ_VAL", 0.0, "NAVAIDSYSTEM_ID", Ndb, "REFERENCEPOINTCLASS_CODE", 1, "REFERENCEPOINT_ID", "{99999999-0000-0000-0000-000000000009}");
             TestStore.Add(workspace, "ATSRoute", null, "STARTPOINT_ID", Fix, "ENDPOINT_ID", "{88888888-0000-0000-0000-000000000008}", "MAGTRACK_VAL", 90.0, "REVERSEMAGTRACK_VAL", 270.0);
-            int onRoute = TestStore.Add(workspace, "RadialBearing_C", Point(0, 0), "MASTER_ID", OnRoute, "MAPID_TXT", Map);
-            int fromNdb = TestStore.Add(workspace, "RadialBearing_C", Point(1, 1), "MASTER_ID", FromNdb, "MAPID_TXT", Map);
+            int onRoute = TestStore.Add(workspace, "RadialBearing_C", TestStore.Point(0, 0), "MASTER_ID", OnRoute, "MAPID_TXT", Map);
+            int fromNdb = TestStore.Add(workspace, "RadialBearing_C", TestStore.Point(1, 1), "MASTER_ID", FromNdb, "MAPID_TXT", Map);
 
             IStepProgressor progressor = new StepProgressorClass();
             ITrackCancel cancel = new CancelTrackerClass();
@@ -102,12 +102,5 @@ namespace Tests.P001
             return System.Convert.ToInt16(feature.get_Value(feature.Fields.FindField(field)));
         }
 
-        private static IPoint Point(double x, double y)
-        {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
-            return point;
-        }
     }
 }

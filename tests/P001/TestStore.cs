@@ -97,6 +97,26 @@ namespace Tests.P001
             return row.OID;
         }
 
+        /// <summary>A point in WGS 1984.</summary>
+        public static IPoint Point(double x, double y)
+        {
+            IPoint point = new PointClass();
+            point.PutCoords(x, y);
+            point.SpatialReference = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
+            return point;
+        }
+
+        /// <summary>A polyline in WGS 1984 through the given x, y pairs.</summary>
+        public static IPolyline Line(params double[] xy)
+        {
+            IPointCollection line = new PolylineClass();
+            object missing = System.Type.Missing;
+            for (int i = 0; i < xy.Length; i += 2)
+                line.AddPoint(Point(xy[i], xy[i + 1]), ref missing, ref missing);
+            ((IGeometry)line).SpatialReference = line.get_Point(0).SpatialReference;
+            return (IPolyline)line;
+        }
+
         /// <summary>A polygon in WGS 1984 through the given x, y pairs.</summary>
         public static IPolygon Polygon(params double[] xy)
         {

@@ -37,27 +37,7 @@ namespace Tests.P002
             return workspace;
         }
 
-        internal static IPolyline Line(params double[] xy)
-        {
-            IPointCollection line = new PolylineClass();
-            object missing = Type.Missing;
-            for (int i = 0; i < xy.Length; i += 2)
-            {
-                IPoint point = new PointClass();
-                point.PutCoords(xy[i], xy[i + 1]);
-                line.AddPoint(point, ref missing, ref missing);
-            }
-            ((IGeometry)line).SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return (IPolyline)line;
-        }
 
-        internal static IPoint Point(double x, double y)
-        {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return point;
-        }
 
         /// <summary>Runs the process as the runner does on the chart: Init, Validate, Execute.</summary>
         internal static aeroProcessExecuteResult Run(Func<IAeroProcess> create, IFeatureWorkspace workspace)
@@ -88,15 +68,15 @@ namespace Tests.P002
             IFeatureWorkspace ws = MakeStore(
                 "ATSRoutes:polyline:MAPID,fc_subtype=i,client_key,ats_ident,wpt1_key,wpt2_key,wpt1_desc_1,wpt2_desc_1,wpt1_desc_3,wpt2_desc_3,total_dist=d,distance=d,AbbrIt=i,MidSegLabelStatus=i,ChartType",
                 "Waypoints:point:MAPID,client_key,nav_coflag=i");
-            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S1", "ats_ident", "V1", "wpt1_key", "A", "wpt2_key", "B", "distance", 10.0);
-            TestStore.Add(ws, "ATSRoutes", Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S2", "ats_ident", "V1", "wpt1_key", "B", "wpt2_key", "C", "distance", 12.0);
-            TestStore.Add(ws, "ATSRoutes", Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S3", "ats_ident", "V1", "wpt1_key", "C", "wpt2_key", "D", "distance", 8.0);
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S1", "ats_ident", "V1", "wpt1_key", "A", "wpt2_key", "B", "distance", 10.0);
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S2", "ats_ident", "V1", "wpt1_key", "B", "wpt2_key", "C", "distance", 12.0);
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "S3", "ats_ident", "V1", "wpt1_key", "C", "wpt2_key", "D", "distance", 8.0);
 
             // V2 is reported at the compulsory point Q: two totals. V3 leaves the chart: no total.
-            TestStore.Add(ws, "ATSRoutes", Line(1, 2, 2, 2), "MAPID", Chart, "fc_subtype", 1, "client_key", "S4", "ats_ident", "V2", "wpt1_key", "P", "wpt2_key", "Q", "distance", 10.0, "wpt2_desc_3", "C");
-            TestStore.Add(ws, "ATSRoutes", Line(2, 2, 3, 2), "MAPID", Chart, "fc_subtype", 1, "client_key", "S5", "ats_ident", "V2", "wpt1_key", "Q", "wpt2_key", "R", "distance", 12.0, "wpt1_desc_3", "C");
-            TestStore.Add(ws, "ATSRoutes", Line(3, 2, 4, 2), "MAPID", Chart, "fc_subtype", 1, "client_key", "S6", "ats_ident", "V2", "wpt1_key", "R", "wpt2_key", "S", "distance", 8.0);
-            TestStore.Add(ws, "ATSRoutes", Line(9, 3, 11, 3), "MAPID", Chart, "fc_subtype", 1, "client_key", "S7", "ats_ident", "V3", "wpt1_key", "T", "wpt2_key", "U", "distance", 40.0);
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 2, 2, 2), "MAPID", Chart, "fc_subtype", 1, "client_key", "S4", "ats_ident", "V2", "wpt1_key", "P", "wpt2_key", "Q", "distance", 10.0, "wpt2_desc_3", "C");
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(2, 2, 3, 2), "MAPID", Chart, "fc_subtype", 1, "client_key", "S5", "ats_ident", "V2", "wpt1_key", "Q", "wpt2_key", "R", "distance", 12.0, "wpt1_desc_3", "C");
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(3, 2, 4, 2), "MAPID", Chart, "fc_subtype", 1, "client_key", "S6", "ats_ident", "V2", "wpt1_key", "R", "wpt2_key", "S", "distance", 8.0);
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(9, 3, 11, 3), "MAPID", Chart, "fc_subtype", 1, "client_key", "S7", "ats_ident", "V3", "wpt1_key", "T", "wpt2_key", "U", "distance", 40.0);
 
             Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSTotalDis(), ws));
 
@@ -109,11 +89,11 @@ namespace Tests.P002
         {
             IFeatureWorkspace ws = MakeStore(
                 "ATSRoutes:polyline:MAPID,fc_subtype=i,ats_ident,wpt1_key,wpt2_key,wpt1_desc_1,wpt2_desc_1,min_alt_west,min_alt_east,lower_limit,upper_limit,maa,ChartType,Direction,Product,t_flag=i,Wpt1AnnoAbbrIt=i,Wpt2AnnoAbbrIt=i,special_exclusion=i,LastUpdate=t");
-            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "ats_ident", "V1", "wpt1_key", "A", "wpt2_key", "B",
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "ats_ident", "V1", "wpt1_key", "A", "wpt2_key", "B",
                 "lower_limit", "2000", "upper_limit", "17999", "Direction", "BE", "Wpt1AnnoAbbrIt", 1, "Wpt2AnnoAbbrIt", 0);
-            TestStore.Add(ws, "ATSRoutes", Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "ats_ident", "V1", "wpt1_key", "B", "wpt2_key", "C",
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "ats_ident", "V1", "wpt1_key", "B", "wpt2_key", "C",
                 "lower_limit", "3000", "upper_limit", "17999", "Direction", "BE", "Wpt1AnnoAbbrIt", 0, "Wpt2AnnoAbbrIt", 0);
-            TestStore.Add(ws, "ATSRoutes", Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 1, "ats_ident", "V1", "wpt1_key", "C", "wpt2_key", "D",
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 1, "ats_ident", "V1", "wpt1_key", "C", "wpt2_key", "D",
                 "lower_limit", "3000", "upper_limit", "17999", "Direction", "BE", "t_flag", 3, "Wpt1AnnoAbbrIt", 0, "Wpt2AnnoAbbrIt", 0);
 
             Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSUpdateTStatus(), ws));
@@ -128,13 +108,13 @@ namespace Tests.P002
             IFeatureWorkspace ws = MakeStore(
                 "ATSRoutes:polyline:MAPID,fc_subtype=i,wpt1_key,wpt2_key,wpt1_desc_3,wpt2_desc_3,no_rpt=i,Direction,LastUpdate=t",
                 "Waypoints:point:MAPID,fc_subtype=i,client_key");
-            TestStore.Add(ws, "Waypoints", Point(1, 1), "MAPID", Chart, "fc_subtype", 0, "client_key", "W1");
-            TestStore.Add(ws, "Waypoints", Point(2, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "W2");
-            TestStore.Add(ws, "Waypoints", Point(3, 1), "MAPID", Chart, "fc_subtype", 4, "client_key", "W3");
-            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W1", "wpt2_key", "W2", "no_rpt", 4, "Direction", "BE");
-            TestStore.Add(ws, "ATSRoutes", Line(2, 1, 1, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W2", "wpt2_key", "W1", "no_rpt", 4, "Direction", "W");
-            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W1", "wpt2_key", "W3", "no_rpt", 4, "Direction", "E");
-            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W1", "wpt2_key", "W3", "wpt2_desc_3", "C", "no_rpt", 4, "Direction", "BE");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(1, 1), "MAPID", Chart, "fc_subtype", 0, "client_key", "W1");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(2, 1), "MAPID", Chart, "fc_subtype", 1, "client_key", "W2");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(3, 1), "MAPID", Chart, "fc_subtype", 4, "client_key", "W3");
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W1", "wpt2_key", "W2", "no_rpt", 4, "Direction", "BE");
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(2, 1, 1, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W2", "wpt2_key", "W1", "no_rpt", 4, "Direction", "W");
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W1", "wpt2_key", "W3", "no_rpt", 4, "Direction", "E");
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 3, 1), "MAPID", Chart, "fc_subtype", 1, "wpt1_key", "W1", "wpt2_key", "W3", "wpt2_desc_3", "C", "no_rpt", 4, "Direction", "BE");
 
             Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSPopulateNR(), ws));
 
@@ -147,7 +127,7 @@ namespace Tests.P002
             IFeatureWorkspace ws = MakeStore(
                 "ATSRoutes:polyline:MAPID,fc_subtype=i,Flt_Level,client_key,ats_ident,ident_concat,wpt1_key,wpt2_key,lower_limit,upper_limit,min_alt_east,min_alt_west,freq_class,ChartType,MidSegLabelStatus=i,no_rpt=i,total_dist=d,distance=d,direction,LastUpdate=t");
             foreach (object[] r in new[] { new object[] { "V3", "A", "B" }, new object[] { "J5", "B", "A" }, new object[] { "V1", "A", "B" }, new object[] { "V7", "B", "C" } })
-                TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 5, "Flt_Level", "L", "ats_ident", r[0], "wpt1_key", r[1], "wpt2_key", r[2],
+                TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 5, "Flt_Level", "L", "ats_ident", r[0], "wpt1_key", r[1], "wpt2_key", r[2],
                     "lower_limit", "2000", "upper_limit", "17999", "min_alt_east", "", "min_alt_west", "", "freq_class", "L", "ChartType", "L", "no_rpt", 1, "distance", 10.0);
 
             Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSIdentConcat(), ws));
@@ -164,9 +144,9 @@ namespace Tests.P002
                 "ATSRoutes:polyline:MAPID,client_key,ats_ident,wpt1_key,wpt2_key,wpt_mra=i,wpt_mca=i,wpt1_brg,wpt2_brg,direction,wpt1_desc_1,wpt2_desc_1",
                 "MRA_MCALUT:table:client_key,mra1_alt,mra2_alt,mca1_alt,mca2_alt",
                 "OffRouteMCALUT:table:client_key,wpt_ident,wpt_country,mca,direction,ats_ident");
-            TestStore.Add(ws, "Waypoints", Point(1, 1), "MAPID", Chart, "client_key", "W1", "wpt_ident", "ALPHA");
-            TestStore.Add(ws, "Waypoints", Point(2, 1), "MAPID", Chart, "client_key", "W2", "wpt_ident", "BRAVO", "original_note", "REPORT");
-            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "client_key", "R1", "ats_ident", "V23", "wpt1_key", "W1", "wpt2_key", "W2",
+            TestStore.Add(ws, "Waypoints", TestStore.Point(1, 1), "MAPID", Chart, "client_key", "W1", "wpt_ident", "ALPHA");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(2, 1), "MAPID", Chart, "client_key", "W2", "wpt_ident", "BRAVO", "original_note", "REPORT");
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "client_key", "R1", "ats_ident", "V23", "wpt1_key", "W1", "wpt2_key", "W2",
                 "wpt_mra", 1, "wpt_mca", 2, "wpt1_brg", "90", "wpt2_brg", "90");
             TestStore.Add(ws, "MRA_MCALUT", null, "client_key", "R1", "mra1_alt", "5000", "mca2_alt", "7000");
 
@@ -184,9 +164,9 @@ namespace Tests.P002
                 "ATSRoutes:polyline:MAPID,fc_subtype=i,freq_class,client_key,mileage_breakdown=i,wpt1_key,wpt2_key,wpt1_desc_3,wpt2_desc_3,wpt_mra=i,wpt_mca=i,flt_level,wpt1_flyover=i,wpt2_flyover=i,ShowIt=i,Product,special_exclusion=i,wpt1_ident,wpt2_ident,wpt1_desc_1,wpt2_desc_1",
                 "NAVAIDS:point:MAPID,fc_subtype=i,client_key");
             foreach (object[] w in new[] { new object[] { "W1", "ALPHA", "" }, new object[] { "W2", "BRAVO", "" }, new object[] { "W3", "CHARLIE", "(.CRP)" } })
-                TestStore.Add(ws, "Waypoints", Point(1, 1), "MAPID", Chart, "client_key", w[0], "wpt_ident", w[1], "original_note", w[2],
+                TestStore.Add(ws, "Waypoints", TestStore.Point(1, 1), "MAPID", Chart, "client_key", w[0], "wpt_ident", w[1], "original_note", w[2],
                     "fc_subtype", 1, "freq_class", "B", "flag_color", 0, "flag_type", 0);
-            TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "freq_class", "L", "client_key", "R1", "wpt1_key", "W1", "wpt2_key", "W2",
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 1, "freq_class", "L", "client_key", "R1", "wpt1_key", "W1", "wpt2_key", "W2",
                 "wpt1_ident", "ALPHA", "wpt2_ident", "BRAVO", "wpt1_desc_3", "C", "wpt2_desc_3", "", "wpt1_desc_1", "", "wpt2_desc_1", "V", "wpt_mra", 1, "wpt_mca", 2);
 
             Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroWptSymbology(), ws));

@@ -56,13 +56,6 @@ namespace Tests.P002
             return AddInHost.CreateApplication((IWorkspace)ws, TextWriter.Null);
         }
 
-        internal static IPoint Point(double x, double y)
-        {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return point;
-        }
 
         /// <summary>The control of the type with the text, among all the controls of the form.</summary>
         internal static T Find<T>(Control parent, string text) where T : Control
@@ -87,8 +80,8 @@ namespace Tests.P002
             string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
             IFeatureWorkspace ws = AviationStore(path, new[] { "ENR-1:0,0,10,10" },
                 "Airports:point:MAPID,client_key,NAME", "CartoFeatureCreateLUT:table:MapID,FeatureClassName");
-            TestStore.Add(ws, "Airports", Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "INSIDE");
-            TestStore.Add(ws, "Airports", Point(15, 5), "MAPID", "MASTER", "client_key", "A2", "NAME", "OUTSIDE");
+            TestStore.Add(ws, "Airports", TestStore.Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "INSIDE");
+            TestStore.Add(ws, "Airports", TestStore.Point(15, 5), "MAPID", "MASTER", "client_key", "A2", "NAME", "OUTSIDE");
             ApplicationClass app = StartAviation(ws);
             ESRI.Production.Engine.ExceptionHandler.Clear();
 
@@ -143,18 +136,18 @@ namespace Tests.P002
         {
             string dir = TestStore.NewDirectory();
             IFeatureWorkspace source = MigrationStore(Path.Combine(dir, "source.gdb"));
-            TestStore.Add(source, "Airports", Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
-            TestStore.Add(source, "Airports", Point(5.1, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", " ZURICH NEW ", "MasterOID", 1);
-            TestStore.Add(source, "Airports", Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2", "MasterOID", 1);
-            TestStore.Add(source, "Airports", Point(6, 6), "MAPID", "ENR-1", "client_key", "A7", "NAME", "NO MASTER IN TARGET");
+            TestStore.Add(source, "Airports", TestStore.Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
+            TestStore.Add(source, "Airports", TestStore.Point(5.1, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", " ZURICH NEW ", "MasterOID", 1);
+            TestStore.Add(source, "Airports", TestStore.Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2", "MasterOID", 1);
+            TestStore.Add(source, "Airports", TestStore.Point(6, 6), "MAPID", "ENR-1", "client_key", "A7", "NAME", "NO MASTER IN TARGET");
             TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
             TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-2", "FeatureClassName", "Airports");
             string targetPath = Path.Combine(dir, "target.gdb");
             IFeatureWorkspace target = MigrationStore(targetPath);
-            TestStore.Add(target, "Airports", Point(0, 0), "MAPID", "MASTER", "client_key", "B9", "NAME", "OTHER");
-            int master = TestStore.Add(target, "Airports", Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
-            TestStore.Add(target, "Airports", Point(5, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", "ZURICH OLD", "MasterOID", master);
-            TestStore.Add(target, "Airports", Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2 KEPT", "MasterOID", master);
+            TestStore.Add(target, "Airports", TestStore.Point(0, 0), "MAPID", "MASTER", "client_key", "B9", "NAME", "OTHER");
+            int master = TestStore.Add(target, "Airports", TestStore.Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
+            TestStore.Add(target, "Airports", TestStore.Point(5, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", "ZURICH OLD", "MasterOID", master);
+            TestStore.Add(target, "Airports", TestStore.Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2 KEPT", "MasterOID", master);
             TestStore.Add(target, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
             IFeatureWorkspace production = AviationStore(Path.Combine(dir, "aero.gdb"), new string[0]);
             ApplicationClass app = StartAviation(production);

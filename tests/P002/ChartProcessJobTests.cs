@@ -38,8 +38,8 @@ namespace Tests.P002
             IFeatureWorkspace data = TestStore.Create(path,
                 "Waypoints:point:MAPID,client_key,mag_var=d,ANGLE=d,ShowIt=i",
                 "HoldingPattern:polyline:MAPID,wptkey,mag_var=d,rotation=d,bearing=d,LastUpdate=t");
-            TestStore.Add(data, "Waypoints", Point(1, 1), "MAPID", "L-1A", "client_key", "W1", "mag_var", -5.0, "ANGLE", 10.0, "ShowIt", 1);
-            TestStore.Add(data, "Waypoints", Point(2, 2), "MAPID", "L-1A", "client_key", "W2", "mag_var", 3.0, "ANGLE", 0.0, "ShowIt", 0);
+            TestStore.Add(data, "Waypoints", TestStore.Point(1, 1), "MAPID", "L-1A", "client_key", "W1", "mag_var", -5.0, "ANGLE", 10.0, "ShowIt", 1);
+            TestStore.Add(data, "Waypoints", TestStore.Point(2, 2), "MAPID", "L-1A", "client_key", "W2", "mag_var", 3.0, "ANGLE", 0.0, "ShowIt", 0);
             int h1 = TestStore.Add(data, "HoldingPattern", null, "MAPID", "L-1A", "wptkey", "W1", "bearing", 90.0);
             int h2 = TestStore.Add(data, "HoldingPattern", null, "MAPID", "L-1A", "wptkey", "W2", "bearing", 90.0);
             IPCatInstanceList charts = StartOn(dir, data);
@@ -71,13 +71,13 @@ namespace Tests.P002
             string path = Path.Combine(dir, "aero.gdb");
             IFeatureWorkspace data = TestStore.Create(path,
                 "MTRPoints:point:MAPID,num_identifier=i,str_identifier,client_key,Classification=i,Route_type,fc_subtype=i,Point_ID,LastUpdate=t");
-            int vr = TestStore.Add(data, "MTRPoints", Point(1, 1), "MAPID", "L-1A", "num_identifier", 10, "str_identifier", "", "client_key", "M1",
+            int vr = TestStore.Add(data, "MTRPoints", TestStore.Point(1, 1), "MAPID", "L-1A", "num_identifier", 10, "str_identifier", "", "client_key", "M1",
                 "Route_type", "VR", "fc_subtype", 1, "Point_ID", "A");
-            int ir = TestStore.Add(data, "MTRPoints", Point(1, 1), "MAPID", "L-1A", "num_identifier", 20, "str_identifier", "", "client_key", "M2",
+            int ir = TestStore.Add(data, "MTRPoints", TestStore.Point(1, 1), "MAPID", "L-1A", "num_identifier", 20, "str_identifier", "", "client_key", "M2",
                 "Route_type", "IR", "fc_subtype", 1, "Point_ID", "B");
-            int alone = TestStore.Add(data, "MTRPoints", Point(4, 4), "MAPID", "L-1A", "num_identifier", 30, "str_identifier", "", "client_key", "M3",
+            int alone = TestStore.Add(data, "MTRPoints", TestStore.Point(4, 4), "MAPID", "L-1A", "num_identifier", 30, "str_identifier", "", "client_key", "M3",
                 "Route_type", "VR", "fc_subtype", 1, "Point_ID", "C", "Classification", 2);
-            int elsewhere = TestStore.Add(data, "MTRPoints", Point(4, 4), "MAPID", "L-2A", "num_identifier", 30, "str_identifier", "", "client_key", "M4",
+            int elsewhere = TestStore.Add(data, "MTRPoints", TestStore.Point(4, 4), "MAPID", "L-2A", "num_identifier", 30, "str_identifier", "", "client_key", "M4",
                 "Route_type", "VR", "fc_subtype", 1, "Point_ID", "D");
             IPCatInstanceList charts = StartOn(dir, data);
             ExceptionHandler.Clear();
@@ -109,7 +109,7 @@ namespace Tests.P002
             int low = TestStore.Add(data, "ATSRoutes", null, "MAPID", "L-1A", "ChartType", "B");
             int both = TestStore.Add(data, "ATSRoutes", null, "MAPID", "L-2A");
             int other = TestStore.Add(data, "ATSRoutes", null, "MAPID", "L-3A", "ChartType", "H");
-            int airport = TestStore.Add(data, "Airports", Point(1, 1), "MAPID", "L-1A");
+            int airport = TestStore.Add(data, "Airports", TestStore.Point(1, 1), "MAPID", "L-1A");
             IPCatInstanceList charts = StartOn(dir, data, "L-1A:Low", "L-2A");
             ExceptionHandler.Clear();
 
@@ -141,9 +141,9 @@ namespace Tests.P002
                 "ATSRoutes:polyline:MAPID,FC_SUBTYPE=i,CLIENT_KEY,WPT1_KEY,WPT2_KEY,ChartLeadShowIt=i,FromText,ToText",
                 "Waypoints:point:MAPID,CLIENT_KEY,WPT_IDENT,FREQ_CLASS,NAV_COFLAG=i,NAVFLAGKEY,WGS_LAT,WGS_LONG",
                 "Navaids:point:MAPID,CLIENT_KEY,FC_SUBTYPE=i,NAME,NAV_IDENT");
-            TestStore.Add(data, "Waypoints", Point(5, 5), "MAPID", "MASTER", "CLIENT_KEY", "W1", "WPT_IDENT", "INNER", "NAV_COFLAG", 0);
-            TestStore.Add(data, "Waypoints", Point(15, 5), "MAPID", "MASTER", "CLIENT_KEY", "W2", "WPT_IDENT", "NEXTA", "NAV_COFLAG", 0);
-            int route = TestStore.Add(data, "ATSRoutes", Line(5, 5, 15, 5), "MAPID", "L-1A", "FC_SUBTYPE", 1, "CLIENT_KEY", "R1", "WPT1_KEY", "W1", "WPT2_KEY", "W2");
+            TestStore.Add(data, "Waypoints", TestStore.Point(5, 5), "MAPID", "MASTER", "CLIENT_KEY", "W1", "WPT_IDENT", "INNER", "NAV_COFLAG", 0);
+            TestStore.Add(data, "Waypoints", TestStore.Point(15, 5), "MAPID", "MASTER", "CLIENT_KEY", "W2", "WPT_IDENT", "NEXTA", "NAV_COFLAG", 0);
+            int route = TestStore.Add(data, "ATSRoutes", TestStore.Line(5, 5, 15, 5), "MAPID", "L-1A", "FC_SUBTYPE", 1, "CLIENT_KEY", "R1", "WPT1_KEY", "W1", "WPT2_KEY", "W2");
             // Both charts are in the catalog; the first is selected.
             IPCatInstanceList charts = new ComPCatInstanceList();
             charts.Add(StartOn(dir, data, "L-1A", "L-2A").Item(0));
@@ -183,7 +183,7 @@ namespace Tests.P002
             ILabelEngineLayerProperties2 label = new LabelEngineLayerPropertiesClass();
             label.Expression = "[Name]";
             ((IAnnotationClassExtension)annotation.Extension).AnnoProperties.Add((IAnnotateLayerProperties)label);
-            int navaid = TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "L-1A", "Name", "ZURICH EAST");
+            int navaid = TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "L-1A", "Name", "ZURICH EAST");
             int stale = Annotation(data, annotation, "ZURICH", navaid, "L-1A");
             int orphan = Annotation(data, annotation, "GONE", 99, "L-1A");
             int elsewhere = Annotation(data, annotation, "ZURICH", navaid, "L-2A");
@@ -229,7 +229,7 @@ namespace Tests.P002
             IFeature feature = annotation.CreateFeature();
             ITextElement element = new TextElementClass();
             element.Text = text;
-            ((IElement)element).Geometry = Point(1, 1);
+            ((IElement)element).Geometry = TestStore.Point(1, 1);
             ((IAnnotationFeature)feature).Annotation = (IElement)element;
             ((IAnnotationFeature)feature).LinkedFeatureID = navaid;
             feature.set_Value(annotation.FindField("AnnotationClassID"), 0);

@@ -47,8 +47,8 @@ namespace Tests.P002
             string path = Path.Combine(dir, "aero.gdb");
             IFeatureWorkspace ws = CartoFeaturesJobTests.AviationStore(path, new[] { "ENR-1:0,0,10,10" },
                 "DVOF:point:fc_subtype=i,LastUpdate=t,ShowIt=i,IsMult=i,hgt=i,elev=i,client_key,MAPID,CollocatedFeature");
-            TestStore.Add(ws, "DVOF", CartoFeaturesJobTests.Point(5, 5), "client_key", "OBST0000001", "MAPID", "ENR-1", "hgt", 150, "elev", 500, "ShowIt", 1, "IsMult", 0);
-            TestStore.Add(ws, "DVOF", CartoFeaturesJobTests.Point(8, 8), "client_key", "OBST0000003", "MAPID", "ENR-1", "hgt", 100, "elev", 200, "ShowIt", 1, "IsMult", 0);
+            TestStore.Add(ws, "DVOF", TestStore.Point(5, 5), "client_key", "OBST0000001", "MAPID", "ENR-1", "hgt", 150, "elev", 500, "ShowIt", 1, "IsMult", 0);
+            TestStore.Add(ws, "DVOF", TestStore.Point(8, 8), "client_key", "OBST0000003", "MAPID", "ENR-1", "hgt", 100, "elev", 200, "ShowIt", 1, "IsMult", 0);
             IWorkspace reviewer = (IWorkspace)TestStore.Create(Path.Combine(dir, "reviewer.gdb"));
             IRevSession session = new RevSessionManagerClass().NewRevSession(reviewer, null, "user", null, null);
 
@@ -114,7 +114,7 @@ namespace Tests.P002
             string dir = TestStore.NewDirectory();
             string path = Path.Combine(dir, "aero.gdb");
             IFeatureWorkspace ws = CartoFeaturesJobTests.AviationStore(path, new string[0], "Navaids:point:IDENT,MAPID");
-            TestStore.Add(ws, "Navaids", CartoFeaturesJobTests.Point(5, 5), "IDENT", "ZUE", "MAPID", "MASTER");
+            TestStore.Add(ws, "Navaids", TestStore.Point(5, 5), "IDENT", "ZUE", "MAPID", "MASTER");
             ApplicationClass app = CartoFeaturesJobTests.StartAviation(ws);
             // The specification database of the user's aviation properties.
             AeronauticalEngineProperties.CurrentTransSpecWorkspace = (IWorkspace)TestStore.Create(Path.Combine(dir, "spec.mdb"), "Navaids:table:ident");

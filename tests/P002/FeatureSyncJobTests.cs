@@ -31,12 +31,12 @@ namespace Tests.P002
             string dir = TestStore.NewDirectory();
             string path = Path.Combine(dir, "aero.gdb");
             IFeatureWorkspace data = TestStore.Create(path, "NAVAIDS:point:MAPID,CLIENT_KEY,Name,freq,LastUpdate=t", "Waypoints:point:MAPID,CLIENT_KEY");
-            TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "MASTER", "CLIENT_KEY", "K1", "Name", "ALPHA", "freq", "110.0");
-            TestStore.Add(data, "NAVAIDS", Point(2, 2), "MAPID", "MASTER", "CLIENT_KEY", "K2", "Name", "BRAVO", "freq", "111.0");
-            int changed = TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "L-1A", "CLIENT_KEY", "K1", "Name", "OLD", "freq", "109.0");
-            int same = TestStore.Add(data, "NAVAIDS", Point(2, 2), "MAPID", "L-1A", "CLIENT_KEY", "K2", "Name", "BRAVO", "freq", "111.0");
-            int orphan = TestStore.Add(data, "NAVAIDS", Point(3, 3), "MAPID", "L-1A", "CLIENT_KEY", "K3", "Name", "GONE");
-            int elsewhere = TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "L-2A", "CLIENT_KEY", "K1", "Name", "OLD");
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "MASTER", "CLIENT_KEY", "K1", "Name", "ALPHA", "freq", "110.0");
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(2, 2), "MAPID", "MASTER", "CLIENT_KEY", "K2", "Name", "BRAVO", "freq", "111.0");
+            int changed = TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "L-1A", "CLIENT_KEY", "K1", "Name", "OLD", "freq", "109.0");
+            int same = TestStore.Add(data, "NAVAIDS", TestStore.Point(2, 2), "MAPID", "L-1A", "CLIENT_KEY", "K2", "Name", "BRAVO", "freq", "111.0");
+            int orphan = TestStore.Add(data, "NAVAIDS", TestStore.Point(3, 3), "MAPID", "L-1A", "CLIENT_KEY", "K3", "Name", "GONE");
+            int elsewhere = TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "L-2A", "CLIENT_KEY", "K1", "Name", "OLD");
             IPCatInstanceList charts = StartOn(dir, data);
             ExceptionHandler.Clear();
 

@@ -49,27 +49,7 @@ namespace Tests.P002
             return ws;
         }
 
-        internal static IPolyline Line(params double[] xy)
-        {
-            IPointCollection line = new PolylineClass();
-            object missing = Type.Missing;
-            for (int i = 0; i < xy.Length; i += 2)
-            {
-                IPoint point = new PointClass();
-                point.PutCoords(xy[i], xy[i + 1]);
-                line.AddPoint(point, ref missing, ref missing);
-            }
-            ((IGeometry)line).SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return (IPolyline)line;
-        }
 
-        private static IPoint Point(double x, double y)
-        {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return point;
-        }
 
         /// <summary>A feature-linked annotation class of the routes with the ShowIt, MapID and LastUpdate fields the
         /// hiders read and write.</summary>
@@ -144,16 +124,16 @@ namespace Tests.P002
             IFeatureWorkspace ws = MakeStore(out path);
             // Two routes join W1 and W2 on the chart: the class A one, hidden by an earlier run, is shown again and
             // the class B one hidden; W2-W3 overlaps nothing. The route of the other chart is left as it is.
-            int b = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "wpt1_key", "W1", "wpt2_key", "W2",
+            int b = TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "wpt1_key", "W1", "wpt2_key", "W2",
                 "client_key", "V1", "freq_class", "B", "status", 0, "wpt1_brg", 90.0);
-            int a = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2",
+            int a = TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2",
                 "client_key", "J2", "freq_class", "A", "status", 0, "wpt1_brg", 90.0);
-            int single = TestStore.Add(ws, "ATSRoutes", Line(2, 1, 2, 2), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "wpt1_key", "W2", "wpt2_key", "W3",
+            int single = TestStore.Add(ws, "ATSRoutes", TestStore.Line(2, 1, 2, 2), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "wpt1_key", "W2", "wpt2_key", "W3",
                 "client_key", "J3", "freq_class", "A", "status", 0, "wpt1_brg", 0.0);
-            int other = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", "L-2A", "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2",
+            int other = TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", "L-2A", "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2",
                 "client_key", "J2", "freq_class", "A", "status", 0, "wpt1_brg", 90.0);
-            int wptB = TestStore.Add(ws, "Waypoints", Point(1.5, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 1, "ATS_OID", b);
-            int wptA = TestStore.Add(ws, "Waypoints", Point(1.5, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 0, "ATS_OID", a);
+            int wptB = TestStore.Add(ws, "Waypoints", TestStore.Point(1.5, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 1, "ATS_OID", b);
+            int wptA = TestStore.Add(ws, "Waypoints", TestStore.Point(1.5, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 0, "ATS_OID", a);
             ApplicationClass app = StartHost(ws);
 
             ESRI.Production.Engine.ExceptionHandler.Clear();
@@ -181,10 +161,10 @@ namespace Tests.P002
                 "freq_class", "A", "status", 0, "wpt1_brg", bearing);
             int[] routes =
             {
-                route(9, "W1", "W2", 90, Line(1, 1, 2, 1)), route(9, "W1", "W2", 90, Line(1, 1, 2, 1)),
-                route(0, "W3", "W4", 45, Line(1, 1, 2, 2)), route(1, "W3", "W5", 46, Line(1, 1, 3, 3))
+                route(9, "W1", "W2", 90, TestStore.Line(1, 1, 2, 1)), route(9, "W1", "W2", 90, TestStore.Line(1, 1, 2, 1)),
+                route(0, "W3", "W4", 45, TestStore.Line(1, 1, 2, 2)), route(1, "W3", "W5", 46, TestStore.Line(1, 1, 3, 3))
             };
-            int waypoint = TestStore.Add(ws, "Waypoints", Point(1, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 1, "ATS_OID", routes[2]);
+            int waypoint = TestStore.Add(ws, "Waypoints", TestStore.Point(1, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 1, "ATS_OID", routes[2]);
             ApplicationClass app = StartHost(ws);
 
             ESRI.Production.Engine.ExceptionHandler.Clear();
@@ -205,11 +185,11 @@ namespace Tests.P002
             IFeatureWorkspace ws = MakeStore(out path);
             // V1 leaves the navaid W1 on a short segment and goes on along a longer one: the label of the longer one
             // is shown, the short one's hidden. V2 joins two navaids: shown. The label of the other chart stays.
-            int s1 = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "ats_ident", "V1", "wpt1_key", "W1", "wpt2_key", "W2",
+            int s1 = TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "ats_ident", "V1", "wpt1_key", "W1", "wpt2_key", "W2",
                 "wpt1_desc_1", "V", "wpt2_desc_1", "R", "t_flag", 0, "total_dist", 180.0);
-            int s2 = TestStore.Add(ws, "ATSRoutes", Line(2, 1, 4, 1), "MAPID", Chart, "ats_ident", "V1", "wpt1_key", "W2", "wpt2_key", "W3",
+            int s2 = TestStore.Add(ws, "ATSRoutes", TestStore.Line(2, 1, 4, 1), "MAPID", Chart, "ats_ident", "V1", "wpt1_key", "W2", "wpt2_key", "W3",
                 "wpt1_desc_1", "R", "wpt2_desc_1", "R", "t_flag", 0, "total_dist", 180.0);
-            int s3 = TestStore.Add(ws, "ATSRoutes", Line(5, 5, 6, 6), "MAPID", Chart, "ats_ident", "V2", "wpt1_key", "W4", "wpt2_key", "W5",
+            int s3 = TestStore.Add(ws, "ATSRoutes", TestStore.Line(5, 5, 6, 6), "MAPID", Chart, "ats_ident", "V2", "wpt1_key", "W4", "wpt2_key", "W5",
                 "wpt1_desc_1", "V", "wpt2_desc_1", "N", "t_flag", 0, "total_dist", 80.0);
             RouteAnnotation(ws, "ATSMidSeg_anno");
             int a1 = Label(ws, "ATSMidSeg_anno", s1, Chart, 1), a2 = Label(ws, "ATSMidSeg_anno", s2, Chart, 0), a3 = Label(ws, "ATSMidSeg_anno", s3, Chart, 0);
@@ -234,9 +214,9 @@ namespace Tests.P002
             string path;
             IFeatureWorkspace ws = MakeStore(out path);
             // The labels take their route's ShowIt; a Mercator segment's label and the other chart's are left alone.
-            int hidden = TestStore.Add(ws, "ATSRoutes", Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2");
-            int shown = TestStore.Add(ws, "ATSRoutes", Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "wpt1_key", "W2", "wpt2_key", "W3");
-            int mercator = TestStore.Add(ws, "ATSRoutes", Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 10, "ShowIt", 0, "wpt1_key", "W3", "wpt2_key", "W4");
+            int hidden = TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2");
+            int shown = TestStore.Add(ws, "ATSRoutes", TestStore.Line(2, 1, 3, 1), "MAPID", Chart, "fc_subtype", 0, "ShowIt", 1, "wpt1_key", "W2", "wpt2_key", "W3");
+            int mercator = TestStore.Add(ws, "ATSRoutes", TestStore.Line(3, 1, 4, 1), "MAPID", Chart, "fc_subtype", 10, "ShowIt", 0, "wpt1_key", "W3", "wpt2_key", "W4");
             RouteAnnotation(ws, "ATSTotalDistance_Anno");
             int[] labels =
             {
@@ -266,8 +246,8 @@ namespace Tests.P002
             // segment: its bearings are stacked under V1's (class A outranks class B) and are hidden.
             int[] routes =
             {
-                Segment(ws, "V1", "W1", "W2", "A", Line(1, 1, 2, 1)), Segment(ws, "V1", "W2", "W3", "A", Line(2, 1, 3, 1)),
-                Segment(ws, "J1", "W1", "W2", "B", Line(1, 1, 2, 1))
+                Segment(ws, "V1", "W1", "W2", "A", TestStore.Line(1, 1, 2, 1)), Segment(ws, "V1", "W2", "W3", "A", TestStore.Line(2, 1, 3, 1)),
+                Segment(ws, "J1", "W1", "W2", "B", TestStore.Line(1, 1, 2, 1))
             };
             RouteAnnotation(ws, "Bearing1_Anno");
             RouteAnnotation(ws, "Bearing2_Anno");
@@ -295,8 +275,8 @@ namespace Tests.P002
             string path;
             IFeatureWorkspace ws = MakeStore(out path);
             // V1 leaves the navaid W1; J1 lies on its first segment, with a lower frequency class.
-            int s1 = Segment(ws, "V1", "W1", "W2", "A", Line(1, 1, 2, 1)), s2 = Segment(ws, "V1", "W2", "W3", "A", Line(2, 1, 3, 1));
-            int j1 = Segment(ws, "J1", "W1", "W2", "B", Line(1, 1, 2, 1));
+            int s1 = Segment(ws, "V1", "W1", "W2", "A", TestStore.Line(1, 1, 2, 1)), s2 = Segment(ws, "V1", "W2", "W3", "A", TestStore.Line(2, 1, 3, 1));
+            int j1 = Segment(ws, "J1", "W1", "W2", "B", TestStore.Line(1, 1, 2, 1));
             IFeature first = ws.OpenFeatureClass("ATSRoutes").GetFeature(s1);
             first.set_Value(first.Fields.FindField("wpt1_desc_1"), "V");
             first.Store();

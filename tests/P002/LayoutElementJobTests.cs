@@ -173,13 +173,6 @@ namespace Tests.P002
             pcat.FocusMapPCatInstance = (ESRI.Production.Engine.IPCatInstance)pcat.GetPCatEntryByPath(path);
         }
 
-        private static IPoint Point(double x, double y)
-        {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return point;
-        }
 
         [Fact]
         public void TheReportingPointsTableListsTheChartsReportingPointsInTwoColumns()
@@ -197,7 +190,7 @@ namespace Tests.P002
                 new object[] { "OTHER", "N42", "E003", "L-2A", 1, 1 },
             };
             foreach (object[] w in waypoints)
-                TestStore.Add(store, "Waypoints", Point(5, 5), "WPT_IDENT", w[0], "WGS_LAT", w[1], "WGS_LONG", w[2], "MapID", w[3], "Abbrit", w[4], "ShowIt", w[5]);
+                TestStore.Add(store, "Waypoints", TestStore.Point(5, 5), "WPT_IDENT", w[0], "WGS_LAT", w[1], "WGS_LONG", w[2], "MapID", w[3], "Abbrit", w[4], "ShowIt", w[5]);
             ApplicationClass app = Start(store);
             OpenChart("L-1A");
             ESRI.Production.Engine.ExceptionHandler.Clear();

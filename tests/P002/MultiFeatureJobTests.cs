@@ -183,13 +183,6 @@ namespace Tests.P002
         private static readonly string[] NavaidFields = { "fc_subtype=i", "opr_hours=i", "freq", "nav_ident", "channel", "out_of_srvc=i", "voice=i",
             "freq_prot", "wpt_nav_flg=i", "tacan_dme_mode", "mult_prot=i", "RNAV=i", "paired_freq" };
 
-        private static IPoint Point(double x, double y)
-        {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return point;
-        }
 
         [Fact]
         public void CreateMultiNavaidsGroupsTheNavaidsOfOneNameNearEachOther()
@@ -202,13 +195,13 @@ namespace Tests.P002
                 "MultiNavaids:point:Name,wgs_lat,wgs_long,fc_subtype=i,ShowIt=i,Product,special_exclusion=i,LastUpdate=t,MapID," + slots);
             AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
             // A VOR-DME and an NDB of ZURICH 1 km apart, a KLOTEN NDB, another ZURICH NDB 100 km away.
-            TestStore.Add(ws, "NAVAIDS", Point(8.5, 47.5), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.VOR_DME, "nav_ident", "ZUE",
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.5, 47.5), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.VOR_DME, "nav_ident", "ZUE",
                 "freq", "110.05", "wpt_nav_flg", 1, "special_exclusion", 0);
-            TestStore.Add(ws, "NAVAIDS", Point(8.5, 47.509), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZH",
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.5, 47.509), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZH",
                 "freq", "370", "wpt_nav_flg", 0, "special_exclusion", 0);
-            TestStore.Add(ws, "NAVAIDS", Point(8.6, 47.45), "Name", "KLOTEN", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "KLO",
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.6, 47.45), "Name", "KLOTEN", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "KLO",
                 "freq", "320", "wpt_nav_flg", 0, "special_exclusion", 0);
-            TestStore.Add(ws, "NAVAIDS", Point(8.5, 48.4), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZN",
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.5, 48.4), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZN",
                 "freq", "390", "wpt_nav_flg", 0, "special_exclusion", 0);
             StringWriter log = new StringWriter();
             ApplicationClass app = Start(ws, log);

@@ -23,23 +23,7 @@ namespace Tests.P002
     /// </summary>
     public class NavaidProcessJobTests
     {
-        internal static IPoint Point(double x, double y)
-        {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return point;
-        }
 
-        internal static IPolyline Line(double x1, double y1, double x2, double y2)
-        {
-            IPointCollection line = new PolylineClass();
-            object missing = Type.Missing;
-            line.AddPoint(Point(x1, y1), ref missing, ref missing);
-            line.AddPoint(Point(x2, y2), ref missing, ref missing);
-            ((IGeometry)line).SpatialReference = Point(0, 0).SpatialReference;
-            return (IPolyline)line;
-        }
 
         /// <summary>The product library with the charts given ("PATH" or "PATH:DESCRIPTION"; L-1A when none is
         /// given), side by side at 1:500000 with their enroute areas, the engine started on it and the given production
@@ -91,14 +75,14 @@ namespace Tests.P002
             IFeatureWorkspace data = TestStore.Create(Path.Combine(dir, "aero.gdb"),
                 "Waypoints:point:MAPID,nav_coflag=i,NavFlagKey,secondary_nav_key,usage_code,LastUpdate=t",
                 "NAVAIDS:point:MAPID,wpt_nav_flg=i,rose_status=i,client_key,Name,RNav,usage_code,LastUpdate=t");
-            TestStore.Add(data, "Waypoints", Point(1, 1), "MAPID", "L-1A", "nav_coflag", 1, "NavFlagKey", "N1", "usage_code", "H");
-            TestStore.Add(data, "Waypoints", Point(3, 3), "MAPID", "L-1A", "nav_coflag", 0, "secondary_nav_key", "R1", "usage_code", "L");
-            TestStore.Add(data, "Waypoints", Point(4, 4), "MAPID", "L-2A", "nav_coflag", 1, "NavFlagKey", "N2", "usage_code", "H");
-            int n1 = TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "L-1A", "client_key", "N1", "wpt_nav_flg", 0, "Name", "ONE", "RNav", "0");
-            int n2 = TestStore.Add(data, "NAVAIDS", Point(2, 2), "MAPID", "L-1A", "client_key", "N2", "wpt_nav_flg", 1, "rose_status", 1, "Name", "TWO", "RNav", "0");
-            int r1 = TestStore.Add(data, "NAVAIDS", Point(3, 3), "MAPID", "L-1A", "client_key", "R1", "wpt_nav_flg", 0, "Name", "RONE", "RNav", "1");
-            TestStore.Add(data, "NAVAIDS", Point(5, 5), "MAPID", "L-1A", "client_key", "R2", "wpt_nav_flg", 0, "Name", "RTWO", "RNav", "1");
-            int other = TestStore.Add(data, "NAVAIDS", Point(2, 2), "MAPID", "L-2A", "client_key", "N1", "wpt_nav_flg", 0, "Name", "ONE", "RNav", "0");
+            TestStore.Add(data, "Waypoints", TestStore.Point(1, 1), "MAPID", "L-1A", "nav_coflag", 1, "NavFlagKey", "N1", "usage_code", "H");
+            TestStore.Add(data, "Waypoints", TestStore.Point(3, 3), "MAPID", "L-1A", "nav_coflag", 0, "secondary_nav_key", "R1", "usage_code", "L");
+            TestStore.Add(data, "Waypoints", TestStore.Point(4, 4), "MAPID", "L-2A", "nav_coflag", 1, "NavFlagKey", "N2", "usage_code", "H");
+            int n1 = TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "L-1A", "client_key", "N1", "wpt_nav_flg", 0, "Name", "ONE", "RNav", "0");
+            int n2 = TestStore.Add(data, "NAVAIDS", TestStore.Point(2, 2), "MAPID", "L-1A", "client_key", "N2", "wpt_nav_flg", 1, "rose_status", 1, "Name", "TWO", "RNav", "0");
+            int r1 = TestStore.Add(data, "NAVAIDS", TestStore.Point(3, 3), "MAPID", "L-1A", "client_key", "R1", "wpt_nav_flg", 0, "Name", "RONE", "RNav", "1");
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(5, 5), "MAPID", "L-1A", "client_key", "R2", "wpt_nav_flg", 0, "Name", "RTWO", "RNav", "1");
+            int other = TestStore.Add(data, "NAVAIDS", TestStore.Point(2, 2), "MAPID", "L-2A", "client_key", "N1", "wpt_nav_flg", 0, "Name", "ONE", "RNav", "0");
             IPCatInstanceList charts = StartOn(dir, data);
             ExceptionHandler.Clear();
 
@@ -135,12 +119,12 @@ namespace Tests.P002
             string path = Path.Combine(dir, "aero.gdb");
             IFeatureWorkspace data = TestStore.Create(path,
                 "NAVAIDS:point:MAPID,client_key,collocatedfss=i", "ChartNotes:point:MAPID,NOTE_TYPE=i,FC_SUBTYPE=i");
-            int near = TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "L-1A", "client_key", "N1");
-            int far = TestStore.Add(data, "NAVAIDS", Point(3, 3), "MAPID", "L-1A", "client_key", "N2", "collocatedfss", 1);
-            int other = TestStore.Add(data, "NAVAIDS", Point(1, 1), "MAPID", "L-2A", "client_key", "N1");
-            TestStore.Add(data, "ChartNotes", Point(1.001, 1), "MAPID", "L-1A", "NOTE_TYPE", 10);
-            TestStore.Add(data, "ChartNotes", Point(3, 3), "MAPID", "L-1A", "NOTE_TYPE", 5);
-            TestStore.Add(data, "ChartNotes", Point(1.001, 1), "MAPID", "L-2A", "NOTE_TYPE", 10);
+            int near = TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "L-1A", "client_key", "N1");
+            int far = TestStore.Add(data, "NAVAIDS", TestStore.Point(3, 3), "MAPID", "L-1A", "client_key", "N2", "collocatedfss", 1);
+            int other = TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "L-2A", "client_key", "N1");
+            TestStore.Add(data, "ChartNotes", TestStore.Point(1.001, 1), "MAPID", "L-1A", "NOTE_TYPE", 10);
+            TestStore.Add(data, "ChartNotes", TestStore.Point(3, 3), "MAPID", "L-1A", "NOTE_TYPE", 5);
+            TestStore.Add(data, "ChartNotes", TestStore.Point(1.001, 1), "MAPID", "L-2A", "NOTE_TYPE", 10);
             IPCatInstanceList charts = StartOn(dir, data);
             ExceptionHandler.Clear();
 
@@ -173,12 +157,12 @@ namespace Tests.P002
                     + "secondary_nav_bearing,secondary_nav_distance=d,LastUpdate=t,MasterOID=i,usage_code",
                 "FacilityFormingRadials:polyline:wptOID=i,facilitylocator=i,freq,distance=d,bearing,MAPID,channel,nav_ident,freq_class,"
                     + "special_exclusion=i,voice=i,LastUpdate=t,ShowIt=i,fc_subtype=i,dme_abbrit=i");
-            TestStore.Add(data, "NAVAIDS", Point(1, 1), "client_key", "N1", "fc_subtype", 1, "nav_ident", "ABC", "MAPID", "L-1A", "freq", "113.5");
-            int master = TestStore.Add(data, "Waypoints", Point(1, 2), "client_key", "W1", "wpt_ident", "WONE", "MAPID", "MASTER",
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "client_key", "N1", "fc_subtype", 1, "nav_ident", "ABC", "MAPID", "L-1A", "freq", "113.5");
+            int master = TestStore.Add(data, "Waypoints", TestStore.Point(1, 2), "client_key", "W1", "wpt_ident", "WONE", "MAPID", "MASTER",
                 "secondary_nav_key", "N1", "secondary_nav_bearing", "000", "secondary_nav_distance", 60.0, "freq_class", "H");
-            TestStore.Add(data, "Waypoints", Point(1, 2), "client_key", "W1", "wpt_ident", "WONE", "MAPID", "L-1A",
+            TestStore.Add(data, "Waypoints", TestStore.Point(1, 2), "client_key", "W1", "wpt_ident", "WONE", "MAPID", "L-1A",
                 "secondary_nav_key", "N1", "MasterOID", master);
-            int gone = TestStore.Add(data, "FacilityFormingRadials", Line(5, 5, 6, 6), "wptOID", 99, "MAPID", "L-1A");
+            int gone = TestStore.Add(data, "FacilityFormingRadials", TestStore.Line(5, 5, 6, 6), "wptOID", 99, "MAPID", "L-1A");
             IPCatInstanceList charts = StartOn(dir, data);
             ExceptionHandler.Clear();
 
@@ -223,20 +207,20 @@ namespace Tests.P002
                 "FacilityFormingRadials:polyline:wptOID=i,facilitylocator=i,freq,distance=d,bearing,MAPID,channel,nav_ident,freq_class,"
                     + "special_exclusion=i,voice=i,LastUpdate=t,ShowIt=i,fc_subtype=i,dme_abbrit=i");
             DateTime past = new DateTime(2020, 1, 1), later = new DateTime(2021, 1, 1);
-            TestStore.Add(data, "NAVAIDS", Point(1, 1), "client_key", "HIGH", "usage_code", "H", "MAPID", "L-1A", "LastUpdate", past);
-            TestStore.Add(data, "NAVAIDS", Point(3, 1), "client_key", "LOW", "usage_code", "L", "MAPID", "L-1A", "LastUpdate", past);
-            TestStore.Add(data, "NAVAIDS", Point(5, 1), "client_key", "BOTH", "usage_code", "B", "MAPID", "L-1A", "LastUpdate", past);
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "client_key", "HIGH", "usage_code", "H", "MAPID", "L-1A", "LastUpdate", past);
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(3, 1), "client_key", "LOW", "usage_code", "L", "MAPID", "L-1A", "LastUpdate", past);
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(5, 1), "client_key", "BOTH", "usage_code", "B", "MAPID", "L-1A", "LastUpdate", past);
             int[] masters = new int[3];
             string[] navaids = { "HIGH", "LOW", "BOTH" };
             for (int i = 0; i < 3; i++)
             {
-                masters[i] = TestStore.Add(data, "Waypoints", Point(1 + 2 * i, 2), "client_key", "W" + i, "MAPID", "MASTER", "usage_code", "B",
+                masters[i] = TestStore.Add(data, "Waypoints", TestStore.Point(1 + 2 * i, 2), "client_key", "W" + i, "MAPID", "MASTER", "usage_code", "B",
                     "secondary_nav_key", navaids[i], "LastUpdate", past);
-                TestStore.Add(data, "Waypoints", Point(1 + 2 * i, 2), "client_key", "W" + i, "MAPID", "L-1A", "secondary_nav_key", navaids[i],
+                TestStore.Add(data, "Waypoints", TestStore.Point(1 + 2 * i, 2), "client_key", "W" + i, "MAPID", "L-1A", "secondary_nav_key", navaids[i],
                     "MasterOID", masters[i]);
             }
-            int high = TestStore.Add(data, "FacilityFormingRadials", Line(1, 1, 1, 2), "wptOID", masters[0], "MAPID", "L-1A", "LastUpdate", later);
-            int current = TestStore.Add(data, "FacilityFormingRadials", Line(5, 1, 5, 2), "wptOID", masters[2], "MAPID", "L-1A", "LastUpdate", later,
+            int high = TestStore.Add(data, "FacilityFormingRadials", TestStore.Line(1, 1, 1, 2), "wptOID", masters[0], "MAPID", "L-1A", "LastUpdate", later);
+            int current = TestStore.Add(data, "FacilityFormingRadials", TestStore.Line(5, 1, 5, 2), "wptOID", masters[2], "MAPID", "L-1A", "LastUpdate", later,
                 "nav_ident", "KEPT");
             IPCatInstanceList charts = StartOn(dir, data, "L-1A:Low");
             ExceptionHandler.Clear();

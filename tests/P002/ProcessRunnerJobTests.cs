@@ -30,8 +30,8 @@ namespace Tests.P002
             TestStore.Add(ws, "PL_DataModel", null, "NAME", "ZALTELIO");
             TestStore.Add(ws, "PL_DataModelVersion", null, "MODELID", 1, "MAJOR", 10, "MINOR", 2, "EDITION", 1, "REVISION", 0);
             TestStore.Add(ws, "PD_DataModelVersion", null, "MODELVERSIONID", 1);
-            TestStore.Add(ws, "ATSRoutes", AtsProcessJobTests.Line(1, 1, 2, 1), "MAPID", AtsProcessJobTests.Chart, "fc_subtype", 1, "client_key", "S1", "ats_ident", "V1", "wpt1_key", "A", "wpt2_key", "B", "distance", 10.0);
-            TestStore.Add(ws, "ATSRoutes", AtsProcessJobTests.Line(2, 1, 3, 1), "MAPID", AtsProcessJobTests.Chart, "fc_subtype", 1, "client_key", "S2", "ats_ident", "V1", "wpt1_key", "B", "wpt2_key", "C", "distance", 12.0);
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", AtsProcessJobTests.Chart, "fc_subtype", 1, "client_key", "S1", "ats_ident", "V1", "wpt1_key", "A", "wpt2_key", "B", "distance", 10.0);
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(2, 1, 3, 1), "MAPID", AtsProcessJobTests.Chart, "fc_subtype", 1, "client_key", "S2", "ats_ident", "V1", "wpt1_key", "B", "wpt2_key", "C", "distance", 12.0);
             ChartLeadTextTests.StartEngine((IWorkspace)ws, (IWorkspace)ws);
             AddInHost.Register(typeof(AeroCommanderCommand).Assembly);
             ApplicationClass app = AddInHost.CreateApplication((IWorkspace)ws, new StringWriter());

@@ -61,13 +61,6 @@ namespace Tests.P002
             return -1;
         }
 
-        private static IPoint Point(double x, double y)
-        {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference;
-            return point;
-        }
 
         /// <summary>A navaid store: a VOR-DME at a compulsory reporting point, a DME a radial starts at, an NDB off route,
         /// and a navaid of another chart.</summary>
@@ -80,16 +73,16 @@ namespace Tests.P002
                 "FacilityFormingRadials:polyline:wptOID=i,facilitylocator=i,freq,distance,bearing,MAPID,channel,nav_ident,freq_class,special_exclusion=i,"
                     + "voice=i,LastUpdate=t,ShowIt=i,fc_subtype=i,dme_abbrit");
             MultiFeatureJobTests.AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
-            TestStore.Add(ws, "NAVAIDS", Point(8.5, 47.5), "client_key", "N1", "fc_subtype", (int)aeroNavaidsSubtype.VOR_DME, "nav_ident", "ZUE", "MAPID", "E-1");
-            TestStore.Add(ws, "NAVAIDS", Point(9.5, 47.0), "client_key", "N2", "fc_subtype", (int)aeroNavaidsSubtype.DME, "nav_ident", "KLO", "MAPID", "E-1");
-            TestStore.Add(ws, "NAVAIDS", Point(7.5, 46.5), "client_key", "N3", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZH", "MAPID", "E-1");
-            TestStore.Add(ws, "NAVAIDS", Point(7.0, 46.0), "client_key", "N4", "fc_subtype", (int)aeroNavaidsSubtype.VOR, "nav_ident", "GVA", "MAPID", "E-2");
-            TestStore.Add(ws, "Waypoints", Point(8.5, 47.5), "client_key", "W1", "wpt_ident", "ZUE", "MAPID", "E-1", "fc_subtype", (int)aeroWaypointsSubtype.CompRepPt,
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.5, 47.5), "client_key", "N1", "fc_subtype", (int)aeroNavaidsSubtype.VOR_DME, "nav_ident", "ZUE", "MAPID", "E-1");
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(9.5, 47.0), "client_key", "N2", "fc_subtype", (int)aeroNavaidsSubtype.DME, "nav_ident", "KLO", "MAPID", "E-1");
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(7.5, 46.5), "client_key", "N3", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZH", "MAPID", "E-1");
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(7.0, 46.0), "client_key", "N4", "fc_subtype", (int)aeroNavaidsSubtype.VOR, "nav_ident", "GVA", "MAPID", "E-2");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(8.5, 47.5), "client_key", "W1", "wpt_ident", "ZUE", "MAPID", "E-1", "fc_subtype", (int)aeroWaypointsSubtype.CompRepPt,
                 "NavFlagKey", "N1", "nav_coflag", 1);
             IPointCollection radial = new PolylineClass();
             object missing = Type.Missing;
-            radial.AddPoint(Point(9.5, 47.0), ref missing, ref missing);
-            radial.AddPoint(Point(9.0, 47.3), ref missing, ref missing);
+            radial.AddPoint(TestStore.Point(9.5, 47.0), ref missing, ref missing);
+            radial.AddPoint(TestStore.Point(9.0, 47.3), ref missing, ref missing);
             TestStore.Add(ws, "FacilityFormingRadials", (IGeometry)radial, "nav_ident", "KLO", "MAPID", "E-1");
             return ws;
         }
