@@ -60,13 +60,7 @@ namespace Tests.P002
         /// <summary>The control of the type with the text, among all the controls of the form.</summary>
         internal static T Find<T>(Control parent, string text) where T : Control
         {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is T && c.Text == text) return (T)c;
-                T found = Find<T>(c, text);
-                if (found != null) return found;
-            }
-            return null;
+            return ClusterATestSupport.Descendants(parent).OfType<T>().FirstOrDefault(c => c.Text == text);
         }
 
         /// <summary>

@@ -101,20 +101,11 @@ namespace Tests.P002
                 if (dialog == null || dialog == done) return false;
                 done = dialog;
                 Assert.True(dialog.ChartTree.CheckInstance(Chart));
-                Button ok = Buttons(dialog).Single(b => b.Text == "OK");
+                Button ok = ClusterATestSupport.Descendants(dialog).OfType<Button>().Single(b => b.Text == "OK");
                 Assert.True(ok.Enabled);
                 ok.PerformClick();
                 return true;
             }).Where(m => m.Length > 0).ToList();
-        }
-
-        private static IEnumerable<Button> Buttons(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                if (child is Button) yield return (Button)child;
-                foreach (Button b in Buttons(child)) yield return b;
-            }
         }
 
         [Fact]

@@ -320,9 +320,9 @@ namespace Tests.P002
             List<string> messages = Tests.P003.ClusterATestSupport.RunDialogs(command.OnClick, form =>
             {
                 if (!(form is frmArrivalLegendfrm) || ++steps > 3) return false;
-                Assert.Equal("Elevations", Descendants(form).OfType<ComboBox>().First().Text);
-                Assert.Equal("ELEV", Descendants(form).OfType<ComboBox>().Last().Text);
-                Descendants(form).OfType<TextBox>().Last().Text = "ZURICH";
+                Assert.Equal("Elevations", Tests.P003.ClusterATestSupport.Descendants(form).OfType<ComboBox>().First().Text);
+                Assert.Equal("ELEV", Tests.P003.ClusterATestSupport.Descendants(form).OfType<ComboBox>().Last().Text);
+                Tests.P003.ClusterATestSupport.Descendants(form).OfType<TextBox>().Last().Text = "ZURICH";
                 form.AcceptButton.PerformClick();
                 return true;
             });
@@ -343,16 +343,6 @@ namespace Tests.P002
             Assert.Equal("ELEV", renderer.Field);
             Assert.Equal(new[] { 5000.0, 7000.0, 9000.0 }, Enumerable.Range(0, renderer.BreakCount).Select(i => renderer.get_Break(i)));
             Assert.Equal("7001 - 9000 ft", renderer.get_Label(2));
-        }
-
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in Descendants(child))
-                    yield return grandChild;
-            }
         }
 
         /// <summary>A variant stream holding the values a saved map holds, read back in order.</summary>

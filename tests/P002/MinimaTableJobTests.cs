@@ -129,7 +129,7 @@ namespace Tests.P002
                     return true;
                 }
                 Button yes = Tests.P003.ClusterATestSupport.MessageText(form) == DTPEResources.MTExistingTablePrompt
-                    ? Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") : null;
+                    ? Tests.P003.ClusterATestSupport.Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") : null;
                 if (yes == null) return false;
                 yes.PerformClick();
                 return true;
@@ -146,16 +146,6 @@ namespace Tests.P002
             IEnvelope bounds = new EnvelopeClass();
             element.QueryBounds(display, bounds);
             return bounds;
-        }
-
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in Descendants(child))
-                    yield return grandChild;
-            }
         }
     }
 }

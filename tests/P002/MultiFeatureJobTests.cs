@@ -92,12 +92,7 @@ namespace Tests.P002
 
         private static Button FindButton(Form form, string text)
         {
-            return form.Controls.Cast<Control>().SelectMany(Descendants).OfType<Button>().First(b => b.Text == text);
-        }
-
-        private static IEnumerable<Control> Descendants(Control c)
-        {
-            return new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(Descendants));
+            return ClusterATestSupport.Descendants(form).OfType<Button>().First(b => b.Text == text);
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace Tests.P002
                 AeroCommanderForm runner = form as AeroCommanderForm;
                 if (runner == null || ++steps > 20)
                     return false;
-                Button ok = AllButtons(runner).First(b => b.Text == "OK");
+                Button ok = ClusterATestSupport.Descendants(runner).OfType<Button>().First(b => b.Text == "OK");
                 if (!checkedBoth)
                 {
                     okEnabledBeforeChecking = ok.Enabled;
@@ -99,7 +99,7 @@ namespace Tests.P002
                 {
                     if (steps > 1)
                         return false;
-                    AllButtons(form).First(b => b.Text == "Processes...").PerformClick();
+                    ClusterATestSupport.Descendants(form).OfType<Button>().First(b => b.Text == "Processes...").PerformClick();
                     return true;
                 }
                 ManageProcessesForm manager = form as ManageProcessesForm;
@@ -148,7 +148,7 @@ namespace Tests.P002
                 {
                     if (steps > 1)
                         return false;
-                    AllButtons(form).First(b => b.Text == "Workflows...").PerformClick();
+                    ClusterATestSupport.Descendants(form).OfType<Button>().First(b => b.Text == "Workflows...").PerformClick();
                     return true;
                 }
                 ManageWorkflow manager = form as ManageWorkflow;
@@ -170,15 +170,6 @@ namespace Tests.P002
             Assert.Equal(new[] { "Total distance", "No report" }, flow);
             Assert.Equal(new[] { "ProcID=1,ProcIndex=1", "ProcID=2,ProcIndex=0" },
                 ClusterATestSupport.Rows(ws, "WorkFlowProcesses", "WorkFlowID = 1", "ProcID", "ProcIndex"));
-        }
-
-        private static System.Collections.Generic.IEnumerable<Button> AllButtons(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is Button) yield return (Button)c;
-                foreach (Button b in AllButtons(c)) yield return b;
-            }
         }
     }
 }

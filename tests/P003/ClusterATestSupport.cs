@@ -163,6 +163,17 @@ namespace Tests.P003
             return dialogs;
         }
 
+        /// <summary>Every control under a control, depth first.</summary>
+        public static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Descendants(child))
+                    yield return grandChild;
+            }
+        }
+
         /// <summary>The text of a message box (Mono's message box form keeps it in a field), or "".</summary>
         public static string MessageText(Form form)
         {
