@@ -144,16 +144,17 @@ namespace Tests.P002
                 "ATSRoutes:polyline:MAPID,client_key,ats_ident,wpt1_key,wpt2_key,wpt_mra=i,wpt_mca=i,wpt1_brg,wpt2_brg,direction,wpt1_desc_1,wpt2_desc_1",
                 "MRA_MCALUT:table:client_key,mra1_alt,mra2_alt,mca1_alt,mca2_alt",
                 "OffRouteMCALUT:table:client_key,wpt_ident,wpt_country,mca,direction,ats_ident");
-            TestStore.Add(ws, "Waypoints", TestStore.Point(1, 1), "MAPID", Chart, "client_key", "W1", "wpt_ident", "ALPHA");
+            // BRAVO's note is not ALPHA's, which comes after it and has none.
             TestStore.Add(ws, "Waypoints", TestStore.Point(2, 1), "MAPID", Chart, "client_key", "W2", "wpt_ident", "BRAVO", "original_note", "REPORT");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(1, 1), "MAPID", Chart, "client_key", "W1", "wpt_ident", "ALPHA");
             TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "client_key", "R1", "ats_ident", "V23", "wpt1_key", "W1", "wpt2_key", "W2",
                 "wpt_mra", 1, "wpt_mca", 2, "wpt1_brg", "90", "wpt2_brg", "90");
             TestStore.Add(ws, "MRA_MCALUT", null, "client_key", "R1", "mra1_alt", "5000", "mca2_alt", "7000");
 
             Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroWaypointNotes(), ws));
 
-            Assert.Equal("MRA 5000", Value(ws, "Waypoints", 1, "notes"));
-            Assert.Equal("REPORT MCA E V23 7000", Value(ws, "Waypoints", 2, "notes"));
+            Assert.Equal("REPORT MCA E V23 7000", Value(ws, "Waypoints", 1, "notes"));
+            Assert.Equal("MRA 5000", Value(ws, "Waypoints", 2, "notes"));
         }
 
         [Fact]

@@ -123,6 +123,9 @@ namespace Tests.P002
                 "client_key", "J3", "freq_class", "A", "status", 0, "wpt1_brg", 0.0);
             int other = TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", "L-2A", "fc_subtype", 0, "ShowIt", 0, "wpt1_key", "W1", "wpt2_key", "W2",
                 "client_key", "J2", "freq_class", "A", "status", 0, "wpt1_brg", 90.0);
+            // Three routes join W5 and W6, the pair sorted last: the unusable class A one is shown, the class B ones hidden.
+            int[] last = new[] { "B", "A", "B" }.Select((freq, i) => TestStore.Add(ws, "ATSRoutes", TestStore.Line(5, 5, 6, 5), "MAPID", Chart, "fc_subtype", 0,
+                "ShowIt", 1 - i % 2, "wpt1_key", "W5", "wpt2_key", "W6", "client_key", "V5" + i, "freq_class", freq, "status", i % 2, "wpt1_brg", 90.0)).ToArray();
             int wptB = TestStore.Add(ws, "Waypoints", TestStore.Point(1.5, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 1, "ATS_OID", b);
             int wptA = TestStore.Add(ws, "Waypoints", TestStore.Point(1.5, 1), "MAPID", Chart, "fc_subtype", 3, "ShowIt", 0, "ATS_OID", a);
             ApplicationClass app = StartHost(ws);
@@ -138,6 +141,7 @@ namespace Tests.P002
             IFeatureWorkspace saved = TestStore.Reopen(path);
             Assert.Equal("0 1 1 0 0 1", string.Join(" ", ShowIt(saved, "ATSRoutes", b), ShowIt(saved, "ATSRoutes", a), ShowIt(saved, "ATSRoutes", single),
                 ShowIt(saved, "ATSRoutes", other), ShowIt(saved, "Waypoints", wptB), ShowIt(saved, "Waypoints", wptA)));
+            Assert.Equal("0 1 0", string.Join(" ", last.Select(oid => ShowIt(saved, "ATSRoutes", oid))));
         }
 
         [Fact]

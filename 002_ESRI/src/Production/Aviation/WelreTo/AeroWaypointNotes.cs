@@ -465,15 +465,13 @@ namespace ESRI.Production.Aviation.WelreTo
                         m_pStepProg.Step();
 
                         //First Read the original note field. IF nothing is there and a stored note exists use this as the original
-                        
+                        sFinalWpt = string.Empty;
                         if (oDicOIDAndNotes.ContainsKey(oWaypointRow.OID)) // not a new process so it exists
                         {
                             sFinalWpt = oDicOIDAndNotes[oWaypointRow.OID];
                         }
                         else if (!string.IsNullOrEmpty(oWaypointRow.WPToriginalNote)) // there is no one there, and thre is something in the original note field
                         {
-                            // If neither branch applies, sFinalWpt keeps the value it had for the
-                            // previous waypoint.
                             sFinalWpt = oWaypointRow.WPToriginalNote;
                         } 
                         strWptNote = DatabaseLoadingUtils.GetWptNote(sFinalWpt, sChartType, bIsHighChart);

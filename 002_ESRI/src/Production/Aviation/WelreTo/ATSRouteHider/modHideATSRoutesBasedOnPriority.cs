@@ -152,9 +152,9 @@ namespace ESRI.Production.Aviation.WelreTo.ATSRouteHider
                         }
                         else
                         {
-                            // A group is resolved only once a row with a different pair starts the
-                            // next group, and only when it holds two or more segments, since a
-                            // single segment has nothing to overlap.
+                            // A group is resolved once a row with a different pair starts the next
+                            // group (the last group after the loop), and only when it holds two or
+                            // more segments, since a single segment has nothing to overlap.
                             if (oOverlappingSegments.Count() > 1)
                             {
                                 hideLowPriorityATSSegments(oOverlappingSegments, mapID);
@@ -173,6 +173,10 @@ namespace ESRI.Production.Aviation.WelreTo.ATSRouteHider
                             pStepProgressor.Step();
                         }
                     }
+                }
+                if (bContinue && oOverlappingSegments.Count() > 1)
+                {
+                    hideLowPriorityATSSegments(oOverlappingSegments, mapID);
                 }
 
 

@@ -50,10 +50,10 @@ namespace ESRI.Production.Aviation.WelreTo.FrontPanelUpdate
 
         private const string m_julianKey = "Julian";
         /// <summary>
-        /// Matches a five-digit code whose first two digits are 01 to 19 and third digit is 0 to 3.
+        /// Matches a five-digit code whose first two digits are the year (00 to 99) and third digit is 0 to 3.
         /// It must stand at the start or end of a line, or next to '&gt;' or '*'.
         /// </summary>
-        private const string m_julianRegex = "((?<=[>])|(?<=[*])|^)(?:(?:0[1-9])|(?:1\\d))[0-3]\\d[0-9]((?=[<])|(?=[*])|$)";
+        private const string m_julianRegex = "((?<=[>])|(?<=[*])|^)\\d\\d[0-3]\\d[0-9]((?=[<])|(?=[*])|$)";
         private const string m_nsnKey = "NSN";
         /// <summary>
         /// Matches a bare 13-digit number as a whole word. The starred barcode form is matched by
