@@ -28,6 +28,7 @@ namespace Tests
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 form.Dispose();
             new PropertyManagerClass().DeleteProperty("PLTS AERO PROPERTIES", "AeroPDWorkspace");
+            new PropertyManagerClass().DeleteProperty("PLTS AERO PROPERTIES", "CURRENT_TRANSSPEC_WORKSPACE");
             AeroReferenceUtilities.AeronauticalPDWorkspace = null;
             AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
             foreach (string cache in new[] { "m_ipAeroPDVersionInfo", "m_ipCurrentDataModelVersion", "m_ipPCatEnvironment", "m_ipWorkspace" })

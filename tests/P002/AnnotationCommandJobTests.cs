@@ -10,7 +10,6 @@ using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Aeronautical.Desktop.Forms;
-using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aeronautical.Engine.Utilities;
 using ESRI.Production.Aviation.WelreTo;
 using Tests.P001;
@@ -61,8 +60,8 @@ namespace Tests.P002
             int line = Annotation(annotation, 2, (ITextBackground)bordered);
             int plain = Annotation(annotation, 3, null);
             ApplicationClass app = HiderJobTests.StartHost(ws);
-            // The specification database is the user's Aviation setting.
-            AeronauticalEngineProperties.CurrentTransSpecWorkspace = (IWorkspace)ws;
+            // The specification database is the user's Aviation setting, chosen on its page.
+            PropertiesPageJobTests.SetSpecificationDatabase(app, path);
 
             ESRI.Production.Engine.ExceptionHandler.Clear();
             UpdateBackgroundSymbolCommand command = new UpdateBackgroundSymbolCommand();

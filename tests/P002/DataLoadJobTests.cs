@@ -1,22 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.Data.OleDb;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.Production.Aeronautical.Desktop.Foundation.Forms;
-using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Aviation.WelreTo;
 using ESRI.Production.Aviation.WelreTo.DVOF;
 using ESRI.Production.Aviation.WelreTo.Properties;
 using ESRI.Production.Engine;
 using ESRI.Reviewer.Public.Desktop;
 using ESRI.Reviewer.Public.Engine;
-using HarmonyLib;
 using HostExample;
 using Tests.P001;
 using Tests.P003;
@@ -26,7 +23,7 @@ namespace Tests.P002
 {
     /// <summary>
     /// Data loading of the aviation add-in, each job started from its command on a store named the production
-    /// database: J2.19 DVOF obstacle load, J2.17 aeronautical update from source databases (up to its OleDb call).
+    /// database: J2.19 DVOF obstacle load, J2.17 aeronautical update from source databases (up to its Access call).
     /// </summary>
     public class DataLoadJobTests
     {
@@ -100,62 +97,68 @@ namespace Tests.P002
         }
 
         /// <summary>
-        /// J2.17 (AeroUpdateCommand opens frmAeroUpdate): the update of the checked classes from
-        /// the source (dump) database first imports the class's change table into the specification database through
-        /// OleDb, which Mono does not implement: the run stops there, the class is reported as not imported, and the
-        /// production database is left as it was.
+        /// J2.17 (AeroUpdateCommand opens frmAeroUpdate), with the specification database the user chose on the aviation
+        /// properties page: the update of the checked classes from the source (dump) database records its changes for the
+        /// reviewer, with the source database as their change file, and opens the specification database in Office
+        /// Access, into which it imports the change tables. Access is not here (its stand-in fails every call): the run
+        /// stops there, and the production database is left as it was.
         /// </summary>
         [Fact]
-        public void TheUpdateStopsAtItsFirstOleDbConnection()
+        public void TheUpdateOpensTheSpecificationDatabaseInAccessAndRecordsItsChangesForTheReviewer()
         {
-            new Harmony("tests.oledb-finalizer").Patch(
-                typeof(OleDbConnection).GetMethod("Dispose", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { typeof(bool) }, null),
-                prefix: new HarmonyMethod(typeof(DBSyncJobTests).GetMethod("SkipDispose")));
             string dir = TestStore.NewDirectory();
             string path = Path.Combine(dir, "aero.gdb");
             IFeatureWorkspace ws = CartoFeaturesJobTests.AviationStore(path, new string[0], "Navaids:point:IDENT,MAPID");
             TestStore.Add(ws, "Navaids", TestStore.Point(5, 5), "IDENT", "ZUE", "MAPID", "MASTER");
             ApplicationClass app = CartoFeaturesJobTests.StartAviation(ws);
-            // The specification database of the user's aviation properties.
-            AeronauticalEngineProperties.CurrentTransSpecWorkspace = (IWorkspace)TestStore.Create(Path.Combine(dir, "spec.mdb"), "Navaids:table:ident");
-            string log = Path.Combine(AeroLogPaths.GetDebugLogPath(), "AeroUpdate.log");
-            long logLength = File.Exists(log) ? new FileInfo(log).Length : 0;
+            TestStore.Create(Path.Combine(dir, "spec.mdb"), "Navaids:table:ident");
+            PropertiesPageJobTests.SetSpecificationDatabase(app, Path.Combine(dir, "spec.mdb"));
+            // The update's settings as a new process has them.
+            modGlobalVars.g_bWrite2Reviewer = false;
+            modGlobalVars.g_sChangeFileName = null;
             ESRI.Production.Engine.ExceptionHandler.Clear();
 
             bool clicked = false;
-            try
-            {
-                ClusterATestSupport.RunDialogs(
-                    () => AddInHost.Run(app, "{2F6684DD-3F00-4652-8C3B-3F1485ADBFBE}", new RunOptions(), TextWriter.Null),
-                    form =>
-                    {
-                        frmAeroUpdate update = form as frmAeroUpdate;
-                        if (update == null || clicked) return false;
-                        clicked = true;
-                        update.SourceDatabase = Path.Combine(dir, "dump.mdb");
-                        Assert.True(update.CheckClass("Navaids"));
-                        update.AcceptButton.PerformClick();
-                        return true;
-                    });
-            }
-            finally
-            {
-                AeronauticalEngineProperties.CurrentTransSpecWorkspace = null;
-            }
+            ClusterATestSupport.RunDialogs(
+                () => AddInHost.Run(app, "{2F6684DD-3F00-4652-8C3B-3F1485ADBFBE}", new RunOptions(), TextWriter.Null),
+                form =>
+                {
+                    frmAeroUpdate update = form as frmAeroUpdate;
+                    if (update == null || clicked) return false;
+                    clicked = true;
+                    update.SourceDatabase = Path.Combine(dir, "dump.mdb");
+                    Assert.True(update.CheckClass("Navaids"));
+                    update.AcceptButton.PerformClick();
+                    return true;
+                });
 
             Assert.True(clicked);
+            Assert.True(modGlobalVars.g_bWrite2Reviewer);
+            Assert.Equal(Path.Combine(dir, "dump.mdb"), modGlobalVars.g_sChangeFileName);
             Exception e = ESRI.Production.Engine.ExceptionHandler.LastException;
-            Assert.IsType<NotImplementedException>(e);
-            Assert.Contains("OleDbConnection", e.StackTrace);
-            Assert.Contains("ImportTable", e.StackTrace);
-            string written;
-            using (FileStream stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            {
-                stream.Seek(logLength, SeekOrigin.Begin);
-                written = new StreamReader(stream).ReadToEnd();
-            }
-            Assert.Contains("Could not import change table: NAVAIDS", written);
+            Assert.IsType<COMException>(e);
+            Assert.EndsWith("OpenCurrentDatabase", e.Message);
+            Assert.Contains("RunUpdate", e.StackTrace);
             Assert.Equal(new[] { "IDENT=ZUE,MAPID=MASTER" }, ClusterATestSupport.Rows(TestStore.Reopen(path), "Navaids", null, "IDENT", "MAPID"));
+        }
+
+        /// <summary>
+        /// J2.17 past its Access and OleDb calls: before a class's changes are applied, the classes they touch are opened
+        /// into the update's globals; for the ORTCA grid, its points, which its modifies and deletes update.
+        /// </summary>
+        [Fact]
+        public void TheOrtcaUpdateOpensItsGridPoints()
+        {
+            IFeatureWorkspace ws = TestStore.Create(Path.Combine(TestStore.NewDirectory(), "aero.gdb"), "CartoFeatureCreateLUT:table:MapID,FeatureClassName",
+                "ORTCA:polygon:ortca_ident=i,alt=i,DegreeSpacing=i,MAPID", "ORTCAPoint:point:ortca_ident=i,alt=i,DegreeSpacing=i,MAPID");
+            modGlobalVars.g_pEnrouteFWS = ws;
+            modGlobalVars.g_ORTCAPoint = null;
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            new modReadTransFile().OpenFCs((IDataset)ws.OpenFeatureClass("ORTCA"));
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal("ORTCAPoint", ((IDataset)modGlobalVars.g_ORTCAPoint).Name);
         }
     }
 }

@@ -11,6 +11,7 @@ using ESRI.Production.Aviation.WelreTo;
 using ESRI.Production.Engine;
 using HostExample;
 using Tests.P001;
+using Tests.P003;
 using Xunit;
 
 namespace Tests.P002
@@ -47,6 +48,35 @@ namespace Tests.P002
             return form.Controls.OfType<PropertyGrid>().Single();
         }
 
+        /// <summary>The user picks the specification database on the page: the ellipsis of its property opens the catalog
+        /// browse dialog, where the database is chosen.</summary>
+        private static void ChooseSpecificationDatabase(PropertyGrid grid, string path)
+        {
+            grid.SelectedGridItem = Item(grid, "CurrentTransSpecWorkspace");
+            Control view = ClusterATestSupport.Descendants(grid).Single(c => c.GetType().Name == "PropertyGridView");
+            ClusterATestSupport.RunDialogs(() => view.GetType().GetMethod("DialogButtonClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(view, new object[] { view, EventArgs.Empty }), form =>
+            {
+                ESRI.ArcGIS.CatalogUI.GxDialogForm browse = form as ESRI.ArcGIS.CatalogUI.GxDialogForm;
+                if (browse == null) return false;
+                browse.Navigate(Path.GetDirectoryName(path));
+                browse.Controls.OfType<TextBox>().ElementAt(1).Text = Path.GetFileName(path);
+                browse.AcceptButton.PerformClick();
+                return true;
+            });
+        }
+
+        /// <summary>The specification database set as the user sets it: chosen on the application's aviation properties
+        /// page, which is applied.</summary>
+        internal static void SetSpecificationDatabase(ApplicationClass app, string path)
+        {
+            ISet objects = new SetClass();
+            objects.Add(app);
+            BELVEDORPropertyPage page = new BELVEDORPropertyPage();
+            ChooseSpecificationDatabase(Open(page, objects), path);
+            page.Apply();
+        }
+
         [Fact]
         public void AnEditOnThePageIsSavedAndReadBack()
         {
@@ -54,8 +84,7 @@ namespace Tests.P002
             IWorkspace spec = (IWorkspace)TestStore.Create(Path.Combine(dir, "spec.gdb"), "nav:table:ident");
             IWorkspace ws = (IWorkspace)TestStore.Create(Path.Combine(dir, "aero.gdb"), "Navaids:point:IDENT");
             ApplicationClass app = AddInHost.CreateApplication(ws, TextWriter.Null);
-            // The user's properties as saved before: the specification database, hot keys off.
-            AeronauticalEngineProperties.CurrentTransSpecWorkspace = spec;
+            // The user's properties as saved before: no specification database, hot keys off.
             AeronauticalEngineProperties.HotKeysEnabled = false;
             AeronauticalEngineProperties.Save();
             ExceptionHandler.Clear();
@@ -69,10 +98,14 @@ namespace Tests.P002
                 // try begins behind it, with the page the host would show.
                 Assert.False(page.Applies(objects));
                 PropertyGrid grid = Open(page, objects);
-                Assert.Equal(spec.PathName, ((IWorkspace)Item(grid, "CurrentTransSpecWorkspace").Value).PathName);
+                Assert.Null(Item(grid, "CurrentTransSpecWorkspace").Value);
                 Assert.False(page.IsPageDirty);
 
-                // The user turns the hot keys on (a double click on the value) and applies the page.
+                // The user picks the specification database, turns the hot keys on (a double click on the value) and
+                // applies the page.
+                ChooseSpecificationDatabase(grid, spec.PathName);
+                Assert.Equal(spec.PathName, ((IWorkspace)Item(grid, "CurrentTransSpecWorkspace").Value).PathName);
+                Assert.True(page.IsPageDirty);
                 GridItem hotKeys = Item(grid, "HotKeysEnabled");
                 hotKeys.GetType().GetMethod("ToggleValue").Invoke(hotKeys, null);
                 Assert.True(page.IsPageDirty);

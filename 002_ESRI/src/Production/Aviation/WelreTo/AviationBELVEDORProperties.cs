@@ -3,6 +3,8 @@ using ESRI.Production.Desktop;
 using ESRI.Production.Aeronautical.Engine;
 using ESRI.Production.Engine;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Catalog;
+using ESRI.ArcGIS.CatalogUI;
 
 using System.ComponentModel;
 using System.Drawing.Design;
@@ -110,6 +112,26 @@ namespace ESRI.Production.Aviation.WelreTo
                 // Modal style makes the grid show an ellipsis button instead of an inline text
                 // box.
                 return UITypeEditorEditStyle.Modal;
+            }
+
+            /// <summary>
+            /// Opens the catalog browse dialog for a geodatabase and returns its workspace, or the
+            /// old value when none is chosen.
+            /// </summary>
+            public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+            {
+                IGxDialog dialog = new GxDialogClass();
+                dialog.Title = Properties.Resources.SelectWorkspace;
+                dialog.AllowMultiSelect = false;
+                dialog.ObjectFilter = (IGxObjectFilter)new GxFilterWorkspacesClass();
+                IEnumGxObject selection;
+                if (dialog.DoModalOpen(0, out selection) && selection != null)
+                {
+                    IGxDatabase database = selection.Next() as IGxDatabase;
+                    if (database != null)
+                        return database.Workspace;
+                }
+                return value;
             }
         }
         #endregion

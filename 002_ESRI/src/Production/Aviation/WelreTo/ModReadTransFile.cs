@@ -1135,6 +1135,10 @@ namespace ESRI.Production.Aviation.WelreTo
                         modGlobalVars.g_Waypoints = modGlobalVars.g_pEnrouteFWS.OpenFeatureClass("Waypoints");
                     }
                 }
+                else if (ESRI.Production.Aeronautical.Engine.Utilities.WorkspaceUtilities.GetDatasetLessUser(Dataset).ToString().ToUpper() == "ORTCA".ToUpper())
+                {
+                    modGlobalVars.g_ORTCAPoint = modGlobalVars.g_pEnrouteFWS.OpenFeatureClass(AeroZalteLioTableNames.ORTCAPoint);
+                }
                 else if (ESRI.Production.Aeronautical.Engine.Utilities.WorkspaceUtilities.GetDatasetLessUser(Dataset).ToString().ToUpper() == "NAVAIDS".ToUpper())
                 {
                 }
