@@ -10,10 +10,10 @@ namespace Tests.P001
 {
     /// <summary>
     /// J1.15: product-library information and migration. A chart of the library (solution, class, series, product,
-    /// instance and its AOI) gives its map id, scale, rotation, AOI and the extraction query of each dataset (the
-    /// class-wide query, overridden by one set on the chart's series, left out for an excluded dataset); migration
-    /// writes the library's AOIs and extraction queries to an AIS workspace. And the rule the input rests on: only a
-    /// workspace holding the library's tables is read.
+    /// instance and its AOI) gives its map id, scale, rotation, spatial reference, AOI and the extraction query of each
+    /// dataset (the class-wide query, overridden by one set on the chart's series, left out for an excluded dataset);
+    /// migration writes the library's AOIs and extraction queries to an AIS workspace, and names a destination without
+    /// them invalid. And the rule the input rests on: only a workspace holding the library's tables is read.
     /// </summary>
     public class ProductLibraryInfoTests
     {
@@ -21,7 +21,8 @@ namespace Tests.P001
             Series = "{11111111-0000-0000-0000-000000000003}", Product = "{11111111-0000-0000-0000-000000000004}",
             Instance = "{11111111-0000-0000-0000-000000000005}", Routes = "{22222222-0000-0000-0000-000000000001}",
             Navaids = "{22222222-0000-0000-0000-000000000002}", ToRoutes = "{33333333-0000-0000-0000-000000000001}",
-            ToNavaids = "{33333333-0000-0000-0000-000000000002}", ToAll = "{33333333-0000-0000-0000-000000000003}";
+            ToNavaids = "{33333333-0000-0000-0000-000000000002}", ToAll = "{33333333-0000-0000-0000-000000000003}",
+            Utm32N = "{44444444-0000-0000-0000-000000000001}";
 
         private static IMemoryBlobStream Query(string where, params string[] tables)
         {
@@ -34,7 +35,17 @@ namespace Tests.P001
             return blob;
         }
 
-        /// <summary>A product library with the chart Aeronautical::ENR::Low::L-1::L-1A and its AOI Main.</summary>
+        /// <summary>The object as the library keeps it in a blob: through the host's object stream.</summary>
+        private static IMemoryBlobStream Persisted(object o)
+        {
+            IMemoryBlobStream blob = new MemoryBlobStreamClass();
+            IObjectStream stream = new ObjectStreamClass();
+            stream.Stream = (IStream)blob;
+            stream.SaveObject(o);
+            return blob;
+        }
+
+        /// <summary>A product library with the chart Aeronautical::ENR::Low::L-1::L-1A (in UTM zone 32N) and its AOI Main.</summary>
         private static IFeatureWorkspace Library(string path)
         {
             IFeatureWorkspace library = TestStore.Create(path,
@@ -55,7 +66,10 @@ namespace Tests.P001
                 "GEOGRAPHICEXTENT", 1, "PARENTID", Solution);
             TestStore.Add(library, "PL_ENR_SERIES", null, "GFID", Series, "NAME", "Low", "PARENTID", Class);
             TestStore.Add(library, "PL_ENR_PRODUCT", null, "GFID", Product, "NAME", "L-1", "PARENTID", Series);
-            TestStore.Add(library, "PL_ENR_INSTANCE", null, "GFID", Instance, "NAME", "L-1A", "PARENTID", Product, "ROTATIONANGLE", 12.5);
+            TestStore.Add(library, "PL_ENR_INSTANCE", null, "GFID", Instance, "NAME", "L-1A", "PARENTID", Product, "ROTATIONANGLE", 12.5,
+                "SPATIALREFERENCEID", Utm32N);
+            TestStore.Add(library, "PL_SpatialReference", null, "GFID", Utm32N,
+                "SPATIALREFERENCE", Persisted(new SpatialReferenceEnvironmentClass().CreateProjectedCoordinateSystem(32632)));
             TestStore.Add(library, "PL_ENR_AOI", TestStore.Polygon(0, 0, 0, 10, 10, 10, 10, 0), "GFID", "{11111111-0000-0000-0000-000000000006}",
                 "NAME", "Main", "PARENTID", Instance, "REFERENCESCALE", 250000.0);
             TestStore.Add(library, "PL_DataSet", null, "GFID", Routes, "NAME", "ATSRoute", "DATASETTYPE", (int)esriDatasetType.esriDTFeatureClass, "MODELVERSIONID", "DMV1");
@@ -88,6 +102,7 @@ namespace Tests.P001
             Assert.Equal(12.5, chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyRotation));
             Assert.Equal(true, chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyUseGeographicExtent));
             Assert.Equal(100, ((IArea)chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyAOIGeometry)).Area, 6);
+            Assert.Equal("WGS_1984_UTM_Zone_32N", ((ISpatialReference)chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertySpatialReference)).Name);
             IPropertySet queries = (IPropertySet)chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyExtractionQuery);
             Assert.Equal(1, queries.Count);
             Assert.Equal("ROUTE_TYPE = 'LOW'", ((IPLTSSQLStatement)queries.GetProperty("ATSROUTE")).WhereClause);
@@ -113,6 +128,7 @@ namespace Tests.P001
             Assert.Equal(250000.0, aoi.get_Value(aois.FindField("ReferenceScale")));
             Assert.Equal(1, aoi.get_Value(aois.FindField("UseGeographicExtent")));
             Assert.Equal("ENR;LOW", aoi.get_Value(aois.FindField("Tag")));
+            Assert.Equal("{\"wkid\":32632,\"latestWkid\":32632}", aoi.get_Value(aois.FindField("SpatialRef")));
             ITable queries = ais.OpenTable("AIS_ExtractionQuery");
             Assert.Equal(1, queries.RowCount(null));
             IRow query = queries.GetRow(1);
@@ -120,6 +136,16 @@ namespace Tests.P001
             Assert.Equal("ATSROUTE", query.get_Value(queries.FindField("TableName")));
             Assert.Equal("ROUTE_TYPE = 'LOW'", query.get_Value(queries.FindField("WhereClause")));
             Assert.Equal("ATSRoute", query.get_Value(queries.FindField("FromClause")));
+        }
+
+        [Fact]
+        public void MigrateProductLibraryInfo_NamesADestinationWithoutTheAISClassesInvalid()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace library = Library(Path.Combine(dir, "library.gdb"));
+            IFeatureWorkspace other = TestStore.Create(Path.Combine(dir, "other.gdb"), "AIS_Other:table:Tag");
+
+            Assert.Equal("Invalid Destination Workspace.", new ProductLibraryInfoUtility().MigrateProductLibraryInfo((IWorkspace)library, (IWorkspace)other));
         }
 
         [Fact]

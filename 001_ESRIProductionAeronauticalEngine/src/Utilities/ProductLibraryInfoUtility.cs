@@ -504,6 +504,11 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                     IFeatureClass aoiFeatureClass = wDestination.GetFeatureClass(c_str_AOI_FeatureClassName);
                     ITable extractionTable = wDestination.GetTable(c_str_TABLE_EXTRACTIONQUERY);
 
+                    if (aoiFeatureClass == null || extractionTable == null)
+                    {
+                        return "Invalid Destination Workspace.";
+                    }
+
                     // The destination AOI class and extraction table must contain every field
                     // listed above. Otherwise GetFieldIndices throws, and the method ends through
                     // the catch block.
@@ -527,11 +532,6 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                         tableProductClassTable == null || tableQueryTable == null || tableRelationShipTable == null || tableSolutionTable == null || tableSpatialReferenceTable == null)
                     {
                         return "Invalid Product Library Workspace";
-                    }
-
-                    if (aoiFeatureClass == null || extractionTable == null)
-                    {
-                        return "Invalid Destination Workspace.";
                     }
 
                     var xmlSerializer = new XMLSerializerClass();

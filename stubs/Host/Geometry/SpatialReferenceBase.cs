@@ -1,11 +1,13 @@
 // Stand-in for the host's spatial references: what geographic, projected and unknown coordinate systems share
-// (name, factory code, the coordinate system's definition as WKT for ProjNET, xy/z/m domains, resolution, tolerance).
+// (name, factory code, the coordinate system's definition as WKT for ProjNET, xy/z/m domains, resolution, tolerance),
+// persisted on a host stream as the geometry stand-in's spatial-reference text (GeometryText).
 using System;
 using ESRI.ArcGIS.esriSystem;
 
 namespace ESRI.ArcGIS.Geometry
 {
-    public abstract class SpatialReferenceBase : ISpatialReference, ISpatialReferenceResolution, ISpatialReferenceTolerance, IClone
+    public abstract class SpatialReferenceBase : ISpatialReference, ISpatialReferenceResolution, ISpatialReferenceTolerance, IClone,
+        IPersistStream
     {
         internal string m_name = "Unknown";
         internal string m_alias = "";
@@ -122,6 +124,21 @@ namespace ESRI.ArcGIS.Geometry
         public void SetDefaultXYTolerance()
         {
             m_xyTolerance = DefaultTolerance;
+        }
+
+        // ---- IPersistStream: the spatial-reference text (GeometryText) on a host stream (the bytes of a MemoryBlobStream) ----
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void IsDirty() { }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
+
+        public void Save(IStream pstm, int fClearDirty)
+        {
+            new System.IO.BinaryWriter(((MemoryBlobStreamClass)pstm).Stream).Write(GeometryText.WriteSpatialReference(this));
+        }
+
+        public void Load(IStream pstm)
+        {
+            Assign((IClone)GeometryText.ReadSpatialReference(new System.IO.BinaryReader(((MemoryBlobStreamClass)pstm).Stream).ReadString()));
         }
 
         // ---- IClone ----
