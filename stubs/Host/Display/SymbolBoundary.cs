@@ -1,6 +1,7 @@
 // Part of the display stand-in (not a host type): the outline a symbol would cover, computed from its size
 // in points and the display transformation, since nothing is drawn.
 using System;
+using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.ArcGIS.Display
@@ -15,10 +16,17 @@ namespace ESRI.ArcGIS.Display
         }
 
         /// <summary>Fills "boundary" with a box of the given size in points around the geometry (its envelope grown by half
-        /// the size each side; a point gives a box centred on it), turned by angle degrees about its centre.</summary>
+        /// the size each side; a point gives a box centred on it), turned by angle degrees about its centre; in the boundary's own
+        /// spatial reference when it has one (the geometry projected to it), else in the geometry's.</summary>
         public static void Fill(IPolygon boundary, IGeometry geometry, ITransformation transformation, double widthPoints, double heightPoints, double angle)
         {
             if (boundary == null || geometry == null || geometry.IsEmpty) return;
+            ISpatialReference sr = boundary.SpatialReference ?? geometry.SpatialReference;
+            if (boundary.SpatialReference != null && geometry.SpatialReference != null)
+            {
+                geometry = (IGeometry)((IClone)geometry).Clone();
+                geometry.Project(sr);
+            }
             IEnvelope env = geometry.Envelope;
             double w = PointsToMap(transformation, widthPoints), h = PointsToMap(transformation, heightPoints);
             double cx = (env.XMin + env.XMax) / 2, cy = (env.YMin + env.YMax) / 2;
@@ -34,7 +42,7 @@ namespace ESRI.ArcGIS.Display
                 object missing = Type.Missing;
                 pc.AddPoint(p, ref missing, ref missing);
             }
-            boundary.SpatialReference = geometry.SpatialReference;
+            boundary.SpatialReference = sr;
         }
     }
 }

@@ -156,6 +156,7 @@ namespace ESRI.ArcGIS.Geodatabase
                     case esriFieldType.esriFieldTypeGlobalID:
                     case esriFieldType.esriFieldTypeXML:
                         if (v is Guid) return ((Guid)v).ToString("B").ToUpperInvariant();
+                        if (v is IUID) return Convert.ToString(((IUID)v).Value, CultureInfo.InvariantCulture);
                         return Convert.ToString(v, CultureInfo.InvariantCulture);
                     default:
                         return v;

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace ESRI.ArcGIS.Geodatabase
 {
     [ComVisible(true), Guid("5D7F9B1C-3E4A-4C86-A0D2-7F9B1C3E5A40")]
-    public class GeoDatabaseHelperClass : IGeoDatabaseBridge2
+    public class GeoDatabaseHelperClass : GeoDatabaseHelper, IGeoDatabaseBridge2
     {
         public void AddList(ISelectionSet SelectionSet, ref int[] OIDList)
         {
