@@ -198,16 +198,22 @@ namespace Tests.P002
                 "freq", "320", "wpt_nav_flg", 0, "special_exclusion", 0);
             TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.5, 48.4), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "ZN",
                 "freq", "390", "wpt_nav_flg", 0, "special_exclusion", 0);
+            // A FRANKFURT VORTAC and NDB 0.7 km apart east-west.
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.64, 50.05), "Name", "FRANKFURT", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.VORTAC, "nav_ident", "FFM",
+                "freq", "114.20", "wpt_nav_flg", 1, "special_exclusion", 0);
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.65, 50.05), "Name", "FRANKFURT", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "FW",
+                "freq", "323", "wpt_nav_flg", 0, "special_exclusion", 0);
             StringWriter log = new StringWriter();
             ApplicationClass app = Start(ws, log);
 
             List<string> messages = RunOnChart(app, "clsCrteMultiNavaids_NET.clsCrteMultiNavaids", "E-1", log);
 
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
-            // The VOR-DME and the NDB near it share one multi-navaid, the on-route VOR-DME first; the far NDB and the
-            // KLOTEN NDB have their own.
+            // The VOR-DME and the NDB near it share one multi-navaid, the on-route VOR-DME first, as do the FRANKFURT
+            // VORTAC and NDB; the far NDB and the KLOTEN NDB have their own.
             string[] fields = { "Name", "MapID", "N_1_OID", "N_1_nav_ident", "N_2_OID", "N_2_nav_ident", "N_2_freq", "N_3_OID" };
             Assert.Equal(new[] {
+                "Name=FRANKFURT,MapID=E-1,N_1_OID=5,N_1_nav_ident=FFM,N_2_OID=6,N_2_nav_ident=FW,N_2_freq=323,N_3_OID=-9999",
                 "Name=KLOTEN,MapID=E-1,N_1_OID=3,N_1_nav_ident=KLO,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999",
                 "Name=ZURICH,MapID=E-1,N_1_OID=1,N_1_nav_ident=ZUE,N_2_OID=2,N_2_nav_ident=ZH,N_2_freq=370,N_3_OID=-9999",
                 "Name=ZURICH,MapID=E-1,N_1_OID=4,N_1_nav_ident=ZN,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999" },
@@ -216,10 +222,15 @@ namespace Tests.P002
             Assert.Equal(8.5, ((IPoint)zurich.Shape).X, 9);
             Assert.Equal(47.5, ((IPoint)zurich.Shape).Y, 9);
 
-            // The batch process refreshes them: the NDB's new frequency is written into the multi-navaid it is in.
+            // The batch process refreshes them: the NDB's new frequency is written into the multi-navaid it is in; a
+            // new BERN VOR and DME 670 m apart east-west share a new one.
             IFeature ndb = ws.OpenFeatureClass("NAVAIDS").GetFeature(2);
             ndb.set_Value(ndb.Fields.FindField("freq"), "375");
             ndb.Store();
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(7.5, 46.9), "Name", "BERN", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.VOR, "nav_ident", "BER",
+                "freq", "116.90", "wpt_nav_flg", 1, "special_exclusion", 0);
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(7.5088, 46.9), "Name", "BERN", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.DME, "nav_ident", "BER",
+                "channel", "116X", "wpt_nav_flg", 0, "special_exclusion", 0);
             ESRI.Production.Aeronautical.Engine.IAeroProcess process = new apCreateMultiNavaids();
             ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
             charts.Add((ESRI.Production.Engine.IPCatInstance)AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("E-1"));
@@ -230,7 +241,9 @@ namespace Tests.P002
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             Assert.Equal("Name=ZURICH,MapID=E-1,N_1_OID=1,N_1_nav_ident=ZUE,N_2_OID=2,N_2_nav_ident=ZH,N_2_freq=375,N_3_OID=-9999",
                 ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "OBJECTID = " + zurich.OID, fields).Single());
-            Assert.Equal(3, ws.OpenFeatureClass("MultiNavaids").FeatureCount(null));
+            Assert.Equal("Name=BERN,MapID=E-1,N_1_OID=7,N_1_nav_ident=BER,N_2_OID=8,N_2_nav_ident=BER,N_2_freq=UNK,N_3_OID=-9999",
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'BERN'", fields).Single());
+            Assert.Equal(5, ws.OpenFeatureClass("MultiNavaids").FeatureCount(null));
         }
 
         [Fact]

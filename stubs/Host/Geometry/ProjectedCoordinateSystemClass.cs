@@ -161,15 +161,16 @@ namespace ESRI.ArcGIS.Geometry
             get { return m_unit; }
         }
 
+        // Not in degrees: in the angular unit of the geographic system.
         public double get_CentralMeridian(bool inDegrees)
         {
             double v = OriginLongitude;
-            return inDegrees ? v : v * Math.PI / 180.0;
+            return inDegrees ? v : v * Math.PI / 180.0 / m_gcs.m_unit.m_perUnit;
         }
 
         public void set_CentralMeridian(bool inDegrees, double value)
         {
-            m_parameters["Central_Meridian"] = inDegrees ? value : value * 180.0 / Math.PI;
+            m_parameters["Central_Meridian"] = inDegrees ? value : value * m_gcs.m_unit.m_perUnit * 180.0 / Math.PI;
         }
 
         public double LatitudeOfOrigin
