@@ -17,7 +17,7 @@ namespace ESRI.Production.Desktop
         {
         }
 
-        public string Title { get; set; }
+        public string Title { get { return m_strTitle; } set { m_strTitle = value; } }
 
         public int Priority { get; set; }
 
