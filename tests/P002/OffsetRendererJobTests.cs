@@ -8,6 +8,7 @@ using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.StandIn;
+using ESRI.Production.Aviation.WelreTo;
 using ESRI.Production.Aviation.WelreTo.Point_Offset_Renderer;
 using Tests.P001;
 using Xunit;
@@ -149,6 +150,8 @@ namespace Tests.P002
             using (ParentForm form = new ParentForm())
             {
                 form.Initialize(renderer);
+                // The page shows the renderer's navaid layer (it works on a clone of the renderer)
+                Assert.Equal("NAVAIDS", ((ObjectComboBoxItem)((System.Windows.Forms.ComboBox)form.Controls.Find("cboNavaids", true)[0]).SelectedItem).Text);
                 ((System.Windows.Forms.TextBox)form.Controls.Find("txtOffset", true)[0]).Text = "0.5";
                 ((System.Windows.Forms.TextBox)form.Controls.Find("txtCoicidentalRadius", true)[0]).Text = "0.1";
                 form.Apply(renderer);
@@ -157,6 +160,7 @@ namespace Tests.P002
             Assert.Equal(0.5, renderer.OffsetDistance);
             Assert.Equal(0.1, renderer.CoincidentalSearchDistance);
             Assert.Equal("offset", renderer.OffsetField);
+            Assert.Equal("NAVAIDS", renderer.FixedLayer.Name);
 
             MemoryBlobStreamClass stream = new MemoryBlobStreamClass();
             renderer.Save(stream, 1);
@@ -171,6 +175,7 @@ namespace Tests.P002
             Assert.Equal("offset", loaded.OffsetField);
             Assert.Equal("Angle", loaded.RotationField);
             Assert.Same(map, loaded.Map);
+            Assert.Equal("NAVAIDS", ((IDataset)loaded.FixedLayer.FeatureClass).Name);
             Assert.Equal(1, loaded.LegendGroupCount);
             Assert.Equal(stream.Stream.Length, stream.Stream.Position);
         }

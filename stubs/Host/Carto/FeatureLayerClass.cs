@@ -1,7 +1,9 @@
 // Stand-in for the host's FeatureLayer coclass (carto): a feature class shown on a map, with its renderer,
 // labelling properties, definition expression and feature selection (a selection set of the class,
-// combined by the selection method); nothing is drawn.
+// combined by the selection method); nothing is drawn. It persists its name, visibility, definition expression and
+// its dataset's name (through the object stream), and opens the dataset again on loading.
 using System;
+using System.IO;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
@@ -10,7 +12,8 @@ using ESRI.ArcGIS.Geometry;
 namespace ESRI.ArcGIS.Carto
 {
     [System.Runtime.InteropServices.Guid("1E0B5591-71A6-4705-ADFA-0A3A5FA8E9BA")]
-    public class FeatureLayerClass : LayerBase, IGeoFeatureLayer, IFeatureSelection, IFeatureLayerDefinition, ITableDefinition, IDataLayer2, ITableSelection, IDataset, ITable, IGeoDataset
+    public class FeatureLayerClass : LayerBase, IGeoFeatureLayer, IFeatureSelection, IFeatureLayerDefinition, ITableDefinition, IDataLayer2, ITableSelection, IDataset, ITable, IGeoDataset,
+        IPersistStream
     {
         private IFeatureClass m_featureClass;
         private ISelectionSet m_selection;
@@ -169,6 +172,35 @@ namespace ESRI.ArcGIS.Carto
         public void SelectionChanged()
         {
             if (SelectionChangedEvent != null) SelectionChangedEvent(this);
+        }
+
+        // IPersistStream
+        public void GetClassID(out Guid pClassID) { pClassID = GetType().GUID; }
+        public void IsDirty() { }
+        public void GetSizeMax(out _ULARGE_INTEGER pcbSize) { pcbSize = new _ULARGE_INTEGER(); }
+
+        public void Save(IStream pstm, int fClearDirty)
+        {
+            BinaryWriter w = new BinaryWriter(((MemoryBlobStreamClass)pstm).Stream);
+            w.Write(Name ?? "");
+            w.Write(Visible);
+            w.Write(DefinitionExpression ?? "");
+            w.Write(m_featureClass != null);
+            w.Flush();
+            if (m_featureClass != null)
+                new ObjectStreamClass { Stream = pstm }.SaveObject(((IDataset)m_featureClass).FullName);
+        }
+
+        public void Load(IStream pstm)
+        {
+            BinaryReader r = new BinaryReader(((MemoryBlobStreamClass)pstm).Stream);
+            Name = r.ReadString();
+            Visible = r.ReadBoolean();
+            DefinitionExpression = r.ReadString();
+            if (!r.ReadBoolean())
+                return;
+            Guid iid = typeof(IName).GUID;
+            FeatureClass = (IFeatureClass)((IName)new ObjectStreamClass { Stream = pstm }.LoadObject(ref iid, null)).Open();
         }
     }
 }
