@@ -27,7 +27,7 @@ namespace Tests.P002
         {
             IFeatureWorkspace store = LayoutElementJobTests.ChartStore(path,
                 "minimaapproach:table:approach_txt,categorya_lbl,categoryb_lbl,categoryc_lbl,categoryd_lbl,categorye_lbl,MAPID",
-                "notes:point:TYPE_CODE=i,TITLE_TXT,MAPID");
+                "notes:point:TYPE_CODE=i,TITLE_TXT,MAPID", "ElementCatalog:table:PRODUCTID,FIELDNAME,TABLENAME,ELEMENTNAME,ELEMENTTYPE=i");
             string[][] minima =
             {
                 new[] { "S-ILS 16", "1640/24", "1640/24", "1640/40", "1640/50", "", "L-1A" },
@@ -72,7 +72,8 @@ namespace Tests.P002
         public void TheMinimaOfTheChartBecomeATableOnTheLayout()
         {
             string dir = TestStore.NewDirectory();
-            IFeatureWorkspace store = MakeStore(Path.Combine(dir, "charts.gdb"));
+            string path = Path.Combine(dir, "charts.gdb");
+            IFeatureWorkspace store = MakeStore(path);
             IMapFrame sketch;
             ApplicationClass app = MakeChart(store, out sketch);
             LayoutElementJobTests.OpenChart("L-1A");
@@ -116,6 +117,13 @@ namespace Tests.P002
             IPropertySet kept = (IPropertySet)((IElementProperties)table).CustomProperty;
             Assert.Equal("ABCD", kept.GetProperty("categories"));
             Assert.Equal("ALTERNATE MINIMUMS", kept.GetProperty("secondary_min"));
+            // Its rows (all four of the chart's) are registered in the production database's element catalog under the
+            // chart's product, a field a cell, and saved.
+            string[] gfids = Tests.P003.ClusterATestSupport.Rows(store, "minimaapproach", "MAPID = 'L-1A'", "GFID");
+            string[] entries = Tests.P003.ClusterATestSupport.Rows(TestStore.Reopen(path), "ElementCatalog", null, "PRODUCTID", "GFID", "FIELDNAME", "TABLENAME", "ELEMENTNAME");
+            Assert.Equal(gfids.SelectMany(g => new[] { "approach_txt", "categorya_lbl", "categoryb_lbl", "categoryc_lbl", "categoryd_lbl", "categorye_lbl" }
+                .Select(f => "PRODUCTID=Aeronautical::ENR::Low::L-1," + g + ",FIELDNAME=" + f + ",TABLENAME=minimaapproach,ELEMENTNAME=" + DTPEResources.MTElementName))
+                .OrderBy(e => e, StringComparer.Ordinal), entries);
 
             // Made again without category D: the table there is replaced (Yes).
             int steps = 0;

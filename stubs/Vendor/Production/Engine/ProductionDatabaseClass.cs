@@ -1,6 +1,7 @@
 // Stand-in for the vendor framework's production database: a workspace and its owner. Its data model version is the
-// one its PD_DataModelVersion table names (CDRModelVersionClass); it has no components of its own; saving it saves
-// its store.
+// one its PD_DataModelVersion table names (CDRModelVersionClass); its components are the PD environment (the charts it
+// maintains) and the aeronautical PD environment (its element catalog), both kept in its store; saving it saves its
+// store.
 using System;
 using ESRI.ArcGIS.Geodatabase;
 
@@ -8,6 +9,9 @@ namespace ESRI.Production.Engine
 {
     public class ProductionDatabaseClass : IProductionDatabase
     {
+        private PDEnvironmentClass m_ipPDEnvironment;
+        private AeronauticalPDEnvironmentClass m_ipAeronauticalPDEnvironment;
+
         public ProductionDatabaseClass(IWorkspace ipWorkspace, string sOwner)
         {
             Workspace = ipWorkspace;
@@ -31,8 +35,14 @@ namespace ESRI.Production.Engine
             }
         }
 
+        /// <summary>The PD environment and the aeronautical PD environment (asked for by their component names); no other
+        /// component.</summary>
         public object FindComponentByName(string sName)
         {
+            if (sName == "PDEnvironment")
+                return m_ipPDEnvironment ?? (m_ipPDEnvironment = new PDEnvironmentClass(Workspace));
+            if (sName == "AeronauticalPDEnvironment")
+                return m_ipAeronauticalPDEnvironment ?? (m_ipAeronauticalPDEnvironment = new AeronauticalPDEnvironmentClass(Workspace));
             return null;
         }
 
