@@ -71,6 +71,14 @@ namespace Tests.P003
             Assert.Equal(10, leader.AnchorPoint.X, 6);
             Assert.Equal(50, leader.AnchorPoint.Y, 6);
             Assert.Equal(2, Rule(soundings, sounding.OID));
+
+            // The label keeps its place in the store once the edits are saved and the store is opened again.
+            ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StopEditing(true);
+            GdbStore.Forget(((IWorkspace)ws).PathName);
+            IFeature saved = ((IFeatureWorkspace)GdbStore.Open(((IWorkspace)ws).PathName)).OpenFeatureClass("SoundingsPAnno").GetFeature(1);
+            IPoint at = (IPoint)((IAnnotationFeature)saved).Annotation.Geometry, dropped = (IPoint)((IElement)text).Geometry;
+            Assert.Equal(dropped.X, at.X, 6);
+            Assert.Equal(dropped.Y, at.Y, 6);
         }
 
         // The options turned off take brackets and leader away and give the sounding the no-symbol rule; a sounding

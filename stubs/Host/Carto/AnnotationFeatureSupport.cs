@@ -47,16 +47,19 @@ namespace ESRI.ArcGIS.Carto
             if (Get(feature, "VerticalAlignment") != null) s.VerticalAlignment = (esriTextVerticalAlignment)Convert.ToInt32(Get(feature, "VerticalAlignment"));
             if (Get(feature, "XOffset") != null) t.XOffset = Convert.ToDouble(Get(feature, "XOffset"));
             if (Get(feature, "YOffset") != null) t.YOffset = Convert.ToDouble(Get(feature, "YOffset"));
-            t.Geometry = AnchorOf(shape);
+            t.Geometry = AnchorOf(shape, s);
             return t;
         }
 
-        /// <summary>The point a text is placed at: the point itself, else the lower left of the shape's extent.</summary>
-        private static IGeometry AnchorOf(IGeometry shape)
+        /// <summary>The point a text is placed at: the point itself, else the element's own point in the outline it was
+        /// saved with (its text box, which the symbol's alignment lays out about that point).</summary>
+        private static IGeometry AnchorOf(IGeometry shape, ITextSymbol s)
         {
             if (shape == null || shape is IPoint) return shape;
+            double x = s.HorizontalAlignment == esriTextHorizontalAlignment.esriTHACenter ? 0.5 : s.HorizontalAlignment == esriTextHorizontalAlignment.esriTHARight ? 1 : 0;
+            double y = s.VerticalAlignment == esriTextVerticalAlignment.esriTVACenter ? 0.5 : s.VerticalAlignment == esriTextVerticalAlignment.esriTVATop ? 1 : 0;
             IPoint p = new PointClass();
-            p.PutCoords(shape.Envelope.XMin, shape.Envelope.YMin);
+            p.PutCoords(shape.Envelope.XMin + x * shape.Envelope.Width, shape.Envelope.YMin + y * shape.Envelope.Height);
             p.SpatialReference = shape.SpatialReference;
             return p;
         }
