@@ -61,6 +61,8 @@ namespace HostExample
                 object arg = ps.Length == 1 && ps[0].ParameterType == typeof(string)
                     ? (object)string.Format(@"HKEY_CLASSES_ROOT\CLSID\{{{0}}}", t.GUID.ToString().ToUpperInvariant())
                     : t;
+                // Registration writes the class's key (with its Implemented Categories) before calling the function.
+                Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{{{0}}}\Implemented Categories", t.GUID.ToString().ToUpperInvariant())).Close();
                 register.Invoke(null, new[] { arg });
                 called++;
             }

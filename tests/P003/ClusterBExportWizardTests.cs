@@ -178,13 +178,14 @@ namespace Tests.P003
             metadata.SetMetadata(m_product, 1, 0, false, pltsNauticalCreationType.NewCell, chart);
             m_output = ClusterBTestSupport.Folder();
             new PropertyManagerClass().SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_EXPORT_OUTPUT_PATH, m_output);
-            // Registration: the BSB format in the host's export formats, the BSB options page among the export option pages.
-            foreach (Type format in new[] { typeof(ExportBSBClass), typeof(ESRI.ArcGIS.Output.ExportTIFFClass) })
-                format.GetMethod("RegisterFunction", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { format });
+            // Registration: the add-in's, as the host example registers it (the BSB format among the host's export formats,
+            // the BSB options page among the export option pages), and the host's TIFF format.
+            HostExample.AddInHost.Register(typeof(ExportBSBClass).Assembly);
+            typeof(ESRI.ArcGIS.Output.ExportTIFFClass).GetMethod("RegisterFunction", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(null, new object[] { typeof(ESRI.ArcGIS.Output.ExportTIFFClass) });
             IEnvelope extent = new EnvelopeClass();
             extent.PutCoords(0.2, 0.2, 0.5, 0.6);
             ((IActiveView)document.FocusMap).Extent = extent;
-            CategoryManager.AddClassToComponentCategory(typeof(ExportPropertiesBsbGeneralFormat).GUID, ExportOptionsDialog.ExportPropertiesPagesCategory);
 
             ExportWizard wizard = new ExportWizard();
             bool initialized = false;
@@ -217,7 +218,11 @@ namespace Tests.P003
             string header = System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(kap).TakeWhile(b => b != 0x1A).ToArray());
             Assert.Contains("BSB/NA=Harbour approaches,NU=Chart 100,", header);
             Assert.Contains(",RA=2709,2032,DU=254", header);
-            Assert.Contains("KNP/SC=50000", header);
+            // The map's extent at its frame's corners, (0.5,0.5)-(8,10.5) on the 8.5 x 11 in page, in the chart's pixels.
+            Assert.Contains("KNP/SC=50000,GD=WGS84,PR=PLATE CARREE,", header);
+            Assert.Contains("REF/1,159,92,0.60000000,0.20000000\r\nREF/2,2550,92,0.60000000,0.50000000\r\n" +
+                "REF/3,2550,1940,0.20000000,0.50000000\r\nREF/4,159,1940,0.20000000,0.20000000\r\n" +
+                "PLY/1,0.60000000,0.20000000\r\nPLY/2,0.60000000,0.50000000\r\nPLY/3,0.20000000,0.50000000\r\nPLY/4,0.20000000,0.20000000\r\n", header);
             Assert.Contains("CED/SE=2", header);
             byte[] tiff = File.ReadAllBytes(Path.Combine(m_output, "Chart 100.tif"));
             double[] tiepoint = GeoTiffTiepoint(tiff);

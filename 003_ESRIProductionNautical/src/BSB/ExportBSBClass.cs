@@ -4,8 +4,11 @@ using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Output;
+using ESRI.Production.Desktop;
 using ESRI.Production.Engine;
 
 namespace ESRI.Production.Nautical
@@ -14,8 +17,8 @@ namespace ESRI.Production.Nautical
     /// The BSB chart export format (an export format of the host, in its component category): the
     /// page layout is written as a BSB 3.0 raster chart (.kap) of the export's pixel bounds, its
     /// header naming the chart from the product's nautical metadata (title, edition and its date,
-    /// panel scale). The stand-in host draws nothing into an export, so the raster holds the
-    /// chart's paper colour only.
+    /// panel scale) and georeferencing it from the map drawn. The stand-in host draws nothing into an
+    /// export, so the raster holds the chart's paper colour only.
     /// </summary>
     [ComVisible(true), Guid("75A2F503-3863-4FC6-B32D-EF062F6400A8"), ClassInterface(ClassInterfaceType.None)]
     [ProgId("ESRI.Production.Nautical.ExportBSB")]
@@ -83,7 +86,7 @@ namespace ESRI.Production.Nautical
                 ipChart != null && ipChart.EditionDate.Value is DateTime ? ((DateTime)ipChart.EditionDate.Value).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) : "");
             oHeader.AppendFormat(CultureInfo.InvariantCulture, "BSB/NA={0},NU={1},RA={2},{3},DU={4}\r\n", Text(ipChart == null ? null : ipChart.ChartTitle.Value),
                 Text(ipCommon == null ? null : ipCommon.ProductID.Value), iWidth, iHeight, Resolution);
-            oHeader.AppendFormat(CultureInfo.InvariantCulture, "KNP/SC={0},GD=WGS84,PR=MERCATOR,UN=METERS\r\n", Text(oScale));
+            AppendGeoreference(oHeader, Text(oScale));
             oHeader.Append("RGB/1,255,255,255\r\n");
             oHeader.Append("IFM/1\r\n");
 
@@ -113,6 +116,59 @@ namespace ESRI.Production.Nautical
 
         public void Cleanup()
         {
+        }
+
+        /// <summary>
+        /// The chart's georeference from the map drawn into the export (the active view's map, or the
+        /// map of the page layout's first map frame, as the export wizard hands the map to a GeoTIFF
+        /// export): the projection and datum of the map's coordinate system, and a REF point (pixel,
+        /// latitude, longitude) and PLY vertex at each corner of the map's extent, whose pixel is where
+        /// that corner of the map (frame) lies in the export's pixel bounds of the active view.
+        /// </summary>
+        private void AppendGeoreference(StringBuilder oHeader, string sScale)
+        {
+            IActiveView ipView = ((IMxDocument)ArcApplication.Application.Document).ActiveView;
+            IMap ipMap = ipView as IMap;
+            IEnvelope ipPage = ipView.Extent;
+            IEnvelope ipFrame = ipPage;
+            IGraphicsContainer ipGraphics = ipView as IGraphicsContainer;
+            ipGraphics.Reset();
+            for (IElement ipElement = ipGraphics.Next(); ipMap == null && ipElement != null; ipElement = ipGraphics.Next())
+            {
+                if (ipElement is IMapFrame)
+                {
+                    ipMap = ((IMapFrame)ipElement).Map;
+                    ipFrame = ipElement.Geometry.Envelope;
+                }
+            }
+            IEnvelope ipExtent = ((IActiveView)ipMap).Extent;
+            IProjectedCoordinateSystem ipProjected = ipMap.SpatialReference as IProjectedCoordinateSystem;
+            IGeographicCoordinateSystem ipGeographic = ipProjected != null ? ipProjected.GeographicCoordinateSystem : (IGeographicCoordinateSystem)ipMap.SpatialReference;
+            string sDatum = ipGeographic.Datum.Name.StartsWith("D_") ? ipGeographic.Datum.Name.Substring(2) : ipGeographic.Datum.Name;
+            sDatum = sDatum == "WGS_1984" ? "WGS84" : sDatum == "North_American_1983" ? "NAD83" : sDatum == "North_American_1927" ? "NAD27" : sDatum.Replace('_', ' ').ToUpperInvariant();
+            // A map in longitude and latitude is drawn as they are: plate carree.
+            string sProjection = ipProjected == null ? "PLATE CARREE" : ipProjected.Projection.Name.Replace('_', ' ').ToUpperInvariant();
+            oHeader.AppendFormat(CultureInfo.InvariantCulture, "KNP/SC={0},GD={1},PR={2},UN=METERS\r\n", sScale, sDatum, sProjection);
+
+            // Upper left, upper right, lower right, lower left.
+            double[] adX = { 0, 1, 1, 0 };
+            double[] adY = { 1, 1, 0, 0 };
+            StringBuilder oPolygon = new StringBuilder();
+            for (int i = 0; i < 4; i++)
+            {
+                IPoint ipCorner = new PointClass();
+                ipCorner.PutCoords(ipExtent.XMin + adX[i] * ipExtent.Width, ipExtent.YMin + adY[i] * ipExtent.Height);
+                ipCorner.SpatialReference = ipMap.SpatialReference;
+                if (ipProjected != null)
+                {
+                    ipCorner.Project(ipGeographic);
+                }
+                double dX = PixelBounds.XMin + (ipFrame.XMin + adX[i] * ipFrame.Width - ipPage.XMin) * PixelBounds.Width / ipPage.Width;
+                double dY = PixelBounds.YMin + (ipPage.YMax - ipFrame.YMin - adY[i] * ipFrame.Height) * PixelBounds.Height / ipPage.Height;
+                oHeader.AppendFormat(CultureInfo.InvariantCulture, "REF/{0},{1},{2},{3:F8},{4:F8}\r\n", i + 1, (int)Math.Round(dX), (int)Math.Round(dY), ipCorner.Y, ipCorner.X);
+                oPolygon.AppendFormat(CultureInfo.InvariantCulture, "PLY/{0},{1:F8},{2:F8}\r\n", i + 1, ipCorner.Y, ipCorner.X);
+            }
+            oHeader.Append(oPolygon);
         }
 
         private static string Text(object oValue)

@@ -1,7 +1,9 @@
 // Stand-in for the host's COM registry as far as component categories and class lookup go. Not a host
 // type: the in-memory record that the category registrars (ESRI.ArcGIS.ADF.CATIDs) write to when an
 // assembly's [ComRegisterFunction] methods run, and the lookup of a class by CLSID or ProgID among the
-// loaded assemblies (what CoCreateInstance would find after registration).
+// loaded assemblies (what CoCreateInstance would find after registration). A category named by its CATID also
+// holds the classes whose registration wrote "HKEY_CLASSES_ROOT\CLSID\{clsid}\Implemented Categories\{catid}"
+// in the registry themselves, as the host's category lookup finds them.
 //
 //     ComponentRegistry.Register("MxCommands", @"HKEY_CLASSES_ROOT\CLSID\{...}");   // from a registrar
 //     IEnumerable<string> clsids = ComponentRegistry.ClassesIn("MxCommands");     // "{GUID}" upper case
@@ -13,6 +15,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
+using Microsoft.Win32;
 
 namespace ESRI.ArcGIS.ADF
 {
@@ -48,23 +51,55 @@ namespace ESRI.ArcGIS.ADF
 
         public static IList<string> ClassesIn(string category)
         {
+            List<string> classes;
             lock (s_lock)
             {
                 List<string> list;
-                return s_categories.TryGetValue(category, out list) ? list.ToList() : new List<string>();
+                classes = s_categories.TryGetValue(category, out list) ? list.ToList() : new List<string>();
             }
+            List<string> written;
+            if (ClsidOf(category) != null && RegistryCategories().TryGetValue(ClsidOf(category), out written))
+                classes.AddRange(written.Except(classes));
+            return classes;
         }
 
         public static IList<string> Categories
         {
-            get { lock (s_lock) { return s_categories.Keys.ToList(); } }
+            get
+            {
+                List<string> categories;
+                lock (s_lock) { categories = s_categories.Keys.ToList(); }
+                return categories.Union(RegistryCategories().Keys, StringComparer.OrdinalIgnoreCase).ToList();
+            }
+        }
+
+        /// <summary>CATID → CLSIDs ("{GUID}" upper case) of the "CLSID\{clsid}\Implemented Categories\{catid}" keys in the registry.</summary>
+        private static Dictionary<string, List<string>> RegistryCategories()
+        {
+            Dictionary<string, List<string>> found = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+            using (RegistryKey classes = Registry.ClassesRoot.OpenSubKey("CLSID"))
+            {
+                if (classes == null) return found;
+                foreach (string clsid in classes.GetSubKeyNames().Where(k => ClsidOf(k) != null))
+                    using (RegistryKey implemented = classes.OpenSubKey(clsid + @"\Implemented Categories"))
+                    {
+                        if (implemented == null) continue;
+                        foreach (string catid in implemented.GetSubKeyNames().Where(k => ClsidOf(k) != null))
+                        {
+                            List<string> list;
+                            if (!found.TryGetValue(ClsidOf(catid), out list)) found[ClsidOf(catid)] = list = new List<string>();
+                            list.Add(ClsidOf(clsid));
+                        }
+                    }
+            }
+            return found;
         }
 
         /// <summary>The categories a class (by CLSID) was registered in.</summary>
         public static IList<string> CategoriesOf(string clsid)
         {
             string c = ClsidOf(clsid);
-            lock (s_lock) { return s_categories.Where(kv => kv.Value.Contains(c)).Select(kv => kv.Key).ToList(); }
+            return Categories.Where(category => ClassesIn(category).Contains(c)).ToList();
         }
 
         /// <summary>"{GUID}" in upper case from a registry key, a GUID text or null.</summary>

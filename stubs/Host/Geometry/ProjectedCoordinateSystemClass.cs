@@ -161,6 +161,11 @@ namespace ESRI.ArcGIS.Geometry
             get { return m_unit; }
         }
 
+        public IProjection Projection
+        {
+            get { return m_projection; }
+        }
+
         public double get_CentralMeridian(bool inDegrees)
         {
             double v = OriginLongitude;

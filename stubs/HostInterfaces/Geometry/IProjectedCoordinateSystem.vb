@@ -7,6 +7,7 @@ Namespace ESRI.ArcGIS.Geometry
         Inherits ISpatialReference
         ReadOnly Property GeographicCoordinateSystem As IGeographicCoordinateSystem
         ReadOnly Property CoordinateUnit As ILinearUnit
+        ReadOnly Property Projection As IProjection
         Property CentralMeridian(inDegrees As Boolean) As Double
     End Interface
 End Namespace
