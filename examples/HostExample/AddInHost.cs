@@ -61,8 +61,10 @@ namespace HostExample
                 object arg = ps.Length == 1 && ps[0].ParameterType == typeof(string)
                     ? (object)string.Format(@"HKEY_CLASSES_ROOT\CLSID\{{{0}}}", t.GUID.ToString().ToUpperInvariant())
                     : t;
-                // Registration writes the class's key (with its Implemented Categories) before calling the function.
-                Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{{{0}}}\Implemented Categories", t.GUID.ToString().ToUpperInvariant())).Close();
+                // Registration writes the class's key (with its Implemented Categories) before calling the function; a
+                // user who may not write Mono's machine registry (see README) registers without it.
+                try { Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(string.Format(@"CLSID\{{{0}}}\Implemented Categories", t.GUID.ToString().ToUpperInvariant())).Close(); }
+                catch (System.Security.SecurityException) { }
                 register.Invoke(null, new[] { arg });
                 called++;
             }
