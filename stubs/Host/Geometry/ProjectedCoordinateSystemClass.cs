@@ -161,6 +161,11 @@ namespace ESRI.ArcGIS.Geometry
             get { return m_unit; }
         }
 
+        public IProjection Projection
+        {
+            get { return m_projection; }
+        }
+
         // Not in degrees: in the angular unit of the geographic system.
         public double get_CentralMeridian(bool inDegrees)
         {
