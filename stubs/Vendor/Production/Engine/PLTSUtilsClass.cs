@@ -146,10 +146,21 @@ namespace ESRI.Production.Engine
             return true;
         }
 
-        /// <summary>The store has no topologies.</summary>
+        /// <summary>A feature dataset holding a topology whose classes are registered as versioned (the store
+        /// registers a dataset's classes, not the dataset).</summary>
         public bool Dataset_HasVersionedTopology(IDataset ipDataset)
         {
-            return false;
+            GdbFeatureDataset ipFeatureDataset = ipDataset as GdbFeatureDataset;
+            if (ipFeatureDataset == null || ipFeatureDataset.Def.Topologies.Count == 0)
+                return false;
+            IEnumDataset ipSubsets = ipDataset.Subsets;
+            for (IDataset ipSubset = ipSubsets.Next(); ipSubset != null; ipSubset = ipSubsets.Next())
+            {
+                IVersionedObject ipVersioned = ipSubset as IVersionedObject;
+                if (ipVersioned != null && !ipVersioned.IsRegisteredAsVersioned)
+                    return false;
+            }
+            return true;
         }
 
         public bool FeatureClass_IsZAware(IFeatureClass ipFeatureClass)
