@@ -8,6 +8,8 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.Production.Nautical;
 using ESRI.Production.Nautical.Commands;
 using ESRI.Production.Nautical.Dialogs;
+using Microsoft.Win32;
+using Resources = ESRI.Production.Nautical.Properties.Resources;
 using Xunit;
 
 namespace Tests.P003
@@ -15,21 +17,40 @@ namespace Tests.P003
     [Collection(NauticalStore.Collection)]
     public class ClusterCNTMTests
     {
-        // J3.21: the notice file is read into the NTM form as the NTM command opens it; adding the notice's light
-        // creates it at the notice's position in the target layer, with the subtype of that layer.
+        // J3.21: the notices file is parsed from its dialog into the NTM table and its log; a notice whose position
+        // cannot be read is left out and the dialog asks to see the error log. The table is read into the NTM form;
+        // adding the notice's light creates it at the notice's position in the target layer, with that layer's subtype.
         [Fact]
-        public void NoticeToAddALightCreatesItAtItsPosition()
+        public void ParsedNoticeToAddALightCreatesItAtItsPosition()
         {
             IFeatureWorkspace ws = NauticalStore.Create("DBS_FC_VVT:table:FEATURECLASS", "LIGHTS:point:FCSUBTYPE=i,NAME");
             ISubtypes subtypes = (ISubtypes)ws.OpenFeatureClass("LIGHTS");
             subtypes.SubtypeFieldName = "FCSUBTYPE";
             subtypes.AddSubtype(3, "Light");
             NauticalStore.Add(ws, "DBS_FC_VVT", null, "FEATURECLASS", "LIGHTS");
-            string notices = Path.Combine(Path.GetTempPath(), "p003c-" + Guid.NewGuid().ToString("N"), "notices.tab");
-            Directory.CreateDirectory(Path.GetDirectoryName(notices));
-            File.WriteAllLines(notices, new[] { "Chart\tAction\tSubject\tNoticeDate\tXY",
-                "12345\tADD\tLight established\t2024-01-15\t45 30 0.0 N;122 15 0.0 W" });
+            string folder = Path.Combine(Path.GetTempPath(), "p003c-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllLines(Path.Combine(folder, "notices.txt"), new[] { "12345 ADD 2024-01-15 Light established 45 30 0.0 N 122 15 0.0 W",
+                "12346 ADD 2024-01-16 Buoy established 45 30 N 122 15 5.0 W" });
+            string notices = Path.Combine(folder, "notices_out.tab");
+            // The machine's settings, in the tests' own registry: word wrap off in Notepad, the interpreter python3.
+            using (RegistryKey notepad = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Notepad"))
+                notepad.SetValue("fWrap", 0);
+            using (RegistryKey python = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths\Python.exe"))
+                python.SetValue("", Environment.GetEnvironmentVariable("PATH").Split(':').Select(d => Path.Combine(d, "python3")).First(File.Exists));
             var app = NauticalStore.Application(ws);
+
+            ParserCommand parse = new ParserCommand();
+            parse.OnCreate(app);
+            parse.OnClick();
+            NTMParserForm parser = (NTMParserForm)ClusterCTestSupport.Field(parse, "m_oParserForm");
+            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtBELVEDORIn")).Text = Path.Combine(folder, "notices.txt");
+            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtNTMOut")).Text = notices;
+            var messages = ClusterATestSupport.RunDialogs(() => ClusterCTestSupport.Click(parser, "m_btnOK"), dialog => false);
+
+            Assert.EndsWith(Resources.SeeErrorLog, messages.Single());
+            Assert.Equal(2, File.ReadAllLines(notices).Length);
+            Assert.Contains("** Errors were encountered during processing... **", File.ReadAllLines(Path.ChangeExtension(notices, ".log")));
             IEditor editor = (IEditor)app.FindExtensionByName("ESRI Object Editor");
             editor.StartEditing((IWorkspace)ws);
             NTMCommand command = new NTMCommand();

@@ -134,7 +134,7 @@ namespace ESRI.Production.Nautical.Dialogs
                             return;
                         }
 
-                        string sScriptPath = Path.Combine(ResourceUtilities.GetDirectoryPath(productionDirectoryPath.Scripts), @"ArcToolbox\Scripts\NTMParser.py");
+                        string sScriptPath = Path.Combine(ResourceUtilities.GetDirectoryPath(productionDirectoryPath.Scripts), "ArcToolbox", "Scripts", "NTMParser.py");
                         if (!File.Exists(sScriptPath))
                         {
                             MessageBox.Show(sScriptPath + " " + Properties.Resources.IsNotFound);
