@@ -35,14 +35,28 @@ namespace ESRI.Production.Aeronautical.Desktop.Forms
             RightSplitContainer.SuspendLayout();
             SuspendLayout();
 
+            // As the dialogs' Designer code sizes them (frmChartSelector: the main split 434 high at 398, the left
+            // one 507 wide at 283): the buttons below the rest (Panel2 keeps its height), the chart tree beside
+            // the options, which fill RightSplitContainer.
             MainSplitContainer.Dock = DockStyle.Fill;
+            MainSplitContainer.Orientation = Orientation.Horizontal;
+            MainSplitContainer.FixedPanel = FixedPanel.Panel2;
+            MainSplitContainer.IsSplitterFixed = true;
+            MainSplitContainer.Size = new System.Drawing.Size(600, 420);
+            MainSplitContainer.SplitterDistance = 381;
             MainSplitContainer.Panel1.Controls.Add(LeftSplitContainer);
-            MainSplitContainer.Panel2.Controls.Add(RightSplitContainer);
+            MainSplitContainer.Panel2.Controls.Add(m_buttonPanel);
             LeftSplitContainer.Dock = DockStyle.Fill;
-            LeftSplitContainer.Orientation = Orientation.Horizontal;
+            LeftSplitContainer.Size = new System.Drawing.Size(600, 381);
+            LeftSplitContainer.SplitterDistance = 250;
             LeftSplitContainer.Panel1.Controls.Add(aeronauticalTreeViewUserControl);
+            LeftSplitContainer.Panel2.Controls.Add(RightSplitContainer);
             RightSplitContainer.Dock = DockStyle.Fill;
             RightSplitContainer.Orientation = Orientation.Horizontal;
+            RightSplitContainer.Size = new System.Drawing.Size(346, 381);
+            RightSplitContainer.SplitterDistance = 190;
+            // The options go in Panel2; a dialog that uses Panel1 shows it.
+            RightSplitContainer.Panel1Collapsed = true;
             aeronauticalTreeViewUserControl.Dock = DockStyle.Fill;
             aeronauticalTreeViewUserControl.AfterLayerCheckChanged += aeronauticalTreeViewUserControl1_AfterLayerCheckChanged;
 
@@ -53,13 +67,11 @@ namespace ESRI.Production.Aeronautical.Desktop.Forms
             CloseButton.Text = "Close";
             CloseButton.SetBounds(90, 6, 75, 23);
             CloseButton.Click += closeButton_Click;
-            m_buttonPanel.Dock = DockStyle.Bottom;
-            m_buttonPanel.Height = 35;
+            m_buttonPanel.Dock = DockStyle.Fill;
             m_buttonPanel.Controls.Add(OKButton);
             m_buttonPanel.Controls.Add(CloseButton);
 
             Controls.Add(MainSplitContainer);
-            Controls.Add(m_buttonPanel);
             ClientSize = new System.Drawing.Size(600, 420);
 
             MainSplitContainer.ResumeLayout(false);

@@ -53,7 +53,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
             m_manageButtons.Controls.Add(workflowsButton);
             RightSplitContainer.Panel1.Controls.Add(m_manageButtons);
             RightSplitContainer.Panel2.Controls.Add(m_results);
-            LeftSplitContainer.Panel2Collapsed = true;
+            RightSplitContainer.Panel1Collapsed = false;
             Text = Properties.Resources.AeroCommanderCaption;
 
             aeronauticalTreeViewUserControl.AllowMultipleCheck = true;
