@@ -40,6 +40,8 @@ namespace Infragistics.Win.Misc
             lock (s_containers)
                 if (!s_containers.Contains(this))
                     s_containers.Add(this);
+            // a popup control is kept hidden on its form until it drops down
+            PopupControl.Visible = true;
             m_dropDown = new ToolStripDropDown();
             m_dropDown.Items.Add(new ToolStripControlHost(PopupControl));
             m_dropDown.Closed += (sender, args) =>
