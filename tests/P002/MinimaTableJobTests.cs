@@ -91,7 +91,7 @@ namespace Tests.P002
                 ((Button)form.Controls.Find("btnUp", true).Single()).PerformClick();
             });
 
-            Assert.Equal(new[] { "Minima Table Form: " }, dialogs);
+            Assert.Equal(new[] { "Minima Table: " }, dialogs);
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             IElement table = LayoutElementJobTests.LayoutElements(app).Single(e => ((IElementProperties)e).Name == "Minima Table");
             IDisplay display = ((IActiveView)((IMxDocument)app.Document).PageLayout).ScreenDisplay;

@@ -1226,7 +1226,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(513, 453);
             this.Name = "DVOFLoad";
-            this.Text = "DVOFLoad";
+            this.Text = "DVOF Load";
             this.Load += new System.EventHandler(this.DVOFLoad_Load);
             this.MainSplitContainer.Panel1.ResumeLayout(false);
             this.MainSplitContainer.ResumeLayout(false);

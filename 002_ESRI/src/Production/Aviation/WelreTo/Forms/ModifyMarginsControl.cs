@@ -47,6 +47,8 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
             oValues.ColumnCount = 4;
             oValues.RowCount = 3;
             oValues.Height = 95;
+            for (int i = 0; i < oValues.ColumnCount; i++)
+                oValues.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25));
             m_numTop = AddMargin(oValues, "numTop", "Top", 0, 0);
             m_numBottom = AddMargin(oValues, "numBottom", "Bottom", 2, 0);
             m_numLeft = AddMargin(oValues, "numLeft", "Left", 0, 1);
@@ -80,7 +82,9 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
             Label oLabel = new Label();
             oLabel.Text = sLabel;
             oLabel.TextAlign = ContentAlignment.MiddleRight;
+            oLabel.Dock = DockStyle.Fill;
             NumericUpDown oValue = new NumericUpDown();
+            oValue.Dock = DockStyle.Fill;
             oValue.Name = sName;
             oValue.DecimalPlaces = 2;
             oValue.Increment = 0.5m;
