@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace ESRI.Production.Nautical.Controls
@@ -51,6 +52,7 @@ namespace ESRI.Production.Nautical.Controls
         public void AddPage(WizardPage oPage)
         {
             m_lstPages.Add(oPage);
+            FitSheet(oPage.Size);
             oPage.Visible = false;
             oPage.Dock = DockStyle.Fill;
             Pane.Controls.Add(oPage);
@@ -153,6 +155,7 @@ namespace ESRI.Production.Nautical.Controls
         {
             base.OnLoad(e);
             CancelButton = ButtonPanel.CancelButton;
+            FitSheet(Size.Empty);
             if (m_iActivePage < 0)
             {
                 SetActivePage(0);
@@ -204,6 +207,26 @@ namespace ESRI.Production.Nautical.Controls
                 }
                 return m_oButtonPanel;
             }
+        }
+
+        /// <summary>
+        /// Grows the sheet to hold its buttons and a page of the given size between the banner and
+        /// the buttons, as a property sheet sizes itself to its largest page.
+        /// </summary>
+        private void FitSheet(Size oPageSize)
+        {
+            int iButtonsWidth = ButtonPanel.CancelButton.Right - ButtonPanel.BackButton.Left
+                + 2 * (ButtonPanel.Width - ButtonPanel.CancelButton.Right);
+            int iAroundPane = 0;
+            foreach (Control oControl in Controls)
+            {
+                if (oControl != Pane && (oControl.Dock == DockStyle.Top || oControl.Dock == DockStyle.Bottom))
+                {
+                    iAroundPane += oControl.Height;
+                }
+            }
+            ClientSize = new Size(Math.Max(ClientSize.Width, Math.Max(oPageSize.Width, iButtonsWidth)),
+                Math.Max(ClientSize.Height, oPageSize.Height + iAroundPane));
         }
 
         private T FindControl<T>() where T : Control

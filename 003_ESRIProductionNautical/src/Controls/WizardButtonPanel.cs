@@ -20,13 +20,15 @@ namespace ESRI.Production.Nautical.Controls
             FinishButton.Text = "Finish";
             CancelButton.Text = "Cancel";
             Button[] buttons = new Button[] { BackButton, NextButton, FinishButton, CancelButton };
+            Size = new Size(459, 44);
+            // The buttons keep to the right of the panel, where a wizard has them, as it is resized.
             for (int i = 0; i < buttons.Length; i++)
             {
                 buttons[i].Size = new Size(75, 23);
-                buttons[i].Location = new Point(8 + i * 83, 10);
+                buttons[i].Location = new Point(Width - (buttons.Length - i) * 83, 10);
+                buttons[i].Anchor = AnchorStyles.Top | AnchorStyles.Right;
                 Controls.Add(buttons[i]);
             }
-            Size = new Size(459, 44);
         }
     }
 }
