@@ -41,6 +41,8 @@ namespace Infragistics.Win.Misc
                 if (!s_containers.Contains(this))
                     s_containers.Add(this);
             m_dropDown = new ToolStripDropDown();
+            // The popup control may lie hidden on its form; it is shown in the popup.
+            PopupControl.Visible = true;
             m_dropDown.Items.Add(new ToolStripControlHost(PopupControl));
             m_dropDown.Closed += (sender, args) =>
             {
