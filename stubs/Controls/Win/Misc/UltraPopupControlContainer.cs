@@ -43,6 +43,8 @@ namespace Infragistics.Win.Misc
             // a popup control is kept hidden on its form until it drops down
             PopupControl.Visible = true;
             m_dropDown = new ToolStripDropDown();
+            // The popup control may lie hidden on its form; it is shown in the popup.
+            PopupControl.Visible = true;
             m_dropDown.Items.Add(new ToolStripControlHost(PopupControl));
             m_dropDown.Closed += (sender, args) =>
             {
