@@ -10,6 +10,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         Withdrawn,
         Snapshot,
         Update,
-        Unchanged
+        // The features of a snapshot count as unchanged.
+        Unchanged = Snapshot
     }
 }
