@@ -96,13 +96,13 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         }
 
         /// <summary>
-        /// The segments of a curve or surface in document order; a segment inside another one (a
-        /// ring inside a polygon) is taken once, at its outermost level.
+        /// The segments of a curve or surface in document order (a line string is its own segment); a
+        /// segment inside another one (a ring inside a polygon) is taken once, at its outermost level.
         /// </summary>
         private List<AIXM_51_Geometry> GetSegments(XElement geometry)
         {
             List<AIXM_51_Geometry> segments = new List<AIXM_51_Geometry>();
-            foreach (XElement element in geometry.Descendants())
+            foreach (XElement element in geometry.DescendantsAndSelf())
             {
                 if (!_segmentElements.Contains(element.Name.LocalName.ToLower()))
                     continue;
