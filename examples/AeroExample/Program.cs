@@ -18,9 +18,9 @@ namespace AeroExample
         // The AIS classes the sample message fills: name, geometry, and the fields besides GFID and CLIENTKEY_ID.
         private static readonly string[] AisClasses =
         {
-            "AirportHeliport:point:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,ELEV_VAL=d,ELEV_UOM",
-            "DesignatedPoint:point:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,AIRPORTHELIPORT_ID=g",
-            "Airspace:polygon:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,UPPERLIMIT_VAL=d,UPPERLIMIT_UOM,LOWERLIMIT_VAL=d,LOWERLIMIT_UOM,DERIVED_CODE",
+            "ADHP:point:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,ELEV_VAL=d,ELEV_UOM",
+            "DesignatedPoint:point:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,ADHP_ID=g",
+            "Airspace:polygon:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,DISTVERTUPPER_VAL=d,DISTVERTUPPER_UOM,DISTVERTLOWER_VAL=d,DISTVERTLOWER_UOM,DERIVED_CODE",
             "OrgAuth:table:NAME_TXT"
         };
 

@@ -55,7 +55,7 @@ namespace Tests.P001
             Assert.True(new AIXM51Importer().Execute(copy, message, Path.Combine(dir, "copy.txt"), null));
             IFeatureWorkspace original = TestStore.Reopen(gdb);
             IFeatureWorkspace imported = TestStore.Reopen(copy);
-            Assert.Equal("EADD", AIXMImportTests.Value(AIXMImportTests.Single(imported.OpenFeatureClass("AirportHeliport")), "IDENT_TXT"));
+            Assert.Equal("EADD", AIXMImportTests.Value(AIXMImportTests.Single(imported.OpenFeatureClass("ADHP")), "IDENT_TXT"));
             foreach (string name in AIXMImportTests.AisClasses.Select(definition => definition.Split(':')[0]))
                 Assert.Equal(AIXMImportTests.Count(original, name, ""), AIXMImportTests.Count(imported, name, ""));
             Assert.Equal("6", AIXMImportTests.Value(AIXMImportTests.Row(imported, "NavaidSystem", "IDENT_TXT = 'DON'"), "SUBTYPE_CODE"));

@@ -76,7 +76,7 @@ namespace Tests.P001
             Assert.Equal("TWR", Value(Row(workspace, "Unit", "GFID = '" + Value(service, "UNIT_ID") + "'"), "TYPE_CODE"));
 
             // The airport's usage limitation, its condition and the aircraft and flight classes the condition joins.
-            IRow limitation = Row(workspace, "ADHPUsageLim", "ADHP_ID = " + Key(Single(workspace.OpenFeatureClass("AirportHeliport"))));
+            IRow limitation = Row(workspace, "ADHPUsageLim", "ADHP_ID = " + Key(Single(workspace.OpenFeatureClass("ADHP"))));
             Assert.Equal("PERMIT", Value(limitation, "LIMITATION_CODE"));
             IRow condition = Row(workspace, "ADHPUsageCond", "ADHPUSAGELIM_ID = " + Key(limitation));
             Assert.Equal("JET", Value(Row(workspace, "AircraftCharacteristic", "GFID = '" + Value(condition, "AIRCRAFTCHARACTERISTIC_ID") + "'"), "ENGINE_CODE"));

@@ -11,9 +11,9 @@ namespace Tests.P001
     {
         internal static readonly string[] AisClasses =
         {
-            "AirportHeliport:point:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,ELEV_VAL=d,ELEV_UOM",
-            "DesignatedPoint:point:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,AIRPORTHELIPORT_ID=g",
-            "Airspace:polygon:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,UPPERLIMIT_VAL=d,UPPERLIMIT_UOM,LOWERLIMIT_VAL=d,LOWERLIMIT_UOM,DERIVED_CODE",
+            "ADHP:point:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,ELEV_VAL=d,ELEV_UOM",
+            "DesignatedPoint:point:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,ADHP_ID=g",
+            "Airspace:polygon:SOURCE_TXT,IDENT_TXT,NAME_TXT,TYPE_CODE,DISTVERTUPPER_VAL=d,DISTVERTUPPER_UOM,DISTVERTLOWER_VAL=d,DISTVERTLOWER_UOM,DERIVED_CODE",
             "AirspaceAssociation:table:FIRSTMEMBER_ID=g,SECONDMEMBER_ID=g,OPR_CODE,NUMSEQ_VAL=i,TYPE_CODE",
             "EnrouteInformation:table:SOURCE_TXT,IDENT_TXT,NAME_TXT,LOCATIONDESIGNATOR_TXT,REMARKS_TXT",
             "ATSRoute:polyline:SOURCE_TXT,IDENT_TXT,ENROUTEINFORMATION_ID=g,STARTPOINT_ID=g,ENDPOINT_ID=g,STARTPOINTIDENT_TXT,ENDPOINTIDENT_TXT,ROUTETYPE_CODE,LEVEL_CODE,DISTVERTUPPER_VAL=d,DISTVERTUPPER_UOM,DISTVERTLOWER_VAL=d,DISTVERTLOWER_UOM,MAGTRACK_VAL=d,REVERSEMAGTRACK_VAL=d,DISTANCE_VAL=d,DISTANCE_UOM",
@@ -25,7 +25,7 @@ namespace Tests.P001
             "SurfaceCharacteristic:table:COMPOSITION_CODE,PREPARATION_CODE",
             "ADHPSurfacePoint:point:ADHPSURFACEAREA_ID=g,ADHPTHRESHOLD_ID=g,ELEV_VAL=d,ELEV_UOM",
             "ADHPThreshold:point:SOURCE_TXT,ADHPSURFACEAREA_ID=g,DESIGNATOR_TXT,TRUEBEARING_VAL=d,MAGNETICBEARING_VAL=d,TDZELEV_VAL=d,TDZELEV_UOM",
-            "Obstacle:point:SOURCE_TXT,NAME_TXT,DESCRTYPE_TXT,GROUP_CODE=h,LIGHTED_CODE=h,LIGHTINGDESCR_TXT,ELEV_VAL=d,HEIGHT_VAL=d,HEIGHT_UOM,LAT_TXT,LONG_TXT",
+            "Obstacle:point:SOURCE_TXT,NAME_TXT,DESCRTYPE_TXT,GROUP_CODE=h,LIGHTED_CODE=h,LIGHTINGDESCR_TXT,ELEV_VAL=d,HEIGHT_VAL=d,DISTVERT_UOM,LAT_TXT,LONG_TXT",
             "Unit:table:NAME_TXT,TYPE_CODE,ADHP_ID=g",
             "Service:point:NAME_TXT,TYPE_CODE,UNIT_ID=g",
             "Frequency:table:SERVICE_ID=g,FREQTRANS_VAL=d,FREQUENCY_UOM",
@@ -47,7 +47,7 @@ namespace Tests.P001
             Assert.True(new AIXM45Importer().Execute(gdb, Path.Combine(TestStore.DataDirectory(), "aixm45.xml"), log, null));
 
             IFeatureWorkspace workspace = TestStore.Reopen(gdb);
-            IFeature airport = Single(workspace.OpenFeatureClass("AirportHeliport"));
+            IFeature airport = Single(workspace.OpenFeatureClass("ADHP"));
             Assert.Equal("EADD", Value(airport, "IDENT_TXT"));
             Assert.Equal("Aerodrome", Value(airport, "TYPE_CODE"));
             Assert.Equal("AhpUid:EADD", Value(airport, "CLIENTKEY_ID"));
@@ -56,9 +56,11 @@ namespace Tests.P001
             Assert.Equal(52.2, location.Y, 6);
 
             IRow point = Row(workspace, "DesignatedPoint", "IDENT_TXT = 'ABLAN'");
-            Assert.Equal(Value(airport, "GFID"), Value(point, "AIRPORTHELIPORT_ID"));
+            Assert.Equal(Value(airport, "GFID"), Value(point, "ADHP_ID"));
 
-            IEnvelope extent = ((IFeature)Row(workspace, "Airspace", "IDENT_TXT = 'EADD CTR'")).Shape.Envelope;
+            IFeature airspace = (IFeature)Row(workspace, "Airspace", "IDENT_TXT = 'EADD CTR'");
+            Assert.Equal("2500", Value(airspace, "DISTVERTUPPER_VAL"));
+            IEnvelope extent = airspace.Shape.Envelope;
             Assert.Equal(-32.25, extent.XMin, 3);
             Assert.Equal(52.3333, extent.YMax, 3);
 
@@ -83,6 +85,7 @@ namespace Tests.P001
             Assert.Equal(2, Count(workspace, "ADHPThreshold", "ADHPSURFACEAREA_ID = '" + Value(runway, "GFID") + "'"));
             IRow obstacle = Row(workspace, "Obstacle", "NAME_TXT = 'DONLON MAST'");
             Assert.Equal("420", Value(obstacle, "HEIGHT_VAL"));
+            Assert.Equal("FT", Value(obstacle, "DISTVERT_UOM"));
             Assert.Equal("1", Value(obstacle, "LIGHTED_CODE"));
 
             string text = File.ReadAllText(log);
@@ -101,14 +104,16 @@ namespace Tests.P001
             Assert.True(new AIXM51Importer().Execute(gdb, message, Path.Combine(dir, "insert.txt"), null));
 
             IFeatureWorkspace workspace = TestStore.Reopen(gdb);
-            IFeature airport = Single(workspace.OpenFeatureClass("AirportHeliport"));
+            IFeature airport = Single(workspace.OpenFeatureClass("ADHP"));
             Assert.Equal("{1B54B2D6-A5FF-4E57-94C2-F4047A381C64}", Value(airport, "GFID"));
             Assert.Equal("aerodrome", Value(airport, "TYPE_CODE"));
             Assert.Equal("FT", Value(airport, "ELEV_UOM"));
             Assert.Equal(-32.0, ((IPoint)airport.Shape).X, 6);
             Assert.Equal(52.2, ((IPoint)airport.Shape).Y, 6);
-            Assert.Equal(Value(airport, "GFID"), Value(Row(workspace, "DesignatedPoint", "IDENT_TXT = 'ABLAN'"), "AIRPORTHELIPORT_ID"));
-            Assert.Equal(-31.75, Single(workspace.OpenFeatureClass("Airspace")).Shape.Envelope.XMax, 3);
+            Assert.Equal(Value(airport, "GFID"), Value(Row(workspace, "DesignatedPoint", "IDENT_TXT = 'ABLAN'"), "ADHP_ID"));
+            IFeature airspace = Single(workspace.OpenFeatureClass("Airspace"));
+            Assert.Equal(-31.75, airspace.Shape.Envelope.XMax, 3);
+            Assert.Equal("FT", Value(airspace, "DISTVERTUPPER_UOM"));
 
             // The features' references become keys: segments of the route, the runway of the airport, directions of the runway.
             Assert.Equal(2, Count(workspace, "ATSRoute", "ENROUTEINFORMATION_ID = '{5B2E9A10-1C3D-4E5F-8A9B-0C1D2E3F4A05}'"));
@@ -122,12 +127,14 @@ namespace Tests.P001
             // Embedded elements become rows: the VOR's timesheet, the runway's surface (which the runway names).
             Assert.Equal("20:00", Value(Row(workspace, "Timesheet", "TIMETABLE_ID = '{5B2E9A10-1C3D-4E5F-8A9B-0C1D2E3F4A02}'"), "ENDTIME_TXT"));
             Assert.Equal("ASPH", Value(Row(workspace, "SurfaceCharacteristic", "GFID = '" + Value(runway, "SURFACECHARACTERISTIC_ID") + "'"), "COMPOSITION_CODE"));
-            Assert.Equal("1", Value(Row(workspace, "Obstacle", "NAME_TXT = 'DONLON MAST'"), "LIGHTED_CODE"));
+            IRow obstacle = Row(workspace, "Obstacle", "NAME_TXT = 'DONLON MAST'");
+            Assert.Equal("1", Value(obstacle, "LIGHTED_CODE"));
+            Assert.Equal("FT", Value(obstacle, "DISTVERT_UOM"));
             string[] updated = { "ATSRoute", "EnrouteInformation", "NavaidSystem", "NavaidComponent", "Timesheet", "ADHPSurfaceArea", "SurfaceCharacteristic", "ADHPThreshold", "ADHPSurfacePoint", "Obstacle" };
             int[] counts = updated.Select(name => Count(workspace, name, "")).ToArray();
 
             // The stored name is changed; the baseline imported again as an update restores it in the same row.
-            IFeature renamed = Single(workspace.OpenFeatureClass("AirportHeliport"));
+            IFeature renamed = Single(workspace.OpenFeatureClass("ADHP"));
             renamed.set_Value(renamed.Fields.FindField("NAME_TXT"), "OLD NAME");
             renamed.Store();
             ESRI.ArcGIS.Geodatabase.GdbStore.Save(workspace);
@@ -137,7 +144,7 @@ namespace Tests.P001
             Assert.True(new AIXM51Importer().Execute(gdb, message, Path.Combine(dir, "update.txt"), tables));
 
             IFeatureWorkspace reopened = TestStore.Reopen(gdb);
-            IFeature renamedBack = Single(reopened.OpenFeatureClass("AirportHeliport"));
+            IFeature renamedBack = Single(reopened.OpenFeatureClass("ADHP"));
             Assert.Equal(airport.OID, renamedBack.OID);
             Assert.Equal("DONLON", Value(renamedBack, "NAME_TXT"));
             Assert.Equal(counts, updated.Select(name => Count(reopened, name, "")).ToArray());
