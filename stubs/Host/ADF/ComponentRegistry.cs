@@ -58,7 +58,8 @@ namespace ESRI.ArcGIS.ADF
                 classes = s_categories.TryGetValue(category, out list) ? list.ToList() : new List<string>();
             }
             List<string> written;
-            if (ClsidOf(category) != null && RegistryCategories().TryGetValue(ClsidOf(category), out written))
+            string catid = ClsidOf(category);
+            if (catid != null && RegistryCategories().TryGetValue(catid, out written))
                 classes.AddRange(written.Except(classes));
             return classes;
         }
@@ -99,7 +100,10 @@ namespace ESRI.ArcGIS.ADF
         public static IList<string> CategoriesOf(string clsid)
         {
             string c = ClsidOf(clsid);
-            return Categories.Where(category => ClassesIn(category).Contains(c)).ToList();
+            List<string> categories;
+            lock (s_lock) { categories = s_categories.Where(kv => kv.Value.Contains(c)).Select(kv => kv.Key).ToList(); }
+            IEnumerable<string> written = RegistryCategories().Where(kv => kv.Value.Contains(c)).Select(kv => kv.Key);
+            return categories.Union(written, StringComparer.OrdinalIgnoreCase).ToList();
         }
 
         /// <summary>"{GUID}" in upper case from a registry key, a GUID text or null.</summary>
