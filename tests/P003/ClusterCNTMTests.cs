@@ -70,8 +70,18 @@ namespace Tests.P003
             Assert.Equal("Light established", grid[form.m_iColumnIDSubject, 0].Value);
             grid.Rows[0].Selected = true;
             var dialogs = NauticalStore.Run(() => ClusterCTestSupport.Click(form, "m_addToolStripMenuItem"));
+            // Export: the save dialog is given a file name and its Save button clicked.
+            string exported = Path.Combine(folder, "export.txt");
+            ClusterATestSupport.RunDialogs(() => ClusterCTestSupport.Click(form, "m_btnExport"), dialog =>
+            {
+                var controls = ClusterATestSupport.Descendants(dialog).ToList();
+                controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = exported;
+                controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                return true;
+            });
             form.Close();
 
+            Assert.Contains("Light established", File.ReadAllLines(exported)[1]);
             Assert.Empty(dialogs);
             IFeatureClass lights = ws.OpenFeatureClass("LIGHTS");
             Assert.Equal(1, lights.FeatureCount(null));
