@@ -225,8 +225,19 @@ namespace ESRI.Production.Nautical.Controls
                     iAroundPane += oControl.Height;
                 }
             }
-            ClientSize = new Size(Math.Max(ClientSize.Width, Math.Max(oPageSize.Width, iButtonsWidth)),
+            Size oClientSize = new Size(Math.Max(ClientSize.Width, Math.Max(oPageSize.Width, iButtonsWidth)),
                 Math.Max(ClientSize.Height, oPageSize.Height + iAroundPane));
+            // A sheet of fixed size grows with pages that the font scaled larger than it.
+            Size oSize = SizeFromClientSize(oClientSize);
+            if (MaximumSize != Size.Empty)
+            {
+                MaximumSize = new Size(Math.Max(MaximumSize.Width, oSize.Width), Math.Max(MaximumSize.Height, oSize.Height));
+            }
+            ClientSize = oClientSize;
+            if (ButtonPanel.Dock == DockStyle.None)
+            {
+                ButtonPanel.Left = ClientSize.Width - ButtonPanel.Width;
+            }
         }
 
         private T FindControl<T>() where T : Control

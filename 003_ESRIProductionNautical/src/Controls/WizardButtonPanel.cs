@@ -19,15 +19,26 @@ namespace ESRI.Production.Nautical.Controls
             NextButton.Text = "Next >";
             FinishButton.Text = "Finish";
             CancelButton.Text = "Cancel";
-            Button[] buttons = new Button[] { BackButton, NextButton, FinishButton, CancelButton };
             Size = new Size(459, 44);
-            // The buttons keep to the right of the panel, where a wizard has them, as it is resized.
-            for (int i = 0; i < buttons.Length; i++)
+            foreach (Button oButton in new Button[] { BackButton, NextButton, FinishButton, CancelButton })
             {
-                buttons[i].Size = new Size(75, 23);
-                buttons[i].Location = new Point(Width - (buttons.Length - i) * 83, 10);
-                buttons[i].Anchor = AnchorStyles.Top | AnchorStyles.Right;
-                Controls.Add(buttons[i]);
+                oButton.Size = new Size(75, 23);
+                Controls.Add(oButton);
+            }
+        }
+
+        /// <summary>
+        /// The buttons keep to the right of the panel, where a wizard has them, whatever size the panel
+        /// and the font give them.
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            int iRight = Width;
+            foreach (Button oButton in new Button[] { CancelButton, FinishButton, NextButton, BackButton })
+            {
+                iRight -= oButton.Width + 8;
+                oButton.Location = new Point(iRight, (Height - oButton.Height) / 2);
             }
         }
     }

@@ -190,6 +190,8 @@ namespace ESRI.Production.Nautical.GTE
             // GteScaleBarUserControl
             // 
             this.GteScaleBarUserControl.Location = new System.Drawing.Point(2, 5);
+            // Filled: under Mono a user control scaled by its font keeps the size its parent gave it.
+            this.GteScaleBarUserControl.Dock = DockStyle.Fill;
             this.GteScaleBarUserControl.Name = "GteScaleBarUserControl";
             this.GteScaleBarUserControl.Size = new System.Drawing.Size(397, 264);
             this.GteScaleBarUserControl.TabIndex = 2;

@@ -98,6 +98,8 @@ namespace ESRI.Production.Nautical.GTE
             // gteScaleBarUserControl
             // 
             this.gteScaleBarUserControl.Location = new System.Drawing.Point(0, 4);
+            // Filled: under Mono a user control scaled by its font keeps the size its parent gave it.
+            this.gteScaleBarUserControl.Dock = DockStyle.Fill;
             this.gteScaleBarUserControl.Name = "gteScaleBarUserControl";
             this.gteScaleBarUserControl.Size = new Size(393, 264);
             this.gteScaleBarUserControl.TabIndex = 0;
