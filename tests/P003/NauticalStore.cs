@@ -81,10 +81,7 @@ namespace Tests.P003
 
         public static IPoint Point(double x, double y)
         {
-            IPoint point = new PointClass();
-            point.PutCoords(x, y);
-            point.SpatialReference = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
-            return point;
+            return Tests.P001.TestStore.Point(x, y);
         }
 
         /// <summary>The application with a layer a feature class of the store (named as the class) and the

@@ -1,12 +1,13 @@
 // Stand-in for the host's enumerators (geodatabase): IEnumDataset, IEnumDatasetName, IEnumDomain,
-// IEnumRule, IEnumRelationshipClass, IEnumFeatureClass, IEnumIDs, IEnumConfigurationKeyword over a list.
+// IEnumRule, IEnumRelationshipClass, IEnumFeatureClass, IEnumIDs, IEnumConfigurationKeyword, IEnumTopologyEdge,
+// IEnumTopologyParent over a list.
 using System.Collections.Generic;
 using System.Linq;
 
 namespace ESRI.ArcGIS.Geodatabase
 {
     public class GdbEnum : IEnumDataset, IEnumDatasetName, IEnumDomain, IEnumRule, IEnumRelationshipClass,
-        IEnumFeatureClass, IEnumIDs, IEnumConfigurationKeyword
+        IEnumFeatureClass, IEnumIDs, IEnumConfigurationKeyword, IEnumTopologyEdge, IEnumTopologyParent
     {
         private readonly List<object> m_items;
         private int m_next;
@@ -35,11 +36,19 @@ namespace ESRI.ArcGIS.Geodatabase
         IRelationshipClass IEnumRelationshipClass.Next() { return (IRelationshipClass)NextItem(); }
         IFeatureClass IEnumFeatureClass.Next() { return (IFeatureClass)NextItem(); }
         IConfigurationKeyword IEnumConfigurationKeyword.Next() { return (IConfigurationKeyword)NextItem(); }
+        ITopologyEdge IEnumTopologyEdge.Next() { return (ITopologyEdge)NextItem(); }
 
         int IEnumIDs.Next()
         {
             object o = NextItem();
             return o == null ? -1 : (int)o;
+        }
+
+        /// <summary>Past the last it gives an empty parent (no feature class), as the host does.</summary>
+        esriTopologyParent IEnumTopologyParent.Next()
+        {
+            object o = NextItem();
+            return o == null ? new esriTopologyParent() : (esriTopologyParent)o;
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the host's topology edge (geodatabase): an edge of a GdbTopologyGraph, its polyline, whether it was
 // visited, and its parents (all of them, those whose area lies on its left, on its right).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ESRI.ArcGIS.Geodatabase
 {
@@ -20,8 +21,8 @@ namespace ESRI.ArcGIS.Geodatabase
         public ESRI.ArcGIS.Geometry.IGeometry Geometry { get; private set; }
 
         /// <summary>The parents on the left; no features are selected in the graph, so the selection changes nothing.</summary>
-        public IEnumTopologyParent get_LeftParents(bool bUseSelection) { return new GdbTopologyParentEnum(m_left); }
-        public IEnumTopologyParent get_RightParents(bool bUseSelection) { return new GdbTopologyParentEnum(m_right); }
-        public IEnumTopologyParent Parents { get { return new GdbTopologyParentEnum(m_parents); } }
+        public IEnumTopologyParent get_LeftParents(bool bUseSelection) { return new GdbEnum(m_left.Cast<object>()); }
+        public IEnumTopologyParent get_RightParents(bool bUseSelection) { return new GdbEnum(m_right.Cast<object>()); }
+        public IEnumTopologyParent Parents { get { return new GdbEnum(m_parents.Cast<object>()); } }
     }
 }

@@ -25,7 +25,7 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public IEnumTopologyEdge Edges
         {
-            get { return new GdbTopologyEdgeEnum(m_edges.Cast<ITopologyEdge>().ToList()); }
+            get { return new GdbEnum(m_edges); }
         }
 
         private class Parent
