@@ -130,7 +130,7 @@ namespace Tests.P001
             IRow obstacle = Row(workspace, "Obstacle", "NAME_TXT = 'DONLON MAST'");
             Assert.Equal("1", Value(obstacle, "LIGHTED_CODE"));
             Assert.Equal("FT", Value(obstacle, "DISTVERT_UOM"));
-            string[] updated = { "ATSRoute", "EnrouteInformation", "NavaidSystem", "NavaidComponent", "Timesheet", "ADHPSurfaceArea", "SurfaceCharacteristic", "ADHPThreshold", "ADHPSurfacePoint", "Obstacle" };
+            string[] updated = { "ATSRoute", "EnrouteInformation", "NavaidSystem", "NavaidComponent", "NavaidAssociation", "Timesheet", "ADHPSurfaceArea", "SurfaceCharacteristic", "ADHPThreshold", "ADHPSurfacePoint", "Obstacle" };
             int[] counts = updated.Select(name => Count(workspace, name, "")).ToArray();
 
             // The stored name is changed; the baseline imported again as an update restores it in the same row.
@@ -148,6 +148,16 @@ namespace Tests.P001
             Assert.Equal(airport.OID, renamedBack.OID);
             Assert.Equal("DONLON", Value(renamedBack, "NAME_TXT"));
             Assert.Equal(counts, updated.Select(name => Count(reopened, name, "")).ToArray());
+
+            // An update whose navaid no longer names the DME leaves the system its VOR row only.
+            string withoutDme = Path.Combine(dir, "withoutdme.xml");
+            File.WriteAllText(withoutDme, File.ReadAllText(message).Replace("<aixm:navaidEquipment><aixm:NavaidComponent gml:id=\"NC2\"><aixm:theNavaidEquipment xlink:href=\"urn:uuid:5b2e9a10-1c3d-4e5f-8a9b-0c1d2e3f4a03\"/></aixm:NavaidComponent></aixm:navaidEquipment>", ""));
+            Assert.True(new AIXM51Importer().Execute(gdb, withoutDme, Path.Combine(dir, "update2.txt"), tables));
+
+            reopened = TestStore.Reopen(gdb);
+            Assert.Equal(1, Count(reopened, "NavaidAssociation", "NAVAIDSYSTEM_ID = '" + Value(system, "GFID") + "' AND NAVAIDCOMPONENT_ID = '{5B2E9A10-1C3D-4E5F-8A9B-0C1D2E3F4A02}'"));
+            Assert.Equal(0, Count(reopened, "NavaidAssociation", "NAVAIDCOMPONENT_ID = '{5B2E9A10-1C3D-4E5F-8A9B-0C1D2E3F4A03}'"));
+            Assert.Equal(1, Count(reopened, "NavaidAssociation", ""));
         }
 
         internal static IFeature Single(IFeatureClass featureClass)

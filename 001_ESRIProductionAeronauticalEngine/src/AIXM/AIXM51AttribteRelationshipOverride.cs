@@ -8,11 +8,13 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
     /// Writes a row of an attributed relationship table for each element of the given name in a
     /// feature of the source table: the source key holds the feature's GFID, the destination key
     /// the GFID of the feature the element refers to; with mappings, the element's own values
-    /// fill the row's attributes.
+    /// fill the row's attributes. The rows carry the feature's client key; in an update, a delete
+    /// marker before them removes the rows an earlier run wrote for the feature.
     /// </summary>
     internal class AIXM51AttribteRelationshipOverride : IAIXMLogicOverride
     {
         private const string _c_gfid = "gfid";
+        private const string _embeddedDeleteMarker = "embedded_delete";
 
         private readonly AIXM51RelationshipOverride _relationshipOverride;
         private readonly string _elementName;
@@ -50,11 +52,13 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 {
                     _mappings.ParseFeatureFields(row, element, "");
                 }
-                row.FieldData.Remove("clientkey_id");
+                row.FieldData["clientkey_id"] = feature.UID;
                 row.FieldData[_sourceID] = feature.FieldData[_c_gfid];
                 row.FieldData[_destinationID] = _relationshipOverride.GetGfid(href.Value.Replace("urn:uuid:", "").Replace("#uuid.", ""));
                 rows.Add(row);
             }
+            if (feature.Update == UpdateType.Update)
+                rows.Insert(0, new AIXMFeatureContainer(new XElement("placeholder"), _destinationTableName, feature.Update, feature.Source, feature.UID, _embeddedDeleteMarker));
             return rows;
         }
 

@@ -10,6 +10,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
     /// </summary>
     internal class AixmBaselineUpdateCursor : IAixmCursor
     {
+        private const string _c_embeddedDeleteMarker = "embedded_delete";
+
         private ITable _table = null;
         private ICursor _insertCursor = null;
         private IRowBuffer _rowBuffer = null;
@@ -38,6 +40,13 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
 
         public IRowBuffer GetRow(AIXMFeatureContainer feature)
         {
+            // A delete marker removes the rows written under its client key before they are
+            // written again, and returns no buffer.
+            if (feature.ElementName == _c_embeddedDeleteMarker)
+            {
+                _table.DeleteSearchedRows(AixmUpdateCursor.GetClientKeyFilter(feature.UID));
+                return null;
+            }
             // A positive ObjectID means the row already exists, so the table row itself is fetched
             // and edited instead of the shared buffer.
             if (feature.ExistingFeatureObjectid > 0)

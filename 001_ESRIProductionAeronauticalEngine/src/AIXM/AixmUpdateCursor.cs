@@ -150,7 +150,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
             return filter;
         }
 
-        private IQueryFilter GetClientKeyFilter(string clientKey)
+        internal static IQueryFilter GetClientKeyFilter(string clientKey)
         {
             IQueryFilter filter = new QueryFilter();
             filter.WhereClause = string.Format("{0} = '{1}'", _c_clientKey, EscapeLiteral(clientKey));
