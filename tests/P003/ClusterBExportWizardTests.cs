@@ -224,9 +224,12 @@ namespace Tests.P003
                 "REF/3,2550,1940,0.20000000,0.50000000\r\nREF/4,159,1940,0.20000000,0.20000000\r\n" +
                 "PLY/1,0.60000000,0.20000000\r\nPLY/2,0.60000000,0.50000000\r\nPLY/3,0.20000000,0.50000000\r\nPLY/4,0.20000000,0.20000000\r\n", header);
             Assert.Contains("CED/SE=2", header);
+            // The GeoTIFF (1024 x 768 pixels): the map's corners at its frame's corners, pixels (60,35) and (964,733).
             byte[] tiff = File.ReadAllBytes(Path.Combine(m_output, "Chart 100.tif"));
-            double[] tiepoint = GeoTiffTiepoint(tiff);
-            Assert.Equal(new[] { 0.0, 0, 0, 0.2, 0.6, 0 }, tiepoint.Select(v => Math.Round(v, 9)).ToArray());
+            double[] tiepoint = GeoTiffTag(tiff, 33922), scale = GeoTiffTag(tiff, 33550);
+            Assert.Equal(new[] { 60.0, 35, 0, 0.2, 0.6, 0 }, tiepoint.Select(v => Math.Round(v, 9)).ToArray());
+            Assert.Equal(0.5, tiepoint[3] + (964 - tiepoint[0]) * scale[0], 9);
+            Assert.Equal(0.2, tiepoint[4] - (733 - tiepoint[1]) * scale[1], 9);
             ICKBFile zip = null;
             IPCatEntryFileRelationshipCollection related = pcat.PCatEntryFileRelationshipManager.GetRelationshipsByEntry(m_product);
             for (int i = 0; i < related.Count; i++)
@@ -249,15 +252,15 @@ namespace Tests.P003
             grid[0, row].Value = format;
         }
 
-        /// <summary>The values of a little-endian TIFF's model tiepoint tag (33922).</summary>
-        private static double[] GeoTiffTiepoint(byte[] tiff)
+        /// <summary>The values of a little-endian TIFF's tag of doubles: model pixel scale (33550), model tiepoint (33922).</summary>
+        private static double[] GeoTiffTag(byte[] tiff, int tag)
         {
             Assert.Equal("II*", System.Text.Encoding.ASCII.GetString(tiff, 0, 3));
             int directory = BitConverter.ToInt32(tiff, 4);
             for (int i = 0; i < BitConverter.ToUInt16(tiff, directory); i++)
             {
                 int entry = directory + 2 + i * 12;
-                if (BitConverter.ToUInt16(tiff, entry) == 33922)
+                if (BitConverter.ToUInt16(tiff, entry) == tag)
                 {
                     int offset = BitConverter.ToInt32(tiff, entry + 8);
                     return Enumerable.Range(0, BitConverter.ToInt32(tiff, entry + 4)).Select(k => BitConverter.ToDouble(tiff, offset + 8 * k)).ToArray();

@@ -20,6 +20,7 @@ namespace Tests.P003
         // J3.21: the notices file is parsed from its dialog into the NTM table and its log; a notice whose position
         // cannot be read is left out and the dialog asks to see the error log. The table is read into the NTM form;
         // adding the notice's light creates it at the notice's position in the target layer, with that layer's subtype.
+        // The table is written beside the notices file of its name (notices.txt, notices.tab): two tables of the folder.
         [Fact]
         public void ParsedNoticeToAddALightCreatesItAtItsPosition()
         {
@@ -32,7 +33,7 @@ namespace Tests.P003
             Directory.CreateDirectory(folder);
             File.WriteAllLines(Path.Combine(folder, "notices.txt"), new[] { "12345 ADD 2024-01-15 Light established 45 30 0.0 N 122 15 0.0 W",
                 "12346 ADD 2024-01-16 Buoy established 45 30 N 122 15 5.0 W" });
-            string notices = Path.Combine(folder, "notices_out.tab");
+            string notices = Path.Combine(folder, "notices.tab");
             // The machine's settings, in the tests' own registry: word wrap off in Notepad, the interpreter python3.
             using (RegistryKey notepad = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Notepad"))
                 notepad.SetValue("fWrap", 0);
@@ -63,7 +64,7 @@ namespace Tests.P003
             form.DBS_FC_VVT = ws.OpenTable("DBS_FC_VVT");
             form.NTMTextFile = notices;
             form.Editor = editor;
-            form.InitForm();
+            Assert.Empty(ClusterATestSupport.RunDialogs(() => form.InitForm(), dialog => false));
             form.Show();
             ((ComboBox)ClusterCTestSupport.Field(form, "m_cmbTargetLayer")).SelectedItem = "LIGHTS";
             DataGridView grid = (DataGridView)ClusterCTestSupport.Field(form, "m_gridView");

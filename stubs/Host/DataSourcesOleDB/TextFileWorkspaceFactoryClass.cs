@@ -50,7 +50,7 @@ namespace ESRI.ArcGIS.DataSourcesOleDB
                 field.Length_2 = 255;
                 fields.AddField((IField)field);
             }
-            string tableName = Path.GetFileNameWithoutExtension(file).Replace('.', '_');
+            string tableName = Path.GetFileName(file).Replace('.', '_');
             ITable table = ws.CreateTable(tableName, (IFields)fields, null, null, "");
             store.Classes[Path.GetFileName(file)] = store.FindClass(tableName);
 

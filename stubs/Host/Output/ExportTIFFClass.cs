@@ -1,7 +1,7 @@
 // Stand-in for the host's ExportTIFF coclass (output): the TIFF export format, in the host's component category of
 // export formats. A layout export given its map (IExportLayoutGeoTIFF) is georeferenced as a GeoTIFF from the map's
-// extent and spatial reference. The stand-in draws nothing, so the image is the page's white: an uncompressed
-// 8-bit grey TIFF of the export's pixel bounds.
+// extent and spatial reference, the extent at the pixels of the map's frame on the page layout. The stand-in draws
+// nothing, so the image is the page's white: an uncompressed 8-bit grey TIFF of the export's pixel bounds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using ESRI.ArcGIS.ADF;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.ArcGIS.Output
@@ -56,8 +57,18 @@ namespace ESRI.ArcGIS.Output
             {
                 ISpatialReference sr = Map.SpatialReference;
                 bool geographic = sr is IGeographicCoordinateSystem;
-                tags.Add(Tag(33550, new[] { extent.Width / width, extent.Height / height, 0.0 }));
-                tags.Add(Tag(33922, new[] { 0.0, 0.0, 0.0, extent.XMin, extent.YMax, 0.0 }));
+                // The map's extent lies in its frame, at the frame's place in the pixels as the page is spread over them.
+                tagRECT frame = new tagRECT { left = 0, top = 0, right = width, bottom = height };
+                IFrameElement mapFrame = PageLayout == null ? null : ((IGraphicsContainer)PageLayout).FindFrame(Map);
+                if (mapFrame != null)
+                {
+                    IDisplayTransformation page = new DisplayTransformationClass();
+                    page.VisibleBounds = ((IActiveView)PageLayout).Extent;
+                    page.SetDeviceFrame(ref frame);
+                    page.TransformRect(((IElement)mapFrame).Geometry.Envelope, ref frame, (int)esriDisplayTransformationEnum.esriTransformToDevice);
+                }
+                tags.Add(Tag(33550, new[] { extent.Width / (frame.right - frame.left), extent.Height / (frame.bottom - frame.top), 0.0 }));
+                tags.Add(Tag(33922, new[] { (double)frame.left, frame.top, 0.0, extent.XMin, extent.YMax, 0.0 }));
                 // GeoKeyDirectory 1.1.0: the model type, the raster type (pixel is area) and the coordinate system's code.
                 tags.Add(Tag(34735, new ushort[] { 1, 1, 0, 3, 1024, 0, 1, (ushort)(geographic ? 2 : 1), 1025, 0, 1, 1,
                     (ushort)(geographic ? 2048 : 3072), 0, 1, (ushort)(sr == null ? 32767 : Math.Min(sr.FactoryCode, 32767)) }));
