@@ -44,7 +44,7 @@ namespace Tests.P003
                 return true;
             });
 
-            Assert.Equal(new[] { "PLAOI loader" }, forms);
+            Assert.Equal(new[] { "Load AOIs from S-57 Cells" }, forms);
             IFeatureClass aois = pl.OpenFeatureClass("PL_ENC_AOI");
             Assert.Equal(1, aois.FeatureCount(null));
             IFeature aoi = aois.GetFeature(1);
