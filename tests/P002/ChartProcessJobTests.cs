@@ -164,7 +164,8 @@ namespace Tests.P002
         /// Update annotation (apUpdateAnno with frmSelectFeatureClasses): the user picks the feature-linked
         /// annotation class and agrees to delete annotation of deleted features; the chart's annotation takes the
         /// text its label class makes from its feature now, and annotation of a deleted feature is deleted. The
-        /// annotation of another chart is left as it was.
+        /// annotation of another chart is left as it was. The window the process runs from is enabled again after the
+        /// picker, whether a class was chosen or not.
         /// </summary>
         [Fact]
         public void TheChartsAnnotationIsRefreshedFromItsFeatures()
@@ -190,6 +191,22 @@ namespace Tests.P002
             IPCatInstanceList charts = StartOn(dir, data);
             ExceptionHandler.Clear();
 
+            // The process runs from the runner's window; OK in the picker with no class checked fails validation.
+            Form runner = new Form { Text = "Process runner" };
+            runner.Show();
+            runner.Activate();
+            Application.DoEvents();
+            apUpdateAnno none = new apUpdateAnno();
+            none.Init(charts, 0, Cancel());
+            List<string> closedNone = ClusterATestSupport.RunDialogs(() => Assert.Equal(aeroProcessValidateResult.aeroProcessValidateFail, none.Validate()), form =>
+            {
+                if (!(form is frmSelectFeatureClasses)) return false;
+                ((Button)form.Controls.Find("cmdOkay", true)[0]).PerformClick();
+                return true;
+            });
+            Application.DoEvents();
+            bool enabledAfterNone = runner.Enabled;
+
             apUpdateAnno process = new apUpdateAnno();
             process.Init(charts, 0, Cancel());
             string[] offered = null;
@@ -212,6 +229,13 @@ namespace Tests.P002
                 yes.PerformClick();
                 return true;
             });
+            Application.DoEvents();
+            bool enabledAfterClasses = runner.Enabled;
+            runner.Close();
+            // The runner's window takes input again once the picker is closed.
+            Assert.True(enabledAfterNone);
+            Assert.True(enabledAfterClasses);
+            Assert.Empty(closedNone);
             Assert.Empty(closed);
             Assert.Equal(new[] { "NAVAIDSAnno" }, offered);
             Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteCompleted, process.Execute());

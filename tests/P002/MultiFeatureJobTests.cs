@@ -244,6 +244,57 @@ namespace Tests.P002
             Assert.Equal("Name=BERN,MapID=E-1,N_1_OID=7,N_1_nav_ident=BER,N_2_OID=8,N_2_nav_ident=BER,N_2_freq=UNK,N_3_OID=-9999",
                 ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'BERN'", fields).Single());
             Assert.Equal(5, ws.OpenFeatureClass("MultiNavaids").FeatureCount(null));
+
+            // Run again after the ZURICH NDB near the VOR-DME is deleted and a SION VOR added: the VOR-DME's
+            // multi-navaid of two is deleted, the VOR-DME gets one of its own and SION a new one.
+            IFeature zurichNdb = ws.OpenFeatureClass("NAVAIDS").GetFeature(2);
+            zurichNdb.Delete();
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(7.4, 46.2), "Name", "SION", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.VOR, "nav_ident", "SIO",
+                "freq", "113.05", "wpt_nav_flg", 1, "special_exclusion", 0);
+            process = new apCreateMultiNavaids();
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.AERO_PROECSS_VALIDTATE_SUCCEEDED, process.Validate());
+            process.Init(charts, 0, cancel);
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.AERO_PROCESS_EXECUTE_SUCCEEDED, process.Execute());
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Empty(ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "OBJECTID = " + zurich.OID, fields));
+            Assert.Equal(new[] {
+                "Name=ZURICH,MapID=E-1,N_1_OID=1,N_1_nav_ident=ZUE,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999",
+                "Name=ZURICH,MapID=E-1,N_1_OID=4,N_1_nav_ident=ZN,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999" },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'ZURICH'", fields));
+            Assert.Equal("Name=SION,MapID=E-1,N_1_OID=9,N_1_nav_ident=SIO,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999",
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'SION'", fields).Single());
+            Assert.Equal(6, ws.OpenFeatureClass("MultiNavaids").FeatureCount(null));
+        }
+
+        /// <summary>
+        /// J2.8 multi-navaids: a navaid of the same name as a group far from it gets a multi-navaid of its own, though
+        /// its id is the sum of the group's ids (FRANKFURT FFM 1 and FW 2 near each other, FFD 3 94 km north).
+        /// </summary>
+        [Fact]
+        public void ANavaidFarFromAGroupOfItsNameGetsItsOwnMultiNavaid()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            string slots = string.Join(",", Enumerable.Range(1, 5).SelectMany(i => new[] { "N_" + i + "_OID=i" }.Concat(NavaidFields.Select(f => "N_" + i + "_" + f))));
+            IFeatureWorkspace ws = ChartStore(path,
+                "NAVAIDS:point:Name,wgs_lat,wgs_long,special_exclusion=i,Product,usage_code,MAPID," + string.Join(",", NavaidFields),
+                "MultiNavaids:point:Name,wgs_lat,wgs_long,fc_subtype=i,ShowIt=i,Product,special_exclusion=i,LastUpdate=t,MapID," + slots);
+            AddChart(ws, "ENROUTE", "LOW", "E-9", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.64, 50.05), "Name", "FRANKFURT", "MAPID", "E-9", "fc_subtype", (int)aeroNavaidsSubtype.VORTAC, "nav_ident", "FFM",
+                "freq", "114.20", "wpt_nav_flg", 1, "special_exclusion", 0);
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.65, 50.05), "Name", "FRANKFURT", "MAPID", "E-9", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "FW",
+                "freq", "323", "wpt_nav_flg", 0, "special_exclusion", 0);
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.64, 50.895), "Name", "FRANKFURT", "MAPID", "E-9", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "FFD",
+                "freq", "350", "wpt_nav_flg", 0, "special_exclusion", 0);
+            StringWriter log = new StringWriter();
+            ApplicationClass app = Start(ws, log);
+
+            RunOnChart(app, "clsCrteMultiNavaids_NET.clsCrteMultiNavaids", "E-9", log);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] {
+                "Name=FRANKFURT,MapID=E-9,N_1_OID=1,N_1_nav_ident=FFM,N_2_OID=2,N_2_nav_ident=FW",
+                "Name=FRANKFURT,MapID=E-9,N_1_OID=3,N_1_nav_ident=FFD,N_2_OID=-9999,N_2_nav_ident=UNK" },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", null, "Name", "MapID", "N_1_OID", "N_1_nav_ident", "N_2_OID", "N_2_nav_ident"));
         }
 
         [Fact]

@@ -96,9 +96,9 @@ namespace ESRI.Production.Aviation.WelreTo.AeroAnno
             {
                 // okay clicked
                 m_blnWasCanceled = false;
-                // Hides rather than closes, so the form and its checked items stay readable
-                // through EnumFeatureClass afterwards.
-                this.Hide();
+                // Ends the dialog without disposing it, so the form and its checked items stay
+                // readable through EnumFeatureClass afterwards.
+                this.DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {

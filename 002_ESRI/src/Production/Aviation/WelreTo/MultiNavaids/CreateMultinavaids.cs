@@ -163,8 +163,9 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                                 ipProcessedNavaidList.AddRange(ipNavaidsWithSameName.Select(oRow => oRow.OID).ToList());
                             }
                             // Existing records are matched by name only, ignoring case. Position
-                            // and members decide between several matches below.
-                            var ipCandidateMultiNavaids = oMultiNavaidRows.Where(oMultiRow => oMultiRow.NAME.ToUpper() == oNavRow.NAME.ToUpper()).ToList();
+                            // and members decide between several matches below. A record created
+                            // in this run is no candidate.
+                            var ipCandidateMultiNavaids = oMultiNavaidRows.Where(oMultiRow => oMultiRow.NAME.ToUpper() == oNavRow.NAME.ToUpper() && oMultiRow.RowStatus != MultiNavaidsRowStatus.New).ToList();
                             MultiNavaidsRow ipFinalMultiNavaid = null;
                             if (ipCandidateMultiNavaids.Count > 0)
                             {
@@ -262,8 +263,8 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                 // No edit session is opened when nothing needs creating, updating or deleting.
                 if (iDeleted + iInserted + iUpdated > 0)
                 {
-                    // Keyed by OID, so two pending rows with the same OID make ToDictionary throw.
-                    // The outer catch then takes over and nothing is written.
+                    // Keyed by OID: a stored record has one pending row at most, as records created
+                    // in this run are never matched.
                     Dictionary<int, MultiNavaidsRow> oMulyNavToUpdate = oMultiNavaidRows.Where(oRow => oRow.RowStatus != MultiNavaidsRowStatus.Current && oRow.RowStatus != MultiNavaidsRowStatus.New).ToDictionary(oRow => oRow.OID, oRow => oRow);
                     (ipTrackCancel.Progressor as IStepProgressor).Message = string.Format("Updating MultiNavaids for {0}",ipPCatInstance.Name);
 
