@@ -1582,7 +1582,7 @@ namespace ESRI.Production.Aviation.WelreTo.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to DB Synch.
+        ///   Looks up a localized string similar to Database Synchronization.
         /// </summary>
         internal static string DB_Synch {
             get {
@@ -2509,7 +2509,7 @@ namespace ESRI.Production.Aviation.WelreTo.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to GetRelatedAnnotation.
+        ///   Looks up a localized string similar to Related Annotation.
         /// </summary>
         internal static string GetRelatedAnnotation {
             get {
@@ -2770,7 +2770,7 @@ namespace ESRI.Production.Aviation.WelreTo.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Invalid pointers..
+        ///   Looks up a localized string similar to The navaid or facility radial feature class is missing..
         /// </summary>
         internal static string InvalidPointers {
             get {
@@ -4156,7 +4156,7 @@ namespace ESRI.Production.Aviation.WelreTo.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to REPORTING POINTS.
+        ///   Looks up a localized string similar to Reporting Points.
         /// </summary>
         internal static string ReportingPoints {
             get {
