@@ -179,15 +179,20 @@ namespace Tests.P002
             "freq_prot", "wpt_nav_flg=i", "tacan_dme_mode", "mult_prot=i", "RNAV=i", "paired_freq" };
 
 
+        /// <summary>A chart store with navaids and multi-navaids; a multi-navaid holds five navaids, each in its N_&lt;i&gt;_ fields.</summary>
+        private static IFeatureWorkspace MultiNavaidStore(string path)
+        {
+            string slots = string.Join(",", Enumerable.Range(1, 5).SelectMany(i => new[] { "N_" + i + "_OID=i" }.Concat(NavaidFields.Select(f => "N_" + i + "_" + f))));
+            return ChartStore(path,
+                "NAVAIDS:point:Name,wgs_lat,wgs_long,special_exclusion=i,Product,usage_code,MAPID," + string.Join(",", NavaidFields),
+                "MultiNavaids:point:Name,wgs_lat,wgs_long,fc_subtype=i,ShowIt=i,Product,special_exclusion=i,LastUpdate=t,MapID," + slots);
+        }
+
         [Fact]
         public void CreateMultiNavaidsGroupsTheNavaidsOfOneNameNearEachOther()
         {
             string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
-            // A multi-navaid holds five navaids, each in its N_<i>_ fields.
-            string slots = string.Join(",", Enumerable.Range(1, 5).SelectMany(i => new[] { "N_" + i + "_OID=i" }.Concat(NavaidFields.Select(f => "N_" + i + "_" + f))));
-            IFeatureWorkspace ws = ChartStore(path,
-                "NAVAIDS:point:Name,wgs_lat,wgs_long,special_exclusion=i,Product,usage_code,MAPID," + string.Join(",", NavaidFields),
-                "MultiNavaids:point:Name,wgs_lat,wgs_long,fc_subtype=i,ShowIt=i,Product,special_exclusion=i,LastUpdate=t,MapID," + slots);
+            IFeatureWorkspace ws = MultiNavaidStore(path);
             AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
             // A VOR-DME and an NDB of ZURICH 1 km apart, a KLOTEN NDB, another ZURICH NDB 100 km away.
             TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.5, 47.5), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.VOR_DME, "nav_ident", "ZUE",
@@ -274,10 +279,7 @@ namespace Tests.P002
         public void ANavaidFarFromAGroupOfItsNameGetsItsOwnMultiNavaid()
         {
             string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
-            string slots = string.Join(",", Enumerable.Range(1, 5).SelectMany(i => new[] { "N_" + i + "_OID=i" }.Concat(NavaidFields.Select(f => "N_" + i + "_" + f))));
-            IFeatureWorkspace ws = ChartStore(path,
-                "NAVAIDS:point:Name,wgs_lat,wgs_long,special_exclusion=i,Product,usage_code,MAPID," + string.Join(",", NavaidFields),
-                "MultiNavaids:point:Name,wgs_lat,wgs_long,fc_subtype=i,ShowIt=i,Product,special_exclusion=i,LastUpdate=t,MapID," + slots);
+            IFeatureWorkspace ws = MultiNavaidStore(path);
             AddChart(ws, "ENROUTE", "LOW", "E-9", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
             TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.64, 50.05), "Name", "FRANKFURT", "MAPID", "E-9", "fc_subtype", (int)aeroNavaidsSubtype.VORTAC, "nav_ident", "FFM",
                 "freq", "114.20", "wpt_nav_flg", 1, "special_exclusion", 0);
