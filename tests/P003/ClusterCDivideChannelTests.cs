@@ -16,17 +16,18 @@ namespace Tests.P003
     public class ClusterCDivideChannelTests
     {
         // J3.25: the selected channel, its four corners clicked (one bank 1-4, the other 2-3), is divided along its
-        // banks into the default four parts of equal width, which replace it with its attributes.
+        // banks into the default four parts of equal width, which replace it with its attributes but for its name, long
+        // name and nautical OID, which no piece shares.
         [Fact]
         public void ChannelIsDividedIntoFourPartsAlongItsBanks()
         {
-            IFeatureWorkspace ws = NauticalStore.Create("CHANNEL:polygon:CATCHN");
+            IFeatureWorkspace ws = NauticalStore.Create("CHANNEL:polygon:CATCHN,OBJNAM,LNAM,NOID");
             IEnvelope extent = new EnvelopeClass();
             extent.PutCoords(0, 0, 10, 2);
             IPolygon channel = new PolygonClass();
             ((ISegmentCollection)channel).SetRectangle(extent);
             channel.SpatialReference = NauticalStore.Point(0, 0).SpatialReference;
-            NauticalStore.Add(ws, "CHANNEL", channel, "CATCHN", "2");
+            NauticalStore.Add(ws, "CHANNEL", channel, "CATCHN", "2", "OBJNAM", "Main channel", "LNAM", "0226 00001 0001", "NOID", "7");
             var app = NauticalStore.Application(ws);
             IEditor editor = (IEditor)app.FindExtensionByName("ESRI Object Editor");
             editor.StartEditing((IWorkspace)ws);
@@ -59,6 +60,8 @@ namespace Tests.P003
             Assert.All(parts, p => Assert.Equal(5.0, ((IArea)p.Shape).Area, 3));
             Assert.All(parts, p => Assert.Equal(10.0, p.Shape.Envelope.Width, 3));
             Assert.All(parts, p => Assert.Equal("2", p.get_Value(p.Fields.FindField("CATCHN"))));
+            foreach (string identifier in new[] { "OBJNAM", "LNAM", "NOID" })
+                Assert.All(parts, p => Assert.Equal(DBNull.Value, p.get_Value(p.Fields.FindField(identifier))));
         }
     }
 }
