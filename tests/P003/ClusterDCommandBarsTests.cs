@@ -58,7 +58,7 @@ namespace Tests.P003
 
             Assert.Equal(new[] { "MakeGridsAndGraticulesLayerCommand" }, hostFolderless.ToArray());
             Assert.All(own.Values.SelectMany(c => c), c => Assert.False(string.IsNullOrEmpty(c)));
-            Assert.Equal(new[] { "Notes Editor", "Units conversion", "Label SoundP Layers", "Botchar P" }, own["DNCArcMapToolbar"].Skip(1).Take(4).ToArray());
+            Assert.Equal(new[] { "Notes Editor", "Units conversion", "Label SoundP Layers", "Label BotcharP Layers" }, own["DNCArcMapToolbar"].Skip(1).Take(4).ToArray());
             Assert.Equal(new[] { "Generate Light Sector", "Generate Cartographic Limits", "Generate Annotation Masks" },
                 own["NauticalGeoprocessingMenu"].Take(3).ToArray());
             Assert.Contains("Move annotation", own["NauticalEditingCartographyToolbar"]);
