@@ -93,8 +93,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 return Path.Combine(logPath, defaultFileName);
             }
 
-            // A file path is accepted only when its directory exists and the file itself does not.
-            if (Directory.Exists(fileDirectoryPath) && !File.Exists(logPath))
+            // A file path is accepted when its directory exists, whether or not the file itself exists.
+            if (Directory.Exists(fileDirectoryPath))
             {
                 return logPath;
             }
