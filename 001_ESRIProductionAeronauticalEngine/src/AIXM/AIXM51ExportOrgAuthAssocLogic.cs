@@ -27,11 +27,12 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
             IRow row = cursor.NextRow();
             while (row != null)
             {
-                // The row's CLIENTKEY_ID is stored as the value and its GFID as the key (the local
-                // names are swapped). A duplicate GFID makes Add throw.
-                string gfid = row.Value[client_index].ToString();
-                string clientKey = row.Value[gfid_index].ToString();
-                _orgauthData.Add(clientKey, gfid);
+                // The row's GFID is stored as the value and its CLIENTKEY_ID as the key; rows
+                // without a CLIENTKEY_ID have nothing to match and are left out.
+                string gfid = row.Value[gfid_index].ToString();
+                string clientKey = row.Value[client_index].ToString();
+                if (!string.IsNullOrEmpty(clientKey))
+                    _orgauthData.Add(clientKey, gfid);
                 row = cursor.NextRow();
             }
             Marshal.ReleaseComObject(cursor);
