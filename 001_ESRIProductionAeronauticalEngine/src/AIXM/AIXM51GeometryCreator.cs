@@ -244,7 +244,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
 
                         if (ipCurve != null)
                         {
-                            IPoint nearestPoint = null;
+                            IPoint nearestPoint = new PointClass();
                             double distanceAlongFromPoint = 0.0;
                             double distanceFromCurve = 0.0;
                             double distanceAlongToPoint = 0.0;
