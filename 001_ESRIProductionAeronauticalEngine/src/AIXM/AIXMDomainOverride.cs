@@ -140,7 +140,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
 
         private void PopulateSubtype(Dictionary<string, AIXMFieldDomain> fieldMap, AIXMFeatureContainer feature)
         {
-            string elementName = feature.ElementName;
+            string elementName = feature.ElementName.ToLower();
             if (fieldMap.ContainsKey(_c_subtypeField) && fieldMap[_c_subtypeField].Domain.ContainsKey(elementName))
             {
                 feature.FieldData[_c_subtypeField] = fieldMap[_c_subtypeField].Domain[elementName];
