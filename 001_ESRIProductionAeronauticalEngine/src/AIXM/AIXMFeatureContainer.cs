@@ -136,12 +136,12 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         }
 
         /// <summary>
-        /// The copy reparses the UID from the same XML and gets its own FieldData dictionary; the
+        /// The copy keeps the UID and element name and gets its own FieldData dictionary; the
         /// geometry, points, errors, duplicate values and flags are not carried over.
         /// </summary>
         public AIXMFeatureContainer GetCopy()
         {
-            AIXMFeatureContainer f =  new AIXMFeatureContainer(FeatureXML, TableName, Update, Source);
+            AIXMFeatureContainer f =  new AIXMFeatureContainer(FeatureXML, TableName, Update, Source, UID, ElementName);
             f.FeatureXML = FeatureXML;
             f.FieldData = new Dictionary<string, string>(FieldData);
             return f;
