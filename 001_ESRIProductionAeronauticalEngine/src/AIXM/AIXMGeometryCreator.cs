@@ -50,12 +50,14 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
             }
 
             //---Build the projections--
+            IPoint projectionPoint = GetProjectionPoint(feature);
+            IPoint mercatorProjectionPoint = GetProjectionPoint(feature);
             feature.PrimaryProjection =
-                GeodesyUtilities.GetProjection(GetProjectionPoint(feature));
+                GeodesyUtilities.GetProjection(projectionPoint);
             // Rhumb-line legs are built in this Mercator projection unless the no-Mercator fix is
             // running. Both projections are centred on the same representative point.
             feature.MercatorProjection =
-                GeodesyUtilities.GetMercatorProjection(GetProjectionPoint(feature));
+                GeodesyUtilities.GetMercatorProjection(mercatorProjectionPoint);
 
             IGeometry geometry = null;
 
@@ -91,10 +93,10 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                     // the projection is still being chosen.
                     return GetPoint(point.LonCen, point.LatCen, feature, false);
                 }
-                // The latitude sum skips border points but still divides by the full point count,
-                // so the two averages use different sets of points. For example, with lats 10, 20
-                // and 30 where 30 is a border point, x is (10+20)/3 = 10.
-                double x = feature.Points.Where(p => !p.GeoBorderPoint).Sum(p => p.Lat) / feature.Points.Count;
+                // The latitude average skips border points, so it divides by the count of non-border
+                // points. For example, with lats 10, 20 and 30 where 30 is a border point, x is
+                // (10+20)/2 = 15.
+                double x = feature.Points.Where(p => !p.GeoBorderPoint).Sum(p => p.Lat) / feature.Points.Count(p => !p.GeoBorderPoint);
                 double y = feature.Points.Sum(p => p.Lon) / feature.Points.Count;
                 return GetPoint(y, x, feature,false);
             }
@@ -518,9 +520,10 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
             }
             else //Create a Rhumb line from the points projected to Mercator
             {
-                // This projects the cached start and end points in place. Both points stay in
-                // Mercator coordinates after this call, while later legs reuse them through
-                // AIXMPoint.Geometry.
+                // Copies of the cached start and end points are projected, so later legs that
+                // reuse them through AIXMPoint.Geometry keep the original coordinates.
+                start = (start as IClone).Clone() as IPoint;
+                end = (end as IClone).Clone() as IPoint;
                 start.Project(feature.MercatorProjection);
                 end.Project(feature.MercatorProjection);
                 var line = GeodesyUtilities.BuildLine(start, end, esriGeodeticType.esriGeodeticTypeLoxodrome, _linearUnit, 1);
