@@ -304,9 +304,9 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                             {
                                 AIXMFeatureContainer start = ParseFeatureElement(other.Elements().First(), UpdateType.Changed, "placeholder");
                                 // The end is parsed only to read its UID. If its element has no
-                                // mapping it is null and the dereference throws.
+                                // mapping it is null and the entry is skipped.
                                 AIXMFeatureContainer end = ParseFeatureElement(other.Elements().Last(), UpdateType.Changed, "placeholder");
-                                if (start != null)
+                                if (start != null && end != null)
                                 {
                                     results[start.UID] = end.UID;
                                 }
@@ -623,6 +623,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
             {
                 AIXMFeatureContainer feature = ParseFeatureElement(elementNode.Elements().First(), update, sourceText);
                 AIXMFeatureContainer newFeature = ParseFeatureElement(elementNode.Elements().Last(), update, sourceText);
+                if (feature == null || newFeature == null)
+                    return null;
                 // A before/after pair becomes the after feature, carrying the before UID as its
                 // old client key.
                 newFeature.OldClientKey = feature.UID;
