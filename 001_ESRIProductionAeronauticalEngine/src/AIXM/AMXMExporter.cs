@@ -50,17 +50,25 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
             Dictionary<string, object> filters = GetFilters(ipSettings);
             IFeatureWorkspace fWorkspace = OpenFeatureWorkspace(workspace);
             XmlWriter writer = CreateXMLWriter(messagePath);
-            AIXMExportXMLGenerator generator = new AIXMExportXMLGenerator(templateXMLPath, relPath, domPath, CreateSettings(), defaultLogPath);
-
-            if (fWorkspace != null && filters != null && writer != null)
+            try
             {
-                // DateTime.MinValue is passed as the change-since time, so no modification date
-                // cut-off is applied.
-                generator.GenerateXML(fWorkspace, filters, DateTime.MinValue, writer);
-            }
+                AIXMExportXMLGenerator generator = new AIXMExportXMLGenerator(templateXMLPath, relPath, domPath, CreateSettings(), defaultLogPath);
 
-            // The writer is not flushed or closed here, so output may stay buffered unless the
-            // generator disposes it.
+                if (fWorkspace != null && filters != null && writer != null)
+                {
+                    // DateTime.MinValue is passed as the change-since time, so no modification date
+                    // cut-off is applied.
+                    generator.GenerateXML(fWorkspace, filters, DateTime.MinValue, writer);
+                }
+            }
+            finally
+            {
+                // The writer is flushed and closed here, whether or not generation succeeded.
+                if (writer != null)
+                {
+                    writer.Close();
+                }
+            }
             return "";
         }
 
