@@ -72,7 +72,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         {
             // Attributes are filled first; an attribute whose text becomes empty after replacement
             // is dropped.
-            foreach (XAttribute rootAttribute in root.Attributes())
+            foreach (XAttribute rootAttribute in root.Attributes().ToList())
             {
                 IEnumerable<string> fieldsInAttribute = GetFieldsFromText(rootAttribute.Value);
                 List<KeyValuePair<string, string>> valueReplacements = PopulateValuePairs(fieldsInAttribute, values, supplementalValues, rootName);
