@@ -66,7 +66,9 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 if (feature.FieldData.ContainsKey(_c_gfidKey) && _containsGfid)
                 {
                     string guid = feature.FieldData[_c_gfidKey];
-                    rowBuffer = _table.Search(GetGuidFilter(guid, _c_gfidKey, false), false).NextRow();
+                    ICursor searchCursor = _table.Search(GetGuidFilter(guid, _c_gfidKey, false), false);
+                    rowBuffer = searchCursor.NextRow();
+                    Marshal.ReleaseComObject(searchCursor);
                 }
 
                 if (rowBuffer == null && feature.FieldData.ContainsKey(_c_clientKey) && _containsClientKey)
@@ -74,7 +76,9 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                     // A renamed feature is found by its previous client key.
                     string clientKey = string.IsNullOrEmpty(feature.OldClientKey) ? feature.FieldData[_c_clientKey] : feature.OldClientKey;
 
-                    rowBuffer = _table.Search(GetClientKeyFilter(clientKey), false).NextRow();
+                    ICursor searchCursor = _table.Search(GetClientKeyFilter(clientKey), false);
+                    rowBuffer = searchCursor.NextRow();
+                    Marshal.ReleaseComObject(searchCursor);
                 }
 
                 if (rowBuffer == null && feature.ExistingFeatureObjectid > -1)
