@@ -27,6 +27,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
         public void Execute(IWorkspace ipWorkspace, string strWhereClause, IGPMessages ipMessages, ITrackCancel ipTrackCancel)
         {
             string postProcessInfoMessage = "Error";
+            IWorkspaceEdit ipWkspEdit = null;
+            bool blnStopEdit = false;
             try
             {
                 DateTime startTime = DateTime.Now;
@@ -243,6 +245,12 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                     if (EndProcess(true))
                         return;
 
+                    if (ipInDependentFMIDList.Count == 0)
+                    {
+                        ReportProgress("Circular AirspaceAssociation dependency found. Skipping Airspace features with GFID = " + string.Join(",", ipTempFirstMemberIDList.ToArray()), esriGPMessageType.esriGPMessageTypeWarning);
+                        break;
+                    }
+
                     ReportProgress(string.Format(AeronauticalEngine.DG_ProcessingRecords, iProcessCounter, iProcessCounter + ipInDependentFMIDList.Count, ipFIGUIDList.Count), esriGPMessageType.esriGPMessageTypeInformative);
                     UpdateDerivedGeometry(oAirspaceAssociationList, oDGAirspaceRowList, ipInDependentFMIDList);
 
@@ -268,8 +276,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 // Editing is started here only when the workspace is not already being edited.
                 // Only in that case is it stopped here, so an edit session owned by the caller is
                 // left open.
-                IWorkspaceEdit ipWkspEdit = (IWorkspaceEdit)ipWorkspace;
-                bool blnStopEdit = false;
+                ipWkspEdit = (IWorkspaceEdit)ipWorkspace;
+                blnStopEdit = false;
                 if (!ipWkspEdit.IsBeingEdited())
                 {
                     blnStopEdit = true;
@@ -453,6 +461,19 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 // Any exception ends the run and goes to the shared handler. It is not rethrown to
                 // the caller.
                 ExceptionHandler.HandleException(GetType().Namespace, ex);
+                ReportProgress(ex.Message, esriGPMessageType.esriGPMessageTypeError);
+                if (null != ipWkspEdit)
+                {
+                    try
+                    {
+                        ipWkspEdit.AbortEditOperation();
+                    }
+                    catch
+                    {
+                    }
+                    if (blnStopEdit && ipWkspEdit.IsBeingEdited())
+                        ipWkspEdit.StopEditing(false);
+                }
             }
         }
 
@@ -561,6 +582,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                                 break;
                             }
 
+                            try
+                            {
                             switch (oASARow.OpCode)
                             {
                                 // Here continue acts on the foreach loop, so these codes add
@@ -622,6 +645,13 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                                     if (null != ipProcessingRow.AirspaceGeometry)
                                         ipAirspaceGeometry = ipTopoOp.Intersect(ipProcessingRow.AirspaceGeometry, esriGeometryDimension.esriGeometry2Dimension);
                                     break;
+                            }
+                            }
+                            catch (Exception ex)
+                            {
+                                ReportProgress(ex.Message, esriGPMessageType.esriGPMessageTypeWarning);
+                                ipAirspaceGeometry = null;
+                                break;
                             }
                         }
                     }
