@@ -158,9 +158,10 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 _systemsByComponentGuid[component.GFID] = new List<AIXM45PreExistingFeature>();
                 foreach (var system in _associations.Where(n => n.ClientKey == component.GFID)) //NB - again this is actually ClientKey (component) -> GUID (sys) which is the opposite of what's expected
                 {
-                    // This side has no such guard, so an association that points to an unindexed
-                    // system gfid throws a KeyNotFoundException.
-                    _systemsByComponentGuid[component.GFID].Add(_existingSystemByGuid[system.GFID]);
+                    // Association rows that point to a system not in the index are skipped
+                    // rather than causing a failure.
+                    if (_existingSystemByGuid.ContainsKey(system.GFID))
+                        _systemsByComponentGuid[component.GFID].Add(_existingSystemByGuid[system.GFID]);
                 }
             }
 
