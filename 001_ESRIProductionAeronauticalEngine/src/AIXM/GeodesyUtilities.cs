@@ -100,10 +100,11 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
 
                 // Setup the circle
                 IPoint centerPoint = (ipCenterPoint as IClone).Clone() as IPoint;
+                centerPoint.Project(projSys);
                 ISegmentCollection segColl = new RingClass();
                 ((IGeometry)segColl).SpatialReference = projSys;
                 // SetCircle builds the ring from the projected center in the projected units of
-                // projSys; the cloned center keeps its own spatial reference here.
+                // projSys; the cloned center is projected into projSys first.
                 segColl.SetCircle(centerPoint, dblRadius);
                 object objMissing = Type.Missing;
                 IRing outerRing = segColl as IRing;
@@ -179,14 +180,14 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 {
                     var py = ipFBFromPoint as IClone;
                     IPoint ipFBFromPoint2 = py.Clone() as IPoint;
-                    // Geometry_TranslatePoint changes the given point in place, so the caller's
-                    // from and to points are moved by dblAdjustment degrees; the clones taken
-                    // above are not restored into them.
-                    IPoint ipPoint = Geometry_TranslatePoint(ipFBFromPoint, dblAdjustment, 0);
+                    // Geometry_TranslatePoint changes the given point in place, so the clones
+                    // taken above are moved by dblAdjustment degrees and the caller's from and
+                    // to points are left as they are.
+                    IPoint ipPoint = Geometry_TranslatePoint(ipFBFromPoint2, dblAdjustment, 0);
                     ipFBFromPoint = (ipPoint as IClone).Clone() as IPoint;
                     var pf = ipFBToPoint as IClone;
                     IPoint ipFBToPoint2 = pf.Clone() as IPoint;
-                    IPoint ipPoint3 = Geometry_TranslatePoint(ipFBToPoint, dblAdjustment, 0);
+                    IPoint ipPoint3 = Geometry_TranslatePoint(ipFBToPoint2, dblAdjustment, 0);
                     ipFBToPoint = (ipPoint3 as IClone).Clone() as IPoint;
 
                     // The shifted points no longer straddle the bound, so this recursive call
@@ -607,8 +608,10 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
 
             IProjectedCoordinateSystem3 ipProjectedCoordinateSystem = GetProjection(ipCenterPoint);
 
-            // Project modifies the caller's start and end points in place; after this call they
-            // are left in the local azimuthal projection, not their original spatial reference.
+            // Project modifies a point in place, so copies of the caller's start and end points
+            // are projected into the local azimuthal projection.
+            startPoint = (startPoint as IClone).Clone() as IPoint;
+            endPoint = (endPoint as IClone).Clone() as IPoint;
             startPoint.Project(ipProjectedCoordinateSystem);
             endPoint.Project(ipProjectedCoordinateSystem);
 
