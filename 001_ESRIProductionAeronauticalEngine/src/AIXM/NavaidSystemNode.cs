@@ -53,8 +53,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                     EmbeddedTypes.Add(childType);
             }
 
-            // Throws when the parsed fields hold no gfid entry.
-            GFID = feature.FieldData[_gfidName];
+            // Stays null when the parsed fields hold no gfid entry.
+            GFID = feature.FieldData.ContainsKey(_gfidName) ? feature.FieldData[_gfidName] : null;
         }
     }
 }
