@@ -415,7 +415,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                     // The system is kept when the change references at least as many sub-UIDs as
                     // the system's other components; e.g. 2 sub-UIDs against 3 stored components
                     // (2 others) keeps it, 1 does not and leads to a new system.
-                    if (subUIDs.Count > existingAssociatedComponents.Count - 1)
+                    if (subUIDs.Count >= existingAssociatedComponents.Count - 1)
                     {
                         return existing;
                     }
