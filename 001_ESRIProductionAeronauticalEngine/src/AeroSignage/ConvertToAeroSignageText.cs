@@ -21,6 +21,8 @@ namespace ESRI.Production.Aeronautical.Engine.AeroSignage
         public static bool ConvertAnnotationElement(IAnnotationFeature ipAnnotationFeature, IDisplay ipDisplay)
         {
             bool bTextConverted = true;
+            IDisplayTransformation ipDisplayTransformation = null;
+            ISpatialReference ipDisplaySpatialReference = null;
             try
             {
                 IElement ipElement = ipAnnotationFeature.Annotation;
@@ -28,11 +30,11 @@ namespace ESRI.Production.Aeronautical.Engine.AeroSignage
                 // The display's spatial reference is saved and the element's is put in its place
                 // so that activation and geometry work happen in the element's coordinate system.
                 ISpatialReference ipElementSpatialReference = (ipElement as IGraphicElement).SpatialReference;
-                IDisplayTransformation ipDisplayTransformation = ipDisplay.DisplayTransformation;
-                ISpatialReference ipDisplaySpatialReference = ipDisplayTransformation.SpatialReference;
+                ipDisplayTransformation = ipDisplay.DisplayTransformation;
+                ipDisplaySpatialReference = ipDisplayTransformation.SpatialReference;
                 // From here until the restore below, the display works in the element's spatial
-                // reference; the restore is skipped if a step throws, so the caller's display
-                // keeps the element's reference in that case.
+                // reference; if a step throws, the finally block restores the caller's
+                // display reference.
                 ipDisplayTransformation.SpatialReference = ipElementSpatialReference;
 
                 // The new element is activated before its geometry is set, which ties it to the
@@ -68,6 +70,11 @@ namespace ESRI.Production.Aeronautical.Engine.AeroSignage
                 // return rather than an exception.
                 bTextConverted = false;
                 ExceptionHandler.HandleException("ConvertToAeroSignageText", ex);
+            }
+            finally
+            {
+                if (ipDisplayTransformation != null)
+                    ipDisplayTransformation.SpatialReference = ipDisplaySpatialReference;
             }
             return bTextConverted;
         }
