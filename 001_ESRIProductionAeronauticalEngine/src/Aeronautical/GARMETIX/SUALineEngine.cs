@@ -762,11 +762,17 @@ namespace ESRI.Production.Aeronautical.Engine.Aeronautical.GARMETIX
                 ipFeatureBuffer.set_Value(oFC.Indices["MAPID_TXT"], sMapid);
                 ipFeatureBuffer.set_Value(oFC.Indices["SOURCE_TXT"], sSource);
                 // On a z-aware class the master shape is made z-aware before assignment. On a
-                // class that is not z-aware, the shape is not set here.
+                // class that is not z-aware, the shape's z-values are dropped before assignment.
                 if (oFC.IsZAware)
                 {
                     (oRecord.Geometry as IZAware).ZAware = true;
                     ipFeatureBuffer.Shape = oRecord.Geometry;
+                }
+                else
+                {
+                    var geom = oRecord.Geometry;
+                    SetZForGeometry(ref geom, false);
+                    ipFeatureBuffer.Shape = geom;
                 }
                 return true;
             }
