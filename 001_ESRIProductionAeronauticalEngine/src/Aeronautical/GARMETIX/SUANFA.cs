@@ -131,7 +131,7 @@ namespace ESRI.Production.Aeronautical.Engine.Aeronautical.GARMETIX
                 case nfa_state.Space:
                     return false;
                 case nfa_state.Letter:
-                    return false;
+                    return true;
             }
 
             return false;
