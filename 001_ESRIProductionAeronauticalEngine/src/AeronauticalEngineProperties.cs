@@ -136,8 +136,9 @@ namespace ESRI.Production.Aeronautical.Engine
                     // have set it; if it did not, the exception is handled and null is returned.
                     if (m_ipMasterCartoFCPairManager == null)
                     {
-                        m_ipMasterCartoFCPairManager = new MasterCartoFCPairManagerClass();
-                        m_ipMasterCartoFCPairManager.Initialize(m_ipProductionDatabase.Workspace, false);
+                        IMasterCartoFCPairManager ipPairManager = new MasterCartoFCPairManagerClass();
+                        ipPairManager.Initialize(m_ipProductionDatabase.Workspace, false);
+                        m_ipMasterCartoFCPairManager = ipPairManager;
                     }
 
                 }
