@@ -38,15 +38,15 @@ namespace ESRI.Production.Aeronautical.Engine.Annotation
                  if (idxAnnoSizeChange != -1)
                  {
                      // get_Value returns DBNull for an empty field, not null, so this default is
-                     // applied only when the value is actually null.
-                     if (ipFeature.get_Value(idxAnnoSizeChange) == null)
+                     // applied when the value is null or DBNull.
+                     if (ipFeature.get_Value(idxAnnoSizeChange) == null || Convert.IsDBNull(ipFeature.get_Value(idxAnnoSizeChange)))
                      {
                          ipFeature.set_Value(idxAnnoSizeChange, 0);
                      }
                  }
                  if (idxShowItField != -1)
                  {
-                     if (ipFeature.get_Value(idxShowItField) == null)
+                     if (ipFeature.get_Value(idxShowItField) == null || Convert.IsDBNull(ipFeature.get_Value(idxShowItField)))
                      {
                          ipFeature.set_Value(idxShowItField, 1);
                      }
