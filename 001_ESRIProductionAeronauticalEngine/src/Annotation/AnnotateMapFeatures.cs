@@ -302,7 +302,7 @@ namespace ESRI.Production.Aeronautical.Engine.Annotation
 						// When this layer is done, its selection is replaced with an empty one, so
 						// the next check finds no features and records the layer's statistics
 						// instead of looping again.
-						if (DoneCreatingFeatures(ipAnnoLayerMapping))
+						if (ipGetFeaturesToAnnotate == null || DoneCreatingFeatures(ipAnnoLayerMapping))
 						{
 							(ipAnnoLayerMapping.SourceFeatureLayer as IFeatureSelection).SelectionSet = ipAnnoLayerMapping.SourceFeatureLayer.FeatureClass.Select(null, esriSelectionType.esriSelectionTypeHybrid, esriSelectionOption.esriSelectionOptionEmpty, null);
 						}
@@ -403,9 +403,11 @@ namespace ESRI.Production.Aeronautical.Engine.Annotation
 			// string gives an empty list.
 			List<int> featureIDs = ipAnnoLayerMapping.OIDs.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList<int>();
 			// With a map ID field, only rows whose map ID is still null are counted; otherwise
-			// rows are limited to the captured feature IDs. An empty ID list produces "IN ()".
+			// rows are limited to the captured feature IDs. An empty ID list selects no rows.
 			string sDefinitionQuery = !string.IsNullOrEmpty(ipAnnoLayerMapping.MapIDFieldName)
 				? string.Format("{0} IS NULL", ipAnnoLayerMapping.MapIDFieldName)
+				: featureIDs.Count == 0
+				? "1 = 0"
 				: string.Format("({0} IN ({1}))", ipFeatureIDField.Name, string.Join(",", featureIDs.Select(o => o.ToString()).ToArray()));
 			
 			IQueryFilter ipQueryFilter = new QueryFilterClass();
