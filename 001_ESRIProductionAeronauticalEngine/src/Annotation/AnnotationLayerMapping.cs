@@ -289,9 +289,11 @@ namespace ESRI.Production.Aeronautical.Engine.Annotation
         public IClone Clone()
         {
             // The constructor is re-run, so NullOIDs and NullOIDCount are queried again from the
-            // current annotation class, and OIDs, InvalidAnnoFeatureCount and the changed flags
-            // are not carried over.
-            return new AnnotationLayerMapping(this.SourceFeatureLayer, this.AnnoSubLayer, this.FeatureLinked, this.MultipleLayersLoaded, this.OriginalDefinitionQuery, this.CombinedDefinitionQuery, this.LayerLoaded, this.MapIDFieldName, this.FeatureToCreateCount);
+            // current annotation class; OIDs are copied, while InvalidAnnoFeatureCount and the
+            // changed flags are not carried over.
+            AnnotationLayerMapping ipClone = new AnnotationLayerMapping(this.SourceFeatureLayer, this.AnnoSubLayer, this.FeatureLinked, this.MultipleLayersLoaded, this.OriginalDefinitionQuery, this.CombinedDefinitionQuery, this.LayerLoaded, this.MapIDFieldName, this.FeatureToCreateCount);
+            ipClone.OIDs = this.OIDs;
+            return ipClone;
         }
 
         /// <summary>
