@@ -144,7 +144,7 @@ namespace ESRI.Production.Aeronautical.Engine.Annotation
 
             try
             {
-                for (int i = 0, count = ipAnnotateMapFeatureStatisticsCollection.Count; i < count; i++)
+                for (int i = 0, count = ipAnnotateMapFeatureStatisticsCollection.Count; i < count && !bShouldRedo; i++)
                 {
                     bShouldRedo = false;
 
