@@ -108,11 +108,10 @@ namespace ESRI.Production.Aeronautical.Engine
                         for (int index2 = 0; index2 < iProcessCount; ++index2)
                         {
                             IAnnotationPostProcess ipAnnotationPostProcess = ipAnnotationPostProcesses.Item(index2);
-                            // Short-circuit: once a process reports a change, later processes in
-                            // the list are not called for that row.
-                            blnAddOrUpdated = blnAddOrUpdated || 
-                                              ipAnnotationPostProcess.Process((IAnnotationFeature2)ipAnnotationRow, 
-                                                                              ipDisplay); 
+                            // Every process in the list is called for the row; the row counts as
+                            // changed if any process reports a change.
+                            blnAddOrUpdated = ipAnnotationPostProcess.Process((IAnnotationFeature2)ipAnnotationRow, 
+                                                                              ipDisplay) || blnAddOrUpdated;
                         }
                         // A row is stored only if some process changed it.
                         if (blnAddOrUpdated == true) ipAnnotationRow.Store();
