@@ -41,15 +41,16 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
 
         /// <summary>
         /// The dictionary must map all four field names used here; a missing name throws
-        /// KeyNotFoundException. Null text values become empty strings, but a null TYPE_CODE
-        /// converts to 0 through Convert.ToInt32.
+        /// KeyNotFoundException. Null text values become empty strings, and a null TYPE_CODE
+        /// becomes 0.
         /// </summary>
         public CartoExceptionRow(IRow ipCartoExceptionRow, Dictionary<string, int> ipFieldIndexDictionary)
         {
             this.MapID = ipCartoExceptionRow.GetValue<string>(ipFieldIndexDictionary["MAPID_TXT"], "");
             this.ReferenceClass = ipCartoExceptionRow.GetValue<string>(ipFieldIndexDictionary["REFERENCECLASS_TXT"], "");
             this.ReferenceFeature = ipCartoExceptionRow.GetValue<string>(ipFieldIndexDictionary["REFERENCEFEATURE_ID"], "");
-            this.ExceptionType = (pltsCartoExceptionType)Convert.ToInt32(ipCartoExceptionRow.get_Value(ipFieldIndexDictionary["TYPE_CODE"]));
+            object oTypeCode = ipCartoExceptionRow.get_Value(ipFieldIndexDictionary["TYPE_CODE"]);
+            this.ExceptionType = (pltsCartoExceptionType)(oTypeCode is DBNull ? 0 : Convert.ToInt32(oTypeCode));
         }
     }
 
@@ -415,7 +416,7 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
                                + strInstanceIDField + " = '" + EscapeQueryValue(strInstanceId) + "'";
                     ipQFilter.SubFields = strReferenceFeatureField + ","
                                + strReferenceClassField + ","
-                               + strInstanceIDField;
+                               + strInstanceIDField + ",TYPE_CODE";
                     // Takes only the first matching row; any further duplicates for the same
                     // feature, class and instance are left unchanged.
                     ICursor ipCursor = m_ipCETable.Search(ipQFilter, false);
@@ -425,7 +426,7 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
                         if (pltsCartoExceptionType.pltsCETNone != eCartoExceptionType)
                         {
                             // This index comes from the full table, while the cursor was opened
-                            // with SubFields limited to three fields.
+                            // with SubFields that include this field.
                             ipRow.set_Value(iTypeCodeIdx, eCartoExceptionType);
                             ipRow.Store();
                         }
