@@ -323,8 +323,8 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
             IFeature ipMasterFeature = CartographicUtilities.GetAISMasterFeature(ipCartoFeature);
             // A missing master counts as not identical and ends the check; an empty or null cursor
             // returns true.
-            bReturn = (ipMasterFeature == null);
-            if (!bReturn)
+            bReturn = (ipMasterFeature != null);
+            if (bReturn)
             {
               IRelationalOperator ipRelationalOperator = ipCartoFeature.ShapeCopy as IRelationalOperator;
               // Compares copies of both shapes with the relational Equals, so the features
