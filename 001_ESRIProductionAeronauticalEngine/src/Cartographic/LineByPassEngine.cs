@@ -113,9 +113,9 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
         // 1:250000 gives 0.003 * 250000 = 750 metres on the ground.
         double dbVariation = SystemUtilities.Units_ConvertUnits(dblBufferRadius, eUnitsType, esriUnits.esriMeters) * (dbScreenScale == 0 ? ipMap.MapScale : dbScreenScale);
 
-        // Unlike the radius, the offset always uses the current map scale, even when a reference
-        // scale is set.
-        dblOffsetDistance = SystemUtilities.Units_ConvertUnits(dblOffsetDistance, eUnitsType, esriUnits.esriMeters) * ipMap.MapScale;
+        // Like the radius, the offset uses the reference scale, or the current map scale when no
+        // reference scale is set.
+        dblOffsetDistance = SystemUtilities.Units_ConvertUnits(dblOffsetDistance, eUnitsType, esriUnits.esriMeters) * (dbScreenScale == 0 ? ipMap.MapScale : dbScreenScale);
 
         // Getting line feature information...
         ReportProgress(AeronauticalEngine.LB_GettingLineFeatureInformation, esriGPMessageType.esriGPMessageTypeInformative, ipGPMessages);
@@ -1195,7 +1195,7 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
         while (ipRow != null)
         {
           String sMasterID = WorkspaceUtilities.GetValue<String>(ipRow, ipATSFieldIndexDictionary[blnIsAIS ? "GFID" : "CLIENT_KEY"], "");
-          LineBypassLine ipLBL = ipLineBypassLineList.FirstOrDefault(o => o.MasterID.ToLower() == sMasterID.ToLower());
+          LineBypassLine ipLBL = ipLineBypassLineList.FirstOrDefault(o => o.MasterID != null && o.MasterID.ToLower() == sMasterID.ToLower());
           // When a returned id matches no line, ipLBL is null and the throw is caught, which ends
           // this batch.
           ipLBL.UpdateMaster(ipRow, ipATSFieldIndexDictionary, blnIsAIS, dblBufferDistance, ipMapSpatialReference);
