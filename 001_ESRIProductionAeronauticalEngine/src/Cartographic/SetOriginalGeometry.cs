@@ -18,8 +18,8 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
         /// <param name="selectSet">A selection set to run against the feature layer</param>
         public string SetSelectionOriginalGeometry(ISelectionSet selectSet, ITrackCancel trackCancel, IToolResultStatisticCollection ipToolResults)
         {
-            // The success message is returned even when an exception is caught below; failures
-            // surface only through the exception handler's log.
+            // The success message is replaced by the exception's message when an exception is
+            // caught below; the exception is also logged by the exception handler.
             string success = AeronauticalEngine.ReturnSuccessMessage;
             bool blnRunTool = true;
 
@@ -102,6 +102,7 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
             {
                 //log the message
                 ExceptionHandler.HandleException(this.GetType().Namespace, ex);
+                success = ex.Message;
             }
 
             ////return success or failure
