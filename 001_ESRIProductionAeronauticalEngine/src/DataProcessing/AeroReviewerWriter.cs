@@ -176,8 +176,7 @@ namespace ESRI.Production.Aeronautical.Engine.DataProcessing
         /// <returns>True on sucesss</returns>
         public bool CommitReviewerRecords()
         {
-            // Set to true once the write call returns, even when numFailed is non-zero or failures
-            // holds errors.
+            // Set to true once the write call returns with no failed records.
             bool nCommitted = false;
 
             try
@@ -189,7 +188,7 @@ namespace ESRI.Production.Aeronautical.Engine.DataProcessing
                 // m_trackCancel is not used.
                 IPLTSProcessingErrorCollection failures = m_revSession.TableWriter.WriteErrorsToErrorTable((IRevResultEnum)m_revResultEnum, m_revSession, cancelHandler, out numFailed);
 
-                nCommitted = true;
+                nCommitted = (numFailed == 0);
             }
             catch (Exception ex)
             {
