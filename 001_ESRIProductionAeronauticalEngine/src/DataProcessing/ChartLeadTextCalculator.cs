@@ -1348,12 +1348,12 @@ namespace ESRI.Production.Aeronautical.Engine.DataProcessing
             string sColor = "";
             try
             {
-                // These four fields are read without a null test. A null in any of them fails the
-                // cast, and the method then returns empty text.
-                strChannel = (string)ipNavaidFeature.get_Value(m_iNavaidChannelFieldIndex);
+                // A null in any of these four fields gives an empty or zero default, as for the
+                // other navaid types.
+                strChannel = GetValue<String>(ipNavaidFeature, m_iNavaidChannelFieldIndex, "");
                 strDMEMode = GetTacanDMEModeString(ipNavaidFeature);
-                iOprHours = (int)ipNavaidFeature.get_Value(m_iNavaidOPR_HoursFieldIndex);
-                iVoice = (int)ipNavaidFeature.get_Value(m_iNavaidVoiceFieldIndex);
+                iOprHours = GetValue<int>(ipNavaidFeature, m_iNavaidOPR_HoursFieldIndex);
+                iVoice = GetValue<int>(ipNavaidFeature, m_iNavaidVoiceFieldIndex);
 
                 if (ipNavaidFeature.get_Value(m_iNavaidNameFieldIndex) != null && ipNavaidFeature.get_Value(m_iNavaidNameFieldIndex) != System.DBNull.Value)
                 {
