@@ -1079,9 +1079,9 @@ namespace ESRI.Production.Engine
           // Streams older than version 3 have no stored geometry, so it is derived from the group
           // and falls back to the rectangle when the group has no extent. The build geometry is
           // then unrotated by the saved angle.
-          m_ipGeometry = (m_ipGroupElement as IElement).Geometry;
+          m_ipGeometry = (m_ipGroupElement != null) ? (m_ipGroupElement as IElement).Geometry : null;
 
-          if (m_ipGeometry.IsEmpty)
+          if (m_ipGeometry == null || m_ipGeometry.IsEmpty)
           {
             m_ipGeometry = (m_ipRectangleElement as IElement).Geometry;
           }
