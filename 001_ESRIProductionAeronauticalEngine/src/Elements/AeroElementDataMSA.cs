@@ -201,6 +201,8 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
             IQueryFilter ipQueryFilter = new QueryFilter();
             // The GFID is quoted with embedded single quotes doubled.
             ipQueryFilter.WhereClause = string.Format("{0} = '{1}'", "GFID", aeroFieldData.FieldValue.ToString().Replace("'", "''"));
+            this.DestinationTable = ipUINavaidComponentTable;
+            this.SQLQuery = ipQueryFilter.WhereClause;
             ICursor ipCursor = ipTable_NavaidComponent.Search(ipQueryFilter, true);
 
             //Get the  relationship classes on Source table and check for NavaidSystem in destination. This has to be done this way as GetRelatedTable does not work on gdb file workspace
@@ -208,8 +210,8 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
             IRow ipRow = ipCursor.NextRow();
             IRow ipRowNavaidSystem = null;
 
-            // When no component or no related system is found, destination and query are not
-            // changed.
+            // When no component or no related system is found, destination and query stay on the
+            // NavaidComponent GFID lookup for this group.
             if (ipRow != null)
             {
                 IEnumRelationshipClass ipEnumRelationshipClass = (ipTable_NavaidComponent as IFeatureClass).get_RelationshipClasses(esriRelRole.esriRelRoleAny);
