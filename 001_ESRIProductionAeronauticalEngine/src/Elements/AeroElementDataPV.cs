@@ -292,8 +292,8 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                 return;
             }
             // The value is converted to an integer. Codes 0 through 4 map to a table; any other
-            // number leaves the name empty, and the relationship then keeps whatever destination
-            // it already had.
+            // number leaves the name empty, and the relationship then has no destination, as for
+            // a null code.
             int iReferencePointClass = Convert.ToInt32(oReferencePointClass.FieldValue);
 
             string sDestinationTableName = "";
@@ -328,6 +328,10 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                 // The query is built only after the destination table and both fields have been
                 // set for this row.
                 SetupQuery(oSourceData);
+            }
+            else
+            {
+                DestinationTable = null;
             }
         }
     }
