@@ -337,6 +337,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
 
                     this.FieldValue = ipValue.GetProperty("FieldValue");
                     this.UpdatedValue = ipValue.GetProperty("UpdatedValue");
+                    this.RequireValueList = new List<string>();
                     // Version 0 stored no field type, so the constructor's default type is
                     // assumed.
                     this.FieldType = esriFieldType.esriFieldTypeSmallInteger;                    
