@@ -289,7 +289,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
 
         // Flash code column width should be fixed
         if (iFlashCodeIndex >= 0)
-          colWidthList[iFlashCodeIndex] = 0.35d;
+          colWidthList[iFlashCodeIndex] = m_ipUnitsConverter.ConvertUnits(0.35d, esriUnits.esriInches, eSizeUnits);
 
         double totalWidth = 0d;
         foreach (KeyValuePair<int, double> col in colWidthList)
