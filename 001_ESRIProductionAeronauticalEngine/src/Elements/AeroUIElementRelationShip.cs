@@ -112,7 +112,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                     {
                         // Numeric values are inserted without quotes. The example value 12 gives
                         // "ID = 12".
-                        this.SQLQuery = string.Format("{0} = {1}", this.DestinationField.Name, sourceFeild.FieldValue.ToString());
+                        this.SQLQuery = sourceFeild.FieldValue is DBNull ? string.Format("{0} IS NULL", this.DestinationField.Name) : string.Format("{0} = {1}", this.DestinationField.Name, sourceFeild.FieldValue.ToString());
                     }
                 }
             }
