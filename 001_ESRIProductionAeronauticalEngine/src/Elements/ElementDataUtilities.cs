@@ -341,13 +341,12 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                         {
                             // String keys are quoted with embedded single quotes doubled;
                             // duplicates are removed to keep the IN list short.
-                            ipValues = ipElementDataList.Select(o => String.Format("'{0}'", o.GetFieldData(ipRelationship.SourceField.Name).FieldValue.ToString().Replace("'", "''"))).Distinct().ToList();
+                            ipValues = ipElementDataList.Where(o => o.GetFieldData(ipRelationship.SourceField.Name).FieldValue != null).Select(o => String.Format("'{0}'", o.GetFieldData(ipRelationship.SourceField.Name).FieldValue.ToString().Replace("'", "''"))).Distinct().ToList();
                         }
                         else
                         {
-                            // A null source value throws here, and the catch in this method then
-                            // stops all further relationships.
-                            ipValues = ipElementDataList.Select(o => String.Format("{0}", o.GetFieldData(ipRelationship.SourceField.Name).FieldValue.ToString())).Distinct().ToList();
+                            // Rows with a null source value are left out of the IN list.
+                            ipValues = ipElementDataList.Where(o => o.GetFieldData(ipRelationship.SourceField.Name).FieldValue != null && !(o.GetFieldData(ipRelationship.SourceField.Name).FieldValue is DBNull)).Select(o => String.Format("{0}", o.GetFieldData(ipRelationship.SourceField.Name).FieldValue.ToString())).Distinct().ToList();
                         }
 
                         // With no parent rows the IN list would be empty, so no child query is
@@ -360,7 +359,12 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                             List<AeroElementData> ipDestinationRowData = PopulateData(ipWorkspace, ipRelationship.DestinationTable.Name, sQueryChild, ipTables, ipRelationships, ipRelationship.PostFixClause);
                             foreach (AeroElementData ipRow1 in ipElementDataList)
                             {
-                                string sValue = ipRow1.GetFieldData(ipRelationship.SourceField.Name).FieldValue.ToString();
+                                object oKeyValue = ipRow1.GetFieldData(ipRelationship.SourceField.Name).FieldValue;
+                                if (oKeyValue == null)
+                                {
+                                    continue;
+                                }
+                                string sValue = oKeyValue.ToString();
                                 // Children are matched to parents by comparing string forms of the
                                 // two key fields.
                                 List<AeroElementData> ipDestinationRowDataSubset = ipDestinationRowData.Where(o => o.GetFieldData(ipRelationship.DestinationField.Name).FieldValue.ToString() == sValue).ToList<AeroElementData>();
