@@ -257,7 +257,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
             {
                 
 
-                // A null symbol passed here on a visible element is still assigned by the next
+                // A null symbol on a visible element is taken from the marker element in the next
                 // branch.
                 if (m_ipMarkerSymbol != null)
                 {
@@ -267,6 +267,8 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
                 // Copy over the marker symbol from the template, if it exists (it won't if we are creating a new one.
                 if (IsVisible)
                 {
+                    if (m_ipMarkerSymbol == null)
+                        m_ipMarkerSymbol = m_ipMarkerElement.Symbol;
                     m_ipMarkerElement.Symbol = m_ipMarkerSymbol;
                 }
                 else
