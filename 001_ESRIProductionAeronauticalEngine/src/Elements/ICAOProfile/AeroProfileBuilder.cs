@@ -97,6 +97,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
         private double m_dVerticalDistancePercent = 0.0;
         private double m_dRunwayElevation = 0.0;
         private bool m_blnUseDistance = false;
+        private bool m_blnOffsetsInPageUnits = false;
 
         public bool ProfileExists
         {
@@ -213,20 +214,24 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
 
             // These fields start out in inches and are overwritten with page-unit values. For
             // example, with the page in centimeters, 0.6 becomes 1.524.
-            this.m_dHoldFixPathWidth = this.GetPageTolerance(this.m_dHoldFixPathWidth);
+            if (!this.m_blnOffsetsInPageUnits)
+            {
+                this.m_dHoldFixPathWidth = this.GetPageTolerance(this.m_dHoldFixPathWidth);
 
-            this.m_dGlobalOriginX = this.GetPageTolerance(this.m_dGlobalOriginX);
-            this.m_dGlobalOriginY = this.GetPageTolerance(this.m_dGlobalOriginY);
+                this.m_dGlobalOriginX = this.GetPageTolerance(this.m_dGlobalOriginX);
+                this.m_dGlobalOriginY = this.GetPageTolerance(this.m_dGlobalOriginY);
 
-            this.m_dAltitudeLabelOffsetX = this.GetPageTolerance(this.m_dAltitudeLabelOffsetX);
-            this.m_dAltitudeLabelOffsetY = this.GetPageTolerance(this.m_dAltitudeLabelOffsetY);
+                this.m_dAltitudeLabelOffsetX = this.GetPageTolerance(this.m_dAltitudeLabelOffsetX);
+                this.m_dAltitudeLabelOffsetY = this.GetPageTolerance(this.m_dAltitudeLabelOffsetY);
 
-            this.m_dGIAltitudeLabelOffsetX = this.GetPageTolerance(this.m_dGIAltitudeLabelOffsetX);
-            this.m_dGIAltitudeLabelOffsetY = this.GetPageTolerance(this.m_dGIAltitudeLabelOffsetY);
+                this.m_dGIAltitudeLabelOffsetX = this.GetPageTolerance(this.m_dGIAltitudeLabelOffsetX);
+                this.m_dGIAltitudeLabelOffsetY = this.GetPageTolerance(this.m_dGIAltitudeLabelOffsetY);
 
-            this.m_dIdentLabelOffsetY = this.GetPageTolerance(this.m_dIdentLabelOffsetY);
+                this.m_dIdentLabelOffsetY = this.GetPageTolerance(this.m_dIdentLabelOffsetY);
 
-            this.m_dDistanceLabelOffsetY = this.GetPageTolerance(this.m_dDistanceLabelOffsetY);
+                this.m_dDistanceLabelOffsetY = this.GetPageTolerance(this.m_dDistanceLabelOffsetY);
+                this.m_blnOffsetsInPageUnits = true;
+            }
 
         }
 
@@ -1380,7 +1385,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
                 string sDistanceLabelText = oProcedureLegFixData.GetScaleLabel(this.m_ipProfileSettings);
                 if (oAeroProfileDistanceTextElement != null)
                 {
-                    oAeroProfileDistanceTextElement.Hidden = string.IsNullOrEmpty(sDistanceLabelText);
+                    oAeroProfileDistanceTextElement.Hidden = (string.IsNullOrEmpty(sDistanceLabelText) || sDistanceLabelText.Equals("-999.0")) || oProcedureLegFixData.IsMissedApporachFix;
                     oAeroProfileDistanceTextElement.TextElement.Text = string.IsNullOrEmpty(sDistanceLabelText) ? "empty" : sDistanceLabelText;
                     oAeroProfileDistanceTextElement.TextSymbol = this.m_ipProfileSettings.DistanceTextSymbol;
                     oAeroProfileDistanceTextElement.ElementChanged();
