@@ -109,9 +109,8 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
                 if (version >= 0)
                 {
                     m_oElementConstrainerEnvironment = m_oPersistStreamHelper.ReadObjectSafely(pstm) as ElementConstrainerEnvironment;
-                    // The fill symbol is cast to ISimpleFillSymbol here, while Save accepts any
-                    // IFillSymbol.
-                    m_ipFillSymbol = m_oPersistStreamHelper.ReadObjectSafely(pstm) as ISimpleFillSymbol;
+                    // The fill symbol is cast to IFillSymbol here, matching what Save accepts.
+                    m_ipFillSymbol = m_oPersistStreamHelper.ReadObjectSafely(pstm) as IFillSymbol;
                     m_ipPolygonElement = m_oPersistStreamHelper.ReadObjectSafely(pstm) as IPolygonElement;
                 }
 
