@@ -140,9 +140,9 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
             get
             {
                 // For FROM indications, an angle over 180 is reduced by 180, and any other angle
-                // becomes 360 minus the angle. Example: 200 gives 20 and 90 gives 270. TO
+                // is increased by 180. Example: 200 gives 20 and 90 gives 270. TO
                 // indications keep the angle as it is.
-                return (Angle == -999) ? -999 : (INDICATIONDIRECTION_TYPE == "FROM" ? ((Angle > 180) ? Angle - 180 : 360 - Angle) : Angle);
+                return (Angle == -999) ? -999 : (INDICATIONDIRECTION_TYPE == "FROM" ? ((Angle > 180) ? Angle - 180 : Angle + 180) : Angle);
             }
         }
 
