@@ -236,7 +236,9 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                     }
                     else
                     {
-                        first = second = j;
+                        second = j;
+                        first = j + 1;
+                        value = cells[i][j];
                     }
                 }
             }
@@ -370,11 +372,12 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                 }
             }
 
-            List<char> aoUniqueCategories = oCategoryText.Keys.ToList();
-            aoUniqueCategories.Sort();
-            foreach (var oUnique in aoUniqueCategories)
+            // One cell per header category, in header order, left empty when the group has no minima for it.
+            List<string> asHeaderCategories = CreateCategoryText(GetSelectedData(m_oData, "MinimaAssociation"));
+            foreach (string sCategory in asHeaderCategories.Skip(1))
             {
-                asMinimaTableText.Add(oCategoryText[oUnique]);
+                string sCellText;
+                asMinimaTableText.Add(oCategoryText.TryGetValue(sCategory[0], out sCellText) ? sCellText : "");
             }
 
             return asMinimaTableText;
