@@ -431,7 +431,8 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 							// claimed it, with FromID as the centre and Distance as the
 							// separation.
 							ipNearObstacleDistanceMap[oNearDOF.NearID].Add(oNearDOF);
-							ipListProcessedObstaclesOID.Add(oNearDOF.NearID);
+							if (!ipListProcessedObstaclesOID.Contains(oNearDOF.NearID))
+								ipListProcessedObstaclesOID.Add(oNearDOF.NearID);
 
 							ipListHeighestObstaclesDistances.Add(oNearDOF);
 						}
