@@ -358,7 +358,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
                 }
 
                 //Convert the min area value
-                m_dblMinimumAreaInSqMiles = SystemUtilities.Units_ConvertUnits(dblMinimumArea, eAreaUnits, esriUnits.esriMiles);
+                m_dblMinimumAreaInSqMiles = dblMinimumArea * Math.Pow(SystemUtilities.Units_ConvertUnits(1, eAreaUnits, esriUnits.esriMiles), 2);
                 //Generate the actual group
                 VFRUtilities.CheckContinue(ipTrackCancel, AeronauticalEngine.VFRObstacleGroup_GeneratingGroups);
                 Dictionary<int, int> ipPolygonCountToObsGroupCountDictionary = new Dictionary<int, int>();
