@@ -248,6 +248,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
             {
                 ExceptionHandler.HandleException(GetType().Namespace, oException);
                 ipEditSessionHelper.StopEditing(false);
+                throw;
             }
         }
 
@@ -596,6 +597,13 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
                 {
                     IPath ipGeometryPath = (ipRouteCombinedGeometry as IGeometryCollection).get_Geometry(oFloorInfo.StartGeometryIndex) as IPath;
                     ipGeometryPath.ReverseOrientation();
+                    foreach (ACFC_AirwayFloorsInfo oPriorFloorInfo in FloorsInfo.TakeWhile(o => o != oFloorInfo))
+                    {
+                        if ((oPriorFloorInfo.StartGeometryIndex == oFloorInfo.StartGeometryIndex) && (oPriorFloorInfo.StartDistance >= 0))
+                            oPriorFloorInfo.StartDistance = ipGeometryPath.Length - oPriorFloorInfo.StartDistance;
+                        if ((oPriorFloorInfo.EndGeometryIndex == oFloorInfo.StartGeometryIndex) && (oPriorFloorInfo.EndDistance >= 0))
+                            oPriorFloorInfo.EndDistance = ipGeometryPath.Length - oPriorFloorInfo.EndDistance;
+                    }
                     int tempIndex = -1;
                     double tempStartDistance = -999;
                     double tempEndDistance = -999;
@@ -673,6 +681,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
                                     object obj1 = Type.Missing;
                                     object obj2 = Type.Missing;
                                     ipSplitGeometryCollection.AddGeometry(ipTempGeometry, ref obj1, ref obj2);
+                                    i--;
                                 }
                             }
                         }
