@@ -317,6 +317,10 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
                                             dblLeftLowerLimit = dblRightLowerLimit;
                                             dblRightLowerLimit = dblTemp;
 
+                                            string sTempUOM = sLeftUOM;
+                                            sLeftUOM = sRightUOM;
+                                            sRightUOM = sTempUOM;
+
                                             (ipGeometry as ICurve).ReverseOrientation();
                                         }
 
