@@ -370,9 +370,10 @@ namespace ESRI.Production.Aeronautical.Engine.Geometry
                 double dblPerpAzimuth = Math.PI / 2.0 + azimuth12;
                 IPoint ipEndpoint = SegmentAzimuthIntersect(point1, point2, point3, dblPerpAzimuth, 0, 0, pltsFBArcType.pltsDEFAULT, esriDirectionUnits.esriDURadians, pltsFBLinearUnits.pltsMeter, true);
 
-                // ipEndpoint is already in spatRef, but its X and Y are treated here as radians
-                // with longitude positive west.
-                LonLatToPoint(ipEndpoint.X, ipEndpoint.Y, out ipFix, spatRef);
+                // ipEndpoint is a point in the CompSys reference, since Inverse projected point1 in
+                // place; it is projected back into spatRef.
+                ipFix = ipEndpoint;
+                ipFix.Project(spatRef);
             }
             catch (Exception ex)
             {
@@ -446,9 +447,9 @@ namespace ESRI.Production.Aeronautical.Engine.Geometry
 
                 int ISTAT1 = 0, ISTAT2 = 0;
 
-                // A short parallel segment, one degree either side of the prime meridian
-                double parallelLon1 = Math.PI / 180.0;
-                double parallelLon2 = -Math.PI / 180.0;
+                // A short parallel segment, one degree either side of the first point's longitude
+                double parallelLon1 = lon1 + Math.PI / 180.0;
+                double parallelLon2 = lon1 - Math.PI / 180.0;
 
                 double LAT3 = 0.0, LON3 = 0.0;
 
