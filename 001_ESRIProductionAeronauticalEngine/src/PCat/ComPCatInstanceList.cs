@@ -128,6 +128,21 @@ namespace ESRI.Production.Aeronautical.Engine.PCat
         public PCatInstanceList(IEnumerable<IPCatInstance> collection)
             : base(collection)
         {
+            // Record the paths of the items loaded by the base constructor, as Add does.
+            foreach (IPCatInstance ipPCatInstance in this)
+            {
+                try
+                {
+                    if (ipPCatInstance != null)
+                    {
+                        m_oInstancePathCollection.Add(ipPCatInstance.PCatID.Path.ToUpper());
+                    }
+                }
+                catch (Exception ex)
+                {
+                    ExceptionHandler.HandleException(this.GetType().Namespace, ex);
+                }
+            }
         }
         #endregion
 
