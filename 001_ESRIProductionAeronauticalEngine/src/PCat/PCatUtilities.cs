@@ -92,9 +92,9 @@ namespace ESRI.Production.Aeronautical.Engine.PCat
                 if (!bReturned)
                 {
                     bReturned = true;
-                    // A null instance or description throws here and the method returns the empty
+                    // A null instance throws here and the method returns the empty
                     // string.
-                    switch (pPCatInstance.Description.ToUpper())
+                    switch ((pPCatInstance.Description ?? "").ToUpper())
                     {
                         case "B":
                         case "BOTH":
