@@ -319,7 +319,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                       //Convert to boundary
                       ITopologicalOperator2 loc = ipFBGeometry.Shape as ITopologicalOperator2;
                       ipFBGeometry.Shape = loc.Boundary;
-                      ipFBGeometry.GeometryType = pltsFBGeometryType.pltsFBGeometryTypePolygon;
+                      ipFBGeometry.GeometryType = pltsFBGeometryType.esriFBGTPolyline;
 
                       //Add parameters and Properties to this geometry
                       AddProperties(ref ipFBGeometry, ipParameterList);
