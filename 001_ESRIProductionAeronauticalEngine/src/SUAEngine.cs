@@ -148,7 +148,7 @@ namespace ESRI.Production.Aeronautical.Engine
                     {
                         if (iSegment != ipSegments.SegmentCount - 1)
                         {
-                            Marshal.ReleaseComObject(ipPreviousSegment);
+                            if (ipPreviousSegment != null) { Marshal.ReleaseComObject(ipPreviousSegment); }
                             ipPreviousSegment = null;
                             ipPreviousSegment = ((IClone)ipCurrentSegment as IClone).Clone() as ISegment;
                             Marshal.ReleaseComObject(ipCurrentSegment);
@@ -237,7 +237,7 @@ namespace ESRI.Production.Aeronautical.Engine
                 // An open line ends square with a perpendicular point, just as it starts.
                 if (!ipCurve.IsClosed)
                 {
-                    ipConstructPoint.ConstructPerpendicular(ipCurrentSegment, esriSegmentExtension.esriNoExtension, ipCurrentSegment.FromPoint, dblOffsetDistance, true);
+                    ipConstructPoint.ConstructPerpendicular(ipCurrentSegment, esriSegmentExtension.esriNoExtension, ipCurrentSegment.ToPoint, dblOffsetDistance, true);
 
                     ipLastMiterPoint = (IPoint)ipConstructPoint;
                 }
