@@ -404,7 +404,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                 {
                     sUnits = FoundationEngine.Millimeters;
                 }
-                else if (strUnits == "NauticalMiles")
+                else if (strUnits == "NauticalMiles" || strUnits == "Nautical Miles")
                 {
                     sUnits = FoundationEngine.NauticalMiles;
                 }
@@ -412,11 +412,11 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                 {
                     sUnits = FoundationEngine.Points;
                 }
-                else if (strUnits == "UnitsLast")
+                else if (strUnits == "UnitsLast" || strUnits == "Units Last")
                 {
                     sUnits = FoundationEngine.UnitsLast;
                 }
-                else if (strUnits == "UnknownUnits")
+                else if (strUnits == "UnknownUnits" || strUnits == "Unknown Units")
                 {
                     sUnits = FoundationEngine.UnknownUnits;
                 }
