@@ -84,8 +84,8 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                if ((ipFromPoint.X > 0) && (ipToPoint.X < 0))
                {
                   // Moves the to point past 180 so longitude stays continuous, e.g. from 170 to
-                  // -175 gives 170 + (180 - 175) = 175.
-                  ipToPoint.X = ipFromPoint.X + (180 - Math.Abs(ipToPoint.X));
+                  // -175 gives 180 + (180 - 175) = 185.
+                  ipToPoint.X = 180 + (180 - Math.Abs(ipToPoint.X));
                }
                else if ((ipFromPoint.X < 0) && (ipToPoint.X > 0))
                {
@@ -98,9 +98,9 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                   }
                   else
                   {
-                     // Otherwise the to point goes below -180, e.g. from -170 to 175 gives -170 -
-                     // 5 = -175.
-                     ipToPoint.X = ipFromPoint.X - Math.Abs(180 - ipToPoint.X);
+                     // Otherwise the to point goes below -180, e.g. from -170 to 175 gives -180 -
+                     // 5 = -185.
+                     ipToPoint.X = -180 - Math.Abs(180 - ipToPoint.X);
                   }
                }
 
@@ -213,7 +213,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
 
                   IPolyline ipMyPolyLine = GetGeodesicLineFromPoints(ipMyFromPoint, ipMyToPoint);
 
-                  if (ipMyPolyLine.Length > ipSegpolyline.Length)
+                  if ((ipMyPolyLine != null) && (ipSegpolyline != null) && (ipMyPolyLine.Length > ipSegpolyline.Length))
                   {
                      ipFromPoint = (ipMyFromPoint as IClone).Clone() as IPoint;
                      ipToPoint = (ipMyToPoint as IClone).Clone() as IPoint;
@@ -330,6 +330,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
          }
          catch (Exception ex)
          {
+            blnStraightLines = false;
             ExceptionHandler.HandleException(typeof(AeroGeometryUtilities).Namespace, ex);
          }
 
