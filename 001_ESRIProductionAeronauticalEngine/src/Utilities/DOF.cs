@@ -337,10 +337,9 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
             OID = -1;
             int startIndex = settingDictionary["OAS_CODE"].StartIndexCode;
             int endIndex = settingDictionary["OBSTACLE_NUMBER"].EndIndexCode;
-            // The second argument of Substring is a length but receives an end index. The result
-            // is therefore longer than the span from OAS_CODE to OBSTACLE_NUMBER unless that span
-            // starts at 0.
-            ID = sLine.Substring(startIndex, endIndex + 1).Trim(); 
+            // The second argument of Substring is a length, so it is derived from the end index.
+            // The result is the span from OAS_CODE to OBSTACLE_NUMBER.
+            ID = sLine.Substring(startIndex, endIndex - startIndex + 1).Trim(); 
             Status = settingDictionary["VERIFICATION_STATUS"].GetValue(sLine); 
             Country = settingDictionary["COUNTRY_IDENTIFIER"].GetValue(sLine); 
             State = settingDictionary["STATE_IDENTIFIER"].GetValue(sLine); 
