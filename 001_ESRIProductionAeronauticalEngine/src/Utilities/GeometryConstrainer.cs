@@ -456,9 +456,9 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
     }
 
     /// <summary>
-    /// The rule is met when the target point minus the input point equals the offset exactly.
-    /// Example: target (10,5) with offset (2,-1) wants the input at (12,4) for the copy, yet AsIs
-    /// needs target minus input equal to (2,-1), that is, the input at (8,6).
+    /// The rule is met when the input point minus the target point equals the offset exactly.
+    /// Example: target (10,5) with offset (2,-1) wants the input at (12,4), both for the copy and
+    /// for AsIs.
     /// </summary>
     private static GeometryConstraintResultEnum DoOffsetPointToPoint(IGeometry ipGeometry, IGeometry ipConstrainedBy, IPropertySet2 ipParameters = null)
     {
@@ -470,7 +470,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
 
       // Exact floating-point equality, with no tolerance, so results of arithmetic rarely count as
       // AsIs.
-      if ((ipByThis.X - ipOffsetThis.X) == dblOffsetX && (ipByThis.Y - ipOffsetThis.Y) == dblOffsetY)
+      if ((ipOffsetThis.X - ipByThis.X) == dblOffsetX && (ipOffsetThis.Y - ipByThis.Y) == dblOffsetY)
       {
         retVal = GeometryConstraintResultEnum.AsIs;
       }
@@ -526,8 +526,8 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
       IPoint ipPointOnCurve = FindPointOnCurve(constraintMethod, ipGeometry as ICurve, ipConstrainedBy as IPoint, dblConstraintMethodDistance);
       IPoint ipByThis = ipConstrainedBy as IPoint;
 
-      if (ipByThis.X - ipPointOnCurve.X == dblOffsetX &&
-          ipByThis.Y - ipPointOnCurve.Y == dblOffsetY)
+      if (ipPointOnCurve.X - ipByThis.X == dblOffsetX &&
+          ipPointOnCurve.Y - ipByThis.Y == dblOffsetY)
       {
         retVal = GeometryConstraintResultEnum.AsIs;
       }
@@ -575,8 +575,8 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
         IPoint ptPointOnFromCurve = FindPointOnCurve(fromConstraintMethod, ipGeometry as ICurve, ipConstrainedByClosestPoint, dblFromConstraintMethodDistance);
         IPoint ptPointOnToCurve = FindPointOnCurve(toConstraintMethod, ipConstrainedBy as ICurve, ipConstrainedClosestPoint, dblToConstraintMethodDistance);
 
-        if (ptPointOnToCurve.X - ptPointOnFromCurve.X == dblOffsetX &&
-            ptPointOnToCurve.Y - ptPointOnFromCurve.Y == dblOffsetY)
+        if (ptPointOnFromCurve.X - ptPointOnToCurve.X == dblOffsetX &&
+            ptPointOnFromCurve.Y - ptPointOnToCurve.Y == dblOffsetY)
         {
           retVal = GeometryConstraintResultEnum.AsIs;
         }
