@@ -941,6 +941,10 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                             // coordinates is about 328.08 units.
                             dblOISOffsetDistanceAlongMultipatchFoot = dblOISOffsetDistanceAlongMultipatchFoot + dbl_distance;
                             dblCurDistanceAlongMultipatchFoot = dblCurDistanceAlongMultipatchFoot + dblSampling_Distance;
+                            if (dblCurDistanceAlongMultipatchFoot > ipRunwayExtendedPolyline.Length)
+                            {
+                                break;
+                            }
                         }
                         else
                         {
@@ -1187,6 +1191,11 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
         {
             List<OISJSONPoint> returnPoints = new List<OISJSONPoint>();
 
+            double dblZUnitsUnused;
+            double dblXYMetersPerUnit;
+            GetXYZMetersPerUnit(ipRunwayExtendedPolyline.SpatialReference, out dblZUnitsUnused, out dblXYMetersPerUnit);
+            double dblStepInUnits = dblSampling_Distance / dblXYMetersPerUnit;
+
             double dblCurDistanceAlongRunway = 0;
             double dblOffset = 0;//No offset along runway
             //loop runway
@@ -1201,7 +1210,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
 
                 double dblElevationInMAtPoint = GetRasterElevationInMAtPoint(ipRunwayPolylineCalculatedPoint, ipDEMRaster as IRaster2, dblZRasterMetersPerUnit);
 
-                returnPoints.Add(GetJSONPoint(ipRunwayPolylineCalculatedPoint_Projected.X, ipRunwayPolylineCalculatedPoint_Projected.Y, dblElevationInMAtPoint, dblCurDistanceAlongRunway));
+                returnPoints.Add(GetJSONPoint(ipRunwayPolylineCalculatedPoint_Projected.X, ipRunwayPolylineCalculatedPoint_Projected.Y, dblElevationInMAtPoint, dblCurDistanceAlongRunway * dblXYMetersPerUnit));
 
                 if (blnAddedLimitPoint)
                 {
@@ -1211,7 +1220,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                 // The runway profile walks backwards, with negative distances, from the runway end
                 // into the runway. It uses esriExtendEmbeddedAtFrom so those points fall on the
                 // runway itself. The M values come out as 0, -step, -2·step, and so on.
-                dblCurDistanceAlongRunway = dblCurDistanceAlongRunway - dblSampling_Distance;
+                dblCurDistanceAlongRunway = dblCurDistanceAlongRunway - dblStepInUnits;
 
                 //check of the calculation is beyond the runway size
                 if (Math.Abs(dblCurDistanceAlongRunway) > dblRunwayLength)
