@@ -261,6 +261,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                                 var tableProductTable = w.GetTable(string.Format("{0}{1}", oMapID.Class_FCName, c_str_TABLE_SUFFIX_PRODUCT));
                                 var tableInstanceTable = w.GetTable(string.Format("{0}{1}", oMapID.Class_FCName, c_str_TABLE_SUFFIX_INSTANCE));
                                 var featureclassAOIFeatureClass = w.GetFeatureClass(string.Format("{0}{1}", oMapID.Class_FCName, c_str_TABLE_SUFFIX_AOI));
+                                if (tableSeriesTable == null || tableProductTable == null || tableInstanceTable == null || featureclassAOIFeatureClass == null) continue;
                                 listSeriesInfo = GetInfoList<PL_SeriesInfo>(tableSeriesTable, seriesTableName, "", PL_SeriesInfo.Create);
                                 listProductInfo = GetInfoList<PL_ProductInfo>(tableProductTable, productTableName, "", PL_ProductInfo.Create);
                                 listInstanceInfo = GetInfoList<PL_InstanceInfo>(tableInstanceTable, instanceTableName, "", PL_InstanceInfo.Create);
@@ -990,6 +991,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                                 var tableProductTable = w.GetTable(string.Format("{0}{1}", oMapID.Class_FCName, c_str_TABLE_SUFFIX_PRODUCT));
                                 var tableInstanceTable = w.GetTable(string.Format("{0}{1}", oMapID.Class_FCName, c_str_TABLE_SUFFIX_INSTANCE));
                                 var featureclassAOIFeatureClass = w.GetFeatureClass(string.Format("{0}{1}", oMapID.Class_FCName, c_str_TABLE_SUFFIX_AOI));
+                                if (tableSeriesTable == null || tableProductTable == null || tableInstanceTable == null || featureclassAOIFeatureClass == null) continue;
                                 listSeriesInfo = GetInfoList<PL_SeriesInfo>(tableSeriesTable, seriesTableName, "", PL_SeriesInfo.Create);
                                 listProductInfo = GetInfoList<PL_ProductInfo>(tableProductTable, productTableName, "", PL_ProductInfo.Create);
                                 listInstanceInfo = GetInfoList<PL_InstanceInfo>(tableInstanceTable, instanceTableName, "", PL_InstanceInfo.Create);
@@ -1012,9 +1014,9 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                             if (oAOIInfo == null) continue;
                             #endregion
 
-                            // Argument {0} is the "::" separator, so the key has six parts, for
-                            // example "Sol::Cls::Ser::Prd::Ins::Aoi". When two IDs resolve to the
-                            // same entries, the second SetProperty replaces the first.
+                            // Argument {0} is the "::" separator, so the key has the five parts
+                            // of the requested ID, for example "Sol::Cls::Ser::Prd::Ins". When two
+                            // IDs resolve to the same entries, the second SetProperty replaces the first.
                             string strGUID = string.Format("{1}{0}{2}{0}{3}{0}{4}{0}{5}", "::", oSolutionInfo.OriginalName, oClassInfo.OriginalName, oSeriesInfo.OriginalName,
                                                                                 oProductInfo.OriginalName, oInstanceInfo.OriginalName, oAOIInfo.OriginalName);
                             retVal.SetProperty(strGUID, oAOIInfo.AOIGeometry);
