@@ -104,9 +104,8 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
         public static T GetValue<T>(IRow ipRow, int iIndex, object oDefault = null)
         {
             if (iIndex < 0){
-                // oDefault is null unless the caller gave one, so for a value type T this cast
-                // throws instead of giving default(T).
-                return (T)oDefault;
+                // oDefault is null unless the caller gave one; then default(T) is returned.
+                return (oDefault != null ? (T)oDefault : default(T));
             }else{
                 object value = ipRow.get_Value(iIndex);
                 try{
