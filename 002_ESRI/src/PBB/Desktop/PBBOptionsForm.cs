@@ -141,8 +141,15 @@ namespace PBB.Desktop
         {
             if (chkSizeOverride.Checked)
             {
-                // double.Parse uses the current culture and throws on text that is not a number.
-                Properties.HeightOverride = double.Parse(txtHeightOverride.Text);
+                // double.TryParse uses the current culture and rejects text that is not a number.
+                double heightOverride;
+                if (!double.TryParse(txtHeightOverride.Text, out heightOverride))
+                {
+                    MessageBox.Show("Please enter a number for the height override.");
+                    DialogResult = DialogResult.None;
+                    return;
+                }
+                Properties.HeightOverride = heightOverride;
             }
             else
             {
