@@ -47,6 +47,8 @@ namespace PBB.Engine
 				for (int t = 0; t < stc.StandaloneTableCount; t++)
 				{
 					IStandaloneTable standaloneTable = stc.get_StandaloneTable(t);
+					if (standaloneTable.Table == null)
+						continue;
 					IDataset dataset = standaloneTable.Table as IDataset;
 					IDatasetName datasetName = dataset.FullName as IDatasetName;
 					string sName = pltsUtils.DatasetName_GetUnqualifiedName(datasetName);
@@ -75,7 +77,7 @@ namespace PBB.Engine
 				while (layer != null)
 				{
 					IFeatureLayer fLayer = layer as IFeatureLayer;
-					if (fLayer != null)
+					if (fLayer != null && fLayer.FeatureClass != null)
 					{
 						IDataset dataset = fLayer.FeatureClass as IDataset;
 						IDatasetName datasetName = dataset.FullName as IDatasetName;
