@@ -36,9 +36,9 @@ namespace PBB.Desktop
             // If there is an existing missed approach split, then apply it.
             if (properties.MissedApproachSplit > 0)
             {
-                // MissedApproachSplit counts the characters kept in the block, so it must not
-                // exceed the length of MissedApproach.
-                txtPBBMissedApproach.Text = data.MissedApproach.Substring(0, properties.MissedApproachSplit);
+                // MissedApproachSplit counts the characters kept in the block; a saved split past
+                // the end of MissedApproach keeps the whole text.
+                txtPBBMissedApproach.Text = data.MissedApproach.Substring(0, Math.Min(properties.MissedApproachSplit, data.MissedApproach.Length));
             }
             else
             {

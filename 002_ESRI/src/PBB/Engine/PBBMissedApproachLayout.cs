@@ -106,7 +106,7 @@ namespace PBB.Engine
                 if (m_properties.MissedApproachSplit > 0)
                 {
                     missedApproachText =
-                        missedApproachText.Substring(0, m_properties.MissedApproachSplit) +
+                        missedApproachText.Substring(0, System.Math.Min(m_properties.MissedApproachSplit, missedApproachText.Length)) +
                         DTPE.DTPEResources.MissedApproachContinued;
                 }
 
