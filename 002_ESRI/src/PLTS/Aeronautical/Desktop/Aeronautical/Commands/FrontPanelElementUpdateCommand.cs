@@ -121,7 +121,7 @@ namespace ESRI.PLTS.Aeronautical.Desktop.Aeronautical.Commands
                 }
                 else
                 {
-                    throw elem;
+                    ESRI.Production.Engine.ExceptionHandler.HandleException(GetType().Namespace, elem);
                 }
             }
             catch (Exception ex)
