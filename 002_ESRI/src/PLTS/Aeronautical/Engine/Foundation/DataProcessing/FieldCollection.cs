@@ -36,8 +36,8 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
         }
 
         /// <summary>
-        /// The enumeration cursor lives in the collection, so all enumerators over one collection
-        /// share it; nested or concurrent loops interfere.
+        /// The cursor used by the collection's own MoveNext, Current and Reset; enumerators keep
+        /// their own.
         /// </summary>
         private int m_enumIndex = -1;
         /// <summary>
@@ -111,8 +111,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            // A new enumerator does not reset the shared cursor; callers must call Reset before
-            // foreach, as SyncCharts does.
+            // Each enumerator keeps its own cursor, starting before the first field.
             return (System.Collections.IEnumerator)new FieldEnumerator(this);
         }
 
@@ -187,8 +186,8 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
                 int index = m_fields.IndexOf(fieldName);
                 if (index >= 0)
                 {
-                    // Removing during enumeration shifts later items under the shared cursor, so
-                    // one can be skipped.
+                    // Removing during enumeration shifts later items under the cursor, so one
+                    // can be skipped.
                     m_fields.Remove(fieldName);
                     bReturn = true;
                 }
@@ -206,6 +205,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
         public class FieldEnumerator : System.Collections.IEnumerator
         {
             private FieldCollection m_fieldCollection;
+            private int m_index = -1;
 
             /// <summary>
             /// FieldEnumerator
@@ -232,7 +232,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             {
                 get
                 {
-                    return m_fieldCollection.Current;
+                    return Current;
                 }
             }
 
@@ -243,7 +243,8 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             {
                 get
                 {
-                    return m_fieldCollection.Current;
+                    return (m_index >= 0 && m_index < m_fieldCollection.m_fields.Count)
+                        ? (string)m_fieldCollection.m_fields[m_index] : null;
                 }
             }
 
@@ -254,9 +255,14 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             /// <returns></returns>
             public bool MoveNext()
             {
-                // Advancing moves the collection's shared cursor, not one owned by this
-                // enumerator.
-                return m_fieldCollection.MoveNext();
+                // Advancing moves this enumerator's own cursor, not the collection's.
+                if (m_index < m_fieldCollection.m_fields.Count - 1)
+                {
+                    m_index++;
+                    return true;
+                }
+                m_index = m_fieldCollection.m_fields.Count;
+                return false;
             }
 
             /// <summary>
@@ -266,7 +272,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             {
                 try
                 {
-                    m_fieldCollection.Reset();
+                    m_index = -1;
                 }
                 catch (Exception ex)
                 {
