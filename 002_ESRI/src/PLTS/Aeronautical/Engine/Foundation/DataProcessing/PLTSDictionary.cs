@@ -276,6 +276,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             } // try
             catch (System.Exception ex)
             {
+                bCanceled = false;
                 ExceptionHandler.HandleException("PLTSDictionary", ex);
             } // catch
             finally
