@@ -16,9 +16,8 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 	{
 		private ArrayList m_selectionSetSyncCriteriaSets;
 		/// <summary>
-		/// The enumeration cursor lives on the collection, not on each enumerator. Every enumerator
-		/// from GetEnumerator shares it, so two nested foreach loops over one collection step each
-		/// other's position.
+		/// The enumeration cursor used by the collection's own Current, MoveNext and Reset members.
+		/// Enumerators from GetEnumerator keep their own position and do not use it.
 		/// </summary>
 		private int m_enumIndex = -1;
 
@@ -54,8 +53,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 		}
 
 		/// <summary>
-		/// A new enumerator does not reset the shared cursor. Call Reset before each foreach, or a
-		/// second pass starts at the end and yields nothing.
+		/// Each new enumerator keeps its own position and starts before the first item.
 		/// </summary>
 		IEnumerator IEnumerable.GetEnumerator()
 		{
@@ -304,6 +302,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 		public class SelectionSetSyncCriteriaEnumerator : IEnumerator
 		{
 			private SelectionSetSyncCriteriaCollection m_selectionSetSyncCriteriaCollection;
+			private int m_index = -1;
 			
 			/// <summary>
 			///   Initializes a GetEnumerator object
@@ -328,7 +327,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 			{
 				get 
 				{ 
-					return m_selectionSetSyncCriteriaCollection.Current; 
+					return Current; 
 				}
 			}
 
@@ -342,9 +341,13 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 			{
 				get 
 				{ 
-					// Delegates to the collection's shared cursor. This enumerator holds no
-					// position of its own.
-					return m_selectionSetSyncCriteriaCollection.Current; 
+					// Reads the entry at this enumerator's own position. Before the first MoveNext
+					// or after the end it returns null.
+					if (m_index >= 0 && m_index < m_selectionSetSyncCriteriaCollection.Count)
+					{
+						return m_selectionSetSyncCriteriaCollection.GetSelectionSetSyncCriteria(m_index);
+					}
+					return null;
 				}
 			}
 
@@ -354,7 +357,13 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 			/// <returns>Boolean</returns>
 			public bool MoveNext()
 			{
-				return m_selectionSetSyncCriteriaCollection.MoveNext();
+				if (m_index < (m_selectionSetSyncCriteriaCollection.Count - 1))
+				{
+					m_index++;
+					return true;
+				}
+				m_index = m_selectionSetSyncCriteriaCollection.Count;
+				return false;
 			}
 
 			/// <summary>
@@ -364,7 +373,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 			{
         try
         {
-          m_selectionSetSyncCriteriaCollection.Reset();
+          m_index = -1;
         }
         catch (Exception err)
         {

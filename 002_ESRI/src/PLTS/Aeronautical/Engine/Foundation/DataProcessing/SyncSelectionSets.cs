@@ -151,9 +151,8 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
                     int intFieldIndex;
                     bool startEdit = false;
 
-                    // The collection keeps its own enumeration index, and its enumerator only
-                    // forwards to it. Resetting first makes the loop start from the first
-                    // criterion even if an earlier pass left the index at the end.
+                    // Each enumerator of the collection keeps its own position, so the loop
+                    // starts from the first criterion.
                     m_selectionSetSyncCriteriaCollection.Reset();
                     foreach (ISelectionSetSyncCriteria pSelectionSetSyncCriteria in (SelectionSetSyncCriteriaCollection)m_selectionSetSyncCriteriaCollection)
                     {
