@@ -128,6 +128,9 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
         public pltsProcessExecuteResult Sync()
         {
             IStepProgressor pStepPro = null;
+            IWorkspaceEdit pWorkspaceEdit = null;
+            ICursor pChildCursor = null;
+            bool startEdit = false;
             bool syncSuccess = true;
             pltsProcessExecuteResult result = pltsProcessExecuteResult.Completed;
             try
@@ -140,16 +143,13 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
                     pltsParentFinderResult pfFindResult = pltsParentFinderResult.NoParents;
                     IWorkspace pClassWorkspace = null;
                     IWorkspace pWorkspace = null;
-                    IWorkspaceEdit pWorkspaceEdit = null;
                     IFeatureClass pChildFeatureClass;
-                    ICursor pChildCursor;
                     IRow pChildRow, pParentRow;
                     IFeature pChildFeature;
                     IRelationalOperator pRelationalOperator;
                     string className, rID;
                     string strTempDisplayString, strTempString;
                     int intFieldIndex;
-                    bool startEdit = false;
 
                     // Each enumerator of the collection keeps its own position, so the loop
                     // starts from the first criterion.
@@ -382,9 +382,10 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
                                     pWorkspaceEdit.StopEditOperation();
                                 }
                                 // The cursor is released right away so it does not hold
-                                // geodatabase resources until garbage collection. It is not
-                                // released if an exception is thrown before this point.
+                                // geodatabase resources until garbage collection. If an exception
+                                // is thrown before this point, it is released in the catch below.
                                 Marshal.FinalReleaseComObject(pChildCursor);
+                                pChildCursor = null;
                             }
                         }
                         // Clear the children, so we can move on
@@ -405,15 +406,32 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
                     }
 
                     // Save reviewer records
-                    m_reviewerWriter.CommitReviewerRecords();
+                    if (syncSuccess)
+                    {
+                        m_reviewerWriter.CommitReviewerRecords();
+                    }
                 }
             }
             catch (Exception ex)
             {
-                // When an exception is thrown, the edit operation and session opened here are not
-                // ended by this method.
+                // When an exception is thrown, an open edit operation is aborted, a session started
+                // here is stopped without saving, and the child cursor is released.
                 result = pltsProcessExecuteResult.Failed;
                 ESRI.Production.Engine.ExceptionHandler.HandleException(this.GetType().Namespace, ex);
+                IWorkspaceEdit2 pWorkspaceEdit2 = pWorkspaceEdit as IWorkspaceEdit2;
+                if (pWorkspaceEdit2 != null && pWorkspaceEdit2.IsInEditOperation)
+                {
+                    pWorkspaceEdit.AbortEditOperation();
+                }
+                if (startEdit && pWorkspaceEdit != null && pWorkspaceEdit.IsBeingEdited())
+                {
+                    pWorkspaceEdit.StopEditing(false);
+                }
+                if (pChildCursor != null)
+                {
+                    Marshal.FinalReleaseComObject(pChildCursor);
+                    pChildCursor = null;
+                }
             }
             finally
             {
