@@ -142,9 +142,6 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
 			{	
 				SyncCriteriaSet.TableSetList includedTableSetList = new SyncCriteriaSet.TableSetList();
 
-				// The table collections also keep a single internal cursor, so Reset must come
-				// before each foreach. Without it, a second serialization of the same criteria
-				// would skip tables.
 				syncCriteria.IncludedTableDataSets.Reset();
 				foreach(ITableData tableData in (TableDataCollection)syncCriteria.IncludedTableDataSets)
 				{

@@ -15,8 +15,8 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
         /// </summary>
         private ArrayList m_tableDataSets;
         /// <summary>
-        /// A value of -1 means before the first item. The collection itself holds the enumeration
-        /// state, so every enumerator made from it shares one position.
+        /// A value of -1 means before the first item. This position is used by the collection's own
+        /// MoveNext, Current and Reset; each enumerator made from it keeps its own position.
         /// </summary>
         private int m_enumIndex = -1;
    
@@ -112,8 +112,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
         /// <returns></returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            // A new enumerator does not reset the position. A foreach needs a prior Reset, or it
-            // continues from where the last one stopped.
+            // Each new enumerator starts before the first item with its own position.
             return new TableDataEnumerator(this);
         }
 
@@ -262,10 +261,14 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
         public class TableDataEnumerator : System.Collections.IEnumerator
         {
             /// <summary>
-            /// The enumerator only forwards to the collection. Two enumerators over one collection
-            /// advance the same index.
+            /// The collection being enumerated. Each enumerator keeps its own index into it.
             /// </summary>
             private TableDataCollection m_tableDataCollection;
+
+            /// <summary>
+            /// A value of -1 means before the first item.
+            /// </summary>
+            private int m_index = -1;
 
             /// <summary>
             /// Constructor for the <see cref="TableDataEnumerator"/> class, which is used to
@@ -289,7 +292,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             /// </summary>
             Object System.Collections.IEnumerator.Current
             {
-                get { return this.m_tableDataCollection.Current; }
+                get { return this.Current; }
             }
 
             /// <summary>
@@ -297,7 +300,14 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             /// </summary>
             public ITableData Current
             {
-                get { return this.m_tableDataCollection.Current; }
+                get
+                {
+                    if (this.m_index >= 0 && this.m_index < this.m_tableDataCollection.Count)
+                    {
+                        return this.m_tableDataCollection.GetTableData(this.m_index);
+                    }
+                    return null;
+                }
             }
 
             /// <summary>
@@ -306,7 +316,13 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             /// <returns>True if there are more positions, false if the enumerator is at the last positon.</returns>
             public bool MoveNext()
             {
-                return this.m_tableDataCollection.MoveNext();
+                if (this.m_index < this.m_tableDataCollection.Count - 1)
+                {
+                    this.m_index++;
+                    return true;
+                }
+                this.m_index = this.m_tableDataCollection.Count;
+                return false;
             }
 
             /// <summary>
@@ -316,7 +332,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             {
                 try
                 {
-                    this.m_tableDataCollection.Reset();
+                    this.m_index = -1;
                 }
                 catch (Exception ex)
                 {
