@@ -322,7 +322,6 @@ namespace ESRI.PLTS.Aeronautical.Engine.Aeronautical.DataProcessing
                     }
                     m_selectionSetSyncCriteriaCollection = new SelectionSetSyncCriteriaCollection();
 
-                    // The collection keeps its own cursor, so it is reset before each enumeration.
                     m_tableSyncCriteriaCollection.Reset();
 
                     // Progressor

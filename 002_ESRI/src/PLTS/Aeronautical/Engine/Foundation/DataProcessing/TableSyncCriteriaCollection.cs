@@ -18,8 +18,8 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
         /// </summary>
         private ArrayList m_tableSyncCriteriaSets;
         /// <summary>
-        /// The position is shared by all enumerators, as in TableDataCollection. It starts at -1,
-        /// before the first item.
+        /// The position used by the collection's own Current, MoveNext and Reset. Each
+        /// enumerator keeps its own position. It starts at -1, before the first item.
         /// </summary>
         private int m_enumIndex = -1;
         /// <summary>
@@ -45,8 +45,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
         /// <returns>IEnumerator</returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            // Enumeration does not reset, so callers must call Reset before a foreach to start
-            // from the first item.
+            // Each enumerator starts before the first item.
             return new TableSyncCriteriaEnumerator(this);
         }
 
@@ -277,6 +276,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
         public class TableSyncCriteriaEnumerator : System.Collections.IEnumerator
         {
             private TableSyncCriteriaCollection m_tableSyncCriteriaCollection;
+            private int m_index = -1;
             /// <summary>
             /// Constructor for the <see cref="TableSyncCriteriaEnumerator"/> class
             /// </summary>
@@ -294,12 +294,12 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             }
 
             /// <summary>
-            /// The non-generic Current returns the same shared item as the typed Current, or null
+            /// The non-generic Current returns the same item as the typed Current, or null
             /// when out of range.
             /// </summary>
             Object System.Collections.IEnumerator.Current
             {
-                get { return this.m_tableSyncCriteriaCollection.Current; }
+                get { return this.Current; }
             }
 
             /// <summary>
@@ -307,7 +307,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             /// </summary>
             public ITableSyncCriteria Current
             {
-                get { return this.m_tableSyncCriteriaCollection.Current; }
+                get { return (this.m_index >= 0 && this.m_index < this.m_tableSyncCriteriaCollection.Count) ? this.m_tableSyncCriteriaCollection.GetTableSyncCriteria(this.m_index) : null; }
             }
 
             /// <summary>
@@ -316,17 +316,23 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
             /// <returns>True on success, false on failure.</returns>
             public bool MoveNext()
             {
-                return this.m_tableSyncCriteriaCollection.MoveNext();
+                if (this.m_index < this.m_tableSyncCriteriaCollection.Count - 1)
+                {
+                    this.m_index++;
+                    return true;
+                }
+                this.m_index = this.m_tableSyncCriteriaCollection.Count;
+                return false;
             }
 
             /// <summary>
-            /// Resets the enumerator position of the <see cref="TableSyncCriteriaCollection"/>.
+            /// Resets this enumerator's position in the <see cref="TableSyncCriteriaCollection"/>.
             /// </summary>
             public void Reset()
             {
                 try
                 {
-                    this.m_tableSyncCriteriaCollection.Reset();
+                    this.m_index = -1;
                 }
                 catch (Exception ex)
                 {
