@@ -123,6 +123,11 @@ namespace ESRI.Production.Aeronautical.Desktop.Aeronautical.Forms
         {
             try
             {
+                if (!IsValid())
+                {
+                    MessageBox.Show("Cannot Be Empty", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
                 // All bars in this run start from the shared AeroScaleBar settings, with the
                 // division count and value taken from the dialog.
                 AeroScaleBarSettings scaleBarSettings = (AeronauticalDesktopProperties.AeroScaleBarSettings.Clone()) as AeroScaleBarSettings;
@@ -286,12 +291,16 @@ namespace ESRI.Production.Aeronautical.Desktop.Aeronautical.Forms
                         // The letter picks a fixed x offset, and the row's orientation picks the
                         // top or bottom y. For letter C on top, the lower-left corner is moved to
                         // (20 + 6.65, 20.57) = (26.65, 20.57).
-                        double offset = m_ipLetterOffsetDicitonary[strLetter.ToUpper()] + m_c_XStart;
+                        double offset;
+                        bool hasOffset = m_ipLetterOffsetDicitonary.TryGetValue(strLetter.ToUpper(), out offset);
+                        offset += m_c_XStart;
                         double orientation = isNorth ? m_c_YTop : m_c_YBottom;
                         // Moving by the difference from the current lower-left corner places the
                         // corner exactly, whatever the bar's size after activation.
                         IPoint pt = (scaleBarA as IElement).Geometry.Envelope.LowerLeft;
-                        (scaleBarA as ITransform2D).Move(offset - pt.X, orientation - pt.Y);
+                        // A letter with no offset, such as a blank, leaves the bar at the view centre.
+                        if (hasOffset)
+                            (scaleBarA as ITransform2D).Move(offset - pt.X, orientation - pt.Y);
                         //Increment counter
                         counter++;
                         (activeView as IGraphicsContainer).AddElement(scaleBarA as IElement, 0);
