@@ -264,7 +264,9 @@ namespace ESRI.Production.Aviation.WelreTo.ATSMidSegAnnoHider
                         {
                             // get the temp routes
                             List<ATSMidSegAnnoHiderRow> routeListLocal = routeList.Where(oATSRouteRow => (
-                                                       (oATSRouteRow.WPT1Key == ipRouteRow.WPT2Key || oATSRouteRow.WPT2Key == ipRouteRow.WPT2Key)
+                                                       (ipRouteRow.IsWPT1Nav
+                                                           ? (oATSRouteRow.WPT1Key == ipRouteRow.WPT2Key || oATSRouteRow.WPT2Key == ipRouteRow.WPT2Key)
+                                                           : (oATSRouteRow.WPT1Key == ipRouteRow.WPT1Key || oATSRouteRow.WPT2Key == ipRouteRow.WPT1Key))
                                                        && oATSRouteRow.ATSIdent == ipRouteRow.ATSIdent && oATSRouteRow.OID != ipRouteRow.OID)).ToList();
 
                             opRouteRow = null;
