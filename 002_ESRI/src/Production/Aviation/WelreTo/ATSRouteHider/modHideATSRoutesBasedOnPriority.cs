@@ -509,7 +509,7 @@ namespace ESRI.Production.Aviation.WelreTo.ATSRouteHider
                 wpt2_key = SummaryTableUtilities.GetValue<string>(ipRow, oDicWorkFlowProcessesFields["wpt2_key"], null);
 
                 //if any of the following values does not exist or shape is null, leave the OID as -99999
-                if (wpt1_key != string.Empty && wpt2_key != string.Empty && (ipRow as IFeature).Shape!=null)
+                if (!string.IsNullOrEmpty(wpt1_key) && !string.IsNullOrEmpty(wpt2_key) && (ipRow as IFeature).Shape!=null)
                 {
                     WPT1Key = wpt1_key;
                     WPT2Key = wpt2_key;

@@ -355,7 +355,7 @@ namespace ESRI.Production.Aviation.WelreTo.ATSRouteHider
                 pQueryFilter = new QueryFilterClass();
                 // Only subtype 3 waypoint rows on this sheet are candidates for hiding.
                 pQueryFilter.WhereClause = string.Format("{0} = 3 AND {1} = '{2}'", "fc_subtype", "MAPID", EscapeSqlValue(mapID));
-                pQueryFilter.SubFields = "ShowIt";
+                pQueryFilter.SubFields = "ShowIt,ATS_OID,LastUpdate";
                 pUpdateCursor = pWaypointsFClass.Update(pQueryFilter, false);
                 pWaypointsFeature = pUpdateCursor.NextFeature();
 
@@ -911,7 +911,7 @@ namespace ESRI.Production.Aviation.WelreTo.ATSRouteHider
                 strWPT1Key = SummaryTableUtilities.GetValue<string>(ipRow, oDicWorkFlowProcessesFields["wpt1_key"], null);
                 strWPT2Key = SummaryTableUtilities.GetValue<string>(ipRow, oDicWorkFlowProcessesFields["wpt2_key"], null);
                 strWPT1Brg = SummaryTableUtilities.GetValue<string>(ipRow, oDicWorkFlowProcessesFields["wpt1_brg"], "").ToString();
-                if (strWPT1Key != string.Empty && strWPT2Key != string.Empty && Double.TryParse(strWPT1Brg, out dblWPT1Brg) && (ipRow as IFeature).Shape != null)
+                if (!string.IsNullOrEmpty(strWPT1Key) && !string.IsNullOrEmpty(strWPT2Key) && Double.TryParse(strWPT1Brg, out dblWPT1Brg) && (ipRow as IFeature).Shape != null)
                 {
                     this.WPT1Key = strWPT1Key;
                     this.WPT2Key = strWPT2Key;
