@@ -126,9 +126,9 @@ namespace ESRI.Production.Aviation.WelreTo
 				wPT1Key = SummaryTableUtilities.GetValue<string>(ipRow, oDicWorkFlowProcessesFields["wpt1_key"], null);
 				wPT2Key = SummaryTableUtilities.GetValue<string>(ipRow, oDicWorkFlowProcessesFields["wpt2_key"], null);
 				IFeature ipFeature = (IFeature)ipRow;
-				// GetValue may return null for a missing key, and null is not equal to
-				// string.Empty, so only a key that is exactly empty skips the row here.
-				if (wPT1Key != string.Empty && wPT2Key != string.Empty && ipFeature.Shape != null)
+				// GetValue may return null for a missing key, so a key that is null or
+				// empty skips the row here.
+				if (!string.IsNullOrEmpty(wPT1Key) && !string.IsNullOrEmpty(wPT2Key) && ipFeature.Shape != null)
 				{
 					WPT1Key = wPT1Key;
 					WPT2Key = wPT2Key;
@@ -164,7 +164,7 @@ namespace ESRI.Production.Aviation.WelreTo
 				}
 				else
 				{
-					// -99999 marks a row with an empty key or no shape, so callers can drop it.
+					// -99999 marks a row with a null or empty key or no shape, so callers can drop it.
 					OID = -99999;
 				}
 			}

@@ -39,8 +39,8 @@ namespace ESRI.Production.Aviation.WelreTo.ATSMidSegAnnoHider
 
             // Needs both keys non-empty and a shape present. Otherwise only OID is set, to -99999,
             // and every other property keeps its default.
-            if (sWPT1Key != string.Empty
-                && sWPT2Key != string.Empty
+            if (!string.IsNullOrEmpty(sWPT1Key)
+                && !string.IsNullOrEmpty(sWPT2Key)
                 && ((IFeature)ipRow).Shape != null)
             {
                 this.WPT1Key = sWPT1Key;
