@@ -227,11 +227,11 @@ namespace ESRI.Production.Aviation.WelreTo
                             isSegDistStopPoint = false;
 
                             pCalcTotDistFeat = pFeature;
+                            HashSet<ATSTotalDistRow> visitedSegs = new HashSet<ATSTotalDistRow> { pFeature };
                             // pCalcSegDistFeat tracks the most recent segment outside a hub. It
                             // falls back to the total carrier when the carrier sits in a hub with
                             // no stored total.
-                            if (!pFeature.IsRouteInHub)
-                                pCalcSegDistFeat = pFeature;
+                            pCalcSegDistFeat = pFeature.IsRouteInHub ? null : pFeature;
 
                             // A route is walked only from the first of its segments reached. Every
                             // segment met on the walk adds its client key to checkedKeys, so later
@@ -262,6 +262,10 @@ namespace ESRI.Production.Aviation.WelreTo
                                                                                oATSRouteRow.WPT1Key == NextWaypoint && oATSRouteRow.ATSIdent == pFeature.ATSIdent).ToList<ATSTotalDistRow>();
 
                                         pNextSegmentFeature = lATSRouteNextFeat.Count > 0 ? lATSRouteNextFeat[0] : null;
+
+                                        // A segment already walked closes a circular route.
+                                        if (pNextSegmentFeature != null && !visitedSegs.Add(pNextSegmentFeature))
+                                            break;
 
                                         if (!Utilities.GetValueIsNull(pNextSegmentFeature))
                                         {
@@ -355,6 +359,10 @@ namespace ESRI.Production.Aviation.WelreTo
 
                                         pNextSegmentFeature = lATSRouteNextFeat.Count > 0 ? lATSRouteNextFeat[0] : null;
 
+                                        // A segment already walked closes a circular route.
+                                        if (pNextSegmentFeature != null && !visitedSegs.Add(pNextSegmentFeature))
+                                            break;
+
                                         if (pNextSegmentFeature != null)
                                         {
                                             string sClientID = pNextSegmentFeature.ClientKey;
@@ -412,7 +420,7 @@ namespace ESRI.Production.Aviation.WelreTo
                                         }
                                         else
                                         {
-                                            isSegDistStopPoint = pLastSegmentFeature.IsIncompleteRoute;
+                                            isSegDistStopPoint = isSegDistStopPoint || pLastSegmentFeature.IsIncompleteRoute;
                                             bNavOff = true;
                                         }
 
@@ -450,12 +458,14 @@ namespace ESRI.Production.Aviation.WelreTo
 
                                     // When the candidate lies in a hub and had no stored total, it
                                     // is queued for -1. The total then moves to the last walked
-                                    // segment that lies outside a hub.
+                                    // segment that lies outside a hub, and any -1 queued for that
+                                    // segment is withdrawn.
                                     if ((pCalcTotDistFeat.IsRouteInHub) && (pCalcSegDistFeat != null) && Utilities.GetValueIsNull(historyTotalDist))
                                     {
                                         if (!ChangedObjectIds.ContainsKey(pCalcTotDistFeat.OID))
                                             ChangedObjectIds.Add(pCalcTotDistFeat.OID, -1);
 
+                                        ChangedObjectIds.Remove(pCalcSegDistFeat.OID);
                                         pCalcTotDistFeat = pCalcSegDistFeat;
                                     }
 
@@ -465,7 +475,7 @@ namespace ESRI.Production.Aviation.WelreTo
                                     // the same map.
                                     if (pFeature == pCalcTotDistFeat)
                                     {
-                                        if (Convert.ToDouble(historyTotalDist) != dRoute_Distance || Utilities.GetValueIsNull(historyTotalDist))
+                                        if (Utilities.GetValueIsNull(historyTotalDist) || Convert.ToDouble(historyTotalDist) != dRoute_Distance)
                                         {
                                             if (!ChangedObjectIds.ContainsKey(pCalcTotDistFeat.OID))
                                                 ChangedObjectIds.Add(pCalcTotDistFeat.OID, dRoute_Distance);
@@ -481,7 +491,7 @@ namespace ESRI.Production.Aviation.WelreTo
                                                 ChangedObjectIds.Add(pFeature.OID, -1);
                                         }
 
-                                        if (Convert.ToDouble(historyTotalDist) != dRoute_Distance || Utilities.GetValueIsNull(historyTotalDist))
+                                        if (Utilities.GetValueIsNull(historyTotalDist) || Convert.ToDouble(historyTotalDist) != dRoute_Distance)
                                         {
                                             if (!ChangedObjectIds.ContainsKey(pCalcTotDistFeat.OID))
                                                 ChangedObjectIds.Add(pCalcTotDistFeat.OID, dRoute_Distance);
