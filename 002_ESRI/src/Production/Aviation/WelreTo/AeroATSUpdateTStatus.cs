@@ -389,7 +389,7 @@ namespace ESRI.Production.Aviation.WelreTo
 			catch (Exception ex)
 			{
 				ExceptionHandler.HandleException(typeof(AeroATSUpdateTStatus).Namespace, ex);
-				return aeroProcessValidateResult.aeroProcessValidateSuccess;
+				return aeroProcessValidateResult.aeroProcessValidateFailed;
 			}
 		}
 
