@@ -103,6 +103,8 @@ namespace ESRI.Production.Aviation.WelreTo.AeroAnno
     /// </summary>
     public aeroProcessExecuteResult Execute()
     {
+      ESRI.Production.Aeronautical.Engine.
+        EditSessionHelper editSessionHelper = null;
       try
       {
         // An empty sheet list ends the whole run before an edit session is opened.
@@ -118,8 +120,7 @@ namespace ESRI.Production.Aviation.WelreTo.AeroAnno
           pWSE = AeroReferenceUtilities.ProductionDatabase.Workspace
             as IWorkspaceEdit;
         }
-        ESRI.Production.Aeronautical.Engine.
-          EditSessionHelper editSessionHelper = new EditSessionHelper(pWSE);
+        editSessionHelper = new EditSessionHelper(pWSE);
         editSessionHelper.StartEditing(false);
 
         string sPCatID = string.Empty;
@@ -235,7 +236,18 @@ namespace ESRI.Production.Aviation.WelreTo.AeroAnno
       {
         ExceptionHandler.HandleException(this.GetType().Namespace, ex);
       }
-      // Reached only after an exception; the edit session is not closed on this path.
+      // Reached only after an exception; unsaved edits of the current sheet are discarded.
+      if (editSessionHelper != null)
+      {
+        try
+        {
+          editSessionHelper.StopEditing(false);
+        }
+        catch (Exception stopEx)
+        {
+          ExceptionHandler.HandleException(this.GetType().Namespace, stopEx);
+        }
+      }
       return aeroProcessExecuteResult.aeroProcessExecuteFail;
     }
 
