@@ -520,11 +520,10 @@ namespace ESRI.Production.Aviation.WelreTo.AeroBoundaries
             {
                 string sNametmpPre = GetNameBeforeUseCode(sValue, sCodeList);
                 // When no code is found, the after-text equals the trimmed input, so the check
-                // below clears it; names with leading or trailing spaces may not compare equal and
-                // keep the whole name as postfix.
+                // below clears it.
                 string sNametmpPost = GetNameAfterUseCode(sValue, sCodeList);
 
-                if (sNametmpPost.ToLower() == sValue.ToLower())
+                if (sNametmpPost.ToLower() == sValue.Trim().ToLower())
                 {
                     sNametmpPost = "";
                 }
