@@ -352,6 +352,7 @@ namespace ESRI.Production.Aviation.WelreTo.AeroBoundaries
                         Utilities.g_bHasADIZ_CExt = false;
 
                         bRequiresFlip = false;
+                        blnHasOCA = false;
 
                         #region Left Parent Stuff
                         if (ipEdge.Visited == false)
@@ -660,7 +661,7 @@ namespace ESRI.Production.Aviation.WelreTo.AeroBoundaries
                             // Each side's label is built only from that side's dictionaries, which
                             // are filled while walking the parents above.
                             strNameLeft = Utilities.CalculateLabel(ipLeftNameDic, ipLeftNameDic2, ipLeftTypeDic, ipLeftICAODic, ipLeftSectorDic, sMapID);
-                            strNameRight = Utilities.CalculateLabel(ipRightNameDic, ipLeftNameDic2, ipRightTypeDic, ipRightICAODic, ipRightSectorDic, sMapID);
+                            strNameRight = Utilities.CalculateLabel(ipRightNameDic, ipRightNameDic2, ipRightTypeDic, ipRightICAODic, ipRightSectorDic, sMapID);
 
                             ipFeatureBuffer.set_Value(ipLineFCEdit.Fields.FindField("fc_subtype"), lngSymbologyCode);
                             if (strNameLeft.Length > 255)
@@ -1025,6 +1026,14 @@ namespace ESRI.Production.Aviation.WelreTo.AeroBoundaries
                             //------Overlapping Parent Features - Area Features that do not have a side
                             if (iOverallParentCount != iRightParent + lngIndex)
                             {
+                                HashSet<string> sidedParentKeys = new HashSet<string>();
+                                foreach (IEnumTopologyParent ipSidedParents in new IEnumTopologyParent[] { ipEdge.get_LeftParents(true), ipEdge.get_RightParents(true) })
+                                {
+                                    ipSidedParents.Reset();
+                                    for (esriTopologyParent pSided = ipSidedParents.Next(); pSided.m_pFC != null; pSided = ipSidedParents.Next())
+                                        sidedParentKeys.Add(((IDataset)pSided.m_pFC).Name + ":" + pSided.m_FID);
+                                }
+
                                 ipParents = ipEdge.Parents;
                                 pTopoParent = ipParents.Next();
                                 ipParentFeatureClass = pTopoParent.m_pFC;
@@ -1037,9 +1046,12 @@ namespace ESRI.Production.Aviation.WelreTo.AeroBoundaries
                                         ipFeature = null;
                                     }
 
-                                    ipFeature = ipParentFeatureClass.GetFeature(pTopoParent.m_FID);
+                                    if (!sidedParentKeys.Contains(((IDataset)ipParentFeatureClass).Name + ":" + pTopoParent.m_FID))
+                                    {
+                                        ipFeature = ipParentFeatureClass.GetFeature(pTopoParent.m_FID);
 
-                                    airBoundarieList.Add(new AirBoundaryArea_Line_Helper(ipFeature, ipLabelFieldIndexDictionary, null, false));
+                                        airBoundarieList.Add(new AirBoundaryArea_Line_Helper(ipFeature, ipLabelFieldIndexDictionary, null, false));
+                                    }
 
 
                                     //Get Next
