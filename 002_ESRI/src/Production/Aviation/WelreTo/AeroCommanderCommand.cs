@@ -89,11 +89,12 @@ namespace ESRI.Production.Aviation.WelreTo
             IStopwatch stopwatch = new StopwatchClass();
             stopwatch.Start();
 
-            // Only leaves the loop once Feat is null, so the code after it always starts with a
-            // null feature.
-            while (Feat != null)
+            // Leaves the loop at the end of the cursor, keeping the last feature read in Feat.
+            IFeature NextFeat = Feat;
+            while (NextFeat != null)
             {
-                Feat = FCur.NextFeature();
+                Feat = NextFeat;
+                NextFeat = FCur.NextFeature();
             }
             try
             {
@@ -110,12 +111,12 @@ namespace ESRI.Production.Aviation.WelreTo
             }
             catch
             {
-            }
-            finally
-            {
-                // Runs on every path out of the try block, including the return inside it.
-                Marshal.ReleaseComObject(Feat);
-                Feat = null;
+                // Runs only when the try block fails, so a returned feature stays usable.
+                if (Feat != null)
+                {
+                    Marshal.ReleaseComObject(Feat);
+                    Feat = null;
+                }
             }
 
             return null;
