@@ -157,7 +157,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     {
                         pLine.GetSubcurve((dFfrCutbackLen * 1.50), pLine.Length, false, out pCurve);
                     }
-                    pLine.ReverseOrientation();
+                    pCurve.ReverseOrientation();
                 }
                 else
                 {
@@ -201,6 +201,10 @@ namespace ESRI.Production.Aviation.WelreTo
             {
                 WhereClause = "(NOT secondary_nav_key IS NULL)"
             };
+
+            m_listFFRWaypoint.Clear();
+            m_listFFRNavaid.Clear();
+            m_listFFR.Clear();
 
             var oWPTCursor = pWptFC.Search(oWPTQueryFilter, false);
             var oNavCursor = pNavaidFC.Search(null, false);
@@ -303,6 +307,7 @@ namespace ESRI.Production.Aviation.WelreTo
             IFeatureClass pWptFC = null, pNavaidFC = null, pFfrFC = null;
             IPolygon pMapShape = null;
             var dicProcessedWpts = new Dictionary<string, string>();
+            EditSessionHelper oEditSessionHelper = null;
             try
             {
                 var bUserCancelled = false;
@@ -327,7 +332,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                 // A single edit session covers every chart. All creates, updates and deletes are
                 // kept together or thrown away together.
-                var oEditSessionHelper = new EditSessionHelper(pWptFC);
+                oEditSessionHelper = new EditSessionHelper(pWptFC);
                 oEditSessionHelper.StartEditing(false);
 
                 for (var i = 0; i < m_ipPCatInstanceList.Count && !bUserCancelled; i++)
@@ -385,6 +390,7 @@ namespace ESRI.Production.Aviation.WelreTo
             catch (Exception e)
             {
                 ExceptionHandler.HandleException(GetType().Namespace, e);
+                oEditSessionHelper?.StopEditing(false);
                 return aeroProcessExecuteResult.Error;
             }
             finally
@@ -580,6 +586,8 @@ namespace ESRI.Production.Aviation.WelreTo
             catch (Exception e)
             {
                 ExceptionHandler.HandleException(GetType().Namespace, e);
+                sMessage += e.Message + Environment.NewLine;
+                bValidWks = false;
             }
             finally
             {
@@ -1005,7 +1013,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     var oFFR = oFFRMasterWayPoint == null ? null : m_listFFR.FirstOrDefault(o => o.WPTOID == oFFRMasterWayPoint.ObjectID && o.MapID == sMapId);
                     // When either the navaid or the master waypoint fails the chart-type check,
                     // any existing radial for this map is deleted rather than updated.
-                    if (oFFRNavaid.IsValidNavaid(sChartType) && oFFRMasterWayPoint.IsValidWaypoint(sChartType))
+                    if (oFFRNavaid != null && oFFRMasterWayPoint != null && oFFRNavaid.IsValidNavaid(sChartType) && oFFRMasterWayPoint.IsValidWaypoint(sChartType))
                     {
                         // An existing radial is rewritten only when its navaid or its master
                         // waypoint changed after the radial's own LastUpdate. A missing radial is
@@ -1024,7 +1032,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                     // A client key is recorded only once, and only when a valid radial could be
                     // kept for it. The navaid pass then leaves it alone.
-                    if (!dicProcessedWpts.ContainsValue(oFFRWayPoint.ClientKey) && oFFRNavaid.IsValidNavaid(sChartType) && oFFRMasterWayPoint.IsValidWaypoint(sChartType))
+                    if (!dicProcessedWpts.ContainsValue(oFFRWayPoint.ClientKey) && oFFRNavaid != null && oFFRMasterWayPoint != null && oFFRNavaid.IsValidNavaid(sChartType) && oFFRMasterWayPoint.IsValidWaypoint(sChartType))
                         dicProcessedWpts.Add(oFFRWayPoint.ClientKey, oFFRWayPoint.ClientKey);
                 }
             }
@@ -1527,6 +1535,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 var pLine = new Line();
                 pLine.PutCoords(pPolyline.FromPoint, pPt);
                 pPolyline = BuildPolyline(pLine);
+                ((ISegmentCollection)pTopOp).SetSegmentCollection((ISegmentCollection)pPolyline);
                 return 1;
             }
 
