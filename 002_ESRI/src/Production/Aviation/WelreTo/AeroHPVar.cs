@@ -213,21 +213,24 @@ namespace ESRI.Production.Aviation.WelreTo
                     m_pStepProg.StepValue = 1;
                     m_pStepProg.Show();
                     // The field checks run inside the chart loop, after the progressor is shown,
-                    // so a missing field ends the process on the first chart with the edit session
-                    // still open.
+                    // so a missing field ends the process on the first chart; the edit session is
+                    // stopped without saving.
                     if (ClientKeyFieldIndex_WPt == -1)
                     {
                         MessageBox.Show(Resources.WFCClientKey);
+                        pEditHelper.StopEditing(false);
                         return aeroProcessExecuteResult.aeroEditResult_Error;
                     }
                     if (MagVarFieldIndex_WPt == -1)
                     {
                         MessageBox.Show(Resources.WFCMagVar);
+                        pEditHelper.StopEditing(false);
                         return aeroProcessExecuteResult.aeroEditResult_Error;
                     }
                     if (MagVarFieldIndex_FC == -1)
                     {
                         MessageBox.Show(Resources.HPFCMagVar);
+                        pEditHelper.StopEditing(false);
                         return aeroProcessExecuteResult.aeroEditResult_Error;
                     }
                     pQueryFilter_FC = new QueryFilterClass();
@@ -343,6 +346,21 @@ namespace ESRI.Production.Aviation.WelreTo
             catch (Exception ex)
             {
                 ExceptionHandler.HandleException(this.GetType().Namespace, ex);
+                if (pCurrentFC_FC != null)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pCurrentFC_FC);
+                    pCurrentFC_FC = null;
+                }
+                if (pFeatureCursor_FC != null)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeatureCursor_FC);
+                    pFeatureCursor_FC = null;
+                }
+                IWorkspaceEdit pWorkspaceEdit = pFeatureWorkspace as IWorkspaceEdit;
+                if (pEditHelper != null && pWorkspaceEdit != null && pWorkspaceEdit.IsBeingEdited())
+                {
+                    pEditHelper.StopEditing(false);
+                }
                 return aeroProcessExecuteResult.aeroEditResult_Error;
             }
             finally
