@@ -160,13 +160,13 @@ namespace ESRI.Production.Aviation.WelreTo
                               foreach(MTRPointRow aMTRRow in lstMTRPointRows)
                               {
                                     m_pStepProg.Step();
-                                    if (lstAlreadySet.Contains(aMTRRow.OID) == false)
+                                    if (lstAlreadySet.Contains(aMTRRow.OID) == false && aMTRRow.FeatureGeometry != null)
                                     {
                                           IRelationalOperator ipRelOp = aMTRRow.FeatureGeometry as IRelationalOperator;
                                           // The group includes the row itself, since a geometry is
                                           // never disjoint from itself. This compares every pair,
                                           // so it costs O(n²) spatial tests per chart.
-                                          List<MTRPointRow> lstPRS = (from oRow in lstMTRPointRows where !ipRelOp.Disjoint(oRow.FeatureGeometry) select oRow).ToList();
+                                          List<MTRPointRow> lstPRS = (from oRow in lstMTRPointRows where oRow.FeatureGeometry != null && !ipRelOp.Disjoint(oRow.FeatureGeometry) select oRow).ToList();
                                           lstPRS.Sort(mtrComparer);
                                           int id = 0;
                                           foreach (MTRPointRow oRow in lstPRS)
@@ -217,9 +217,10 @@ namespace ESRI.Production.Aviation.WelreTo
                                           if (dicClassUpdateDictionaryy.ContainsKey(ipCurrentFeature.OID))
                                           {
                                                 ipCurrentFeature.set_Value(m_lClassIndx, dicClassUpdateDictionaryy[ipCurrentFeature.OID]);
-                                                // Assumes Validate found LastUpdate. That lookup
-                                                // stores the index even when it is -1.
-                                                ipCurrentFeature.set_Value(m_ipMTRPointFieldIndexDictionary["LastUpdate"], DateTime.Now);
+                                                // LastUpdate is written only when Validate found it.
+                                                // That lookup stores the index even when it is -1.
+                                                if (m_ipMTRPointFieldIndexDictionary["LastUpdate"] >= 0)
+                                                      ipCurrentFeature.set_Value(m_ipMTRPointFieldIndexDictionary["LastUpdate"], DateTime.Now);
                                                 ipCurrentFeature.Store();
                                           }
                                           if (ipCurrentFeature != null)
@@ -269,6 +270,11 @@ namespace ESRI.Production.Aviation.WelreTo
                   catch (Exception ex)
                   {
                         ExceptionHandler.HandleException(this.GetType().Namespace, ex);
+                        IWorkspaceEdit ipWorkspaceEdit = (m_EditSessionHelper != null) ? m_pProductionDatabase.Workspace as IWorkspaceEdit : null;
+                        if (ipWorkspaceEdit != null && ipWorkspaceEdit.IsBeingEdited())
+                        {
+                              m_EditSessionHelper.StopEditing(false);
+                        }
                         return aeroProcessExecuteResult.aeroProcessExecuteResultFailure;
                   }
                   finally
@@ -415,9 +421,9 @@ namespace ESRI.Production.Aviation.WelreTo
                   catch (Exception ex)
                   {
                         ExceptionHandler.HandleException(this.GetType().Namespace, ex);
-                              // An exception still reports success, so Execute can run with fields
+                              // An exception reports failure, so Execute does not run with fields
                               // that were never set up.
-                              return aeroProcessValidateResult.aeroProcessValidateSuccessfull;
+                              return aeroProcessValidateResult.aeroProcessValidateFailure;
                   }
             }
 
@@ -600,6 +606,10 @@ namespace ESRI.Production.Aviation.WelreTo
                               {
                                           return 1;
                               }
+                              if (Current.Point_ID == other.Point_ID && Current.FC_Subtype < 4 && other.FC_Subtype > 3)
+                              {
+                                          return -1;
+                              }
                               // A larger num_identifier sorts later, so with the same route type
                               // the lowest number is ranked first and becomes Onroute.
                               if (Current.Num_Identifier > other.Num_Identifier)
@@ -619,11 +629,15 @@ namespace ESRI.Production.Aviation.WelreTo
                                           }
                                           return String.Compare(Current.str_Identifier, other.str_Identifier);// a (OnRoute) vs o (WayPoint)
                                     }
-                                    else if (Current.Classification == aeroMTRPointPosition.aeroMTRPointPositionOnroute)
+                                    else if (other.str_Identifier != "")
                                     {
                                           return -1;
                                     }
-                                    return 1;
+                                    else if ((Current.Classification == aeroMTRPointPosition.aeroMTRPointPositionOnroute) != (other.Classification == aeroMTRPointPosition.aeroMTRPointPositionOnroute))
+                                    {
+                                          return (Current.Classification == aeroMTRPointPosition.aeroMTRPointPositionOnroute) ? -1 : 1;
+                                    }
+                                    return Current.OID.CompareTo(other.OID);
                               }
                         }
                         else
@@ -632,9 +646,9 @@ namespace ESRI.Production.Aviation.WelreTo
                               // not a start point is placed first.
                               if (!Current.IsStartPoint)
                               {
-                                    return 1;
+                                    return -1;
                               }
-                              return -1;
+                              return 1;
                         }
                         // Reached when other has the larger num_identifier, so Current is placed
                         // first.
