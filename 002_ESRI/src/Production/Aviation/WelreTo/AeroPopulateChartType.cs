@@ -282,6 +282,7 @@ namespace ESRI.Production.Aviation.WelreTo
             {
                 // Handle errors
                 ESRI.Production.Engine.ExceptionHandler.HandleException(this.GetType().Namespace, exc);
+                throw;
             }
             
        }
@@ -306,8 +307,8 @@ namespace ESRI.Production.Aviation.WelreTo
                 {
                     return aeroProcessExecuteResult.eAeroCancel;
                 }
-                // Errors inside PopulateChartType are handled there, so success is returned even
-                // if that work failed.
+                // Errors inside PopulateChartType are logged there and passed on, so a failure is
+                // reported as unsuccessful.
                 PopulateChartType(m_pAeroWorkspace);
 
 
@@ -401,8 +402,8 @@ namespace ESRI.Production.Aviation.WelreTo
             {
                 //Handle errors
                 ESRI.Production.Engine.ExceptionHandler.HandleException(this.GetType().Namespace, exc);
-                // An exception during validation still reports validated.
-                return aeroProcessValidateResult.eAeroValidated;
+                // An exception during validation reports failure.
+                return aeroProcessValidateResult.eAeroValidatedFailed;
             }
         }
 
