@@ -47,13 +47,14 @@ namespace ESRI.Production.Aviation.WelreTo
             var pMOnPointFeat = default(IFeature);
             var pMOffPointFeat = default(IFeature);
             IFeatureCursor pSearchCursor = null;
+            IFeatureCursor pFC_Cursor = null;
             int lRetVal;
 
             try
             {
                 // Non-recycling update cursor: each row is a separate object that the champion
                 // variable below can keep holding after the cursor moves on.
-                var pFC_Cursor = pFC.Update(pSF, false);
+                pFC_Cursor = pFC.Update(pSF, false);
                 var nCount = Convert.ToInt16(pFC.FeatureCount(pSF));
                 if (pFeat != null)
                 {
@@ -102,8 +103,8 @@ namespace ESRI.Production.Aviation.WelreTo
                     pMOnPointFeat = pSearchCursor.NextFeature();
                     while (pMOnPointFeat != null)
                     {
-                        if (pMOnPointFeat.Value[lClassIndx].ToString() ==
-                            aeroMTRPointPosition.aeroMTRPointPositionOnroute.ToString())
+                        if (SummaryTableUtilities.GetValue<int>(pMOnPointFeat, lClassIndx, -1) ==
+                            (int)aeroMTRPointPosition.aeroMTRPointPositionOnroute)
                         {
                             pMOffPointFeat = pMOnPointFeat;
                         }
@@ -182,12 +183,13 @@ namespace ESRI.Production.Aviation.WelreTo
 
                         if (bCheckRuleVar)
                         {
-                            // Any difference in route rank, in either direction, makes the
-                            // challenger the new champion. Only equal ranks fall through to the
+                            // A challenger that ranks higher becomes the new champion; a
+                            // lower-ranked one does not. Only equal ranks fall through to the
                             // tie rules.
                             switch (CompareRouteTypes(sMOnFeatRouteType, sOnFeatRouteType))
                             {
                                 case -1:
+                                    break;
                                 case 1:
                                     bResetMOnPoint = true;
                                     break;
@@ -310,6 +312,16 @@ namespace ESRI.Production.Aviation.WelreTo
                 {
                     Marshal.ReleaseComObject(pMOffPointFeat);
                     pMOffPointFeat = null;
+                }
+                if (pFC_Cursor != null)
+                {
+                    Marshal.ReleaseComObject(pFC_Cursor);
+                    pFC_Cursor = null;
+                }
+                if (pSearchCursor != null)
+                {
+                    Marshal.ReleaseComObject(pSearchCursor);
+                    pSearchCursor = null;
                 }
             }
         }
