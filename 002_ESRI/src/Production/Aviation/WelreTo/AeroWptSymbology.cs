@@ -94,6 +94,10 @@ namespace ESRI.Production.Aviation.WelreTo
             IFeature pNavFeature = null;
             IWorkspaceEdit pWorkspaceEdit = null;
             IRow navRow = null;
+            ICursor pATSCursor = null;
+            ICursor pNavCursor = null;
+            IFeatureCursor navUpdateCursor = null;
+            bool bStartedEditing = false;
             try
             {
 
@@ -116,6 +120,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 // The edit session is opened once, outside the chart loop. Every Store() below
                 // then belongs to the single save or discard decided after the loop.
                 ESRI.Production.Aeronautical.Engine.EditSessionHelper hlp = new ESRI.Production.Aeronautical.Engine.EditSessionHelper((IWorkspaceEdit2)m_pAeroWorkspace);
+                bStartedEditing = !pWorkspaceEdit.IsBeingEdited();
                 hlp.StartEditing(false);
 
 
@@ -157,7 +162,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     atsFilter.WhereClause = "MAPID = '" + (sMapId ?? string.Empty).Replace("'", "''") + "'";
                     // This is a recycling cursor, so each row object is reused. That is why every
                     // row is copied into an ATSRoutesRow before the next NextRow() call.
-                    ICursor pATSCursor = pATS.Search(atsFilter, true);
+                    pATSCursor = pATS.Search(atsFilter, true);
                     IRow pATSRow = pATSCursor.NextRow();
                     // All route rows for the chart are held in memory. Each waypoint is then
                     // matched against this list, not against a new query per waypoint.
@@ -197,7 +202,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                     // Navaid rows for the chart are loaded the same way. They are matched only
                     // when a waypoint has no connecting route.
-                    ICursor pNavCursor = pNavaax.Search(pNavFilter, false);
+                    pNavCursor = pNavaax.Search(pNavFilter, false);
                     IRow pNavRow = pNavCursor.NextRow();
                     List<NavaidsRow> aeroNavaidTable = new List<NavaidsRow>();
                     while (pNavRow != null)
@@ -289,7 +294,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     
                     // Second pass, on an update cursor with the same filter. A row is written only
                     // when a stored value differs from the computed one.
-                    IFeatureCursor navUpdateCursor = null; ;
+                    navUpdateCursor = null;
                     // LastUpdate is optional. When the column is missing, FindField gives -1 and
                     // the timestamp is skipped.
                     int iNLidField = pWPT.FindField("LastUpdate");
@@ -399,8 +404,32 @@ namespace ESRI.Production.Aviation.WelreTo
             }
             catch (Exception ex)
             {
-                // On an exception the edit session is not stopped here, so it is left to whatever
-                // state the helper keeps.
+                // On an exception the open cursors are released and an edit session started here
+                // is stopped without saving.
+                if (pATSCursor != null)
+                {
+                    Marshal.ReleaseComObject(pATSCursor);
+                    pATSCursor = null;
+                }
+                if (pNavCursor != null)
+                {
+                    Marshal.ReleaseComObject(pNavCursor);
+                    pNavCursor = null;
+                }
+                if (navUpdateCursor != null)
+                {
+                    Marshal.ReleaseComObject(navUpdateCursor);
+                    navUpdateCursor = null;
+                }
+                IWorkspaceEdit2 pEdit2 = pWorkspaceEdit as IWorkspaceEdit2;
+                if (pEdit2 != null && pEdit2.IsInEditOperation)
+                {
+                    pEdit2.AbortEditOperation();
+                }
+                if (bStartedEditing && pWorkspaceEdit != null && pWorkspaceEdit.IsBeingEdited())
+                {
+                    pWorkspaceEdit.StopEditing(false);
+                }
                 ExceptionHandler.HandleException(typeof(AeroWptSymbology).Namespace, ex);
                 return aeroProcessExecuteResult.aeroProcessExecuteResultFailed;
             }
@@ -535,9 +564,9 @@ namespace ESRI.Production.Aviation.WelreTo
             }
             catch (Exception ex)
             {
-                // When an exception is thrown, Validate returns OK, not Failed.
+                // When an exception is thrown, Validate returns Failed.
                 ExceptionHandler.HandleException(typeof(AeroPopulateChartType).Namespace, ex);
-                return aeroProcessValidateResult.aeroProcessValidateResultOK;
+                return aeroProcessValidateResult.aeroProcessValidateResultFailed;
             }
         }
         #endregion
