@@ -518,8 +518,8 @@ namespace ESRI.Production.Aviation.WelreTo
         /// </summary>
         public int GetHashCode(ATSIdentConcatRow obj)
         {
-            int code = obj.freq_class.GetHashCode() + obj.WPT1Key.GetHashCode()+ obj.WPT2Key.GetHashCode() +obj.Lower_Limit.GetHashCode()
-                +obj.Upper_Limit.GetHashCode() +obj.Min_Alt_East.GetHashCode()+obj.Min_Alt_West.GetHashCode()+obj.Distance.GetHashCode()+ obj.No_RPT.GetHashCode();
+            int code = (obj.freq_class ?? "").GetHashCode() + (obj.WPT1Key ?? "").GetHashCode()+ (obj.WPT2Key ?? "").GetHashCode() +(obj.Lower_Limit ?? "").GetHashCode()
+                +(obj.Upper_Limit ?? "").GetHashCode() +(obj.Min_Alt_East ?? "").GetHashCode()+(obj.Min_Alt_West ?? "").GetHashCode()+obj.Distance.GetHashCode()+ obj.No_RPT.GetHashCode();
             return code;
         }
     }
