@@ -112,7 +112,7 @@ namespace ESRI.Production.Aviation.WelreTo
     public static bool ImportFilesExists(string FilePath, string SpecDB, string FC2Import)
     {
 
-      OleDbConnection DBConn;
+      OleDbConnection DBConn = null;
       DataTable Tbl;
       DirectoryInfo dirInfo;
 
@@ -147,6 +147,10 @@ namespace ESRI.Production.Aviation.WelreTo
       }
       finally
       {
+        if (DBConn != null)
+        {
+          DBConn.Dispose();
+        }
         DBConn = null;
         Tbl = null;
         dirInfo = null;
@@ -425,7 +429,7 @@ namespace ESRI.Production.Aviation.WelreTo
         int iClientKeyIdx = pFeature.Fields.FindField("client_key");
         int iBdrySector = pFeature.Fields.FindField("bdry_sector");
         int iBdryName = pFeature.Fields.FindField("Name");
-        int iShowIt = pFeature.Fields.FindField("ShowIt");
+        int iShowIt = pIntFeat.Fields.FindField("ShowIt");
         int iInclNote = pFeature.Fields.FindField("inclusion_note");
         // These field indexes are looked up once, from the first intersecting feature, and reused
         // for every feature in the cursor.
@@ -577,6 +581,7 @@ namespace ESRI.Production.Aviation.WelreTo
         sAirBdryErrDesc = "Annotation feature may need to be moved or deleted due to geometry change to Air Boundary Area feature with OID " + pNewFeature.OID + " and Client Key " + pNewFeature.get_Value(pNewFeature.Fields.FindField("client_key"));
         while (pIntFeat != null)
         {
+          bErrorIndicator = false;
           if (Convert.ToInt32(pIntFeat.get_Value(pIntFeat.Fields.FindField("ShowIt"))) == 1)
           {
             //get the chart type from the PCat MapID found for the annotation feature
@@ -591,8 +596,8 @@ namespace ESRI.Production.Aviation.WelreTo
                 if (!Utilities.GetValueIsNull(pNewFeature.get_Value(pNewFeature.Fields.FindField("inclusion_note"))))
                 {
                   sInclusionNote = pNewFeature.get_Value(pNewFeature.Fields.FindField("inclusion_note")).ToString();
-                  // bErrorIndicator is declared outside the loop and is never reset. A feature
-                  // with no MAPID, or a null note, therefore reuses the previous feature's result.
+                  // bErrorIndicator is reset for each feature, so a feature with no MAPID, or a
+                  // null note, is not flagged.
                   bErrorIndicator = CheckInclusionNote(sInclusionNote, strChartType);
                 }
               }
