@@ -77,8 +77,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                         sLastATSIdent = StripTerminalLetter(pATSRoute.ATSIdent);
 
-                        // The list is left holding only the current row, so the tail call after
-                        // the loop works on just that one row.
+                        // The list is left holding only the current row.
                         oSortedRows.Clear();
 
                         oSortedRows.Add(pATSRoute);
@@ -90,8 +89,9 @@ namespace ESRI.Production.Aviation.WelreTo
                 }
 
                 //Process last ATS Route Rows
-                if (pTrackCancel.Continue())
+                if (pTrackCancel.Continue() && pATSRoute != null && !oProcessedATSRoutes.Contains(pATSRoute.ATSIdent))
                 {
+                    oSortedRows = pRoutesToProcess.Where(oATSRow => oATSRow.ATSIdent == pATSRoute.ATSIdent).ToList<ATSAnnoHiderRow>();
                     RemoveExtraBearingsFromRoute(oSortedRows, pWpt1AnnoFC, pWpt2AnnoFC, oBearingAnnoList);
                     VerifyBearingOnEachSideOfWaypoint(oSortedRows, pWpt1AnnoFC, pWpt2AnnoFC, oBearingAnnoList);
                 }
@@ -442,8 +442,8 @@ namespace ESRI.Production.Aviation.WelreTo
                                         else
                                             sField = "Wpt1AnnoAbbrIt";
 
-                                        pABS.Bearing1Abbr = pSegment.WPT1AbbrIt;
-                                        AddToDictionary(pABS.Segment.OID, sField, Convert.ToInt32(pSegment.WPT1AbbrIt));
+                                        pABS.Bearing1Abbr = pSegment.WPT2AbbrIt;
+                                        AddToDictionary(pABS.Segment.OID, sField, Convert.ToInt32(pSegment.WPT2AbbrIt));
                                         
                                     }
                                 }
