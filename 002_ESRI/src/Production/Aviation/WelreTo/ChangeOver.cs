@@ -82,9 +82,8 @@ namespace ESRI.Production.Aviation.WelreTo
 
                     IFeature wpt_feat = null;
                     bool is_new = false;
-                    // With Change false, no waypoint feature is fetched or created, so wpt_feat
-                    // stays null. The set_Value calls below then throw, and the exception is
-                    // handled and rolled back.
+                    // With Change false, no existing waypoint is fetched; a new waypoint feature
+                    // is created instead.
                     if (Change)
                     {
                         // A changeover below 1 means no waypoint is wanted: existing ones are
@@ -92,6 +91,7 @@ namespace ESRI.Production.Aviation.WelreTo
                         if (changeover < 1)
                         {
                             if (!Delete(pATSFeat.OID, pWaypointFC)) return false;
+                            s.StopEditing(true);
                             return true;
                         }
 
@@ -108,6 +108,9 @@ namespace ESRI.Production.Aviation.WelreTo
                     else
                     {
                         if (changeover < 1) return true;
+
+                        wpt_feat = pWaypointFC.CreateFeature();
+                        is_new = true;
                     }
 
                     double total_dist = 0;
