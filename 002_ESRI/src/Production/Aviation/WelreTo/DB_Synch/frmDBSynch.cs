@@ -185,6 +185,7 @@ namespace ESRI.Production.Aviation.WelreTo.DB_Synch
                         string sClass = pBELVEDORDataset.Name;
                         // rsAero is the empty output table, not Aero data. WriteOutput fills it,
                         // and ssda.Update inserts its new rows.
+                        oADO.Close();
                         oADO = AeronauticalUpdateUtilities.OpenADODB(BELVEDOROutPutFile);
                         rsAero = AeronauticalUpdateUtilities.OpenRecordSet(oADO,
                                                                            "select * from " + pBELVEDORDataset.Name);
@@ -198,6 +199,7 @@ namespace ESRI.Production.Aviation.WelreTo.DB_Synch
                         cmdb.QuoteSuffix = "]";
                         OleDbCommand objADOInsertCmd;
                         objADOInsertCmd = cmdb.GetInsertCommand();
+                        oADONGA.Close();
                         oADONGA = AeronauticalUpdateUtilities.OpenADODB(txtNGADB.Text);
                         // Dump rows are read from the dump file itself, using the full-row query
                         // for the Aero table name.
@@ -602,6 +604,29 @@ namespace ESRI.Production.Aviation.WelreTo.DB_Synch
                             // firstBELVEDORKey now holds the key of the row just read. A different key
                             // on the next row closes the group.
                             firstBELVEDORKey = nextBELVEDORKey;
+                    }
+                    // The last group has no following key to close it, so it is judged here.
+                    if (rowColKeyed.Count > 0)
+                    {
+                        if (pAeroKeysDict.Contains(firstBELVEDORKey))
+                        {
+                            pAeroKeysDict.Remove(firstBELVEDORKey);
+                        }
+                        else
+                        {
+                            foreach (Dictionary<Int32, String> lastRow in rowColKeyed.Values)
+                            {
+                                DataRow drLast = rsOutput.NewRow();
+                                for (j = 0; j <= lastRow.Count - 1; j++)
+                                {
+                                    if (!Utilities.GetValueIsNull(lastRow[j]) && lastRow[j] != "")
+                                    {
+                                        drLast[rsBELVEDOR.Columns[j].ToString()] = lastRow[j];
+                                    }
+                                }
+                                rsOutput.Rows.Add(drLast);
+                            }
+                        }
                     }
 
                    }
@@ -1012,7 +1037,7 @@ namespace ESRI.Production.Aviation.WelreTo.DB_Synch
         /// <summary>
         /// Logs the duplicated client_key values of TableName to File in the user log folder and
         /// opens the log in Notepad when any are found. On a file geodatabase Sql is ignored: all
-        /// rows of m_sMapID are read, and a key seen a second time is a duplicate. Elsewhere Sql
+        /// rows of m_sMapID (of every map when it is empty) are read, and a key seen a second time is a duplicate. Elsewhere Sql
         /// already returns only duplicated keys, so each distinct key read is listed.
         /// </summary>
         private void FindDupes(String Sql, String Fields, String File, String TableName)
@@ -1034,7 +1059,7 @@ namespace ESRI.Production.Aviation.WelreTo.DB_Synch
                 // Only the fields in Fields are fetched, and they must include client_key.
                 pQFilter.SubFields = Fields;
                 String sWhereSql = bIsFileGDB
-                                       ? ($"{"MapID"} = '{m_sMapID}'")
+                                       ? (m_sMapID != "" ? $"{"MapID"} = '{m_sMapID}'" : "")
                                        : Sql;
                 // These conditions match the subqueries the menu handlers build for ATSRoutes and
                 // ORTCA.
@@ -1043,10 +1068,10 @@ namespace ESRI.Production.Aviation.WelreTo.DB_Synch
                     switch (TableName)
                     {
                         case "ATSRoutes":
-                            sWhereSql = $"{sWhereSql} AND {"fc_subtype"} <> 7 and {"fc_subtype"} <> 8";
+                            sWhereSql = (sWhereSql == "" ? "" : sWhereSql + " AND ") + $"{"fc_subtype"} <> 7 and {"fc_subtype"} <> 8";
                             break;
                         case "ORTCA":
-                            sWhereSql = $"{sWhereSql} AND {"DegreeSpacing"} = {0}";
+                            sWhereSql = (sWhereSql == "" ? "" : sWhereSql + " AND ") + $"{"DegreeSpacing"} = {0}";
                             break;
                     }
                 }
