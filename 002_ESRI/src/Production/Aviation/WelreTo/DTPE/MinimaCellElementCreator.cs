@@ -147,7 +147,7 @@ namespace ESRI.Production.Aviation.WelreTo.DTPE
 
             QueryElementDimensions(ipCandidate, out dWidth, out dHeight, out dXMin, out dYMin);
 
-            if (dWidth <= dTotalAllowedWidth)
+            if (!string.IsNullOrEmpty(sText4) && dWidth <= dTotalAllowedWidth)
             {
                iLines = 4;
 
