@@ -43,7 +43,7 @@ namespace ESRI.Production.Aviation.WelreTo.DTPE
                     chkA.Checked = MinimaProperties.Categories.Contains('A');
                     chkB.Checked = chkC.Checked = chkD.Checked = chkE.Checked = chkOverride.Checked = false;
                     //if there was an override, ensure enablings and checkings are correct.
-                    if (MinimaProperties.CopterOverride)
+                    if (oData.Copter && MinimaProperties.CopterOverride)
                     {
                         chkB.Enabled = chkC.Enabled = chkD.Enabled = chkE.Enabled = true;
                     }
