@@ -236,7 +236,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
         }
         private void cmbRevSession_SelectedIndexChanged(object sender, EventArgs e)
         {
-
+            CheckEnabled();
         }
         private string GetRevSessionName()
         {
@@ -1193,6 +1193,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
             this.cmbRevSession.Name = "cmbRevSession";
             this.cmbRevSession.Size = new System.Drawing.Size(155, 21);
             this.cmbRevSession.TabIndex = 4;
+            this.cmbRevSession.SelectedIndexChanged += new System.EventHandler(this.cmbRevSession_SelectedIndexChanged);
             // 
             // btnRevWorkspace
             // 
