@@ -210,8 +210,9 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
             }
         }
         /// <summary>
-        /// Copies the parsed values onto an existing feature and returns true unless an exception
-        /// occurs; the caller stores the feature only when a compared value differed.
+        /// Copies the parsed values onto an existing feature and returns true when a compared
+        /// value differed, false otherwise or if an exception occurs; the caller stores the
+        /// feature only when this returns true.
         /// </summary>
         private static bool Changed(IFeature pFeat, DvofObject ipDVOF,string sMapId)
         {
@@ -242,6 +243,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
                     pPoint.X=(System.Convert.ToDouble(ipDVOF._LONGITUDE_FIELD));
                     chgd = true;
                 }
+                pFeat.Shape = pPoint;
 
                 //AHGT
                 if (Convert.ToString(pFeat.Value[pFeat.Fields.FindField("hgt")]) != ipDVOF._HEIGHT_AGL_FIELD)
@@ -278,7 +280,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
                 if (chgd == true)
                     pFeat.Value[pFeat.Fields.FindField("LastUpdate")]= System.DateTime.Now;
 
-                return true;
+                return chgd;
             }
             catch (Exception e)
             {
