@@ -438,6 +438,12 @@ namespace ESRI.ArcGIS.Geometry
             Touch();
         }
 
+        public void SetSegmentCollection(ISegmentCollection newSegments)
+        {
+            m_segs.Clear();
+            AddSegmentCollection(newSegments);
+        }
+
         public void ReplaceSegmentCollection(int Index, int goingAway, ISegmentCollection newSegments)
         {
             List<SegmentBase> l = new List<SegmentBase>();

@@ -764,6 +764,12 @@ namespace ESRI.ArcGIS.Geometry
             Touch();
         }
 
+        public void SetSegmentCollection(ISegmentCollection newSegments)
+        {
+            m_parts.Clear();
+            AddSegmentCollection(newSegments);
+        }
+
         public void ReplaceSegmentCollection(int Index, int goingAway, ISegmentCollection newSegments)
         {
             int part, local;

@@ -9,6 +9,7 @@ Namespace ESRI.ArcGIS.Geometry
         Sub AddSegment(inSegment As ISegment, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing)
         Sub RemoveSegments(Index As Integer, Count As Integer, closeGap As Boolean)
         Sub AddSegmentCollection(segments As ISegmentCollection)
+        Sub SetSegmentCollection(newSegments As ISegmentCollection)
         Sub ReplaceSegmentCollection(Index As Integer, goingAway As Integer, newSegments As ISegmentCollection)
         Sub SetCircle(cp As IPoint, circleRadius As Double)
         Sub SetRectangle(inEnvelope As IEnvelope)

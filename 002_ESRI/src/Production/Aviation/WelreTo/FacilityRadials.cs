@@ -90,13 +90,24 @@ namespace ESRI.Production.Aviation.WelreTo
                 IFeatureCursor pCursor = pFacilityRadials.Update(pQF, false);
 
                 pRadial = pCursor.NextFeature();
+                if (pCursor != null)
+                {
+                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(pCursor);
+                    pCursor = null;
+                }
                 // Only the first match is used. Any further radials for the same waypoint and map
                 // are left as they are.
+                bool bCreated = false;
                 if (pRadial == null)
                 {
                     pRadial = pFacilityRadials.CreateFeature();
+                    bCreated = true;
                 }
-                UpdateRadial(pRadial, pWaypoint, pNavaids, sMapid);
+                if (!UpdateRadial(pRadial, pWaypoint, pNavaids, sMapid, pMapShape) && bCreated)
+                {
+                    pRadial.Delete();
+                    return null;
+                }
 
                 return pRadial;
             }
@@ -287,9 +298,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 }
 
                 pFacilityRadial.Shape = pPolyline;
-                AttributeRadial(pFacilityRadial, pWaypoint, pNavaid, lLocator, sFreqClass, sMapid);
-
-                return true;
+                return AttributeRadial(pFacilityRadial, pWaypoint, pNavaid, lLocator, sFreqClass, sMapid);
             }
             catch (Exception Ex)
             {
@@ -394,7 +403,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     {
                         pLine.GetSubcurve(m_dFFRCutbackLength * 1.5, pLine.Length, false, out pCurveToUse);
                     }
-                    pLine.ReverseOrientation();
+                    pCurveToUse.ReverseOrientation();
                 }
                 else
                 {
@@ -438,7 +447,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 // bearing of "000" is written as "360".
                 if (pWaypoint.Fields.FindField("secondary_nav_bearing") != -1)
                 {
-                    if (pWaypoint.get_Value(pWaypoint.Fields.FindField("secondary_nav_bearing")) != null)
+                    if (pWaypoint.get_Value(pWaypoint.Fields.FindField("secondary_nav_bearing")) != null && !(pWaypoint.get_Value(pWaypoint.Fields.FindField("secondary_nav_bearing")) is DBNull))
                     {
                         sBearing = pWaypoint.get_Value(pWaypoint.Fields.FindField("secondary_nav_bearing")).ToString();
 
@@ -456,7 +465,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 // "-99999".
                 if (pWaypoint.Fields.FindField("secondary_nav_distance") != -1)
                 {
-                    if (pWaypoint.get_Value(pWaypoint.Fields.FindField("secondary_nav_distance")) != null)
+                    if (pWaypoint.get_Value(pWaypoint.Fields.FindField("secondary_nav_distance")) != null && !(pWaypoint.get_Value(pWaypoint.Fields.FindField("secondary_nav_distance")) is DBNull))
                     {
                         sDistance = pWaypoint.get_Value(pWaypoint.Fields.FindField("secondary_nav_distance")).ToString();
                     }
@@ -491,7 +500,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 // A null voice value gives flag 0.
                 iFieldIndex = pNavaid.Fields.FindField("voice");
                 iVoiceFlag = 0;
-                if (pNavaid.get_Value(iFieldIndex) != null)
+                if (pNavaid.get_Value(iFieldIndex) != null && !(pNavaid.get_Value(iFieldIndex) is DBNull))
                 {
                     iVoiceFlag = Convert.ToInt64(pNavaid.get_Value(iFieldIndex));
                 }
@@ -623,6 +632,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 pTempLine.PutCoords(pPolyline.FromPoint, pCloserEnd);
 
                 pPolyline = BuildPolyline((ISegment)pTempLine);
+                ((ISegmentCollection)pTopologicalOperator).SetSegmentCollection((ISegmentCollection)pPolyline);
 
             }
             catch (Exception Ex)
