@@ -164,6 +164,8 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
             IFeatureClass pFeatureClass = null;
             IFeatureCursor pFeatureCursor = null;
             IFeature pFeature = null;
+            EditSessionHelper pESHelper = null;
+            IStepProgressor pStepProgressor = null;
             try
             {
                 // The instance's PCat path is used as the map id for matching existing features
@@ -172,7 +174,6 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
                 TraceDebuggerClass pTrace = new TraceDebuggerClass();
                 pTrace.SetDebugFile(AeroLogPaths.GetUserLogPath() + Resources.CartoFeaturelog);
                 ITrackCancel pCancelTracker = ESRI.Production.Aviation.WelreTo.Utilities.GetCancelTracker(Handle.ToInt32(), Resources.CreateCFeature);
-                IStepProgressor pStepProgressor = null;
                 pStepProgressor = pCancelTracker.Progressor as IStepProgressor;
                 
                 bool blnRecordExists = false;
@@ -187,7 +188,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
                     return;
                 }
 
-                var pESHelper = new EditSessionHelper(m_pGdbWorkspace as IWorkspaceEdit);
+                pESHelper = new EditSessionHelper(m_pGdbWorkspace as IWorkspaceEdit);
                 // All cartographic features and lookup rows for this instance are made in one edit
                 // session, which is saved when every checked class is done.
                 pESHelper.StartEditing(true);
@@ -304,11 +305,21 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
                 }
 
                 pESHelper.StopEditing(true);
+                pESHelper = null;
                 pStepProgressor.Hide();
 
             }
             catch (Exception ex)
             {
+                if (pStepProgressor != null)
+                {
+                    pStepProgressor.Hide();
+                }
+                IWorkspaceEdit pWorkspaceEdit = m_pGdbWorkspace as IWorkspaceEdit;
+                if (pESHelper != null && pWorkspaceEdit != null && pWorkspaceEdit.IsBeingEdited())
+                {
+                    pESHelper.StopEditing(false);
+                }
                 ExceptionHandler.HandleException(GetType().Namespace, ex);
             }
             finally
