@@ -369,9 +369,9 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
 			if (lstAvailableProcesses.SelectedIndex >= 0)
 			{
 				ProcessInfoRow oAvailableRow = lstAvailableProcesses.SelectedItem as ProcessInfoRow;
-				// Cleared for the same reason as in cmdDelete_Click: the stale index must not send
-				// saved edits to another row.
-				m_iPreviousSelectedIndex = -1;
+				// Appending does not shift indices, so the index stays on the selected row and its
+				// pending edits are still saved to it.
+				m_iPreviousSelectedIndex = lstProcessToUpdate.SelectedIndex;
 				lstAvailableProcesses.Items.Remove(oAvailableRow);
 				lstProcessToUpdate.Items.Add(oAvailableRow);
 
