@@ -24,6 +24,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
         private Dictionary<int, WorkFlowRow> m_ipAddedWorkflowDictionary = new Dictionary<int, WorkFlowRow>();
         private List<int> m_ipDeletedWorkflowList = new List<int>(); 
         private int m_iNewWorkflowID = -1;
+        private bool m_blnProcessesRemoved = false;
 
         public ManageWorkflow()
         {
@@ -41,10 +42,10 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
             m_ipWorkFlowTable = Production.Engine.GeodatabaseUtilities.Workspace_OpenTable(Aeronautical.Engine.Utilities.AeroReferenceUtilities.ProductionDatabase.Workspace, "WorkFlow");
             m_ipWorkFlowProcessesTable = Production.Engine.GeodatabaseUtilities.Workspace_OpenTable(Aeronautical.Engine.Utilities.AeroReferenceUtilities.ProductionDatabase.Workspace, "WorkFlowProcesses");
 
-            // Enumerable.Max throws on an empty list, so at least one workflow must be passed in.
+            // An empty list starts new IDs after 0.
             // For loaded IDs 3, 7 and 9, new workflows get 10, then 11. These IDs live only in
             // memory.
-            m_iNewWorkflowID = m_ipWorkFlowList.Max(n => n.ID) + 1;
+            m_iNewWorkflowID = m_ipWorkFlowList.Select(n => n.ID).DefaultIfEmpty(0).Max() + 1;
         }
 
         private void ManageWorkflow_Load(object sender, EventArgs e)
@@ -194,6 +195,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
         {
             while (lstProcessInFlow.SelectedItems.Count > 0)
             {
+                m_blnProcessesRemoved = true;
                 lstAvailableProcesses.Items.Add(lstProcessInFlow.SelectedItem);
                 lstProcessInFlow.Items.Remove(lstProcessInFlow.SelectedItem);
             }
@@ -242,6 +244,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
 
                 //-- Add to table
                 //--
+                HashSet<string> oaInsertedKeys = new HashSet<string>();
                 if (m_ipAddedWorkflowDictionary.Count > 0)
                 {
                     foreach (int iWorkflowID in m_ipAddedWorkflowDictionary.Keys)
@@ -266,6 +269,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
                             oWorkflowProcessRow.Value[iProcessesProcIDOrdinal] = oaWorkflowProcessList[iProcessesIndex].ProcessID;
                             oWorkflowProcessRow.Value[iWorkflowIndexProcIndexFieldNameFieldOrdinal] = oaWorkflowProcessList[iProcessesIndex].ProcessIndex; 
                             oWorkflowProcessRow.Store();
+                            oaInsertedKeys.Add(iWorkflowOID.ToString() + "," + oaWorkflowProcessList[iProcessesIndex].ProcessID.ToString());
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(oWorkflowProcessRow);
                             oWorkflowProcessRow = null;
                         }
@@ -286,10 +290,11 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
                 Dictionary<string, WorkFlowProcessesRow> oaNewToBeAdded = new Dictionary<string, WorkFlowProcessesRow>();
 
                 // The update pass runs only if at least one entry's ProcessIndex differs from
-                // ProcessOriginalIndex. When it runs, it reconciles the whole table with the list.
+                // ProcessOriginalIndex or a process was removed from a flow. When it runs, it
+                // reconciles the whole table with the list.
                 List<WorkFlowProcessesRow> oWFIl = m_ipWorkFlowProcessesList.Where(i => i.ProcessIndex != i.ProcessOriginalIndex).ToList();
 
-                if (oWFIl.Count > 0)
+                if (oWFIl.Count > 0 || m_blnProcessesRemoved)
                 {
                     for (int iIndex = 0; iIndex < m_ipWorkFlowProcessesList.Count; iIndex ++ )
                     {
@@ -332,7 +337,7 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
                             oaNewToBeAdded.Remove(sKey);
 
                         }
-                        else
+                        else if (!oaInsertedKeys.Contains(sKey))
                         {
                             ipRow.Delete(); 
                         }
