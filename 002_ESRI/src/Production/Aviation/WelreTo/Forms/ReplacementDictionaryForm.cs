@@ -724,13 +724,13 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
                             MessageBox.Show(string.Format("Missing {0} tables from the selected database.", missingNames), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             return;
                         }
-                        // Set only after both dictionary tables are found. A failed check leaves
-                        // the previous workspace current.
-                        m_workspace = database.Workspace;
                         // Dictionaries load into a fresh manager, so the current one stays in use
                         // until the load succeeds.
-                        if (dictionaryManager.Load(m_workspace))
+                        if (dictionaryManager.Load(database.Workspace))
                         {
+                            // Set only after both dictionary tables are found and loaded. A failed
+                            // check or load leaves the previous workspace current.
+                            m_workspace = database.Workspace;
                             // An empty txtWorkspace means the current dictionary was made with
                             // btnOptions before any workspace was opened, so it lives only in
                             // memory. Yes copies its grid rows into it and moves it into the new
