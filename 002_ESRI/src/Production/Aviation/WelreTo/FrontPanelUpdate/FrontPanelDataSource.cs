@@ -481,6 +481,7 @@ namespace ESRI.Production.Aviation.WelreTo.FrontPanelUpdate
                 //insert row
                 cInsert.InsertRow(buffer);
             }
+            cInsert.Flush();
             edit.StopEditOperation();
             edit.StopEditing(true);
 
