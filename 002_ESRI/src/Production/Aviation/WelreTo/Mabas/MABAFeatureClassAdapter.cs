@@ -703,8 +703,7 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
 
 			try
 			{
-				// Unlike Create, this reads special_exclusion without a null check. A null value
-				// makes the cast throw, and the handler turns that into false.
+				// As in Create, a null special_exclusion value means no exclusion.
 				if (m_pTypesNotToPutInMaba.ContainsKey((aeroAirBoundaryAreasSubtype)pFeature.get_Value(pFeature.Fields.FindField("fc_subtype"))))
 				{
 					return false;
@@ -724,14 +723,14 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
 				{
 					if (strPCat == "ENROUTE")
 					{
-						if (((aeroSpecialExclusions)pFeature.get_Value(lngSpecialExclusions)) == aeroSpecialExclusions.Enroute)
+						if (!(Utilities.GetValueIsNull(pFeature.get_Value(lngSpecialExclusions))) && ((aeroSpecialExclusions)pFeature.get_Value(lngSpecialExclusions)) == aeroSpecialExclusions.Enroute)
 						{
 							return false;
 						}
 					}
 					else if (strPCat == "AACDTD")
 					{
-						if (((aeroSpecialExclusions)pFeature.get_Value(lngSpecialExclusions)) == aeroSpecialExclusions.AACDTD)
+						if (!(Utilities.GetValueIsNull(pFeature.get_Value(lngSpecialExclusions))) && ((aeroSpecialExclusions)pFeature.get_Value(lngSpecialExclusions)) == aeroSpecialExclusions.AACDTD)
 						{
 							return false;
 						}
@@ -924,15 +923,15 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
 			}
 			finally
 			{
-				// The finally block releases the last loop features. Those are COM objects that
-				// are also held in the caller's list.
-				if (pATemp != null)
+				// The finally block releases the last loop features only when they are not also
+				// held in the caller's list.
+				if (pATemp != null && !ItemIsInCollection(pFeatureCollection, pATemp))
 				{
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(pATemp);
 					pATemp = null;
 				}
 				
-				if (pFeature != null)
+				if (pFeature != null && !ItemIsInCollection(pFeatureCollection, pFeature))
 				{
 					System.Runtime.InteropServices.Marshal.ReleaseComObject(pFeature);
 					pFeature = null;
@@ -1286,7 +1285,7 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
 				//ENROUTE & AACDTD - MABA - Add the special exclusion
 				int lngSpecialExclusions = pFeature.Fields.FindField("special_exclusion");
 
-				if (lngSpecialExclusions > -1)
+				if (lngSpecialExclusions > -1 && !(Utilities.GetValueIsNull(pFeature.get_Value(lngSpecialExclusions))))
 				{
 					aeroSpecialExclusions specialExclusion = (aeroSpecialExclusions)pFeature.get_Value(pFeature.Fields.FindField("special_exclusion"));
 
