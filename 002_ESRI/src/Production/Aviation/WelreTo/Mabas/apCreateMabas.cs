@@ -111,6 +111,7 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
         /// </summary>
         public aeroProcessExecuteResult Execute()
         {
+            EditSessionHelper pSessionHelp = null;
             try
             {
                 // Init must have run first; an empty chart list ends the process with no result
@@ -122,7 +123,7 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
                 
                 // One workspace edit session spans the run; it is saved and reopened after each
                 // chart so finished charts are kept even if a later chart is cancelled.
-                EditSessionHelper pSessionHelp = new EditSessionHelper(m_pProductionDatabase.Workspace as IWorkspaceEdit);
+                pSessionHelp = new EditSessionHelper(m_pProductionDatabase.Workspace as IWorkspaceEdit);
                 pSessionHelp.StartEditing(false);
                 for (int i = 0; i < m_ipPCatInstanceList.Count && !canceled; i++)
                 {
@@ -181,7 +182,10 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
                     }
                 }
 
-                m_pTrackCancel.Progressor.Hide();
+                if (m_pTrackCancel.Progressor != null)
+                {
+                    m_pTrackCancel.Progressor.Hide();
+                }
 
                 if (!canceled)
                 {
@@ -200,9 +204,21 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
             catch (Exception ex)
             {
                 ExceptionHandler.HandleException(typeof(apCreateMabas).Namespace, ex);
+                IWorkspaceEdit pWorkspaceEdit = m_pProductionDatabase != null ? m_pProductionDatabase.Workspace as IWorkspaceEdit : null;
+                if (pSessionHelp != null && pWorkspaceEdit != null && pWorkspaceEdit.IsBeingEdited())
+                {
+                    try
+                    {
+                        pSessionHelp.StopEditing(false);
+                    }
+                    catch (Exception exStop)
+                    {
+                        ExceptionHandler.HandleException(typeof(apCreateMabas).Namespace, exStop);
+                    }
+                }
             }
-            // Reached only after an exception was handled; the edit session may still be open at
-            // that point.
+            // Reached only after an exception was handled; any edit session still open at that
+            // point has been stopped without saving the current chart's edits.
             return aeroProcessExecuteResult.PROC_EXE_FAIL_SOFT;
         }
 
