@@ -166,7 +166,10 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
 
                 // The progressor is hidden before any message box appears, so the cancel message
                 // is not covered by the progress dialog.
-                m_pTrackCancel.Progressor.Hide();
+                if (m_pTrackCancel.Progressor != null)
+                {
+                    m_pTrackCancel.Progressor.Hide();
+                }
                 if (!bCancel)
                 {
                     pEditSessionHelper.StopEditing(true);
