@@ -167,6 +167,7 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
             catch(Exception ex)
             {
                 ExceptionHandler.HandleException(this.GetType().Namespace, ex );
+                m_pTrackCancel.Cancel();
             }
         }
         #endregion
@@ -228,6 +229,7 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
                     else
                     {
                         pEditSessionHelper.StopEditing(false);
+                        m_pTrackCancel.Progressor.Hide();
                         return;
                     }
                 }
@@ -247,8 +249,8 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
                         pEditSessionHelper.StopEditing(false);
                     }
                 }
-                // This point is reached only when refresh was not cancelled. The return at line
-                // 622 leaves the progressor in place.
+                // This point is reached only when refresh was not cancelled. A cancelled refresh
+                // hides the progressor before it returns.
                 m_pTrackCancel.Progressor.Hide();
 
             }
