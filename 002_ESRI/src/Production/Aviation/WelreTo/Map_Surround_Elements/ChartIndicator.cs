@@ -152,9 +152,9 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
 
                 IElement pElement = null;
 
-                // The arrow and text are rebuilt only while the cache is empty. FillSymbol and
-                // Orientation clear the cache through FreeElementCache, but setting Text or
-                // TextSymbol does not, so their changes show only after something else clears it.
+                // The arrow and text are rebuilt only while the cache is empty. FillSymbol,
+                // Orientation and Text clear the cache through FreeElementCache, but setting
+                // TextSymbol does not, so its changes show only after something else clears it.
                 if (m_pElementCollection == null)
                 {
                     // create geometry
@@ -728,9 +728,9 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
             }
             set
             {
-                // The cache is not cleared here. The new text appears only once the group is
-                // rebuilt.
+                // The cache is cleared here, so the new text appears when the group is rebuilt.
                 this.m_sValue = value;
+                FreeElementCache();
             }
         }
         #endregion IChartIndicator Members
