@@ -323,13 +323,13 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
     }
 
     /// <summary>
-    /// Only the version number is written, so saving again keeps none of the element data. Load on
-    /// that stream would then fail its casts inside the try.
+    /// Only an empty version value is written, so saving again keeps none of the element data. Load on
+    /// that stream sees the empty version and reads nothing further.
     /// </summary>
     public void Save(IVariantStream Stream)
     {
 
-      Stream.Write(1);
+      Stream.Write(null);
     }
 
     #endregion
