@@ -486,7 +486,7 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
                     IElementProperties _tmpEP = (IElementProperties)pElement;
                     // Only the bounding box turns by the pending rotation; every other element
                     // turns by the total rotation around the same centre.
-                    if (_tmpEP.CustomProperty == "Bounding Box")
+                    if (object.Equals(_tmpEP.CustomProperty, "Bounding Box"))
                     {
                         pElement = groupElem.get_Element(i);
                         pTransform2D = (ITransform2D)pElement;
@@ -604,7 +604,7 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
                     m_oPersistStreamHelper.SaveString(pstm, m_sSourceClassName);
 
                     //added to mxd persistence file at version 2
-                    if (m_pPCatEnvironment.FocusMapPCatInstance != null)
+                    if (m_pPCatEnvironment != null && m_pPCatEnvironment.FocusMapPCatInstance != null)
                     {
                         m_oPersistStreamHelper.SaveString(pstm, m_pPCatEnvironment.FocusMapPCatInstance.PCatID.Path);
                     }
