@@ -549,10 +549,10 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
                             }
                         case 4:
                             {
-                                // The top band's break is the rounded maximum, not a fixed value.
-                                // Features above it that lie outside the extent may be left
-                                // without a class.
-                                pClassBreaksRenderer.set_Break(jCtr, dHighElevation);
+                                // The top band's break is half a foot above the rounded maximum, so
+                                // the real maximum stays inside it. Features above it that lie
+                                // outside the extent may be left without a class.
+                                pClassBreaksRenderer.set_Break(jCtr, dHighElevation + 0.5);
                                 pClassBreaksRenderer.set_Label(jCtr, string.Format(Resources.ft9001, Convert.ToString(dHighElevation)));
                                 pLineSymBorder.Color = pC4;
                                 pSimpleFillSymbol.Outline = pLineSymBorder;
