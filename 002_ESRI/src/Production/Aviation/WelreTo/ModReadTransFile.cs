@@ -42,7 +42,7 @@ namespace ESRI.Production.Aviation.WelreTo
             DataTable mFc;
             DataTable rst;
             DataTable dtBase = new DataTable();
-            IWorkspaceEdit pWE;
+            IWorkspaceEdit pWE = null;
             IWorkspace pWorkspace;
 
             try
@@ -130,6 +130,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     modGlobalVars.g_pStepProg.MaxRange = rst.Rows.Count;
                     modGlobalVars.g_pStepProg.Position = 0;
                     iRecCount = 0;
+                    var handledKeys = new HashSet<string>();
 
                     foreach (DataRow childRow in rst.Rows)
                     {
@@ -145,10 +146,14 @@ namespace ESRI.Production.Aviation.WelreTo
                             modGlobalVars.g_pProgDlg.Description = "Working on feature " + modGlobalVars.g_pStepProg.Position + " of " + modGlobalVars.g_pStepProg.MaxRange;
                             modGlobalVars.g_pStepProg.Message = "Updating...";
                             modGlobalVars.g_Debugger.PrintDebug(modGlobalVars.g_pStepProg.Position + " " + fc);
+                            if (!handledKeys.Add(fc))
+                            {
+                                continue;
+                            }
 
                             // Segment rows are sorted by seq_nr or bdry_seg, so area geometry is
                             // built from the segments in order.
-                            sqlString = string.Format("select * from {0}_fc where {1} = '{2}' AND {3} = '{4}' ORDER BY {5}", fcName, clientKeyField, EscapeSqlValue(fc), "tran_code", EscapeSqlValue(gc), segNrField);
+                            sqlString = string.Format("select * from {0}_fc where {1} = '{2}' ORDER BY {3}", fcName, clientKeyField, EscapeSqlValue(fc), segNrField);
                             mFc = AeronauticalUpdateUtilities.OpenRecordSet(dbsTrans, sqlString);
 
                             // If any row for the key is not "D", the feature is rebuilt: it is
@@ -310,10 +315,9 @@ namespace ESRI.Production.Aviation.WelreTo
 
                             iRecCount = iRecCount + 1;
 
-                            pWE.StartEditOperation();
-
                             if (!Utilities.GetValueIsNull(childRow["tran_code"]))
                             {
+                                pWE.StartEditOperation();
                                 string tranCode = childRow["tran_code"].ToString();
                                 // Codes other than "A", "D" and "M" are ignored here, but they
                                 // still open and close an edit operation. This check is
@@ -368,6 +372,15 @@ namespace ESRI.Production.Aviation.WelreTo
                 }
                 modGlobalVars.g_Debugger.RemoveIndent();
                 ExceptionHandler.HandleException(this.GetType().Namespace, exc);
+                if (pWE != null && pWE.IsBeingEdited())
+                {
+                    IWorkspaceEdit2 pWE2 = pWE as IWorkspaceEdit2;
+                    if (pWE2 != null && pWE2.IsInEditOperation)
+                    {
+                        pWE.AbortEditOperation();
+                    }
+                    pWE.StopEditing(false);
+                }
             }
             finally
             {
@@ -780,9 +793,9 @@ namespace ESRI.Production.Aviation.WelreTo
             finally
             {
                 // If the method fails before these tables are assigned, they are still null here.
-                rstMTRRec.Dispose();
-                rstMTRPoints.Dispose();
-                rstMTRPointsClone.Dispose();
+                if (rstMTRRec != null) rstMTRRec.Dispose();
+                if (rstMTRPoints != null) rstMTRPoints.Dispose();
+                if (rstMTRPointsClone != null) rstMTRPointsClone.Dispose();
                 fRow = null;
                 tRow = null;
                 rstMTRRec = null;
