@@ -157,10 +157,14 @@ namespace ESRI.Production.Aviation.WelreTo.MultiFeatures
             {
                 pQFilter = new QueryFilterClass();
                 pQFilter.SubFields = "*";
-                // With capacity 0 no where clause is set, so the select returns every row.
+                // With capacity 0 no multi feature can hold the source feature, so the selection is empty.
                 if (m_pMultiFeatureCapacity > 0)
                 {
                     pQFilter.WhereClause = string.Format("{0} = {1}", m_pMultiFields.GetFieldName(1, pSourceFeature.Class.OIDFieldName), pSourceFeature.OID.ToString());
+                }
+                else
+                {
+                    return m_pMultiFeatureClass.Select(null, esriSelectionType.esriSelectionTypeHybrid, esriSelectionOption.esriSelectionOptionEmpty, null);
                 }
                 // OR-chains every slot, e.g. capacity 3 and OID 42 gives "N_1_OID = 42 OR N_2_OID
                 // = 42 OR N_3_OID = 42".
