@@ -266,7 +266,7 @@ namespace ESRI.Production.Aviation.WelreTo.NavaidSymbology
                                             IPoint navaid = oNavaidFC.Geometry as IPoint;
                                             double distanceNav = 0.0;
                                             double minimumdist = 999.0;
-                                            IPoint finalPoint = null;
+                                            IPoint finalPoint = new PointClass();
                                             bool bRightSide = false;
 
                                             foreach (FFRFC oFFRFC in listFFR.Where<FFRFC>(o => o.NavIdent.ToLower() == oNavaidFC.NavIdent.ToLower()))
