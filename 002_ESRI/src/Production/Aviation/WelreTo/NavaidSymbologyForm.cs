@@ -412,7 +412,7 @@ namespace ESRI.Production.Aviation.WelreTo
                         for (int i = 0; i < ipStyleGalleryStorage.FileCount; i++)
                         {
                             String styleFile = ipStyleGalleryStorage.get_File(i);
-                            if (styleFile != null && styleFile.Equals("Enroute.style", StringComparison.InvariantCultureIgnoreCase))
+                            if (styleFile != null && System.IO.Path.GetFileName(styleFile).Equals("Enroute.style", StringComparison.InvariantCultureIgnoreCase))
                             {
                                 isNavaidsStyleLoaded = true;
                                 break;
@@ -428,7 +428,7 @@ namespace ESRI.Production.Aviation.WelreTo
                             for (int i = 0; i < ipStyleGalleryStorage.FileCount; i++)
                             {
                                 String styleFile = ipStyleGalleryStorage.get_File(i);
-                                if (styleFile != null && styleFile.Equals("Enroute.style", StringComparison.InvariantCultureIgnoreCase))
+                                if (styleFile != null && System.IO.Path.GetFileName(styleFile).Equals("Enroute.style", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     isNavaidsStyleLoaded = true;
                                     break;
