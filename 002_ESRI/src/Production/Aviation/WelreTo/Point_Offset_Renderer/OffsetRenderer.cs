@@ -37,6 +37,7 @@ namespace ESRI.Production.Aviation.WelreTo.Point_Offset_Renderer
         private static IFeatureLayer m_pFixedLayer = null;
         private static ILegendGroup m_pLegendGroup = null;
         private static Dictionary<int, IPoint> m_pFeatureDict = null;
+        private static IFeatureClass m_pCacheFC = null;
         private static bool m_bToggle;
         private static esriSymbolRotationType m_RotationType;
         private static double m_dExactSearchDist;
@@ -201,6 +202,7 @@ namespace ESRI.Production.Aviation.WelreTo.Point_Offset_Renderer
                         // duplicate key, so a cursor must not return the same feature twice while
                         // the cache is being built.
                         m_pFeatureDict = new Dictionary<int, IPoint>();
+                        m_pCacheFC = pFC;
 
                         IProjectedCoordinateSystem pProjCS = pFeature.Shape.SpatialReference as IProjectedCoordinateSystem;
 
@@ -648,7 +650,7 @@ namespace ESRI.Production.Aviation.WelreTo.Point_Offset_Renderer
                     {
                         // Features missing from the cache, such as ones outside the extent when it
                         // was built, are drawn at their stored shape.
-                        if (m_pFeatureDict.ContainsKey(pFeature.OID))
+                        if (pFC == m_pCacheFC && m_pFeatureDict.ContainsKey(pFeature.OID))
                             Utilities.DrawSymbol(rotatedSym as ISymbol, m_pFeatureDict[pFeature.OID], Display);
                         else
                             Utilities.DrawSymbol(rotatedSym as ISymbol, pFeature.ShapeCopy as IPoint, Display);
