@@ -85,6 +85,7 @@ namespace ESRI.Production.Aviation.WelreTo.Point_Offset_Renderer
 
         private void cboRotation_SelectedIndexChanged(System.Object eventSender, System.EventArgs eventArgs)
         {
+            (m_pOffsetRenderer as IRotationRenderer).RotationField = cboRotation.Text == "<None>" ? "" : cboRotation.Text;
             SetDirty();
         }
 
@@ -280,7 +281,10 @@ namespace ESRI.Production.Aviation.WelreTo.Point_Offset_Renderer
                 cboNavaids.SelectedIndex = iTemp;
 
                 //Populate renderer fields combo
-                PopulateFieldsCombo(pDict[pSelLayer]);
+                if (pSelLayer != null && pDict.ContainsKey(pSelLayer))
+                {
+                    PopulateFieldsCombo(pDict[pSelLayer]);
+                }
                 m_bSuspendEvents = false;
             }
             catch (Exception ex)
@@ -392,6 +396,7 @@ namespace ESRI.Production.Aviation.WelreTo.Point_Offset_Renderer
                     pOffsetRenderer.UpdateOffsetField = m_pOffsetRenderer.UpdateOffsetField;
                     pOffsetRenderer.PropertyPageToggle = m_pOffsetRenderer.PropertyPageToggle;
                     pOffsetRenderer.SaveGeometryField = m_pOffsetRenderer.SaveGeometryField;
+                    (pOffsetRenderer as IRotationRenderer).RotationField = (m_pOffsetRenderer as IRotationRenderer).RotationField;
                 }
                 // The page is marked clean even when there was no clone to copy from.
                 SetClean();
