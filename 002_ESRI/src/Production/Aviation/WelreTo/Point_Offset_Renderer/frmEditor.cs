@@ -228,6 +228,7 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
 
         private void cmdLeft_Click(object sender, EventArgs e)
         {
+            EditSessionHelper pEditHelper = null;
             try
             {
                 
@@ -264,7 +265,7 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
                 IWorkspaceEdit pWorkEdit = (IWorkspaceEdit)pWorkspace;
                 // The helper wraps the workspace's start and stop calls. StopEditing(true) below
                 // saves the move.
-                EditSessionHelper pEditHelper = new EditSessionHelper(pWorkEdit);
+                pEditHelper = new EditSessionHelper(pWorkEdit);
 
                 pEditHelper.StartEditing(false);
 
@@ -323,6 +324,7 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
 
 
 
+                pEditHelper = null;
                 // Refresh the display
                 IActiveView pActiveView = (IActiveView)m_pMxDoc.FocusMap;
                 pActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeography, null, null);
@@ -330,12 +332,15 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
             }
             catch (Exception ex)
             {
+                if (pEditHelper != null)
+                    pEditHelper.StopEditing(false);
                 ExceptionHandler.HandleException(GetType().Namespace, ex);
             }
         }
 
         private void cmdRight_Click(object sender, EventArgs e)
         {
+            EditSessionHelper pEditHelper = null;
             try
             {
                 if ((lstOIDs.Text == "")) return;
@@ -369,7 +374,7 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
 
 
                 IWorkspaceEdit pWorkEdit = (IWorkspaceEdit)pWorkspace;
-                EditSessionHelper pEditHelper = new EditSessionHelper(pWorkEdit);
+                pEditHelper = new EditSessionHelper(pWorkEdit);
 
                 pEditHelper.StartEditing(false);
 
@@ -425,6 +430,7 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
                 pEditHelper.StopEditing(true);
                 
 
+                pEditHelper = null;
                 // Refresh the display
                 IActiveView pActiveView = (IActiveView)m_pMxDoc.FocusMap;
                 pActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeography, null, null);
@@ -432,12 +438,15 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
             }
             catch (Exception ex)
             {
+                if (pEditHelper != null)
+                    pEditHelper.StopEditing(false);
                 ExceptionHandler.HandleException(GetType().Namespace, ex);
             }
         }
 
         private void cmdUp_Click(object sender, EventArgs e)
         {
+            EditSessionHelper pEditHelper = null;
             try
             {
                 if ((lstOIDs.Text == "")) return;
@@ -471,7 +480,7 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
 
 
                 IWorkspaceEdit pWorkEdit = (IWorkspaceEdit)pWorkspace;
-                EditSessionHelper pEditHelper = new EditSessionHelper(pWorkEdit);
+                pEditHelper = new EditSessionHelper(pWorkEdit);
 
                 pEditHelper.StartEditing(false);
 
@@ -527,6 +536,7 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
                 pEditHelper.StopEditing(true);
                 
 
+                pEditHelper = null;
                 // Refresh the display
                 IActiveView pActiveView = (IActiveView)m_pMxDoc.FocusMap;
                 pActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeography, null, null);
@@ -534,6 +544,8 @@ Properties.Resources.ProgramError, MessageBoxButtons.OK, MessageBoxIcon.Warning)
             }
             catch (Exception ex)
             {
+                if (pEditHelper != null)
+                    pEditHelper.StopEditing(false);
                 ExceptionHandler.HandleException(GetType().Namespace, ex);
             }
         }
