@@ -19,13 +19,13 @@ namespace ESRI.Production.Aviation.WelreTo.Range_Markers
         {
             try
             {
-                // Splitting on '.' keeps only the second part when one is present, so
-                // "OWNER.Table" yields "Table" and "A.B.C" yields "B"; a name with no dot comes
+                // Splitting on '.' keeps only the last part when one is present, so
+                // "OWNER.Table" yields "Table" and "A.B.C" yields "C"; a name with no dot comes
                 // back unchanged.
                 string[] DatasetNameStrings = DatasetName.Split(".".ToCharArray());
 
                 if (DatasetNameStrings.Length > 1)
-                    return DatasetNameStrings[1];
+                    return DatasetNameStrings[DatasetNameStrings.Length - 1];
                 else
                     return DatasetNameStrings[0];
             }
