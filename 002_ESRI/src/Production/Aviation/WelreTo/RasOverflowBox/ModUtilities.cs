@@ -202,6 +202,7 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     string fileName = dialog.FileName;
+                    File.WriteAllText(fileName, string.Empty);
                     StringBuilder builder = new StringBuilder();
                     fields = pTable.Fields;
                     ICursor cursor = pTable.Search(null, false);
@@ -221,8 +222,8 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
                             }
                         }
                         builder.Append(Environment.NewLine);
-                        // Each line is appended to the chosen file rather than overwriting it, so
-                        // exporting to an existing file adds to its contents.
+                        // Each line is appended to the chosen file, which is emptied before the
+                        // first row is written.
                         File.AppendAllText(fileName, builder.ToString());
                         builder.Clear();
                         if (row != null)
@@ -317,6 +318,10 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
                     filter = new QueryFilterClass {
                         WhereClause = string.Concat(new object[] { "ras_number= '", strArray[index].Replace("'", "''"), "' AND MapID = '", strArray[num2].Replace("'", "''"), "'" })
                     };
+                    if (cursor != null)
+                    {
+                        Marshal.ReleaseComObject(cursor);
+                    }
                     cursor = pTable.Search(filter, false);
                     source = cursor.NextRow();
                     // No row with this ras_number and MapID exists yet, so a new one is created;
@@ -363,7 +368,7 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
                     }
                 }
                 // Only the cursor from the last line is released here; each earlier cursor is
-                // replaced by the next Search.
+                // released before the next Search.
                 if (cursor != null)
                 {
                     Marshal.ReleaseComObject(cursor);
