@@ -901,6 +901,7 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
                 dNoOfSpace = MakeTextFit(strPanelNum, out collStrings6, m_dLocationWidth, m_pRowSymbol, m_dxOffset, m_pMxDoc.ActiveView.ScreenDisplay, lDC);
                 if (dNoOfSpace > dRowHeight)
                     dRowHeight = dNoOfSpace;
+                ReleaseDC(p, (IntPtr)lDC);
 
                 IPolygon pPolygon = m_pPLTSUtils.Polygon_BuildPolygon(XMin, YMax - dRowHeight, m_dNumberWidth, dRowHeight);
                 IFillShapeElement pFillShapeElement = m_pPLTSUtils.Element_BuildPolygonElement(pPolygon, m_pFillSym as IFillSymbol);
@@ -1071,9 +1072,14 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
                     {
                         strfinal = sWord;
                         sWord = BreakWord(sWord, ColWidth, pTextSymbol, lDC, pDisplay);
-                        strText = strText.Replace(strfinal, sWord);
+                        if (sWord.Length == 0)
+                            sWord = strfinal;
+                        else
+                        {
+                            strText = strText.Replace(strfinal, sWord);
 
-                        MakeTextFit(strText, out colStrings, ColWidth, pTextSymbol, m_dxOffset, pDisplay,lDC);
+                            return MakeTextFit(strText, out colStrings, ColWidth, pTextSymbol, m_dxOffset, pDisplay,lDC);
+                        }
                     }
 
                     pTextSymbol.GetTextSize(lDC, pDisplay.DisplayTransformation, sFinal + sWord, out dWidth, out dHeight);
@@ -1250,6 +1256,8 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
         #region DLLIMPORT
         [DllImport("user32.dll", SetLastError = true)]
         static extern IntPtr GetDC(IntPtr ptr);
+        [DllImport("user32.dll")]
+        static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
         #endregion
 
         #region interface implementation
