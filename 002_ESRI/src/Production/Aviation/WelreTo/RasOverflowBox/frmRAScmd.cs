@@ -69,21 +69,32 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
                 ESRI.ArcGIS.Geodatabase.IFeatureWorkspace RasFeatureWorkspace = (ESRI.ArcGIS.Geodatabase.IFeatureWorkspace)RasWorkspace;
                 ESRI.ArcGIS.Geodatabase.ITable RASTable = AeroReferenceUtilities.ProductionDatabase.OpenTable("RASPanelLUT");
                 // Table edits run inside an edit session on the production workspace, and
-                // StopEditing is reached only after a successful import.
+                // edits are saved only after a successful import.
                 EditSessionHelper esHelper = new EditSessionHelper((ESRI.ArcGIS.Geodatabase.IWorkspaceEdit)RasFeatureWorkspace);
                 esHelper.StartEditing(true);
-
-                // Return the import RAS file, message.
-                if (ModUtilities.ImportRASFile(RASTable))
+                bool editing = true;
+                try
                 {
-                    MessageBox.Show(Properties.Resources.ImportTableFinished);
+                    // Return the import RAS file, message.
+                    if (ModUtilities.ImportRASFile(RASTable))
+                    {
+                        MessageBox.Show(Properties.Resources.ImportTableFinished);
+                    }
+                    else
+                    {
+                        MessageBox.Show(Properties.Resources.ImportTableNotCompleted);
+                        return;
+                    }
+                    editing = false;
+                    esHelper.StopEditing(true);
                 }
-                else
+                finally
                 {
-                    MessageBox.Show(Properties.Resources.ImportTableNotCompleted);
-                    return;
+                    if (editing)
+                    {
+                        esHelper.StopEditing(false);
+                    }
                 }
-                esHelper.StopEditing(true);
                 Hide();
             }
             catch (Exception ex)
