@@ -214,12 +214,12 @@ namespace ESRI.Production.Aviation.WelreTo
 
 		public bool CanRender(IFeatureClass featClass, IDisplay Display)
 		{
-			// Doesn't render polygon feature classes
+			// Renders only polygon feature classes
 			try
 			{
-				// Returns true for every non-polygon class, even though the drawing code casts
-				// each shape to a polygon.
-				return (featClass.ShapeType != esriGeometryType.esriGeometryPolygon);
+				// Returns true only for polygon classes, since the drawing code casts each shape
+				// to a polygon.
+				return (featClass.ShapeType == esriGeometryType.esriGeometryPolygon);
 			}
 			catch (Exception exp)
 			{
@@ -604,6 +604,7 @@ namespace ESRI.Production.Aviation.WelreTo
 				}
 				
 				IGeometry pGeo = (IGeometry) IPolyCom;
+				pGeo.SpatialReference = pOuterPoly.SpatialReference;
 				// Both ring sets are in the equal-area projection, so the result is projected to
 				// the map reference only after it is assembled.
 				pGeo.Project(pSpRefMap);
