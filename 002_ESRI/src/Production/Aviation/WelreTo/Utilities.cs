@@ -127,9 +127,10 @@ namespace ESRI.Production.Aviation.WelreTo
                         ISpatialReferenceFactory2 ipSpatialReferenceFactory = new SpatialReferenceEnvironmentClass();
                         m_ipPCSToProjectTo = (IProjectedCoordinateSystem3)ipSpatialReferenceFactory.CreateProjectedCoordinateSystem((int)esriSRProjCSType.esriSRProjCS_Sphere_AzimuthalEquidistant);
                     }
-                    // The central meridian is set from the point's X, so X is taken to be a
-                    // longitude in degrees.
+                    // The central meridian is set from the point's X and the latitude of origin
+                    // from its Y, so X and Y are taken to be a longitude and latitude in degrees.
                     m_ipPCSToProjectTo.set_CentralMeridian(false, (ipGeometry as IPoint).X);
+                    m_ipPCSToProjectTo.LatitudeOfOrigin = (ipGeometry as IPoint).Y;
                     ipGeometry.Project(m_ipPCSToProjectTo);
                     var ipBufferOp = ipGeometry as ITopologicalOperator;
                     ipBufferedGeom = ipBufferOp.Buffer(dBufferDistance);
@@ -320,6 +321,7 @@ namespace ESRI.Production.Aviation.WelreTo
                         m_ipPCSToProjectTo = (IProjectedCoordinateSystem3)ipSpatialReferenceFactory.CreateProjectedCoordinateSystem((int)esriSRProjCSType.esriSRProjCS_Sphere_AzimuthalEquidistant);
                     }
                     m_ipPCSToProjectTo.set_CentralMeridian(false, (ipGeometry as IPoint).X);
+                    m_ipPCSToProjectTo.LatitudeOfOrigin = 0;
                     if (ipProjectionSpatialReference == null || !(ipProjectionSpatialReference is IProjectedCoordinateSystem))
                         ipGeometry.Project(m_ipPCSToProjectTo);
                     else
