@@ -122,14 +122,16 @@ namespace ESRI.Production.Aviation.WelreTo
                 double dTextWidth = pPLTSUtils.Element_GetTextElementEnvelope(pTempElement as ITextElement, Display).Width;
                 // When the message is wider than the box, the box is rebuilt from the same
                 // lower-left corner and height, 1% wider than the text (text 50 wide gives 50.5),
-                // and the whole element is built again into a fresh group element.
+                // and the whole element is built again into the same group element in place of
+                // the first box and text.
                 if (dTextWidth > pElement.Geometry.Envelope.Width)
                 {
                     pPolygon = pPLTSUtils.Polygon_BuildPolygon(pPolygon.Envelope.XMin,
                         pPolygon.Envelope.YMin, 1.01 * dTextWidth,
                         pPolygon.Envelope.Height);
 
-                    pGroupElement = new ESRI.ArcGIS.Carto.GroupElement() as IGroupElement;
+                    pGroupElement.DeleteElement(pElement);
+                    pGroupElement.DeleteElement(pTempElement);
                     // The recursion ends because the new box is wider than the measured text, so
                     // the width test fails on the second pass.
                     BuildErrorElement(sError, Display, pPolygon, pGroupElement, pPLTSUtils);
