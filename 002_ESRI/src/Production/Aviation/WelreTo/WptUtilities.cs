@@ -75,7 +75,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     MessageBox.Show(string.Format(Resources.FeatureClassDoesnotExists, "Waypoints"), Resources.Waypointsymbology, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
                 }
-                var Wptfields = new[] { "notes", "orig_note" };
+                var Wptfields = new[] { "notes", "original_note" };
                 try
                 {
                     blnValid1 = Utilities.GetFieldsValid(feat.Fields, Wptfields);
