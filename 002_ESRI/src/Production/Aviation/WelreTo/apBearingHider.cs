@@ -517,8 +517,15 @@ namespace ESRI.Production.Aviation.WelreTo
             }
             catch (Exception ex)
             {
-                // On an exception the method returns without calling StopEditing, so the edit
-                // session opened above is left as it is.
+                // On an exception the open cursors are released and the edit session opened
+                // above is stopped without saving.
+                if (pATSRouteCursor != null) Marshal.ReleaseComObject(pATSRouteCursor);
+                if (pATSFeatureCursor != null) Marshal.ReleaseComObject(pATSFeatureCursor);
+                if (pEditSession != null)
+                {
+                    try { pEditSession.StopEditing(false); }
+                    catch (Exception) { }
+                }
                 ExceptionHandler.HandleException(typeof(ATSDistAnnoHider).Namespace, ex);
                 return aeroProcessExecuteResult.PROCESS_EXECUTE_RESULT_ERROR;
             }
