@@ -181,6 +181,10 @@ namespace ESRI.Production.Aviation.WelreTo
             }
             catch (Exception ex)
             {
+                if (pEdSessHelp != null && ((IWorkspaceEdit)m_pProductionDatabase.Workspace).IsBeingEdited())
+                {
+                    pEdSessHelp.StopEditing(false);
+                }
                 ExceptionHandler.HandleException(typeof(apTotalDistanceHider).Namespace, ex);
                 return ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.epcFailed;
             }
