@@ -132,7 +132,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     {
                         return 1;
                     }
-                    else if ((nPilot == 1) && (nYanwr == 0) && IsWpt1)
+                    else if ((nPilot == 1) && (nYanwr == 0))
                     {
                         return IsWpt1 ? 1 : 2;
                     }
@@ -204,7 +204,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                     // val2 is an [layer].[field] reference that is not escaped, and this clause
                     // ends in a semicolon before it is put into the UPDATE statement.
-                    SelectString2 = modGlobalVars.g_ConcatFieldName + " = '" + val2 + "';";
+                    SelectString2 = modGlobalVars.g_ConcatFieldName + " = " + val2 + ";";
                     GetConcat(SelectString, SelectString2, FeatureClass);
                 }
                 else if (TransCode == "D")
@@ -521,6 +521,7 @@ namespace ESRI.Production.Aviation.WelreTo
                                         pNextFeat.set_Value(pNextFeat.Fields.FindField(modGlobalVars.g_TotDistFieldName), modGlobalVars.g_TotDistDefaultValue);
                                         oUpdateCursotr.UpdateRow(pNextFeat);
                                     }
+                                    Marshal.ReleaseComObject(oUpdateCursotr);
                                 }
                                 else
                                 {
@@ -535,6 +536,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                         pFeat = pFeatCursor.NextRow();
                     }
+                    Marshal.ReleaseComObject(pFeatCursor);
                 }
             }
             catch (Exception err)
