@@ -149,13 +149,13 @@ namespace ESRI.Production.Aviation.WelreTo
             double lMaxCoordDiff = GetMultiplier(ipSpatialReference);
             object missing = Type.Missing;
 
-            // The loop stops one geometry short of the end. A line segment takes its end point
-            // from the next geometry's from point, so the last geometry is never drawn. Type "C"
+            // The loop visits every geometry. A line segment takes its end point from the next
+            // geometry's from point, so a line that is the last geometry is never drawn. Type "C"
             // and "A" geometries are neither lines nor "L"/"R" arcs, so no points are added for
             // them.
-            for (int i = 0; i < ipGeomList.Count - 1; i++)
+            for (int i = 0; i < ipGeomList.Count; i++)
             {
-                if (ipGeomList[i].IsLine)
+                if (ipGeomList[i].IsLine && i < ipGeomList.Count - 1)
                 {
                     IPoint ipFromPoint = new PointClass();
                     IPoint ipToPoint = new PointClass();
