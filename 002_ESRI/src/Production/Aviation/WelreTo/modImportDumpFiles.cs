@@ -49,7 +49,7 @@ namespace ESRI.Production.Aviation.WelreTo
         //------------------------------------------------------------------------------
         public static bool ImportTable(string sDb2Import, string sSpecDb, Microsoft.Office.Interop.Access.Application acApps, string sSourceTable)
         {
-            OleDbConnection pAccConn;
+            OleDbConnection pAccConn = null;
             bool bRetVal = true;
 
             try
@@ -144,6 +144,8 @@ namespace ESRI.Production.Aviation.WelreTo
                 ExceptionHandler.HandleException(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Namespace, ex);
                 modGlobalVars.g_Debugger.PrintDebug("Could not import change table: " + sSourceTable.ToUpper());
                 bRetVal = false;
+                if (pAccConn != null)
+                    pAccConn.Close();
             }
             return bRetVal;
         }
