@@ -94,6 +94,20 @@ namespace Tests.P001
         }
 
         [Fact]
+        public void AIXM45Import_WritesItsLogOverAnExistingLogFile()
+        {
+            string dir = TestStore.NewDirectory();
+            string gdb = Path.Combine(dir, "ais.gdb");
+            TestStore.Create(gdb, AisClasses);
+            string log = Path.Combine(dir, "import.txt");
+            File.WriteAllText(log, "an earlier run");
+
+            Assert.True(new AIXM45Importer().Execute(gdb, Path.Combine(TestStore.DataDirectory(), "aixm45.xml"), log, null));
+
+            Assert.Contains("25 tables imported.", File.ReadAllText(log));
+        }
+
+        [Fact]
         public void AIXM51Import_InsertsThenRunAsUpdateUpdatesTheSameRows()
         {
             string dir = TestStore.NewDirectory();
