@@ -56,5 +56,17 @@ namespace Tests.P001
             Assert.Equal(1, extent.XMin, 6);
             Assert.Equal(2, extent.XMax, 6);
         }
+
+        [Fact]
+        public void DerivedGeometry_ScriptEndsOnAirspacesDerivedFromEachOther()
+        {
+            // A is made the derived airspace's part and the derived airspace A's base: neither can go first.
+            string gdb = MakeStore("UNION");
+            TestStore.Add(TestStore.Reopen(gdb), "AirspaceAssociation", null, "FIRSTMEMBER_ID", A, "SECONDMEMBER_ID", Derived, "OPR_CODE", "BASE", "NUMSEQ_VAL", 1);
+
+            Assert.True(System.Threading.Tasks.Task.Run(() => new DerivedGeometry().Execute2(gdb, "", null)).Wait(30000));
+
+            Assert.Equal(5, DerivedAirspace(gdb).Shape.Envelope.XMin, 6);
+        }
     }
 }
