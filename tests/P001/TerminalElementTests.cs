@@ -146,6 +146,53 @@ namespace Tests.P001
         }
 
         [Fact]
+        public void GraphicTable_KeepsEachMinimumUnderItsCategory()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "minima.gdb");
+            IFeatureWorkspace workspace = TestStore.Create(gdb, "TerminalProcedure:table:NAME_TXT",
+                "MinimaApproach:table:APPROACH_TXT,TERMINALPROCEDURE_ID",
+                "MinimaAssociation:table:CATEGORYTYPE_CODE,MINIMA_ID,MINIMAAPPROACH_ID",
+                "Minima:table:ALTITUDE_VAL=d,ALTITUDE_UOM,VISIBILITY_VAL=d,VISIBILITY_UOM,HEIGHT_VAL=d,HEIGHT_UOM,MILITARYHEIGHT_VAL=d,MILITARYHEIGHT_UOM,"
+                    + "MILITARYVISIBILITY_VAL=d,MILITARYVISIBILITY_UOM,MANDATORYRVR_CODE=d");
+            const string procedure = "{A0000000-0000-0000-0000-000000000001}", loc = "{A0000000-0000-0000-0000-000000000002}", ils = "{A0000000-0000-0000-0000-000000000003}";
+            TestStore.Add(workspace, "TerminalProcedure", null, "GFID", procedure, "NAME_TXT", "ILS RWY 27");
+            TestStore.Add(workspace, "MinimaApproach", null, "GFID", loc, "APPROACH_TXT", "LOC", "TERMINALPROCEDURE_ID", procedure);
+            TestStore.Add(workspace, "MinimaApproach", null, "GFID", ils, "APPROACH_TXT", "ILS", "TERMINALPROCEDURE_ID", procedure);
+            string[] minima = { "{B0000000-0000-0000-0000-000000000001}", "{B0000000-0000-0000-0000-000000000002}", "{B0000000-0000-0000-0000-000000000003}" };
+            double[,] values = { { 480, 0.5, 200 }, { 500, 0.75, 220 }, { 600, 1, 320 } };
+            for (int i = 0; i < 3; i++)
+                TestStore.Add(workspace, "Minima", null, "GFID", minima[i], "ALTITUDE_VAL", values[i, 0], "VISIBILITY_VAL", values[i, 1],
+                    "HEIGHT_VAL", values[i, 2], "MILITARYHEIGHT_VAL", values[i, 2], "MILITARYVISIBILITY_VAL", values[i, 1]);
+            TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", "A,B", "MINIMA_ID", minima[0], "MINIMAAPPROACH_ID", ils);
+            TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", "C/D", "MINIMA_ID", minima[1], "MINIMAAPPROACH_ID", ils);
+            // The LOC has minima for categories C and D only.
+            TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", "C/D", "MINIMA_ID", minima[2], "MINIMAAPPROACH_ID", loc);
+
+            MinimaTablePreference preference = new MinimaTablePreference
+            {
+                ElementDataList = new AeroElementDataMinima((IWorkspace)workspace, "NAME_TXT = 'ILS RWY 27'").ElementData,
+                Width = 6,
+                SizeUnits = aeroElementLinearUnits.aeroLinearInches,
+                DefaultTextSymbol = new TextSymbolClass(),
+                DefaultBorderSymbol = new SimpleLineSymbolClass()
+            };
+            GraphicTableClass table = new GraphicTableClass();
+            table.TableUpdater = new AeroTerminalElementUpdater(preference, "TC-EADD-ILS27");
+            table.Refresh();
+
+            IGteGenericTableTemplate template = ((IGteInteractiveTableBuilder)table.TableBuilder).Template;
+            Assert.Equal(new[] { 3, 5 }, new[] { template.RowsCount, template.ColumnsCount });
+            string[] locCells = Enumerable.Range(0, 5).Select(c => ((IGteCellTextElement)template.GetCellContent(2, c).get_element(0)).Text.Replace(System.Environment.NewLine, " ")).ToArray();
+            Assert.Equal(new[] { "LOC", "", "", Minimum(600, 1, 320), Minimum(600, 1, 320) }, locCells);
+            // C and D share a minimum in both rows, so they are one cell in each.
+            foreach (int row in new[] { 1, 2 })
+            {
+                IGteCellsRange cd = template.GetMergedRange(row, 4);
+                Assert.Equal(new[] { 3, 2 }, new[] { cd.StartColumnIndex, cd.ColumnsCount });
+            }
+        }
+
+        [Fact]
         public void GraphicTable_BuildsTheCommunicationsRowOfTheAirport()
         {
             string gdb = Path.Combine(TestStore.NewDirectory(), "comm.gdb");
