@@ -37,5 +37,17 @@ namespace Tests.P001
             Assert.Equal(pltsCartoExceptionType.pltsCETExclude, reloaded.GetCartoExceptionType(Other, "ENR-1"));
             Assert.Equal(3, TestStore.Reopen(gdb).OpenTable("plts_CartoException").RowCount(null));
         }
+
+        [Fact]
+        public void CartoExceptions_AreReadPastARowWithoutType()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "pd.gdb");
+            IFeatureWorkspace workspace = TestStore.Create(gdb, "plts_CartoException:table:MAPID_TXT,REFERENCECLASS_TXT,REFERENCEFEATURE_ID,TYPE_CODE=i");
+            TestStore.Add(workspace, "plts_CartoException", null, "MAPID_TXT", "ENR-1", "REFERENCECLASS_TXT", "Airspace", "REFERENCEFEATURE_ID", Other);
+            TestStore.Add(workspace, "plts_CartoException", null, "MAPID_TXT", "ENR-1", "REFERENCECLASS_TXT", "Airspace", "REFERENCEFEATURE_ID", Excluded, "TYPE_CODE", (int)pltsCartoExceptionType.pltsCETExclude);
+
+            ICartoExceptionManager manager = new CartoExceptionManager((IWorkspace)workspace);
+            Assert.Equal(pltsCartoExceptionType.pltsCETExclude, manager.GetCartoExceptionType(Excluded, "ENR-1"));
+        }
     }
 }
