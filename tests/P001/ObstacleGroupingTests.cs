@@ -60,6 +60,29 @@ namespace Tests.P001
         }
 
         [Fact]
+        public void AggregateObstacles_PutsAnObstacleBetweenTwoCentresIntoOneGroupOnce()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "obst.gdb");
+            IFeatureWorkspace workspace = MakeStore(gdb);
+            // Three towers in a row about 0.58 NM apart, the middle one the lowest; the outer two are more than the
+            // 1 NM radius apart, so both become centres and both reach the middle one, which joins one of them.
+            AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000011}", 10.0, 50.0, 400, "TOWER");
+            AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000012}", 10.015, 50.0, 300, "TOWER");
+            AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000013}", 10.03, 50.0, 350, "TOWER");
+
+            AggregateObstacleEngine engine = new AggregateObstacleEngine();
+            Assert.Equal("", engine.Initialize((IWorkspace)workspace));
+            string message = engine.AggregateObstacles(null, null, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1",
+                new ToolResultStatisticCollectionClass(), new ESRI.ArcGIS.Display.CancelTrackerClass());
+            Assert.Equal("", message);
+
+            IFeatureWorkspace stored = TestStore.Reopen(gdb);
+            Assert.Equal(2, stored.OpenFeatureClass("ObstacleGroup").FeatureCount(null));
+            ITable associations = stored.OpenTable("ObstacleAssociation");
+            Assert.Equal(3, associations.RowCount(null));
+        }
+
+        [Fact]
         public void AggregateWindmills_GroupsAClusterIntoAnAreaAndALoneWindmillIntoAPoint()
         {
             string gdb = Path.Combine(TestStore.NewDirectory(), "mills.gdb");
