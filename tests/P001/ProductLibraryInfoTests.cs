@@ -110,6 +110,26 @@ namespace Tests.P001
         }
 
         [Fact]
+        public void PopulateProductLibraryInfo_StillGivesTheChartWhenAnEarlierIdNamesAClassWithoutTables()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "library.gdb");
+            // A second class, SID, with no series, product, instance or AOI tables of its own.
+            TestStore.Add(Library(gdb), "PL_ProductClass", null, "GFID", "{11111111-0000-0000-0000-000000000007}", "NAME", "SID",
+                "DEFAULTDMVID", "DMV1", "DEFAULTPCVID", "PCV1", "GEOGRAPHICEXTENT", 1, "PARENTID", Solution);
+            IBSTRArray mapIds = new BSTRArrayClass();
+            mapIds.Add("Aeronautical::SID::Low::S-1::S-1A");
+            mapIds.Add("Aeronautical::ENR::Low::L-1::L-1A");
+
+            IPropertySet info = new ProductLibraryInfoUtility().PopulateProductLibraryInfo(gdb, mapIds);
+
+            Assert.Equal(2, info.Count);
+            Assert.Equal("Invalid MapID", ((IPropertySet)info.GetProperty("Aeronautical::SID::Low::S-1::S-1A")).GetProperty(ProductLibraryInfoUtility.c_str_PropertyError));
+            IPropertySet chart = (IPropertySet)info.GetProperty("Aeronautical::ENR::Low::L-1::L-1A");
+            Assert.Equal("", chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyError));
+            Assert.Equal("Aeronautical::ENR::Low::L-1::L-1A::Main", chart.GetProperty(ProductLibraryInfoUtility.c_str_PropertyMapID));
+        }
+
+        [Fact]
         public void MigrateProductLibraryInfo_WritesTheAOIsAndQueriesToTheAISWorkspace()
         {
             string dir = TestStore.NewDirectory();
