@@ -130,6 +130,29 @@ namespace Tests.P001
             GroupOf(pointMembers, "{0C000000-0000-0000-0000-000000000004}");
         }
 
+        [Fact]
+        public void AggregateWindmills_TakesTheMinimumAreaInSquareKilometres()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "mills.gdb");
+            IFeatureWorkspace workspace = MakeStore(gdb);
+            workspace.CreateTable("ObstacleGroupAreaAssoc", workspace.OpenTable("ObstacleAssociation").Fields, null, null, "");
+            // The cluster of three covers between 1.4 and 1.5 square miles, more than 3 square kilometres (1.16 square
+            // miles), so it is an area.
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000001}", 10.0, 50.0, 300, "WINDMILL");
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000002}", 10.02, 50.0, 320, "WINDMILL");
+            AddObstacle(workspace, "{0C000000-0000-0000-0000-000000000003}", 10.01, 50.012, 310, "WINDMILL");
+
+            AggregateWindmillEngine engine = new AggregateWindmillEngine();
+            Assert.Equal("", engine.Initialize((IWorkspace)workspace));
+            string message = engine.AggregateObstacles(null, null, 1, esriUnits.esriNauticalMiles, 3, esriUnits.esriKilometers, "VFR-1",
+                new ToolResultStatisticCollectionClass(), new ESRI.ArcGIS.Display.CancelTrackerClass());
+            Assert.Equal("", message);
+
+            IFeatureWorkspace stored = TestStore.Reopen(gdb);
+            Assert.Equal(1, stored.OpenFeatureClass("ObstacleGroupArea").FeatureCount(null));
+            Assert.Equal(0, stored.OpenFeatureClass("ObstacleGroup").FeatureCount(null));
+        }
+
         private static string GroupOf(ITable associations, string obstacle)
         {
             IQueryFilter filter = new QueryFilterClass();
