@@ -85,6 +85,21 @@ namespace Tests.P002
         }
 
         [Fact]
+        public void NoTotalDistanceIsWrittenForARouteThatLeavesTheChartBeyondItsFirstSegment()
+        {
+            IFeatureWorkspace ws = MakeStore(
+                "ATSRoutes:polyline:MAPID,fc_subtype=i,client_key,ats_ident,wpt1_key,wpt2_key,wpt1_desc_1,wpt2_desc_1,wpt1_desc_3,wpt2_desc_3,total_dist=d,distance=d,AbbrIt=i,MidSegLabelStatus=i,ChartType",
+                "Waypoints:point:MAPID,client_key,nav_coflag=i");
+            // V4 starts at X inside the chart and leaves it after T: no total.
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(5, 5, 8, 5), "MAPID", Chart, "fc_subtype", 1, "client_key", "S1", "ats_ident", "V4", "wpt1_key", "X", "wpt2_key", "T", "distance", 10.0);
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(8, 5, 12, 5), "MAPID", Chart, "fc_subtype", 1, "client_key", "S2", "ats_ident", "V4", "wpt1_key", "T", "wpt2_key", "U", "distance", 20.0);
+
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroATSTotalDis(), ws));
+
+            Assert.Equal(new object[] { -1.0, -1.0 }, new[] { 1, 2 }.Select(oid => Value(ws, "ATSRoutes", oid, "total_dist")).ToArray());
+        }
+
+        [Fact]
         public void TFlagsMarkWhereTheAltitudesOfARouteChange()
         {
             IFeatureWorkspace ws = MakeStore(
