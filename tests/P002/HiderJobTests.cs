@@ -204,6 +204,31 @@ namespace Tests.P002
         }
 
         [Fact]
+        public void MidSegmentHiderKeepsTheLabelOfTheLongerSegmentOfARouteReachingANavaid()
+        {
+            string path;
+            IFeatureWorkspace ws = MakeStore(out path);
+            // V1 goes along a long segment to W2 and on along a short one to the navaid W3: the label of the long
+            // one is shown, the short one's hidden.
+            int s1 = TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 4, 1), "MAPID", Chart, "ats_ident", "V1", "wpt1_key", "W1", "wpt2_key", "W2",
+                "wpt1_desc_1", "R", "wpt2_desc_1", "R", "t_flag", 0, "total_dist", 180.0);
+            int s2 = TestStore.Add(ws, "ATSRoutes", TestStore.Line(4, 1, 5, 1), "MAPID", Chart, "ats_ident", "V1", "wpt1_key", "W2", "wpt2_key", "W3",
+                "wpt1_desc_1", "R", "wpt2_desc_1", "V", "t_flag", 0, "total_dist", 180.0);
+            RouteAnnotation(ws, "ATSMidSeg_anno");
+            int a1 = Label(ws, "ATSMidSeg_anno", s1, Chart, 0), a2 = Label(ws, "ATSMidSeg_anno", s2, Chart, 1);
+            ApplicationClass app = StartHost(ws);
+
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            HideMidSegAnnoCommand command = new HideMidSegAnnoCommand();
+            command.OnCreate(app);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete }, RunOnChart(command.OnClick));
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            IFeatureWorkspace saved = TestStore.Reopen(path);
+            Assert.Equal("1 0", string.Join(" ", new[] { a1, a2 }.Select(oid => ShowIt(saved, "ATSMidSeg_anno", oid))));
+        }
+
+        [Fact]
         public void TotalDistanceHiderGivesEachRouteLabelItsRouteShowIt()
         {
             string path;
