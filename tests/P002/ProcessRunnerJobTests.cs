@@ -171,5 +171,60 @@ namespace Tests.P002
             Assert.Equal(new[] { "ProcID=1,ProcIndex=1", "ProcID=2,ProcIndex=0" },
                 ClusterATestSupport.Rows(ws, "WorkFlowProcesses", "WorkFlowID = 1", "ProcID", "ProcIndex"));
         }
+
+        [Fact]
+        public void AProcessTakenOutOfAWorkflowLeavesItAndANewWorkflowKeepsItsProcesses()
+        {
+            IFeatureWorkspace ws = AtsProcessJobTests.MakeStore("ProcessInfo:table:Name,ClassName,Description,PROC_CLSID",
+                "WorkFlow:table:Name", "WorkFlowProcesses:table:WorkFlowID=i,ProcID=i,ProcIndex=i");
+            TestStore.Add(ws, "ProcessInfo", null, "Name", "Total distance", "ClassName", "A", "Description", "", "PROC_CLSID", "{A}");
+            TestStore.Add(ws, "ProcessInfo", null, "Name", "No report", "ClassName", "B", "Description", "", "PROC_CLSID", "{B}");
+            TestStore.Add(ws, "WorkFlow", null, "Name", "Enroute");
+            TestStore.Add(ws, "WorkFlowProcesses", null, "WorkFlowID", 1, "ProcID", 1, "ProcIndex", 0);
+            TestStore.Add(ws, "WorkFlowProcesses", null, "WorkFlowID", 1, "ProcID", 2, "ProcIndex", 1);
+            ChartLeadTextTests.StartEngine((IWorkspace)ws, (IWorkspace)ws);
+
+            int steps = 0;
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            var messages = ClusterATestSupport.RunDialogs(() => new AeroCommanderForm().ShowDialog(), form =>
+            {
+                if (++steps > 20)
+                    return false;
+                if (form is AeroCommanderForm)
+                {
+                    if (steps > 1)
+                        return false;
+                    ClusterATestSupport.Descendants(form).OfType<Button>().First(b => b.Text == "Workflows...").PerformClick();
+                    return true;
+                }
+                if (form is ESRI.Production.Aeronautical.Desktop.Dialogs.PreferenceNameInputDialog)
+                {
+                    ((ESRI.Production.Aeronautical.Desktop.Dialogs.PreferenceNameInputDialog)form).PreferenceName = "Terminal";
+                    ((Button)form.AcceptButton).PerformClick();
+                    return true;
+                }
+                ManageWorkflow manager = form as ManageWorkflow;
+                if (manager == null)
+                    return false;
+                // The user takes the last process out of the workflow, then makes a new workflow with the other one.
+                ComboBox workflows = (ComboBox)manager.Controls.Find("cboProcessFlow", true)[0];
+                ListBox inFlow = (ListBox)manager.Controls.Find("lstProcessInFlow", true)[0];
+                ListBox available = (ListBox)manager.Controls.Find("lstAvailableProcesses", true)[0];
+                workflows.SelectedIndex = 0;
+                inFlow.SelectedIndex = 1;
+                ((Button)manager.Controls.Find("cmdRemoveFromFlow", true)[0]).PerformClick();
+                ((Button)manager.Controls.Find("cmdNewProcessFlow", true)[0]).PerformClick();
+                available.SelectedItem = available.Items.Cast<object>().First(o => o.ToString() == "Total distance");
+                ((Button)manager.Controls.Find("cmdAddToFlow", true)[0]).PerformClick();
+                ((Button)manager.Controls.Find("cmdApplyProcessFlow", true)[0]).PerformClick();
+                return true;
+            });
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Empty(messages.Where(m => m.Length > 0));
+            Assert.Equal(new[] { "Name=Enroute", "Name=Terminal" }, ClusterATestSupport.Rows(ws, "WorkFlow", null, "Name"));
+            Assert.Equal(new[] { "WorkFlowID=1,ProcID=1,ProcIndex=0", "WorkFlowID=2,ProcID=1,ProcIndex=0" },
+                ClusterATestSupport.Rows(ws, "WorkFlowProcesses", null, "WorkFlowID", "ProcID", "ProcIndex"));
+        }
     }
 }
