@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.Data.OleDb;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ESRI.ArcGIS.StandIn;
@@ -50,6 +53,34 @@ namespace Tests.P002
                 Assert.Contains("OleDbConnection", e.InnerException.StackTrace);
             }
             Assert.False(File.Exists(Path.Combine(dir, "sync_output.mdb")));
+        }
+
+        /// <summary>
+        /// Past the OleDb reads: the dump rows of a special use airspace (one feature, several rows, sorted by key) are
+        /// judged a key group at a time against the Aero keys; the last group, too.
+        /// </summary>
+        [Fact]
+        public void TheLastGroupOfAirspaceRowsIsJudgedToo()
+        {
+            DataTable dump = new DataTable();
+            DataTable output = new DataTable();
+            foreach (string column in new[] { "suas_ident", "suas_sctr" })
+            {
+                dump.Columns.Add(column);
+                output.Columns.Add(column);
+            }
+            output.Columns.Add("action");
+            dump.Rows.Add("R1", "A");
+            dump.Rows.Add("R1", "A");
+            dump.Rows.Add("R2", "A");
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+            using (frmDBSynch form = new frmDBSynch())
+                form.GetType().GetMethod("WriteOutput", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { new List<string> { "R2A" }, dump, output, "SpecialUseAirspace" });
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            // R1 is new in the dump (its rows copied in), R2 is in both: no row of it, and no deletion.
+            Assert.Equal(new[] { "R1,A,", "R1,A," }, output.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
         }
     }
 }
