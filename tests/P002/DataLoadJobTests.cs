@@ -160,5 +160,28 @@ namespace Tests.P002
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             Assert.Equal("ORTCAPoint", ((IDataset)modGlobalVars.g_ORTCAPoint).Name);
         }
+
+        /// <summary>
+        /// J2.17 on an updated route (ChangeOver, as the update's route processing calls it): a route whose changeover is
+        /// taken away (below 1) loses its changeover waypoint, and that deletion is saved.
+        /// </summary>
+        [Fact]
+        public void ARouteWithoutChangeoverLosesItsChangeoverWaypoint()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = TestStore.Create(path,
+                "ATSRoutes:polyline:direction,distance=d,changeover=i,total_dist=d,MapID,freq_class,flt_level,Product",
+                "Waypoints:point:ATS_OID=i,fc_subtype=i,LastUpdate=t,wgs_long,wgs_lat,Abbrit=i,ShowIt=i,angle=d,wpt_ident,freq_class,notes,"
+                + "wpt_distance_1=d,wpt_distance_2=d,cnf=i,secondary_nav_ident,secondary_nav_bearing,secondary_nav_distance,flag_color=i,"
+                + "flag_type=i,flag_angle=d,client_key,original_note,usage_code,MapID,Product");
+            int route = TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "distance", 60.0, "changeover", 0, "MapID", "ENR-1");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(1.5, 1), "ATS_OID", route, "fc_subtype", 3, "MapID", "ENR-1");
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            Assert.True(new ChangeOver().Create(ws.OpenFeatureClass("ATSRoutes").GetFeature(route), ws.OpenFeatureClass("Waypoints"), true));
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Empty(ClusterATestSupport.Rows(TestStore.Reopen(path), "Waypoints", null, "ATS_OID"));
+        }
     }
 }
