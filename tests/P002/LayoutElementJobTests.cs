@@ -345,6 +345,35 @@ namespace Tests.P002
             Assert.Equal("7001 - 9000 ft", renderer.get_Label(2));
         }
 
+        [Fact]
+        public void TheArrivalLegendsTopBandHoldsTheHighestElevation()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace store = TestStore.Create(Path.Combine(dir, "charts.gdb"), "Elevations:polygon:ELEV=d");
+            TestStore.Add(store, "Elevations", TestStore.Polygon(8, 47, 9, 47, 9, 48), "ELEV", 8000.0);
+            TestStore.Add(store, "Elevations", TestStore.Polygon(9, 47, 10, 47, 10, 48), "ELEV", 9500.4);
+            ApplicationClass app = Start(store);
+            IFeatureLayer layer = (IFeatureLayer)((IMxDocument)app.Document).FocusMap.get_Layer(0);
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            cmdArrivalLegend command = new cmdArrivalLegend();
+            command.OnCreate(app);
+            List<string> messages = Tests.P003.ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            {
+                if (!(form is frmArrivalLegendfrm)) return false;
+                Tests.P003.ClusterATestSupport.Descendants(form).OfType<TextBox>().Last().Text = "ZURICH";
+                form.AcceptButton.PerformClick();
+                return true;
+            });
+
+            Assert.Equal(new string[0], messages);
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            // 8000 to 9500.4 ft: the bands up to 9000 ft and above it; the highest area is drawn in the top band.
+            IFeatureRenderer renderer = ((IGeoFeatureLayer)layer).Renderer;
+            IFeature highest = layer.FeatureClass.GetFeature(2);
+            Assert.Same(((IClassBreaksRenderer)renderer).get_Symbol(1), renderer.get_SymbolByFeature(highest));
+        }
+
         /// <summary>A variant stream holding the values a saved map holds, read back in order.</summary>
         private class VariantStream : IVariantStream
         {
