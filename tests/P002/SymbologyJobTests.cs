@@ -111,6 +111,27 @@ namespace Tests.P002
         }
 
         [Fact]
+        public void OfTwoNavaidsOfOneIdentTheOneARadialStartsAtIsOnRoute()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = NavaidStore(path);
+            // A second DME KLO on the chart, far from the radial.
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(12.0, 50.0), "client_key", "N5", "fc_subtype", (int)aeroNavaidsSubtype.DME, "nav_ident", "KLO", "MAPID", "E-1");
+            Represent(ws, "NAVAIDS", NavaidRules());
+            StringWriter log = new StringWriter();
+            ApplicationClass app = MultiFeatureJobTests.Start(ws, log);
+
+            List<string> messages = MultiFeatureJobTests.RunOnChart(app, "{" + typeof(NavaidSymbologyCommand).GUID + "}", "E-1", log);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessingComplete, "" }, messages);
+            Assert.Equal(new[] {
+                "client_key=N2,RuleID=" + RuleID(ws, "NAVAIDS", "DME, NCRP, ONE"),
+                "client_key=N5,RuleID=" + RuleID(ws, "NAVAIDS", "DME, OFE") },
+                ClusterATestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", "nav_ident = 'KLO'", "client_key", "RuleID"));
+        }
+
+        [Fact]
         public void RulesMissingFromTheRepresentationAreTakenFromTheStyleOrRefused()
         {
             string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
