@@ -92,8 +92,8 @@ namespace Tests.P001
                 + height + "(" + height + "-" + fraction + ")</CHR></fnt>";
         }
 
-        [Fact]
-        public void GraphicTable_BuildsTheMinimaTableOfTheChart()
+        /// <summary>The minima table of an ILS and a LOC approach; the LOC has its minimum for the given categories.</summary>
+        private static IGteGenericTableTemplate BuildMinimaTable(string locCategories, out GraphicTableClass table)
         {
             string gdb = Path.Combine(TestStore.NewDirectory(), "minima.gdb");
             IFeatureWorkspace workspace = TestStore.Create(gdb, "TerminalProcedure:table:NAME_TXT",
@@ -112,7 +112,7 @@ namespace Tests.P001
                     "HEIGHT_VAL", values[i, 2], "MILITARYHEIGHT_VAL", values[i, 2], "MILITARYVISIBILITY_VAL", values[i, 1]);
             TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", "A,B", "MINIMA_ID", minima[0], "MINIMAAPPROACH_ID", ils);
             TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", "C/D", "MINIMA_ID", minima[1], "MINIMAAPPROACH_ID", ils);
-            TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", "ABCD", "MINIMA_ID", minima[2], "MINIMAAPPROACH_ID", loc);
+            TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", locCategories, "MINIMA_ID", minima[2], "MINIMAAPPROACH_ID", loc);
 
             MinimaTablePreference preference = new MinimaTablePreference
             {
@@ -122,11 +122,18 @@ namespace Tests.P001
                 DefaultTextSymbol = new TextSymbolClass(),
                 DefaultBorderSymbol = new SimpleLineSymbolClass()
             };
-            GraphicTableClass table = new GraphicTableClass();
+            table = new GraphicTableClass();
             table.TableUpdater = new AeroTerminalElementUpdater(preference, "TC-EADD-ILS27");
             table.Refresh();
 
-            IGteGenericTableTemplate template = ((IGteInteractiveTableBuilder)table.TableBuilder).Template;
+            return ((IGteInteractiveTableBuilder)table.TableBuilder).Template;
+        }
+
+        [Fact]
+        public void GraphicTable_BuildsTheMinimaTableOfTheChart()
+        {
+            GraphicTableClass table;
+            IGteGenericTableTemplate template = BuildMinimaTable("ABCD", out table);
             Assert.Equal(3, template.RowsCount);
             Assert.Equal(5, template.ColumnsCount);
             string[][] cells = Enumerable.Range(0, 3).Select(r => Enumerable.Range(0, 5)
@@ -148,39 +155,9 @@ namespace Tests.P001
         [Fact]
         public void GraphicTable_KeepsEachMinimumUnderItsCategory()
         {
-            string gdb = Path.Combine(TestStore.NewDirectory(), "minima.gdb");
-            IFeatureWorkspace workspace = TestStore.Create(gdb, "TerminalProcedure:table:NAME_TXT",
-                "MinimaApproach:table:APPROACH_TXT,TERMINALPROCEDURE_ID",
-                "MinimaAssociation:table:CATEGORYTYPE_CODE,MINIMA_ID,MINIMAAPPROACH_ID",
-                "Minima:table:ALTITUDE_VAL=d,ALTITUDE_UOM,VISIBILITY_VAL=d,VISIBILITY_UOM,HEIGHT_VAL=d,HEIGHT_UOM,MILITARYHEIGHT_VAL=d,MILITARYHEIGHT_UOM,"
-                    + "MILITARYVISIBILITY_VAL=d,MILITARYVISIBILITY_UOM,MANDATORYRVR_CODE=d");
-            const string procedure = "{A0000000-0000-0000-0000-000000000001}", loc = "{A0000000-0000-0000-0000-000000000002}", ils = "{A0000000-0000-0000-0000-000000000003}";
-            TestStore.Add(workspace, "TerminalProcedure", null, "GFID", procedure, "NAME_TXT", "ILS RWY 27");
-            TestStore.Add(workspace, "MinimaApproach", null, "GFID", loc, "APPROACH_TXT", "LOC", "TERMINALPROCEDURE_ID", procedure);
-            TestStore.Add(workspace, "MinimaApproach", null, "GFID", ils, "APPROACH_TXT", "ILS", "TERMINALPROCEDURE_ID", procedure);
-            string[] minima = { "{B0000000-0000-0000-0000-000000000001}", "{B0000000-0000-0000-0000-000000000002}", "{B0000000-0000-0000-0000-000000000003}" };
-            double[,] values = { { 480, 0.5, 200 }, { 500, 0.75, 220 }, { 600, 1, 320 } };
-            for (int i = 0; i < 3; i++)
-                TestStore.Add(workspace, "Minima", null, "GFID", minima[i], "ALTITUDE_VAL", values[i, 0], "VISIBILITY_VAL", values[i, 1],
-                    "HEIGHT_VAL", values[i, 2], "MILITARYHEIGHT_VAL", values[i, 2], "MILITARYVISIBILITY_VAL", values[i, 1]);
-            TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", "A,B", "MINIMA_ID", minima[0], "MINIMAAPPROACH_ID", ils);
-            TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", "C/D", "MINIMA_ID", minima[1], "MINIMAAPPROACH_ID", ils);
             // The LOC has minima for categories C and D only.
-            TestStore.Add(workspace, "MinimaAssociation", null, "CATEGORYTYPE_CODE", "C/D", "MINIMA_ID", minima[2], "MINIMAAPPROACH_ID", loc);
-
-            MinimaTablePreference preference = new MinimaTablePreference
-            {
-                ElementDataList = new AeroElementDataMinima((IWorkspace)workspace, "NAME_TXT = 'ILS RWY 27'").ElementData,
-                Width = 6,
-                SizeUnits = aeroElementLinearUnits.aeroLinearInches,
-                DefaultTextSymbol = new TextSymbolClass(),
-                DefaultBorderSymbol = new SimpleLineSymbolClass()
-            };
-            GraphicTableClass table = new GraphicTableClass();
-            table.TableUpdater = new AeroTerminalElementUpdater(preference, "TC-EADD-ILS27");
-            table.Refresh();
-
-            IGteGenericTableTemplate template = ((IGteInteractiveTableBuilder)table.TableBuilder).Template;
+            GraphicTableClass table;
+            IGteGenericTableTemplate template = BuildMinimaTable("C/D", out table);
             Assert.Equal(new[] { 3, 5 }, new[] { template.RowsCount, template.ColumnsCount });
             string[] locCells = Enumerable.Range(0, 5).Select(c => ((IGteCellTextElement)template.GetCellContent(2, c).get_element(0)).Text.Replace(System.Environment.NewLine, " ")).ToArray();
             Assert.Equal(new[] { "LOC", "", "", Minimum(600, 1, 320), Minimum(600, 1, 320) }, locCells);
