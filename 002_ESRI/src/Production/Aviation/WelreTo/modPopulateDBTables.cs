@@ -923,10 +923,10 @@ namespace ESRI.Production.Aviation.WelreTo
                                 }
                                 // Each endpoint bearing picks an inbound or outbound course,
                                 // flipped by 180 where needed, from the direction and the flag in
-                                // the desc code. The raw route_direction is passed, so values
-                                // other than E, W, BW and BE give an empty bearing.
-                                dr["wpt1_brg"] = GetWptBrg(sWestOutCourse, sWestInCourse, sEastInCourse, sEastOutCourse, false, dt_row["wpt1_desc_code_1"].ToString().Trim(), dt_row["route_direction"].ToString().Trim());
-                                dr["wpt2_brg"] = GetWptBrg(sWestOutCourse, sWestInCourse, sEastInCourse, sEastOutCourse, true, dt_row["wpt2_desc_code_1"].ToString().Trim(), dt_row["route_direction"].ToString().Trim());
+                                // the desc code. The computed course direction is passed, which
+                                // is always E, W, BW or BE.
+                                dr["wpt1_brg"] = GetWptBrg(sWestOutCourse, sWestInCourse, sEastInCourse, sEastOutCourse, false, dt_row["wpt1_desc_code_1"].ToString().Trim(), sCourseDir);
+                                dr["wpt2_brg"] = GetWptBrg(sWestOutCourse, sWestInCourse, sEastInCourse, sEastOutCourse, true, dt_row["wpt2_desc_code_1"].ToString().Trim(), sCourseDir);
                                 if (CheckNull(dt_row["course_grid_true"]))
                                 {
                                     dr["course_grid"] = 0;
@@ -1063,9 +1063,8 @@ namespace ESRI.Production.Aviation.WelreTo
                                 {
                                     dr["changeover"] = -99999;
                                 }
-                                // Convert.ToInt32 runs before the null test, so a DBNull mileage
-                                // throws here instead of reaching the -99999 branch.
-                                if (!Utilities.GetValueIsNull(Convert.ToInt32(dt_row["mileage"])))
+                                // A DBNull mileage takes the -99999 branch.
+                                if (!Utilities.GetValueIsNull(dt_row["mileage"]))
                                 {
                                     dr["distance"] = Math.Round(Convert.ToDouble(dt_row["mileage"]));
                                 }
@@ -1605,16 +1604,15 @@ namespace ESRI.Production.Aviation.WelreTo
             return -1;
         }
         /// <summary>
-        /// Keeps the note text before the first ';'. It always reads row 0 of the table, not the
-        /// current row.
+        /// Keeps the note text of the row before the first ';'.
         /// </summary>
-        private void ParseIslandSketchChartNote(DataTable datable, ref string sChartNote)
+        private void ParseIslandSketchChartNote(DataRow dtRow, ref string sChartNote)
         {
             try
             {
                 String sFullNote = String.Empty;
-                sFullNote = datable.Rows[0]["chart_note"].ToString();
-                int irecID = Convert.ToInt32(datable.Rows[0]["rec_id"]);
+                sFullNote = dtRow["chart_note"].ToString();
+                int irecID = Convert.ToInt32(dtRow["rec_id"]);
                 int iStartPos = ((sFullNote.IndexOf(";") + 1));
                 if (iStartPos == 0)
                     sChartNote = sFullNote;
@@ -1683,9 +1681,8 @@ namespace ESRI.Production.Aviation.WelreTo
                             int sCountforClientID = 0;
                             List<String> MapIDS = new List<string>();
 
-                            // IsIslandSketchPt gets the new output row, whose chart_note is not
-                            // yet set, so its result depends on that row's default values.
-                            bool SKET = IsIslandSketchPt(dr);
+                            // IsIslandSketchPt reads chart_note from the source row.
+                            bool SKET = IsIslandSketchPt(dt_row);
                             if (SKET)
                             {
                                 dr["fc_subtype".ToUpper()] = 2; //Island Sketch Note
@@ -1751,7 +1748,7 @@ namespace ESRI.Production.Aviation.WelreTo
                             string sShape = string.Empty;
                             if (SKET)
                             {
-                                ParseIslandSketchChartNote(notestable, ref sShape);
+                                ParseIslandSketchChartNote(dt_row, ref sShape);
                                 dr["CHART_NOTE"] = sShape;
                             }
                             else
@@ -2527,9 +2524,8 @@ namespace ESRI.Production.Aviation.WelreTo
                         if (dt_row["action"].ToString().ToUpper() == "ADD") { action = "A"; }
                         else if (dt_row["action"].ToString().ToUpper() == "DEL") { action = "D"; }
                         else if (dt_row["action"].ToString().ToUpper() == "CUR") { action = "M"; }
-                        // action never becomes "OLD" here, so OLD rows are still written, using
-                        // the code left from the previous row.
-                        if (action != "OLD")
+                        // OLD rows are skipped.
+                        if (dt_row["action"].ToString().ToUpper() != "OLD")
                         {
                             sClientKey = dt_row["wac_cell"].ToString().Trim() + dt_row["wac"].ToString().Trim();
                             ortcatable2.BeginLoadData();
@@ -2667,9 +2663,9 @@ namespace ESRI.Production.Aviation.WelreTo
                                 }
                                 if (!CheckNull(dt_row["lo_eff_alt"]))
                                 {
-                                    // Substring on the untrimmed length throws when the value had
-                                    // surrounding spaces.
-                                    dr["lower_alt"] = FormatSuaAlt(dt_row["lo_eff_alt"].ToString().Trim().Substring(0, dt_row["lo_eff_alt"].ToString().Length));
+                                    // Substring uses the trimmed length, so the whole trimmed
+                                    // value is kept.
+                                    dr["lower_alt"] = FormatSuaAlt(dt_row["lo_eff_alt"].ToString().Trim().Substring(0, dt_row["lo_eff_alt"].ToString().Trim().Length));
                                 }
                                 else
                                 {
@@ -3643,7 +3639,7 @@ namespace ESRI.Production.Aviation.WelreTo
                                 case 5:
                                     // A type-5 NDB with a frequency ending in M is UHF. Any other
                                     // suffix is LF and is formatted in whole units.
-                                    if (dt_row["FREQ"].ToString().Trim().Substring(dt_row["FREQ"].ToString().Length - 1, 1) == "M")
+                                    if (dt_row["FREQ"].ToString().Trim().Substring(dt_row["FREQ"].ToString().Trim().Length - 1, 1) == "M")
                                     {
                                         dr["fc_subtype"] = aeroNavaidsSubtype.UHF_NDB;
                                     }
@@ -3697,7 +3693,7 @@ namespace ESRI.Production.Aviation.WelreTo
                                 if (dt_row["freq_prot"].ToString().Trim().Substring(0, 1) == "0")
                                 {
                                     // The leading zero of the protected frequency is removed.
-                                    dr["freq_prot"] = dt_row["freq_prot"].ToString().Trim().Substring(1, dt_row["freq_prot"].ToString().Length - 1);
+                                    dr["freq_prot"] = dt_row["freq_prot"].ToString().Trim().Substring(1, dt_row["freq_prot"].ToString().Trim().Length - 1);
                                 }
                                 else
                                 {
