@@ -272,7 +272,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 // changes.
                 while (pFeature != null && pTrackCancel.Continue())
                 {
-                    pStepProgressor.Step();
+                    if (pStepProgressor != null) pStepProgressor.Step();
                     pAnno = GetRelatedTotalDistanceAnno(pFeature, pRelationshipClass);
 
                     if (pAnno != null)
@@ -291,7 +291,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     pFeature = pFCursor.NextFeature();
                 }
 
-                pStepProgressor.Hide();
+                if (pStepProgressor != null) pStepProgressor.Hide();
             }
             catch (Exception ex)
             {
