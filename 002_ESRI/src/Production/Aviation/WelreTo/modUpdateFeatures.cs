@@ -550,9 +550,9 @@ namespace ESRI.Production.Aviation.WelreTo
 
                 CreateCartoFeatures(pFeature, modGlobalVars.g_DictAeroProducts, aeroTypeofChange.aeroModify, pDataRow, pFCSelSet);
 
-                // The exact lower-case comparison decides whether annotation is followed up. "(A)"
-                // is an attribute change and "(G)" a geometry change.
-                if (WorkspaceUtilities.GetDatasetLessUser(pDataset) == "airboundaryarea" && pFeature.get_Value(pFeature.Fields.FindField("Name")).ToString().ToUpper() != "NULL" && modGlobalVars.g_bWrite2Reviewer)
+                // The dataset name, compared without regard to case, decides whether annotation is
+                // followed up. "(A)" is an attribute change and "(G)" a geometry change.
+                if (WorkspaceUtilities.GetDatasetLessUser(pDataset).ToUpper() == ("airboundaryarea").ToUpper() && pFeature.get_Value(pFeature.Fields.FindField("Name")).ToString().ToUpper() != "NULL" && modGlobalVars.g_bWrite2Reviewer)
                 {
                     //check if we're updating the annotation layers for the reviewer view/QA purposes only
                     pFC2 = GeodatabaseUtilities.Workspace_OpenFeatureClass(modGlobalVars.g_pEnrouteFWS as IWorkspace, "AirBndy_Left_anno");
@@ -672,7 +672,8 @@ namespace ESRI.Production.Aviation.WelreTo
                     //call function to migrate attributes set all non-migrate attributes that are specific to map2
                     SetAttributes(pFeature, Flds);
 
-                    pFeature.set_Value(pFeature.Fields.FindField("client_key"), sClientKey);
+                    if (sSQL != sClientKey)
+                        pFeature.set_Value(pFeature.Fields.FindField("client_key"), sClientKey);
                     pFeature.set_Value(pFeature.Fields.FindField("MapID"), "MASTER");
                     pFeature.Store();
 
@@ -724,7 +725,7 @@ namespace ESRI.Production.Aviation.WelreTo
             if (pFeature == null)
                 pFeature = FC.CreateFeature();
             else
-                return ModLineFeat(Flds, dbConn, FC, pQF.WhereClause);
+                return ModLineFeat(Flds, dbConn, FC, string.Format("{0} = '{1}'", "client_key", strClientKey.Replace("'", "''")));
 
             modGlobalVars.g_Debugger.AddIndent();
             modGlobalVars.g_Debugger.PrintDebug("AddLineFeat()");
@@ -1061,7 +1062,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 }
                 else if (intExclusion != intExclusionOrig)  //the advisory_flag attribute distinguishes whether the CO is a new, existing or deleted feature
                 {
-                    if (pFeat.get_Value(pFeat.Fields.FindField("advisory_flag")).ToString() == aeroATSAdvisoryRouteFlag.Advisory.ToString())
+                    if (pFeat.get_Value(pFeat.Fields.FindField("advisory_flag")).ToString() == Convert.ToInt16(aeroATSAdvisoryRouteFlag.Advisory).ToString())
                     {
                         if (intExclusion == Convert.ToInt16(aeroATSAdvisoryRouteFlag.NotAdvisory))
                         {
@@ -2023,7 +2024,7 @@ namespace ESRI.Production.Aviation.WelreTo
                            pSpatialFilter.SearchOrder = esriSearchOrder.esriSearchOrderSpatial;
                            pSpatialFilter.Geometry = pArea.Centroid;
                            pSpatialFilter.GeometryField = "SHAPE";
-                           pSpatialFilter.SpatialRel = esriSpatialRelEnum.esriSpatialRelContains;
+                           pSpatialFilter.SpatialRel = esriSpatialRelEnum.esriSpatialRelWithin;
                            pSpatialFilter.WhereClause = string.Format("{0} = 1 and {1} = 'MASTER'",
                                                                        "DegreeSpacing",
                                                                        "MapID");
@@ -2033,11 +2034,14 @@ namespace ESRI.Production.Aviation.WelreTo
 
                            pZFeature = pQPointUpdate.NextFeature();
 
-                           // The point cursor reuses the centroid filter. Fine points, with
-                           // DegreeSpacing 0, feed the highest-alt search, and the single coarse
-                           // point is kept aside for the update.
+                           // The point cursor searches the coarse cell for master points. Fine
+                           // points, with DegreeSpacing 0, feed the highest-alt search, and the
+                           // single coarse point is kept aside for the update.
                            if (pZFeature != null)
                            {
+                               pSpatialFilter.Geometry = pZFeature.ShapeCopy;
+                               pSpatialFilter.SpatialRel = esriSpatialRelEnum.esriSpatialRelContains;
+                               pSpatialFilter.WhereClause = string.Format("{0} = 'MASTER'", "MapID");
                                pQPointUpdate = modGlobalVars.g_ORTCAPoint.Update(pSpatialFilter, false);
 
                                pZPointFeature = pQPointUpdate.NextFeature();
@@ -2677,13 +2681,11 @@ namespace ESRI.Production.Aviation.WelreTo
                 if(pSelectionSet == null)
                 {
                     bool boolOrtcaException = false;
-                    // The name from GetDatasetLessUser is upper-cased before it is compared with
-                    // "ORTCAPoint", which has lower-case letters, so this test and the one before
-                    // the client_key branch never match. The third test upper-cases both sides and
-                    // does match, so ORTCA points still select on ortca_ident and DegreeSpacing.
-                    if ((WorkspaceUtilities.GetDatasetLessUser(pDataset).ToUpper() == "ORTCAPoint") && (pMasterFeature.Fields.FindField("DegreeSpacing") != -1))
+                    // ORTCA points select on ortca_ident and DegreeSpacing. A coarse point, with
+                    // DegreeSpacing 1, selects its copies on MasterOID instead.
+                    if ((WorkspaceUtilities.GetDatasetLessUser(pDataset).ToUpper() == ("ORTCAPoint").ToUpper()) && (pMasterFeature.Fields.FindField("DegreeSpacing") != -1))
                     {
-                        if ((int)pMasterFeature.get_Value(pMasterFeature.Fields.FindField("DegreeSpacing")) == 1)
+                        if (Convert.ToInt32(pMasterFeature.get_Value(pMasterFeature.Fields.FindField("DegreeSpacing"))) == 1)
                             boolOrtcaException = true;
                     }
 
@@ -2696,14 +2698,14 @@ namespace ESRI.Production.Aviation.WelreTo
                         if (pMasterFeature.Fields.FindField("client_key") != -1)
                             strClientKey = pMasterFeature.get_Value(pMasterFeature.Fields.FindField("client_key")).ToString();
 
-                        if (WorkspaceUtilities.GetDatasetLessUser(pDataset).ToUpper() == "ORTCAPoint")
+                        if (WorkspaceUtilities.GetDatasetLessUser(pDataset).ToUpper() == ("ORTCAPoint").ToUpper())
                         {
                             if (pMasterFeature.Fields.FindField("ortca_ident") != -1)
                                 strClientKey = pMasterFeature.get_Value(pMasterFeature.Fields.FindField("ortca_ident")).ToString();
 
                             iDegSp = -1;
                             if (pMasterFeature.Fields.FindField("DegreeSpacing") != -1)
-                                iDegSp = (short)pMasterFeature.get_Value(pMasterFeature.Fields.FindField("DegreeSpacing"));
+                                iDegSp = Convert.ToInt16(pMasterFeature.get_Value(pMasterFeature.Fields.FindField("DegreeSpacing")));
                         }
 
                         pSelectQF.WhereClause = string.Concat("client_key = '", strClientKey.Replace("'", "''"), "'");
@@ -3109,10 +3111,8 @@ namespace ESRI.Production.Aviation.WelreTo
                             boolDoesFeatBelongOnChart = DatabaseLoadingUtils.DoesFeatureBelongOnChart(pMasterFeature, pPCatInstance);
                             if (boolDoesFeatBelongOnChart == true)
                             {
-                                // The name is upper-cased and then compared with a mixed-case
-                                // literal, so this is always true and ORTCA points are moved like
-                                // every other point.
-                                if(strOrigName.ToUpper() != "ORTCAPoint")
+                                // ORTCA points are not moved; every other point is.
+                                if(strOrigName.ToUpper() != ("ORTCAPoint").ToUpper())
                                     DatabaseLoadingUtils.MovePointFeature(pFeat, Flds);
 
                                 DatabaseLoadingUtils.AttributeChartFeature2(pFeat, Flds, sMapIDValue, sChartType, iCOID, sClassName, true, pMasterFeature);
