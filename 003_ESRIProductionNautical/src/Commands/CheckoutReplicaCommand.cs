@@ -253,10 +253,10 @@ namespace ESRI.Production.Nautical.Commands
                     oStepProg.Message = ESRI.Production.Nautical.Properties.Resources.ExtractingData;
                     try
                     {
-                        // The false argument is passed through as is. Any failure here ends the
+                        // The true argument reuses the schema already in the target. Any failure here ends the
                         // command with the message only. Rows already written to the target are
                         // left in place.
-                        de.Extract(rd, false);
+                        de.Extract(rd, true);
                     }
                     catch (Exception oEx2)
                     {
