@@ -20,6 +20,7 @@ namespace ESRI.Production.Nautical.Commands
         private int m_iResolution;               //The resolution for the thiessen method
         private int m_iMaxDivisionsED;           //The Max number of divisions for equal distance method
         private int m_iMaxDivisionsT;            //The Max number of divisions for thiessen method
+        private int m_iSavedDivideMethod;        //The divide method last saved, restored on cancel
 
         private IPropertyManager m_ipPropertyManager;
 
@@ -95,6 +96,7 @@ namespace ESRI.Production.Nautical.Commands
                 m_iMaxDivisionsED = ConvertStringToInt(sTempMaxDivisionsED);
                 m_iMaxDivisionsT = ConvertStringToInt(sTempMaxDivisionsT);
                 m_iDivideMethod = ConvertStringToInt(sTempDivideMethod);
+                m_iSavedDivideMethod = m_iDivideMethod;
                 // Order matters here: IsValidNumDivisions checks against MaxDivisions, which reads
                 // m_iDivideMethod and the two max fields, so those three must be assigned before
                 // this check runs.
@@ -279,6 +281,15 @@ namespace ESRI.Production.Nautical.Commands
         private void btnCancel_Click(object sender, System.EventArgs e)
         {
             // reset the local fields and the UI fields
+            if (m_iSavedDivideMethod == 1)
+            {
+                rbnEqualDistance.Checked = true;
+            }
+            else
+            {
+                rbnTheissen.Checked = true;
+            }
+            m_iDivideMethod = m_iSavedDivideMethod;
             DivisionsNumericUpDown.Value = m_iNumDivisions;
             SearchNumericUpDown.Value = m_iSearchPixels;
             tbrResolution.Value = m_iResolutionTic;
@@ -313,6 +324,7 @@ namespace ESRI.Production.Nautical.Commands
                     sTempDivideMethod = "2";
                 }
                 m_iDivideMethod = ConvertStringToInt(sTempDivideMethod);
+                m_iSavedDivideMethod = m_iDivideMethod;
                 // The method is saved as a string ("1" or "2") here, while divisions and search
                 // pixels are saved as longs. On load, all three are read back with
                 // GetStringProperty.
@@ -429,7 +441,7 @@ namespace ESRI.Production.Nautical.Commands
             }
             // If the MaxDivisions are less than the current divisions
             // we need to adjust the divisions to the new Max
-            if (m_iNumDivisions > MaxDivisions)
+            if (DivisionsNumericUpDown.Value > MaxDivisions)
             {
                 // This assignment throws if MaxDivisions lies outside the control's designer range
                 // of 2..20.
