@@ -231,6 +231,9 @@ namespace ESRI.Production.Nautical.Commands
             // This structure will hold the group name and all the layers
             SortedDictionary<string, ArrayList> newGroupLayers = new SortedDictionary<string, ArrayList>(new ReverseComparator<string>());
 
+            // Top-level layers whose name is already held in oldGroupLayers, in map order
+            ArrayList duplicateLayers = new ArrayList();
+
             // Iterate through the layers of the focus map
             IEnumLayer ipEnumLayer = m_ipMxDoc.FocusMap.get_Layers(null, false);
             ipEnumLayer.Reset();
@@ -260,6 +263,10 @@ namespace ESRI.Production.Nautical.Commands
                 {
                     oldGroupLayers.Add(ipLayer.Name, ipLayer);
                 }
+                else
+                {
+                    duplicateLayers.Add(ipLayer);
+                }
 
                 ipLayer = ipEnumLayer.Next();
             }
@@ -279,15 +286,13 @@ namespace ESRI.Production.Nautical.Commands
             // Finally arrange the layers
             foreach (string groupName in newGroupLayers.Keys)
             {
-                // A theme that already exists as a top-level layer with the same name is reused,
+                // A theme that already exists as a top-level group layer with the same name is reused,
                 // so running the command again fills the existing groups rather than adding
                 // duplicates.
-                if (oldGroupLayers.ContainsKey(groupName))
+                if (oldGroupLayers.ContainsKey(groupName) && oldGroupLayers[groupName] is IGroupLayer)
                 {
                     ArrayList layers = newGroupLayers[groupName];
-                    // Only a name clash is checked, so a non-group layer whose name matches a
-                    // theme fails this cast with an InvalidCastException, which the OnClick
-                    // handler reports.
+                    // Only a group layer reaches this point, so the cast succeeds.
                     IGroupLayer oldGrpLayer = (IGroupLayer)oldGroupLayers[groupName];
                     for (int j = 0; j < layers.Count; j++)
                     {
@@ -312,6 +317,14 @@ namespace ESRI.Production.Nautical.Commands
             // Add all the old group layers
             foreach (string oldGroupKey in oldGroupLayers.Keys)
             {
+                for (int k = duplicateLayers.Count - 1; k >= 0; k--)
+                {
+                    ILayer ipDuplicate = duplicateLayers[k] as ILayer;
+                    if (ipDuplicate.Name == oldGroupKey)
+                    {
+                        m_ipMxDoc.FocusMap.AddLayer(ipDuplicate);
+                    }
+                }
                 m_ipMxDoc.FocusMap.AddLayer(oldGroupLayers[oldGroupKey]);
             }
 
