@@ -70,6 +70,8 @@ namespace ESRI.Production.Nautical.Commands
         {
             try
             {
+                m_ipMxDoc = Application.Document as IMxDocument;
+                m_ipMap = m_ipMxDoc.FocusMap;
                 // The layer list is looked up again on each click rather than cached, so layers
                 // added or removed since Enabled was last checked are honored.
                 IList<ILayer> layers = LabelUtilities.GetLayersForLabeling(Application,
