@@ -450,7 +450,7 @@ namespace ESRI.Production.Nautical.Commands
 					{
                       IVersion ipVersion = ipVObject.Version;
 
-                      ESRI.ArcGIS.Geodatabase.IWorkspace ipWS = ipFLayer.FeatureClass.FeatureDataset.Workspace;
+                      ESRI.ArcGIS.Geodatabase.IWorkspace ipWS = ((ESRI.ArcGIS.Geodatabase.IDataset)ipFLayer.FeatureClass).Workspace;
                       ESRI.ArcGIS.esriSystem.IPropertySet ipPropSet = ipWS.ConnectionProperties;
 
 					  object objKeys, objValues;
