@@ -113,9 +113,11 @@ namespace ESRI.Production.Nautical.Commands
                         // first layer's workspace is taken.
                         MessageBox.Show(Resources.MultipleWSFoundMsg + "\r\n" + workspaces.First().PathName);
                     }
-                    // First throws when the focus map has no feature layers; Enabled only proves
-                    // the layer count is not zero.
-                    ipWorkspace = workspaces.First();
+                    // No workspace is found when the focus map has no feature layers; Enabled only
+                    // proves the layer count is not zero.
+                    ipWorkspace = workspaces.FirstOrDefault();
+                    if (ipWorkspace == null)
+                        return;
                     
                 }
 
@@ -204,9 +206,10 @@ namespace ESRI.Production.Nautical.Commands
             while (ipFeatureLayer != null)
             {
                 // A layer whose feature class is missing or not a dataset gives a null here, and
-                // reading Workspace then throws.
+                // is skipped.
                 IDataset ipDataset = ipFeatureLayer.FeatureClass as IDataset;
-                yield return ipDataset.Workspace;
+                if (ipDataset != null)
+                    yield return ipDataset.Workspace;
                 ipFeatureLayer = ipEnumLayer.Next() as IFeatureLayer;
             }
         }
