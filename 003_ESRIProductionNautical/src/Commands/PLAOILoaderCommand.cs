@@ -289,12 +289,18 @@ namespace ESRI.Production.Nautical.Commands
                         }
                         catch(Exception e)
                         {
+                            if (bEditingOn)
+                            {
+                                ipWorkspaceEdit.StopEditOperation();
+                                ipWorkspaceEdit.StopEditing(false);
+                                bEditingOn = false;
+                            }
                             pStepProgressor.Message = Properties.Resources.ErrorMsg + e.Message;
                             pStatusDlg.ProcessFinished();
                             ExceptionsUtilities.HandleException(e);
                             // A failure on one product class returns at once, so later classes are
-                            // skipped; the finally blocks below still reset load mode, the schema
-                            // lock and the edit session.
+                            // skipped; the edit session is stopped without saving, and the finally
+                            // block below still resets load mode and the schema lock.
                             return;
                         }
                         finally
