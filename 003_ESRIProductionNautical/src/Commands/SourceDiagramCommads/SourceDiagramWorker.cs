@@ -93,6 +93,8 @@ namespace ESRI.Production.Nautical.Commands.SourceDiagramCommads
             // Grouping happens before the output class is created. An existing class of that name
             // is only replaced once source rows were found.
             Dictionary<object, List<IGeometry>> geometriesByFieldValue = GroupGeometriesByFieldValue(rows);
+            if (geometriesByFieldValue == null)
+                return;
 
             // The output has a single attribute copied from the union field's name and type, in
             // the source's workspace and spatial reference.
@@ -215,6 +217,9 @@ namespace ESRI.Production.Nautical.Commands.SourceDiagramCommads
             if (intUnionField == -1)
                 return;
 
+            var ipProjectedRestrictiveGeometry = GeometryUtility.ProjectGeometry(restrictiveGeometry,
+                                                                                 ((IGeoDataset) destinationFeatureClass).SpatialReference);
+
             foreach (var pair in geometriesByFieldValue)
             {
                 IRow row = ((ITable)destinationFeatureClass).CreateRow();
@@ -224,7 +229,7 @@ namespace ESRI.Production.Nautical.Commands.SourceDiagramCommads
                 // never extends past it.
                 var geometry = GeometryUtility.GetGeometryIntersection(
                     GeometryUtility.Union(pair.Value),
-                    restrictiveGeometry);
+                    ipProjectedRestrictiveGeometry);
 
                 ((IFeature)row).Shape = (IGeometry) geometry;
                 row.Store();
