@@ -166,7 +166,7 @@ namespace ESRI.Production.Nautical.Commands
             ISubtypes pSubtypes = pTable as ISubtypes;
             if (null != pSubtypes && pSubtypes.HasSubtype)
             {
-                if (IsFieldSubtype(pSubtypes, sFieldName))
+                if (IsFieldSubtype(pSubtypes, pField.Name))
                     return true;
                 IEnumSubtype pEnumSub = pSubtypes.Subtypes as IEnumSubtype;
                 pEnumSub.Reset();
@@ -175,7 +175,7 @@ namespace ESRI.Production.Nautical.Commands
                 // also stops the loop.
                 for (string subtypeName = pEnumSub.Next(out subtypeCode); null != subtypeName && subtypeName.Length > 0; subtypeName = pEnumSub.Next(out subtypeCode))
                 {
-                    IDomain pDomain = pSubtypes.get_Domain(subtypeCode, sFieldName);
+                    IDomain pDomain = pSubtypes.get_Domain(subtypeCode, pField.Name);
                     if (pDomain != null && pDomain.Type == esriDomainType.esriDTCodedValue)
                         return true;
                 }
@@ -247,7 +247,7 @@ namespace ESRI.Production.Nautical.Commands
             {
                 IQueryFilter2 qf = new QueryFilterClass();
                 (qf as IQueryFilterDefinition3).PrefixClause = "DISTINCT";
-                qf.SubFields = sFieldName;
+                qf.SubFields = pField.Name;
                 ISubtypes pSubtypes = ipTable as ISubtypes;
                 // The subtype field is added to the query because TranslateValue reads it from
                 // each row to choose that subtype's domain.
@@ -349,7 +349,7 @@ namespace ESRI.Production.Nautical.Commands
                 IEnumSubtype pEnumSub = pSubtypes.Subtypes as IEnumSubtype;
                 pEnumSub.Reset();
                 int subtypeCode = 0;
-                if (IsFieldSubtype(pSubtypes, sFieldName))
+                if (IsFieldSubtype(pSubtypes, pField.Name))
                     for (string subtypeName = pEnumSub.Next(out subtypeCode); null != subtypeName && subtypeName.Length > 0; subtypeName = pEnumSub.Next(out subtypeCode))
                     {
                         FieldVal val = new FieldVal(subtypeCode.ToString(), subtypeName);
@@ -359,7 +359,7 @@ namespace ESRI.Production.Nautical.Commands
                     return dictValues;
                 pEnumSub.Reset();
                 for (string subtypeName = pEnumSub.Next(out subtypeCode); null != subtypeName && subtypeName.Length > 0; subtypeName = pEnumSub.Next(out subtypeCode))
-                    AddDomainValues(pSubtypes.get_Domain(subtypeCode, sFieldName), dictValues);
+                    AddDomainValues(pSubtypes.get_Domain(subtypeCode, pField.Name), dictValues);
                 if (dictValues.Count > 0)
                     return dictValues;
             }
