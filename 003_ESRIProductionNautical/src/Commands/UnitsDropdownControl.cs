@@ -133,6 +133,9 @@ namespace ESRI.Production.Nautical.Commands
 
         private void cmbDropdown_SelectedValueChanged(object sender, EventArgs e)
         {
+            if (cmbDropdown.SelectedItem == null)
+                return;
+
             string sText = cmbDropdown.SelectedItem.ToString();
             pltsNauticalUnits unit = StringToEnum.StringToNauticalUnits(sText);
 
