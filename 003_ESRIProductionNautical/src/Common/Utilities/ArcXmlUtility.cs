@@ -20,7 +20,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
             // The target folder is created first so that SaveToFile does not fail on a path that
             // does not exist yet.
             string directory = Path.GetDirectoryName(filePath);
-            if (!Directory.Exists(directory))
+            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
                 Directory.CreateDirectory(directory);
 
             XMLStreamClass stream = new XMLStreamClass();
