@@ -248,9 +248,9 @@ namespace ESRI.Production.Nautical.Common.Utilities
         public static IEnumerable<IFeatureLayer> FindFeatureLayersByName(this IMap map, string layerName, bool ignoreCase = false)
         {
             // A layer matches on its plain name or on the name qualified for the layer's
-            // workspace, so both forms of the name find it. Every layer must have a feature class,
-            // because the cast to IDataset runs on it.
-            return map.GetLayers<IFeatureLayer>().Where(l => string.Compare(l.Name, layerName, ignoreCase) == 0 || string.Compare(l.Name, DatabaseUtility.GetFullDatasetName(((IDataset) l.FeatureClass).Workspace, layerName), ignoreCase) == 0);
+            // workspace, so both forms of the name find it. A layer without a feature class (a
+            // broken data source) is skipped.
+            return map.GetLayers<IFeatureLayer>().Where(l => l.FeatureClass != null && (string.Compare(l.Name, layerName, ignoreCase) == 0 || string.Compare(l.Name, DatabaseUtility.GetFullDatasetName(((IDataset) l.FeatureClass).Workspace, layerName), ignoreCase) == 0));
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
         public static bool IsLayerOnMap(this IMap map, string layerName, bool ignoreCase = false)
         {
             // Same matching rule as FindFeatureLayersByName, but stops at the first hit.
-            return map.GetLayers<IFeatureLayer>().Any(l => string.Compare(l.Name, layerName, ignoreCase) == 0 || string.Compare(l.Name, DatabaseUtility.GetFullDatasetName(((IDataset) l.FeatureClass).Workspace, layerName), ignoreCase) == 0);
+            return map.GetLayers<IFeatureLayer>().Any(l => l.FeatureClass != null && (string.Compare(l.Name, layerName, ignoreCase) == 0 || string.Compare(l.Name, DatabaseUtility.GetFullDatasetName(((IDataset) l.FeatureClass).Workspace, layerName), ignoreCase) == 0));
         }
 
         /// <summary>
