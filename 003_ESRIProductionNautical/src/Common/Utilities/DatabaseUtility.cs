@@ -202,9 +202,9 @@ namespace ESRI.Production.Nautical.Common.Utilities
                 value = field.DefaultValue;
             }
 
-            // A DBNull that reaches this point in a nullable numeric or date field also fails
-            // parsing, so it is stored as 0 or the current time, not as null.
-            if (!CheckFieldValue(value, field.Type))
+            // A DBNull that reaches this point in a nullable field skips the type check, so it is
+            // stored as null.
+            if (!(System.Convert.IsDBNull(value) && field.IsNullable) && !CheckFieldValue(value, field.Type))
             {
                 value = GetDefaultValue(field.Type);
             }
@@ -469,6 +469,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
             }
             catch
             {
+                throw;
             }
         }
 
