@@ -59,7 +59,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
                 else if (outSpatialReference is IGeographicCoordinateSystem)
                 {
                     IAngularUnit outAngularUnit = (outSpatialReference as IGeographicCoordinateSystem).CoordinateUnit;
-                    return ConvertUnit(value, inUnits, esriUnits.esriDecimalDegrees) / ((180 * Math.PI) / outAngularUnit.RadiansPerUnit);
+                    return ConvertUnit(value, inUnits, esriUnits.esriDecimalDegrees) / ((180 / Math.PI) * outAngularUnit.RadiansPerUnit);
                 }
 
             return value;
@@ -84,7 +84,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
                 else if (inSpatialReference is IGeographicCoordinateSystem)
                 {
                     IAngularUnit inAngularUnit = (inSpatialReference as IGeographicCoordinateSystem).CoordinateUnit;
-                    return ConvertUnit(value, esriUnits.esriDecimalDegrees, outUnits) * ((180 * Math.PI) / inAngularUnit.RadiansPerUnit);
+                    return ConvertUnit(value, esriUnits.esriDecimalDegrees, outUnits) * ((180 / Math.PI) * inAngularUnit.RadiansPerUnit);
                 }
 
             return value;
