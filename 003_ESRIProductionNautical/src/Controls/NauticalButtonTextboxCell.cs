@@ -33,6 +33,17 @@ namespace ESRI.Production.Nautical.Controls
             }            
         }
 
+        public override void DetachEditingControl()
+        {
+            NauticalButtonTextboxEditingControl ctl = this.DataGridView == null ? null : this.DataGridView.EditingControl as NauticalButtonTextboxEditingControl;
+            if (ctl != null)
+            {
+                ctl.ButtonClick -= new EventHandler(ctl_ButtonClick);
+            }
+            bInitialized = false;
+            base.DetachEditingControl();
+        }
+
         void ctl_ButtonClick(object sender, EventArgs e)
         {
             if (ButtonClick != null)
