@@ -227,7 +227,7 @@ namespace ESRI.Production.Nautical.Dialogs
             {
                 str = (string)this.dataGridView1.Rows[iRow].Cells[0].EditedFormattedValue;
             }
-            if ((obj2 != null) && (str != null))
+            if ((obj2 != null) && (str != null) && (this.m_dictSelectedExports[this.dataGridView1.Rows[iRow]] != null))
             {
                 string outFile = this.m_ipExportWizardPropsInternal.OutputPath + obj2.ToString() + this.GetExportFileExtension(this.m_dictSelectedExports[this.dataGridView1.Rows[iRow]]);
                 ESRI.ArcGIS.Output.IExport export = this.m_dictSelectedExports[this.dataGridView1.Rows[iRow]];
