@@ -1761,8 +1761,12 @@ namespace ESRI.Production.Nautical.Dialogs
 			}
 			catch
 			{
-				// This return runs before the finally block. The finally block still closes an
-				// open operation, so a failed add leaves no dangling edit operation.
+				// A failed add aborts the open operation, so the half-created feature is not
+				// committed and the finally block finds no operation left to stop.
+				if(((IWorkspaceEdit2)ipEditor.EditWorkspace).IsInEditOperation)
+				{
+					ipEditor.AbortOperation();
+				}
 				return false;
 			}
 			finally
@@ -3285,6 +3289,10 @@ namespace ESRI.Production.Nautical.Dialogs
             string sReturnValue = "";
             if (ipSubtypeForm.cmbFeatureClassSubtype.Items.Count <= 0)
             {
+                if (null != ipFC)
+                {
+                    return 0;
+                }
                 throw new Exception(ESRI.Production.Nautical.Properties.Resources.UnableLocateEditableLayers);
             }
 
@@ -3571,8 +3579,7 @@ namespace ESRI.Production.Nautical.Dialogs
 
 		/// <summary>
 		/// Writes the header line and then every row as comma-joined text, skipping column 0, the
-		/// reference number. Values are not quoted, so a comma inside a comment shifts the columns
-		/// that follow.
+		/// reference number. Values containing a comma are quoted, so the columns stay aligned.
 		/// </summary>
 		private bool ExportToFile()
 		{
@@ -3602,18 +3609,21 @@ namespace ESRI.Production.Nautical.Dialogs
 				sLine = "";
 				for(int nCounter = 1; nCounter < m_gridView.Columns.Count; nCounter++)
 				{
-					// Radius and angle cells get a '!' prefix written back into the grid itself,
-					// not only into the output line. A second export without reloading therefore
-					// writes "!!5". The prefix stops the text file reader from treating the value
-					// as a number.
+					// Radius and angle cells get a '!' prefix in the output line only. The prefix
+					// stops the text file reader from treating the value as a number.
+					string sValue = GridUtilitiesClass.StringValue(m_gridView[nCounter, nRowCounter]);
 					if(nCounter == m_iColumnIDRadius || nCounter == m_iColumnIDAngle)
 					{
-						if (!string.IsNullOrEmpty(GridUtilitiesClass.StringValue(m_gridView[nCounter, nRowCounter])))
+						if (!string.IsNullOrEmpty(sValue))
 						{
-							m_gridView[nCounter, nRowCounter].Value = "!" + GridUtilitiesClass.StringValue(m_gridView[nCounter, nRowCounter]);
+							sValue = "!" + sValue;
 						}
 					}
-					sLine += GridUtilitiesClass.StringValue(m_gridView[nCounter, nRowCounter]) + ",";
+					if(sValue.IndexOf(',') != -1)
+					{
+						sValue = "\"" + sValue.Replace("\"", "\"\"") + "\"";
+					}
+					sLine += sValue + ",";
 				}
 				listLines.Add(sLine.Substring(0, sLine.Length-1));
 			}
