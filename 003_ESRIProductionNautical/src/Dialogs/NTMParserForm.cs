@@ -98,11 +98,10 @@ namespace ESRI.Production.Nautical.Dialogs
                     return;
                 }
 
-                // When this Notepad key is absent, nothing runs and the dialog stays open.
+                // When this Notepad key is absent, the parse goes ahead as if fWrap had no value.
                 RegistryKey rkNotepad = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Notepad");
-                if (rkNotepad != null)
                 {
-                    object oFWrap = rkNotepad.GetValue("fWrap");
+                    object oFWrap = (rkNotepad != null) ? rkNotepad.GetValue("fWrap") : null;
                     bool bTryPython = true;
                     // A fWrap of 1 stops the parse and sends the user to Notepad instead. Any
                     // other value, or no value at all, lets the parse go ahead.
