@@ -112,7 +112,15 @@ namespace ESRI.Production.Nautical.Dialogs
             while (oCur != null)
             {
                 int iRow = AddRowLogic();
+                int iFreed = (int)dataGridView1.Rows[iRow].Cells[1].Value;
+                int iStored = Convert.ToInt32(oCur);
                 (dataGridView1.Rows[iRow].Cells[1] as DataGridViewComboBoxCell).Value = oCur;
+                for (int i = 0; i < iRow && iFreed != iStored; i++)
+                {
+                    DataGridViewComboBoxCell prevCell = dataGridView1.Rows[i].Cells[1] as DataGridViewComboBoxCell;
+                    prevCell.Items.Remove(iStored);
+                    InsertInSortedList(prevCell.Items, iFreed);
+                }
                 int iUpper = (int)(Math.Round(m_ipBandColl.GetNextBand(Convert.ToDouble(oCur), false)) - 1);
                 dataGridView1.Rows[iRow].Cells[2].Value = iUpper;
 
