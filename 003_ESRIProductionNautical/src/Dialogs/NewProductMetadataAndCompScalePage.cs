@@ -201,7 +201,7 @@ namespace ESRI.Production.Nautical.Dialogs
 					IInstanceMetadataManager ipInstMetadataMgr = m_ipNauticalEntryProperties.Metadata as IInstanceMetadataManager;
 					INauticalMetadata firstInstance = ipInstMetadataMgr.GetAllInstanceMetadata().Next();
 					IMetadataItem nCscl = (firstInstance as IInstanceS57Metadata).CSCL;
-					if ((int)nCscl.Value == 0)
+					if (nCscl.Value == null || (int)nCscl.Value == 0)
 					{
 						nCscl.Value = lastCScl;
 						firstInstance.SetItem(nCscl.ElementName, nCscl);
