@@ -184,10 +184,11 @@ namespace ESRI.Production.Nautical.Dialogs
                                     bGeographicPositionField = true;
                                 }
 
+                                iNumSpaces = 0;
                                 sPropertyLengthValue = m_oPropertiesXmlNodeList[iIndex].Attributes.GetNamedItem("length").Value;
                                 if (sPropertyLengthValue != "N/A")
                                 {
-                                    Convert.ToInt32(sPropertyLengthValue);
+                                    iNumSpaces = Convert.ToInt32(sPropertyLengthValue) - oTextBox.Text.Length;
                                 }
 
 
@@ -214,6 +215,9 @@ namespace ESRI.Production.Nautical.Dialogs
                                 {
                                     sOutputProductName += oTextBox.Text;
                                 }
+
+                                // pad a short fixed-length value with spaces
+                                sOutputProductName += MakeSpaceString(iNumSpaces);
 
                                 if (bGeographicPositionField)
                                 {
