@@ -66,7 +66,8 @@ namespace ESRI.Production.Nautical.Dialogs
 			bool bsbEnabled = m_ipNauticalEngineUtils.IsBsbEnabled(m_ipNauticalEntryProperties.PCatEntry);
 			IMetadataItem panelTitle;
 			// A null product metadata means only a single instance is being published.
-			if (m_ipNauticalEntryProperties.Metadata == null || m_ipNauticalEntryProperties.Metadata.SolutionType == pltsSolution.pltsNSDIFra)
+			if (m_ipNauticalEntryProperties.Metadata == null || m_ipNauticalEntryProperties.Metadata.SolutionType == pltsSolution.pltsNSDIFra
+				|| m_ipNauticalEngineUtils.IsChartType(m_ipNauticalEntryProperties.Metadata.SolutionType))
 			{
 				if (m_ipNauticalEntryProperties.Metadata == null)
 				{
