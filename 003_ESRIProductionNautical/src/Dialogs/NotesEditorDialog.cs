@@ -470,7 +470,7 @@ namespace ESRI.Production.Nautical.Dialogs
                     if (Utilities.DNCUtilities.NoteExistsInNotesTable(ipRatsNotesTable, sgAddTextBuff, out sNoteGlobalID))
                     {
                         string strDNCGlobalID;
-                        if (!IsNoteAttachedToFeature(ipRatsNotesTable, ipNotesJoinTable, sModifiedNoteText, ipFeature, out strDNCGlobalID))
+                        if (!IsNoteAttachedToFeature(ipRatsNotesTable, ipNotesJoinTable, sgAddTextBuff, ipFeature, out strDNCGlobalID))
                         {
                             if (feature_LIBRARY_CHART_TYPE != null)
                             {
@@ -495,6 +495,8 @@ namespace ESRI.Production.Nautical.Dialogs
                             }
 
                             insertCursor.InsertRow(row);
+                            insertCursor.Flush();
+                            Marshal.ReleaseComObject(insertCursor);
 
                             return true;
                         }
@@ -542,6 +544,8 @@ namespace ESRI.Production.Nautical.Dialogs
                     }
 
                     insertCursor1.InsertRow(ipNotesJoinTableRow);
+                    insertCursor1.Flush();
+                    Marshal.ReleaseComObject(insertCursor1);
                     return true;
                 }
                 return false;
@@ -651,6 +655,7 @@ namespace ESRI.Production.Nautical.Dialogs
                         this.m_treeView.Nodes.Clear();
                         DBS_FC_VVT = ipDBS_FC_VVT;
                         NotesJoinTable = ipNotesJoinTable;
+                        Workspace = m_ipEditor.EditWorkspace;
                     }
                     else
                     {
@@ -914,6 +919,8 @@ namespace ESRI.Production.Nautical.Dialogs
                             }
 
                             insertCursor.InsertRow(ipNewRow);
+                            insertCursor.Flush();
+                            Marshal.ReleaseComObject(insertCursor);
 
                             // A note newly linked to a feature with a chart type is also passed to
                             // ConflateNoteToFeatureScale with that chart type. Features without
@@ -1883,7 +1890,7 @@ namespace ESRI.Production.Nautical.Dialogs
                     for (int j = 0; j < ipCL.Count; j++)
                     {
                         ipFL = ipCL.get_Layer(j) as IFeatureLayer;
-                        if (ipFL.FeatureClass == ipFeatureClass)
+                        if ((ipFL != null) && (ipFL.FeatureClass == ipFeatureClass))
                             return ipFL;
                     }
                 }
@@ -1954,13 +1961,19 @@ namespace ESRI.Production.Nautical.Dialogs
                 // Events are held back while the features are reselected one by one, so listeners
                 // see one change rather than one per feature.
                 ipDoc.FocusMap.DelayEvents(true);
-                for (int i = 0; i < listSelectedFeaturesWithNotes.Count; i++)
+                try
                 {
-                    ipFeature = listSelectedFeaturesWithNotes[i];
-                    IFeatureLayer ipNewSelFeatureLayer = GetFeatureLayer(ipDoc.FocusMap, (IFeatureClass)ipFeature.Class);
-                    ipDoc.FocusMap.SelectFeature(ipNewSelFeatureLayer, ipFeature);
+                    for (int i = 0; i < listSelectedFeaturesWithNotes.Count; i++)
+                    {
+                        ipFeature = listSelectedFeaturesWithNotes[i];
+                        IFeatureLayer ipNewSelFeatureLayer = GetFeatureLayer(ipDoc.FocusMap, (IFeatureClass)ipFeature.Class);
+                        ipDoc.FocusMap.SelectFeature(ipNewSelFeatureLayer, ipFeature);
+                    }
                 }
-                ipDoc.FocusMap.DelayEvents(false);
+                finally
+                {
+                    ipDoc.FocusMap.DelayEvents(false);
+                }
                 ipActiveView = ipDoc.FocusMap as IActiveView;
                 ipActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeoSelection, null, ipActiveView.Extent);
             }
