@@ -2324,13 +2324,26 @@ namespace ESRI.Production.Nautical.Dialogs
             UltraDataRow oRowValue = m_IntervalSource.Rows[iRow];
 
             //Update the values
-            IA.bMinInclusive = (bool)oRowValue.GetCellValue(c_iGridMinInclusiveIndex);
-            IA.dMin = (double)oRowValue.GetCellValue(c_iGridMinIndex);
-            IA.dMax = (double)oRowValue.GetCellValue(c_iGridMaxIndex);
-            IA.bMaxInclusive = (bool)oRowValue.GetCellValue(c_iGridMaxInclusiveIndex);
-            IA.dPrecision = (double)oRowValue.GetCellValue(c_iGridPrecisionIndex);
+            IA.bMinInclusive = CellValueOr<bool>(oRowValue.GetCellValue(c_iGridMinInclusiveIndex), IA.bMinInclusive);
+            IA.dMin = CellValueOr<double>(oRowValue.GetCellValue(c_iGridMinIndex), IA.dMin);
+            IA.dMax = CellValueOr<double>(oRowValue.GetCellValue(c_iGridMaxIndex), IA.dMax);
+            IA.bMaxInclusive = CellValueOr<bool>(oRowValue.GetCellValue(c_iGridMaxInclusiveIndex), IA.bMaxInclusive);
+            IA.dPrecision = CellValueOr<double>(oRowValue.GetCellValue(c_iGridPrecisionIndex), IA.dPrecision);
 
             UpdateCurrentInterval(IA);
+        }
+
+        /// <summary>
+        /// Returns the cell value, or the current value when the cell is empty.
+        /// </summary>
+        private static T CellValueOr<T>(object oValue, T current)
+        {
+            if (oValue == null || Convert.IsDBNull(oValue))
+            {
+                return current;
+            }
+
+            return (T)oValue;
         }
 
         /// <summary>
@@ -2346,11 +2359,11 @@ namespace ESRI.Production.Nautical.Dialogs
             UltraDataRow oRowValue = m_PrimarySource.Rows[iRow];
 
             //Update the values
-            MA.bMinInclusive = (bool)oRowValue.GetCellValue(c_iGridMinInclusiveIndex);
-            MA.dMin = (double)oRowValue.GetCellValue(c_iGridMinIndex);
-            MA.dMax = (double)oRowValue.GetCellValue(c_iGridMaxIndex);
-            MA.bMaxInclusive = (bool)oRowValue.GetCellValue(c_iGridMaxInclusiveIndex);
-            MA.dMapping = (double)oRowValue.GetCellValue(c_iGridMappingIndex);
+            MA.bMinInclusive = CellValueOr<bool>(oRowValue.GetCellValue(c_iGridMinInclusiveIndex), MA.bMinInclusive);
+            MA.dMin = CellValueOr<double>(oRowValue.GetCellValue(c_iGridMinIndex), MA.dMin);
+            MA.dMax = CellValueOr<double>(oRowValue.GetCellValue(c_iGridMaxIndex), MA.dMax);
+            MA.bMaxInclusive = CellValueOr<bool>(oRowValue.GetCellValue(c_iGridMaxInclusiveIndex), MA.bMaxInclusive);
+            MA.dMapping = CellValueOr<double>(oRowValue.GetCellValue(c_iGridMappingIndex), MA.dMapping);
 
             UpdateCurrentPrimaryMapping(MA);
         }
@@ -2368,11 +2381,11 @@ namespace ESRI.Production.Nautical.Dialogs
             UltraDataRow oRowValue = m_SecondarySource.Rows[iRow];
 
             //Update the values
-            MA.bMinInclusive = (bool)oRowValue.GetCellValue(c_iGridMinInclusiveIndex);
-            MA.dMin = (double)oRowValue.GetCellValue(c_iGridMinIndex);
-            MA.dMax = (double)oRowValue.GetCellValue(c_iGridMaxIndex);
-            MA.bMaxInclusive = (bool)oRowValue.GetCellValue(c_iGridMaxInclusiveIndex);
-            MA.dMapping = (double)oRowValue.GetCellValue(c_iGridMappingIndex);
+            MA.bMinInclusive = CellValueOr<bool>(oRowValue.GetCellValue(c_iGridMinInclusiveIndex), MA.bMinInclusive);
+            MA.dMin = CellValueOr<double>(oRowValue.GetCellValue(c_iGridMinIndex), MA.dMin);
+            MA.dMax = CellValueOr<double>(oRowValue.GetCellValue(c_iGridMaxIndex), MA.dMax);
+            MA.bMaxInclusive = CellValueOr<bool>(oRowValue.GetCellValue(c_iGridMaxInclusiveIndex), MA.bMaxInclusive);
+            MA.dMapping = CellValueOr<double>(oRowValue.GetCellValue(c_iGridMappingIndex), MA.dMapping);
 
             UpdateCurrentSecondaryMapping(MA);
         }
