@@ -74,6 +74,7 @@ namespace ESRI.Production.Nautical.Dialogs
           m_ipLayerList.Add(ipLayer);
         }
        
+        LayerListBox.Items.Clear();
         LayerListBox.Items.AddRange(arrLayerName);
 
         // The widest item is chosen by character count, not by measured pixel width.
