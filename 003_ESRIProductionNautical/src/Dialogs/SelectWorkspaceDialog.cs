@@ -224,12 +224,12 @@ namespace ESRI.Production.Nautical.Dialogs
     
     public IWorkspace GetWorkspace(IMxDocument ipMxDoc, int hWndParent)
     {
-      // Reuses the application already stored, then returns the field set by FindWorkspace after
-      // the form is closed.
+      // Reuses the application already stored, then returns the workspace found by FindWorkspace
+      // after the form is closed.
       InitializeAll((AppRef)m_ipApp, ipMxDoc, hWndParent);
-      FindWorkspace();
+      IWorkspace ipWorkspace = FindWorkspace();
       this.Close();
-      return this.m_ipSelectedWorkspace;
+      return ipWorkspace;
     }
     
     public IWorkspace GetVisibleWorkspace(IMxDocument ipMxDoc, int hWndParent)
