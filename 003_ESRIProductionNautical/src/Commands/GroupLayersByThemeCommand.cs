@@ -198,7 +198,7 @@ namespace ESRI.Production.Nautical.Commands
             while (ipLayer != null)
             {
                 IFeatureLayer ipFeatureLayer = ipLayer as IFeatureLayer;
-                if (ipFeatureLayer != null)
+                if (ipFeatureLayer != null && ipFeatureLayer.FeatureClass != null)
                 {
                     // Check if it is annotation
                     if (ipFeatureLayer.FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation)

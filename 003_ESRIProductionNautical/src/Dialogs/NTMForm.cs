@@ -387,7 +387,7 @@ namespace ESRI.Production.Nautical.Dialogs
                                 ipLayer = ipTestLayer as IFeatureLayer;
                                 // Annotation layers and layers whose name contains "_Notes" are
                                 // never offered as targets.
-                                if ((ipLayer != null) && (((IFeatureLayer)ipLayer).FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation) && (-1 == ipTestLayer.Name.IndexOf("_Notes")))
+                                if ((ipLayer != null) && (ipLayer.FeatureClass != null) && (((IFeatureLayer)ipLayer).FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation) && (-1 == ipTestLayer.Name.IndexOf("_Notes")))
                                 {
                                     ipDataset = (IDataset)(((IFeatureLayer)ipLayer).FeatureClass);
                                     if (m_strSelWorkspace.ToUpper() == ipDataset.Workspace.PathName.ToUpper())
@@ -411,7 +411,7 @@ namespace ESRI.Production.Nautical.Dialogs
         public void ActiveViewEvents_ItemAdded(object oItem)
         {
             IFeatureLayer ipLayer = oItem as IFeatureLayer;
-            if ((m_ipDocWin != null) && (m_ipDocWin.IsVisible()) && (ipLayer != null))
+            if ((m_ipDocWin != null) && (m_ipDocWin.IsVisible()) && (ipLayer != null) && (ipLayer.FeatureClass != null))
             {
                 if ((ipLayer.FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation) && (-1 == ipLayer.Name.IndexOf("_Notes")))
                 {
@@ -439,7 +439,7 @@ namespace ESRI.Production.Nautical.Dialogs
         public void ActiveViewEvents_ItemDeleted(object item)
         {
             IFeatureLayer ipLayer = item as IFeatureLayer;
-            if ((m_ipDocWin != null) && (m_ipDocWin.IsVisible()) && (ipLayer != null))
+            if ((m_ipDocWin != null) && (m_ipDocWin.IsVisible()) && (ipLayer != null) && (ipLayer.FeatureClass != null))
             {
                 if ((ipLayer.FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation) && (-1 == ipLayer.Name.IndexOf("_Notes")))
                 {
@@ -3257,7 +3257,7 @@ namespace ESRI.Production.Nautical.Dialogs
                 while (null != ipTestLayer)
                 {
                     ipLayer = ipTestLayer as IFeatureLayer;
-                    if (null != ipLayer)
+                    if ((null != ipLayer) && (null != ipLayer.FeatureClass))
                     {
                         if (ipLayer.FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation)
                         {

@@ -183,7 +183,7 @@ namespace ESRI.Production.Nautical.Dialogs
                 {
                     // Annotation classes are skipped, along with any layer whose name contains
                     // "_Notes". That name check is case-sensitive.
-                    if ((featureLayer as IFeatureLayer).FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation && layer.Name.IndexOf("_Notes") == -1)
+                    if ((featureLayer as IFeatureLayer).FeatureClass != null && (featureLayer as IFeatureLayer).FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation && layer.Name.IndexOf("_Notes") == -1)
                     {
                         IFeatureLayer pFealyr = featureLayer as IFeatureLayer;
 
