@@ -269,6 +269,8 @@ namespace ESRI.Production.Nautical.Dialogs
                 return false;
             }
 
+            try
+            {
             // Del any rows in the table which do not exist in the grid
             IEnumIDs enumIds = m_ipConversionsTable.Select(null, esriSelectionType.esriSelectionTypeIDSet, esriSelectionOption.esriSelectionOptionNormal, m_ipWorkspace).IDs;
 
@@ -320,6 +322,13 @@ namespace ESRI.Production.Nautical.Dialogs
                 // Every grid row is stored, changed or not, inside the single edit operation, and
                 // nothing is saved until StopEditing(true) below.
                 tableRow.Store();
+            }
+            }
+            catch (Exception)
+            {
+                workspaceEdit.AbortEditOperation();
+                workspaceEdit.StopEditing(false);
+                throw;
             }
 
             workspaceEdit.StopEditOperation();
