@@ -122,7 +122,7 @@ namespace ESRI.Production.Nautical.Dialogs
     }
 
     /// <summary>
-    /// Runs only at garbage collection, so the log writer and event sinks stay live until then.
+    /// Runs only at garbage collection, so the event sinks stay live until then.
     /// Each unsubscribe is guarded, because the COM source may already be released.
     /// </summary>
     ~UnitsConversionForm()
@@ -198,7 +198,13 @@ namespace ESRI.Production.Nautical.Dialogs
         return;
       }
 
-      dOriginalValue = Convert.ToDouble(ipFeature.get_Value(iFieldIndex));
+      object oOriginalValue = ipFeature.get_Value(iFieldIndex);
+      if (oOriginalValue == null || oOriginalValue is DBNull)
+      {
+        streamWriter.WriteLine(sDsName + ",null value," + sFieldName);
+        return;
+      }
+      dOriginalValue = Convert.ToDouble(oOriginalValue);
 
       if (iFldIndexOrig == -1)
       {
@@ -268,7 +274,8 @@ namespace ESRI.Production.Nautical.Dialogs
       // LoopThruFeaturesAndCalc; the converted value or comment follows.
       sConvertInfo = sDsName + "," + sGFID + "," + sSubtypeName + "," + ipField.Name + "," + sUnits + "," + sDepthOrElev + "," + dOriginalValue.ToString("F", System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
 
-      double dValueUnderOrigName = Convert.ToDouble(ipFeature.get_Value(iFldIndexOrig));
+      object oValueUnderOrigName = ipFeature.get_Value(iFldIndexOrig);
+      double dValueUnderOrigName = (oValueUnderOrigName is DBNull) ? 0 : Convert.ToDouble(oValueUnderOrigName);
 
       // A populated orig_ field means the feature was converted before. Skipping it keeps a second
       // run from converting twice and overwriting the saved original.
@@ -653,7 +660,7 @@ namespace ESRI.Production.Nautical.Dialogs
       }
 
       dHundreths = 0;
-      double.TryParse("0." + iTenth.ToString("##"), out dHundreths);
+      double.TryParse("0." + iTenth.ToString("##"), NumberStyles.Float, System.Globalization.CultureInfo.CreateSpecificCulture("en-US"), out dHundreths);
 
       if (Math.Abs(dHundreths) < Math.Abs(.8))
       {
@@ -671,7 +678,7 @@ namespace ESRI.Production.Nautical.Dialogs
       // A whole part of zero formats as an empty string with "##", so the parse fails. The
       // fallback times 0.3048 gives just under 0.1 m, which DNCRounder brings to 0.1, so a shallow
       // depth never converts to 0.
-      if (!double.TryParse(sPart, out dWhichHasGreaterEffect) || dWhichHasGreaterEffect == 0)
+      if (!double.TryParse(sPart, NumberStyles.Float, System.Globalization.CultureInfo.CreateSpecificCulture("en-US"), out dWhichHasGreaterEffect) || dWhichHasGreaterEffect == 0)
       {
         dWhichHasGreaterEffect = 0.32808399;
       }
@@ -901,7 +908,19 @@ namespace ESRI.Production.Nautical.Dialogs
         ipMouseCursor.SetCursor(2);
 
         m_ipEditor.StartOperation();
-        LoopThruFeaturesAndCalc();
+        try
+        {
+          LoopThruFeaturesAndCalc();
+        }
+        catch
+        {
+          m_ipEditor.AbortOperation();
+          if (m_streamWriter != null)
+          {
+            m_streamWriter.Close();
+          }
+          throw;
+        }
         m_ipEditor.StopOperation("Conversion of Units");
 
         toolStripStatusLabel1.Text = "Done conversion";
@@ -920,6 +939,10 @@ namespace ESRI.Production.Nautical.Dialogs
           m_streamWriter.Close();
           Process.Start("notepad.exe", m_sLogFileName);
         }
+      }
+      else if (m_streamWriter != null)
+      {
+        m_streamWriter.Close();
       }
 
       this.Close();
@@ -1490,7 +1513,8 @@ namespace ESRI.Production.Nautical.Dialogs
     private static double FormatNumber(double dNum, int iNumDigitsAfterDecimal)
     {
       double dResult;
-      if (!double.TryParse(dNum.ToString("F" + iNumDigitsAfterDecimal.ToString(), System.Globalization.CultureInfo.CreateSpecificCulture("en-US")), out dResult))
+      if (!double.TryParse(dNum.ToString("F" + iNumDigitsAfterDecimal.ToString(), System.Globalization.CultureInfo.CreateSpecificCulture("en-US")),
+                           NumberStyles.Float, System.Globalization.CultureInfo.CreateSpecificCulture("en-US"), out dResult))
       {
         dResult = Math.Round(dNum, iNumDigitsAfterDecimal);
       }
