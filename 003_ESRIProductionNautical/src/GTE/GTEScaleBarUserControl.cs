@@ -466,7 +466,10 @@ namespace ESRI.Production.Nautical.GTE
 
         private void BackgroundColorButton_Paint(object sender, PaintEventArgs e)
         {
-            PaintColorOnButton(e, Color.FromArgb(BackgroundColor));
+            if (GteScaleBarStyleSettings != null)
+            {
+                PaintColorOnButton(e, Color.FromArgb(BackgroundColor));
+            }
         }
 
         /// <summary>
