@@ -335,9 +335,9 @@ namespace ESRI.Production.Nautical.GTE
 				m_setCellBorderDelegate.Invoke(ScaleBarLevelIndex, j, eCellType, ipSimpleLineSymbol);
 			}
 
-			// Tick marks are drawn as one border edge on the mark level, on the edge that faces
-			// the bar.
-			eCellType = IsHorizontal ? gteBorderType.Bottom : gteBorderType.Right;
+			// Tick marks are drawn as one border edge on the mark level, on the leading edge of
+			// the cell where each division starts.
+			eCellType = IsHorizontal ? gteBorderType.Left : gteBorderType.Bottom;
 
 			for (int i = 0; i < m_oGteScaleBarSettings.MinDivisionCount; i++)
 			{
