@@ -70,7 +70,10 @@ namespace ESRI.Production.Nautical.Geoprocessing
                 m_ipInFeatureCursor = ipInFeatureClass.Search(m_ipInQueryFilter, true);
                 m_ipOutFeatureCursor = ipOutFeatureClass.Insert(true);
 
-                Thinning_2(ref m_ipInFeatureClass, ref m_ipInQueryFilter, ref m_ipOutFeatureCursor, iScale, bDeepBiased, ref dBandMin, ref dBandRadius);
+                IFeatureCursor ipReturnedCursor = m_ipOutFeatureCursor;
+                Thinning_2(ref m_ipInFeatureClass, ref m_ipInQueryFilter, ref ipReturnedCursor, iScale, bDeepBiased, ref dBandMin, ref dBandRadius);
+                if (ipReturnedCursor != null && ipReturnedCursor != m_ipOutFeatureCursor)
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(ipReturnedCursor);
 
                 // On cancel, Flush is not called, so buffered inserts may not be committed.
                 if (m_ipTrackcancel != null && !m_ipTrackcancel.Continue())
@@ -285,6 +288,10 @@ namespace ESRI.Production.Nautical.Geoprocessing
                                     {
                                         m_ipOutFeatureBuffer.set_Value(i, ipFeature.get_Value(iPos));
                                     }
+                                    else
+                                    {
+                                        m_ipOutFeatureBuffer.set_Value(i, DBNull.Value);
+                                    }
                                 }
                             }
                         }
@@ -295,8 +302,8 @@ namespace ESRI.Production.Nautical.Geoprocessing
                         // Single points are written with their original shape, not rebuilt from
                         // the engine's X, Y and Z.
                         m_ipOutFeatureBuffer.Shape = ipFeature.Shape;
-                        // m_ipOutFeatureBuffer is reused for every insert, so values set for one
-                        // feature stay in the buffer until they are overwritten.
+                        // m_ipOutFeatureBuffer is reused for every insert; every copied field is
+                        // set again for each feature, nulls included.
                         m_ipFeature = m_ipOutFeatureCursor.InsertFeature(m_ipOutFeatureBuffer) as IFeature;
                     }
                     ipFeature = m_ipInFeatureCursor.NextFeature();
@@ -462,6 +469,10 @@ namespace ESRI.Production.Nautical.Geoprocessing
                                     if (!(ipFeature.get_Value(iPos) is DBNull))
                                     {
                                         m_ipOutFeatureBuffer.set_Value(i, ipFeature.get_Value(iPos));
+                                    }
+                                    else
+                                    {
+                                        m_ipOutFeatureBuffer.set_Value(i, DBNull.Value);
                                     }
                                 }
                             }
