@@ -202,6 +202,8 @@ namespace ESRI.Production.Nautical.Geoprocessing
                     }
                     catch (Exception theException)
                     {
+                        ipMessage.AddError(2, Resources.ErrorCouldntOpenInputDataset + " " + theException.Message);
+                        return;
                     }
                 }
 
@@ -277,6 +279,8 @@ namespace ESRI.Production.Nautical.Geoprocessing
                     }
                     catch (Exception theException)
                     {
+                        ipMessage.AddError(2, Resources.ErrorCouldntOpenOutputDataset + " " + theException.Message);
+                        return;
                     }
                 }
 
