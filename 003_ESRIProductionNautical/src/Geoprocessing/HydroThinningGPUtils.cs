@@ -260,8 +260,9 @@ namespace ESRI.Production.Nautical.Geoprocessing
                 IFeatureClassLoad pFCLoad = null;
                 string wsFactory = pSourceWorkspaceFactory.get_WorkspaceDescription(false);
                 // The description string is taken from the source workspace factory, not the
-                // target, so load-only mode depends on where the data comes from.
-                if (wsFactory.CompareTo("Spatial Database Connection") == 0 || wsFactory.CompareTo("File Geodatabase") == 0)
+                // target, so load-only mode depends on where the data comes from, and it is used
+                // only when the new class supports it.
+                if ((wsFactory.CompareTo("Spatial Database Connection") == 0 || wsFactory.CompareTo("File Geodatabase") == 0) && theNewFC is IFeatureClassLoad)
                 {
                     bIsLargeGeodatabase = true;
                 }
