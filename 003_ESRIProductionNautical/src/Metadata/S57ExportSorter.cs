@@ -14,29 +14,31 @@ namespace ESRI.Production.Nautical.Metadata
 
         /// <summary>
         /// Permanent base data is checked before anything else, so it sorts last whatever its
-        /// edition; two permanent base items return 1 both ways, so their relative order is not
-        /// stable.
+        /// edition; two permanent base items are ranked by edition and update between themselves.
         /// </summary>
         public override int Compare(MetadataInfoCollection x, MetadataInfoCollection y)
         {
             //Least Desireable: Permanent Base Manuscript
 
             //Permanent base orders should appear older then everything else except a permanent base manuscript
-            if (x.CreationType == pltsNauticalCreationType.pltsPermanentBaseDataComp)
+            if (x.CreationType == pltsNauticalCreationType.pltsPermanentBaseDataComp && y.CreationType != pltsNauticalCreationType.pltsPermanentBaseDataComp)
                 return 1;
-            else if (y.CreationType == pltsNauticalCreationType.pltsPermanentBaseDataComp)
+            else if (y.CreationType == pltsNauticalCreationType.pltsPermanentBaseDataComp && x.CreationType != pltsNauticalCreationType.pltsPermanentBaseDataComp)
                 return -1;
 
             //Most DESIRABLE: Newest ENC followed by Newest Manuscript with the same Edition and Update numbers
             if (x.CreationType != y.CreationType)
             {
                 // Only reached when the creation types differ, so an ENC or CAD item wins over any
-                // other type regardless of edition or update.
-                if (x.CreationType == pltsNauticalCreationType.pltsCompiledENC ||
-                   x.CreationType == pltsNauticalCreationType.pltsCompiledCADData)
+                // other type regardless of edition or update; an ENC and a CAD item go on to the
+                // edition.
+                bool bXCompiled = x.CreationType == pltsNauticalCreationType.pltsCompiledENC ||
+                                  x.CreationType == pltsNauticalCreationType.pltsCompiledCADData;
+                bool bYCompiled = y.CreationType == pltsNauticalCreationType.pltsCompiledENC ||
+                                  y.CreationType == pltsNauticalCreationType.pltsCompiledCADData;
+                if (bXCompiled && !bYCompiled)
                    return -1;
-                else if (y.CreationType == pltsNauticalCreationType.pltsCompiledENC ||
-                        y.CreationType == pltsNauticalCreationType.pltsCompiledCADData)
+                else if (bYCompiled && !bXCompiled)
                    return 1;
             }
 
@@ -54,12 +56,12 @@ namespace ESRI.Production.Nautical.Metadata
 
             // Final Step: Same edition, same updates
             //Data Comp Manuscript should appear OLDEST of all
-            if (x.CreationType == pltsNauticalCreationType.pltsDataComp)
+            if (x.CreationType == pltsNauticalCreationType.pltsDataComp && y.CreationType != pltsNauticalCreationType.pltsDataComp)
                 return 1;
-            else if (y.CreationType == pltsNauticalCreationType.pltsDataComp)
+            else if (y.CreationType == pltsNauticalCreationType.pltsDataComp && x.CreationType != pltsNauticalCreationType.pltsDataComp)
                 return -1;
-            // Same edition, same update and neither is a data comp manuscript, so the two are
-            // treated as equal.
+            // Same edition, same update and neither or both are data comp manuscripts, so the
+            // two are treated as equal.
             return 0;
         }
 
@@ -102,10 +104,10 @@ namespace ESRI.Production.Nautical.Metadata
         public int CompareTo(MetadataInfoCollection other)
         {
             //Items without an edition appear after everything else
-            if (this.Edition == 0) return 1;
-            // Edition 0 counts as no edition; if both are 0 this returns 1 both ways, so such
-            // items keep no defined order among themselves.
-            if (other.Edition == 0) return -1;
+            if (this.Edition == 0 && other.Edition != 0) return 1;
+            // Edition 0 counts as no edition; if both are 0 they are ranked by update and
+            // creation type among themselves.
+            if (other.Edition == 0 && this.Edition != 0) return -1;
 
             //Next Step: Compare editions - the higher edition is newer
             if (Edition.CompareTo(other.Edition) != 0)
