@@ -148,8 +148,8 @@ namespace ESRI.Production.Nautical
             ESRI.ArcGIS.Geodatabase.IVersionEdit ipVerEdit = (ESRI.ArcGIS.Geodatabase.IVersionEdit)ipWorksp;
 
             bool bSucceed = false;
-            // When the extension is present but its post command cannot be found, neither path
-            // runs. bSucceed stays false and the method throws FailPost.
+            // When the extension is present but its post command cannot be found, the version is
+            // posted directly.
             IExtension customPost = ipApp.FindExtensionByName(ESRI.Production.Nautical.Constants.HC_JTX3_EXTENSION_NAME);
             if (customPost != null)
             {
@@ -162,17 +162,21 @@ namespace ESRI.Production.Nautical
                         jtxPostCommand.OnClick();
                         // If the custom post command ran but the version can still be posted, its
                         // post is treated as not having happened, and this throws. When the
-                        // command is found, is enabled and leaves nothing to post, bSucceed stays
-                        // false and the throw below still fires.
+                        // command leaves nothing to post, the post counts as done.
                         if (ipVerEdit.CanPost())
                         {
                             throw new Exception(Resources.ErrorJTXCustomPostFailed);
                         }
+                        bSucceed = true;
                     }
                     else
                     {
                         bSucceed = DoPost(ipVerEdit);
                     }
+                }
+                else
+                {
+                    bSucceed = DoPost(ipVerEdit);
                 }
             }
             else
