@@ -354,9 +354,13 @@ namespace ESRI.Production.Nautical
                         }
                         else
                         {
-                            // If the recursive call finds nothing it returns null and that null is
-                            // passed to Union.
-                            pUnionEnvelope.Union(RelationManagerUtility.FeatureSet_GetExtent(ipSpatialReference, pMemberSet, bIsCollection, productConfig));
+                            // If the recursive call finds nothing it returns null and the union
+                            // is left as it is.
+                            IEnvelope pMemberEnvelope = RelationManagerUtility.FeatureSet_GetExtent(ipSpatialReference, pMemberSet, bIsCollection, productConfig);
+                            if (pMemberEnvelope != null)
+                            {
+                                pUnionEnvelope.Union(pMemberEnvelope);
+                            }
                         }
                     }
                 }
