@@ -194,9 +194,8 @@ namespace ESRI.Production.Nautical
 
 		private void RelationshipManagerDialog_KeyDown(object sender, KeyEventArgs e)
 		{
-			// Only a key event whose KeyCode is Control gets past this check, and under that
-			// condition none of the letter checks below can match.
-			if (e.KeyCode != Keys.Control)
+			// Only a key event with the Control modifier held gets past this check.
+			if (!e.Control)
 				return;
 
 			if (e.KeyCode == Keys.A)
@@ -205,9 +204,6 @@ namespace ESRI.Production.Nautical
 				FiltersComboEditor.SelectedIndex = 1;
 			if (e.KeyCode == Keys.M)
 				FiltersComboEditor.SelectedIndex = 2;
-			// Index 3 is beyond the three filter items added in the constructor.
-			if (e.KeyCode == Keys.R)
-				FiltersComboEditor.SelectedIndex = 3;
 		}
 
 		private void WorkspaceCmd_Click(object sender, EventArgs e)
