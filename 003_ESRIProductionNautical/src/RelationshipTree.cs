@@ -307,11 +307,10 @@ namespace ESRI.Production.Nautical
 						pRelationshipSet = productConfig.RelationshipManager.GetRelationshipsFromExtentWithDefQuery(pFeatureClassQuerySet, pExtent, (int)RRelationNodeType);
 					}
 
-					// A null set from any workspace returns at once, so any workspaces after it
-					// keep the group nodes rebuilt by PopulateTree but get no relationships on
-					// this refresh.
+					// A null set from a workspace skips only that workspace, which keeps the group
+					// nodes rebuilt by PopulateTree but gets no relationships on this refresh.
 					if ( pRelationshipSet == null )
-						return;
+						continue;
 					#endregion 
 
 					#region Update Tree
