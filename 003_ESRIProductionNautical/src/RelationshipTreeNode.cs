@@ -126,15 +126,17 @@ namespace ESRI.Production.Nautical
 
                 MouseCursor.SetCursor(0);//set cursor back to default
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // On failure the operation is broken off and the exception is not rethrown; the
-                // cursor is left as an hour glass.
+                // On failure the operation is broken off, the cursor is restored and the
+                // exception is reported.
                 EditorWrapper.BreakEditOperation();
                 if (bWasBeingEdited == false)
                 {
                     EditorWrapper.StopEditSession(false);
                 }               
+                MouseCursor.SetCursor(0);//set cursor back to default
+                ESRI.Production.Engine.ExceptionHandler.HandleException(Properties.Resources.RelationshipManagerProjectName, ex);
             }
         }
     }
