@@ -47,6 +47,7 @@ namespace ESRI.Production.Nautical
 				{
 					if(!(pMasterKeys.MoveNext()))
 					{
+						Array.Resize(ref strMasters, i);
 						break;
 					}
 					strMasters[i] = (string)pMasterKeys.Current;
