@@ -238,7 +238,7 @@ namespace ESRI.Production.Nautical.Tools
         ipPoint.SpatialReference = ((IMxDocument)m_ipApplication.Document).FocusMap.SpatialReference;
         // The labels are only processed when the button is released over the selection, so a drag
         // that ends elsewhere changes nothing.
-        if (IsMouseOverSelectedAnnotation(ipPoint))
+        if (m_oMoveAnnotationPropertiesDialog != null && IsMouseOverSelectedAnnotation(ipPoint))
         {
             m_oMoveAnnotationWorker.Execute(m_oMoveAnnotationPropertiesDialog.MoveAnnotationProperties, ipSelectedAnnoRegion);
         }
