@@ -189,6 +189,7 @@ namespace ESRI.Production.Nautical.Utilities
                 {
                     int index = row.Fields.FindField(m_sNotesTable_NotesFieldName);
                     IMemoryBlobStream bstream = row.get_Value(index != -1 ? index : i) as IMemoryBlobStream;
+                    if (bstream == null) break;
                     // The blob is copied through a temporary file because the stream exposes file
                     // save and load, not a text read. The file is deleted after it is read.
                     string temp = System.IO.Path.GetTempFileName();
