@@ -230,10 +230,9 @@ namespace ESRI.Production.Nautical
                             IFeatureInfo elementInfo = null;
 
 
-                            // rowCollection.OID is read even when rowCollection is null, which can
-                            // happen in the branch above. The exception handler would then end the
-                            // whole loop.
-                            elementInfo = new FeatureInfo(sUID, sTableName, rowCollection.OID);
+                            // When no collection row was found in the branch above, -1 stands in
+                            // for the OID.
+                            elementInfo = new FeatureInfo(sUID, sTableName, rowCollection != null ? rowCollection.OID : -1);
 
                             CollectionNode nodeCollection = new CollectionNode(Application, sName, elementInfo, pCollection.Type);
 
