@@ -530,7 +530,6 @@ namespace ESRI.Production.Nautical.Commands
                 // become visible.
                 IGxApplication ipGx = this.Application as IGxApplication;
                 ipGx.SelectedObject.Refresh();
-                Marshal.ReleaseComObject (ipGx);
 
                 if (ipS57Importer != null)
                 {
