@@ -35,6 +35,6 @@ namespace ESRI.Production.Nautical
 		/// The name is passed by reference, so the native side can write a new string back to the
 		/// caller.
 		/// </summary>
-		void Name([In, MarshalAs(UnmanagedType.BStr)] ref string sName);
+		void Name([In, Out, MarshalAs(UnmanagedType.BStr)] ref string sName);
 	}
 }
