@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -159,6 +160,41 @@ namespace Tests.P002
 
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             Assert.Equal("ORTCAPoint", ((IDataset)modGlobalVars.g_ORTCAPoint).Name);
+        }
+
+        /// <summary>
+        /// J2.17 on a modified ORTCA cell (ModOrtcaPolygonFeat, as the update calls it for an "M" row): the new altitude
+        /// is written to the one-degree cell and its point, and the two-degree cell around it, with its point, takes
+        /// the altitude and ident of its highest one-degree point.
+        /// </summary>
+        [Fact]
+        public void AnOrtcaChangeRecalculatesItsTwoDegreeCell()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = TestStore.Create(path, "ORTCA:polygon:ortca_ident=i,alt=i,DegreeSpacing=i,MAPID,client_key,LastUpdate",
+                "ORTCAPoint:point:ortca_ident=i,alt=i,DegreeSpacing=i,MAPID,client_key,LastUpdate,MasterOID=i");
+            TestStore.Add(ws, "ORTCA", TestStore.Polygon(0, 0, 1, 0, 1, 1, 0, 1), "ortca_ident", 101, "alt", 3000, "DegreeSpacing", 0, "MAPID", "MASTER", "client_key", "101");
+            TestStore.Add(ws, "ORTCA", TestStore.Polygon(0, 0, 2, 0, 2, 2, 0, 2), "ortca_ident", 102, "alt", 4000, "DegreeSpacing", 1, "MAPID", "MASTER", "client_key", "102");
+            TestStore.Add(ws, "ORTCAPoint", TestStore.Point(0.5, 0.5), "ortca_ident", 101, "alt", 3000, "DegreeSpacing", 0, "MAPID", "MASTER");
+            TestStore.Add(ws, "ORTCAPoint", TestStore.Point(1.5, 0.5), "ortca_ident", 102, "alt", 4000, "DegreeSpacing", 0, "MAPID", "MASTER");
+            TestStore.Add(ws, "ORTCAPoint", TestStore.Point(1, 1), "ortca_ident", 102, "alt", 4000, "DegreeSpacing", 1, "MAPID", "MASTER");
+            modGlobalVars.g_ORTCAPoint = ws.OpenFeatureClass("ORTCAPoint");
+            modGlobalVars.g_Debugger = new TraceDebuggerClass();
+            // No chart is maintained, so no chart copies are made.
+            modGlobalVars.g_pPCatInstancesAACDTD = modGlobalVars.g_pPCatInstancesAP1B = modGlobalVars.g_pPCatInstancesEnroute = new Dictionary<int, IPCatInstance>();
+            DataTable changes = new DataTable();
+            changes.Columns.Add("alt");
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            List<string> messages = ClusterATestSupport.RunDialogs(() => Assert.NotNull(modUpdateFeatures.ModOrtcaPolygonFeat(
+                changes.Rows.Add("5000"), ws.OpenFeatureClass("ORTCA"), "client_key = '101'")), form => false);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Empty(messages);
+            Assert.Equal(new[] { "ortca_ident=101,alt=5000,DegreeSpacing=0", "ortca_ident=101,alt=5000,DegreeSpacing=1" },
+                ClusterATestSupport.Rows(ws, "ORTCA", null, "ortca_ident", "alt", "DegreeSpacing"));
+            Assert.Equal(new[] { "ortca_ident=101,alt=5000,DegreeSpacing=0", "ortca_ident=101,alt=5000,DegreeSpacing=1", "ortca_ident=102,alt=4000,DegreeSpacing=0" },
+                ClusterATestSupport.Rows(ws, "ORTCAPoint", null, "ortca_ident", "alt", "DegreeSpacing"));
         }
 
         /// <summary>
