@@ -34,5 +34,25 @@ namespace Tests.P003
             Assert.Equal("BOYLAT", ((ICompositeLayer)map.get_Layer(1)).get_Layer(0).Name);
             Assert.Equal(2, ((ICompositeLayer)map.get_Layer(2)).Count);
         }
+
+        // A layer named as a theme, and a second layer of a name already in the map, stay in the map after grouping.
+        [Fact]
+        public void LayersNamedAsAThemeOrAsAnotherLayerAreKept()
+        {
+            IFeatureWorkspace ws = NauticalStore.Create("DBS_FC_VVT:table:FeatureClass,GroupTheme", "DEPARE:polygon:DRVAL1=d", "Depths:point:X", "Other:point:X");
+            NauticalStore.Add(ws, "DBS_FC_VVT", null, "FeatureClass", "DEPARE", "GroupTheme", "Depths");
+            var app = NauticalStore.Application(ws);
+            IMap map = ((IMxDocument)app.Document).FocusMap;
+            map.AddLayer(new FeatureLayerClass { FeatureClass = ws.OpenFeatureClass("Other"), Name = "Other" });
+
+            GroupLayersByThemeCommand command = new GroupLayersByThemeCommand();
+            command.OnCreate(app);
+            NauticalStore.Run(command.OnClick);
+
+            var top = new List<string>();
+            for (int i = 0; i < map.LayerCount; i++)
+                top.Add(map.get_Layer(i).Name + (map.get_Layer(i) is IGroupLayer ? "/" : ""));
+            Assert.Equal(new[] { "Depths", "Other", "Other", "Depths/" }, top);
+        }
     }
 }
