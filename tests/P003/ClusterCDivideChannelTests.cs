@@ -63,5 +63,19 @@ namespace Tests.P003
             foreach (string identifier in new[] { "OBJNAM", "LNAM", "NOID" })
                 Assert.All(parts, p => Assert.Equal(DBNull.Value, p.get_Value(p.Fields.FindField(identifier))));
         }
+
+        // A divide method picked in the settings and then cancelled is not the one the channel is divided by.
+        [Fact]
+        public void CancelledDivideMethodIsNotUsed()
+        {
+            using (DivideChannelSettingsDialog settings = new DivideChannelSettingsDialog())
+            {
+                settings.Show();
+                int saved = settings.DivideMethod;
+                ClusterCTestSupport.Click(settings, saved == 1 ? "rbnTheissen" : "rbnEqualDistance");
+                ClusterCTestSupport.Click(settings, "btnCancel");
+                Assert.Equal(saved, settings.DivideMethod);
+            }
+        }
     }
 }
