@@ -56,5 +56,32 @@ namespace Tests.P003
             Assert.Equal(22000.0, Value(ws, "PLTS_Collections", 1, "PLTS_COMP_SCALE"));
             Assert.Equal(50000.0, Value(ws, "PLTS_Collections", 1, "ORIGINAL_COMP_SCALE"));
         }
+
+        // A selected light with no compilation scale keeps no original scale (null, not 0) when conflated.
+        [Fact]
+        public void LightWithoutAScaleKeepsANullOriginalScale()
+        {
+            const string scaleFields = "PLTS_COMP_SCALE=d,IS_CONFLATE=i,ORIGINAL_COMP_SCALE=d";
+            IFeatureWorkspace ws = NauticalStore.Create("LIGHTS:point:NOID," + scaleFields,
+                "PLTS_FREL:table:SRC_UID,DEST_UID,SRC_FC," + scaleFields, "PLTS_Collections:table:NOID," + scaleFields);
+            NauticalStore.Add(ws, "LIGHTS", NauticalStore.Point(1, 1), "NOID", "N1", "IS_CONFLATE", 0);
+            var app = NauticalStore.Application(ws);
+            ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
+            ((IFeatureSelection)NauticalStore.Layer(app, "LIGHTS")).SelectFeatures(null, esriSelectionResultEnum.esriSelectionResultNew, false);
+            ClusterDTestSupport.NewEditorWrapper();
+
+            CompilationScaleCommand scale = new CompilationScaleCommand();
+            scale.OnCreate(app);
+            CompilationScaleControl control = (CompilationScaleControl)Control.FromHandle(new IntPtr(((ESRI.ArcGIS.SystemUI.IToolControl)scale).hWnd));
+            TextBox box = ClusterDTestSupport.Control<TextBox>(control, "txbCompScale");
+            box.Text = "22000";
+            ClusterDTestSupport.Raise(control, "txbCompScale_KeyUp", box, new KeyEventArgs(Keys.Enter));
+            ConflateSelectedFeaturesCommand conflate = new ConflateSelectedFeaturesCommand();
+            conflate.OnCreate(app);
+            NauticalStore.Run(conflate.OnClick);
+
+            Assert.Equal(22000.0, Value(ws, "LIGHTS", 1, "PLTS_COMP_SCALE"));
+            Assert.IsType<DBNull>(Value(ws, "LIGHTS", 1, "ORIGINAL_COMP_SCALE"));
+        }
     }
 }
