@@ -80,5 +80,24 @@ namespace Tests.P003
                     Assert.True(((IProximityOperator)a).ReturnDistance(b) >= 2, a.X + " and " + b.X + " are closer than the radius");
             Assert.All(origins, o => Assert.Equal(depths[o - 1], kept[origins.IndexOf(o)].Z));
         }
+
+        // A kept sounding with no value in a field gets no value in the thinned class, not the value of the sounding
+        // kept before it.
+        [Fact]
+        public void ThinnedSoundingKeepsItsEmptyValue()
+        {
+            IFeatureWorkspace ws = NauticalStore.Create("Soundings:point:QUASOU");
+            NauticalStore.Add(ws, "Soundings", NauticalStore.Point(0, 0), "QUASOU", "1");
+            NauticalStore.Add(ws, "Soundings", NauticalStore.Point(10, 1), "QUASOU", DBNull.Value);
+            IFeatureClass soundings = ws.OpenFeatureClass("Soundings");
+            IFeatureClass thinned = ws.CreateFeatureClass("Thinned", soundings.Fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
+            thinned = HydroThinningGPUtils.AddField(thinned, "OrigID", esriFieldType.esriFieldTypeInteger);
+            double[] bandMin = { 0 }, bandRadius = { 2 };
+            new HydroPointThinner(new CancelTrackerClass()).Thinning(ref soundings, ref thinned, 1000, true, ref bandMin, ref bandRadius);
+
+            Assert.Equal(2, thinned.FeatureCount(null));
+            IFeatureCursor cursor = thinned.Search(new QueryFilterClass { WhereClause = "OrigID = 2" }, false);
+            Assert.IsType<DBNull>(cursor.NextFeature().get_Value(thinned.FindField("QUASOU")));
+        }
     }
 }
