@@ -87,5 +87,23 @@ namespace Tests.P003
             Assert.Equal(20, arc.FromPoint.X, 6);
             Assert.Equal(20, arc.ToPoint.Y, 6);
         }
+
+        // A layer whose data source is broken (it has no feature class) does not keep the tool from finding its
+        // light sector layer: the leg under the mouse is still stretched.
+        [Fact]
+        public void ToolFindsItsLayerBesideALayerWithABrokenDataSource()
+        {
+            IFeatureClass sectors;
+            Start(out sectors, Leg, Line(0, 0, 0, 10));
+            var app = ESRI.ArcGIS.Framework.ApplicationClass.Current;
+            ((IMxDocument)app.Document).FocusMap.AddLayer(new FeatureLayerClass { Name = "Soundings" });
+            LightSectorsEditingTool tool = new LightSectorsEditingTool();
+            tool.OnCreate(app);
+            tool.OnClick();
+
+            Mouse(tool, 0, 5);
+            Mouse(tool, 0, 10, 0, 12, 0, 15);
+            Assert.Equal(15, ((IPolyline)sectors.GetFeature(1).Shape).ToPoint.Y, 1);
+        }
     }
 }
