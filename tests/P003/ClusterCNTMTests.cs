@@ -92,6 +92,27 @@ namespace Tests.P003
             Assert.Equal(3, Convert.ToInt32(light.get_Value(light.Fields.FindField("FCSUBTYPE"))));
         }
 
+        // The notices are parsed on a machine where Notepad has never kept its settings (no key of its own).
+        [Fact]
+        public void NoticesAreParsedWhereNotepadKeptNoSettings()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "p003c-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllLines(Path.Combine(folder, "notices.txt"), new[] { "12345 ADD 2024-01-15 Light established 45 30 0.0 N 122 15 0.0 W" });
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Notepad", false);
+            using (RegistryKey python = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths\Python.exe"))
+                python.SetValue("", Environment.GetEnvironmentVariable("PATH").Split(':').Select(d => Path.Combine(d, "python3")).First(File.Exists));
+            ParserCommand parse = new ParserCommand();
+            parse.OnCreate(NauticalStore.Application(NauticalStore.Create("LIGHTS:point:NAME")));
+            parse.OnClick();
+            NTMParserForm parser = (NTMParserForm)ClusterCTestSupport.Field(parse, "m_oParserForm");
+            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtBELVEDORIn")).Text = Path.Combine(folder, "notices.txt");
+            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtNTMOut")).Text = Path.Combine(folder, "notices.tab");
+            ClusterATestSupport.RunDialogs(() => ClusterCTestSupport.Click(parser, "m_btnOK"), dialog => false);
+
+            Assert.Equal(2, File.ReadAllLines(Path.Combine(folder, "notices.tab")).Length);
+        }
+
         // The positions of a notice: "deg min sec H" halves, latitude first, signed by their hemisphere.
         [Fact]
         public void NoticePositionsAreReadLatitudeFirst()
