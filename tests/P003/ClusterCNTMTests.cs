@@ -92,6 +92,29 @@ namespace Tests.P003
             Assert.Equal(3, Convert.ToInt32(light.get_Value(light.Fields.FindField("FCSUBTYPE"))));
         }
 
+        // A notice's feature is added to a target layer whose class has no subtypes, with the default subtype.
+        [Fact]
+        public void ANoticeIsAddedToALayerWithoutSubtypes()
+        {
+            IFeatureWorkspace ws = NauticalStore.Create("DBS_FC_VVT:table:FEATURECLASS", "LIGHTS:point:NAME");
+            NauticalStore.Add(ws, "DBS_FC_VVT", null, "FEATURECLASS", "LIGHTS");
+            string notices = Path.Combine(Path.GetTempPath(), "p003c-" + Guid.NewGuid().ToString("N"), "notices.tab");
+            Directory.CreateDirectory(Path.GetDirectoryName(notices));
+            File.WriteAllLines(notices, new[] { "Chart\tAction\tSubject\tNoticeDate\tXY", "12345\tADD\tLight established\t2024-01-15\t45 30 0.0 N;122 15 0.0 W" });
+            var app = NauticalStore.Application(ws);
+            IEditor editor = (IEditor)app.FindExtensionByName("ESRI Object Editor");
+            editor.StartEditing((IWorkspace)ws);
+            NTMForm form = new NTMForm { SelectedWorkspace = ((IWorkspace)ws).PathName, Application = app, DBS_FC_VVT = ws.OpenTable("DBS_FC_VVT"), NTMTextFile = notices, Editor = editor };
+            Assert.Empty(ClusterATestSupport.RunDialogs(() => form.InitForm(), dialog => false));
+            form.Show();
+            ((ComboBox)ClusterCTestSupport.Field(form, "m_cmbTargetLayer")).SelectedItem = "LIGHTS";
+            ((DataGridView)ClusterCTestSupport.Field(form, "m_gridView")).Rows[0].Selected = true;
+            Assert.Empty(NauticalStore.Run(() => ClusterCTestSupport.Click(form, "m_addToolStripMenuItem")));
+            form.Close();
+
+            Assert.Equal(1, ws.OpenFeatureClass("LIGHTS").FeatureCount(null));
+        }
+
         // The notices are parsed on a machine where Notepad has never kept its settings (no key of its own).
         [Fact]
         public void NoticesAreParsedWhereNotepadKeptNoSettings()
