@@ -39,6 +39,32 @@ namespace Tests.P003
             Assert.False(((EditExtensionClass)app.FindExtensionByName("Nautical Edit Extension")).IsPosting);
         }
 
+        // With the workflow extension loaded but its post command not found, the reconciled edits are posted directly.
+        [Fact]
+        public void EditsArePostedWhenTheWorkflowPostCommandIsMissing()
+        {
+            IWorkspace edits = VersionedStore();
+            var app = Edit(edits);
+            app.AddExtension(new WorkflowExtension());
+            NauticalStore.Add((IFeatureWorkspace)edits, "LIGHTS", NauticalStore.Point(3, 3), "VERIFIED", 1, "GLOBALID", "{C}");
+            ((IVersionEdit)edits).Reconcile("SDE.DEFAULT");
+
+            S57PostCommand post = new S57PostCommand();
+            post.OnCreate(app);
+            Assert.Empty(NauticalStore.Run(post.OnClick));
+            Assert.Equal(new[] { "{A}", "{B}", "{C}" }, Lights(((IVersionedWorkspace)edits).DefaultVersion));
+        }
+
+        private class WorkflowExtension : ESRI.ArcGIS.esriSystem.IExtension, ESRI.ArcGIS.esriSystem.IExtensionConfig
+        {
+            public string Name { get { return Constants.HC_JTX3_EXTENSION_NAME; } }
+            public void Startup(ref object initializationData) { }
+            public void Shutdown() { }
+            public string ProductName { get { return Name; } }
+            public string Description { get { return Name; } }
+            public ESRI.ArcGIS.esriSystem.esriExtensionState State { get; set; }
+        }
+
         /// <summary>An enterprise store with a product's features (lights A and B, verified) and its support
         /// tables, and the workspace of a version EDITS made from its DEFAULT.</summary>
         private static IWorkspace VersionedStore()
