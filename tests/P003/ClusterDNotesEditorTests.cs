@@ -85,6 +85,46 @@ namespace Tests.P003
             }
         }
 
+        // A note already attached to the light, typed again with a line break at its end, matches the stored
+        // (cleaned) text and adds no second join row.
+        [Fact]
+        public void NoteTypedAgainWithALineBreakAddsNoSecondJoinRow()
+        {
+            IFeatureWorkspace ws = DncStore();
+            var app = NauticalStore.Application(ws);
+            ITable notes = ws.OpenTable("RATS_NOTES"), joins = ws.OpenTable("NotesJoinTable");
+            IRow note = notes.CreateRow();
+            DNCUtilities.SaveToBlob("Fog signal", note, notes.FindField("notes"), app);
+            note.set_Value(notes.FindField("library_chart_type"), 1);
+            note.Store();
+            NauticalStore.Add(ws, "NotesJoinTable", null, "feature_class", "LightsP", "gfid", "G1",
+                "rat_gfid", note.get_Value(notes.FindField("globalid")), "library_chart_type", 1);
+            ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
+            ((IFeatureSelection)NauticalStore.Layer(app, "LightsP")).SelectFeatures(new QueryFilterClass { WhereClause = "gfid = 'G1'" },
+                esriSelectionResultEnum.esriSelectionResultNew, false);
+
+            NotesEditorCommand command = new NotesEditorCommand();
+            command.OnCreate(app);
+            command.OnClick();
+            NotesEditorDialog dialog = Application.OpenForms.OfType<NotesEditorDialog>().Single();
+            try
+            {
+                TreeView tree = ClusterDTestSupport.Control<TreeView>(dialog, "m_treeView");
+                TreeNode light = tree.Nodes["LightsP"].Nodes[0];
+                ClusterDTestSupport.Raise(dialog, "treeView_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(light, MouseButtons.Left, 1, 0, 0));
+                ClusterDTestSupport.Raise(dialog, "addEditNoteToolStripMenuItem_Click", null, EventArgs.Empty);
+                ClusterDTestSupport.Control<RichTextBox>(dialog, "m_rtbData").Text = "Fog signal\n";
+                Assert.Empty(NauticalStore.Run(() => ClusterDTestSupport.Raise(dialog, "btnUpdate_Click", null, EventArgs.Empty)));
+
+                Assert.Equal(1, Count(notes));
+                Assert.Equal(1, Count(joins));
+            }
+            finally
+            {
+                dialog.Close();
+            }
+        }
+
         // The notes selection tool selects, in the box dragged, the features of the layers that have notes (listed in
         // the valid values table) and hands the previous tool back.
         [Fact]
