@@ -42,5 +42,41 @@ namespace Tests.P003
             Assert.Equal(new[] { 3.0, 6.1, 30.0 }, new[] { value(1, "DEP"), value(2, "DEP"), value(3, "DEP") });
             Assert.Equal(new[] { 10.0, 20.0, 0.0 }, new[] { value(1, "orig_DEP"), value(2, "orig_DEP"), value(3, "orig_DEP") });
         }
+
+        // A sounding without a depth is logged and skipped, and one with an empty orig_DEP is converted: neither
+        // stops the run.
+        [Fact]
+        public void EmptyDepthOrOrigFieldDoesNotStopTheConversion()
+        {
+            IFeatureWorkspace ws = NauticalStore.Create("DBS_FC_VVT:table:FEATURECLASS,ELEVATION,DEPTH", "SOUNDP:point:DEP=d,orig_DEP=d");
+            NauticalStore.Add(ws, "DBS_FC_VVT", null, "FEATURECLASS", "SOUNDP", "DEPTH", "DEP");
+            NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(1, 1), "DEP", DBNull.Value, "orig_DEP", 0.0);
+            NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(2, 2), "DEP", 20.0, "orig_DEP", DBNull.Value);
+            ITable table = ws.OpenTable("SOUNDP");
+
+            RunConversion(ws, "optDepthFeet");
+
+            Assert.IsType<DBNull>(table.GetRow(1).get_Value(table.FindField("DEP")));
+            Assert.Equal(6.1, Convert.ToDouble(table.GetRow(2).get_Value(table.FindField("DEP"))));
+            Assert.Equal(20.0, Convert.ToDouble(table.GetRow(2).get_Value(table.FindField("orig_DEP"))));
+        }
+
+        /// <summary>Runs the conversion on every sounding with the options given and answers the closing question.</summary>
+        private static void RunConversion(IFeatureWorkspace ws, params string[] options)
+        {
+            var app = NauticalStore.Application(ws);
+            ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
+            ((IFeatureSelection)NauticalStore.Layer(app, "SOUNDP")).SelectFeatures(new QueryFilterClass(), esriSelectionResultEnum.esriSelectionResultNew, false);
+
+            UnitsConversionCommand command = new UnitsConversionCommand();
+            command.OnCreate(app);
+            command.OnClick();
+            UnitsConversionForm form = Application.OpenForms.OfType<UnitsConversionForm>().Single();
+            ClusterCTestSupport.Click(form, "btnNext");
+            ((TreeView)ClusterCTestSupport.Field(form, "trvFLayers")).Nodes[0].Checked = true;
+            foreach (string option in options)
+                ClusterCTestSupport.Click(form, option);
+            Assert.Single(NauticalStore.Run(() => ClusterCTestSupport.Click(form, "btnApply")));
+        }
     }
 }
