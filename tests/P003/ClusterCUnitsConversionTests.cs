@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Editor;
@@ -59,6 +61,30 @@ namespace Tests.P003
             Assert.IsType<DBNull>(table.GetRow(1).get_Value(table.FindField("DEP")));
             Assert.Equal(6.1, Convert.ToDouble(table.GetRow(2).get_Value(table.FindField("DEP"))));
             Assert.Equal(20.0, Convert.ToDouble(table.GetRow(2).get_Value(table.FindField("orig_DEP"))));
+        }
+
+        // Where the decimal separator is a comma, a 10 ft elevation still becomes 3.1 m and a 12.7 ft depth 3.6 m.
+        [Fact]
+        public void ConversionIsRightWhereTheDecimalSeparatorIsAComma()
+        {
+            IFeatureWorkspace ws = NauticalStore.Create("DBS_FC_VVT:table:FEATURECLASS,ELEVATION,DEPTH", "SOUNDP:point:DEP=d,orig_DEP=d,HDH=d,orig_HDH=d");
+            NauticalStore.Add(ws, "DBS_FC_VVT", null, "FEATURECLASS", "SOUNDP", "DEPTH", "DEP", "ELEVATION", "HDH");
+            NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(1, 1), "DEP", 12.7, "orig_DEP", 0.0, "HDH", 10.0, "orig_HDH", 0.0);
+            ITable table = ws.OpenTable("SOUNDP");
+
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                RunConversion(ws, "optDepthFeet", "optElevFeet");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Equal(3.6, Convert.ToDouble(table.GetRow(1).get_Value(table.FindField("DEP"))));
+            Assert.Equal(3.1, Convert.ToDouble(table.GetRow(1).get_Value(table.FindField("HDH"))));
         }
 
         /// <summary>Runs the conversion on every sounding with the options given and answers the closing question.</summary>
