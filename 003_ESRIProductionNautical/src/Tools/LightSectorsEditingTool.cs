@@ -596,7 +596,7 @@ namespace ESRI.Production.Nautical.Tools
 
             // Only features with the arc symbol are taken, and features in the current selection
             // are left out, so an arc never snaps to itself or to an arc that moves with it. Each
-            // arc's FromPoint feeds ray2 and its ToPoint feeds ray1 through GetSnapPoints.
+            // arc's FromPoint feeds ray1 and its ToPoint feeds ray2 through GetSnapPoints.
             var oRays = m_ipLightSectorsLFeatureClass.FindFeatures(ipLightFilter, false).Where(f => !oSelectedOIDs.Contains(f.OID)).
                                 Select(f => f.ShapeCopy as IPolyline).Select(p => new[] { p.FromPoint, p.ToPoint }).ToArray();
 
@@ -634,7 +634,8 @@ namespace ESRI.Production.Nautical.Tools
         private SnapPoint[] GetArcSnapPoints(IPoint ipAnchorPoint, IPolyline ipArc)
         {
             // ray1 runs from the light to the arc's ToPoint, and ray2 runs to its FromPoint. Each
-            // arc end is therefore matched only against the ends of other arcs on the same side.
+            // arc end is therefore matched against the opposite ends of other arcs, where neighbouring
+            // sectors meet on the leg they share.
             var ray1 = new PolylineClass()
             {
                 FromPoint = ipAnchorPoint.Clone() as IPoint,
