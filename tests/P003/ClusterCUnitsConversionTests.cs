@@ -24,20 +24,8 @@ namespace Tests.P003
             NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(1, 1), "DEP", 10.0, "orig_DEP", 0.0);
             NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(2, 2), "DEP", 20.0, "orig_DEP", 0.0);
             NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(3, 3), "DEP", 30.0, "orig_DEP", 0.0);
-            var app = NauticalStore.Application(ws);
-            ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
-            ((IFeatureSelection)NauticalStore.Layer(app, "SOUNDP")).SelectFeatures(new QueryFilterClass { WhereClause = "OBJECTID < 3" }, esriSelectionResultEnum.esriSelectionResultNew, false);
+            UnitsConversionForm form = RunConversion(ws, "OBJECTID < 3", "optDepthFeet");
 
-            UnitsConversionCommand command = new UnitsConversionCommand();
-            command.OnCreate(app);
-            command.OnClick();
-            UnitsConversionForm form = Application.OpenForms.OfType<UnitsConversionForm>().Single();
-            ClusterCTestSupport.Click(form, "btnNext");
-            ((TreeView)ClusterCTestSupport.Field(form, "trvFLayers")).Nodes[0].Checked = true;
-            ClusterCTestSupport.Click(form, "optDepthFeet");
-            var dialogs = NauticalStore.Run(() => ClusterCTestSupport.Click(form, "btnApply"));
-
-            Assert.Single(dialogs);
             Assert.False(form.Visible);
             ITable table = ws.OpenTable("SOUNDP");
             Func<int, string, double> value = (oid, field) => Convert.ToDouble(table.GetRow(oid).get_Value(table.FindField(field)));
@@ -56,7 +44,7 @@ namespace Tests.P003
             NauticalStore.Add(ws, "SOUNDP", NauticalStore.Point(2, 2), "DEP", 20.0, "orig_DEP", DBNull.Value);
             ITable table = ws.OpenTable("SOUNDP");
 
-            RunConversion(ws, "optDepthFeet");
+            RunConversion(ws, "", "optDepthFeet");
 
             Assert.IsType<DBNull>(table.GetRow(1).get_Value(table.FindField("DEP")));
             Assert.Equal(6.1, Convert.ToDouble(table.GetRow(2).get_Value(table.FindField("DEP"))));
@@ -76,7 +64,7 @@ namespace Tests.P003
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             try
             {
-                RunConversion(ws, "optDepthFeet", "optElevFeet");
+                RunConversion(ws, "", "optDepthFeet", "optElevFeet");
             }
             finally
             {
@@ -87,12 +75,13 @@ namespace Tests.P003
             Assert.Equal(3.1, Convert.ToDouble(table.GetRow(1).get_Value(table.FindField("HDH"))));
         }
 
-        /// <summary>Runs the conversion on every sounding with the options given and answers the closing question.</summary>
-        private static void RunConversion(IFeatureWorkspace ws, params string[] options)
+        /// <summary>Runs the conversion on the soundings the where clause selects with the options given and answers
+        /// the closing question, the one message shown.</summary>
+        private static UnitsConversionForm RunConversion(IFeatureWorkspace ws, string where, params string[] options)
         {
             var app = NauticalStore.Application(ws);
             ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
-            ((IFeatureSelection)NauticalStore.Layer(app, "SOUNDP")).SelectFeatures(new QueryFilterClass(), esriSelectionResultEnum.esriSelectionResultNew, false);
+            ((IFeatureSelection)NauticalStore.Layer(app, "SOUNDP")).SelectFeatures(new QueryFilterClass { WhereClause = where }, esriSelectionResultEnum.esriSelectionResultNew, false);
 
             UnitsConversionCommand command = new UnitsConversionCommand();
             command.OnCreate(app);
@@ -103,6 +92,7 @@ namespace Tests.P003
             foreach (string option in options)
                 ClusterCTestSupport.Click(form, option);
             Assert.Single(NauticalStore.Run(() => ClusterCTestSupport.Click(form, "btnApply")));
+            return form;
         }
     }
 }

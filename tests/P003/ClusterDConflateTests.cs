@@ -17,23 +17,21 @@ namespace Tests.P003
             return t.GetRow(oid).get_Value(t.FindField(field));
         }
 
-        // J3.8: the compilation scale typed in the tool control is the scale the selected lights are conflated to;
-        // their old scale is kept, and the feature relations and collections they take part in are conflated too.
-        [Fact]
-        public void SelectedFeaturesTheirRelationsAndCollectionsTakeTheCompilationScale()
+        /// <summary>Lights, feature relations and collections, each with the compilation scale fields.</summary>
+        private static IFeatureWorkspace Store()
         {
             const string scaleFields = "PLTS_COMP_SCALE=d,IS_CONFLATE=i,ORIGINAL_COMP_SCALE=d";
-            IFeatureWorkspace ws = NauticalStore.Create("LIGHTS:point:NOID," + scaleFields,
+            return NauticalStore.Create("LIGHTS:point:NOID," + scaleFields,
                 "PLTS_FREL:table:SRC_UID,DEST_UID,SRC_FC," + scaleFields, "PLTS_Collections:table:NOID," + scaleFields);
-            NauticalStore.Add(ws, "LIGHTS", NauticalStore.Point(1, 1), "NOID", "N1", "PLTS_COMP_SCALE", 50000.0, "IS_CONFLATE", 0);
-            NauticalStore.Add(ws, "LIGHTS", NauticalStore.Point(2, 2), "NOID", "N2", "PLTS_COMP_SCALE", 50000.0, "IS_CONFLATE", 0);
-            NauticalStore.Add(ws, "PLTS_FREL", null, "SRC_UID", "C1", "DEST_UID", "N1", "SRC_FC", "PLTS_Collections", "PLTS_COMP_SCALE", 50000.0);
-            NauticalStore.Add(ws, "PLTS_FREL", null, "SRC_UID", "N2", "DEST_UID", "N3", "SRC_FC", "LIGHTS", "PLTS_COMP_SCALE", 50000.0);
-            NauticalStore.Add(ws, "PLTS_Collections", null, "NOID", "C1", "PLTS_COMP_SCALE", 50000.0);
+        }
+
+        /// <summary>Selects the lights the filter gives, types 22000 in the compilation scale control and conflates
+        /// the selection; returns the messages shown.</summary>
+        private static System.Collections.Generic.List<string> ConflateTo22000(IFeatureWorkspace ws, IQueryFilter lights)
+        {
             var app = NauticalStore.Application(ws);
             ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
-            ((IFeatureSelection)NauticalStore.Layer(app, "LIGHTS")).SelectFeatures(new QueryFilterClass { WhereClause = "NOID = 'N1'" },
-                esriSelectionResultEnum.esriSelectionResultNew, false);
+            ((IFeatureSelection)NauticalStore.Layer(app, "LIGHTS")).SelectFeatures(lights, esriSelectionResultEnum.esriSelectionResultNew, false);
             ClusterDTestSupport.NewEditorWrapper();
 
             CompilationScaleCommand scale = new CompilationScaleCommand();
@@ -45,7 +43,21 @@ namespace Tests.P003
 
             ConflateSelectedFeaturesCommand conflate = new ConflateSelectedFeaturesCommand();
             conflate.OnCreate(app);
-            Assert.Contains("Conflate", string.Join("|", NauticalStore.Run(conflate.OnClick)));
+            return NauticalStore.Run(conflate.OnClick);
+        }
+
+        // J3.8: the compilation scale typed in the tool control is the scale the selected lights are conflated to;
+        // their old scale is kept, and the feature relations and collections they take part in are conflated too.
+        [Fact]
+        public void SelectedFeaturesTheirRelationsAndCollectionsTakeTheCompilationScale()
+        {
+            IFeatureWorkspace ws = Store();
+            NauticalStore.Add(ws, "LIGHTS", NauticalStore.Point(1, 1), "NOID", "N1", "PLTS_COMP_SCALE", 50000.0, "IS_CONFLATE", 0);
+            NauticalStore.Add(ws, "LIGHTS", NauticalStore.Point(2, 2), "NOID", "N2", "PLTS_COMP_SCALE", 50000.0, "IS_CONFLATE", 0);
+            NauticalStore.Add(ws, "PLTS_FREL", null, "SRC_UID", "C1", "DEST_UID", "N1", "SRC_FC", "PLTS_Collections", "PLTS_COMP_SCALE", 50000.0);
+            NauticalStore.Add(ws, "PLTS_FREL", null, "SRC_UID", "N2", "DEST_UID", "N3", "SRC_FC", "LIGHTS", "PLTS_COMP_SCALE", 50000.0);
+            NauticalStore.Add(ws, "PLTS_Collections", null, "NOID", "C1", "PLTS_COMP_SCALE", 50000.0);
+            Assert.Contains("Conflate", string.Join("|", ConflateTo22000(ws, new QueryFilterClass { WhereClause = "NOID = 'N1'" })));
 
             Assert.Equal(22000.0, Value(ws, "LIGHTS", 1, "PLTS_COMP_SCALE"));
             Assert.Equal(1, Value(ws, "LIGHTS", 1, "IS_CONFLATE"));
@@ -61,24 +73,9 @@ namespace Tests.P003
         [Fact]
         public void LightWithoutAScaleKeepsANullOriginalScale()
         {
-            const string scaleFields = "PLTS_COMP_SCALE=d,IS_CONFLATE=i,ORIGINAL_COMP_SCALE=d";
-            IFeatureWorkspace ws = NauticalStore.Create("LIGHTS:point:NOID," + scaleFields,
-                "PLTS_FREL:table:SRC_UID,DEST_UID,SRC_FC," + scaleFields, "PLTS_Collections:table:NOID," + scaleFields);
+            IFeatureWorkspace ws = Store();
             NauticalStore.Add(ws, "LIGHTS", NauticalStore.Point(1, 1), "NOID", "N1", "IS_CONFLATE", 0);
-            var app = NauticalStore.Application(ws);
-            ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
-            ((IFeatureSelection)NauticalStore.Layer(app, "LIGHTS")).SelectFeatures(null, esriSelectionResultEnum.esriSelectionResultNew, false);
-            ClusterDTestSupport.NewEditorWrapper();
-
-            CompilationScaleCommand scale = new CompilationScaleCommand();
-            scale.OnCreate(app);
-            CompilationScaleControl control = (CompilationScaleControl)Control.FromHandle(new IntPtr(((ESRI.ArcGIS.SystemUI.IToolControl)scale).hWnd));
-            TextBox box = ClusterDTestSupport.Control<TextBox>(control, "txbCompScale");
-            box.Text = "22000";
-            ClusterDTestSupport.Raise(control, "txbCompScale_KeyUp", box, new KeyEventArgs(Keys.Enter));
-            ConflateSelectedFeaturesCommand conflate = new ConflateSelectedFeaturesCommand();
-            conflate.OnCreate(app);
-            NauticalStore.Run(conflate.OnClick);
+            ConflateTo22000(ws, null);
 
             Assert.Equal(22000.0, Value(ws, "LIGHTS", 1, "PLTS_COMP_SCALE"));
             Assert.IsType<DBNull>(Value(ws, "LIGHTS", 1, "ORIGINAL_COMP_SCALE"));

@@ -37,13 +37,9 @@ namespace Tests.P003
             return table.RowCount(null);
         }
 
-        // J3.16: the notes editor shows the selected light; a note typed for it is created in the notes table and
-        // attached through the join table; unchecking it in the list detaches it again and keeps the note.
-        [Fact]
-        public void NoteTypedForASelectedFeatureIsAttachedAndUncheckingDetachesIt()
+        /// <summary>Starts editing, selects the light G1 and opens the notes editor on the selection.</summary>
+        private static NotesEditorDialog OpenOnLightG1(IFeatureWorkspace ws, ApplicationClass app)
         {
-            IFeatureWorkspace ws = DncStore();
-            var app = NauticalStore.Application(ws);
             ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
             ((IFeatureSelection)NauticalStore.Layer(app, "LightsP")).SelectFeatures(new QueryFilterClass { WhereClause = "gfid = 'G1'" },
                 esriSelectionResultEnum.esriSelectionResultNew, false);
@@ -52,6 +48,17 @@ namespace Tests.P003
             command.OnCreate(app);
             command.OnClick();
             NotesEditorDialog dialog = Application.OpenForms.OfType<NotesEditorDialog>().Single();
+            return dialog;
+        }
+
+        // J3.16: the notes editor shows the selected light; a note typed for it is created in the notes table and
+        // attached through the join table; unchecking it in the list detaches it again and keeps the note.
+        [Fact]
+        public void NoteTypedForASelectedFeatureIsAttachedAndUncheckingDetachesIt()
+        {
+            IFeatureWorkspace ws = DncStore();
+            var app = NauticalStore.Application(ws);
+            NotesEditorDialog dialog = OpenOnLightG1(ws, app);
             try
             {
                 TreeView tree = ClusterDTestSupport.Control<TreeView>(dialog, "m_treeView");
@@ -99,14 +106,7 @@ namespace Tests.P003
             note.Store();
             NauticalStore.Add(ws, "NotesJoinTable", null, "feature_class", "LightsP", "gfid", "G1",
                 "rat_gfid", note.get_Value(notes.FindField("globalid")), "library_chart_type", 1);
-            ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
-            ((IFeatureSelection)NauticalStore.Layer(app, "LightsP")).SelectFeatures(new QueryFilterClass { WhereClause = "gfid = 'G1'" },
-                esriSelectionResultEnum.esriSelectionResultNew, false);
-
-            NotesEditorCommand command = new NotesEditorCommand();
-            command.OnCreate(app);
-            command.OnClick();
-            NotesEditorDialog dialog = Application.OpenForms.OfType<NotesEditorDialog>().Single();
+            NotesEditorDialog dialog = OpenOnLightG1(ws, app);
             try
             {
                 TreeView tree = ClusterDTestSupport.Control<TreeView>(dialog, "m_treeView");
