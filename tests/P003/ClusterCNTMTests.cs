@@ -29,25 +29,14 @@ namespace Tests.P003
             subtypes.SubtypeFieldName = "FCSUBTYPE";
             subtypes.AddSubtype(3, "Light");
             NauticalStore.Add(ws, "DBS_FC_VVT", null, "FEATURECLASS", "LIGHTS");
-            string folder = Path.Combine(Path.GetTempPath(), "p003c-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllLines(Path.Combine(folder, "notices.txt"), new[] { "12345 ADD 2024-01-15 Light established 45 30 0.0 N 122 15 0.0 W",
-                "12346 ADD 2024-01-16 Buoy established 45 30 N 122 15 5.0 W" });
-            string notices = Path.Combine(folder, "notices.tab");
-            // The machine's settings, in the tests' own registry: word wrap off in Notepad, the interpreter python3.
+            // The machine's settings, in the tests' own registry: word wrap off in Notepad.
             using (RegistryKey notepad = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Notepad"))
                 notepad.SetValue("fWrap", 0);
-            using (RegistryKey python = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths\Python.exe"))
-                python.SetValue("", Environment.GetEnvironmentVariable("PATH").Split(':').Select(d => Path.Combine(d, "python3")).First(File.Exists));
             var app = NauticalStore.Application(ws);
 
-            ParserCommand parse = new ParserCommand();
-            parse.OnCreate(app);
-            parse.OnClick();
-            NTMParserForm parser = (NTMParserForm)ClusterCTestSupport.Field(parse, "m_oParserForm");
-            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtBELVEDORIn")).Text = Path.Combine(folder, "notices.txt");
-            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtNTMOut")).Text = notices;
-            var messages = ClusterATestSupport.RunDialogs(() => ClusterCTestSupport.Click(parser, "m_btnOK"), dialog => false);
+            string notices;
+            var messages = ParseNotices(app, out notices, "12345 ADD 2024-01-15 Light established 45 30 0.0 N 122 15 0.0 W",
+                "12346 ADD 2024-01-16 Buoy established 45 30 N 122 15 5.0 W");
 
             Assert.EndsWith(Resources.SeeErrorLog, messages.Single());
             Assert.Equal(2, File.ReadAllLines(notices).Length);
@@ -72,7 +61,7 @@ namespace Tests.P003
             grid.Rows[0].Selected = true;
             var dialogs = NauticalStore.Run(() => ClusterCTestSupport.Click(form, "m_addToolStripMenuItem"));
             // Export: the save dialog is given a file name and its Save button clicked.
-            string exported = Path.Combine(folder, "export.txt");
+            string exported = Path.Combine(Path.GetDirectoryName(notices), "export.txt");
             ClusterATestSupport.RunDialogs(() => ClusterCTestSupport.Click(form, "m_btnExport"), dialog =>
             {
                 var controls = ClusterATestSupport.Descendants(dialog).ToList();
@@ -119,21 +108,32 @@ namespace Tests.P003
         [Fact]
         public void NoticesAreParsedWhereNotepadKeptNoSettings()
         {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Notepad", false);
+            string notices;
+            ParseNotices(NauticalStore.Application(NauticalStore.Create("LIGHTS:point:NAME")), out notices,
+                "12345 ADD 2024-01-15 Light established 45 30 0.0 N 122 15 0.0 W");
+
+            Assert.Equal(2, File.ReadAllLines(notices).Length);
+        }
+
+        /// <summary>Writes the notice lines to notices.txt in a new folder and parses it with the parser dialog, python3
+        /// being the interpreter, into notices.tab beside it (its path is given out); returns the messages shown.</summary>
+        private static System.Collections.Generic.List<string> ParseNotices(ESRI.ArcGIS.Framework.IApplication app, out string notices, params string[] lines)
+        {
             string folder = Path.Combine(Path.GetTempPath(), "p003c-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            File.WriteAllLines(Path.Combine(folder, "notices.txt"), new[] { "12345 ADD 2024-01-15 Light established 45 30 0.0 N 122 15 0.0 W" });
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Notepad", false);
+            File.WriteAllLines(Path.Combine(folder, "notices.txt"), lines);
+            notices = Path.Combine(folder, "notices.tab");
             using (RegistryKey python = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths\Python.exe"))
                 python.SetValue("", Environment.GetEnvironmentVariable("PATH").Split(':').Select(d => Path.Combine(d, "python3")).First(File.Exists));
+
             ParserCommand parse = new ParserCommand();
-            parse.OnCreate(NauticalStore.Application(NauticalStore.Create("LIGHTS:point:NAME")));
+            parse.OnCreate(app);
             parse.OnClick();
             NTMParserForm parser = (NTMParserForm)ClusterCTestSupport.Field(parse, "m_oParserForm");
             ((TextBox)ClusterCTestSupport.Field(parser, "m_txtBELVEDORIn")).Text = Path.Combine(folder, "notices.txt");
-            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtNTMOut")).Text = Path.Combine(folder, "notices.tab");
-            ClusterATestSupport.RunDialogs(() => ClusterCTestSupport.Click(parser, "m_btnOK"), dialog => false);
-
-            Assert.Equal(2, File.ReadAllLines(Path.Combine(folder, "notices.tab")).Length);
+            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtNTMOut")).Text = notices;
+            return ClusterATestSupport.RunDialogs(() => ClusterCTestSupport.Click(parser, "m_btnOK"), dialog => false);
         }
 
         // The positions of a notice: "deg min sec H" halves, latitude first, signed by their hemisphere.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Editor;
@@ -27,7 +28,7 @@ namespace Tests.P003
 
         /// <summary>Selects the lights the filter gives, types 22000 in the compilation scale control and conflates
         /// the selection; returns the messages shown.</summary>
-        private static System.Collections.Generic.List<string> ConflateTo22000(IFeatureWorkspace ws, IQueryFilter lights)
+        private static List<string> ConflateTo22000(IFeatureWorkspace ws, IQueryFilter lights)
         {
             var app = NauticalStore.Application(ws);
             ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
