@@ -206,13 +206,13 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
             int iUpdateAssociations = 0;
             int iDeleteAssociations = 0;
 
-            EditSessionHelper oClipper = new EditSessionHelper(ipObstacleGroupFeatureClass);
+            EditSessionHelper oEditSessionHelper = new EditSessionHelper(ipObstacleGroupFeatureClass);
 
             VFRUtilities.CheckContinue(ipTrackCancel, AeronauticalEngine.VFRObstacleGroup_UpdatingObstacleGroupFeatures);
 
             try
             {
-                oClipper.StartEditing(false);
+                oEditSessionHelper.StartEditing(false);
 
                 List<int> lstDeleteAssociations = new List<int>();
                 Dictionary<string, List<string>> lstNewAssociations = new Dictionary<string, List<string>>();
@@ -432,7 +432,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 
                 // Group edits and association edits share one edit session on the group class's
                 // workspace, and they are saved together here.
-                oClipper.StopEditing(true);
+                oEditSessionHelper.StopEditing(true);
 
                 // Add Statistics
                 AddStatistics(ipToolResultStatisticCollection, sMapID_Txt,
@@ -455,9 +455,9 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
             {
                 // On any failure the edit session is stopped without saving, so the group and
                 // association edits are discarded together.
-                if (oClipper != null)
+                if (oEditSessionHelper != null)
                 {
-                    oClipper.StopEditing(false);
+                    oEditSessionHelper.StopEditing(false);
                 }
 
                 // An error statistic is recorded for both tables so the chart shows a failure
