@@ -371,12 +371,12 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                 // reported through the handler, and the result stays false.
                 if (base.Validate(ipParameterList, ref ipMessages))
                 {
-                    double sinister = (double)ipParameterList.GetParameterByName(FBConstants.inDistance3Name).Value;
-                    double dexter = (double)ipParameterList.GetParameterByName(FBConstants.inDistance4Name).Value;
+                    double dLeftBuffer = (double)ipParameterList.GetParameterByName(FBConstants.inDistance3Name).Value;
+                    double dRightBuffer = (double)ipParameterList.GetParameterByName(FBConstants.inDistance4Name).Value;
 
 		            // This rejects left and right buffers that cancel each other out, for example
 		            // left 2 and right -2, which would leave a corridor with no width.
-		            if (sinister == dexter * -1)
+		            if (dLeftBuffer == dRightBuffer * -1)
 		            {
 				        ipMessages.AddError(5000, "Cannot accept buffer distances corresponding to the same space.");
 				        return false;
