@@ -378,7 +378,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
 		            // left 2 and right -2, which would leave a corridor with no width.
 		            if (dLeftBuffer == dRightBuffer * -1)
 		            {
-				        ipMessages.AddError(5000, "Cannot accept buffer distances corresponding to the same space.");
+				        ipMessages.AddError(FBConstants.ValidationFailedCode, "Cannot accept buffer distances corresponding to the same space.");
 				        return false;
 		            }
 

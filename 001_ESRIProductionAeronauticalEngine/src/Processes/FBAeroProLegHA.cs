@@ -167,7 +167,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                       if (ipStartingPointProp == null)
                       {
                           //Add error message and return.
-                          ipMessages.AddError(Convert.ToInt32(5001), string.Format("({0}) {1}", ipArcCenterPointparam.DisplayName, "Point was null or not of type IPoint!"));
+                          ipMessages.AddError(FBConstants.PointErrorCode, string.Format("({0}) {1}", ipArcCenterPointparam.DisplayName, "Point was null or not of type IPoint!"));
                           return false;
 
                       }
@@ -311,7 +311,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
 
                       if (ipFBGeometry == null)
                       {
-                          ipMessages.AddError(Convert.ToInt32(6003), "Output is null!");
+                          ipMessages.AddError(FBConstants.NullPolylineErrorCode, "Output is null!");
                           return false;
                       }
 
@@ -329,14 +329,14 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                   }
                   catch (Exception ex)
                   {
-                      ipMessages.AddError(Convert.ToInt32(5002), ex.Message);
+                      ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, ex.Message);
                       bRetStatus = false;
                   }
               }
           }
           catch (Exception ex)
           {
-              ipMessages.AddError(Convert.ToInt32(5002), ex.Message);
+              ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, ex.Message);
               bRetStatus = false;
           }
           return bRetStatus;

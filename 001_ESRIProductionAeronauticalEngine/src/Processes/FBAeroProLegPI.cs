@@ -169,7 +169,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                         if (ipStartingPointProp == null)
                         {
                             //Add error message and return.
-                            ipMessages.AddError(Convert.ToInt32(5001), string.Format("({0}) {1}", ipArcCenterPointparam.DisplayName, "Point was null or not of type IPoint!"));
+                            ipMessages.AddError(FBConstants.PointErrorCode, string.Format("({0}) {1}", ipArcCenterPointparam.DisplayName, "Point was null or not of type IPoint!"));
                             return false;
                         }
                         // Returns the separate turn pieces. A null result is reported as error
@@ -179,7 +179,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
 
                         if (multiGeom == null)
                         {
-                            ipMessages.AddError(Convert.ToInt32(6003), "Output is null!");
+                            ipMessages.AddError(FBConstants.NullPolylineErrorCode, "Output is null!");
                             return false;
                         }
 
@@ -211,14 +211,14 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                     }
                     catch (Exception ex)
                     {
-                        ipMessages.AddError(Convert.ToInt32(5002), ex.Message);
+                        ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, ex.Message);
                         bRetStatus = false;
                     }
                 }
             }
             catch (Exception ex)
             {
-                ipMessages.AddError(Convert.ToInt32(5002), ex.Message);
+                ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, ex.Message);
                 bRetStatus = false;
             }
             return bRetStatus;

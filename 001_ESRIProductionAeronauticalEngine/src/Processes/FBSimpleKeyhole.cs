@@ -317,7 +317,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                         if (oPntProps == null)
                         {
                             // Code 5001 marks a bad input point; 5002 is used for exceptions.
-                            ipMessages.AddError(Convert.ToInt32(5001),
+                            ipMessages.AddError(FBConstants.PointErrorCode,
                                                 String.Format("({0}) {1}", pFBParameter.DisplayName, "Point was null or not of type IPoint!"));
                             // Returns false early without reaching the geometry steps, so the
                             // collection emptied above stays empty.
@@ -475,14 +475,14 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                     {
                         // An error here reports only the exception message under code 5002 and
                         // makes the function return false.
-                        ipMessages.AddError(Convert.ToInt32(5002), exc.Message);
+                        ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, exc.Message);
                         bSuccessful = false;
                     }
                 }
             }
             catch (Exception exc)
             {
-                ipMessages.AddError(Convert.ToInt32(5002), exc.Message);
+                ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, exc.Message);
                 bSuccessful = false;
             }
 
@@ -575,7 +575,7 @@ namespace ESRI.Production.Aeronautical.Engine.Processes
                     // double equality is used, so 2 and -2.0000001 pass.
                     if (dLeftBuffer == (dRightBuffer * -1))
                     {
-                        ipMessages.AddError(5000, "Cannot accept buffer distances corresponding to the same space.");
+                        ipMessages.AddError(FBConstants.ValidationFailedCode, "Cannot accept buffer distances corresponding to the same space.");
                         return false;
                     }
 

@@ -161,7 +161,7 @@ namespace ESRI.PLTS.Foundation.Editing.FeatureBuilder.Lib
                         // geometry work is done.
                         if (pPoint == null)
                         {
-                            ipMessages.AddError(5001, String.Format("({0}) {1}", pFBPoint.DisplayName, "Point was null or not of type IPoint!"));
+                            ipMessages.AddError(FBConstants.PointErrorCode, String.Format("({0}) {1}", pFBPoint.DisplayName, "Point was null or not of type IPoint!"));
                             return false;
                         }
 
@@ -169,7 +169,7 @@ namespace ESRI.PLTS.Foundation.Editing.FeatureBuilder.Lib
                         IFBPointProperties pPointTan = pFBPointTan.Value as IFBPointProperties;
                         if (pPointTan == null)
                         {
-                            ipMessages.AddError(5001, String.Format("({0}) {1}", pFBPointTan.DisplayName, "Point was null or not of type IPoint!"));
+                            ipMessages.AddError(FBConstants.PointErrorCode, String.Format("({0}) {1}", pFBPointTan.DisplayName, "Point was null or not of type IPoint!"));
                             return false;
                         }
 
@@ -203,7 +203,7 @@ namespace ESRI.PLTS.Foundation.Editing.FeatureBuilder.Lib
                         if (((ESRI.ArcGIS.Geometry.IGeometryCollection)pResPC).GeometryCount == 0)
                         {
                             retVal = false;
-                            ipMessages.AddError(5002, AeronauticalEngine.FBErrorNoIntersectionFound);
+                            ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, AeronauticalEngine.FBErrorNoIntersectionFound);
                         }
                         else
                         {
@@ -249,7 +249,7 @@ namespace ESRI.PLTS.Foundation.Editing.FeatureBuilder.Lib
                             if (AeroFBFunctionUtilities.HasMultiParts((pFBGeom.Shape as ISegmentCollection).EnumSegments))
                             {
                                 retVal = false;
-                                ipMessages.AddError(5002, AeronauticalEngine.KeyholeCircleAzMultipartFeatureError);
+                                ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, AeronauticalEngine.KeyholeCircleAzMultipartFeatureError);
                             }
                             else
                             {
@@ -268,14 +268,14 @@ namespace ESRI.PLTS.Foundation.Editing.FeatureBuilder.Lib
                     {
                         // Geometry-library exceptions become error 5002 messages, so Execute
                         // reports false instead of throwing.
-                        ipMessages.AddError(5002, (ex).Message);
+                        ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, (ex).Message);
                         retVal = false;
                     }
                 }
             }
             catch (Exception ex)
             {
-                ipMessages.AddError(5002, (ex.Message));
+                ipMessages.AddError(FBConstants.FunctionExceptionErrorCode, (ex.Message));
                 retVal = false;
             }
             return retVal;
@@ -337,7 +337,7 @@ namespace ESRI.PLTS.Foundation.Editing.FeatureBuilder.Lib
                     // corridor of zero width.
                     if (dLBLength == (dRBLength * (-1.0)))
                     {
-                        ipMessages.AddError(5000, "Cannot accept buffer distances corresponding to the same space.");
+                        ipMessages.AddError(FBConstants.ValidationFailedCode, "Cannot accept buffer distances corresponding to the same space.");
                         return false;
                     }
 
