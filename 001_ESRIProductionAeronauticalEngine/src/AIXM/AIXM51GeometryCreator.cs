@@ -412,7 +412,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                                 esriGeodeticType curveType = oGeom.GeometryType != AIXM51_GeometryType.AIXM51LineString
                                                                  ? esriGeodeticType.esriGeodeticTypeGeodesic
                                                                  : esriGeodeticType.esriGeodeticTypeLoxodrome;
-                                IPolyline4 ipPolyline = (IPolyline4)GeodesyUtilities.BuildLine((IGeometry)ipStart,
+                                IPolyline4 ipPolyline = GeodesyUtilities.BuildLine((IGeometry)ipStart,
                                                                                                (IGeometry)ipEnd,
                                                                                                curveType,
                                                                                                _linearUnit, m_dblMultiplier);
@@ -439,7 +439,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                                 ipCS = PopulateAndProjectPoint(ipCS, ipStart, oGeom.PointList[j]);
                                 ipCS = PopulateAndProjectPoint(ipCS, ipEnd, oGeom.PointList[j + 1]);
                                 esriGeodeticType curveType = esriGeodeticType.esriGeodeticTypeGeodesic;
-                                IPolyline4 ipPolyline = (IPolyline4)GeodesyUtilities.BuildLine((IGeometry)ipStart,
+                                IPolyline4 ipPolyline = GeodesyUtilities.BuildLine((IGeometry)ipStart,
                                                                                                (IGeometry)ipEnd,
                                                                                                curveType,
                                                                                                _linearUnit, m_dblMultiplier);
@@ -669,7 +669,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                     PopulateAndProjectPoint(ipCS, mStart, oAIXMGeomertry.PointList[i]);
                     PopulateAndProjectPoint(ipCS, mEnd, oAIXMGeomertry.PointList[i + 1]);
 
-                    IPolyline4 ipPolyline = (IPolyline4)GeodesyUtilities.BuildLine(mStart, mEnd,
+                    IPolyline4 ipPolyline = GeodesyUtilities.BuildLine(mStart, mEnd,
                                                                                    esriGeodeticType.esriGeodeticTypeGeodesic,
                                                                                    _linearUnit, m_dblMultiplier);
 

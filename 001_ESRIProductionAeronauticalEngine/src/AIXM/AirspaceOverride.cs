@@ -58,7 +58,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 string key = ConstructUID(feature.FeatureXML.Descendants(_geoborderUIDElement).FirstOrDefault());
                 // A copy is stored so that later merging into airspace XML leaves the geoborder
                 // feature that is being written unchanged.
-                _geoborders[key] = (AIXMFeatureContainer)feature.GetCopy();
+                _geoborders[key] = feature.GetCopy();
             }            
             // Each airspace-table or geoborder arrival retries every pending pairing, because
             // whichever piece arrives last completes the match.

@@ -1075,7 +1075,7 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                     dblResult = converter.ConvertUnits(dblDist, enumInUnits, esriUnits.esriMeters);
 
                     // Output in nautical miles divides meters by 1852, e.g. 3704 m gives 2 NM.
-                    return (double)dblResult / (double)1852;
+                    return dblResult / 1852;
             }
 
             return converter.ConvertUnits(dblDist, enumInUnits, enumOutUnits);

@@ -284,7 +284,7 @@ namespace ESRI.Production.Aeronautical.Engine.AeroSignage
                     // The full-circle arc is wrapped in a ring and then a polygon, because the
                     // circle element takes area geometry.
                     ISegmentCollection pSegCollection = new RingClass();
-                    ISegmentCollection ipSegItems = pSegCollection as ISegmentCollection;
+                    ISegmentCollection ipSegItems = pSegCollection;
                     ISegment ipSeg = ipCircle as ISegment;
                     object oMissing = System.Type.Missing;
                     ipSegItems.AddSegment(ipSeg, ref oMissing, ref oMissing);

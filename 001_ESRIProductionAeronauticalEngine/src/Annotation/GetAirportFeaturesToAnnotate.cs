@@ -250,7 +250,7 @@ namespace ESRI.Production.Aeronautical.Engine.Annotation
             IFeatureCursor ipAnnoCursor = ipAnnoFeatureClass.Search(ipQueryFilter, false);
 
             // create a selection set to test if the source feature related to the current anno feature exists.
-            ISelectionSet ipTestSelSet = (ipSourceFC as IFeatureClass).Select(null, esriSelectionType.esriSelectionTypeHybrid, esriSelectionOption.esriSelectionOptionEmpty, null);
+            ISelectionSet ipTestSelSet = ipSourceFC.Select(null, esriSelectionType.esriSelectionTypeHybrid, esriSelectionOption.esriSelectionOptionEmpty, null);
 
             // Create a query filter to query from the feature class for the source features of the selection set.
             IQueryFilter ipSourceQueryFilter = new QueryFilterClass();

@@ -395,11 +395,11 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
                     //if flipped we want the right bypass
                     if (blnFlipped)
                     {
-                        ipGeoCollection.AddGeometryCollection((IGeometryCollection)ipRightArcCollection);
+                        ipGeoCollection.AddGeometryCollection(ipRightArcCollection);
                     }
                     else
                     {
-                        ipGeoCollection.AddGeometryCollection((IGeometryCollection)ipLeftArcCollection);
+                        ipGeoCollection.AddGeometryCollection(ipLeftArcCollection);
                     }
                 }
                 else

@@ -435,7 +435,7 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
 
                 //Connect the buffered curves to form a polygon
                 ISegmentCollection ipPolygon2 = new PolygonClass();
-                (ipPolygon2 as ISegmentCollection).AddSegmentCollection(ipPolyLineClone2 as ISegmentCollection);
+                ipPolygon2.AddSegmentCollection(ipPolyLineClone2 as ISegmentCollection);
 
                 // This closing segment joins the end of the first offset to the start of the
                 // reversed second offset, capping the band across the line's end.

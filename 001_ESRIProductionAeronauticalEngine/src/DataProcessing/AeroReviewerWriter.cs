@@ -186,7 +186,7 @@ namespace ESRI.Production.Aeronautical.Engine.DataProcessing
                 Int32 numFailed = -1;
                 // No cancel dialog is passed, so the write cannot be cancelled from here;
                 // m_trackCancel is not used.
-                IPLTSProcessingErrorCollection failures = m_revSession.TableWriter.WriteErrorsToErrorTable((IRevResultEnum)m_revResultEnum, m_revSession, cancelHandler, out numFailed);
+                IPLTSProcessingErrorCollection failures = m_revSession.TableWriter.WriteErrorsToErrorTable(m_revResultEnum, m_revSession, cancelHandler, out numFailed);
 
                 nCommitted = (numFailed == 0);
             }

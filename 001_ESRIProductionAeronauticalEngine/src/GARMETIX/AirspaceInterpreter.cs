@@ -90,12 +90,12 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX
             {
                 // The default interpreter is found again on every access; a null result here means
                 // no environment has been set.
-                IFBGeometryInterpreter interpreter = GetDefaultInterpreter() as IFBGeometryInterpreter;
+                IFBGeometryInterpreter interpreter = GetDefaultInterpreter();
                 return interpreter.CurrentSubType;
             }
             set
             {
-                IFBGeometryInterpreter interpreter = GetDefaultInterpreter() as IFBGeometryInterpreter;
+                IFBGeometryInterpreter interpreter = GetDefaultInterpreter();
                 interpreter.CurrentSubType = value;
             }
         }
@@ -104,12 +104,12 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX
         {
             get
             {
-                IFBGeometryInterpreter interpreter = GetDefaultInterpreter() as IFBGeometryInterpreter;
+                IFBGeometryInterpreter interpreter = GetDefaultInterpreter();
                 return interpreter.CurrentTarget;
             }
             set
             {
-                IFBGeometryInterpreter interpreter = GetDefaultInterpreter() as IFBGeometryInterpreter;
+                IFBGeometryInterpreter interpreter = GetDefaultInterpreter();
                 interpreter.CurrentTarget = value;
             }
         }
@@ -120,7 +120,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX
         /// </summary>
         public bool DeleteFBGeometries(IFBGeometryCollection ipFBGeometryCollection, out int intNumberDeletes)
         {
-            IFBGeometryInterpreter interpreter = GetDefaultInterpreter() as IFBGeometryInterpreter;
+            IFBGeometryInterpreter interpreter = GetDefaultInterpreter();
             return interpreter.DeleteFBGeometries(ipFBGeometryCollection, out intNumberDeletes);
         }
 
@@ -169,7 +169,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX
 
         public bool HasFBProperties(ESRI.ArcGIS.Geodatabase.IFeatureClass ipFeatureClass)
         {
-            IFBGeometryInterpreter interpreter = GetDefaultInterpreter() as IFBGeometryInterpreter;
+            IFBGeometryInterpreter interpreter = GetDefaultInterpreter();
             return interpreter.HasFBProperties(ipFeatureClass);
         }
 
@@ -238,7 +238,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX
 
         public IFBGeometryCollection ReadFBGeometries(ISet ipSetofFeatures)
         {
-            IFBGeometryInterpreter interpreter = GetDefaultInterpreter() as IFBGeometryInterpreter;
+            IFBGeometryInterpreter interpreter = GetDefaultInterpreter();
             return interpreter.ReadFBGeometries(ipSetofFeatures);
         }
 
@@ -246,14 +246,14 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX
         {
             get
             {
-                IFBGeometryInterpreter interpreter = GetDefaultInterpreter() as IFBGeometryInterpreter;
+                IFBGeometryInterpreter interpreter = GetDefaultInterpreter();
                 return interpreter.TargetSpatialReference;
             }
         }
 
         public bool WriteFBGeometries(ref IFBGeometryCollection ipFBGeometryCollection, bool blnUpdate, out int intNumberUpdates, out int intNumberAdds)
         {
-            IFBGeometryInterpreter interpreter = GetDefaultInterpreter() as IFBGeometryInterpreter;
+            IFBGeometryInterpreter interpreter = GetDefaultInterpreter();
             // ipFBGeometryCollection is passed by ref, so listeners below receive the collection
             // as the default interpreter left it.
             bool result = interpreter.WriteFBGeometries(ref ipFBGeometryCollection, blnUpdate, out intNumberUpdates, out intNumberAdds);

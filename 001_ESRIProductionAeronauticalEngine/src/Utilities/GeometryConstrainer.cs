@@ -723,8 +723,8 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
         // There is no built-in overlaps test for curve-curve, so the "overlaps" predicate
         // tests whether the from end, the middle and the to end of the "from curve"
         // all lie within the tolerance of the "to curve".
-        IGeometry ipModGeom = (IGeometry)ipGeometry;
-        IGeometry ipModCnstBy = (IGeometry)ipConstrainedBy;
+        IGeometry ipModGeom = ipGeometry;
+        IGeometry ipModCnstBy = ipConstrainedBy;
 
         // get the segment of the from and to curves as specified
         if (fromConstraintMethod == GeometryConstraintMethodEnum.Segment && ipModGeom is ISegmentCollection)
@@ -757,7 +757,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
         ((IConstructPoint2)ipMidish).ConstructAlong(ipModGeom as ICurve, esriSegmentExtension.esriNoExtension, 0.5, true);
         (ipModCnstBy as ICurve).QueryPointAndDistance(esriSegmentExtension.esriNoExtension, (ipModGeom as ICurve).FromPoint,
           false, ipFromFrom, ref dblDist1, ref dblDist2, ref bIsRightSide);
-        (ipModCnstBy as ICurve).QueryPointAndDistance(esriSegmentExtension.esriNoExtension, (IPoint)ipMidish,
+        (ipModCnstBy as ICurve).QueryPointAndDistance(esriSegmentExtension.esriNoExtension, ipMidish,
           false, ipMidPoint, ref dblDist1, ref dblDist3, ref bIsRightSide);
         (ipModCnstBy as ICurve).QueryPointAndDistance(esriSegmentExtension.esriNoExtension, (ipModGeom as ICurve).ToPoint,
           false, ipTo, ref dblDist1, ref dblDist4, ref bIsRightSide);

@@ -1428,7 +1428,7 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
             point1.Y = point.Y;
             point1.Z = 0.0;
             IRay ray = (IRay)new Ray();
-            ray.Origin = (IPoint)point1;
+            ray.Origin = point1;
             IVector3D vector3D = (IVector3D)new Vector3D();
             vector3D.XComponent = 0.0;
             vector3D.YComponent = 0.0;

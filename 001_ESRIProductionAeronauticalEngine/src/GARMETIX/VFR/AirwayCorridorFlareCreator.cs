@@ -734,7 +734,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 
         private double SplitGeometryBasedOnDistance(IGeometryCollection ipPolygonGeometryCollection, IGeometryCollection ipGeometryCollection, Dictionary<int, ACFC_FloorDescription> ipGeometry_FloorInfo, IProjectedCoordinateSystem3 ipPCS, double dblOffsetInFCUnits, IPath ipCurrentPath, double dblCurrentDistance, ACFC_FloorDescription oFloorDescription)
         {
-            double dblDistanceMeters = SystemUtilities.Units_ConvertUnits(oFloorDescription.Distance, (esriUnits)oFloorDescription.DistanceUOM, esriUnits.esriMeters);
+            double dblDistanceMeters = SystemUtilities.Units_ConvertUnits(oFloorDescription.Distance, oFloorDescription.DistanceUOM, esriUnits.esriMeters);
             // Distances accumulate in meters. For example, descriptions of 10 NM and 15 NM from a
             // start of 0 cut at 18,520 m and then at 46,300 m. The returned value feeds the next
             // description.
@@ -1286,10 +1286,10 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
 
                 // The flare edges are geodesic lines between corners, not straight planar
                 // segments, so long sides follow the earth's curvature.
-                IPolyline4 FromPointToCPLeft = AIXM.GeodesyUtilities.BuildLine(ipCenterlinePoints.FromPoint, ipCPLeftPoint, esriGeodeticType.esriGeodeticTypeGeodesic, _linearUnit) as IPolyline4;
-                IPolyline4 CPLeftToTopPnt = AIXM.GeodesyUtilities.BuildLine(ipCPLeftPoint, ipCenterlinePoints.ToPoint, esriGeodeticType.esriGeodeticTypeGeodesic, _linearUnit) as IPolyline4;
-                IPolyline4 TopPntToCPRight = AIXM.GeodesyUtilities.BuildLine(ipCenterlinePoints.ToPoint, ipCPRightPoint, esriGeodeticType.esriGeodeticTypeGeodesic, _linearUnit) as IPolyline4;
-                IPolyline4 TopCPRightTo = AIXM.GeodesyUtilities.BuildLine(ipCPRightPoint, ipCenterlinePoints.FromPoint, esriGeodeticType.esriGeodeticTypeGeodesic, _linearUnit) as IPolyline4;
+                IPolyline4 FromPointToCPLeft = AIXM.GeodesyUtilities.BuildLine(ipCenterlinePoints.FromPoint, ipCPLeftPoint, esriGeodeticType.esriGeodeticTypeGeodesic, _linearUnit);
+                IPolyline4 CPLeftToTopPnt = AIXM.GeodesyUtilities.BuildLine(ipCPLeftPoint, ipCenterlinePoints.ToPoint, esriGeodeticType.esriGeodeticTypeGeodesic, _linearUnit);
+                IPolyline4 TopPntToCPRight = AIXM.GeodesyUtilities.BuildLine(ipCenterlinePoints.ToPoint, ipCPRightPoint, esriGeodeticType.esriGeodeticTypeGeodesic, _linearUnit);
+                IPolyline4 TopCPRightTo = AIXM.GeodesyUtilities.BuildLine(ipCPRightPoint, ipCenterlinePoints.FromPoint, esriGeodeticType.esriGeodeticTypeGeodesic, _linearUnit);
 
                 ipRouteFlareGeoColl.AddPointCollection(FromPointToCPLeft as IPointCollection);
                 ipRouteFlareGeoColl.AddPointCollection(CPLeftToTopPnt as IPointCollection);
