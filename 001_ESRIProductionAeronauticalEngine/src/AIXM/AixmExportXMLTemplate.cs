@@ -279,9 +279,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                     }
                 }
             }
-            IEnumerable<Dictionary<string, string>> results = allData;
 
-            return results;
+            return allData;
         }
 
         /// <summary>

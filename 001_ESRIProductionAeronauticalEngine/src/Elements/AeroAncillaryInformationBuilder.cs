@@ -356,8 +356,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
             // A literal backslash followed by n in the stored text becomes a real line break.
             strText = strText.Replace("\\n", Environment.NewLine);
             IGteCellTextElement ipGteCellTextElement = new GteCellTextElementClass();
-            string strValueText = strText;
-            ipGteCellTextElement.Text = strValueText;
+            ipGteCellTextElement.Text = strText;
             ipGteCellTextElement.TextSymbol = ipTextSymbol;
 
             gteCEHorzAlignmentType eHAlginType = gteCEHorzAlignmentType.gteCEHorzCenter;
