@@ -13,38 +13,6 @@ namespace ESRI.Production.Nautical
     using System.Runtime.InteropServices.ComTypes;
 
     /// <summary>
-    /// Values are fixed by the native type library, so the member order here does not matter, but
-    /// changing a number breaks the match with the COM side.
-    /// </summary>
-    [Guid("AD413161-DDEB-449C-9EDE-4B19CF47A965")]
-    public enum pltsProductUpdateType
-    {
-        pltsPUTAll = 0,
-        pltsPUTCancel = 2,
-        pltsPUTOldest = 1,
-        pltsProductUpdateTypeAll = pltsPUTAll,
-        pltsProductUpdateTypeOldest = pltsPUTOldest,
-        pltsProductUpdateTypeNone = pltsPUTCancel
-    }
-
-    /// <summary>
-    /// Only pltsVDYes (1) means the database passed the check; zero is pltsVDUnknown, so a
-    /// default-initialized value never reads as valid.
-    /// </summary>
-    [Guid("34BAAD7C-709B-468D-9CAB-2BDB90622522")]
-    public enum pltsValidDatabase
-    {
-        pltsVDInvalidPL = 4,
-        pltsVDUnknown = 0,
-        pltsVDNoCheckOut = 6,
-        pltsVDNoDefinedInstance = 2,
-        pltsVDNoPLSet = 5,
-        pltsVDNotACDR = 3,
-        pltsVDPDOutOfDate = 7,
-        pltsVDYes = 1
-    }
-
-    /// <summary>
     /// ComImport with an empty body: the runtime creates the native COM object from this Guid, and
     /// every member forwards to it.
     /// </summary>
