@@ -648,7 +648,7 @@ namespace UpdateGeodatabaseSchema
                 if (ipDomain.IsCodedValueDomain)
                 {
                     ICodedValueDomain ipCodedValueDomain = new CodedValueDomain();
-                    IDomain ipDomainform = (IDomain)ipCodedValueDomain as IDomain;
+                    IDomain ipDomainform = (IDomain)ipCodedValueDomain;
                     ipDomainform.Name = ipDomain.DomainName;
                     // The field type must be set before any code or range value is added, because
                     // the branches below choose the value's CLR type from it.
@@ -687,7 +687,7 @@ namespace UpdateGeodatabaseSchema
                 else
                 {
                     IRangeDomain ipRangeDomain = new RangeDomain();
-                    IDomain ipDomainform = (IDomain)ipRangeDomain as IDomain;
+                    IDomain ipDomainform = (IDomain)ipRangeDomain;
                     ipDomainform.Name = ipDomain.DomainName;
                     ipDomainform.FieldType = Utilities.ConvertFieldTypeValue(ipDomain.DomainFieldType);
                     // Range bounds are converted the same way as coded values. Date ranges parse
@@ -760,16 +760,16 @@ namespace UpdateGeodatabaseSchema
                             // by description (case-insensitive) or by value text. A match on
                             // either one prevents the add. For example, an existing code 1 "Paved"
                             // blocks a new code 2 "paved".
-                            for (int iCode = 0; iCode < ((ICodedValueDomain2)ipCVDomain).CodeCount; iCode++)
+                            for (int iCode = 0; iCode < ipCVDomain.CodeCount; iCode++)
                             {
-                                if (((ICodedValueDomain2)ipCVDomain).get_Name(iCode).ToLower() == ipDBCodedValue.Destination.ToLower())
+                                if (ipCVDomain.get_Name(iCode).ToLower() == ipDBCodedValue.Destination.ToLower())
                                 {
                                     bExists = true;
                                 }
                                 // The existing value is compared through ToString, so the result
                                 // depends on how the stored numeric type formats. A double 1
                                 // prints as "1", which would not equal a source written "1.0".
-                                if (((ICodedValueDomain2)ipCVDomain).get_Value(iCode).ToString() == ipDBCodedValue.Source)
+                                if (ipCVDomain.get_Value(iCode).ToString() == ipDBCodedValue.Source)
                                 {
                                     bExists = true;
                                 }
@@ -782,26 +782,26 @@ namespace UpdateGeodatabaseSchema
                                 IDomain ipDom = ipCVDomain as IDomain;
                                 if (ipDom.FieldType == esriFieldType.esriFieldTypeDouble)
                                 {
-                                    ((ICodedValueDomain2)ipCVDomain).AddCode(Convert.ToDouble(ipDBCodedValue.Source), ipDBCodedValue.Destination);
+                                    ipCVDomain.AddCode(Convert.ToDouble(ipDBCodedValue.Source), ipDBCodedValue.Destination);
                                 }
                                 else if (ipDom.FieldType == esriFieldType.esriFieldTypeInteger)
                                 {
-                                    ((ICodedValueDomain2)ipCVDomain).AddCode(Convert.ToInt32(ipDBCodedValue.Source), ipDBCodedValue.Destination);
+                                    ipCVDomain.AddCode(Convert.ToInt32(ipDBCodedValue.Source), ipDBCodedValue.Destination);
                                 }
                                 else if (ipDom.FieldType == esriFieldType.esriFieldTypeSmallInteger)
                                 {
-                                    ((ICodedValueDomain2)ipCVDomain).AddCode(Convert.ToInt16(ipDBCodedValue.Source), ipDBCodedValue.Destination);
+                                    ipCVDomain.AddCode(Convert.ToInt16(ipDBCodedValue.Source), ipDBCodedValue.Destination);
                                 }
                                 else
                                 {
-                                    ((ICodedValueDomain2)ipCVDomain).AddCode(ipDBCodedValue.Source, ipDBCodedValue.Destination);
+                                    ipCVDomain.AddCode(ipDBCodedValue.Source, ipDBCodedValue.Destination);
                                 }
                             }
                         }
 
                         // AlterDomain writes the added codes back to the target. Until it runs,
                         // AddCode has only changed the in-memory domain object.
-                        ipWorkspaceDomains2.AlterDomain((IDomain)(ipCVDomain as IDomain));
+                        ipWorkspaceDomains2.AlterDomain(ipCVDomain as IDomain);
                         m_ipSchemaLock.ChangeSchemaLock(esriSchemaLock.esriSharedSchemaLock);
 
                         Log.LogMessage("Finished add missing coded values for domain " + ipDomain.DomainName + ".");

@@ -446,7 +446,7 @@ namespace UpdateGeodatabaseSchema
         /// </summary>
         public static string GetElementValue(XElement oParentElement, string elementName)
         {
-            XElement oChildElement = (XElement)oParentElement.Elements().FirstOrDefault(o => o.Name.LocalName.ToLower() == elementName.ToLower());
+            XElement oChildElement = oParentElement.Elements().FirstOrDefault(o => o.Name.LocalName.ToLower() == elementName.ToLower());
 
             if (oChildElement != null)
             {
