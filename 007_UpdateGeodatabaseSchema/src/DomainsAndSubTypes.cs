@@ -201,10 +201,10 @@ namespace UpdateGeodatabaseSchema
                         // difference, so target values within 0.0001 of the schema count as equal.
                         // Example: schema max 10.0 against target 10.00005 gives 0.00005 and no
                         // message, while 10.001 gives 0.001 and is reported.
-                        double fTargetMinValue = Math.Abs(Utilities.ParseDouble(oDomain.MinValue) - fSchemaMinValue); ;
+                        double fMinValueDifference = Math.Abs(Utilities.ParseDouble(oDomain.MinValue) - fSchemaMinValue); ;
                         double fSchemaMaxValue = Utilities.ParseDouble(MaxValue);
-                        double fTargetMaxValue = Math.Abs(Utilities.ParseDouble(oDomain.MaxValue) - fSchemaMaxValue); ;
-                        if (fTargetMinValue > 0.0001 || fTargetMaxValue > 0.0001)
+                        double fMaxValueDifference = Math.Abs(Utilities.ParseDouble(oDomain.MaxValue) - fSchemaMaxValue); ;
+                        if (fMinValueDifference > 0.0001 || fMaxValueDifference > 0.0001)
                         {
                             sMessage += string.Format(" Range in schema is {0} to {1} while target is {2} to {3}.", MinValue, MaxValue, oDomain.MinValue, oDomain.MaxValue);
                         }

@@ -429,10 +429,10 @@ namespace UpdateGeodatabaseSchema
         {
             foreach (XElement element in oElement.DescendantsAndSelf())
             {
-                XAttribute tempLocalizedName = element.Attributes().FirstOrDefault(o => o.Name.LocalName.ToLower() == attributeName.ToLower());
-                if (tempLocalizedName != null)
+                XAttribute oAttribute = element.Attributes().FirstOrDefault(o => o.Name.LocalName.ToLower() == attributeName.ToLower());
+                if (oAttribute != null)
                 {
-                    return tempLocalizedName;
+                    return oAttribute;
                 }
             }
 
