@@ -570,8 +570,8 @@ namespace ESRI.Production.Nautical.Commands
             {
                 // Requires INSERT privilege. Names that do not support ISQLPrivilege pass without
                 // a check.
-                bool bCanSelect = m_ipPLTSUtils.DatasetName_CheckPrivileges (ipDataset.FullName, Convert.ToInt32(esriSQLPrivilege.esriInsertPrivilege));
-                if (bCanSelect == false)
+                bool bCanInsert = m_ipPLTSUtils.DatasetName_CheckPrivileges (ipDataset.FullName, Convert.ToInt32(esriSQLPrivilege.esriInsertPrivilege));
+                if (bCanInsert == false)
                 {
                     System.Windows.Forms.NativeWindow ipAppWindow = System.Windows.Forms.NativeWindow.FromHandle(new IntPtr(this.Application.hWnd));
                     MessageBox.Show(ipAppWindow, ESRI.Production.Nautical.Properties.Resources.S57ImporterErrorNoUserPrivileges, ESRI.Production.Nautical.Properties.Resources.S57ImporterCommandName, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -584,13 +584,13 @@ namespace ESRI.Production.Nautical.Commands
         private bool IsTableVersioned(string sTable)
         {
             IProductWorkspace ipProdWrkSpaceSupport = m_ipProductCfg as IProductWorkspace;
-            ITable ipProdSrel = ipProdWrkSpaceSupport.OpenTable(sTable);
+            ITable ipTable = ipProdWrkSpaceSupport.OpenTable(sTable);
 
             // Tables that are not IVersionedObject are treated as versioned.
-            IVersionedObject ipVersionedProdSrel = ipProdSrel as IVersionedObject;
-            if (ipVersionedProdSrel != null)
+            IVersionedObject ipVersionedTable = ipTable as IVersionedObject;
+            if (ipVersionedTable != null)
             {
-                if (!ipVersionedProdSrel.IsRegisteredAsVersioned)
+                if (!ipVersionedTable.IsRegisteredAsVersioned)
                 {
                     return false;
                 }
@@ -1039,13 +1039,13 @@ namespace ESRI.Production.Nautical.Commands
             IPropertyManager pPropertyMgr = new PropertyManagerClass ();
             // The flag ends up false when either the agency or the FIDS property is missing, and
             // that opens the profile dialog.
-            bool bAnyPropertyNotExists = true;
+            bool bAllPropertiesExist = true;
             if (!pPropertyMgr.DoesPropertyExist (Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_AGENCY))
-                bAnyPropertyNotExists = false;
+                bAllPropertiesExist = false;
             if (!pPropertyMgr.DoesPropertyExist(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_FIDS))
-                bAnyPropertyNotExists = false;
+                bAllPropertiesExist = false;
 
-            if (!bAnyPropertyNotExists)
+            if (!bAllPropertiesExist)
             {
                 ProfilePropertiesDialog pProfilePropertiesDialog = new ProfilePropertiesDialog();
                 WindowShower.ShowDialog(pProfilePropertiesDialog, Application);
