@@ -19,7 +19,7 @@ namespace ESRI.Production.Nautical
             // container.
             System.Guid iidInterface = new System.Guid(new byte[] { 0xb7, 0xcd, 0x7f, 0x13, 0x79, 0xf8, 0, 70, 0x81, 0xe3, 0xf3, 0xa6, 0xf0, 170, 0xe6, 0x89 });
             ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer) m_wkConnectionPointContainer.Target).FindConnectionPoint(ref iidInterface, out pCP);
-            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint) pCP;
+            this.m_ConnectionPoint = pCP;
 
 			m_aEventSinkHelpers = new ArrayList();
             #endregion

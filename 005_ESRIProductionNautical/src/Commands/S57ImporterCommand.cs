@@ -260,7 +260,7 @@ namespace ESRI.Production.Nautical.Commands
                 ipTrackCancel.CancelOnKeyPress = false;
                 // Checks for cancel every 100 ms.
                 ipTrackCancel.CheckTime = 100; //small enough to get the progress question to show yet let the GUI do other work
-                ipTrackCancel.Progressor = (IProgressor)this.Application.StatusBar.ProgressBar; 
+                ipTrackCancel.Progressor = this.Application.StatusBar.ProgressBar; 
 
                 IS57ImportUI ipS57ImportUI = new ESRI.Production.Nautical.Dialogs.S57ImportUI(this.Application);
                 ipS57ImportUI.Initialize (ipWorkspace.PathName, m_ipProductCfg, m_pUnitConversionColl, m_pRoundingRulesColl, ref ipTrackCancel);
