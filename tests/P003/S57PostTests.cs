@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterCS57PostTests
+    public class S57PostTests
     {
         // J3.6: the edits of a reconciled version are posted to DEFAULT, the pending deletes carried out first;
         // an unverified feature keeps the version from being posted.

@@ -17,7 +17,7 @@ namespace Tests.P003
 {
     /// <summary>J3.14: the dialogs the native nautical code opens, as it opens them and reads them back.</summary>
     [Collection(NauticalStore.Collection)]
-    public class ClusterANativeDialogsTests
+    public class NativeDialogsTests
     {
         private static T Find<T>(Form form, string name) where T : Control
         {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterCDefinitionTests
+    public class DefinitionTests
     {
         // J3.10: a unit conversion added in the definition dialog is stored in the product library's conversions
         // table with the next free conversion id.

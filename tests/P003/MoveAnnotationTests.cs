@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterDMoveAnnotationTests
+    public class MoveAnnotationTests
     {
         private static int Rule(IFeatureClass soundings, int oid)
         {

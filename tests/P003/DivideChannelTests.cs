@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterCDivideChannelTests
+    public class DivideChannelTests
     {
         // J3.25: the selected channel, its four corners clicked (one bank 1-4, the other 2-3), is divided along its
         // banks into the default four parts of equal width, which replace it with its attributes but for its name, long

@@ -16,7 +16,7 @@ using Constants = ESRI.Production.Nautical.Constants;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterBChartPanelTests
+    public class ChartPanelTests
     {
         // J3.2: a chart product gets its panel through the chart panel page: Add opens the new instance wizard, where the
         // panel's AOI is picked and its title given; the panel's scale comes from the AOI, its extraction query from the

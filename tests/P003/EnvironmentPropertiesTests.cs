@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterBEnvironmentPropertiesTests
+    public class EnvironmentPropertiesTests
     {
         // J3.12: the production database (CDR), its owner and the BSB use set on a chart class are kept with the class,
         // read back by the page and found by the engine for the class's products.

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterCDQYTests
+    public class DQYTests
     {
         // J3.18: a DQY area typed as four corners (degrees minutes seconds) is shown on the map, then created in the
         // editor's target layer; a cutout typed the same way is then cut out of it.

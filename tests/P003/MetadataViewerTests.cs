@@ -13,7 +13,7 @@ using Constants = ESRI.Production.Nautical.Constants;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterBMetadataViewerTests
+    public class MetadataViewerTests
     {
         // J3.4: the versions of a product are listed by edition and update; a version picked is shown; the last,
         // unexported-to-the-public version is published from its menu, and the product library keeps it published.

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterARelationshipManagerTests : System.IDisposable
+    public class RelationshipManagerTests : System.IDisposable
     {
         public void Dispose()
         {

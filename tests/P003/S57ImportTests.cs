@@ -18,7 +18,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterCS57ImportTests
+    public class S57ImportTests
     {
         // J3.34: the import command, run in the catalog on the feature dataset of a production database (its
         // topology and classes versioned, its product support tables there), asks for the user's profile, then

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.P003
 {
-    public class ClusterDDiagramEffectTests
+    public class DiagramEffectTests
     {
         private const double PointsInMillimetre = 72 / 25.4;
 

@@ -16,7 +16,7 @@ using Constants = ESRI.Production.Nautical.Constants;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterBNewProductWizardTests
+    public class NewProductWizardTests
     {
         /// <summary>The agency's product configuration: harbour cells named agency, "5", cell name.</summary>
         private const string Products = "<NauticalProducts><Products><Product value=\"5\" description=\"Harbour cell\" position=\"1\"><Properties>"

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterADuplicatedNotesTests
+    public class DuplicatedNotesTests
     {
         private static void Note(IFeatureWorkspace ws, string guid, string text, object scale)
         {

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterDLabelTests
+    public class LabelTests
     {
         private static IAnnotateLayerProperties[] Classes(IGeoFeatureLayer layer)
         {

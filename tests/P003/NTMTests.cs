@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterCNTMTests
+    public class NTMTests
     {
         // J3.21: the notices file is parsed from its dialog into the NTM table and its log; a notice whose position
         // cannot be read is left out and the dialog asks to see the error log. The table is read into the NTM form;

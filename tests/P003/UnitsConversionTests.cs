@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterCUnitsConversionTests
+    public class UnitsConversionTests
     {
         // J3.11: the depths of the selected soundings are converted from feet to metres, the old values kept in orig_<field>.
         [Fact]

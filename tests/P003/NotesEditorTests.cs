@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterDNotesEditorTests
+    public class NotesEditorTests
     {
         /// <summary>A DNC store: lights (gfid, chart type 1, harbour) listed in the valid values table with their notes
         /// table, the notes table and the notes join table; buoys, which have no notes.</summary>

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests.P003
 {
-    public class ClusterDHydroThinningTests
+    public class HydroThinningTests
     {
         // J3.30 (behind its Advanced licence check): the function takes its parameters; soundings about 1 apart thinned with a
         // 2 mm radius at 1:1000 keep only points at least 2 apart, the deepest first, each with the OID it came from.

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests.P003
 {
-    public class ClusterDCommandBarsTests
+    public class CommandBarsTests
     {
         private class ItemDef : IItemDef
         {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterDConflateTests
+    public class ConflateTests
     {
         private static object Value(IFeatureWorkspace ws, string table, int oid, string field)
         {

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterBBsbLinksTests
+    public class BsbLinksTests
     {
         // J3.24: the BSB link markers on the layout are hidden (made transparent) and shown again; the note they link to stays.
         [Fact]

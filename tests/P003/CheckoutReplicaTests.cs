@@ -17,7 +17,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterACheckoutReplicaTests
+    public class CheckoutReplicaTests
     {
         private const string Aids = "AidsToNavigationP:point:UID,PLTS_COMP_SCALE=i,IS_CONFLATE=i";
         private const string Frel = "PLTS_FREL:table:SRC_FC,SRC_UID,DEST_FC,DEST_UID,RIND=i,PLTS_COMP_SCALE=i,IS_CONFLATE=i";

@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterDSourceDiagramTests
+    public class SourceDiagramTests
     {
         private static IPolygon Box(double x1, double y1, double x2, double y2)
         {

@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterBExportWizardTests
+    public class ExportWizardTests
     {
         private IFeatureWorkspace m_cdr;
         private ESRI.ArcGIS.Framework.ApplicationClass m_app;

@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterDScaleBarTests
+    public class ScaleBarTests
     {
         /// <summary>The application with its page layout active and the focus map at a scale.</summary>
         internal static ESRI.ArcGIS.Framework.ApplicationClass LayoutAt(double scale)

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterDLightSectorsTests
+    public class LightSectorsTests
     {
         private const double Leg = 101, Arc = 102;
 

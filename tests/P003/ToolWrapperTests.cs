@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterDToolWrapperTests
+    public class ToolWrapperTests
     {
         // J3.31: the wrapper takes its tool from its toolbox, the Nautical Tools toolbox installed with the add-in or the
         // vendor's Production Mapping Tools, and opens the tool's dialog.

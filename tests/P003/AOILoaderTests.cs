@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.P003
 {
     [Collection(NauticalStore.Collection)]
-    public class ClusterCAOILoaderTests
+    public class AOILoaderTests
     {
         // J3.5: the coverage of an S-57 cell becomes an AOI of the product class chosen, in the product library.
         [Fact]
