@@ -68,7 +68,7 @@ namespace Tests.P002
             command.OnCreate(app);
             Assert.True(command.Enabled);
             string caption = null;
-            List<string> messages = ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            List<string> messages = StoreAndDialogTestSupport.RunDialogs(command.OnClick, form =>
             {
                 if (!(form is AeroAnnoMultiUserForm)) return false;
                 caption = form.Text;

@@ -60,7 +60,7 @@ namespace Tests.P002
         /// <summary>The control of the type with the text, among all the controls of the form.</summary>
         internal static T Find<T>(Control parent, string text) where T : Control
         {
-            return ClusterATestSupport.Descendants(parent).OfType<T>().FirstOrDefault(c => c.Text == text);
+            return StoreAndDialogTestSupport.Descendants(parent).OfType<T>().FirstOrDefault(c => c.Text == text);
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace Tests.P002
             ESRI.Production.Engine.ExceptionHandler.Clear();
 
             int runs = 0;
-            System.Collections.Generic.List<string> messages = ClusterATestSupport.RunDialogs(
+            System.Collections.Generic.List<string> messages = StoreAndDialogTestSupport.RunDialogs(
                 () => AddInHost.Run(app, "{8E525C4A-2BED-4E17-BB65-C1E655E78FA5}", new RunOptions(), TextWriter.Null),
                 form =>
                 {
@@ -97,8 +97,8 @@ namespace Tests.P002
 
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             IFeatureWorkspace saved = TestStore.Reopen(path);
-            Assert.Equal(new[] { "MAPID=ENR-1,client_key=A1,NAME=INSIDE" }, ClusterATestSupport.Rows(saved, "Airports", "MAPID <> 'MASTER'", "MAPID", "client_key", "NAME"));
-            Assert.Equal(new[] { "MapID=ENR-1,FeatureClassName=Airports" }, ClusterATestSupport.Rows(saved, "CartoFeatureCreateLUT", null, "MapID", "FeatureClassName"));
+            Assert.Equal(new[] { "MAPID=ENR-1,client_key=A1,NAME=INSIDE" }, StoreAndDialogTestSupport.Rows(saved, "Airports", "MAPID <> 'MASTER'", "MAPID", "client_key", "NAME"));
+            Assert.Equal(new[] { "MapID=ENR-1,FeatureClassName=Airports" }, StoreAndDialogTestSupport.Rows(saved, "CartoFeatureCreateLUT", null, "MapID", "FeatureClassName"));
             // Each run ends with its message; the dialog is closed after the second.
             string done = ESRI.Production.Aviation.WelreTo.Properties.Resources.CartographicFeatureComp;
             Assert.Equal(new[] { done, done, "" }, messages);
@@ -149,7 +149,7 @@ namespace Tests.P002
 
             int stage = 0;
             string browseFor = null;
-            System.Collections.Generic.List<string> messages = ClusterATestSupport.RunDialogs(
+            System.Collections.Generic.List<string> messages = StoreAndDialogTestSupport.RunDialogs(
                 () => AddInHost.Run(app, "CartoFeatMigrationBtn_NET.CartoFeatMigrationBtn", new RunOptions(), TextWriter.Null),
                 form =>
                 {
@@ -208,8 +208,8 @@ namespace Tests.P002
             {
                 "MAPID=ENR-1,NAME=ZURICH NEW,MasterOID=" + master,
                 "MAPID=ENR-2,NAME=ZURICH 2 KEPT,MasterOID=" + master,
-            }, ClusterATestSupport.Rows(saved, "Airports", "MAPID <> 'MASTER'", "MAPID", "NAME", "MasterOID"));
-            Assert.Equal(new[] { "MapID=ENR-1,FeatureClassName=Airports" }, ClusterATestSupport.Rows(saved, "CartoFeatureCreateLUT", null, "MapID", "FeatureClassName"));
+            }, StoreAndDialogTestSupport.Rows(saved, "Airports", "MAPID <> 'MASTER'", "MAPID", "NAME", "MasterOID"));
+            Assert.Equal(new[] { "MapID=ENR-1,FeatureClassName=Airports" }, StoreAndDialogTestSupport.Rows(saved, "CartoFeatureCreateLUT", null, "MapID", "FeatureClassName"));
         }
     }
 }

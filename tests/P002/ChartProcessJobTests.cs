@@ -198,7 +198,7 @@ namespace Tests.P002
             Application.DoEvents();
             apUpdateAnno none = new apUpdateAnno();
             none.Init(charts, 0, Cancel());
-            List<string> closedNone = ClusterATestSupport.RunDialogs(() => Assert.Equal(aeroProcessValidateResult.aeroProcessValidateFail, none.Validate()), form =>
+            List<string> closedNone = StoreAndDialogTestSupport.RunDialogs(() => Assert.Equal(aeroProcessValidateResult.aeroProcessValidateFail, none.Validate()), form =>
             {
                 if (!(form is frmSelectFeatureClasses)) return false;
                 ((Button)form.Controls.Find("cmdOkay", true)[0]).PerformClick();
@@ -211,7 +211,7 @@ namespace Tests.P002
             process.Init(charts, 0, Cancel());
             string[] offered = null;
             int steps = 0;
-            List<string> closed = ClusterATestSupport.RunDialogs(() => Assert.Equal(aeroProcessValidateResult.aeroProcessValidateCompleted, process.Validate()), form =>
+            List<string> closed = StoreAndDialogTestSupport.RunDialogs(() => Assert.Equal(aeroProcessValidateResult.aeroProcessValidateCompleted, process.Validate()), form =>
             {
                 if (++steps > 20) return false;
                 frmSelectFeatureClasses selector = form as frmSelectFeatureClasses;

@@ -58,7 +58,7 @@ namespace Tests.P002
             ESRI.Production.Engine.ExceptionHandler.Clear();
 
             string statistics = null;
-            ClusterATestSupport.RunDialogs(
+            StoreAndDialogTestSupport.RunDialogs(
                 () => AddInHost.Run(app, "{DED56C77-46F4-4C31-81F8-1D35551B9B3F}", new RunOptions(), TextWriter.Null),
                 form =>
                 {
@@ -88,13 +88,13 @@ namespace Tests.P002
             {
                 "client_key=OBST0000001,MAPID=ENR-1,hgt=150,elev=600,ShowIt=1,IsMult=1",
                 "client_key=OBST0000002,MAPID=ENR-1,hgt=120,elev=300,ShowIt=0,IsMult=1",
-            }, ClusterATestSupport.Rows(TestStore.Reopen(path), "DVOF", null, "client_key", "MAPID", "hgt", "elev", "ShowIt", "IsMult"));
+            }, StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "DVOF", null, "client_key", "MAPID", "hgt", "elev", "ShowIt", "IsMult"));
             Assert.Equal(new[]
             {
                 "ORIGINOBJECTID=1,REVSTATUS=Attribute modified,Mapid_Txt=ENR-1",
                 "ORIGINOBJECTID=2,REVSTATUS=Deleted,Mapid_Txt=ENR-1",
                 "ORIGINOBJECTID=3,REVSTATUS=Added,Mapid_Txt=ENR-1",
-            }, ClusterATestSupport.Rows((IFeatureWorkspace)reviewer, "REVTABLEMAIN", "SESSIONID = " + session.SessionID, "ORIGINOBJECTID", "REVSTATUS", "Mapid_Txt"));
+            }, StoreAndDialogTestSupport.Rows((IFeatureWorkspace)reviewer, "REVTABLEMAIN", "SESSIONID = " + session.SessionID, "ORIGINOBJECTID", "REVSTATUS", "Mapid_Txt"));
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Tests.P002
             ESRI.Production.Engine.ExceptionHandler.Clear();
 
             bool clicked = false;
-            ClusterATestSupport.RunDialogs(
+            StoreAndDialogTestSupport.RunDialogs(
                 () => AddInHost.Run(app, "{2F6684DD-3F00-4652-8C3B-3F1485ADBFBE}", new RunOptions(), TextWriter.Null),
                 form =>
                 {
@@ -140,7 +140,7 @@ namespace Tests.P002
             Assert.IsType<COMException>(e);
             Assert.EndsWith("OpenCurrentDatabase", e.Message);
             Assert.Contains("RunUpdate", e.StackTrace);
-            Assert.Equal(new[] { "IDENT=ZUE,MAPID=MASTER" }, ClusterATestSupport.Rows(TestStore.Reopen(path), "Navaids", null, "IDENT", "MAPID"));
+            Assert.Equal(new[] { "IDENT=ZUE,MAPID=MASTER" }, StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "Navaids", null, "IDENT", "MAPID"));
         }
 
         /// <summary>
@@ -186,15 +186,15 @@ namespace Tests.P002
             changes.Columns.Add("alt");
             ESRI.Production.Engine.ExceptionHandler.Clear();
 
-            List<string> messages = ClusterATestSupport.RunDialogs(() => Assert.NotNull(modUpdateFeatures.ModOrtcaPolygonFeat(
+            List<string> messages = StoreAndDialogTestSupport.RunDialogs(() => Assert.NotNull(modUpdateFeatures.ModOrtcaPolygonFeat(
                 changes.Rows.Add("5000"), ws.OpenFeatureClass("ORTCA"), "client_key = '101'")), form => false);
 
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             Assert.Empty(messages);
             Assert.Equal(new[] { "ortca_ident=101,alt=5000,DegreeSpacing=0", "ortca_ident=101,alt=5000,DegreeSpacing=1" },
-                ClusterATestSupport.Rows(ws, "ORTCA", null, "ortca_ident", "alt", "DegreeSpacing"));
+                StoreAndDialogTestSupport.Rows(ws, "ORTCA", null, "ortca_ident", "alt", "DegreeSpacing"));
             Assert.Equal(new[] { "ortca_ident=101,alt=5000,DegreeSpacing=0", "ortca_ident=101,alt=5000,DegreeSpacing=1", "ortca_ident=102,alt=4000,DegreeSpacing=0" },
-                ClusterATestSupport.Rows(ws, "ORTCAPoint", null, "ortca_ident", "alt", "DegreeSpacing"));
+                StoreAndDialogTestSupport.Rows(ws, "ORTCAPoint", null, "ortca_ident", "alt", "DegreeSpacing"));
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Tests.P002
             Assert.True(new ChangeOver().Create(ws.OpenFeatureClass("ATSRoutes").GetFeature(route), ws.OpenFeatureClass("Waypoints"), true));
 
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
-            Assert.Empty(ClusterATestSupport.Rows(TestStore.Reopen(path), "Waypoints", null, "ATS_OID"));
+            Assert.Empty(StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "Waypoints", null, "ATS_OID"));
         }
     }
 }

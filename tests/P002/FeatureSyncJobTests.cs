@@ -43,7 +43,7 @@ namespace Tests.P002
             FeatureSyncAeroProcess process = new FeatureSyncAeroProcess();
             process.Init(charts, 0, Cancel());
             // Without a reviewer session (the reviewer extension's, licence refused here) the process does not run.
-            List<string> messages = ClusterATestSupport.RunDialogs(() =>
+            List<string> messages = StoreAndDialogTestSupport.RunDialogs(() =>
                 Assert.Equal(aeroProcessValidateResult.aeroProcessValidateResultInvalid, process.Validate()), form => false);
             Assert.Equal(new[] { "No valid ReViewer session!" }, messages);
 
@@ -52,7 +52,7 @@ namespace Tests.P002
             typeof(FeatureSyncAeroProcess).GetField("m_revSession", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(process, session);
             string[] offered = null;
             int steps = 0;
-            messages = ClusterATestSupport.RunDialogs(() =>
+            messages = StoreAndDialogTestSupport.RunDialogs(() =>
                 Assert.Equal(aeroProcessValidateResult.aeroProcessValidateResultValid, process.Validate()), form =>
             {
                 FeatureSyncProcessDialog dialog = form as FeatureSyncProcessDialog;
@@ -81,7 +81,7 @@ namespace Tests.P002
             Assert.Equal("OLD", Value(navaids, elsewhere, "Name"));
             // The reviewer records are written to the session's table after the edit session.
             Assert.Equal(new[] { "Feature Change: K1; (A); Name=ALPHA", "Feature Delete: K3" },
-                ClusterATestSupport.Rows(data, RevSessionManagerClass.ResultsTableName, "", "PARAMETERS").Select(r => r.Substring("PARAMETERS=".Length)).ToArray());
+                StoreAndDialogTestSupport.Rows(data, RevSessionManagerClass.ResultsTableName, "", "PARAMETERS").Select(r => r.Substring("PARAMETERS=".Length)).ToArray());
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Tests.P002
             // Updated twice, as the user does with each new record: the second update finds the julian date the first wrote.
             FrontPanelElementUpdateCommand command = new FrontPanelElementUpdateCommand();
             command.OnCreate(app);
-            Assert.Empty(ClusterATestSupport.RunDialogs(() => { command.OnClick(); command.OnClick(); }, form => false));
+            Assert.Empty(StoreAndDialogTestSupport.RunDialogs(() => { command.OnClick(); command.OnClick(); }, form => false));
 
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             Assert.Equal(new[] { "<FNT>26 FEB 2026</FNT>", "<FNT>26 MAR 2026</FNT>", "7641014011061", "*7641014011061*", "26057", "<BOL>26057</BOL>" },

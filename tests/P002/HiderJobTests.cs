@@ -95,13 +95,13 @@ namespace Tests.P002
         private static List<string> RunOnChart(Action click)
         {
             AeroProductBaseDialog done = null;
-            return ClusterATestSupport.RunDialogs(click, form =>
+            return StoreAndDialogTestSupport.RunDialogs(click, form =>
             {
                 AeroProductBaseDialog dialog = form as AeroProductBaseDialog;
                 if (dialog == null || dialog == done) return false;
                 done = dialog;
                 Assert.True(dialog.ChartTree.CheckInstance(Chart));
-                Button ok = ClusterATestSupport.Descendants(dialog).OfType<Button>().Single(b => b.Text == "OK");
+                Button ok = StoreAndDialogTestSupport.Descendants(dialog).OfType<Button>().Single(b => b.Text == "OK");
                 Assert.True(ok.Enabled);
                 ok.PerformClick();
                 return true;
@@ -316,7 +316,7 @@ namespace Tests.P002
             // picked, and the user presses OK.
             ESRI.Production.Engine.ExceptionHandler.Clear();
             List<string> lines = null;
-            List<string> messages = ClusterATestSupport.RunDialogs(() => lines = ESRI.Production.Aviation.WelreTo.Forms.AeroCommanderForm.RunProcesses(charts,
+            List<string> messages = StoreAndDialogTestSupport.RunDialogs(() => lines = ESRI.Production.Aviation.WelreTo.Forms.AeroCommanderForm.RunProcesses(charts,
                 new List<ESRI.Production.Aeronautical.Engine.IAeroProcess> { new clsAeroCmdImp(), new apTotalDistanceHider(), new apBearingHider(),
                     new ESRI.Production.Aviation.WelreTo.ATSMidSegAnnoHider.apHideMideSegAnno() },
                 0, Utilities.GetCancelTracker(0, "")), form =>

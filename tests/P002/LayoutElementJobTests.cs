@@ -258,7 +258,7 @@ namespace Tests.P002
             Assert.False(command.Enabled);
             // The table of panels first: a row added in the grid and saved; then the box drawn.
             int steps = 0;
-            List<string> messages = Tests.P003.ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            List<string> messages = Tests.P003.StoreAndDialogTestSupport.RunDialogs(command.OnClick, form =>
             {
                 if (++steps > 10) return false;
                 if (form is frmRAScmd) { Click(form, "btnCreateTable"); return true; }
@@ -279,7 +279,7 @@ namespace Tests.P002
             });
             Assert.Equal(new string[0], messages);
             Assert.Equal(4, store.OpenTable("RASPanelLUT").RowCount(null));
-            messages = Tests.P003.ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            messages = Tests.P003.StoreAndDialogTestSupport.RunDialogs(command.OnClick, form =>
             {
                 if (!(form is frmRAScmd) || ++steps > 20) return false;
                 Click(form, "btnDrawTable");
@@ -317,12 +317,12 @@ namespace Tests.P002
             Assert.False(command.Enabled);
             // The source asked for: the polygon layer and its elevation field (the first offered), the place name.
             int steps = 0;
-            List<string> messages = Tests.P003.ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            List<string> messages = Tests.P003.StoreAndDialogTestSupport.RunDialogs(command.OnClick, form =>
             {
                 if (!(form is frmArrivalLegendfrm) || ++steps > 3) return false;
-                Assert.Equal("Elevations", Tests.P003.ClusterATestSupport.Descendants(form).OfType<ComboBox>().First().Text);
-                Assert.Equal("ELEV", Tests.P003.ClusterATestSupport.Descendants(form).OfType<ComboBox>().Last().Text);
-                Tests.P003.ClusterATestSupport.Descendants(form).OfType<TextBox>().Last().Text = "ZURICH";
+                Assert.Equal("Elevations", Tests.P003.StoreAndDialogTestSupport.Descendants(form).OfType<ComboBox>().First().Text);
+                Assert.Equal("ELEV", Tests.P003.StoreAndDialogTestSupport.Descendants(form).OfType<ComboBox>().Last().Text);
+                Tests.P003.StoreAndDialogTestSupport.Descendants(form).OfType<TextBox>().Last().Text = "ZURICH";
                 form.AcceptButton.PerformClick();
                 return true;
             });
@@ -358,10 +358,10 @@ namespace Tests.P002
 
             cmdArrivalLegend command = new cmdArrivalLegend();
             command.OnCreate(app);
-            List<string> messages = Tests.P003.ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            List<string> messages = Tests.P003.StoreAndDialogTestSupport.RunDialogs(command.OnClick, form =>
             {
                 if (!(form is frmArrivalLegendfrm)) return false;
-                Tests.P003.ClusterATestSupport.Descendants(form).OfType<TextBox>().Last().Text = "ZURICH";
+                Tests.P003.StoreAndDialogTestSupport.Descendants(form).OfType<TextBox>().Last().Text = "ZURICH";
                 form.AcceptButton.PerformClick();
                 return true;
             });

@@ -83,7 +83,7 @@ namespace Tests.P002
             command.OnCreate(app);
             Assert.True(command.Enabled);
             // The approaches in the dialog: LOC 16 moved up; the categories offered (E has no minima).
-            List<string> dialogs = Tests.P003.ClusterATestSupport.RunAccepting(command.OnClick, form =>
+            List<string> dialogs = Tests.P003.StoreAndDialogTestSupport.RunAccepting(command.OnClick, form =>
             {
                 ListBox approaches = (ListBox)form.Controls.Find("lstApproaches", true).Single();
                 Assert.Equal(new[] { "S-ILS 16", "LOC 16" }, approaches.Items.Cast<string>());
@@ -119,15 +119,15 @@ namespace Tests.P002
             Assert.Equal("ALTERNATE MINIMUMS", kept.GetProperty("secondary_min"));
             // Its rows (all four of the chart's) are registered in the production database's element catalog under the
             // chart's product, a field a cell, and saved.
-            string[] gfids = Tests.P003.ClusterATestSupport.Rows(store, "minimaapproach", "MAPID = 'L-1A'", "GFID");
-            string[] entries = Tests.P003.ClusterATestSupport.Rows(TestStore.Reopen(path), "ElementCatalog", null, "PRODUCTID", "GFID", "FIELDNAME", "TABLENAME", "ELEMENTNAME");
+            string[] gfids = Tests.P003.StoreAndDialogTestSupport.Rows(store, "minimaapproach", "MAPID = 'L-1A'", "GFID");
+            string[] entries = Tests.P003.StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "ElementCatalog", null, "PRODUCTID", "GFID", "FIELDNAME", "TABLENAME", "ELEMENTNAME");
             Assert.Equal(gfids.SelectMany(g => new[] { "approach_txt", "categorya_lbl", "categoryb_lbl", "categoryc_lbl", "categoryd_lbl", "categorye_lbl" }
                 .Select(f => "PRODUCTID=Aeronautical::ENR::Low::L-1," + g + ",FIELDNAME=" + f + ",TABLENAME=minimaapproach,ELEMENTNAME=" + DTPEResources.MTElementName))
                 .OrderBy(e => e, StringComparer.Ordinal), entries);
 
             // Made again without category D: the table there is replaced (Yes).
             int steps = 0;
-            List<string> messages = Tests.P003.ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            List<string> messages = Tests.P003.StoreAndDialogTestSupport.RunDialogs(command.OnClick, form =>
             {
                 if (++steps > 5) return false;
                 if (form is MinimaTableForm)
@@ -136,8 +136,8 @@ namespace Tests.P002
                     ((Button)form.Controls.Find("btnOk", true).Single()).PerformClick();
                     return true;
                 }
-                Button yes = Tests.P003.ClusterATestSupport.MessageText(form) == DTPEResources.MTExistingTablePrompt
-                    ? Tests.P003.ClusterATestSupport.Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") : null;
+                Button yes = Tests.P003.StoreAndDialogTestSupport.MessageText(form) == DTPEResources.MTExistingTablePrompt
+                    ? Tests.P003.StoreAndDialogTestSupport.Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") : null;
                 if (yes == null) return false;
                 yes.PerformClick();
                 return true;

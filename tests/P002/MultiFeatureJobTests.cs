@@ -78,7 +78,7 @@ namespace Tests.P002
         internal static List<string> RunOnChart(ApplicationClass app, string progId, string chart, StringWriter log)
         {
             bool done = false;
-            return ClusterATestSupport.RunDialogs(() => AddInHost.Run(app, progId, new RunOptions(), log), form =>
+            return StoreAndDialogTestSupport.RunDialogs(() => AddInHost.Run(app, progId, new RunOptions(), log), form =>
             {
                 AeroProductBaseDialog dialog = form as AeroProductBaseDialog;
                 if (dialog == null) return false;
@@ -92,7 +92,7 @@ namespace Tests.P002
 
         private static Button FindButton(Form form, string text)
         {
-            return ClusterATestSupport.Descendants(form).OfType<Button>().First(b => b.Text == text);
+            return StoreAndDialogTestSupport.Descendants(form).OfType<Button>().First(b => b.Text == text);
         }
 
         [Fact]
@@ -124,7 +124,7 @@ namespace Tests.P002
             Assert.Equal(new[] {
                 "MAPID=E-1,PRODUCT=ENROUTE,ShowIt=0,n_1_Name=GENEVA FIR,n_1_OBJECTID=3,n_2_Name=UNK,n_2_OBJECTID=-9999,n_3_OBJECTID=-9999",
                 "MAPID=E-1,PRODUCT=ENROUTE,ShowIt=0,n_1_Name=ZURICH FIR,n_1_OBJECTID=1,n_2_Name=ZURICH UIR,n_2_OBJECTID=2,n_3_OBJECTID=-9999" },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiAirBoundaryAreas", null, "MAPID", "PRODUCT", "ShowIt", "n_1_Name", "n_1_OBJECTID", "n_2_Name", "n_2_OBJECTID", "n_3_OBJECTID"));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiAirBoundaryAreas", null, "MAPID", "PRODUCT", "ShowIt", "n_1_Name", "n_1_OBJECTID", "n_2_Name", "n_2_OBJECTID", "n_3_OBJECTID"));
             IFeature geneva = ws.OpenFeatureClass("MultiAirBoundaryAreas").Search(new QueryFilterClass { WhereClause = "n_1_OBJECTID = 3" }, false).NextFeature();
             Assert.True(((IRelationalOperator)TestStore.Polygon(1, 45, 5, 45, 5, 50, 1, 50)).Contains(geneva.Shape));
         }
@@ -150,7 +150,7 @@ namespace Tests.P002
             int uir = TestStore.Add(ws, "AirBoundaryArea", TestStore.Polygon(5, 45, 10, 45, 10, 50, 5, 50), "Name", "ZURICH UIR", "icao", "LSAS",
                 "fc_subtype", 12, "MAPID", "E-1", "special_exclusion", 0, "upper_alt", "UNLTD", "lower_alt", "FL245", "ShowIt", 1);
             Assert.Equal(new[] { "n_1_OBJECTID=" + fir + ",n_1_Name=ZURICH FIR,n_2_OBJECTID=" + uir + ",n_2_Name=ZURICH UIR" },
-                ClusterATestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
+                StoreAndDialogTestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
 
             // An area renamed out of its multi area leaves it for one of its own.
             IFeature renamed = ws.OpenFeatureClass("AirBoundaryArea").GetFeature(uir);
@@ -159,19 +159,19 @@ namespace Tests.P002
             Assert.Equal(new[] {
                 "n_1_OBJECTID=" + fir + ",n_1_Name=ZURICH FIR,n_2_OBJECTID=-9999,n_2_Name=UNK",
                 "n_1_OBJECTID=" + uir + ",n_1_Name=BERN UIR,n_2_OBJECTID=-9999,n_2_Name=UNK" },
-                ClusterATestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
+                StoreAndDialogTestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
 
             // An area deleted is taken out of its multi area.
             ws.OpenFeatureClass("AirBoundaryArea").GetFeature(fir).Delete();
             Assert.Equal(new[] {
                 "n_1_OBJECTID=-9999,n_1_Name=UNK,n_2_OBJECTID=-9999,n_2_Name=UNK",
                 "n_1_OBJECTID=" + uir + ",n_1_Name=BERN UIR,n_2_OBJECTID=-9999,n_2_Name=UNK" },
-                ClusterATestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
+                StoreAndDialogTestSupport.Rows(ws, "MultiAirBoundaryAreas", null, fields));
 
             // Updating the MABAs of the chart refreshes them: the emptied multi area is deleted.
             RunOnChart(app, "{" + typeof(UpdateMabasButton).GUID + "}", "E-1", log);
             Assert.Equal(new[] { "n_1_OBJECTID=" + uir + ",n_1_Name=BERN UIR,n_2_OBJECTID=-9999,n_2_Name=UNK" },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiAirBoundaryAreas", null, fields));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiAirBoundaryAreas", null, fields));
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
         }
 
@@ -222,7 +222,7 @@ namespace Tests.P002
                 "Name=KLOTEN,MapID=E-1,N_1_OID=3,N_1_nav_ident=KLO,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999",
                 "Name=ZURICH,MapID=E-1,N_1_OID=1,N_1_nav_ident=ZUE,N_2_OID=2,N_2_nav_ident=ZH,N_2_freq=370,N_3_OID=-9999",
                 "Name=ZURICH,MapID=E-1,N_1_OID=4,N_1_nav_ident=ZN,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999" },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", null, fields));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", null, fields));
             IFeature zurich = ws.OpenFeatureClass("MultiNavaids").Search(new QueryFilterClass { WhereClause = "N_1_OID = 1" }, false).NextFeature();
             Assert.Equal(8.5, ((IPoint)zurich.Shape).X, 9);
             Assert.Equal(47.5, ((IPoint)zurich.Shape).Y, 9);
@@ -245,9 +245,9 @@ namespace Tests.P002
             Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.AERO_PROCESS_EXECUTE_SUCCEEDED, process.Execute());
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             Assert.Equal("Name=ZURICH,MapID=E-1,N_1_OID=1,N_1_nav_ident=ZUE,N_2_OID=2,N_2_nav_ident=ZH,N_2_freq=375,N_3_OID=-9999",
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "OBJECTID = " + zurich.OID, fields).Single());
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "OBJECTID = " + zurich.OID, fields).Single());
             Assert.Equal("Name=BERN,MapID=E-1,N_1_OID=7,N_1_nav_ident=BER,N_2_OID=8,N_2_nav_ident=BER,N_2_freq=UNK,N_3_OID=-9999",
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'BERN'", fields).Single());
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'BERN'", fields).Single());
             Assert.Equal(5, ws.OpenFeatureClass("MultiNavaids").FeatureCount(null));
 
             // Run again after the ZURICH NDB near the VOR-DME is deleted and a SION VOR added: the VOR-DME's
@@ -261,13 +261,13 @@ namespace Tests.P002
             process.Init(charts, 0, cancel);
             Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.AERO_PROCESS_EXECUTE_SUCCEEDED, process.Execute());
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
-            Assert.Empty(ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "OBJECTID = " + zurich.OID, fields));
+            Assert.Empty(StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "OBJECTID = " + zurich.OID, fields));
             Assert.Equal(new[] {
                 "Name=ZURICH,MapID=E-1,N_1_OID=1,N_1_nav_ident=ZUE,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999",
                 "Name=ZURICH,MapID=E-1,N_1_OID=4,N_1_nav_ident=ZN,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999" },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'ZURICH'", fields));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'ZURICH'", fields));
             Assert.Equal("Name=SION,MapID=E-1,N_1_OID=9,N_1_nav_ident=SIO,N_2_OID=-9999,N_2_nav_ident=UNK,N_2_freq=UNK,N_3_OID=-9999",
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'SION'", fields).Single());
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", "Name = 'SION'", fields).Single());
             Assert.Equal(6, ws.OpenFeatureClass("MultiNavaids").FeatureCount(null));
         }
 
@@ -296,7 +296,7 @@ namespace Tests.P002
             Assert.Equal(new[] {
                 "Name=FRANKFURT,MapID=E-9,N_1_OID=1,N_1_nav_ident=FFM,N_2_OID=2,N_2_nav_ident=FW",
                 "Name=FRANKFURT,MapID=E-9,N_1_OID=3,N_1_nav_ident=FFD,N_2_OID=-9999,N_2_nav_ident=UNK" },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", null, "Name", "MapID", "N_1_OID", "N_1_nav_ident", "N_2_OID", "N_2_nav_ident"));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", null, "Name", "MapID", "N_1_OID", "N_1_nav_ident", "N_2_OID", "N_2_nav_ident"));
         }
 
         [Fact]
@@ -324,7 +324,7 @@ namespace Tests.P002
                 "fc_subtype=5,Left_Label=ZURICH FIR LSAS,Right_Label=GENEVA FIR LSGG,HasADIZ=0,MapID=E-1,ShowIt=1",
                 "fc_subtype=9,Left_Label=GENEVA FIR LSGG,Right_Label=,HasADIZ=0,MapID=E-1,ShowIt=1",
                 "fc_subtype=9,Left_Label=ZURICH FIR LSAS,Right_Label=,HasADIZ=0,MapID=E-1,ShowIt=1" },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "AirBoundaryLine", null, "fc_subtype", "Left_Label", "Right_Label", "HasADIZ", "MapID", "ShowIt"));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "AirBoundaryLine", null, "fc_subtype", "Left_Label", "Right_Label", "HasADIZ", "MapID", "ShowIt"));
             IFeature border = ws.OpenFeatureClass("AirBoundaryLine").Search(new QueryFilterClass { WhereClause = "fc_subtype = 5" }, false).NextFeature();
             IPolyline shared = (IPolyline)border.Shape;
             Assert.Equal(5.0, shared.Envelope.XMin, 9);

@@ -45,12 +45,12 @@ namespace Tests.P002
             bool checkedBoth = false, okEnabledBeforeChecking = true;
             int steps = 0;
             ESRI.Production.Engine.ExceptionHandler.Clear();
-            var messages = ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            var messages = StoreAndDialogTestSupport.RunDialogs(command.OnClick, form =>
             {
                 AeroCommanderForm runner = form as AeroCommanderForm;
                 if (runner == null || ++steps > 20)
                     return false;
-                Button ok = ClusterATestSupport.Descendants(runner).OfType<Button>().First(b => b.Text == "OK");
+                Button ok = StoreAndDialogTestSupport.Descendants(runner).OfType<Button>().First(b => b.Text == "OK");
                 if (!checkedBoth)
                 {
                     okEnabledBeforeChecking = ok.Enabled;
@@ -91,7 +91,7 @@ namespace Tests.P002
             bool offeredAgain = true;
             int steps = 0;
             ESRI.Production.Engine.ExceptionHandler.Clear();
-            var messages = ClusterATestSupport.RunDialogs(() => new AeroCommanderForm().ShowDialog(), form =>
+            var messages = StoreAndDialogTestSupport.RunDialogs(() => new AeroCommanderForm().ShowDialog(), form =>
             {
                 if (++steps > 20)
                     return false;
@@ -99,7 +99,7 @@ namespace Tests.P002
                 {
                     if (steps > 1)
                         return false;
-                    ClusterATestSupport.Descendants(form).OfType<Button>().First(b => b.Text == "Processes...").PerformClick();
+                    StoreAndDialogTestSupport.Descendants(form).OfType<Button>().First(b => b.Text == "Processes...").PerformClick();
                     return true;
                 }
                 ManageProcessesForm manager = form as ManageProcessesForm;
@@ -120,9 +120,9 @@ namespace Tests.P002
             Assert.False(offeredAgain);
             string noReportClsid = typeof(AeroATSPopulateNR).GUID.ToString("B").ToUpperInvariant();
             Assert.Equal(new[] { "Name=" + noReport + ",PROC_CLSID=" + noReportClsid },
-                ClusterATestSupport.Rows(ws, "ProcessInfo", "OBJECTID = 2", "Name", "PROC_CLSID"));
+                StoreAndDialogTestSupport.Rows(ws, "ProcessInfo", "OBJECTID = 2", "Name", "PROC_CLSID"));
             Assert.Equal(new[] { "MapID=" + AtsProcessJobTests.Chart + ",Product=ENR,Status=1,ProcID=2" },
-                ClusterATestSupport.Rows(ws, "ProcessStatus", "ProcID = 2", "MapID", "Product", "Status", "ProcID"));
+                StoreAndDialogTestSupport.Rows(ws, "ProcessStatus", "ProcID = 2", "MapID", "Product", "Status", "ProcID"));
         }
 
         [Fact]
@@ -140,7 +140,7 @@ namespace Tests.P002
             string[] flow = null;
             int steps = 0;
             ESRI.Production.Engine.ExceptionHandler.Clear();
-            var messages = ClusterATestSupport.RunDialogs(() => new AeroCommanderForm().ShowDialog(), form =>
+            var messages = StoreAndDialogTestSupport.RunDialogs(() => new AeroCommanderForm().ShowDialog(), form =>
             {
                 if (++steps > 20)
                     return false;
@@ -148,7 +148,7 @@ namespace Tests.P002
                 {
                     if (steps > 1)
                         return false;
-                    ClusterATestSupport.Descendants(form).OfType<Button>().First(b => b.Text == "Workflows...").PerformClick();
+                    StoreAndDialogTestSupport.Descendants(form).OfType<Button>().First(b => b.Text == "Workflows...").PerformClick();
                     return true;
                 }
                 ManageWorkflow manager = form as ManageWorkflow;
@@ -169,7 +169,7 @@ namespace Tests.P002
             Assert.Empty(messages.Where(m => m.Length > 0));
             Assert.Equal(new[] { "Total distance", "No report" }, flow);
             Assert.Equal(new[] { "ProcID=1,ProcIndex=1", "ProcID=2,ProcIndex=0" },
-                ClusterATestSupport.Rows(ws, "WorkFlowProcesses", "WorkFlowID = 1", "ProcID", "ProcIndex"));
+                StoreAndDialogTestSupport.Rows(ws, "WorkFlowProcesses", "WorkFlowID = 1", "ProcID", "ProcIndex"));
         }
 
         [Fact]
@@ -186,7 +186,7 @@ namespace Tests.P002
 
             int steps = 0;
             ESRI.Production.Engine.ExceptionHandler.Clear();
-            var messages = ClusterATestSupport.RunDialogs(() => new AeroCommanderForm().ShowDialog(), form =>
+            var messages = StoreAndDialogTestSupport.RunDialogs(() => new AeroCommanderForm().ShowDialog(), form =>
             {
                 if (++steps > 20)
                     return false;
@@ -194,7 +194,7 @@ namespace Tests.P002
                 {
                     if (steps > 1)
                         return false;
-                    ClusterATestSupport.Descendants(form).OfType<Button>().First(b => b.Text == "Workflows...").PerformClick();
+                    StoreAndDialogTestSupport.Descendants(form).OfType<Button>().First(b => b.Text == "Workflows...").PerformClick();
                     return true;
                 }
                 if (form is ESRI.Production.Aeronautical.Desktop.Dialogs.PreferenceNameInputDialog)
@@ -222,9 +222,9 @@ namespace Tests.P002
 
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             Assert.Empty(messages.Where(m => m.Length > 0));
-            Assert.Equal(new[] { "Name=Enroute", "Name=Terminal" }, ClusterATestSupport.Rows(ws, "WorkFlow", null, "Name"));
+            Assert.Equal(new[] { "Name=Enroute", "Name=Terminal" }, StoreAndDialogTestSupport.Rows(ws, "WorkFlow", null, "Name"));
             Assert.Equal(new[] { "WorkFlowID=1,ProcID=1,ProcIndex=0", "WorkFlowID=2,ProcID=1,ProcIndex=0" },
-                ClusterATestSupport.Rows(ws, "WorkFlowProcesses", null, "WorkFlowID", "ProcID", "ProcIndex"));
+                StoreAndDialogTestSupport.Rows(ws, "WorkFlowProcesses", null, "WorkFlowID", "ProcID", "ProcIndex"));
         }
     }
 }

@@ -53,8 +53,8 @@ namespace Tests.P002
         private static void ChooseSpecificationDatabase(PropertyGrid grid, string path)
         {
             grid.SelectedGridItem = Item(grid, "CurrentTransSpecWorkspace");
-            Control view = ClusterATestSupport.Descendants(grid).Single(c => c.GetType().Name == "PropertyGridView");
-            ClusterATestSupport.RunDialogs(() => view.GetType().GetMethod("DialogButtonClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+            Control view = StoreAndDialogTestSupport.Descendants(grid).Single(c => c.GetType().Name == "PropertyGridView");
+            StoreAndDialogTestSupport.RunDialogs(() => view.GetType().GetMethod("DialogButtonClicked", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(view, new object[] { view, EventArgs.Empty }), form =>
             {
                 ESRI.ArcGIS.CatalogUI.GxDialogForm browse = form as ESRI.ArcGIS.CatalogUI.GxDialogForm;

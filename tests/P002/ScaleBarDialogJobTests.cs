@@ -34,7 +34,7 @@ namespace Tests.P002
             // One row: letter B, bars at the top and the bottom of the chart, 5 NM divisions, at most 3 in wide.
             CreateAeroScaleBarDialog dialog = new CreateAeroScaleBarDialog();
             int steps = 0;
-            List<string> messages = Tests.P003.ClusterATestSupport.RunDialogs(() => dialog.ShowDialog(), form =>
+            List<string> messages = Tests.P003.StoreAndDialogTestSupport.RunDialogs(() => dialog.ShowDialog(), form =>
             {
                 if (form != dialog || ++steps > 3) return false;
                 ((Button)form.Controls.Find("btnCreate", true).Single()).PerformClick();

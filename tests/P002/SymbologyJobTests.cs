@@ -107,7 +107,7 @@ namespace Tests.P002
                 "nav_ident=KLO,RuleID=" + RuleID(ws, "NAVAIDS", "DME, NCRP, ONE"),
                 "nav_ident=ZH,RuleID=" + RuleID(ws, "NAVAIDS", "LF_NDB, OFE"),
                 "nav_ident=ZUE,RuleID=" + RuleID(ws, "NAVAIDS", "VOR_DME, CRP, ONE") },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", null, "nav_ident", "RuleID"));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", null, "nav_ident", "RuleID"));
         }
 
         [Fact]
@@ -128,7 +128,7 @@ namespace Tests.P002
             Assert.Equal(new[] {
                 "client_key=N2,RuleID=" + RuleID(ws, "NAVAIDS", "DME, NCRP, ONE"),
                 "client_key=N5,RuleID=" + RuleID(ws, "NAVAIDS", "DME, OFE") },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", "nav_ident = 'KLO'", "client_key", "RuleID"));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", "nav_ident = 'KLO'", "client_key", "RuleID"));
         }
 
         [Fact]
@@ -152,7 +152,7 @@ namespace Tests.P002
             {
                 // Without the style the rules stay missing: the process refuses to run and names them.
                 ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult result = 0;
-                List<string> messages = ClusterATestSupport.RunDialogs(() => result = process().Validate(), f => false);
+                List<string> messages = StoreAndDialogTestSupport.RunDialogs(() => result = process().Validate(), f => false);
                 Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.aeroProcessValidateError, result);
                 Assert.Equal(new[] { "following Rule(s) are missing in Representation " + Environment.NewLine + string.Join(Environment.NewLine, missing) }, messages);
 
@@ -178,7 +178,7 @@ namespace Tests.P002
                 "nav_ident=KLO,RuleID=" + RuleID(ws, "NAVAIDS", "DME, NCRP, ONE"),
                 "nav_ident=ZH,RuleID=" + RuleID(ws, "NAVAIDS", "LF_NDB, OFE"),
                 "nav_ident=ZUE,RuleID=" + RuleID(ws, "NAVAIDS", "VOR_DME, CRP, ONE") },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", null, "nav_ident", "RuleID"));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", null, "nav_ident", "RuleID"));
         }
 
         /// <summary>Special use airspace of a chart at 1:500,000, where an area below 3.8 km² is drawn as a point: a
@@ -215,7 +215,7 @@ namespace Tests.P002
                 "Ident=R-2,RuleID=" + RuleID(ws, "SpecialUseAirspace", "SUA_POINT"),
                 "Ident=R-3,RuleID=",
                 "Ident=R-4,RuleID=" },
-                ClusterATestSupport.Rows(TestStore.Reopen(path), "SpecialUseAirspace", null, "Ident", "RuleID"));
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "SpecialUseAirspace", null, "Ident", "RuleID"));
         }
 
         [Fact]
@@ -230,7 +230,7 @@ namespace Tests.P002
 
             // The airspace large enough at the display's scale is drawn with the area symbol of its kind (the
             // restricted area's, the MOA's), turned to its symbol angle; the small ones as points.
-            List<string> messages = ClusterATestSupport.RunDialogs(() => renderer.Draw(ws.OpenFeatureClass("SpecialUseAirspace").Search(
+            List<string> messages = StoreAndDialogTestSupport.RunDialogs(() => renderer.Draw(ws.OpenFeatureClass("SpecialUseAirspace").Search(
                 new QueryFilterClass { WhereClause = "MAPID = 'E-1' AND ShowIt = 1" }, false), esriDrawPhase.esriDPGeography, view.ScreenDisplay,
                 new CancelTrackerClass()), f => false);
             Assert.Empty(messages);

@@ -29,18 +29,18 @@ namespace Tests.P003
                 "PRODUCTNAME", "US5", "INSTANCENAME", "US5TEST", "PATH", "Nautical::ENC::Harbour::US5::US5TEST");
             string cell = Path.Combine(Path.GetTempPath(), "p003c-" + Guid.NewGuid().ToString("N"), "US5TEST.000");
             Directory.CreateDirectory(Path.GetDirectoryName(cell));
-            ClusterCTestSupport.WriteCell(cell, 22000, new[] { 0.0, 0, 2, 0, 2, 1, 0, 1, 0, 0 });
+            FormAndCellTestSupport.WriteCell(cell, 22000, new[] { 0.0, 0, 2, 0, 2, 1, 0, 1, 0, 0 });
             var app = NauticalStore.Application(pl);
             app.AddExtension(new FrameworkExtensionClass(new ProductLibraryClass((IWorkspace)pl, "")));
 
             PLAOILoaderCommand command = new PLAOILoaderCommand();
             command.OnCreate(app);
-            var forms = ClusterCTestSupport.Drive(command.OnClick, form =>
+            var forms = FormAndCellTestSupport.Drive(command.OnClick, form =>
             {
                 if (!(form is PLAOILoaderDialog)) return false;
-                ((ListBox)ClusterCTestSupport.Field(form, "m_lstCells")).Items.Add(cell);
-                ((CheckedListBox)ClusterCTestSupport.Field(form, "m_lstPCatClasses")).SetItemChecked(0, true);
-                ClusterCTestSupport.Click(form, "m_btnOK");
+                ((ListBox)FormAndCellTestSupport.Field(form, "m_lstCells")).Items.Add(cell);
+                ((CheckedListBox)FormAndCellTestSupport.Field(form, "m_lstPCatClasses")).SetItemChecked(0, true);
+                FormAndCellTestSupport.Click(form, "m_btnOK");
                 return true;
             });
 

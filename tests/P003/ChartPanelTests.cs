@@ -24,23 +24,23 @@ namespace Tests.P003
         [Fact]
         public void AChartPanelIsAddedThroughTheInstanceWizard()
         {
-            string chartClass = ClusterBTestSupport.ChartClass;
-            IFeatureWorkspace pl = ClusterBTestSupport.Library(chartClass, ClusterBTestSupport.Square(0, 0, 1), new[] { "Chart 100" },
+            string chartClass = ProductLibraryTestSupport.ChartClass;
+            IFeatureWorkspace pl = ProductLibraryTestSupport.Library(chartClass, ProductLibraryTestSupport.Square(0, 0, 1), new[] { "Chart 100" },
                 "PL_" + chartClass + "_AOI:polygon:Name,UseData=i,CompilationScale=i");
-            NauticalStore.Add(pl, "PL_" + chartClass + "_AOI", ClusterBTestSupport.Square(0.2, 0.2, 0.3), "Name", "Approaches", "UseData", -1, "CompilationScale", 50000);
-            var app = ClusterBTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
+            NauticalStore.Add(pl, "PL_" + chartClass + "_AOI", ProductLibraryTestSupport.Square(0.2, 0.2, 0.3), "Name", "Approaches", "UseData", -1, "CompilationScale", 50000);
+            var app = ProductLibraryTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
             INauticalMetadata product = new NauticalMetadataClass(NauticalSolutionType.CSType, false);
             product.SetItem("EDTN", new MetadataItemClass("EDTN", 1));
             product.SetItem("ChartTitle", new MetadataItemClass("ChartTitle", "Harbour approaches"));
             INauticalEntryProperties entry = new NauticalEntryPropertiesClass
             {
-                PCatEntry = ClusterBTestSupport.Entry(app, ClusterBTestSupport.Solution(app) + "::" + chartClass + "::Charts"),
-                ProductLibrary = ClusterBTestSupport.ProductLibrary(app),
+                PCatEntry = ProductLibraryTestSupport.Entry(app, ProductLibraryTestSupport.Solution(app) + "::" + chartClass + "::Charts"),
+                ProductLibrary = ProductLibraryTestSupport.ProductLibrary(app),
                 Metadata = product,
                 ActiveWizardType = nauticalActiveWizardType.naCreateWizard,
                 ScaleBands = new BandCollectionClass(new[] { 22000.0, 50000, 90000 })
             };
-            ClusterBTestSupport.LoadWindowFunctions();
+            ProductLibraryTestSupport.LoadWindowFunctions();
 
             NewProductWizard wizard = new NewProductWizard();
             Assert.True(wizard.Initialize(app, 0, entry));
@@ -61,23 +61,23 @@ namespace Tests.P003
                     if (instance == null || driven)
                         return;
                     driven = true;
-                    NewProductAOISelectionPage aois = ClusterBTestSupport.Field<NewProductAOISelectionPage>(instance, "m_oNewProductAOISelectionPage");
-                    IMap map = ClusterBTestSupport.Field<AxMapControl>(aois, "axMapControl1").ActiveView.FocusMap;
-                    map.SelectFeature(ClusterBTestSupport.Field<ILayer>(aois, "m_ipAOILayer"), pl.OpenFeatureClass("PL_" + chartClass + "_AOI").GetFeature(1));
+                    NewProductAOISelectionPage aois = ProductLibraryTestSupport.Field<NewProductAOISelectionPage>(instance, "m_oNewProductAOISelectionPage");
+                    IMap map = ProductLibraryTestSupport.Field<AxMapControl>(aois, "axMapControl1").ActiveView.FocusMap;
+                    map.SelectFeature(ProductLibraryTestSupport.Field<ILayer>(aois, "m_ipAOILayer"), pl.OpenFeatureClass("PL_" + chartClass + "_AOI").GetFeature(1));
                     Assert.True(instance.PressNext());
                     Application.DoEvents();
-                    NewProductMetadataAndCompScalePage metadataPage = ClusterBTestSupport.Field<NewProductMetadataAndCompScalePage>(instance, "m_oNewInstanceMetadataPage");
-                    MetadataControl grid = ClusterBTestSupport.Field<MetadataControl>(metadataPage, "metadataPropertyGrid");
+                    NewProductMetadataAndCompScalePage metadataPage = ProductLibraryTestSupport.Field<NewProductMetadataAndCompScalePage>(instance, "m_oNewInstanceMetadataPage");
+                    MetadataControl grid = ProductLibraryTestSupport.Field<MetadataControl>(metadataPage, "metadataPropertyGrid");
                     MetadataCustomProperty title = Enumerable.Range(0, grid.MetadataProperties.Count).Select(i => grid.MetadataProperties[i]).Single(p => p.Name == "PanelTitle");
                     grid.SetValue(title, "Panel A");
                     Assert.True(instance.PressFinish());
                 };
                 timer.Start();
-                ClusterBTestSupport.Field<Button>(panels, "addButton").PerformClick();
+                ProductLibraryTestSupport.Field<Button>(panels, "addButton").PerformClick();
             }
 
             Assert.True(driven);
-            Assert.Equal("Panel A", ClusterBTestSupport.Field<DataGridView>(panels, "dataGridView1")[0, 0].Value);
+            Assert.Equal("Panel A", ProductLibraryTestSupport.Field<DataGridView>(panels, "dataGridView1")[0, 0].Value);
             Assert.True(wizard.PressNext());
             Assert.IsType<NewProductSummaryPage>(wizard.ActivePage);
             Assert.True(wizard.PressFinish());
@@ -103,19 +103,19 @@ namespace Tests.P003
         [Fact]
         public void APanelIsAddedToAProductThroughTheController()
         {
-            string chartClass = ClusterBTestSupport.ChartClass;
-            IFeatureWorkspace pl = ClusterBTestSupport.Library(chartClass, ClusterBTestSupport.Square(0, 0, 1), new[] { "Chart 100" },
+            string chartClass = ProductLibraryTestSupport.ChartClass;
+            IFeatureWorkspace pl = ProductLibraryTestSupport.Library(chartClass, ProductLibraryTestSupport.Square(0, 0, 1), new[] { "Chart 100" },
                 "PL_" + chartClass + "_AOI:polygon:Name,UseData=i,CompilationScale=i");
-            NauticalStore.Add(pl, "PL_" + chartClass + "_AOI", ClusterBTestSupport.Square(0.5, 0.5, 0.2), "Name", "Inset", "UseData", -1, "CompilationScale", 22000);
-            var app = ClusterBTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
-            IProductLibrary library = ClusterBTestSupport.ProductLibrary(app);
+            NauticalStore.Add(pl, "PL_" + chartClass + "_AOI", ProductLibraryTestSupport.Square(0.5, 0.5, 0.2), "Name", "Inset", "UseData", -1, "CompilationScale", 22000);
+            var app = ProductLibraryTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
+            IProductLibrary library = ProductLibraryTestSupport.ProductLibrary(app);
             IPCatProduct chart = ((IPCatProductCollection)((IPCatEnvironment)library.FindComponentByName("PCatEnvironment"))
                 .GetDescendants(pcatEntryLevel.pcatEntryLevelProduct, null)).Item(0);
-            INauticalMetadata product = ClusterBTestSupport.Metadata(NauticalSolutionType.CSType, "EDTN", 1, "ChartTitle", "Harbour",
+            INauticalMetadata product = ProductLibraryTestSupport.Metadata(NauticalSolutionType.CSType, "EDTN", 1, "ChartTitle", "Harbour",
                 "Instance.PanelTitle", "Main", "Instance.PanelScale", 50000);
             INauticalMetadata inset = new NauticalMetadataClass(NauticalSolutionType.CSType, true);
             inset.SetItem("InstanceID", new MetadataItemClass("InstanceID", "{INSET}"));
-            ClusterBTestSupport.LoadWindowFunctions();
+            ProductLibraryTestSupport.LoadWindowFunctions();
 
             ESRI.Production.Nautical.Wizards.NIW.NewInstanceWizardController controller = new ESRI.Production.Nautical.Wizards.NIW.NewInstanceWizardController();
             INauticalEntryProperties entry = controller.NauticalEntryProperties;
@@ -134,9 +134,9 @@ namespace Tests.P003
                     if (wizard == null || driven)
                         return;
                     driven = true;
-                    NewProductAOISelectionPage aois = ClusterBTestSupport.Field<NewProductAOISelectionPage>(wizard, "m_oNewProductAOISelectionPage");
-                    IMap map = ClusterBTestSupport.Field<AxMapControl>(aois, "axMapControl1").ActiveView.FocusMap;
-                    map.SelectFeature(ClusterBTestSupport.Field<ILayer>(aois, "m_ipAOILayer"), pl.OpenFeatureClass("PL_" + chartClass + "_AOI").GetFeature(1));
+                    NewProductAOISelectionPage aois = ProductLibraryTestSupport.Field<NewProductAOISelectionPage>(wizard, "m_oNewProductAOISelectionPage");
+                    IMap map = ProductLibraryTestSupport.Field<AxMapControl>(aois, "axMapControl1").ActiveView.FocusMap;
+                    map.SelectFeature(ProductLibraryTestSupport.Field<ILayer>(aois, "m_ipAOILayer"), pl.OpenFeatureClass("PL_" + chartClass + "_AOI").GetFeature(1));
                     Assert.True(wizard.PressNext());
                     Application.DoEvents();
                     Assert.True(wizard.PressFinish());

@@ -46,8 +46,8 @@ namespace Tests.P003
             Directory.CreateDirectory(Path.Combine(dir, "cell.gdb"));
             IFeatureWorkspace target = (IFeatureWorkspace)GdbStore.Open(Path.Combine(dir, "cell.gdb"));
             foreach (IFeatureWorkspace ws in new[] { source, target })
-                ClusterATestSupport.CreateClasses(ws, Aids, Frel, Names);
-            ClusterATestSupport.CreateClasses(source, "CellsA:polygon:NAME");
+                StoreAndDialogTestSupport.CreateClasses(ws, Aids, Frel, Names);
+            StoreAndDialogTestSupport.CreateClasses(source, "CellsA:polygon:NAME");
             NauticalStore.Add(source, "CellsA", Square(10), "NAME", "cell");
             NauticalStore.Add(source, "PLTS_NAME", null, "NAME", "config");
             object[][] aids = { new object[] { "A1", 22000, 1, 1 }, new object[] { "A2", 50000, 2, 2 }, new object[] { "A3", 100000, 3, 3 }, new object[] { "A4", 22000, 20, 20 } };
@@ -62,11 +62,11 @@ namespace Tests.P003
             GdbStore.Save(target);
 
             ApplicationClass app = NauticalStore.Application(source);
-            ClusterATestSupport.Select(app, "CellsA", "NAME = 'cell'");
+            StoreAndDialogTestSupport.Select(app, "CellsA", "NAME = 'cell'");
             CheckoutReplicaCommand command = new CheckoutReplicaCommand();
             command.OnCreate(app);
             int inputsStep = 0;
-            List<string> messages = ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            List<string> messages = StoreAndDialogTestSupport.RunDialogs(command.OnClick, form =>
             {
                 GxDialogForm browse = form as GxDialogForm;
                 if (browse != null)
@@ -100,9 +100,9 @@ namespace Tests.P003
             Assert.Equal(new[] { ESRI.Production.Nautical.Properties.Resources.FinishedReplicaCreation }, messages.ToArray());
             GdbStore.Forget(Path.Combine(dir, "cell.gdb"));
             target = (IFeatureWorkspace)GdbStore.Open(Path.Combine(dir, "cell.gdb"));
-            Assert.Equal(new[] { "UID=A1", "UID=A2", "UID=A5" }, ClusterATestSupport.Rows(target, "AidsToNavigationP", null, "UID"));
-            Assert.Equal(new[] { "SRC_UID=A1,DEST_UID=A2" }, ClusterATestSupport.Rows(target, "PLTS_FREL", null, "SRC_UID", "DEST_UID"));
-            Assert.Empty(ClusterATestSupport.Rows(target, "PLTS_NAME", null, "NAME"));
+            Assert.Equal(new[] { "UID=A1", "UID=A2", "UID=A5" }, StoreAndDialogTestSupport.Rows(target, "AidsToNavigationP", null, "UID"));
+            Assert.Equal(new[] { "SRC_UID=A1,DEST_UID=A2" }, StoreAndDialogTestSupport.Rows(target, "PLTS_FREL", null, "SRC_UID", "DEST_UID"));
+            Assert.Empty(StoreAndDialogTestSupport.Rows(target, "PLTS_NAME", null, "NAME"));
             foreach (IFeatureWorkspace ws in new[] { source, target })
             {
                 GeoDataServerClass server = new GeoDataServerClass();

@@ -33,14 +33,14 @@ namespace Tests.P003
             var app = NauticalStore.Application(ws);
             ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
             ((IFeatureSelection)NauticalStore.Layer(app, "LIGHTS")).SelectFeatures(lights, esriSelectionResultEnum.esriSelectionResultNew, false);
-            ClusterDTestSupport.NewEditorWrapper();
+            CartographyTestSupport.NewEditorWrapper();
 
             CompilationScaleCommand scale = new CompilationScaleCommand();
             scale.OnCreate(app);
             CompilationScaleControl control = (CompilationScaleControl)Control.FromHandle(new IntPtr(((ESRI.ArcGIS.SystemUI.IToolControl)scale).hWnd));
-            TextBox box = ClusterDTestSupport.Control<TextBox>(control, "txbCompScale");
+            TextBox box = CartographyTestSupport.Control<TextBox>(control, "txbCompScale");
             box.Text = "22000";
-            ClusterDTestSupport.Raise(control, "txbCompScale_KeyUp", box, new KeyEventArgs(Keys.Enter));
+            CartographyTestSupport.Raise(control, "txbCompScale_KeyUp", box, new KeyEventArgs(Keys.Enter));
 
             ConflateSelectedFeaturesCommand conflate = new ConflateSelectedFeaturesCommand();
             conflate.OnCreate(app);

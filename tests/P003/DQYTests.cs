@@ -30,18 +30,18 @@ namespace Tests.P003
             command.OnCreate(app);
             command.OnClick();
             CreateDQYDialog dialog = Application.OpenForms.OfType<CreateDQYDialog>().Single();
-            ClusterCTestSupport.Click(dialog, "m_optDMS");
+            FormAndCellTestSupport.Click(dialog, "m_optDMS");
             Corners(dialog, "0 0 0 E", "0 0 0 N", "2 0 0 E", "0 0 0 N", "2 0 0 E", "1 0 0 N", "0 0 0 E", "1 0 0 N");
-            ClusterCTestSupport.Click(dialog, "m_btnShow");
+            FormAndCellTestSupport.Click(dialog, "m_btnShow");
             IGraphicsContainer graphics = (IGraphicsContainer)((IMxDocument)app.Document).FocusMap;
             graphics.Reset();
             Assert.Equal("DQY element create", ((IElementProperties2)graphics.Next()).Name);
-            ClusterCTestSupport.Click(dialog, "m_btnApply");
+            FormAndCellTestSupport.Click(dialog, "m_btnApply");
 
-            ClusterCTestSupport.Click(dialog, "m_optCutout");
-            ClusterCTestSupport.Click(dialog, "m_btnClear");
+            FormAndCellTestSupport.Click(dialog, "m_optCutout");
+            FormAndCellTestSupport.Click(dialog, "m_btnClear");
             Corners(dialog, "1 0 0 E", "0 0 0 N", "2 0 0 E", "0 0 0 N", "2 0 0 E", "1 0 0 N", "1 0 0 E", "1 0 0 N");
-            ClusterCTestSupport.Click(dialog, "m_btnApply");
+            FormAndCellTestSupport.Click(dialog, "m_btnApply");
             dialog.Close();
 
             IFeatureClass areas = ws.OpenFeatureClass("DQYAREA");
@@ -64,7 +64,7 @@ namespace Tests.P003
 
         private static void Corners(CreateDQYDialog dialog, params string[] values)
         {
-            DataGridView grid = (DataGridView)ClusterCTestSupport.Field(dialog, "m_gridXYs");
+            DataGridView grid = (DataGridView)FormAndCellTestSupport.Field(dialog, "m_gridXYs");
             for (int i = 0; i < values.Length; i += 2)
                 grid.Rows.Add(values[i], values[i + 1]);
         }

@@ -25,16 +25,16 @@ namespace Tests.P003
 
             UnitConversionDefinitionCommand command = new UnitConversionDefinitionCommand();
             command.OnCreate(app);
-            var dialogs = ClusterCTestSupport.Drive(command.OnClick, form =>
+            var dialogs = FormAndCellTestSupport.Drive(command.OnClick, form =>
             {
                 if (!(form is UnitConversionDefinitionDialog)) return false;
-                ClusterCTestSupport.Click(form, "m_buttonAddConversion");
-                UltraDataRow row = ((UltraDataSource)ClusterCTestSupport.Field(form, "m_Source")).Rows[1];
+                FormAndCellTestSupport.Click(form, "m_buttonAddConversion");
+                UltraDataRow row = ((UltraDataSource)FormAndCellTestSupport.Field(form, "m_Source")).Rows[1];
                 row.SetCellValue(1, "Fathoms to metres");
                 row.SetCellValue(2, 1.8288);
                 row.SetCellValue(3, 2);
                 row.SetCellValue(4, 1);
-                ClusterCTestSupport.Click(form, "m_buttonOK");
+                FormAndCellTestSupport.Click(form, "m_buttonOK");
                 return true;
             });
 
@@ -59,14 +59,14 @@ namespace Tests.P003
 
             RoundingRuleDefinitionCommand command = new RoundingRuleDefinitionCommand();
             command.OnCreate(app);
-            var dialogs = ClusterCTestSupport.Drive(command.OnClick, form =>
+            var dialogs = FormAndCellTestSupport.Drive(command.OnClick, form =>
             {
                 if (!(form is RoundingRuleDefinitionDialog)) return false;
-                ((System.Windows.Forms.TextBox)ClusterCTestSupport.Field(form, "m_textBoxNew")).Text = "Depths";
-                ClusterCTestSupport.Click(form, "m_buttonCreate");
-                ClusterCTestSupport.Click(form, "m_buttonAddInterval");
-                ClusterCTestSupport.Click(form, "m_buttonPrimaryAdd");
-                ClusterCTestSupport.Click(form, "m_buttonOK");
+                ((System.Windows.Forms.TextBox)FormAndCellTestSupport.Field(form, "m_textBoxNew")).Text = "Depths";
+                FormAndCellTestSupport.Click(form, "m_buttonCreate");
+                FormAndCellTestSupport.Click(form, "m_buttonAddInterval");
+                FormAndCellTestSupport.Click(form, "m_buttonPrimaryAdd");
+                FormAndCellTestSupport.Click(form, "m_buttonOK");
                 return true;
             });
 

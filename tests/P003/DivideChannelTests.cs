@@ -72,8 +72,8 @@ namespace Tests.P003
             {
                 settings.Show();
                 int saved = settings.DivideMethod;
-                ClusterCTestSupport.Click(settings, saved == 1 ? "rbnTheissen" : "rbnEqualDistance");
-                ClusterCTestSupport.Click(settings, "btnCancel");
+                FormAndCellTestSupport.Click(settings, saved == 1 ? "rbnTheissen" : "rbnEqualDistance");
+                FormAndCellTestSupport.Click(settings, "btnCancel");
                 Assert.Equal(saved, settings.DivideMethod);
             }
         }

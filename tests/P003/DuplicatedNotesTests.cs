@@ -47,15 +47,15 @@ namespace Tests.P003
             DuplicatedNotesCommand command = new DuplicatedNotesCommand();
             command.OnCreate(new GxApplicationClass(GxItem.For(path, null)));
             Assert.True(command.Enabled);
-            string message = ClusterATestSupport.RunAccepting(command.OnClick)[0];
+            string message = StoreAndDialogTestSupport.RunAccepting(command.OnClick)[0];
 
             Assert.Equal(Resources.DuplicatedNotesCmdName + ": " + string.Format(Resources.RemoveDuplicateNotesSuccess, 1, 1), message);
             GdbStore.Forget(path);
             ws = (IFeatureWorkspace)GdbStore.Open(path);
             Assert.Equal(new[] { "globalid={N1},library_chart_type=6", "globalid={N3},library_chart_type=2" },
-                ClusterATestSupport.Rows(ws, "NotesT", null, "globalid", "library_chart_type"));
+                StoreAndDialogTestSupport.Rows(ws, "NotesT", null, "globalid", "library_chart_type"));
             Assert.Equal(new[] { "GFID=F1,rat_gfid={N1}", "GFID=F2,rat_gfid={N1}", "GFID=F3,rat_gfid={N3}" },
-                ClusterATestSupport.Rows(ws, "notesjointable", null, "GFID", "rat_gfid"));
+                StoreAndDialogTestSupport.Rows(ws, "notesjointable", null, "GFID", "rat_gfid"));
         }
     }
 }

@@ -15,9 +15,9 @@ namespace Tests.P003
         public void ClassSettingsAreSavedAndFoundForItsProducts()
         {
             IFeatureWorkspace cdr = NauticalStore.Create("PD_DataModelVersion:table:VERSION");
-            IFeatureWorkspace pl = ClusterBTestSupport.Library(ClusterBTestSupport.ChartClass, ClusterBTestSupport.Square(0, 0, 1), "Chart1");
-            var app = ClusterBTestSupport.Application(cdr, pl);
-            IPCatEntry chart = ClusterBTestSupport.Entry(app, ClusterBTestSupport.Path(SolutionOf(app), ClusterBTestSupport.ChartClass, "Chart1"));
+            IFeatureWorkspace pl = ProductLibraryTestSupport.Library(ProductLibraryTestSupport.ChartClass, ProductLibraryTestSupport.Square(0, 0, 1), "Chart1");
+            var app = ProductLibraryTestSupport.Application(cdr, pl);
+            IPCatEntry chart = ProductLibraryTestSupport.Entry(app, ProductLibraryTestSupport.Path(SolutionOf(app), ProductLibraryTestSupport.ChartClass, "Chart1"));
             IPCatEntry chartClass = chart.ParentEntry.ParentEntry;
 
             NauticalEnvironmentProperties properties = new NauticalEnvironmentProperties(chartClass);
@@ -39,7 +39,7 @@ namespace Tests.P003
 
         private static string SolutionOf(ESRI.ArcGIS.Framework.IApplication app)
         {
-            IPCatEnvironment pcat = (IPCatEnvironment)ClusterBTestSupport.ProductLibrary(app).FindComponentByName("PCatEnvironment");
+            IPCatEnvironment pcat = (IPCatEnvironment)ProductLibraryTestSupport.ProductLibrary(app).FindComponentByName("PCatEnvironment");
             return ((IPCatEntry)pcat.Solutions.Entry(0)).Name;
         }
     }

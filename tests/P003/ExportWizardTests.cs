@@ -27,26 +27,26 @@ namespace Tests.P003
         private void Product()
         {
             m_cdr = NauticalStore.Create("Nautical/DEPARE:polygon:DRVAL1=d,DRVAL2=d", "Nautical/LIGHTS:point:OBJNAM");
-            NauticalStore.Add(m_cdr, "DEPARE", ClusterBTestSupport.Square(0.1, 0.1, 0.4), "DRVAL1", 5.0, "DRVAL2", 10.0);
+            NauticalStore.Add(m_cdr, "DEPARE", ProductLibraryTestSupport.Square(0.1, 0.1, 0.4), "DRVAL1", 5.0, "DRVAL2", 10.0);
             NauticalStore.Add(m_cdr, "LIGHTS", NauticalStore.Point(0.3, 0.3), "OBJNAM", "North light");
             NauticalStore.Add(m_cdr, "LIGHTS", NauticalStore.Point(5, 5), "OBJNAM", "Far light");
-            IFeatureWorkspace pl = ClusterBTestSupport.Library("ENC", ClusterBTestSupport.Square(0, 0, 1), "US5TEST");
-            m_app = ClusterBTestSupport.Application(m_cdr, pl);
-            IPCatEnvironment pcat = (IPCatEnvironment)ClusterBTestSupport.ProductLibrary(m_app).FindComponentByName("PCatEnvironment");
+            IFeatureWorkspace pl = ProductLibraryTestSupport.Library("ENC", ProductLibraryTestSupport.Square(0, 0, 1), "US5TEST");
+            m_app = ProductLibraryTestSupport.Application(m_cdr, pl);
+            IPCatEnvironment pcat = (IPCatEnvironment)ProductLibraryTestSupport.ProductLibrary(m_app).FindComponentByName("PCatEnvironment");
             m_product = ((IPCatProductCollection)pcat.GetDescendants(pcatEntryLevel.pcatEntryLevelProduct, null)).Item(0);
             IPCatClass productClass = m_product.ParentSeries.ParentClass;
-            ClusterBTestSupport.Settings(productClass, (IWorkspace)m_cdr, false);
+            ProductLibraryTestSupport.Settings(productClass, (IWorkspace)m_cdr, false);
             pcat.PCatClassVersionDatasetRelationshipManager.CreateClassVersionDatasetRelationship(productClass.DefaultClassVersion, null);
             IProductMetadataManager metadata = new ProductMetadataManagerClass();
             metadata.Initialize();
-            metadata.SetMetadata(m_product, 1, 0, false, pltsNauticalCreationType.NewDataSet, ClusterBTestSupport.Metadata(pltsSolution.ENCSolutionType,
+            metadata.SetMetadata(m_product, 1, 0, false, pltsNauticalCreationType.NewDataSet, ProductLibraryTestSupport.Metadata(pltsSolution.ENCSolutionType,
                 "ProductID", "US5TEST", "DSNM", "US5TEST", "EDTN", 1, "UPDN", 0, "PRSP", Constants.ENCSolutionType, "INTU", 5, "AGEN", "550",
                 "CreationType", pltsNauticalCreationType.NewDataSet, "Published", Constants.NAUTICAL_PUBLISHED_DOMAIN_TRUE,
                 "Instance.DSNM", "US5TEST", "Instance.CSCL", 22000, "Instance.DUNI", 1, "Instance.HUNI", 1, "Instance.PUNI", 1));
-            m_output = ClusterBTestSupport.Folder();
+            m_output = ProductLibraryTestSupport.Folder();
             // The output folder chosen in an earlier export (the page's path box only takes a folder browsed to).
             new PropertyManagerClass().SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_EXPORT_OUTPUT_PATH, m_output);
-            new PropertyManagerClass().SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_SCRATCH_WORKSPACE_DIRECTORY, ClusterBTestSupport.Folder());
+            new PropertyManagerClass().SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_SCRATCH_WORKSPACE_DIRECTORY, ProductLibraryTestSupport.Folder());
         }
 
         /// <summary>Runs the export wizard on the product as the user would: the export type chosen, Next to the end,
@@ -62,7 +62,7 @@ namespace Tests.P003
                 wizard.Show();
                 Application.DoEvents();
                 ExportInformationPage info = wizard.ExportInformationPage;
-                ClusterBTestSupport.Field<ComboBox>(info, "cboExportType").SelectedIndex = exportType;
+                ProductLibraryTestSupport.Field<ComboBox>(info, "cboExportType").SelectedIndex = exportType;
                 Assert.True(wizard.PressNext());
                 Application.DoEvents();
                 Assert.True(wizard.PressNext());
@@ -147,17 +147,17 @@ namespace Tests.P003
         [Fact]
         public void AChartIsExportedToBsbAndGeoTiff()
         {
-            string chartClass = ClusterBTestSupport.ChartClass;
+            string chartClass = ProductLibraryTestSupport.ChartClass;
             m_cdr = NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM");
-            IFeatureWorkspace pl = ClusterBTestSupport.Library(chartClass, ClusterBTestSupport.Square(0, 0, 1), "Chart 100");
-            m_app = ClusterBTestSupport.Application(m_cdr, pl);
-            IProductLibrary library = ClusterBTestSupport.ProductLibrary(m_app);
+            IFeatureWorkspace pl = ProductLibraryTestSupport.Library(chartClass, ProductLibraryTestSupport.Square(0, 0, 1), "Chart 100");
+            m_app = ProductLibraryTestSupport.Application(m_cdr, pl);
+            IProductLibrary library = ProductLibraryTestSupport.ProductLibrary(m_app);
             IPCatEnvironment pcat = (IPCatEnvironment)library.FindComponentByName("PCatEnvironment");
             m_product = ((IPCatProductCollection)pcat.GetDescendants(pcatEntryLevel.pcatEntryLevelProduct, null)).Item(0);
             IPCatInstance panel = m_product.RelatedInstances.Item(0);
-            ClusterBTestSupport.Settings(m_product.ParentSeries.ParentClass, (IWorkspace)m_cdr, true);
+            ProductLibraryTestSupport.Settings(m_product.ParentSeries.ParentClass, (IWorkspace)m_cdr, true);
             // The product's map document and the panel's database, checked out as they are while the chart is made.
-            string work = ClusterBTestSupport.Folder();
+            string work = ProductLibraryTestSupport.Folder();
             File.WriteAllText(Path.Combine(work, "Chart 100.mxd"), "map");
             File.WriteAllText(Path.Combine(work, "Chart 100_1.zip"), "database");
             ICKBFileManager files = ((IPLEnvironment)library.FindComponentByName("PLEnvironment")).CKBFileManager;
@@ -170,13 +170,13 @@ namespace Tests.P003
             pcat.FocusMapPCatInstance = panel;
             IMxDocument document = (IMxDocument)m_app.Document;
             document.ActiveView = (IActiveView)document.PageLayout;
-            INauticalMetadata chart = ClusterBTestSupport.Metadata(NauticalSolutionType.CSType, "ProductID", "Chart 100", "EDTN", 1, "UPDN", 0,
+            INauticalMetadata chart = ProductLibraryTestSupport.Metadata(NauticalSolutionType.CSType, "ProductID", "Chart 100", "EDTN", 1, "UPDN", 0,
                 "ChartTitle", "Harbour approaches", "CreationType", pltsNauticalCreationType.NewCell, "Published", Constants.NAUTICAL_PUBLISHED_DOMAIN_TRUE,
                 "Instance.PanelTitle", "Panel A", "Instance.PanelScale", 50000);
             IProductMetadataManager metadata = new ProductMetadataManagerClass();
             metadata.Initialize();
             metadata.SetMetadata(m_product, 1, 0, false, pltsNauticalCreationType.NewCell, chart);
-            m_output = ClusterBTestSupport.Folder();
+            m_output = ProductLibraryTestSupport.Folder();
             new PropertyManagerClass().SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_EXPORT_OUTPUT_PATH, m_output);
             // Registration: the add-in's, as the host example registers it (the BSB format among the host's export formats,
             // the BSB options page among the export option pages), and the host's TIFF format.
@@ -198,9 +198,9 @@ namespace Tests.P003
                 Assert.True(wizard.PressNext());
                 Application.DoEvents();
                 ExportFormatPage formats = Assert.IsType<ExportFormatPage>(wizard.ActivePage);
-                ClusterBTestSupport.Field<Button>(formats, "btnAdd").PerformClick();
-                DataGridView grid = ClusterBTestSupport.Field<DataGridView>(formats, "dataGridView1");
-                ClusterBTestSupport.Field<Button>(formats, "btnAdd").PerformClick();
+                ProductLibraryTestSupport.Field<Button>(formats, "btnAdd").PerformClick();
+                DataGridView grid = ProductLibraryTestSupport.Field<DataGridView>(formats, "dataGridView1");
+                ProductLibraryTestSupport.Field<Button>(formats, "btnAdd").PerformClick();
                 Pick(formats, grid, 0, "BSB");
                 Pick(formats, grid, 1, "TIFF");
                 grid.CurrentCell = grid[2, 0];
@@ -276,7 +276,7 @@ namespace Tests.P003
 
         private ICKBFile ZipFile()
         {
-            IPCatEntryFileRelationshipCollection files = ((IPCatEnvironment)ClusterBTestSupport.ProductLibrary(m_app).FindComponentByName("PCatEnvironment"))
+            IPCatEntryFileRelationshipCollection files = ((IPCatEnvironment)ProductLibraryTestSupport.ProductLibrary(m_app).FindComponentByName("PCatEnvironment"))
                 .PCatEntryFileRelationshipManager.GetRelationshipsByEntry(m_product);
             for (int i = 0; i < files.Count; i++)
                 if (files.Item(i).CKBFile.Name == "US5TEST.zip")

@@ -36,7 +36,7 @@ namespace Tests.P003
             extent.PutCoords(-5, -5, 35, 35);
             ((IActiveView)((IMxDocument)app.Document).FocusMap).Extent = extent;
             ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
-            ClusterDTestSupport.NewEditorWrapper();
+            CartographyTestSupport.NewEditorWrapper();
             LightSectorsEditingTool tool = new LightSectorsEditingTool();
             tool.OnCreate(app);
             tool.OnClick();

@@ -20,30 +20,30 @@ namespace Tests.P003
         [Fact]
         public void VersionsAreListedShownAndTheLastPublished()
         {
-            IFeatureWorkspace pl = ClusterBTestSupport.Library("ENC", ClusterBTestSupport.Square(0, 0, 1), "US5TEST");
-            var app = ClusterBTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
-            IProductLibrary library = ClusterBTestSupport.ProductLibrary(app);
+            IFeatureWorkspace pl = ProductLibraryTestSupport.Library("ENC", ProductLibraryTestSupport.Square(0, 0, 1), "US5TEST");
+            var app = ProductLibraryTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
+            IProductLibrary library = ProductLibraryTestSupport.ProductLibrary(app);
             IPCatProduct product = ((IPCatProductCollection)((IPCatEnvironment)library.FindComponentByName("PCatEnvironment"))
                 .GetDescendants(pcatEntryLevel.pcatEntryLevelProduct, null)).Item(0);
             IProductMetadataManager metadata = new ProductMetadataManagerClass();
             metadata.Initialize();
-            metadata.SetMetadata(product, 1, 0, false, pltsNauticalCreationType.NewDataSet, ClusterBTestSupport.Metadata(pltsSolution.ENCSolutionType,
+            metadata.SetMetadata(product, 1, 0, false, pltsNauticalCreationType.NewDataSet, ProductLibraryTestSupport.Metadata(pltsSolution.ENCSolutionType,
                 "DSNM", "US5TEST", "EDTN", 1, "UPDN", 0, "CreationType", pltsNauticalCreationType.NewDataSet, "Published", Constants.NAUTICAL_PUBLISHED_DOMAIN_TRUE));
-            metadata.SetMetadata(product, 1, 1, false, pltsNauticalCreationType.Update, ClusterBTestSupport.Metadata(pltsSolution.ENCSolutionType,
+            metadata.SetMetadata(product, 1, 1, false, pltsNauticalCreationType.Update, ProductLibraryTestSupport.Metadata(pltsSolution.ENCSolutionType,
                 "DSNM", "US5TEST", "EDTN", 1, "UPDN", 1, "CreationType", pltsNauticalCreationType.Update, "Published", Constants.NAUTICAL_PUBLISHED_DOMAIN_FALSE));
 
             MetadataViewerDialog viewer = new MetadataViewerDialog();
             viewer.Initialize(library, (IPCatEntry)product);
             ((IDialog)viewer).DoModeless();
             Application.DoEvents();
-            TreeView tree = ClusterBTestSupport.Field<TreeView>(viewer, "m_oMetadataTreeView");
+            TreeView tree = ProductLibraryTestSupport.Field<TreeView>(viewer, "m_oMetadataTreeView");
             Assert.Equal(1, tree.Nodes.Count);
             TreeNode update = tree.Nodes[0].Nodes.Cast<TreeNode>().Single();
             Assert.Null(tree.Nodes[0].ContextMenu);
 
             tree.SelectedNode = update;
             Application.DoEvents();
-            MetadataControl shown = ClusterBTestSupport.Field<MetadataControl>(viewer, "m_metadataControl");
+            MetadataControl shown = ProductLibraryTestSupport.Field<MetadataControl>(viewer, "m_metadataControl");
             Assert.Equal(1, Convert.ToInt32(((IProductCommonMetadata)shown.ProductMetadata).UPDN.Value));
 
             Invoke(viewer, "m_oMetadataTreeView_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(update, MouseButtons.Right, 1, 0, 0));

@@ -26,9 +26,9 @@ namespace Tests.P003
         {
             IFeatureWorkspace ws = NauticalStore.Create("SoundingsP:point:RuleID=i");
             IFeatureClass soundings = ws.OpenFeatureClass("SoundingsP");
-            IFeatureClass anno = ClusterDTestSupport.LinkedAnnotationClass(ws, soundings, "SoundingsPAnno");
+            IFeatureClass anno = CartographyTestSupport.LinkedAnnotationClass(ws, soundings, "SoundingsPAnno");
             IFeature sounding = (IFeature)NauticalStore.Add(ws, "SoundingsP", NauticalStore.Point(10, 50), "RuleID", 1);
-            ClusterDTestSupport.Annotate(anno, sounding, "12", NauticalStore.Point(10.2, 50.2));
+            CartographyTestSupport.Annotate(anno, sounding, "12", NauticalStore.Point(10.2, 50.2));
 
             var app = NauticalStore.Application(ws);
             RepresentationRulesClass rules = new RepresentationRulesClass();
@@ -38,14 +38,14 @@ namespace Tests.P003
             {
                 RepresentationClass = new GdbRepresentationClass(soundings, "SoundingsP_Rep", "RuleID", rules)
             };
-            IFeatureLayer annoLayer = ClusterDTestSupport.ShowAsAnnotation(app, "SoundingsPAnno", "SoundingsP");
+            IFeatureLayer annoLayer = CartographyTestSupport.ShowAsAnnotation(app, "SoundingsPAnno", "SoundingsP");
             IMap map = ((IMxDocument)app.Document).FocusMap;
             IEnvelope extent = new EnvelopeClass();
             extent.PutCoords(0, 40, 20, 60);
             ((IActiveView)map).Extent = extent;
             ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
             ((IFeatureSelection)annoLayer).SelectFeatures(null, esriSelectionResultEnum.esriSelectionResultNew, false);
-            ClusterDTestSupport.NewEditorWrapper();
+            CartographyTestSupport.NewEditorWrapper();
 
             MoveAnnotationTool tool = new MoveAnnotationTool();
             tool.OnCreate(app);
@@ -88,11 +88,11 @@ namespace Tests.P003
         {
             IFeatureWorkspace ws = NauticalStore.Create("SoundingsP:point:RuleID=i");
             IFeatureClass soundings = ws.OpenFeatureClass("SoundingsP");
-            IFeatureClass anno = ClusterDTestSupport.LinkedAnnotationClass(ws, soundings, "SoundingsPAnno");
+            IFeatureClass anno = CartographyTestSupport.LinkedAnnotationClass(ws, soundings, "SoundingsPAnno");
             IFeature ruled = (IFeature)NauticalStore.Add(ws, "SoundingsP", NauticalStore.Point(10, 50), "RuleID", 1);
             IFeature free = (IFeature)NauticalStore.Add(ws, "SoundingsP", NauticalStore.Point(12, 50), "RuleID", -1);
-            ClusterDTestSupport.Annotate(anno, ruled, "12", NauticalStore.Point(10.2, 50.2));
-            ClusterDTestSupport.Annotate(anno, free, "(7", NauticalStore.Point(12.2, 50.2));
+            CartographyTestSupport.Annotate(anno, ruled, "12", NauticalStore.Point(10.2, 50.2));
+            CartographyTestSupport.Annotate(anno, free, "(7", NauticalStore.Point(12.2, 50.2));
             var app = NauticalStore.Application(ws);
             RepresentationRulesClass rules = new RepresentationRulesClass();
             foreach (string name in new[] { "Sounding", "I11 Sounding out of place", "No Symbol Point" })
@@ -101,10 +101,10 @@ namespace Tests.P003
             {
                 RepresentationClass = new GdbRepresentationClass(soundings, "SoundingsP_Rep", "RuleID", rules)
             };
-            IFeatureLayer annoLayer = ClusterDTestSupport.ShowAsAnnotation(app, "SoundingsPAnno", "SoundingsP");
+            IFeatureLayer annoLayer = CartographyTestSupport.ShowAsAnnotation(app, "SoundingsPAnno", "SoundingsP");
             ((IEditor)app.FindExtensionByName("ESRI Object Editor")).StartEditing((IWorkspace)ws);
             ((IFeatureSelection)annoLayer).SelectFeatures(null, esriSelectionResultEnum.esriSelectionResultNew, false);
-            ClusterDTestSupport.NewEditorWrapper();
+            CartographyTestSupport.NewEditorWrapper();
             MoveAnnotationWorker worker = new MoveAnnotationWorker((IMxDocument)app.Document, ESRI.Production.Nautical.Common.ArcObjectsSpace.Desktop.EditorWrapper.GetInstance(app));
 
             worker.Execute(new ESRI.Production.Nautical.Dialogs.MoveAnnotationProperties { IsBracketsNeeded = true, IsLeaderLineNeeded = true, IsSymbologyNeeded = true }, new PolygonClass());

@@ -53,18 +53,18 @@ namespace Tests.P003
             form.DBS_FC_VVT = ws.OpenTable("DBS_FC_VVT");
             form.NTMTextFile = notices;
             form.Editor = editor;
-            Assert.Empty(ClusterATestSupport.RunDialogs(() => form.InitForm(), dialog => false));
+            Assert.Empty(StoreAndDialogTestSupport.RunDialogs(() => form.InitForm(), dialog => false));
             form.Show();
-            ((ComboBox)ClusterCTestSupport.Field(form, "m_cmbTargetLayer")).SelectedItem = "LIGHTS";
-            DataGridView grid = (DataGridView)ClusterCTestSupport.Field(form, "m_gridView");
+            ((ComboBox)FormAndCellTestSupport.Field(form, "m_cmbTargetLayer")).SelectedItem = "LIGHTS";
+            DataGridView grid = (DataGridView)FormAndCellTestSupport.Field(form, "m_gridView");
             Assert.Equal("Light established", grid[form.m_iColumnIDSubject, 0].Value);
             grid.Rows[0].Selected = true;
-            var dialogs = NauticalStore.Run(() => ClusterCTestSupport.Click(form, "m_addToolStripMenuItem"));
+            var dialogs = NauticalStore.Run(() => FormAndCellTestSupport.Click(form, "m_addToolStripMenuItem"));
             // Export: the save dialog is given a file name and its Save button clicked.
             string exported = Path.Combine(Path.GetDirectoryName(notices), "export.txt");
-            ClusterATestSupport.RunDialogs(() => ClusterCTestSupport.Click(form, "m_btnExport"), dialog =>
+            StoreAndDialogTestSupport.RunDialogs(() => FormAndCellTestSupport.Click(form, "m_btnExport"), dialog =>
             {
-                var controls = ClusterATestSupport.Descendants(dialog).ToList();
+                var controls = StoreAndDialogTestSupport.Descendants(dialog).ToList();
                 controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = exported;
                 controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Save").PerformClick();
                 return true;
@@ -94,11 +94,11 @@ namespace Tests.P003
             IEditor editor = (IEditor)app.FindExtensionByName("ESRI Object Editor");
             editor.StartEditing((IWorkspace)ws);
             NTMForm form = new NTMForm { SelectedWorkspace = ((IWorkspace)ws).PathName, Application = app, DBS_FC_VVT = ws.OpenTable("DBS_FC_VVT"), NTMTextFile = notices, Editor = editor };
-            Assert.Empty(ClusterATestSupport.RunDialogs(() => form.InitForm(), dialog => false));
+            Assert.Empty(StoreAndDialogTestSupport.RunDialogs(() => form.InitForm(), dialog => false));
             form.Show();
-            ((ComboBox)ClusterCTestSupport.Field(form, "m_cmbTargetLayer")).SelectedItem = "LIGHTS";
-            ((DataGridView)ClusterCTestSupport.Field(form, "m_gridView")).Rows[0].Selected = true;
-            Assert.Empty(NauticalStore.Run(() => ClusterCTestSupport.Click(form, "m_addToolStripMenuItem")));
+            ((ComboBox)FormAndCellTestSupport.Field(form, "m_cmbTargetLayer")).SelectedItem = "LIGHTS";
+            ((DataGridView)FormAndCellTestSupport.Field(form, "m_gridView")).Rows[0].Selected = true;
+            Assert.Empty(NauticalStore.Run(() => FormAndCellTestSupport.Click(form, "m_addToolStripMenuItem")));
             form.Close();
 
             Assert.Equal(1, ws.OpenFeatureClass("LIGHTS").FeatureCount(null));
@@ -130,10 +130,10 @@ namespace Tests.P003
             ParserCommand parse = new ParserCommand();
             parse.OnCreate(app);
             parse.OnClick();
-            NTMParserForm parser = (NTMParserForm)ClusterCTestSupport.Field(parse, "m_oParserForm");
-            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtBELVEDORIn")).Text = Path.Combine(folder, "notices.txt");
-            ((TextBox)ClusterCTestSupport.Field(parser, "m_txtNTMOut")).Text = notices;
-            return ClusterATestSupport.RunDialogs(() => ClusterCTestSupport.Click(parser, "m_btnOK"), dialog => false);
+            NTMParserForm parser = (NTMParserForm)FormAndCellTestSupport.Field(parse, "m_oParserForm");
+            ((TextBox)FormAndCellTestSupport.Field(parser, "m_txtBELVEDORIn")).Text = Path.Combine(folder, "notices.txt");
+            ((TextBox)FormAndCellTestSupport.Field(parser, "m_txtNTMOut")).Text = notices;
+            return StoreAndDialogTestSupport.RunDialogs(() => FormAndCellTestSupport.Click(parser, "m_btnOK"), dialog => false);
         }
 
         // The positions of a notice: "deg min sec H" halves, latitude first, signed by their hemisphere.

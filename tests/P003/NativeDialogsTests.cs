@@ -31,7 +31,7 @@ namespace Tests.P003
         {
             GDAPropertiesDialog dialog = new GDAPropertiesDialog { DryingHeight = 2, DeepestDepthBand = 20 };
             int step = 0;
-            System.Collections.Generic.List<string> messages = ClusterATestSupport.RunDialogs(() => dialog.DoModal(0), form =>
+            System.Collections.Generic.List<string> messages = StoreAndDialogTestSupport.RunDialogs(() => dialog.DoModal(0), form =>
             {
                 if (form != dialog)
                     return false;
@@ -63,7 +63,7 @@ namespace Tests.P003
             two.Add(second);
             SelectWorkspaceDialog picker = new SelectWorkspaceDialog();
             IWorkspace picked = null;
-            ClusterATestSupport.RunDialogs(() => picked = picker.GetWorkspaceFromInputSet(0, two), form =>
+            StoreAndDialogTestSupport.RunDialogs(() => picked = picker.GetWorkspaceFromInputSet(0, two), form =>
             {
                 Find<ListBox>(form, "WorkspaceListBox").SelectedIndex = 1;
                 Find<Button>(form, "cmdOK").PerformClick();
@@ -83,7 +83,7 @@ namespace Tests.P003
                 layers.Add(new FeatureLayerClass { Name = name });
             SelectLayerDialog picker = new SelectLayerDialog();
             picker.InitializeList(layers);
-            ClusterATestSupport.RunDialogs(() => picker.DoModal(0), form =>
+            StoreAndDialogTestSupport.RunDialogs(() => picker.DoModal(0), form =>
             {
                 Find<ListBox>(form, "LayerListBox").SelectedItem = "Depth areas";
                 Find<Button>(form, "cmdOK").PerformClick();
@@ -119,7 +119,7 @@ namespace Tests.P003
             Assert.Equal("CATCOV = 1", Find<TextBox>(dialog, "m_txtMetadataWC").Text);
             Assert.Equal(new[] { "NaturalFeaturesA,LAKARE,FCSUBTYPE = 2," }, Find<ListBox>(dialog, "m_lbxOtherFCs").Items.Cast<string>().ToArray());
 
-            ClusterATestSupport.RunDialogs(() => dialog.DoModal(0), form =>
+            StoreAndDialogTestSupport.RunDialogs(() => dialog.DoModal(0), form =>
             {
                 Find<Button>(form, "m_btnOK").PerformClick();
                 return true;
@@ -157,7 +157,7 @@ namespace Tests.P003
             dialog.Initialize(new Histories { Items = new[] { update("cell_1_2.zip", 2), update("cell_1_3.zip", 3) } });
             Assert.Equal("cell_1", Find<TextBox>(dialog, "m_txtReplica").Text);
             pltsProductUpdateType choice = pltsProductUpdateType.pltsProductUpdateTypeNone;
-            ClusterATestSupport.RunDialogs(() => choice = dialog.DoModal2(0), form =>
+            StoreAndDialogTestSupport.RunDialogs(() => choice = dialog.DoModal2(0), form =>
             {
                     Find<Button>(form, "m_btnApplyOldest").PerformClick();
                 return true;
@@ -185,7 +185,7 @@ namespace Tests.P003
             dialog.Initialize("FR", "70000");
             Assert.Equal(new[] { "US", "FR" }, Find<ListView>(dialog, "m_lvAgency").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
             Assert.False(Find<Button>(dialog, "m_cmdOK").Enabled);
-            ClusterATestSupport.RunDialogs(() => dialog.DoModal(0), form =>
+            StoreAndDialogTestSupport.RunDialogs(() => dialog.DoModal(0), form =>
             {
                 Find<TextBox>(form, "m_txtFIDS").Text = "550";
                 Find<Button>(form, "m_cmdOK").PerformClick();

@@ -32,10 +32,10 @@ namespace Tests.P003
         [Fact]
         public void ANewCellIsDefinedFromTheAreaPicked()
         {
-            IFeatureWorkspace pl = ClusterBTestSupport.Library("ENC", ClusterBTestSupport.Square(0, 0, 1), new[] { "US5OLD" },
+            IFeatureWorkspace pl = ProductLibraryTestSupport.Library("ENC", ProductLibraryTestSupport.Square(0, 0, 1), new[] { "US5OLD" },
                 "PL_ENC_AOI:polygon:Name,UseData=i,CompilationScale=i");
-            NauticalStore.Add(pl, "PL_ENC_AOI", ClusterBTestSupport.Square(0.2, 0.2, 0.3), "Name", "Harbour", "UseData", -1, "CompilationScale", 22000);
-            var app = ClusterBTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
+            NauticalStore.Add(pl, "PL_ENC_AOI", ProductLibraryTestSupport.Square(0.2, 0.2, 0.3), "Name", "Harbour", "UseData", -1, "CompilationScale", 22000);
+            var app = ProductLibraryTestSupport.Application(NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM"), pl);
             string folder = "p003b-" + Guid.NewGuid().ToString("N");
             Directory.CreateDirectory(Path.Combine(ResourceUtilities.GetDirectoryPath(productionDirectoryPath.Solution), folder));
             File.WriteAllText(Path.Combine(ResourceUtilities.GetDirectoryPath(productionDirectoryPath.Solution), folder, "products.xml"), Products);
@@ -44,19 +44,19 @@ namespace Tests.P003
             settings.SetStringProperty(Constants.PM_PROJECT_NAUTICAL_SOLUTION, Constants.PM_PROPERTY_PRODUCTS_CONFIG_FILENAME, "products.xml");
             settings.SetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_AGENCY, "US - United States");
 
-            NauticalMetadataClass metadata = ClusterBTestSupport.Metadata(pltsSolution.ENCSolutionType, "EDTN", 1, "UPDN", 0,
+            NauticalMetadataClass metadata = ProductLibraryTestSupport.Metadata(pltsSolution.ENCSolutionType, "EDTN", 1, "UPDN", 0,
                 "Instance.CSCL", 0, "Instance.DUNI", 1, "Instance.HUNI", 1, "Instance.PUNI", 1);
             string instanceId = (string)((IInstanceCommonMetadata)metadata.GetAllInstanceMetadata().Next()).InstanceID.Value;
             INauticalEntryProperties entry = new NauticalEntryPropertiesClass
             {
-                PCatEntry = ClusterBTestSupport.Entry(app, ClusterBTestSupport.Solution(app) + "::ENC::Charts"),
-                ProductLibrary = ClusterBTestSupport.ProductLibrary(app),
+                PCatEntry = ProductLibraryTestSupport.Entry(app, ProductLibraryTestSupport.Solution(app) + "::ENC::Charts"),
+                ProductLibrary = ProductLibraryTestSupport.ProductLibrary(app),
                 Metadata = metadata,
                 ActiveWizardType = nauticalActiveWizardType.naCreateWizard,
                 ScaleBands = new BandCollectionClass(new[] { 12000.0, 22000, 45000, 90000 })
             };
 
-            ClusterBTestSupport.LoadWindowFunctions();
+            ProductLibraryTestSupport.LoadWindowFunctions();
             NewProductWizard wizard = new NewProductWizard();
             Assert.True(wizard.Initialize(app, 0, entry));
             Assert.Empty(NauticalStore.Run(() =>
@@ -64,13 +64,13 @@ namespace Tests.P003
                 wizard.Show();
                 Application.DoEvents();
                 Assert.True(wizard.PressNext());
-                NewProductAOISelectionPage aois = ClusterBTestSupport.Field<NewProductAOISelectionPage>(wizard, "m_oNewProductAOISelectionPage");
-                IMap map = ClusterBTestSupport.Field<AxMapControl>(aois, "axMapControl1").ActiveView.FocusMap;
-                map.SelectFeature(ClusterBTestSupport.Field<ILayer>(aois, "m_ipAOILayer"), pl.OpenFeatureClass("PL_ENC_AOI").GetFeature(1));
+                NewProductAOISelectionPage aois = ProductLibraryTestSupport.Field<NewProductAOISelectionPage>(wizard, "m_oNewProductAOISelectionPage");
+                IMap map = ProductLibraryTestSupport.Field<AxMapControl>(aois, "axMapControl1").ActiveView.FocusMap;
+                map.SelectFeature(ProductLibraryTestSupport.Field<ILayer>(aois, "m_ipAOILayer"), pl.OpenFeatureClass("PL_ENC_AOI").GetFeature(1));
                 Assert.True(wizard.PressNext());
                 Application.DoEvents();
-                NewProductS57ProductNameDefinitionPage naming = ClusterBTestSupport.Field<NewProductS57ProductNameDefinitionPage>(wizard, "m_oNewProductS57ProductNameDefinitionPage");
-                NPWPropertyControlArray controls = ClusterBTestSupport.Field<NPWPropertyControlArray>(naming, "m_propertyControlArray");
+                NewProductS57ProductNameDefinitionPage naming = ProductLibraryTestSupport.Field<NewProductS57ProductNameDefinitionPage>(wizard, "m_oNewProductS57ProductNameDefinitionPage");
+                NPWPropertyControlArray controls = ProductLibraryTestSupport.Field<NPWPropertyControlArray>(naming, "m_propertyControlArray");
                 ((ComboBox)controls[1]).SelectedIndex = 0;
                 controls[2].Text = "test1";
                 Assert.True(wizard.NextButton.Enabled);

@@ -23,9 +23,9 @@ namespace Tests.P003
         private static IFeatureWorkspace DncStore()
         {
             IFeatureWorkspace ws = NauticalStore.Create("LightsP:point:gfid,library_chart_type=i", "BuoysP:point:gfid");
-            ClusterDTestSupport.Table(ws, "DBS_FC_VVT", "FEATURECLASS:String", "NOTESTABLE:String");
-            ClusterDTestSupport.Table(ws, "NotesJoinTable", "feature_class:String", "gfid:String", "rat_gfid:String", "library_chart_type:Integer");
-            ClusterDTestSupport.Table(ws, "RATS_NOTES", "globalid:GlobalID", "notes:Blob", "library_chart_type:Integer");
+            CartographyTestSupport.Table(ws, "DBS_FC_VVT", "FEATURECLASS:String", "NOTESTABLE:String");
+            CartographyTestSupport.Table(ws, "NotesJoinTable", "feature_class:String", "gfid:String", "rat_gfid:String", "library_chart_type:Integer");
+            CartographyTestSupport.Table(ws, "RATS_NOTES", "globalid:GlobalID", "notes:Blob", "library_chart_type:Integer");
             NauticalStore.Add(ws, "DBS_FC_VVT", null, "FEATURECLASS", "LightsP", "NOTESTABLE", "RATS_NOTES");
             NauticalStore.Add(ws, "LightsP", NauticalStore.Point(1, 1), "gfid", "G1", "library_chart_type", 1);
             NauticalStore.Add(ws, "LightsP", NauticalStore.Point(5, 5), "gfid", "G2", "library_chart_type", 1);
@@ -61,13 +61,13 @@ namespace Tests.P003
             NotesEditorDialog dialog = OpenOnLightG1(ws, app);
             try
             {
-                TreeView tree = ClusterDTestSupport.Control<TreeView>(dialog, "m_treeView");
+                TreeView tree = CartographyTestSupport.Control<TreeView>(dialog, "m_treeView");
                 TreeNode light = tree.Nodes["LightsP"].Nodes[0];
                 Assert.Equal("1", light.Text);
-                ClusterDTestSupport.Raise(dialog, "treeView_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(light, MouseButtons.Left, 1, 0, 0));
-                ClusterDTestSupport.Raise(dialog, "addEditNoteToolStripMenuItem_Click", null, EventArgs.Empty);
-                ClusterDTestSupport.Control<RichTextBox>(dialog, "m_rtbData").Text = "Light obscured by trees";
-                ClusterDTestSupport.Raise(dialog, "btnUpdate_Click", null, EventArgs.Empty);
+                CartographyTestSupport.Raise(dialog, "treeView_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(light, MouseButtons.Left, 1, 0, 0));
+                CartographyTestSupport.Raise(dialog, "addEditNoteToolStripMenuItem_Click", null, EventArgs.Empty);
+                CartographyTestSupport.Control<RichTextBox>(dialog, "m_rtbData").Text = "Light obscured by trees";
+                CartographyTestSupport.Raise(dialog, "btnUpdate_Click", null, EventArgs.Empty);
 
                 ITable notes = ws.OpenTable("RATS_NOTES"), joins = ws.OpenTable("NotesJoinTable");
                 IRow note = notes.GetRow(1);
@@ -77,12 +77,12 @@ namespace Tests.P003
                 Assert.Equal("LightsP", join.get_Value(joins.FindField("feature_class")));
                 Assert.Equal("G1", join.get_Value(joins.FindField("gfid")));
                 Assert.Equal(note.get_Value(notes.FindField("globalid")), join.get_Value(joins.FindField("rat_gfid")));
-                Assert.StartsWith("Light obscured by trees", ClusterDTestSupport.Control<RichTextBox>(dialog, "m_rtbNotes").Text);
+                Assert.StartsWith("Light obscured by trees", CartographyTestSupport.Control<RichTextBox>(dialog, "m_rtbNotes").Text);
 
-                ListView list = ClusterDTestSupport.Control<ListView>(dialog, "m_listViewNotes");
+                ListView list = CartographyTestSupport.Control<ListView>(dialog, "m_listViewNotes");
                 Assert.True(list.Items[0].Checked);
                 list.Items[0].Checked = false;
-                ClusterDTestSupport.Raise(dialog, "btnUpdate_Click", null, EventArgs.Empty);
+                CartographyTestSupport.Raise(dialog, "btnUpdate_Click", null, EventArgs.Empty);
                 Assert.Equal(0, Count(joins));
                 Assert.Equal(1, Count(notes));
             }
@@ -109,12 +109,12 @@ namespace Tests.P003
             NotesEditorDialog dialog = OpenOnLightG1(ws, app);
             try
             {
-                TreeView tree = ClusterDTestSupport.Control<TreeView>(dialog, "m_treeView");
+                TreeView tree = CartographyTestSupport.Control<TreeView>(dialog, "m_treeView");
                 TreeNode light = tree.Nodes["LightsP"].Nodes[0];
-                ClusterDTestSupport.Raise(dialog, "treeView_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(light, MouseButtons.Left, 1, 0, 0));
-                ClusterDTestSupport.Raise(dialog, "addEditNoteToolStripMenuItem_Click", null, EventArgs.Empty);
-                ClusterDTestSupport.Control<RichTextBox>(dialog, "m_rtbData").Text = "Fog signal\n";
-                Assert.Empty(NauticalStore.Run(() => ClusterDTestSupport.Raise(dialog, "btnUpdate_Click", null, EventArgs.Empty)));
+                CartographyTestSupport.Raise(dialog, "treeView_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(light, MouseButtons.Left, 1, 0, 0));
+                CartographyTestSupport.Raise(dialog, "addEditNoteToolStripMenuItem_Click", null, EventArgs.Empty);
+                CartographyTestSupport.Control<RichTextBox>(dialog, "m_rtbData").Text = "Fog signal\n";
+                Assert.Empty(NauticalStore.Run(() => CartographyTestSupport.Raise(dialog, "btnUpdate_Click", null, EventArgs.Empty)));
 
                 Assert.Equal(1, Count(notes));
                 Assert.Equal(1, Count(joins));
@@ -170,13 +170,13 @@ namespace Tests.P003
             NotesEditorDialog dialog = Application.OpenForms.OfType<NotesEditorDialog>().Single();
             try
             {
-                ClusterDTestSupport.Control<CheckBox>(dialog, "m_chbtnGetNotes").Checked = true;
+                CartographyTestSupport.Control<CheckBox>(dialog, "m_chbtnGetNotes").Checked = true;
                 ((ITool)app.CurrentTool.Command).OnMouseDown(1, 0, 0, 0);
 
                 IFeatureSelection lights = (IFeatureSelection)NauticalStore.Layer(app, "LightsP");
                 Assert.Equal(1, lights.SelectionSet.Count);
                 Assert.Equal("G2", ws.OpenTable("LightsP").GetRow(lights.SelectionSet.IDs.Next()).get_Value(ws.OpenTable("LightsP").FindField("gfid")));
-                Assert.Equal(new[] { "2" }, ClusterDTestSupport.Control<TreeView>(dialog, "m_treeView").Nodes["LightsP"].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+                Assert.Equal(new[] { "2" }, CartographyTestSupport.Control<TreeView>(dialog, "m_treeView").Nodes["LightsP"].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
                 Assert.Null(app.CurrentTool);
             }
             finally

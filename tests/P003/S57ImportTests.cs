@@ -40,21 +40,21 @@ namespace Tests.P003
             app.AddExtension(new FrameworkExtensionClass(new ProductLibraryClass((IWorkspace)ws, "")));
             S57ImporterCommand command = new S57ImporterCommand();
             command.OnCreate(app);
-            var messages = ClusterATestSupport.RunDialogs(command.OnClick, form =>
+            var messages = StoreAndDialogTestSupport.RunDialogs(command.OnClick, form =>
             {
                 if (form is ProfilePropertiesDialog)
                 {
-                    ListViewItem agency = ((ListView)ClusterCTestSupport.Field(form, "m_lvAgency")).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == "US");
+                    ListViewItem agency = ((ListView)FormAndCellTestSupport.Field(form, "m_lvAgency")).Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == "US");
                     if (agency == null) return false;
                     agency.Selected = true;
-                    ((TextBox)ClusterCTestSupport.Field(form, "m_txtFIDS")).Text = "550";
-                    ClusterCTestSupport.Click(form, "m_cmdOK");
+                    ((TextBox)FormAndCellTestSupport.Field(form, "m_txtFIDS")).Text = "550";
+                    FormAndCellTestSupport.Click(form, "m_cmdOK");
                     return true;
                 }
                 if (form is S57ImportUI)
                 {
-                    ((ListBox)ClusterCTestSupport.Field(form, "m_lstCells")).Items.Add(cell);
-                    ClusterCTestSupport.Click(form, "m_btnOK");
+                    ((ListBox)FormAndCellTestSupport.Field(form, "m_lstCells")).Items.Add(cell);
+                    FormAndCellTestSupport.Click(form, "m_btnOK");
                     return true;
                 }
                 return false;
@@ -84,7 +84,7 @@ namespace Tests.P003
         {
             IFeatureWorkspace ws = NauticalStore.Create("Nautical/LIGHTS:point:OBJNAM");
             string cell = Cell(1.5, 0.5, "North light", 0.5, 0.25, "South light");
-            ClusterCTestSupport.WriteUpdateDeletingLight(Path.ChangeExtension(cell, ".001"), 0);
+            FormAndCellTestSupport.WriteUpdateDeletingLight(Path.ChangeExtension(cell, ".001"), 0);
 
             IS57Importer importer = new S57ImporterClass();
             importer.LoadS57File(cell, true, null, null);
@@ -120,7 +120,7 @@ namespace Tests.P003
         {
             string cell = Path.Combine(Path.GetTempPath(), "p003c-" + Guid.NewGuid().ToString("N"), "US5TEST.000");
             Directory.CreateDirectory(Path.GetDirectoryName(cell));
-            ClusterCTestSupport.WriteCell(cell, 22000, new[] { 0.0, 0, 2, 0, 2, 1, 0, 1, 0, 0 }, lights);
+            FormAndCellTestSupport.WriteCell(cell, 22000, new[] { 0.0, 0, 2, 0, 2, 1, 0, 1, 0, 0 }, lights);
             return cell;
         }
     }

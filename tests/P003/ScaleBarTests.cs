@@ -107,7 +107,7 @@ namespace Tests.P003
             Assert.True(site.Applies(objects));
             site.SetObjects(objects);
             site.Activate();
-            ClusterDTestSupport.Control<NumericUpDown>(page, "MaxDivisionCountNumericUpDown").Value = 3;
+            CartographyTestSupport.Control<NumericUpDown>(page, "MaxDivisionCountNumericUpDown").Value = 3;
             site.Apply();
             Assert.Equal(new[] { "METRES", "200", "0", "200", "400", "600", "METRES" }, Labels(table));
         }

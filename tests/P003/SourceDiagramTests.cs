@@ -39,7 +39,7 @@ namespace Tests.P003
             doc.FocusMap.MapScale = 50000;
             ((IFeatureSelection)NauticalStore.Layer(app, "DQYAREA")).SelectFeatures(new QueryFilterClass { WhereClause = "CATZOC = 'A1'" },
                 esriSelectionResultEnum.esriSelectionResultNew, false);
-            ClusterDTestSupport.NewEditorWrapper();
+            CartographyTestSupport.NewEditorWrapper();
 
             SourceDiagramCommand command = new SourceDiagramCommand();
             command.OnCreate(app);

@@ -87,11 +87,11 @@ namespace Tests.P003
             command.OnCreate(app);
             command.OnClick();
             UnitsConversionForm form = Application.OpenForms.OfType<UnitsConversionForm>().Single();
-            ClusterCTestSupport.Click(form, "btnNext");
-            ((TreeView)ClusterCTestSupport.Field(form, "trvFLayers")).Nodes[0].Checked = true;
+            FormAndCellTestSupport.Click(form, "btnNext");
+            ((TreeView)FormAndCellTestSupport.Field(form, "trvFLayers")).Nodes[0].Checked = true;
             foreach (string option in options)
-                ClusterCTestSupport.Click(form, option);
-            Assert.Single(NauticalStore.Run(() => ClusterCTestSupport.Click(form, "btnApply")));
+                FormAndCellTestSupport.Click(form, option);
+            Assert.Single(NauticalStore.Run(() => FormAndCellTestSupport.Click(form, "btnApply")));
             return form;
         }
     }

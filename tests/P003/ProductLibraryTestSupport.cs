@@ -10,9 +10,9 @@ using Constants = ESRI.Production.Nautical.Constants;
 namespace Tests.P003
 {
     /// <summary>
-    /// Product libraries made for the wizard, export and metadata jobs of cluster B.
+    /// Product libraries made for the wizard, export and metadata jobs.
     /// </summary>
-    internal static class ClusterBTestSupport
+    internal static class ProductLibraryTestSupport
     {
         [System.Runtime.InteropServices.DllImport("libdl.so.2")]
         private static extern IntPtr dlopen(string fileName, int flags);

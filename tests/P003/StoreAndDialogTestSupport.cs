@@ -13,7 +13,7 @@ namespace Tests.P003
     /// <summary>
     /// Stores and user actions for the relationship manager, replica and dialog jobs.
     /// </summary>
-    internal static class ClusterATestSupport
+    internal static class StoreAndDialogTestSupport
     {
         /// <summary>A nautical production database: product table, feature relationships, collections (subtypes
         /// C_AGGR, C_ASSO), master/slave rules (a BOYLAT buoy is master of LIGHTS and TOPMAR) and the aids to

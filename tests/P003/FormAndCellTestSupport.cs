@@ -10,10 +10,10 @@ using ESRI.Production.Nautical.Engine;
 namespace Tests.P003
 {
     /// <summary>
-    /// What the cluster C tests share: driving the dialogs a job opens as a user would, and small
+    /// What the tests of the nautical data jobs share: driving the dialogs a job opens as a user would, and small
     /// S-57 cells made by the part's own ISO 8211 writer.
     /// </summary>
-    internal static class ClusterCTestSupport
+    internal static class FormAndCellTestSupport
     {
         /// <summary>Runs an action; each form it opens is handed once to the handler, which fills it in and
         /// returns true when it closed it (or left it open on purpose); modal forms it declines are closed.

@@ -15,7 +15,7 @@ namespace Tests.P003
     /// What the tests of the cartography and DNC tools share: annotation linked to its features, and the start of a
     /// new application (the editor wrapper is one a process, as the host has one application a process).
     /// </summary>
-    internal static class ClusterDTestSupport
+    internal static class CartographyTestSupport
     {
         /// <summary>An annotation class linked to a feature class (its features' FeatureID is the feature's OID).</summary>
         public static IFeatureClass LinkedAnnotationClass(IFeatureWorkspace workspace, IFeatureClass features, string name)
