@@ -89,8 +89,8 @@ namespace AeroExample
                 geometryDef.HasZ_2 = true;
                 geometryDef.SpatialReference_2 = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
                 IFieldEdit shape = NewField("SHAPE", esriFieldType.esriFieldTypeGeometry);
-                shape.GeometryDef_2 = (IGeometryDef)geometryDef;
-                fields.AddField((IField)shape);
+                shape.GeometryDef_2 = geometryDef;
+                fields.AddField(shape);
                 workspace.CreateFeatureClass(parts[0], (IFields)fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
             }
             GdbStore.Save(workspace);

@@ -53,7 +53,7 @@ namespace Tests.P001
             IMap map = new MapClass();
             IGeoFeatureLayer airportLayer = new FeatureLayerClass();
             airportLayer.FeatureClass = airports;
-            map.AddLayer((ILayer)airportLayer);
+            map.AddLayer(airportLayer);
             IFeatureLayer annoLayer = new FDOGraphicsLayerClass();
             annoLayer.FeatureClass = annotation;
             map.AddLayer(annoLayer);

@@ -21,8 +21,8 @@ namespace Tests.P001
             geometryDef.GeometryType_2 = esriGeometryType.esriGeometryPolygon;
             geometryDef.SpatialReference_2 = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
             IFieldEdit shape = Field("SHAPE", esriFieldType.esriFieldTypeGeometry);
-            shape.GeometryDef_2 = (IGeometryDef)geometryDef;
-            fields.AddField((IField)shape);
+            shape.GeometryDef_2 = geometryDef;
+            fields.AddField(shape);
             foreach (string n in new[] { "FeatureID", "AnnotationClassID", "SymbolID", "Status", "Bold", "Italic", "Underline", "VerticalAlignment", "HorizontalAlignment" })
                 fields.AddField(Field(n, esriFieldType.esriFieldTypeInteger));
             foreach (string n in new[] { "FontSize", "XOffset", "YOffset", "Angle" })

@@ -28,7 +28,7 @@ namespace Tests.P001
             IGeoFeatureLayer airspaceLayer = new FeatureLayerClass();
             airspaceLayer.FeatureClass = airspace;
             ((IFeatureLayerDefinition)airspaceLayer).DefinitionExpression = "NAME_TXT IS NOT NULL";
-            map.AddLayer((ILayer)airspaceLayer);
+            map.AddLayer(airspaceLayer);
             IFeatureLayer linkedLayer = new FDOGraphicsLayerClass();
             linkedLayer.FeatureClass = linked;
             map.AddLayer(linkedLayer);

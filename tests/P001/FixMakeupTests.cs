@@ -74,7 +74,7 @@ namespace Tests.P001
 
             IStepProgressor progressor = new StepProgressorClass();
             ITrackCancel cancel = new CancelTrackerClass();
-            cancel.Progressor = (IProgressor)progressor;
+            cancel.Progressor = progressor;
             FixMakeupEngine engine = new FixMakeupEngine(workspace, Map, progressor);
             FixMakeupDomains domains = new FixMakeupDomains((IWorkspaceDomains)workspace, progressor);
             IFeatureClass charted = workspace.OpenFeatureClass("RadialBearing_C");

@@ -121,7 +121,7 @@ namespace Tests.P001
             TestStore.Add(ws, "Waypoint", TestStore.Point(9, 50), "CLIENT_KEY", "WP1");
             IFeatureLayer routes = new FeatureLayerClass { FeatureClass = ws.OpenFeatureClass("Route") };
             IGeoFeatureLayer waypoints = new FeatureLayerClass { FeatureClass = ws.OpenFeatureClass("Waypoint") };
-            waypoints.Renderer = (IFeatureRenderer)new SimpleRendererClass { Symbol = (ISymbol)new SimpleMarkerSymbolClass { Size = 10 } };
+            waypoints.Renderer = new SimpleRendererClass { Symbol = new SimpleMarkerSymbolClass { Size = 10 } };
             IMap map = new MapClass();
             map.AddLayer(routes);
             map.AddLayer(waypoints);

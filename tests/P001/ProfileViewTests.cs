@@ -33,7 +33,7 @@ namespace Tests.P001
             public double RunwayWidth { get; set; }
             public double RunwayHeight { get; set; }
             public double RunwayMarginOffsetPercent { get; set; }
-            public stdole.IFontDisp ScaleBarDistanceLabelFont { get; set; } = (stdole.IFontDisp)new stdole.StdFontClass();
+            public stdole.IFontDisp ScaleBarDistanceLabelFont { get; set; } = new stdole.StdFontClass();
             public ICartographicLineSymbol DefaultVerticalLineSymbol { get; set; } = new CartographicLineSymbolClass();
             public ICartographicLineSymbol PVNoFixLineSym { get; set; } = new CartographicLineSymbolClass();
             public ICartographicLineSymbol InitialFixLineSymbol { get; set; } = new CartographicLineSymbolClass();
@@ -41,7 +41,7 @@ namespace Tests.P001
             public IMarkerSymbol FinalAppFixSym { get; set; } = new SimpleMarkerSymbolClass();
             public IMarkerSymbol VisualDescentPointSym { get; set; } = new SimpleMarkerSymbolClass();
             public IMarkerSymbol HeadingArrowSym { get; set; } = new SimpleMarkerSymbolClass();
-            public stdole.IFontDisp AltitudeFont { get; set; } = (stdole.IFontDisp)new stdole.StdFontClass();
+            public stdole.IFontDisp AltitudeFont { get; set; } = new stdole.StdFontClass();
             public ICartographicLineSymbol AltitudeBarSymbol { get; set; } = new CartographicLineSymbolClass();
             public ICartographicLineSymbol LeaderLineSymbol { get; set; } = new CartographicLineSymbolClass();
             public IRgbColor DefaultColor { get; set; } = new RgbColorClass();

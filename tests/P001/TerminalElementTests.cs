@@ -213,7 +213,7 @@ namespace Tests.P001
             Assert.Equal(360, template.get_ColumnWidth(0) + template.get_ColumnWidth(1), 6);
             Assert.Equal(36, template.get_RowHeight(0), 6);
             // The tower's cell is framed in bold.
-            Assert.Equal(4, table.Elements.OfType<ILineElement>().Count(e => ((ILineElement)e).Symbol.Width == 2));
+            Assert.Equal(4, table.Elements.OfType<ILineElement>().Count(e => e.Symbol.Width == 2));
         }
 
         [Fact]

@@ -40,8 +40,8 @@ namespace Tests.P002
             Assert.Equal(1, read.IncludedTableDataSets.Count);
             ITableData readRoutes = read.GetIncludedTableData(0);
             Assert.Equal("ATSRoutes", readRoutes.TableName);
-            Assert.Equal(0, ((IFieldSyncCriteria)readRoutes).IndexOfIncludedFieldName("ident"));
-            Assert.Equal(0, ((IFieldSyncCriteria)readRoutes).IndexOfExcludedFieldName("ShowIt"));
+            Assert.Equal(0, readRoutes.IndexOfIncludedFieldName("ident"));
+            Assert.Equal(0, readRoutes.IndexOfExcludedFieldName("ShowIt"));
             Assert.Equal("Waypoints", read.GetExcludedTableData(0).TableName);
         }
 

@@ -50,8 +50,8 @@ namespace Tests.P002
             geometryDef.GeometryType_2 = esriGeometryType.esriGeometryPoint;
             geometryDef.SpatialReference_2 = spatialReference;
             IFieldEdit shape = Field("SHAPE", esriFieldType.esriFieldTypeGeometry);
-            shape.GeometryDef_2 = (IGeometryDef)geometryDef;
-            fields.AddField((IField)shape);
+            shape.GeometryDef_2 = geometryDef;
+            fields.AddField(shape);
             workspace.CreateFeatureClass(name, (IFields)fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
         }
 

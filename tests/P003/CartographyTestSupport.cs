@@ -70,7 +70,7 @@ namespace Tests.P003
             IFieldEdit oid = new FieldClass();
             oid.Name_2 = "OBJECTID";
             oid.Type_2 = esriFieldType.esriFieldTypeOID;
-            all.AddField((IField)oid);
+            all.AddField(oid);
             foreach (string field in fields)
             {
                 string[] nameType = field.Split(':');
@@ -78,7 +78,7 @@ namespace Tests.P003
                 f.Name_2 = nameType[0];
                 f.Type_2 = (esriFieldType)Enum.Parse(typeof(esriFieldType), "esriFieldType" + nameType[1]);
                 if (f.Type == esriFieldType.esriFieldTypeString) f.Length_2 = 255;
-                all.AddField((IField)f);
+                all.AddField(f);
             }
             return workspace.CreateTable(name, (IFields)all, null, null, "");
         }

@@ -30,7 +30,7 @@ namespace Tests.P003
             IFieldEdit notes = new FieldClass();
             notes.Name_2 = "NOTES";
             notes.Type_2 = esriFieldType.esriFieldTypeBlob;
-            ws.OpenTable("NotesT").AddField((IField)notes);
+            ws.OpenTable("NotesT").AddField(notes);
             NauticalStore.Add(ws, "DBS_FC_VVT", null, "NotesTable", "NotesT");
             Note(ws, "{N1}", "Rocks awash\r\n", 1);
             Note(ws, "{N2}", "Rocks awash", 3);

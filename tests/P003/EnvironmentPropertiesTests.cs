@@ -40,7 +40,7 @@ namespace Tests.P003
         private static string SolutionOf(ESRI.ArcGIS.Framework.IApplication app)
         {
             IPCatEnvironment pcat = (IPCatEnvironment)ProductLibraryTestSupport.ProductLibrary(app).FindComponentByName("PCatEnvironment");
-            return ((IPCatEntry)pcat.Solutions.Entry(0)).Name;
+            return pcat.Solutions.Entry(0).Name;
         }
     }
 }

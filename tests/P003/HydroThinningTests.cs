@@ -23,7 +23,7 @@ namespace Tests.P003
             IFieldEdit oid = new FieldClass();
             oid.Name_2 = "OBJECTID";
             oid.Type_2 = esriFieldType.esriFieldTypeOID;
-            fields.AddField((IField)oid);
+            fields.AddField(oid);
             IGeometryDefEdit def = new GeometryDefClass();
             def.GeometryType_2 = esriGeometryType.esriGeometryPoint;
             def.HasZ_2 = true;
@@ -31,8 +31,8 @@ namespace Tests.P003
             IFieldEdit shape = new FieldClass();
             shape.Name_2 = "SHAPE";
             shape.Type_2 = esriFieldType.esriFieldTypeGeometry;
-            shape.GeometryDef_2 = (IGeometryDef)def;
-            fields.AddField((IField)shape);
+            shape.GeometryDef_2 = def;
+            fields.AddField(shape);
             IFeatureClass soundings = ws.CreateFeatureClass("Soundings", (IFields)fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
             double[] depths = { 5, 7, 6, 9, 4, 8, 3, 10, 2, 6 };
             for (int i = 0; i < depths.Length; i++)

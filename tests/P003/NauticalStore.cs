@@ -52,8 +52,8 @@ namespace Tests.P003
                     : parts[1] == "polygon" ? esriGeometryType.esriGeometryPolygon : esriGeometryType.esriGeometryPolyline;
                 geometryDef.SpatialReference_2 = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
                 IFieldEdit shape = NewField("SHAPE", esriFieldType.esriFieldTypeGeometry);
-                shape.GeometryDef_2 = (IGeometryDef)geometryDef;
-                fields.AddField((IField)shape);
+                shape.GeometryDef_2 = geometryDef;
+                fields.AddField(shape);
                 string[] datasetName = parts[0].Split('/');
                 if (datasetName.Length == 1)
                 {

@@ -31,7 +31,7 @@ namespace Tests.P003
         public static string Solution(ESRI.ArcGIS.Framework.IApplication app)
         {
             IPCatEnvironment pcat = (IPCatEnvironment)ProductLibrary(app).FindComponentByName("PCatEnvironment");
-            return ((IPCatEntry)pcat.Solutions.Entry(0)).Name;
+            return pcat.Solutions.Entry(0).Name;
         }
 
         /// <summary>The class name a product library gives the chart solution's products.</summary>

@@ -112,7 +112,7 @@ namespace Tests.P003
             foreach (string name in new[] { "LIGHTS", "PLTS_PRODUCT", "PLTS_SREL", "PLTS_COLLECTIONS", "PLTS_FREL" })
                 ((IVersionedObject)ws.OpenTable(name)).RegisterAsVersioned(true);
             ((ITopologyContainer)ws.OpenFeatureDataset("Nautical")).CreateTopology("Nautical_Topology", 0.001, -1, "")
-                .AddClass((IClass)ws.OpenFeatureClass("LIGHTS"), 5, 1, 1, false);
+                .AddClass(ws.OpenFeatureClass("LIGHTS"), 5, 1, 1, false);
             return ws;
         }
 

@@ -60,7 +60,7 @@ namespace Tests.P007
             g.GeometryType = type;
             g.SpatialReference = sr;
             IFieldEdit f = Field("SHAPE", esriFieldType.esriFieldTypeGeometry);
-            f.GeometryDef = (IGeometryDef)g;
+            f.GeometryDef = g;
             return f;
         }
 
@@ -70,7 +70,7 @@ namespace Tests.P007
         {
             string path = Path.Combine(m_dir, "target.gdb");
             IWorkspace ws = GdbStore.Open(path);
-            ISpatialReference sr = ((ISpatialReferenceFactory)new SpatialReferenceEnvironmentClass()).CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
+            ISpatialReference sr = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
             IFeatureWorkspace fws = (IFeatureWorkspace)ws;
             fws.CreateFeatureClass("Existing", Fields(Shape(esriGeometryType.esriGeometryPoint, sr)), null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
             if (fill != null) fill(fws, sr);
@@ -162,7 +162,7 @@ namespace Tests.P007
                 IWorkspace reopened = GdbStore.Open(ws.PathName);
                 IFeatureWorkspace fws = (IFeatureWorkspace)reopened;
                 IFeatureClass roads = fws.OpenFeatureClass("Roads");
-                Assert.Equal("Transport", ((IDataset)roads.FeatureDataset).Name);
+                Assert.Equal("Transport", roads.FeatureDataset.Name);
                 Assert.Equal(esriGeometryType.esriGeometryPolyline, roads.ShapeType);
                 Assert.Equal("RoadType", roads.Fields.get_Field(roads.FindField("ROADTYPE")).Domain.Name);
                 ISubtypes subtypes = (ISubtypes)roads;
