@@ -98,7 +98,7 @@ namespace ESRI.ArcGIS.Carto
                 element.QueryOutline(null, outline);
                 outline.SpatialReference = g.SpatialReference;
                 esriGeometryType shapeType = ((IFeatureClass)feature.Class).ShapeType;
-                feature.Shape = shapeType == esriGeometryType.esriGeometryPolygon ? (IGeometry)outline : g;
+                feature.Shape = shapeType == esriGeometryType.esriGeometryPolygon ? outline : g;
             }
         }
 

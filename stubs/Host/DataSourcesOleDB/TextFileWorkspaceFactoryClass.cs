@@ -41,14 +41,14 @@ namespace ESRI.ArcGIS.DataSourcesOleDB
             IFieldEdit oid = new FieldClass();
             oid.Name_2 = "OID";
             oid.Type_2 = esriFieldType.esriFieldTypeOID;
-            fields.AddField((IField)oid);
+            fields.AddField(oid);
             foreach (string name in names)
             {
                 IFieldEdit field = new FieldClass();
                 field.Name_2 = name;
                 field.Type_2 = esriFieldType.esriFieldTypeString;
                 field.Length_2 = 255;
-                fields.AddField((IField)field);
+                fields.AddField(field);
             }
             string tableName = Path.GetFileName(file).Replace('.', '_');
             ITable table = ws.CreateTable(tableName, (IFields)fields, null, null, "");

@@ -288,7 +288,7 @@ namespace ESRI.ArcGIS.Geodatabase
                     if (fi.Attribute("default") != null)
                     {
                         int idx = c.FindField(fn);
-                        s.DefaultValues[fn] = idx >= 0 ? ToColumnValue(c.Fields[idx], (string)fi.Attribute("default")) : (object)(string)fi.Attribute("default");
+                        s.DefaultValues[fn] = idx >= 0 ? ToColumnValue(c.Fields[idx], (string)fi.Attribute("default")) : (string)fi.Attribute("default");
                     }
                 }
                 c.Subtypes[s.Code] = s;

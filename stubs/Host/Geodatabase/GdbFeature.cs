@@ -37,8 +37,8 @@ namespace ESRI.ArcGIS.Geodatabase
             ISpatialReference classReference = Owner.Def.SpatialReference;
             if (g == null || classReference == null || g.SpatialReference == null || ReferenceEquals(g.SpatialReference, classReference))
                 return g;
-            ISpatialReferenceInfo from = g.SpatialReference as ISpatialReferenceInfo;
-            ISpatialReferenceInfo to = classReference as ISpatialReferenceInfo;
+            ISpatialReferenceInfo from = g.SpatialReference;
+            ISpatialReferenceInfo to = classReference;
             if (from != null && to != null && from.FactoryCode != 0 && from.FactoryCode == to.FactoryCode)
                 return g;
             IGeometry copy = g is IClone ? (IGeometry)((IClone)g).Clone() : g;

@@ -222,7 +222,7 @@ namespace ESRI.ArcGIS.Geometry
             m_y = along.m_y - ux * Offset;
             m_z = along.m_z;
             m_m = along.m_m;
-            m_spatialReference = ((IGeometry)curve).SpatialReference;
+            m_spatialReference = curve.SpatialReference;
         }
 
         public void ConstructAngleDistance(IPoint p, double inAngle, double distance)
@@ -277,7 +277,7 @@ namespace ESRI.ArcGIS.Geometry
             double by = bUseConstructionPointAsFrom ? p.Y : on.m_y;
             m_x = bx + nx * distance;
             m_y = by + ny * distance;
-            m_spatialReference = ((IGeometry)Base).SpatialReference;
+            m_spatialReference = Base.SpatialReference;
         }
 
         public void ConstructDeflectionIntersection(ILine BaseLine, double startAngle, double endAngle, bool OnRightSide)
@@ -298,7 +298,7 @@ namespace ESRI.ArcGIS.Geometry
             double t = ((bx - ax) * d2y - (by - ay) * d2x) / den;
             m_x = ax + t * d1x;
             m_y = ay + t * d1y;
-            m_spatialReference = ((IGeometry)BaseLine).SpatialReference;
+            m_spatialReference = BaseLine.SpatialReference;
         }
     }
 }

@@ -319,7 +319,7 @@ namespace ESRI.ArcGIS.Geometry
 
         internal static CoordinateSystem FromWkt(string wkt)
         {
-            return (CoordinateSystem)new CoordinateSystemFactory().CreateFromWkt(wkt);
+            return new CoordinateSystemFactory().CreateFromWkt(wkt);
         }
     }
 }

@@ -68,7 +68,7 @@ namespace ESRI.ArcGIS.Output
                     page.TransformRect(((IElement)mapFrame).Geometry.Envelope, ref frame, (int)esriDisplayTransformationEnum.esriTransformToDevice);
                 }
                 tags.Add(Tag(33550, new[] { extent.Width / (frame.right - frame.left), extent.Height / (frame.bottom - frame.top), 0.0 }));
-                tags.Add(Tag(33922, new[] { (double)frame.left, frame.top, 0.0, extent.XMin, extent.YMax, 0.0 }));
+                tags.Add(Tag(33922, new[] { frame.left, frame.top, 0.0, extent.XMin, extent.YMax, 0.0 }));
                 // GeoKeyDirectory 1.1.0: the model type, the raster type (pixel is area) and the coordinate system's code.
                 tags.Add(Tag(34735, new ushort[] { 1, 1, 0, 3, 1024, 0, 1, (ushort)(geographic ? 2 : 1), 1025, 0, 1, 1,
                     (ushort)(geographic ? 2048 : 3072), 0, 1, (ushort)(sr == null ? 32767 : Math.Min(sr.FactoryCode, 32767)) }));

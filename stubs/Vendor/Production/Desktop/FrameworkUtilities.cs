@@ -9,7 +9,7 @@ namespace ESRI.Production.Desktop
     {
         public static IApplication GetCurrentApplication()
         {
-            return ApplicationClass.Current as IApplication;
+            return ApplicationClass.Current;
         }
 
         public static IDocument GetCurrentDocument()

@@ -66,7 +66,7 @@ namespace ESRI.Production.Desktop
                     for (int c = 0; c < ipSolution.RelatedClasses.Count; c++)
                     {
                         IPCatClass ipClass = ipSolution.RelatedClasses.Item(c);
-                        PCatTreeNode oClass = Add(oSolution.Nodes, ipClass as IPCatEntry, ipClass.Name);
+                        PCatTreeNode oClass = Add(oSolution.Nodes, ipClass, ipClass.Name);
                         for (int r = 0; r < ipClass.RelatedSeries.Count; r++)
                         {
                             IPCatSeries ipSeries = ipClass.RelatedSeries.Item(r);
@@ -74,7 +74,7 @@ namespace ESRI.Production.Desktop
                             for (int p = 0; p < ipSeries.RelatedProducts.Count; p++)
                             {
                                 IPCatProduct ipProduct = ipSeries.RelatedProducts.Item(p);
-                                PCatTreeNode oProduct = Add(oSeries.Nodes, ipProduct as IPCatEntry, ipProduct.Name);
+                                PCatTreeNode oProduct = Add(oSeries.Nodes, ipProduct, ipProduct.Name);
                                 for (int i = 0; i < ipProduct.RelatedInstances.Count; i++)
                                 {
                                     IPCatInstance ipInstance = ipProduct.RelatedInstances.Item(i);

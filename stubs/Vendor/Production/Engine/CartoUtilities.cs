@@ -21,7 +21,7 @@ namespace ESRI.Production.Engine
                 ipTextElement.Symbol = ipSymbol;
             }
             ipTextElement.Text = sText;
-            ((IElement)ipTextElement).Geometry = ipPoint;
+            ipTextElement.Geometry = ipPoint;
             return ipTextElement;
         }
 

@@ -77,13 +77,13 @@ namespace ESRI.Production.Engine
         private static void WriteBack(IFeature ipFeature, ITextElement ipText, ITextSymbol ipSymbol)
         {
             ipText.Symbol = ipSymbol;
-            ((IAnnotationFeature)ipFeature).Annotation = (IElement)ipText;
+            ((IAnnotationFeature)ipFeature).Annotation = ipText;
         }
 
         private static IEnvelope BoundsOf(ITextElement ipTextElement, IDisplay ipDisplay)
         {
             IEnvelope ipBounds = new EnvelopeClass();
-            ((IElement)ipTextElement).QueryBounds(ipDisplay, ipBounds);
+            ipTextElement.QueryBounds(ipDisplay, ipBounds);
             return ipBounds;
         }
 
@@ -101,7 +101,7 @@ namespace ESRI.Production.Engine
 
         public double GetReferenceScale(IFeatureClass ipAnnotationFeatureClass)
         {
-            IClass ipClass = ipAnnotationFeatureClass as IClass;
+            IClass ipClass = ipAnnotationFeatureClass;
             IPropertySet ipProps = ipClass == null ? null : ipClass.ExtensionProperties;
             if (ipProps == null) return 0;
             try { return System.Convert.ToDouble(ipProps.GetProperty("ReferenceScale"), System.Globalization.CultureInfo.InvariantCulture); }
@@ -131,7 +131,7 @@ namespace ESRI.Production.Engine
             ICallout ipCallout = ipSymbol == null ? null : ipSymbol.Background as ICallout;
             if (ipCallout == null) return;
             ipCallout.LeaderTolerance *= Ratio(dblPreviousReferenceScale, iMapScale);
-            WriteBack((IFeature)ipAnnotationFeature, ipText, (ITextSymbol)ipSymbol);
+            WriteBack((IFeature)ipAnnotationFeature, ipText, ipSymbol);
         }
 
         /// <summary>The stand-in's callouts draw no accent bar, so there is no gap to resize.</summary>
@@ -148,7 +148,7 @@ namespace ESRI.Production.Engine
             ILineSymbol ipLeader = ipCallout.LeaderLine;
             ipLeader.Width *= Ratio(iPreviousReferenceScale, iMapScale);
             ipCallout.LeaderLine = ipLeader;
-            WriteBack(ipFeature, ipText, (ITextSymbol)ipSymbol);
+            WriteBack(ipFeature, ipText, ipSymbol);
         }
 
         public bool AnnoFeatureNeedsResizing(IAnnotationFeature ipAnnotationFeature)
@@ -174,7 +174,7 @@ namespace ESRI.Production.Engine
             IFormattedTextSymbol ipSymbol = ipText == null ? null : ipText.Symbol as IFormattedTextSymbol;
             if (ipSymbol == null) return;
             ipSymbol.WordSpacing = dblWordSpacing;
-            WriteBack(ipFeature, ipText, (ITextSymbol)ipSymbol);
+            WriteBack(ipFeature, ipText, ipSymbol);
         }
 
         /// <summary>Feature-linked annotation is brought to the new scale the same way as unlinked annotation.</summary>
@@ -191,7 +191,7 @@ namespace ESRI.Production.Engine
             if (ipMargins == null) return;
             double r = Ratio(GetReferenceScale(ipFeature.Class as IFeatureClass), iMapScale);
             ipMargins.PutMargins(ipMargins.LeftMargin * r, ipMargins.TopMargin * r, ipMargins.RightMargin * r, ipMargins.BottomMargin * r);
-            WriteBack(ipFeature, ipText, (ITextSymbol)ipSymbol);
+            WriteBack(ipFeature, ipText, ipSymbol);
         }
 
         /// <summary>Refreshes (feature-linked: text from its feature) and resizes for the map scale, and stores, every
@@ -199,7 +199,7 @@ namespace ESRI.Production.Engine
         /// exists, which is left as it was (null when the set is null or the run is cancelled).</summary>
         public ISelectionSet UpdateAnnotation(ISelectionSet2 ipSelectionSet, ITrackCancel ipTrackCancel, IDisplay ipDisplay, IPCatInstance ipPCatInstance, double dblMapScale, IToolResultStatistic ipStatistic)
         {
-            ISelectionSet ipSet = ipSelectionSet as ISelectionSet;
+            ISelectionSet ipSet = ipSelectionSet;
             if (ipSet == null) return null;
             ISelectionSet ipOrphans = ipSet.Select(null, esriSelectionType.esriSelectionTypeHybrid, esriSelectionOption.esriSelectionOptionEmpty, null);
             IFeatureClass ipAnnotationClass = ipSet.Target as IFeatureClass;

@@ -15,7 +15,7 @@ namespace ESRI.Production.Engine
         {
             if (p1 == null) throw new ArgumentNullException("p1");
             ITextElement text = p1.Annotation as ITextElement;
-            IElement element = text as IElement;
+            IElement element = text;
             if (text == null || element == null || string.IsNullOrEmpty(text.Text)) return;
 
             string[] lines = text.Text.Replace("\r\n", "\n").Split('\n');
@@ -44,10 +44,10 @@ namespace ESRI.Production.Engine
                 IPoint at = new PointClass();
                 at.PutCoords(anchor.X, anchor.Y - i * step);
                 at.SpatialReference = anchor.SpatialReference;
-                ((IElement)part).Geometry = at;
-                group.AddElement((IElement)part);
+                part.Geometry = at;
+                group.AddElement(part);
             }
-            p1.Annotation = (IElement)group;
+            p1.Annotation = group;
         }
     }
 }

@@ -156,7 +156,7 @@ namespace ESRI.Production.Engine
                 dOffset += dHeight * dFactor;
                 IPoint ipPoint = new PointClass();
                 ipPoint.PutCoords(dX, dY);
-                m_elements.Add((IElement)CartoUtilities.Element_BuildTextElement(ipPoint, ipSymbol, oText.Text, ipSymbol.Angle));
+                m_elements.Add(CartoUtilities.Element_BuildTextElement(ipPoint, ipSymbol, oText.Text, ipSymbol.Angle));
             }
         }
 

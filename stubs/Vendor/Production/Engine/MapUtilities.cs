@@ -14,7 +14,7 @@ namespace ESRI.Production.Engine
         public static IEnvelope GetTextBounds(ITextElement ipTextElement, IDisplay ipDisplay)
         {
             IEnvelope ipEnvelope = new EnvelopeClass();
-            ((IElement)ipTextElement).QueryBounds(ipDisplay, ipEnvelope);
+            ipTextElement.QueryBounds(ipDisplay, ipEnvelope);
             return ipEnvelope;
         }
 

@@ -30,7 +30,7 @@ namespace ESRI.Production.Engine
                 m_ipProgressDialog.CancelEnabled = Cancellable;
             }
             ipProgressor.Message = sCaption;
-            m_ipTrackCancel.Progressor = (IProgressor)ipProgressor;
+            m_ipTrackCancel.Progressor = ipProgressor;
         }
 
         public void DoModal()
