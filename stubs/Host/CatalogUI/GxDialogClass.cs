@@ -47,8 +47,7 @@ namespace ESRI.ArcGIS.CatalogUI
         private static IWin32Window Owner(int parentWindow)
         {
             if (parentWindow == 0) return null;
-            Control c = Control.FromHandle(new System.IntPtr(parentWindow));
-            return c;
+            return Control.FromHandle(new System.IntPtr(parentWindow));
         }
 
         public bool DoModalOpen(int parentWindow, out IEnumGxObject Selection)

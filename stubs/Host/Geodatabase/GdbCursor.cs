@@ -63,8 +63,7 @@ namespace ESRI.ArcGIS.Geodatabase
                 for (int i = 0; i < vals.Length; i++) vals[i] = GdbClassDef.ToColumnValue(m_table.Def.Fields[i], buffer.get_Value(i));
             }
             DataRow dr = m_table.InsertDataRow(vals);
-            int oid = GdbRow.OIDOf(m_table, dr);
-            return oid;
+            return GdbRow.OIDOf(m_table, dr);
         }
 
         public object InsertFeature(IFeatureBuffer buffer)

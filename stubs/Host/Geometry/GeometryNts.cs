@@ -107,8 +107,7 @@ namespace ESRI.ArcGIS.Geometry
             List<RingClass> rings = new List<RingClass>(poly.Rings);
             if (rings.Count == 1)
             {
-                NtsPolygon p = RingPolygon(rings[0]);
-                return p;
+                return RingPolygon(rings[0]);
             }
             int[] depth = poly.NestingDepths();
             List<NtsPolygon> polys = new List<NtsPolygon>();
@@ -417,8 +416,7 @@ namespace ESRI.ArcGIS.Geometry
                 return g;
             NetTopologySuite.Operation.Linemerge.LineMerger merger = new NetTopologySuite.Operation.Linemerge.LineMerger();
             merger.Add(ToNts(pl));
-            PolylineClass merged = ToPolyline(merger.GetMergedLineStrings(), pl.m_spatialReference, pl);
-            return merged;
+            return ToPolyline(merger.GetMergedLineStrings(), pl.m_spatialReference, pl);
         }
 
         internal static IGeometry Overlay(GeometryBase a, IGeometry other, OverlayKind kind, esriGeometryDimension dimension)
