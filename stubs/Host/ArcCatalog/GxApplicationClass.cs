@@ -52,7 +52,7 @@ namespace ESRI.ArcGIS.ArcCatalog
             return null;
         }
 
-        public object Create(string p1) { return ComponentRegistry.CreateInstance(p1); }
+        public object Create(string progID) { return ComponentRegistry.CreateInstance(progID); }
 
         /// <summary>An extension by name, or by the CLSID or ProgID a UID holds.</summary>
         public IExtension FindExtension(object nameOrID)

@@ -13,16 +13,16 @@ namespace ESRI.ArcGIS.Carto
         private readonly Dictionary<IAnnotateLayerProperties, IElementCollection[]> m_placed = new Dictionary<IAnnotateLayerProperties, IElementCollection[]>();
 
         public int Count { get { return m_items.Count; } }
-        public void Add(IAnnotateLayerProperties p1) { m_items.Add(p1); }
+        public void Add(IAnnotateLayerProperties item) { m_items.Add(item); }
         public void Clear() { m_items.Clear(); m_placed.Clear(); }
 
-        public void QueryItem(int p1, out IAnnotateLayerProperties p2, out IElementCollection p3, out IElementCollection p4)
+        public void QueryItem(int index, out IAnnotateLayerProperties item, out IElementCollection placedElements, out IElementCollection unplacedElements)
         {
-            p2 = m_items[p1];
+            item = m_items[index];
             IElementCollection[] e;
-            if (!m_placed.TryGetValue(p2, out e)) m_placed[p2] = e = new IElementCollection[] { new ElementCollectionClass(), new ElementCollectionClass() };
-            p3 = e[0];
-            p4 = e[1];
+            if (!m_placed.TryGetValue(item, out e)) m_placed[item] = e = new IElementCollection[] { new ElementCollectionClass(), new ElementCollectionClass() };
+            placedElements = e[0];
+            unplacedElements = e[1];
         }
 
         // IPersistStream: the object's state on a host stream (ESRI.ArcGIS.Display.PersistSupport).

@@ -14,6 +14,6 @@ namespace ESRI.ArcGIS.Carto
 
         public IElement Next() { return m_next < m_elements.Count ? m_elements[m_next++] : null; }
         public void Reset() { m_next = 0; }
-        public void Add(object p1) { if (p1 is IElement) m_elements.Add((IElement)p1); }
+        public void Add(object element) { if (element is IElement) m_elements.Add((IElement)element); }
     }
 }

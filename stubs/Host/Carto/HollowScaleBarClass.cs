@@ -33,12 +33,12 @@ namespace ESRI.ArcGIS.Carto
 
         /// <summary>Width and height in points: the bar's ground length at the map scale, on paper, and the
         /// bar with a line of labels above it.</summary>
-        public void QuerySize(ref double p1, ref double p2)
+        public void QuerySize(ref double widthPoints, ref double heightPoints)
         {
             double ground = (double)Division * (Divisions + DivisionsBeforeZero) * DisplayTransformationClass.MetersPerUnit(Units);
             double scale = Map == null || Map.MapScale <= 0 ? 1 : Map.MapScale;
-            p1 = ground / scale / 0.0254 * 72;
-            p2 = BarHeight + LabelGap + (LabelSymbol == null ? 0 : LabelSymbol.Size);
+            widthPoints = ground / scale / 0.0254 * 72;
+            heightPoints = BarHeight + LabelGap + (LabelSymbol == null ? 0 : LabelSymbol.Size);
         }
 
         public void QueryBounds(IDisplay Display, IEnvelope oldBounds, IEnvelope newBounds)

@@ -14,19 +14,19 @@ namespace ESRI.ArcGIS.Carto
     {
         public ILayer Layer { get; private set; }
 
-        public void Open(string p1)
+        public void Open(string path)
         {
-            if (!File.Exists(p1)) throw new COMException("Layer file not found: " + p1);
+            if (!File.Exists(path)) throw new COMException("Layer file not found: " + path);
             XElement root;
             try
             {
-                root = XElement.Load(p1);
+                root = XElement.Load(path);
             }
             catch (System.Xml.XmlException)
             {
-                throw new COMException("Layer files cannot be read by the host stand-in: " + p1);
+                throw new COMException("Layer files cannot be read by the host stand-in: " + path);
             }
-            if (root.Name != "LayerFile") throw new COMException("Layer files cannot be read by the host stand-in: " + p1);
+            if (root.Name != "LayerFile") throw new COMException("Layer files cannot be read by the host stand-in: " + path);
             foreach (XElement layer in root.Elements())
             {
                 Layer = Read(layer);

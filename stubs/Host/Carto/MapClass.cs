@@ -176,6 +176,6 @@ namespace ESRI.ArcGIS.Carto
         public ITable get_Table(int Index) { return m_tables[Index].Table; }
         public int StandaloneTableCount { get { return m_tables.Count; } }
         public IStandaloneTable get_StandaloneTable(int Index) { return m_tables[Index]; }
-        public void AddStandaloneTable(IStandaloneTable p1) { m_tables.Add(p1); }
+        public void AddStandaloneTable(IStandaloneTable table) { m_tables.Add(table); }
     }
 }

@@ -12,9 +12,9 @@ namespace ESRI.ArcGIS.Display
         private readonly List<IPoint> m_points = new List<IPoint>();
 
         public IScreenDisplay Display { get; set; }
-        public void Start(IPoint p1) { m_points.Clear(); m_points.Add(p1); }
-        public void MoveTo(IPoint p1) { }
-        public void AddPoint(IPoint p1) { m_points.Add(p1); }
+        public void Start(IPoint point) { m_points.Clear(); m_points.Add(point); }
+        public void MoveTo(IPoint point) { }
+        public void AddPoint(IPoint point) { m_points.Add(point); }
 
         public IPolyline Stop()
         {

@@ -96,6 +96,6 @@ namespace ESRI.ArcGIS.Framework
         }
 
         // IObjectFactory: a class by "{CLSID}" or ProgID, created in the application's process.
-        public object Create(string p1) { return ComponentRegistry.CreateInstance(p1); }
+        public object Create(string progID) { return ComponentRegistry.CreateInstance(progID); }
     }
 }

@@ -26,17 +26,17 @@ namespace ESRI.ArcGIS.Framework
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Styles") + Path.DirectorySeparatorChar; }
         }
 
-        public void AddFile(string p1) { if (!m_files.Contains(p1)) m_files.Add(p1); }
+        public void AddFile(string fileName) { if (!m_files.Contains(fileName)) m_files.Add(fileName); }
         public IEnumBSTR get_Categories(string Index) { return new EnumBSTRClass(new string[0]); }
-        /// <summary>The items of a style class (p1) in a style file (p2) of a category (p3; all when empty).</summary>
-        public IEnumStyleGalleryItem get_Items(string p1, string p2, string p3)
+        /// <summary>The items of a style class in a style file, of one category (all when the category name is empty).</summary>
+        public IEnumStyleGalleryItem get_Items(string className, string styleFile, string categoryName)
         {
             List<IStyleGalleryItem> items = new List<IStyleGalleryItem>();
             ESRI.ArcGIS.Geodatabase.ITable table = null;
             try
             {
-                if (!string.IsNullOrEmpty(p2) && File.Exists(p2))
-                    table = ((ESRI.ArcGIS.Geodatabase.IFeatureWorkspace)ESRI.ArcGIS.Geodatabase.GdbStore.Open(p2)).OpenTable(p1);
+                if (!string.IsNullOrEmpty(styleFile) && File.Exists(styleFile))
+                    table = ((ESRI.ArcGIS.Geodatabase.IFeatureWorkspace)ESRI.ArcGIS.Geodatabase.GdbStore.Open(styleFile)).OpenTable(className);
             }
             catch (Exception)
             {
@@ -49,8 +49,8 @@ namespace ESRI.ArcGIS.Framework
                 for (ESRI.ArcGIS.Geodatabase.IRow row = cursor.NextRow(); row != null; row = cursor.NextRow())
                 {
                     string itemCategory = category < 0 ? "" : Convert.ToString(row.get_Value(category));
-                    if (!string.IsNullOrEmpty(p3) && itemCategory != p3) continue;
-                    object item = p1 == "Representation Rules" ? new RepresentationRuleItemClass(new RepresentationRuleClass()) : null;
+                    if (!string.IsNullOrEmpty(categoryName) && itemCategory != categoryName) continue;
+                    object item = className == "Representation Rules" ? new RepresentationRuleItemClass(new RepresentationRuleClass()) : null;
                     items.Add(new ServerStyleGalleryItemClass(name < 0 ? "" : Convert.ToString(row.get_Value(name)), itemCategory, item));
                 }
             }

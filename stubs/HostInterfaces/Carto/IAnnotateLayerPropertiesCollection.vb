@@ -19,8 +19,8 @@ Namespace ESRI.ArcGIS.Carto
     <ComImport, Guid("380ACE05-8374-4F9E-BC95-526E990ED6FE"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IAnnotateLayerPropertiesCollection
         Sub Clear()
-        Sub Add(p1 As IAnnotateLayerProperties)
+        Sub Add(item As IAnnotateLayerProperties)
         ReadOnly Property Count As Integer
-        Sub QueryItem(p1 As Integer, <Out> ByRef p2 As IAnnotateLayerProperties, <Out> ByRef p3 As IElementCollection, <Out> ByRef p4 As IElementCollection)
+        Sub QueryItem(index As Integer, <Out> ByRef item As IAnnotateLayerProperties, <Out> ByRef placedElements As IElementCollection, <Out> ByRef unplacedElements As IElementCollection)
     End Interface
 End Namespace

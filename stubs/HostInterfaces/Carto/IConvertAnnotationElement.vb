@@ -18,6 +18,6 @@ Imports stdole
 Namespace ESRI.ArcGIS.Carto
     <ComImport, Guid("EBF0BC30-E532-47E8-AB62-0EA9257FC2CE"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IConvertAnnotationElement
-        Sub ConvertAnnotationElement(p1 As IAnnotationFeature, p2 As IDisplay)
+        Sub ConvertAnnotationElement(annotationFeature As IAnnotationFeature, display As IDisplay)
     End Interface
 End Namespace

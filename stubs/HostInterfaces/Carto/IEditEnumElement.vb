@@ -18,6 +18,6 @@ Imports stdole
 Namespace ESRI.ArcGIS.Carto
     <ComImport, Guid("78338BB6-D7C7-46C9-8CB2-7286A5F351ED"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IEditEnumElement
-        Sub Add(p1 As Object)
+        Sub Add(element As Object)
     End Interface
 End Namespace

@@ -18,7 +18,7 @@ Imports stdole
 Namespace ESRI.ArcGIS.Carto
     <ComImport, Guid("7F1B2888-0785-4FD8-BB8B-4A7F30A71056"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface ILayerFile
-        Sub Open(p1 As String)
+        Sub Open(path As String)
         ReadOnly Property Layer As ILayer
         Sub Close()
     End Interface

@@ -18,6 +18,6 @@ Imports stdole
 Namespace ESRI.ArcGIS.Carto
     <ComImport, Guid("9DCE61D2-1AAF-4C3C-A774-552D9EF88A81"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IQuerySize
-        Sub QuerySize(ByRef p1 As Double, ByRef p2 As Double)
+        Sub QuerySize(ByRef widthPoints As Double, ByRef heightPoints As Double)
     End Interface
 End Namespace

@@ -19,7 +19,7 @@ Namespace ESRI.ArcGIS.Carto
     <ComImport, Guid("CE7E6A84-403B-4AC9-A87D-1E6C86364C87"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IStandaloneTableCollection
         ReadOnly Property StandaloneTableCount As Integer
-        Sub AddStandaloneTable(p1 As IStandaloneTable)
+        Sub AddStandaloneTable(table As IStandaloneTable)
         ReadOnly Property StandaloneTable(Index As Integer) As IStandaloneTable
     End Interface
 End Namespace

@@ -19,9 +19,9 @@ Namespace ESRI.ArcGIS.Display
     <ComImport, Guid("E6814B8E-6A1E-40D9-A59F-148029128DDD"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface INewBezierCurveFeedback
         Property Display As IScreenDisplay
-        Sub Start(p1 As IPoint)
-        Sub MoveTo(p1 As IPoint)
-        Sub AddPoint(p1 As IPoint)
+        Sub Start(point As IPoint)
+        Sub MoveTo(point As IPoint)
+        Sub AddPoint(point As IPoint)
         Function [Stop]() As IPolyline
     End Interface
 End Namespace

@@ -18,8 +18,8 @@ Imports stdole
 Namespace ESRI.ArcGIS.Display
     <ComImport, Guid("82D12A72-178E-4F7D-90B1-7AC8DCEAADF8"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IStyleGallery
-        Sub AddFile(p1 As String)
+        Sub AddFile(fileName As String)
         ReadOnly Property Categories(Index As String) As IEnumBSTR
-        ReadOnly Property Items(p1 As String, p2 As String, p3 As String) As IEnumStyleGalleryItem
+        ReadOnly Property Items(className As String, styleFile As String, categoryName As String) As IEnumStyleGalleryItem
     End Interface
 End Namespace

@@ -20,7 +20,7 @@ Namespace ESRI.ArcGIS.Display
     Public Interface IStyleGalleryStorage
         ReadOnly Property FileCount As Integer
         ReadOnly Property DefaultStylePath As String
-        Sub AddFile(p1 As String)
+        Sub AddFile(fileName As String)
         Property TargetFile As String
         ReadOnly Property File(Index As Integer) As String
     End Interface

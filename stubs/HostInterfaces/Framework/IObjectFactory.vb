@@ -18,6 +18,6 @@ Imports stdole
 Namespace ESRI.ArcGIS.Framework
     <ComImport, Guid("CA08D3E9-59B6-4DE9-A9E1-74ADD41461FC"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IObjectFactory
-        Function Create(p1 As String) As Object
+        Function Create(progID As String) As Object
     End Interface
 End Namespace

@@ -11,10 +11,10 @@ namespace ESRI.Production.Engine
     [System.Runtime.InteropServices.Guid("0D6B5E21-7A43-4C8E-B1F9-5E217A434C8E")]
     public class ConvertToMultipleTextElementClass : IConvertAnnotationElement
     {
-        public void ConvertAnnotationElement(IAnnotationFeature p1, IDisplay p2)
+        public void ConvertAnnotationElement(IAnnotationFeature annotationFeature, IDisplay display)
         {
-            if (p1 == null) throw new ArgumentNullException("p1");
-            ITextElement text = p1.Annotation as ITextElement;
+            if (annotationFeature == null) throw new ArgumentNullException("annotationFeature");
+            ITextElement text = annotationFeature.Annotation as ITextElement;
             IElement element = text;
             if (text == null || element == null || string.IsNullOrEmpty(text.Text)) return;
 
@@ -32,7 +32,7 @@ namespace ESRI.Production.Engine
             if (anchor == null) return;
 
             double size = text.Symbol == null ? 10 : text.Symbol.Size;
-            double step = (p2 != null && p2.DisplayTransformation != null) ? p2.DisplayTransformation.FromPoints(size) : size;
+            double step = (display != null && display.DisplayTransformation != null) ? display.DisplayTransformation.FromPoints(size) : size;
 
             IGroupElement group = new GroupElementClass();
             for (int i = 0; i < lines.Length; i++)
@@ -47,7 +47,7 @@ namespace ESRI.Production.Engine
                 part.Geometry = at;
                 group.AddElement(part);
             }
-            p1.Annotation = group;
+            annotationFeature.Annotation = group;
         }
     }
 }
