@@ -119,8 +119,7 @@ namespace ESRI.ArcGIS.Carto
         /// fields, in the feature dataset or the workspace, linked to the layer's class when feature-linked.</summary>
         private static IFeatureClass AnnotationClass(Job job)
         {
-            IWorkspace ws = (IWorkspace)job.Workspace;
-            if (((IWorkspace2)ws).get_NameExists(esriDatasetType.esriDTFeatureClass, job.Name))
+            if (((IWorkspace2)job.Workspace).get_NameExists(esriDatasetType.esriDTFeatureClass, job.Name))
                 return job.Workspace.OpenFeatureClass(job.Name);
             IFeatureClass source = job.Layer.FeatureClass;
             IFieldsEdit fields = new FieldsClass();

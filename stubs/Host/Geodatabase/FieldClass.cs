@@ -143,8 +143,7 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public void Assign(IClone src)
         {
-            IField f = (IField)src;
-            FieldClass c = CopyOf(f);
+            FieldClass c = CopyOf((IField)src);
             Name = c.Name; m_alias = c.m_alias; Type = c.Type; Length = c.Length; Precision = c.Precision; Scale = c.Scale;
             IsNullable = c.IsNullable; Required = c.Required; Editable = c.Editable; DomainFixed = c.DomainFixed;
             Domain = c.Domain; DefaultValue = c.DefaultValue; GeometryDef = c.GeometryDef;
