@@ -100,7 +100,7 @@ namespace ESRI.Production.Nautical.Dialogs
         {
             // Only the settings button column opens options, and only after a format has created
             // an exporter for the row.
-            if ((e.RowIndex >= 0) && (e.ColumnIndex == 2))
+            if ((e.RowIndex >= 0) && (e.ColumnIndex == EXPORT_SETTINGS_COLUMN))
             {
                 ESRI.ArcGIS.Output.IExport exportObject = this.m_dictSelectedExports[this.dataGridView1.Rows[e.RowIndex]];
                 if (exportObject != null)
@@ -117,7 +117,7 @@ namespace ESRI.Production.Nautical.Dialogs
         private void dataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             // Only edits to the file-name column trigger path rebuilding and the overwrite prompt.
-            if (this.m_iEditCol == 1)
+            if (this.m_iEditCol == FILENAME_COLUMN)
             {
                 this.FileNameChanged(this.m_iEditRow);
             }
@@ -127,7 +127,7 @@ namespace ESRI.Production.Nautical.Dialogs
         {
             // The grid reuses one combo editing control, so the handler is attached only when a
             // different control instance appears, keeping one subscription per control.
-            if ((this.m_iEditCol == 0) && (this.m_oCombo != e.Control))
+            if ((this.m_iEditCol == EXPORT_FORMAT_COLUMN) && (this.m_oCombo != e.Control))
             {
                 this.m_oCombo = e.Control as ComboBox;
                 this.m_oCombo.SelectedValueChanged += new EventHandler(this.oCombo_SelectedValueChanged);
@@ -161,7 +161,7 @@ namespace ESRI.Production.Nautical.Dialogs
             {
                 // Rows missing a format or a file name are dropped before validation; i is stepped
                 // back because RemoveAt shifts the following rows up.
-                if ((this.dataGridView1.Rows[i].Cells[0].Value == null) || ((this.dataGridView1.Rows[i].Cells[1].Value == null) || (this.dataGridView1.Rows[i].Cells[1].Value.ToString() == "")))
+                if ((this.dataGridView1.Rows[i].Cells[EXPORT_FORMAT_COLUMN].Value == null) || ((this.dataGridView1.Rows[i].Cells[FILENAME_COLUMN].Value == null) || (this.dataGridView1.Rows[i].Cells[FILENAME_COLUMN].Value.ToString() == "")))
                 {
                     this.m_dictSelectedExports.Remove(this.dataGridView1.Rows[i]);
                     this.dataGridView1.Rows.RemoveAt(i);
@@ -173,7 +173,7 @@ namespace ESRI.Production.Nautical.Dialogs
             for (int j = 0; (j < this.dataGridView1.Rows.Count) && !flag; j++)
             {
                 ESRI.ArcGIS.Output.IExport export = this.m_dictSelectedExports[this.dataGridView1.Rows[j]];
-                string str = this.dataGridView1[1, j].Value.ToString();
+                string str = this.dataGridView1[FILENAME_COLUMN, j].Value.ToString();
                 str = str + this.GetExportFileExtension(export);
                 // Rows processed before a duplicate was found have already had their file names
                 // pointed at the temporary output folder, even though the page stays put.
@@ -181,7 +181,7 @@ namespace ESRI.Production.Nautical.Dialogs
                 for (int k = j + 1; k < this.dataGridView1.Rows.Count; k++)
                 {
                     ESRI.ArcGIS.Output.IExport export2 = this.m_dictSelectedExports[this.dataGridView1.Rows[k]];
-                    string str2 = this.dataGridView1[1, k].Value.ToString();
+                    string str2 = this.dataGridView1[FILENAME_COLUMN, k].Value.ToString();
                     str2 = str2 + this.GetExportFileExtension(export2);
                     if (str == str2)
                     {
@@ -219,13 +219,13 @@ namespace ESRI.Production.Nautical.Dialogs
 
         private void FileNameChanged(int iRow)
         {
-            object obj2 = this.dataGridView1.Rows[iRow].Cells[1].Value;
-            string str = (string)this.dataGridView1.Rows[iRow].Cells[0].Value;
+            object obj2 = this.dataGridView1.Rows[iRow].Cells[FILENAME_COLUMN].Value;
+            string str = (string)this.dataGridView1.Rows[iRow].Cells[EXPORT_FORMAT_COLUMN].Value;
             // When the format cell has not been committed yet, the value still being edited is
             // used instead.
-            if ((str == null) || (this.dataGridView1.Rows[iRow].Cells[0].Value == ""))
+            if ((str == null) || (this.dataGridView1.Rows[iRow].Cells[EXPORT_FORMAT_COLUMN].Value == ""))
             {
-                str = (string)this.dataGridView1.Rows[iRow].Cells[0].EditedFormattedValue;
+                str = (string)this.dataGridView1.Rows[iRow].Cells[EXPORT_FORMAT_COLUMN].EditedFormattedValue;
             }
             if ((obj2 != null) && (str != null) && (this.m_dictSelectedExports[this.dataGridView1.Rows[iRow]] != null))
             {
@@ -240,12 +240,12 @@ namespace ESRI.Production.Nautical.Dialogs
                     {
                         // Clearing the name when the user declines to overwrite leaves the row to
                         // be dropped on Next.
-                        this.dataGridView1.Rows[iRow].Cells[1].Value = "";
+                        this.dataGridView1.Rows[iRow].Cells[FILENAME_COLUMN].Value = "";
                     }
                 }
                 else if (!NauticalUtils.FileAlreadyExistsPrompt(outFile))
                 {
-                    this.dataGridView1.Rows[iRow].Cells[1].Value = "";
+                    this.dataGridView1.Rows[iRow].Cells[FILENAME_COLUMN].Value = "";
                 }
             }
         }
@@ -355,14 +355,14 @@ namespace ESRI.Production.Nautical.Dialogs
             envelope.PutCoords((double)exportFrame.left, (double)exportFrame.top, (double)exportFrame.right, (double)exportFrame.bottom);
             export.PixelBounds = envelope;
             string productName = this.m_sProductName;
-            this.dataGridView1.Rows[this.m_iEditRow].Cells[1].Value = productName;
+            this.dataGridView1.Rows[this.m_iEditRow].Cells[FILENAME_COLUMN].Value = productName;
             List<int> list = new List<int>();
             list.Add(this.m_iEditRow);
             // Every row using the same format is gathered so that each gets a numbered name such
             // as "Product_1", "Product_2" in row order; a single row keeps the bare product name.
             for (int i = 0; i < this.dataGridView1.Rows.Count; i++)
             {
-                if (((i != this.m_iEditRow) && ((string)this.dataGridView1.Rows[i].Cells[0].Value) == key))
+                if (((i != this.m_iEditRow) && ((string)this.dataGridView1.Rows[i].Cells[EXPORT_FORMAT_COLUMN].Value) == key))
                 {
                     list.Add(i);
                 }
@@ -372,7 +372,7 @@ namespace ESRI.Production.Nautical.Dialogs
             {
                 for (int j = 0; j < list.Count; j++)
                 {
-                    this.dataGridView1.Rows[list[j]].Cells[1].Value = productName + "_" + (j + 1);
+                    this.dataGridView1.Rows[list[j]].Cells[FILENAME_COLUMN].Value = productName + "_" + (j + 1);
                     // Each renamed row repeats the existing-file check, which can clear its name
                     // again.
                     this.FileNameChanged(list[j]);

@@ -94,7 +94,7 @@ namespace ESRI.Production.Nautical.Dialogs
 
             for (int iRow = 0; iRow < dataGridView1.Rows.Count; iRow++)
             {
-                m_ipMCSCLPairs.Add(dataGridView1.Rows[iRow].Cells[1].Value);
+                m_ipMCSCLPairs.Add(dataGridView1.Rows[iRow].Cells[SCALEBAND_CELL_INDEX].Value);
             }
 
             this.Close();
@@ -112,12 +112,12 @@ namespace ESRI.Production.Nautical.Dialogs
             while (oCur != null)
             {
                 int iRow = AddRowLogic();
-                int iFreed = (int)dataGridView1.Rows[iRow].Cells[1].Value;
+                int iFreed = (int)dataGridView1.Rows[iRow].Cells[SCALEBAND_CELL_INDEX].Value;
                 int iStored = Convert.ToInt32(oCur);
-                (dataGridView1.Rows[iRow].Cells[1] as DataGridViewComboBoxCell).Value = oCur;
+                (dataGridView1.Rows[iRow].Cells[SCALEBAND_CELL_INDEX] as DataGridViewComboBoxCell).Value = oCur;
                 for (int i = 0; i < iRow && iFreed != iStored; i++)
                 {
-                    DataGridViewComboBoxCell prevCell = dataGridView1.Rows[i].Cells[1] as DataGridViewComboBoxCell;
+                    DataGridViewComboBoxCell prevCell = dataGridView1.Rows[i].Cells[SCALEBAND_CELL_INDEX] as DataGridViewComboBoxCell;
                     prevCell.Items.Remove(iStored);
                     InsertInSortedList(prevCell.Items, iFreed);
                 }
@@ -154,7 +154,7 @@ namespace ESRI.Production.Nautical.Dialogs
 
             int iRow = this.dataGridView1.Rows.Add();
             this.dataGridView1.Rows[iRow].Cells[0].Value = iRow + 1;
-            DataGridViewComboBoxCell dgvccCell = (dataGridView1.Rows[iRow].Cells[1] as DataGridViewComboBoxCell);
+            DataGridViewComboBoxCell dgvccCell = (dataGridView1.Rows[iRow].Cells[SCALEBAND_CELL_INDEX] as DataGridViewComboBoxCell);
             for (int i = 0; i < dataGridView1.Rows.Count - 1; i++)
             {
                 // This stops before the new row, whose value is still null and would fail the int
@@ -221,7 +221,7 @@ namespace ESRI.Production.Nautical.Dialogs
 
         private void dataGridView1_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
-            if (dataGridView1.CurrentCell.ColumnIndex == 1)
+            if (dataGridView1.CurrentCell.ColumnIndex == SCALEBAND_CELL_INDEX)
             {
                 // need to remove link to any event if they are setup from other editing cells,
                 // the below might get called before the CellBeginEdit so we cannot remove in that event.
@@ -257,7 +257,7 @@ namespace ESRI.Production.Nautical.Dialogs
                 if (i == dataGridView1.CurrentCell.RowIndex)
                     continue;
 
-                DataGridViewComboBoxCell curComboCell = dataGridView1.Rows[i].Cells[1] as DataGridViewComboBoxCell;
+                DataGridViewComboBoxCell curComboCell = dataGridView1.Rows[i].Cells[SCALEBAND_CELL_INDEX] as DataGridViewComboBoxCell;
                 curComboCell.Items.Remove(iLowerSelected);
 
                 // add the last value (aka original) for the cell being edited

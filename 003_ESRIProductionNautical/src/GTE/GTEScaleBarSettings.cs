@@ -197,8 +197,8 @@ namespace ESRI.Production.Nautical.GTE
                 m_intMaxSubDivisionCount == objToCompare.m_intMaxSubDivisionCount && 
                 m_intMinDivisionCount == objToCompare.m_intMinDivisionCount &&
                 m_intMinSubDivisionCount == objToCompare.m_intMinSubDivisionCount &&
-                1E-6 > System.Math.Abs(m_dMaxDivisionWidth - objToCompare.m_dMaxDivisionWidth) &&
-                1E-6 > System.Math.Abs(m_intMinDivisionWidth - objToCompare.m_intMinDivisionWidth) &&
+                PRECISION > System.Math.Abs(m_dMaxDivisionWidth - objToCompare.m_dMaxDivisionWidth) &&
+                PRECISION > System.Math.Abs(m_intMinDivisionWidth - objToCompare.m_intMinDivisionWidth) &&
                 m_strTypeName == objToCompare.m_strTypeName &&
                 m_eUnits == objToCompare.m_eUnits &&
                 m_strUnitCaption == objToCompare.m_strUnitCaption)

@@ -494,7 +494,7 @@ namespace ESRI.Production.Nautical.GTE
 		{
 			// Bar thickness is fixed at 1 millimeter. Mark rows are 3 points tall. The label row
 			// fits the height of a tall capital letter in the chosen font.
-			m_setLevelHeightSizeDelegate(ScaleBarLevelIndex, MathUtility.ConvertUnitsToPoints(1d, esriUnits.esriMillimeters));
+			m_setLevelHeightSizeDelegate(ScaleBarLevelIndex, MathUtility.ConvertUnitsToPoints(c_intRowHeightMillimeter, esriUnits.esriMillimeters));
 
 			m_setLevelHeightSizeDelegate(MarkLevelIndex, c_intMarkRowHeight);
 			Font ipFont = new Font(m_oGteScaleBarStyleSettings.FontName, m_oGteScaleBarStyleSettings.FontSize);
