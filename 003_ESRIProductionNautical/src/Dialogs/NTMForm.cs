@@ -2493,7 +2493,7 @@ namespace ESRI.Production.Nautical.Dialogs
 						-1 == pNtmProps.Distance && -1 < pNtmProps.Width && 0 == pNtmProps.RadiusCollectionCount)
 					{
 						IPointCollection ipPointCollection = (IPointCollection)(((IObjectFactory)ipApp).Create(typeof(PolylineClass).GUID.ToString("B")));
-						double dLatitude_1, ipMLongtitude;
+						double dLongtitude_2, dLatitude_2;
 						pNtmProps.CoordItem(0, out dLatitude, out dLongtitude);
 					
 						IPoint ipPointOne = NTMForm.CreatePoint(ipApp, dLongtitude, dLatitude, bZAware);
@@ -2501,26 +2501,23 @@ namespace ESRI.Production.Nautical.Dialogs
 						ipPointOne.Project(ipProjectedCoordinateSystem);
 						dLongtitude = ipPointOne.X;
 						dLatitude = ipPointOne.Y;
-						// The second coordinate is read into reversed names. ipPointTwo still gets
-						// the longitude as X because the pair is swapped back in the CreatePoint
-						// call.
-						pNtmProps.CoordItem(1, out ipMLongtitude, out dLatitude_1);
+						pNtmProps.CoordItem(1, out dLatitude_2, out dLongtitude_2);
 					
-						IPoint ipPointTwo = NTMForm.CreatePoint(ipApp, dLatitude_1, ipMLongtitude, bZAware);
+						IPoint ipPointTwo = NTMForm.CreatePoint(ipApp, dLongtitude_2, dLatitude_2, bZAware);
 						ipPointTwo.SpatialReference = ipNTMSpatialReference;
 						ipPointTwo.Project(ipProjectedCoordinateSystem);
-						dLatitude_1 = ipPointTwo.X;
-						ipMLongtitude = ipPointTwo.Y;
+						dLongtitude_2 = ipPointTwo.X;
+						dLatitude_2 = ipPointTwo.Y;
 					
-						double dGirth = Math.Sqrt(Math.Pow(dLatitude_1 - dLongtitude, 2) + 
-							Math.Pow(ipMLongtitude - dLatitude, 2));
-						double dSub_1 = pNtmProps.Width/2*(ipMLongtitude-dLatitude)/dGirth;
-						double dSub_2 = pNtmProps.Width/2*(dLatitude_1-dLongtitude)/dGirth;
+						double dGirth = Math.Sqrt(Math.Pow(dLongtitude_2 - dLongtitude, 2) + 
+							Math.Pow(dLatitude_2 - dLatitude, 2));
+						double dSub_1 = pNtmProps.Width/2*(dLatitude_2-dLatitude)/dGirth;
+						double dSub_2 = pNtmProps.Width/2*(dLongtitude_2-dLongtitude)/dGirth;
 					
 						IPoint ipPracticalA = NTMForm.CreatePoint(ipApp, dLongtitude - dSub_1, dLatitude + dSub_2, bZAware);
 						IPoint ipPracticalB = NTMForm.CreatePoint(ipApp, dLongtitude + dSub_1, dLatitude - dSub_2, bZAware);
-						IPoint ipPracticalC = NTMForm.CreatePoint(ipApp, dLatitude_1 + dSub_1, ipMLongtitude - dSub_2, bZAware);
-						IPoint ipPracticalD = NTMForm.CreatePoint(ipApp, dLatitude_1 - dSub_1, ipMLongtitude + dSub_2, bZAware);
+						IPoint ipPracticalC = NTMForm.CreatePoint(ipApp, dLongtitude_2 + dSub_1, dLatitude_2 - dSub_2, bZAware);
+						IPoint ipPracticalD = NTMForm.CreatePoint(ipApp, dLongtitude_2 - dSub_1, dLatitude_2 + dSub_2, bZAware);
 						ipPointCollection.AddPoint(ipPracticalA, ref oMissing, ref oMissing);
 						ipPointCollection.AddPoint(ipPracticalB, ref oMissing, ref oMissing);
 						ipPointCollection.AddPoint(ipPracticalC, ref oMissing, ref oMissing);
