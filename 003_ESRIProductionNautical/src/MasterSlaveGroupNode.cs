@@ -766,7 +766,7 @@ namespace ESRI.Production.Nautical
 
                             // a point slave is not added to a point master it is disjoint from
                             if (bcheckPoint && feature.Shape.GeometryType == esriGeometryType.esriGeometryPoint
-                                && pMasterRelatnlOperator.Disjoint((IGeometry)feature.Shape))
+                                && pMasterRelatnlOperator.Disjoint(feature.Shape))
                             {
                                 sFieldToCheck = ProductConfig.RelationshipConfig.SecondaryDisplayField;
                                 ISubtypes ipSubtypes = (ISubtypes)feature.Table;

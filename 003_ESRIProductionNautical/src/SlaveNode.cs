@@ -238,7 +238,7 @@ namespace ESRI.Production.Nautical
 					// just the first.
 					pFeatureSelection.SelectFeatures(pFilter, esriSelectionResultEnum.esriSelectionResultAdd, false);
 				}
-				((IMap)MxDocument.FocusMap as ISelectionEvents).SelectionChanged();
+				(MxDocument.FocusMap as ISelectionEvents).SelectionChanged();
 				MxDocument.ActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeoSelection,null,null);
 			}
 			catch(Exception ex)

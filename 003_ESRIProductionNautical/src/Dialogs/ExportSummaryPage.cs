@@ -579,7 +579,7 @@ namespace ESRI.Production.Nautical.Dialogs
                                 {
                                     UID pUID = new UIDClass();
                                     pUID.Value = "{40A9E885-5533-11d0-98BE-00805F7CED21}";
-                                    IEnumLayer pEnumLayer = pMxDocument.FocusMap.get_Layers((UID)pUID, true);
+                                    IEnumLayer pEnumLayer = pMxDocument.FocusMap.get_Layers(pUID, true);
                                     ILayer pLayer = null;
                                     while ((pLayer = pEnumLayer.Next()) != null)
                                     {

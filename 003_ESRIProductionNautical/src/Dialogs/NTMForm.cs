@@ -387,9 +387,9 @@ namespace ESRI.Production.Nautical.Dialogs
                                 ipLayer = ipTestLayer as IFeatureLayer;
                                 // Annotation layers and layers whose name contains "_Notes" are
                                 // never offered as targets.
-                                if ((ipLayer != null) && (ipLayer.FeatureClass != null) && (((IFeatureLayer)ipLayer).FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation) && (-1 == ipTestLayer.Name.IndexOf("_Notes")))
+                                if ((ipLayer != null) && (ipLayer.FeatureClass != null) && (ipLayer.FeatureClass.FeatureType != esriFeatureType.esriFTAnnotation) && (-1 == ipTestLayer.Name.IndexOf("_Notes")))
                                 {
-                                    ipDataset = (IDataset)(((IFeatureLayer)ipLayer).FeatureClass);
+                                    ipDataset = (IDataset)(ipLayer.FeatureClass);
                                     if (m_strSelWorkspace.ToUpper() == ipDataset.Workspace.PathName.ToUpper())
                                     {
                                         m_cmbTargetLayer.Items.Add(ipTestLayer.Name);
@@ -2089,7 +2089,7 @@ namespace ESRI.Production.Nautical.Dialogs
 						// Enlarges the combined extent by 20% around its centre. For example, a
 						// 1,000 m wide area is shown 1,200 m wide.
 						ipTotalEnvelope.Expand(1.2, 1.2, true);
-						ipMxDoc.ActivatedView.Extent = (IEnvelope)ipTotalEnvelope;
+						ipMxDoc.ActivatedView.Extent = ipTotalEnvelope;
 						ipMxDoc.ActivatedView.Refresh();
 						break;
 					}
@@ -2409,7 +2409,7 @@ namespace ESRI.Production.Nautical.Dialogs
 						}
 						// Enlarges the combined sector extent by 20%, as in the polyline case.
 						ipTotalEnvelope.Expand(1.2, 1.2, true);
-						ipMxDoc.ActivatedView.Extent = (IEnvelope)ipTotalEnvelope;
+						ipMxDoc.ActivatedView.Extent = ipTotalEnvelope;
 						ipMxDoc.ActivatedView.Refresh();
 						break;
 					}

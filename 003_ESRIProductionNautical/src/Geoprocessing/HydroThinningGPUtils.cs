@@ -218,7 +218,7 @@ namespace ESRI.Production.Nautical.Geoprocessing
 
             //OK, now we can create the feature class by copying the stuff
             IFeatureClass theNewFC =
-                pTargetFWS.CreateFeatureClass(outFeatureClassName, (IFields)cloneFlds, clsid, extclsid, featureType, shapeFldName, string.Empty);
+                pTargetFWS.CreateFeatureClass(outFeatureClassName, cloneFlds, clsid, extclsid, featureType, shapeFldName, string.Empty);
 
             // Insert features from the source into the new FC
             if (!bSchemaOnly)

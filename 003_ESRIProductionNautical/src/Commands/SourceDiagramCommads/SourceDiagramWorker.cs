@@ -231,7 +231,7 @@ namespace ESRI.Production.Nautical.Commands.SourceDiagramCommads
                     GeometryUtility.Union(pair.Value),
                     ipProjectedRestrictiveGeometry);
 
-                ((IFeature)row).Shape = (IGeometry) geometry;
+                ((IFeature)row).Shape = geometry;
                 row.Store();
             }
         }
