@@ -124,8 +124,7 @@ namespace ESRI.Production.Nautical.Commands
                 // name within it.
                 var tbxWorkspace = (IToolboxWorkspace)gpWorkspaceFactory.OpenFromFile(toolBoxPath, 0);
                 var gpToolBox = tbxWorkspace.OpenToolbox(ToolBoxName);
-                var gpTool = gpToolBox.OpenTool(ToolName);
-                return gpTool;
+                return gpToolBox.OpenTool(ToolName);
             }
             catch (Exception e)
             {

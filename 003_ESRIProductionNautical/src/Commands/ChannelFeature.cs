@@ -96,8 +96,7 @@ namespace ESRI.Production.Nautical.Commands
 			// loosening.
 			for (int i = 0; i <= 40; i++)
 			{
-				double dBound = i;
-				CreatePotentialCorners(dBound);
+				CreatePotentialCorners(i);
 				// The list is cleared and its markers are disabled before the next, looser pass.
 				// Without this, corners from a failed pass would stay drawn and be counted twice.
 				if (m_pPotentialCornerPtList.Count >= 4)
@@ -897,8 +896,7 @@ namespace ESRI.Production.Nautical.Commands
 					rgb.Red = 0;
 					rgb.Green = 0;
 					rgb.Blue = 255;
-					dispESRI.IColor pColour = rgb;
-					pMarkSym.Color = pColour;
+					pMarkSym.Color = rgb;
 					pMarkSym.Style = dispESRI.esriSimpleMarkerStyle.esriSMSDiamond;
 					dispESRI.ISymbol pSym = pMarkSym as dispESRI.ISymbol;
 					pGraphics.SetSymbol(pSym);

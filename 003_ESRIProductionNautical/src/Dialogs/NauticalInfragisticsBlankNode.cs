@@ -180,8 +180,7 @@ namespace ESRI.Production.Nautical.Dialogs
         {
             try
             {
-                String strText = m_sSubtypeName;
-                this.Text = strText;
+                this.Text = m_sSubtypeName;
             }
             catch (Exception ex)
             {

@@ -451,8 +451,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
         {
             double numerator = ((point0.X - point2.X) * (point0.X - point1.X)) + ((point0.Y - point2.Y) * (point0.Y - point1.Y));
             double denominator = (Math.Pow((point1.X - point0.X), 2)) + (Math.Pow((point1.Y - point0.Y), 2));
-            double value = numerator / denominator;
-            return value;
+            return numerator / denominator;
         }
 
         /// <summary>

@@ -408,8 +408,7 @@ namespace ESRI.Production.Nautical.GeometricEffects.Diagram
 			// Only index 0 exists, as a single text attribute that holds the whole pair string.
 			if (attrId == 0)
 			{
-				IGraphicAttributeType Result = new GraphicAttributeTextTypeClass();
-				return Result;
+				return new GraphicAttributeTextTypeClass();
 			}
 		    return null;
 		}
