@@ -58,10 +58,10 @@ namespace ESRI.Production.Nautical.Dialogs
             {
                 try
                 {
-                    object obj2 = RegistryHelper.CreateObjectFromCLSID(clSIDsInCategory.Current);
-                    if (obj2 is ESRI.ArcGIS.Output.IExport)
+                    object exporterObject = RegistryHelper.CreateObjectFromCLSID(clSIDsInCategory.Current);
+                    if (exporterObject is ESRI.ArcGIS.Output.IExport)
                     {
-                        ESRI.ArcGIS.Output.IExport export = obj2 as ESRI.ArcGIS.Output.IExport;
+                        ESRI.ArcGIS.Output.IExport export = exporterObject as ESRI.ArcGIS.Output.IExport;
                         this.colExportFormat.Items.Add(export.Name);
                         this.m_dictExporters.Add(export.Name, clSIDsInCategory.Current);
                     }
@@ -156,7 +156,7 @@ namespace ESRI.Production.Nautical.Dialogs
 
         private void ExportFormatPage_WizardNext(object sender, WizardPageEventArgs e)
         {
-            bool flag = false;
+            bool duplicateFound = false;
             for (int i = 0; i < this.dataGridView1.Rows.Count; i++)
             {
                 // Rows missing a format or a file name are dropped before validation; i is stepped
@@ -170,24 +170,24 @@ namespace ESRI.Production.Nautical.Dialogs
             }
             // Stops at the first duplicate found; names are compared with extensions, so the same
             // name in two different formats is allowed.
-            for (int j = 0; (j < this.dataGridView1.Rows.Count) && !flag; j++)
+            for (int j = 0; (j < this.dataGridView1.Rows.Count) && !duplicateFound; j++)
             {
                 ESRI.ArcGIS.Output.IExport export = this.m_dictSelectedExports[this.dataGridView1.Rows[j]];
-                string str = this.dataGridView1[FILENAME_COLUMN, j].Value.ToString();
-                str = str + this.GetExportFileExtension(export);
+                string fileName = this.dataGridView1[FILENAME_COLUMN, j].Value.ToString();
+                fileName = fileName + this.GetExportFileExtension(export);
                 // Rows processed before a duplicate was found have already had their file names
                 // pointed at the temporary output folder, even though the page stays put.
-                export.ExportFileName = this.m_ipExportWizardPropsInternal.OutputPathTempFolder + str;
+                export.ExportFileName = this.m_ipExportWizardPropsInternal.OutputPathTempFolder + fileName;
                 for (int k = j + 1; k < this.dataGridView1.Rows.Count; k++)
                 {
-                    ESRI.ArcGIS.Output.IExport export2 = this.m_dictSelectedExports[this.dataGridView1.Rows[k]];
-                    string str2 = this.dataGridView1[FILENAME_COLUMN, k].Value.ToString();
-                    str2 = str2 + this.GetExportFileExtension(export2);
-                    if (str == str2)
+                    ESRI.ArcGIS.Output.IExport otherExport = this.m_dictSelectedExports[this.dataGridView1.Rows[k]];
+                    string otherFileName = this.dataGridView1[FILENAME_COLUMN, k].Value.ToString();
+                    otherFileName = otherFileName + this.GetExportFileExtension(otherExport);
+                    if (fileName == otherFileName)
                     {
-                        MessageBox.Show(string.Format(Resources.DuplicateOutputFile, str), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(string.Format(Resources.DuplicateOutputFile, fileName), "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         e.Cancel = true;
-                        flag = true;
+                        duplicateFound = true;
                         break;
                     }
                 }
@@ -200,11 +200,11 @@ namespace ESRI.Production.Nautical.Dialogs
                 e.Cancel = true;
             }
             // Settings are stored for each exporter even when Next has been cancelled above.
-            List<KeyValuePair<DataGridViewRow, ESRI.ArcGIS.Output.IExport>> list = this.m_dictSelectedExports.ToList<KeyValuePair<DataGridViewRow, ESRI.ArcGIS.Output.IExport>>();
-            List<ESRI.ArcGIS.Output.IExport> list2 = new List<ESRI.ArcGIS.Output.IExport>();
-            foreach (KeyValuePair<DataGridViewRow, ESRI.ArcGIS.Output.IExport> pair in list)
+            List<KeyValuePair<DataGridViewRow, ESRI.ArcGIS.Output.IExport>> selectedExports = this.m_dictSelectedExports.ToList<KeyValuePair<DataGridViewRow, ESRI.ArcGIS.Output.IExport>>();
+            List<ESRI.ArcGIS.Output.IExport> exportFiles = new List<ESRI.ArcGIS.Output.IExport>();
+            foreach (KeyValuePair<DataGridViewRow, ESRI.ArcGIS.Output.IExport> pair in selectedExports)
             {
-                list2.Add(pair.Value);
+                exportFiles.Add(pair.Value);
                 ISettingsInRegistry registry = pair.Value as ISettingsInRegistry;
                 if (registry != null)
                 {
@@ -214,22 +214,22 @@ namespace ESRI.Production.Nautical.Dialogs
                     registry.StoreForCurrentUser(@"Software\ESRI\Desktop" + realVersion + @"\Export\ExportObjectsParams");
                 }
             }
-            this.m_ipExportWizardPropsInternal.ExportFiles = list2;
+            this.m_ipExportWizardPropsInternal.ExportFiles = exportFiles;
         }
 
         private void FileNameChanged(int iRow)
         {
-            object obj2 = this.dataGridView1.Rows[iRow].Cells[FILENAME_COLUMN].Value;
-            string str = (string)this.dataGridView1.Rows[iRow].Cells[EXPORT_FORMAT_COLUMN].Value;
+            object fileName = this.dataGridView1.Rows[iRow].Cells[FILENAME_COLUMN].Value;
+            string formatName = (string)this.dataGridView1.Rows[iRow].Cells[EXPORT_FORMAT_COLUMN].Value;
             // When the format cell has not been committed yet, the value still being edited is
             // used instead.
-            if ((str == null) || (this.dataGridView1.Rows[iRow].Cells[EXPORT_FORMAT_COLUMN].Value == ""))
+            if ((formatName == null) || (this.dataGridView1.Rows[iRow].Cells[EXPORT_FORMAT_COLUMN].Value == ""))
             {
-                str = (string)this.dataGridView1.Rows[iRow].Cells[EXPORT_FORMAT_COLUMN].EditedFormattedValue;
+                formatName = (string)this.dataGridView1.Rows[iRow].Cells[EXPORT_FORMAT_COLUMN].EditedFormattedValue;
             }
-            if ((obj2 != null) && (str != null) && (this.m_dictSelectedExports[this.dataGridView1.Rows[iRow]] != null))
+            if ((fileName != null) && (formatName != null) && (this.m_dictSelectedExports[this.dataGridView1.Rows[iRow]] != null))
             {
-                string outFile = this.m_ipExportWizardPropsInternal.OutputPath + obj2.ToString() + this.GetExportFileExtension(this.m_dictSelectedExports[this.dataGridView1.Rows[iRow]]);
+                string outFile = this.m_ipExportWizardPropsInternal.OutputPath + fileName.ToString() + this.GetExportFileExtension(this.m_dictSelectedExports[this.dataGridView1.Rows[iRow]]);
                 ESRI.ArcGIS.Output.IExport export = this.m_dictSelectedExports[this.dataGridView1.Rows[iRow]];
                 export.ExportFileName = outFile;
                 // BSB exports are checked through their own overload, which receives the export
@@ -332,8 +332,8 @@ namespace ESRI.Production.Nautical.Dialogs
             // The new format's name is read from the editing control, since the cell value is not
             // committed until editing ends.
             string key = (string)(sender as DataGridViewComboBoxEditingControl).EditingControlFormattedValue;
-            object obj2 = RegistryHelper.CreateObjectFromCLSID(this.m_dictExporters[key]) as ESRI.ArcGIS.Output.IExport;
-            ISettingsInRegistry registry = obj2 as ISettingsInRegistry;
+            object exporterObject = RegistryHelper.CreateObjectFromCLSID(this.m_dictExporters[key]) as ESRI.ArcGIS.Output.IExport;
+            ISettingsInRegistry registry = exporterObject as ISettingsInRegistry;
             if (registry != null)
             {
                 string realVersion = ResourceUtilities.GetRealVersion(productionSolutionName.psnNautical);
@@ -341,41 +341,41 @@ namespace ESRI.Production.Nautical.Dialogs
             }
             // The row's exporter is replaced with a fresh object on every format pick, so options
             // set earlier for that row through the settings button are lost.
-            this.m_dictSelectedExports[this.dataGridView1.Rows[this.m_iEditRow]] = obj2 as ESRI.ArcGIS.Output.IExport;
+            this.m_dictSelectedExports[this.dataGridView1.Rows[this.m_iEditRow]] = exporterObject as ESRI.ArcGIS.Output.IExport;
             IMxDocument document = this.m_ipExportWizardPropsInternal.Application.Document as IMxDocument;
-            ESRI.ArcGIS.Output.IExport export = obj2 as ESRI.ArcGIS.Output.IExport;
+            ESRI.ArcGIS.Output.IExport export = exporterObject as ESRI.ArcGIS.Output.IExport;
             tagRECT exportFrame = document.ActiveView.ExportFrame;
             // Scales the active view's pixel frame from screen DPI to the exporter's resolution,
             // e.g. a resolution of 300 over a default of 96 multiplies right and bottom by 3.125,
             // truncating any fraction.
-            double num = (double)export.Resolution / Constants.HC_WINDOWS_DEFAULT_DPI;
-            exportFrame.bottom = (int)Math.Truncate((double)(exportFrame.bottom * num));
-            exportFrame.right = (int)Math.Truncate((double)(exportFrame.right * num));
+            double resolutionScale = (double)export.Resolution / Constants.HC_WINDOWS_DEFAULT_DPI;
+            exportFrame.bottom = (int)Math.Truncate((double)(exportFrame.bottom * resolutionScale));
+            exportFrame.right = (int)Math.Truncate((double)(exportFrame.right * resolutionScale));
             IEnvelope envelope = new EnvelopeClass();
             envelope.PutCoords((double)exportFrame.left, (double)exportFrame.top, (double)exportFrame.right, (double)exportFrame.bottom);
             export.PixelBounds = envelope;
             string productName = this.m_sProductName;
             this.dataGridView1.Rows[this.m_iEditRow].Cells[FILENAME_COLUMN].Value = productName;
-            List<int> list = new List<int>();
-            list.Add(this.m_iEditRow);
+            List<int> rowIndexes = new List<int>();
+            rowIndexes.Add(this.m_iEditRow);
             // Every row using the same format is gathered so that each gets a numbered name such
             // as "Product_1", "Product_2" in row order; a single row keeps the bare product name.
             for (int i = 0; i < this.dataGridView1.Rows.Count; i++)
             {
                 if (((i != this.m_iEditRow) && ((string)this.dataGridView1.Rows[i].Cells[EXPORT_FORMAT_COLUMN].Value) == key))
                 {
-                    list.Add(i);
+                    rowIndexes.Add(i);
                 }
             }
-            list.Sort();
-            if (list.Count > 1)
+            rowIndexes.Sort();
+            if (rowIndexes.Count > 1)
             {
-                for (int j = 0; j < list.Count; j++)
+                for (int j = 0; j < rowIndexes.Count; j++)
                 {
-                    this.dataGridView1.Rows[list[j]].Cells[FILENAME_COLUMN].Value = productName + "_" + (j + 1);
+                    this.dataGridView1.Rows[rowIndexes[j]].Cells[FILENAME_COLUMN].Value = productName + "_" + (j + 1);
                     // Each renamed row repeats the existing-file check, which can clear its name
                     // again.
-                    this.FileNameChanged(list[j]);
+                    this.FileNameChanged(rowIndexes[j]);
                 }
             }
             else
