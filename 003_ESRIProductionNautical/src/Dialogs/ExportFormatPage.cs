@@ -349,10 +349,10 @@ namespace ESRI.Production.Nautical.Dialogs
             // e.g. a resolution of 300 over a default of 96 multiplies right and bottom by 3.125,
             // truncating any fraction.
             double resolutionScale = (double)export.Resolution / Constants.HC_WINDOWS_DEFAULT_DPI;
-            exportFrame.bottom = (int)Math.Truncate((double)(exportFrame.bottom * resolutionScale));
-            exportFrame.right = (int)Math.Truncate((double)(exportFrame.right * resolutionScale));
+            exportFrame.bottom = (int)Math.Truncate(exportFrame.bottom * resolutionScale);
+            exportFrame.right = (int)Math.Truncate(exportFrame.right * resolutionScale);
             IEnvelope envelope = new EnvelopeClass();
-            envelope.PutCoords((double)exportFrame.left, (double)exportFrame.top, (double)exportFrame.right, (double)exportFrame.bottom);
+            envelope.PutCoords(exportFrame.left, exportFrame.top, exportFrame.right, exportFrame.bottom);
             export.PixelBounds = envelope;
             string productName = this.m_sProductName;
             this.dataGridView1.Rows[this.m_iEditRow].Cells[FILENAME_COLUMN].Value = productName;
