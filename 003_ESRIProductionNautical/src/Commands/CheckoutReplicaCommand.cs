@@ -10,7 +10,7 @@ using SysEsriArcGDB = ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.ArcMapUI;
 
 using ArcGiSMapSys = ESRI.ArcGIS.Framework;
-using SysArigesri = ESRI.ArcGIS.esriSystem;
+using SysEsriArcSystem = ESRI.ArcGIS.esriSystem;
 using ESRI.Production.Desktop;
 using System.Runtime.InteropServices;
 
@@ -449,7 +449,7 @@ namespace ESRI.Production.Nautical.Commands
         /// member feature classes and tables are added. A name is kept only if it is not excluded,
         /// is a feature class or table, and already exists in the target.
         /// </summary>
-        private void AddDatasetsToNamesEnum(SysEsriArcGDB.IEnumDatasetName oEnumDSName, SysArigesri.IEnumNameEdit oEnumNameEdit, SysEsriArcGDB.IWorkspace oTargetWksp)
+        private void AddDatasetsToNamesEnum(SysEsriArcGDB.IEnumDatasetName oEnumDSName, SysEsriArcSystem.IEnumNameEdit oEnumNameEdit, SysEsriArcGDB.IWorkspace oTargetWksp)
         {
             SysEsriArcGDB.IDatasetName myDS = oEnumDSName.Next();
             while (myDS != null)
@@ -487,7 +487,7 @@ namespace ESRI.Production.Nautical.Commands
                         continue;
                     }
 
-                    oEnumNameEdit.Add(myDS as SysArigesri.IName);
+                    oEnumNameEdit.Add(myDS as SysEsriArcSystem.IName);
                 }
 
                 myDS = oEnumDSName.Next();
