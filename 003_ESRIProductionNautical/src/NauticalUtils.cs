@@ -250,7 +250,7 @@ namespace ESRI.Production.Nautical
             if (nCreationTypeIndex == -1 || nPublishedIndex == -1 || nPublishedTimestampIndex == -1)
                 return false;
 
-            if ((int)ipRow.get_Value(nCreationTypeIndex) == m_intPublishedFieldValue && (int)ipRow.get_Value(nPublishedIndex) == 0)
+            if ((int)ipRow.get_Value(nCreationTypeIndex) == m_intPublishedFieldValue && (int)ipRow.get_Value(nPublishedIndex) == Constants.NAUTICAL_PUBLISHED_DOMAIN_FALSE)
             {
                 string sCurTime = new PLTSUtilsClass().Workspace_GetTime(pWorkspace);
                 int nEdition = (int)ipRow.get_Value(nEditionIndex);
@@ -835,7 +835,7 @@ namespace ESRI.Production.Nautical
 
                 if ((int)pExportRow.get_Value(nCreationTypeIndex) == m_intPublishedFieldValue)
                 {
-                    if ((int)pExportRow.get_Value(nPublishedIndex) == 0) 
+                    if ((int)pExportRow.get_Value(nPublishedIndex) == Constants.NAUTICAL_PUBLISHED_DOMAIN_FALSE) 
                     {
                         // The time comes from the workspace, not the local clock, so stamps agree
                         // with database time. It is stored as an OLE Automation date, a double
