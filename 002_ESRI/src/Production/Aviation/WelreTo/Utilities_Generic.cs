@@ -19,7 +19,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
     public class Utilities_Generic
     {
-        [System.Runtime.InteropServices.DllImport("user32.dl", EntryPoint = "GetDC", ExactSpelling = true, SetLastError = true)]
+        [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "GetDC", ExactSpelling = true, SetLastError = true)]
         static extern long GetDC(long hWnd);
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace ESRI.Production.Aviation.WelreTo
         public const short RDW_UPDATENOW = 256;
         public const short RDW_ALLCHILDREN = 128;
 
-        [DllImport("user32.dl", EntryPoint = "BringWindowToTop", ExactSpelling = true, SetLastError = true)]
+        [DllImport("user32.dll", EntryPoint = "BringWindowToTop", ExactSpelling = true, SetLastError = true)]
         public static extern long BringWindowToTop(long hWnd);
 
         [DllImport("kernel32.dll", EntryPoint = "Sleep")]
