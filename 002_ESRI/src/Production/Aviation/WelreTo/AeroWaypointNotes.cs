@@ -371,7 +371,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 ITable itbWaypoint = ifcWaypoint as ITable;
 
                 //Edit session
-                EditSessionHelper oEditSessionHelper = new EditSessionHelper(ifcWaypoint as IFeatureClass);
+                EditSessionHelper oEditSessionHelper = new EditSessionHelper(ifcWaypoint);
                 // All waypoint note changes for every chart go into this one edit session. It is
                 // committed or rolled back as a whole at the end, depending on cancel.
                 oEditSessionHelper.StartEditing(true);

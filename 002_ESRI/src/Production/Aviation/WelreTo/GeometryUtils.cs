@@ -1153,7 +1153,7 @@ namespace ESRI.Production.Aviation.WelreTo
                             PolygonClass pEllipticGeometry;
                             pEllipticGeometry = new PolygonClass();
                             pNewESegCol = pEllipticGeometry as ISegmentCollection;
-                            pNewESegCol.AddSegment((ISegment)pSegment);
+                            pNewESegCol.AddSegment(pSegment);
                         }
                         else
                         {
@@ -1161,7 +1161,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                             pEllipticGeometry2 = new PolylineClass();
                             pNewESegCol = pEllipticGeometry2 as ISegmentCollection;
-                            pNewESegCol.AddSegment((ISegment)pSegment);
+                            pNewESegCol.AddSegment(pSegment);
                         }
 
                         pPoly = pNewESegCol as IPolycurve2;
@@ -1171,7 +1171,7 @@ namespace ESRI.Production.Aviation.WelreTo
                         // stays unbroken.
                         if (pNewESegCol.SegmentCount == 0)
                         {
-                            pNewSegCol.AddSegment((ESRI.ArcGIS.Geometry.ISegment)pSegment);
+                            pNewSegCol.AddSegment(pSegment);
                         }
                         else
                         {
@@ -1181,7 +1181,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     }
                     else
                     {
-                        pNewSegCol.AddSegment((ESRI.ArcGIS.Geometry.ISegment)pSegment);
+                        pNewSegCol.AddSegment(pSegment);
                     }
 
                 }
@@ -1190,7 +1190,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 if (blnDensified)
                 {
                     pSegCol = null;
-                    pSegCol = pNewSegCol as ISegmentCollection;
+                    pSegCol = pNewSegCol;
 
                 }
                 pSegment = null; //free memory

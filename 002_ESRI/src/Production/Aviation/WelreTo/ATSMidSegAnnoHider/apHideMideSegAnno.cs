@@ -351,16 +351,16 @@ namespace ESRI.Production.Aviation.WelreTo.ATSMidSegAnnoHider
                         // Labels in neither list are left untouched.
                         if (m_showAnnoList.Contains(iFId))
                         {
-                            Utilities.StoreFeature( pFeature, (object)1, "ShowIt", showItIndex);
+                            Utilities.StoreFeature( pFeature, 1, "ShowIt", showItIndex);
                             // LastUpdate is stamped only when the label class has that field.
                             if(lastUpdate != -1)
-                                Utilities.StoreFeature( pFeature, (object)DateTime.Now, "LastUpdate", lastUpdate);
+                                Utilities.StoreFeature( pFeature, DateTime.Now, "LastUpdate", lastUpdate);
                         }
                         else if (m_hideAnnoList.Contains(iFId))
                         {
-                            Utilities.StoreFeature( pFeature, (object)0, "ShowIt", showItIndex);
+                            Utilities.StoreFeature( pFeature, 0, "ShowIt", showItIndex);
                             if (lastUpdate != -1)
-                                Utilities.StoreFeature( pFeature, (object)DateTime.Now, "LastUpdate", lastUpdate);
+                                Utilities.StoreFeature( pFeature, DateTime.Now, "LastUpdate", lastUpdate);
                         }
                         if (pFeature != null)
                         {

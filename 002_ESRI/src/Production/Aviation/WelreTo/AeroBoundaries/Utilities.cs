@@ -80,7 +80,7 @@ namespace ESRI.Production.Aviation.WelreTo.AeroBoundaries
 
                 IGeometry pGeom;
 
-                IFeatureWorkspace pFWS = (IWorkspace)pWS as IFeatureWorkspace;
+                IFeatureWorkspace pFWS = pWS as IFeatureWorkspace;
                 int i;
                 IFields pAreaFields;
 
@@ -445,7 +445,7 @@ namespace ESRI.Production.Aviation.WelreTo.AeroBoundaries
                 IFeatureClass pTempLabelFC = null;
                 IGeometry pGeom;
 
-                IFeatureWorkspace pFWS = (IWorkspace)pWS as IFeatureWorkspace;
+                IFeatureWorkspace pFWS = pWS as IFeatureWorkspace;
                 int i;
                 IFields pLineFields;
                 IFields pAreaFields;
@@ -463,7 +463,7 @@ namespace ESRI.Production.Aviation.WelreTo.AeroBoundaries
                 IScratchWorkspaceFactory pScratchWSFactory = new ScratchWorkspaceFactoryClass();
                 pScratchWS = pScratchWSFactory.DefaultScratchWorkspace;
 
-                IFeatureWorkspace pScratchFWS = (IWorkspace)pScratchWS as IFeatureWorkspace;
+                IFeatureWorkspace pScratchFWS = pScratchWS as IFeatureWorkspace;
 
                 // Unlike SetupScratchWS, no subtype is excluded from the query.
                 string sQuery = c_strFieldMapID + " = '" + (MapID ?? string.Empty).Replace("'", "''") + "' AND " + c_strFieldShowIt + " = 1";
@@ -975,7 +975,7 @@ namespace ESRI.Production.Aviation.WelreTo.AeroBoundaries
         {
             try
             {
-                IFeatureWorkspace pFC = (IWorkspace)pWorkspace as IFeatureWorkspace;
+                IFeatureWorkspace pFC = pWorkspace as IFeatureWorkspace;
                 IFeatureClass pAirLine = pFC.OpenFeatureClass("LineFC_" + FormatMapID(MapID));
 
                 if (pAirLine.ShapeType == esriGeometryType.esriGeometryPolyline)

@@ -247,7 +247,7 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
 
 				while (pFeature != null && pTrackCancel.Continue())
 				{
-					IMultiFeatureAdapter pMABA = GetMultiFeature((IFeature)pFeature);
+					IMultiFeatureAdapter pMABA = GetMultiFeature(pFeature);
 
 					//Determine the other MABAs that aren't full and contain ABAs compatable with this MABA
 					pMultiFeatureCandidateCollection = GetMabaCandidates(pMABA, pPCatInstance);

@@ -318,11 +318,11 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
                 // compares against position 0 would never happen because k > h guards the inner
                 // step). Gaps halve each pass, e.g. Count 9 gives gaps 4, 2, 1; Count 0 or 1 gives
                 // h = 0 and the loop is skipped, returning false.
-                int h = (int)(m_pFeatureCollection.Count / 2);
+                int h = m_pFeatureCollection.Count / 2;
                 bChanged = false;
                 while (h > 0)
                 {
-                    for (int i = (int)h; i <= m_pFeatureCollection.Count; i++)
+                    for (int i = h; i <= m_pFeatureCollection.Count; i++)
                     {
                         IFeature pFeatureI = m_pFeatureCollection.GetFeature(i);
                         int k = i;
@@ -354,7 +354,7 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
                     }
                     else
                     {
-                        h = (int)(h / 2);
+                        h = h / 2;
                     }
                 }
 

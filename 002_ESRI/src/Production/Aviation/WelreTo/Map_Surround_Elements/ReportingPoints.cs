@@ -693,7 +693,7 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
                 }
                 IPolygon NewPolygon;
                 NewPolygon = new PolygonClass();
-                this.QueryOutline(m_pCachedDisplay, ((IPolygon)NewPolygon));
+                this.QueryOutline(m_pCachedDisplay, NewPolygon);
                 m_pSelectionTracker.Geometry = NewPolygon as IGeometry;
             }
             catch (Exception ex)

@@ -392,12 +392,12 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                 // A new feature has no shape yet, so the computed geometry is assigned directly.
                 if (newGeometry == null || newGeometry.IsEmpty)
                 {
-                    (ipMultiNavaidsFeature as IFeature).Shape = oUpdatedRow.FeatureGeometry;  
+                    ipMultiNavaidsFeature.Shape = oUpdatedRow.FeatureGeometry;  
                 }
                 else // Features in the FC, use Move set to maintain the offset when moved
                 {
                     ISet set = new SetClass();
-                    set.Add(ipMultiNavaidsFeature as IFeature);
+                    set.Add(ipMultiNavaidsFeature);
                     ILine moveVector = new LineClass();
                     moveVector.SpatialReference = ipMultiNavaidsFeature.Shape.SpatialReference;
                     // The vector goes from the stored point to the computed one. Both are cast to

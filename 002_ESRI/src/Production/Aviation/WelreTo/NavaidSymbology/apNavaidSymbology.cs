@@ -547,7 +547,7 @@ namespace ESRI.Production.Aviation.WelreTo.NavaidSymbology
                                 if (_ipRuleNames2DictionaryKeys.Contains(pStyleGalleryItem.Name.ToUpper()))
                                 {
                                     IRepresentationRuleItem pRepRuleItem = pStyleGalleryItem.Item as IRepresentationRuleItem;
-                                    int iRuleID = pRepRules.Add((pRepRuleItem as IRepresentationRuleItem).RepresentationRule);
+                                    int iRuleID = pRepRules.Add(pRepRuleItem.RepresentationRule);
                                     // The added rule keeps the style item's name, so the name can
                                     // later be found in the domain again.
                                     pRepRules.set_Name(iRuleID, pStyleGalleryItem.Name);

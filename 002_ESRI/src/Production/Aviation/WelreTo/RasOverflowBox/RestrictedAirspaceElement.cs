@@ -867,7 +867,7 @@ namespace ESRI.Production.Aviation.WelreTo.RasOverflowBox
 
                 IScreenDisplay pDisp = new ScreenDisplay();
                 IntPtr p = new System.IntPtr(m_pMxDoc.ActiveView.ScreenDisplay.hWnd);
-                int lDC = (int)GetDC((IntPtr)p); 
+                int lDC = (int)GetDC(p); 
 
                 List<string> collStrings = new List<string>();
                 double dRowHeight = m_dRowHeight;
