@@ -81,7 +81,7 @@ namespace ESRI.Production.Aviation.WelreTo
                   try
                   {
                         bool bIsCanceled = false;
-                        string sPearID = String.Empty;
+                        string sMapID = String.Empty;
                         Dictionary<string,int> dicFeatureClass = new Dictionary<string,int>();
                         int lPointFeatureCount = 0;
                         int lPcatIndex = 0;
@@ -95,11 +95,11 @@ namespace ESRI.Production.Aviation.WelreTo
                         while (lPcatIndex < m_ipPCatInstanceList.Count && !bIsCanceled)
                         {
                               ipCurrentPcat = m_ipPCatInstanceList.Item(lPcatIndex);
-                              sPearID = ipCurrentPcat.PCatID.Path;
+                              sMapID = ipCurrentPcat.PCatID.Path;
                               ipQFilter = new QueryFilterClass();
                               // Single quotes are doubled so a path that contains a quote still
                               // makes a valid SQL literal.
-                              ipQFilter.WhereClause = String.Format("{0}='{1}'", "MAPID", (sPearID ?? String.Empty).Replace("'", "''"));
+                              ipQFilter.WhereClause = String.Format("{0}='{1}'", "MAPID", (sMapID ?? String.Empty).Replace("'", "''"));
                               // A recycling cursor is fine here because each row keeps only copied
                               // values and ShapeCopy.
                               iPointCursor = m_pMTRPointFC.Search(ipQFilter, true);

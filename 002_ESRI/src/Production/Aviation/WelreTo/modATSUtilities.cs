@@ -40,42 +40,42 @@ namespace ESRI.Production.Aviation.WelreTo
         {
             try
             {
-                int nPilot = 0;
-                int nYanwr = 0;
+                int nWpt1Navaid = 0;
+                int nWpt2Navaid = 0;
                 if (ATSType == 0 || ATSType == 5 || ATSType == 6)
                 {
-                    // nPilot marks waypoint 1 as V or N; nYanwr does the same for waypoint 2.
+                    // nWpt1Navaid marks waypoint 1 as V or N; nWpt2Navaid does the same for waypoint 2.
                     // Example: wpt1 "V" with wpt2 "E" returns 1.
                     if (Flds["wpt1_desc_code_1"].ToString() == "V" || Flds["wpt1_desc_code_1"].ToString() == "N")
                     {
-                        nPilot = 1;
+                        nWpt1Navaid = 1;
                     }
                     else
                     {
-                        nPilot = 0;
+                        nWpt1Navaid = 0;
                     }
 
                     if (Flds["wpt2_desc_code_1"].ToString() == "V" || Flds["wpt2_desc_code_1"].ToString() == "N")
                     {
-                        nYanwr = 1;
+                        nWpt2Navaid = 1;
                     }
                     else
                     {
-                        nYanwr = 0;
+                        nWpt2Navaid = 0;
                     }
-                    if (nPilot == 0 && nYanwr == 1)
+                    if (nWpt1Navaid == 0 && nWpt2Navaid == 1)
                     {
                         return 0;
                     }
-                    else if ((nPilot==1) && (nYanwr==1))
+                    else if ((nWpt1Navaid==1) && (nWpt2Navaid==1))
                     {
                         return 2;
                     }
-                    else if ((nPilot==1) && (nYanwr==0))
+                    else if ((nWpt1Navaid==1) && (nWpt2Navaid==0))
                     {
                         return 1;
                     }
-                    else if ((nPilot == 0) && (nYanwr == 0))
+                    else if ((nWpt1Navaid == 0) && (nWpt2Navaid == 0))
                     {
                         return 3;
                     }
@@ -103,40 +103,40 @@ namespace ESRI.Production.Aviation.WelreTo
         {
             try
             {
-                int nPilot = 0;
-                int nYanwr = 0;
+                int nWpt1Navaid = 0;
+                int nWpt2Navaid = 0;
                 if (ATSType == 0 || ATSType == 5 || ATSType == 6)
                 {
                     if (Flds["wpt1_desc_code_1"].ToString() == "V" || Flds["wpt1_desc_code_1"].ToString() == "N")
                     {
-                        nPilot = 1;
+                        nWpt1Navaid = 1;
                     }
                     else
                     {
-                        nPilot = 0;
+                        nWpt1Navaid = 0;
                     }
 
                     if (Flds["wpt2_desc_code_1"].ToString() == "V" || Flds["wpt2_desc_code_1"].ToString() == "N")
                     {
-                        nYanwr = 1;
+                        nWpt2Navaid = 1;
                     }
                     else
                     {
-                        nYanwr = 0;
+                        nWpt2Navaid = 0;
                     }
-                    if (nPilot == 0 && nYanwr == 1)
+                    if (nWpt1Navaid == 0 && nWpt2Navaid == 1)
                     {
                         return IsWpt1 ? 2 : 1;
                     }
-                    else if ((nPilot == 1) && (nYanwr == 1))
+                    else if ((nWpt1Navaid == 1) && (nWpt2Navaid == 1))
                     {
                         return 1;
                     }
-                    else if ((nPilot == 1) && (nYanwr == 0))
+                    else if ((nWpt1Navaid == 1) && (nWpt2Navaid == 0))
                     {
                         return IsWpt1 ? 1 : 2;
                     }
-                    else if (nPilot == 0)
+                    else if (nWpt1Navaid == 0)
                     {
                         return 0;
                     }

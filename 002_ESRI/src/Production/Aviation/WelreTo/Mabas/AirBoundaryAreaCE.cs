@@ -108,10 +108,10 @@ namespace ESRI.Production.Aviation.WelreTo.Mabas
 
                     // The combined feature is stored inside its own short edit session on its
                     // class, opened without undo and closed with saving.
-                    EditSessionHelper pSessionHell = new EditSessionHelper(pMultiFeature.Class as IFeatureClass);
-                    pSessionHell.StartEditing(false);
+                    EditSessionHelper pSessionHelper = new EditSessionHelper(pMultiFeature.Class as IFeatureClass);
+                    pSessionHelper.StartEditing(false);
                     pMFeatureAdap.MultiFeature.Store();
-                    pSessionHell.StopEditing(true);
+                    pSessionHelper.StopEditing(true);
                 }
             }
             catch (Exception ex)

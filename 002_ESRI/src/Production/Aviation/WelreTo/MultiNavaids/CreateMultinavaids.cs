@@ -79,16 +79,16 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
 
                 IQueryFilter ipNavaidsQueryFilter = GetNavaidsFilter(ipPCatInstance);
                 // A chart without a spatial reference passes null on to the navaid rows.
-                ISpatialReference oSunactedMapSpatialReference = ipPCatInstance.SpatialReference == null ? null : ipPCatInstance.SpatialReference.SpatialReference;
+                ISpatialReference oMapSpatialReference = ipPCatInstance.SpatialReference == null ? null : ipPCatInstance.SpatialReference.SpatialReference;
                 // Buffer grows with the chart scale: a scale of 500000 gives 0.005 * 500000 =
                 // 2500. Navaids with the same name inside this distance of each other are grouped.
                 // Only the first related AOI is used.
                 double dBufferDistanceMeters = 0.005 * ipPCatInstance.RelatedAOIs.Item(0).MapScale;
 
-                IQueryFilter ipMultayNavaidsQueryFilter = new QueryFilterClass();
+                IQueryFilter ipMultiNavaidsQueryFilter = new QueryFilterClass();
                 // Single quotes in the chart path are doubled so that the path stays one SQL
                 // literal.
-                ipMultayNavaidsQueryFilter.WhereClause = string.Format("{0} = '{1}'", "MapID", EscapeSqlLiteral(ipPCatInstance.PCatID.Path));
+                ipMultiNavaidsQueryFilter.WhereClause = string.Format("{0} = '{1}'", "MapID", EscapeSqlLiteral(ipPCatInstance.PCatID.Path));
 
                 // Step Progressor Where clause
                 (ipTrackCancel.Progressor as IStepProgressor).MinRange = 1;
@@ -100,7 +100,7 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                 while (ipNavaidsFeature != null)
                 {
                     ipTrackCancel.Progressor.Step();
-                    NavaidsRow oNavRow = new NavaidsRow(ipNavaidsFeature, oDicNavaidFields, oDicMultiNavaids_NavaidFields, dBufferDistanceMeters, oSunactedMapSpatialReference);
+                    NavaidsRow oNavRow = new NavaidsRow(ipNavaidsFeature, oDicNavaidFields, oDicMultiNavaids_NavaidFields, dBufferDistanceMeters, oMapSpatialReference);
                     // OIDs are unique within a feature class, so Add does not clash here.
                     oNavaidsDictionary.Add(oNavRow.OID, oNavRow);
                     aoNavaidsList.Add(oNavRow);
@@ -109,7 +109,7 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(ipNavaidsCussor);
 
                 (ipTrackCancel.Progressor as IStepProgressor).Message = string.Format("Getting existing MultiNavaids for {0}",ipPCatInstance.Name);
-                var ipMultiNavaidCussor = ipMultiNavaidsFeatureClass.Search(ipMultayNavaidsQueryFilter, true);
+                var ipMultiNavaidCussor = ipMultiNavaidsFeatureClass.Search(ipMultiNavaidsQueryFilter, true);
                 IFeature ipMultiNavaidFeature = ipMultiNavaidCussor.NextFeature();
                 while (ipMultiNavaidFeature != null)
                 {
@@ -276,7 +276,7 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                     {
                         // This uses the same MapID filter as the read above, so the cursor visits
                         // exactly the records that were loaded for this chart.
-                        ipMultiNavaidCussor = ipMultiNavaidsFeatureClass.Update(ipMultayNavaidsQueryFilter, false);
+                        ipMultiNavaidCussor = ipMultiNavaidsFeatureClass.Update(ipMultiNavaidsQueryFilter, false);
                         ipMultiNavaidFeature = ipMultiNavaidCussor.NextFeature();
                         while (ipMultiNavaidFeature != null)
                         {
