@@ -945,7 +945,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
                 string sContent = string.Empty;
                 while ((sContent = oReader.ReadLine()) != null)
                 {
-                    if (sContent.Length > 96)
+                    if (sContent.Length > mod_GlobalVars.MIN_NUM_DVOF_CHARS)
                     {
                         DVOFFeature ipDVOFFeature = new DVOFFeature(sContent, ipWGS84SpatialReference, ipProjectSpatialReference);
                         lstDVOFFeatures.Add(ipDVOFFeature);

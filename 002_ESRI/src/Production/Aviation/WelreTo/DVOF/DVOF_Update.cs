@@ -254,15 +254,15 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
         /// </summary>
         public DVOFFeature(string sLine, ISpatialReference ipWGS84SpatialReference, IProjectedCoordinateSystem ipProjectSpatialReference)
         {
-            ClientKey = sLine.Substring(0, 11);
+            ClientKey = sLine.Substring(0, mod_GlobalVars.VOIDENT_LENGTH);
 
-            Height = System.Convert.ToInt32(sLine.Substring(43, 4));
+            Height = System.Convert.ToInt32(sLine.Substring(43, mod_GlobalVars.HEIGHT_AGL_LENGTH));
 
             MapID = "";
             IsMulti = 0;
             ShowIt = 0;
 
-            string sTemp = sLine.Substring(47, 5);
+            string sTemp = sLine.Substring(47, mod_GlobalVars.HEIGHT_AMSL_LENGTH);
 
 
             // An elevation field containing "und" in any case stores 0 instead of throwing in
@@ -279,8 +279,8 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
 
             // The latitude field is 7 characters and the longitude field is 8. ConvertCoords pads
             // the shorter one so both parse with the same degree, minute and second layout.
-            double dLatitude = ConvertCoords(sLine.Substring(27, 7));
-            double dLongitude = ConvertCoords(sLine.Substring(35, 8));
+            double dLatitude = ConvertCoords(sLine.Substring(27, mod_GlobalVars.LATITUDE_LENGTH));
+            double dLongitude = ConvertCoords(sLine.Substring(35, mod_GlobalVars.LONGITUDE_LENGTH));
 
             #region  build WGS_1984 point
             IPoint ipPoint = new PointClass();
@@ -303,7 +303,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
 
             Updated = false;
 
-            string sTransaction = sLine.Substring(66, 1);
+            string sTransaction = sLine.Substring(66, mod_GlobalVars.TRANS_LENGTH);
 
             // Only "X" or "x" marks a deletion. Any other transaction character, including a
             // blank, is treated as an add or change.

@@ -474,12 +474,12 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
                         pHeightPoint.Project(pOutSpatRef);
                         // The envelope acts as a coarse prefilter; the buffer test below keeps
                         // only features within the circle of the same radius.
-                        pEnv = pHeightPoint.Envelope; pEnv.Expand(18520, 18520, false);
+                        pEnv = pHeightPoint.Envelope; pEnv.Expand(mod_GlobalVars.BUFFER_DISTANCE, mod_GlobalVars.BUFFER_DISTANCE, false);
                         pSFilter.Geometry = pEnv;
                         pFCursor = (IFeatureCursor)pFC.Update(pSFilter,false);
                         pFeat = pFCursor.NextFeature();
                         tarTopoOperator =(ITopologicalOperator)pHeightPoint;
-                        tarTopoOperator =(ITopologicalOperator)tarTopoOperator.Buffer(18520);
+                        tarTopoOperator =(ITopologicalOperator)tarTopoOperator.Buffer(mod_GlobalVars.BUFFER_DISTANCE);
                         lun = 0;
                         while (!(pFeat == null))
                         {
@@ -694,7 +694,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
                     fileReader = File.OpenText(files);
                     while ((inputString = fileReader.ReadLine()) != null)
                     {
-                        if (inputString.Length > 96)
+                        if (inputString.Length > mod_GlobalVars.MIN_NUM_DVOF_CHARS)
                         {
 
                             DVOFFeature ipDVOFFeat =new DVOFFeature(inputString, pWGSScref, utilPCS);
@@ -796,13 +796,13 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
             { get; private set; }
             public DvofObject(string unshorted)
             {
-                _VOIDENT_FIELD = unshorted.Substring(0, 11);
-                _HEIGHT_AGL_FIELD = unshorted.Substring(43, 4);
-                _HEIGHT_AMSL_FIELD = unshorted.Substring(47, 5);
+                _VOIDENT_FIELD = unshorted.Substring(0, mod_GlobalVars.VOIDENT_LENGTH);
+                _HEIGHT_AGL_FIELD = unshorted.Substring(43, mod_GlobalVars.HEIGHT_AGL_LENGTH);
+                _HEIGHT_AMSL_FIELD = unshorted.Substring(47, mod_GlobalVars.HEIGHT_AMSL_LENGTH);
                 // Latitude is 7 characters, without a leading degrees digit, and ConvertCoords
                 // pads it to 8.
-                _LATITUDE_FIELD = ConvertCoords(unshorted.Substring(27, 7));
-                _LONGITUDE_FIELD = ConvertCoords(unshorted.Substring(35, 8));
+                _LATITUDE_FIELD = ConvertCoords(unshorted.Substring(27, mod_GlobalVars.LATITUDE_LENGTH));
+                _LONGITUDE_FIELD = ConvertCoords(unshorted.Substring(35, mod_GlobalVars.LONGITUDE_LENGTH));
                 _LASTUPDATE_FIELD = DateTime.Now.ToString();
             }
             public override string ToString()
