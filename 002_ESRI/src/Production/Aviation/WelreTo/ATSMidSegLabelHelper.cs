@@ -99,7 +99,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     {
                         // The higher of the two is returned, so bIsFL follows the lower limit only
                         // when that value is the one returned.
-                        if (Math.Abs(lLowerLimit - lLowerLimitReturn) > 500)
+                        if (Math.Abs(lLowerLimit - lLowerLimitReturn) > Constants.MIN_FL_DIFF_FOR_HIGH_CHARTS_IN_FEET)
                         {
                             if (lLowerLimitReturn < lLowerLimit)
                                 bIsFL = HasFL(pFeature.LowerLimit);
