@@ -37,7 +37,7 @@ namespace PBB.Engine
 
 			// Anchored at the lower-left of the Primary Navaid element, or of the Approach Course
 			// element when there is no navaid. 4.9 is the box width.
-			IElement pbb = groupLayout.GetElement(snapBounds.YMin, snapBounds.XMin, 4.9, cellHeight);
+			IElement pbb = groupLayout.GetElement(snapBounds.YMin, snapBounds.XMin, PBBMiscConstants.PBBWidth, cellHeight);
 
 			IElementProperties ep = pbb as IElementProperties;
 			ep.CustomProperty = properties.GetProperties();

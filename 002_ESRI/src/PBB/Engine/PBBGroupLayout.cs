@@ -54,7 +54,7 @@ namespace PBB.Engine
             {
                 // if approach lighting exists, get its element directly to the left, inside the frame
                 PBBApproachLightingLayout pall = new PBBApproachLightingLayout(m_data, m_properties, m_display);
-                approachLighting = pall.GetElement(top, leftClip - .35, .35, height);
+                approachLighting = pall.GetElement(top, leftClip - DTPE.PBBMiscConstants.ApproachLightingWidth, DTPE.PBBMiscConstants.ApproachLightingWidth, height);
                 env = GetEnvelope(approachLighting);
                 xdis = leftClip - env.XMax;
                 // This move is horizontal only, so the lighting keeps the top it was laid out

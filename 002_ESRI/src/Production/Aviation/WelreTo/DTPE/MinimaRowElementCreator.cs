@@ -314,7 +314,7 @@ namespace ESRI.Production.Aviation.WelreTo.DTPE
             ipSimpleFillSymbol.Style = esriSimpleFillStyle.esriSFSNull;
 
             ILineSymbol ipOutLineSym = new SimpleLineSymbolClass();
-            ipOutLineSym.Width = 0.72;
+            ipOutLineSym.Width = SizeConstants.LineWeight;
 
             IRgbColor ipColor = new RgbColorClass();
             ipColor.Red = ipColor.Green = ipColor.Blue = 0;

@@ -80,13 +80,13 @@ namespace ESRI.Production.Aviation.WelreTo.DTPE
                 MinimaRowElementCreator catRowCreator = new MinimaRowElementCreator(this.m_ipDisplay, ipCategoryCharacterRow, oProperties);
                 // The header row is measured first because its category text can be wider than any
                 // data row's approach text.
-                double dMaxApproachWidth = catRowCreator.GetApproachTextWidth(3.3125, dFrameLeft, dBottom); 
+                double dMaxApproachWidth = catRowCreator.GetApproachTextWidth(SizeConstants.Width, dFrameLeft, dBottom); 
 
                 // Find the largest approach text width to use in the creation of each element.
                 foreach (MinimaTableRow thisRow in oRows)
                 {
                     MinimaRowElementCreator rowCreator = new MinimaRowElementCreator(this.m_ipDisplay, thisRow, oProperties);
-                    double dWidth = rowCreator.GetApproachTextWidth(3.3125, dFrameLeft, dBottom);
+                    double dWidth = rowCreator.GetApproachTextWidth(SizeConstants.Width, dFrameLeft, dBottom);
                     if (dWidth > dMaxApproachWidth)
                     {
                         dMaxApproachWidth = dWidth;
@@ -95,7 +95,7 @@ namespace ESRI.Production.Aviation.WelreTo.DTPE
 
                 // Example: if the widest approach text is 1.2 units, every row is built with
                 // 1.2278.
-                dMaxApproachWidth += 0.0278; // to account for slight differences between row text widths
+                dMaxApproachWidth += SizeConstants.Buffer; // to account for slight differences between row text widths
 
                 // Variable used to maintain a separation between the description rows and the columnar row
                 bool bAdjustSecondaryRows = false;
@@ -126,7 +126,7 @@ namespace ESRI.Production.Aviation.WelreTo.DTPE
                         // The header uses the full 3.3125 width rather than dMaxApproachWidth, so
                         // its text is not split into category columns. Its decreased-font flag is
                         // ignored.
-                        IElement headerRowElement = headerRowCreator.GetElement(3.3125, 3.3125, dFrameLeft, dBottom, out b1);
+                        IElement headerRowElement = headerRowCreator.GetElement(SizeConstants.Width, SizeConstants.Width, dFrameLeft, dBottom, out b1);
                         this.AdjustYPosition(headerRowElement, dBottom);
                         dBottom = this.QueryElementDimensions(headerRowElement, out dRowWidth, out dRowHeight, out dRowLeft, out dRowBottom);
                         eleArray.Add(headerRowElement);
@@ -135,7 +135,7 @@ namespace ESRI.Production.Aviation.WelreTo.DTPE
                     bool decreased;
                     // Every data row gets the same approach width, so the category columns line up
                     // across rows.
-                    IElement ipRowElement = rowCreator.GetElement(3.3125, dMaxApproachWidth, dFrameLeft, dBottom, out decreased);
+                    IElement ipRowElement = rowCreator.GetElement(SizeConstants.Width, dMaxApproachWidth, dFrameLeft, dBottom, out decreased);
                     if (decreased)
                     {
                         bDecreasedFont = true;
@@ -245,7 +245,7 @@ namespace ESRI.Production.Aviation.WelreTo.DTPE
                 MinimaTableRow ipCategoryCharacterRow = new MinimaTableRow(oProperties, oData.Copter);
                 MinimaRowElementCreator rowCreator = new MinimaRowElementCreator(this.m_ipDisplay, ipCategoryCharacterRow, oProperties);
                 bool decreased;
-                IElement ipRowElement = rowCreator.GetElement(3.3125, dApproachWidth, dLeft, dBottom, out decreased);
+                IElement ipRowElement = rowCreator.GetElement(SizeConstants.Width, dApproachWidth, dLeft, dBottom, out decreased);
                 return ipRowElement;
             }
             catch (Exception ex)
