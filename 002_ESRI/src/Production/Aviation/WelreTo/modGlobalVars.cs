@@ -269,21 +269,21 @@ namespace ESRI.Production.Aviation.WelreTo
         /// </summary>
         public void SetFCNames()
         {
-            sFCNames[0] = "AirBoundaryArea";
-            sFCNames[1] = "Airports";
-            sFCNames[2] = "ATSRoutes";
-            sFCNames[3] = "Avoidance";
-            sFCNames[4] = "ChartNotes";
-            sFCNames[5] = "HoldingPattern";
-            sFCNames[6] = "LandBoundaryArea";
+            sFCNames[AIRBDRY_INDEX] = "AirBoundaryArea";
+            sFCNames[ARPTS_INDEX] = "Airports";
+            sFCNames[ATSROUTES_INDEX] = "ATSRoutes";
+            sFCNames[AVOIDANCE_INDEX] = "Avoidance";
+            sFCNames[CHART_INDEX] = "ChartNotes";
+            sFCNames[HLDPTTRN_INDEX] = "HoldingPattern";
+            sFCNames[LANDBDRY_INDEX] = "LandBoundaryArea";
             // Slots are filled out of numeric order. Each name must still sit at the index of its
             // *_INDEX constant, so Navaids is 8 and MTR is 7.
-            sFCNames[8] = "Navaids";
-            sFCNames[7] = "MTR";
-            sFCNames[9] = "ORTCA";
-            sFCNames[10] = "Refueling";
-            sFCNames[11] = "SpecialUseAirspace";
-            sFCNames[12] = "Waypoints";
+            sFCNames[NAVAIDS_INDEX] = "Navaids";
+            sFCNames[MTR_INDEX] = "MTR";
+            sFCNames[ORTCA_INDEX] = "ORTCA";
+            sFCNames[REFUELING_INDEX] = "Refueling";
+            sFCNames[SUAS_INDEX] = "SpecialUseAirspace";
+            sFCNames[WPT_INDEX] = "Waypoints";
         }
 
         #endregion FCNames
