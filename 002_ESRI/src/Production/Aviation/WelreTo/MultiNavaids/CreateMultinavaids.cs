@@ -173,20 +173,20 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                                 {
                                     // Prefer the record that already holds this group's navaids.
                                     // With none or several of those, the closest one wins.
-                                    List<MultiNavaidsRow> ipAandidates = ipCandidateMultiNavaids.Where(oMultiRow => oMultiRow.NavaidsExistInMultiNavaid(ipNavaidsWithSameName)).ToList();
-                                    if (ipAandidates.Count == 1)
+                                    List<MultiNavaidsRow> ipCandidates = ipCandidateMultiNavaids.Where(oMultiRow => oMultiRow.NavaidsExistInMultiNavaid(ipNavaidsWithSameName)).ToList();
+                                    if (ipCandidates.Count == 1)
                                     {
-                                        ipFinalMultiNavaid = ipAandidates[0];
+                                        ipFinalMultiNavaid = ipCandidates[0];
                                     }
-                                    else if (ipAandidates.Count == 0)
+                                    else if (ipCandidates.Count == 0)
                                     {
                                         // No record holds the group, so the nearest same-named
                                         // record is picked from all candidates.
                                         ipFinalMultiNavaid = FindClosestMultinavaid(oNavRow, ipCandidateMultiNavaids, ipNavaidsWithSameName);
                                     }
-                                    else if (ipAandidates.Count > 1)
+                                    else if (ipCandidates.Count > 1)
                                     {
-                                        ipFinalMultiNavaid = FindClosestMultinavaid(oNavRow, ipAandidates, ipNavaidsWithSameName);
+                                        ipFinalMultiNavaid = FindClosestMultinavaid(oNavRow, ipCandidates, ipNavaidsWithSameName);
                                     }
                                 }
                                 else
