@@ -321,21 +321,21 @@ namespace UpdateGeodatabaseSchema
         public string CompareRelationshipClass(DatabaseRelationshipClass oDatabaseRelationshipClass)
         {
             string sResult = "";
-            string sAffatrix = "";
+            string sDifferences = "";
             if (IsAttributed != oDatabaseRelationshipClass.IsAttributed)
             {
-                sAffatrix += string.Format(" - is attributed: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(IsAttributed), Convert.ToString(oDatabaseRelationshipClass.IsAttributed));
+                sDifferences += string.Format(" - is attributed: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(IsAttributed), Convert.ToString(oDatabaseRelationshipClass.IsAttributed));
             }
             // Names, classes and keys compare case-insensitively; cardinality, notification and
             // flags compare exactly.
             if (FeatureDatasetName.ToLower() != oDatabaseRelationshipClass.FeatureDatasetName.ToLower())
             {
-                sAffatrix += string.Format(" - feature dataset: schema is \"{0}\" while target is \"{1}\"", FeatureDatasetName, oDatabaseRelationshipClass.FeatureDatasetName);
+                sDifferences += string.Format(" - feature dataset: schema is \"{0}\" while target is \"{1}\"", FeatureDatasetName, oDatabaseRelationshipClass.FeatureDatasetName);
             }
 
             if (OriginClass.ToLower() != oDatabaseRelationshipClass.OriginClass.ToLower())
             {
-                sAffatrix += string.Format(" - origin class: schema is \"{0}\" while target is \"{1}\"", OriginClass, oDatabaseRelationshipClass.OriginClass);
+                sDifferences += string.Format(" - origin class: schema is \"{0}\" while target is \"{1}\"", OriginClass, oDatabaseRelationshipClass.OriginClass);
             }
             if (OriginPrimaryKey.ToLower() != oDatabaseRelationshipClass.OriginPrimaryKey.ToLower())
             {
@@ -348,7 +348,7 @@ namespace UpdateGeodatabaseSchema
                 }
                 else
                 {
-                    sAffatrix += string.Format(" - origin primary key: schema is \"{0}\" while target is \"{1}\"", OriginPrimaryKey, oDatabaseRelationshipClass.OriginPrimaryKey);
+                    sDifferences += string.Format(" - origin primary key: schema is \"{0}\" while target is \"{1}\"", OriginPrimaryKey, oDatabaseRelationshipClass.OriginPrimaryKey);
                 }
             }
             if (OriginForeignKey.ToLower() != oDatabaseRelationshipClass.OriginForeignKey.ToLower())
@@ -361,12 +361,12 @@ namespace UpdateGeodatabaseSchema
                 }
                 else
                 {
-                    sAffatrix += string.Format(" - origin foreign key: schema is \"{0}\" while target is \"{1}\"", OriginForeignKey, oDatabaseRelationshipClass.OriginForeignKey);
+                    sDifferences += string.Format(" - origin foreign key: schema is \"{0}\" while target is \"{1}\"", OriginForeignKey, oDatabaseRelationshipClass.OriginForeignKey);
                 }
             }
             if (DestinationClass.ToLower() != oDatabaseRelationshipClass.DestinationClass.ToLower())
             {
-                sAffatrix += string.Format(" - destination class: schema is \"{0}\" while target is \"{1}\"", DestinationClass, oDatabaseRelationshipClass.DestinationClass);
+                sDifferences += string.Format(" - destination class: schema is \"{0}\" while target is \"{1}\"", DestinationClass, oDatabaseRelationshipClass.DestinationClass);
             }
             if (DestinationPrimaryKey.ToLower() != oDatabaseRelationshipClass.DestinationPrimaryKey.ToLower())
             {
@@ -376,7 +376,7 @@ namespace UpdateGeodatabaseSchema
                 }
                 else
                 {
-                    sAffatrix += string.Format(" - destination primary key: schema is \"{0}\" while target is \"{1}\"", DestinationPrimaryKey, oDatabaseRelationshipClass.DestinationPrimaryKey);
+                    sDifferences += string.Format(" - destination primary key: schema is \"{0}\" while target is \"{1}\"", DestinationPrimaryKey, oDatabaseRelationshipClass.DestinationPrimaryKey);
                 }
             }
             if (DestinationForeignKey.ToLower() != oDatabaseRelationshipClass.DestinationForeignKey.ToLower())
@@ -387,42 +387,42 @@ namespace UpdateGeodatabaseSchema
                 }
                 else
                 {
-                    sAffatrix += string.Format(" - destination foreign key: schema is \"{0}\" while target is \"{1}\"", DestinationForeignKey, oDatabaseRelationshipClass.DestinationForeignKey);
+                    sDifferences += string.Format(" - destination foreign key: schema is \"{0}\" while target is \"{1}\"", DestinationForeignKey, oDatabaseRelationshipClass.DestinationForeignKey);
                 }
             }
             if (Cardinality != oDatabaseRelationshipClass.Cardinality)
             {
-                sAffatrix += string.Format(" - cardinality: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(Cardinality), Convert.ToString(oDatabaseRelationshipClass.Cardinality));
+                sDifferences += string.Format(" - cardinality: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(Cardinality), Convert.ToString(oDatabaseRelationshipClass.Cardinality));
             }
             if (Notification != oDatabaseRelationshipClass.Notification)
             {
-                sAffatrix += string.Format(" - notification: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(Notification), Convert.ToString(oDatabaseRelationshipClass.Notification));
+                sDifferences += string.Format(" - notification: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(Notification), Convert.ToString(oDatabaseRelationshipClass.Notification));
             }
             if (IsComposite != oDatabaseRelationshipClass.IsComposite)
             {
-                sAffatrix += string.Format(" - is composite: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(IsComposite), Convert.ToString(oDatabaseRelationshipClass.IsComposite));
+                sDifferences += string.Format(" - is composite: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(IsComposite), Convert.ToString(oDatabaseRelationshipClass.IsComposite));
             }
             if (HasRelationshipRules != oDatabaseRelationshipClass.HasRelationshipRules)
             {
-                sAffatrix += string.Format(" - has relationship rules: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(HasRelationshipRules), Convert.ToString(oDatabaseRelationshipClass.HasRelationshipRules));
+                sDifferences += string.Format(" - has relationship rules: schema is \"{0}\" while target is \"{1}\"", Convert.ToString(HasRelationshipRules), Convert.ToString(oDatabaseRelationshipClass.HasRelationshipRules));
             }
 
             // When the target has no rules at all, every schema rule is listed in one block rather
             // than reported one by one.
             if (HasRelationshipRules == true && oDatabaseRelationshipClass.HasRelationshipRules == false)
             {
-                sAffatrix += " - missing relationship rules: ";
+                sDifferences += " - missing relationship rules: ";
                 foreach (DatabaseRelationshipRule oR in RelationshipRules)
                 {
-                    sAffatrix += "rule ID " + oR.RuleID + ": ";
-                    sAffatrix += "origin ID " + oR.OriginClassID + " ";
-                    sAffatrix += "origin subtype code " + oR.OriginSubtypeCode + " ";
-                    sAffatrix += "origin minimum cardinality " + oR.OriginMinimumCardinality + " ";
-                    sAffatrix += "origin maximum cardinality " + oR.OriginMaximumCardinality + " ";
-                    sAffatrix += "destination ID " + oR.DestinationClassID + " ";
-                    sAffatrix += "destination subtype code " + oR.DestinationSubtypeCode + " ";
-                    sAffatrix += "destination minimum cardinality " + oR.DestinationMinimumCardinality + " ";
-                    sAffatrix += "destination maximum cardinality " + oR.DestinationMaximumCardinality + " ";
+                    sDifferences += "rule ID " + oR.RuleID + ": ";
+                    sDifferences += "origin ID " + oR.OriginClassID + " ";
+                    sDifferences += "origin subtype code " + oR.OriginSubtypeCode + " ";
+                    sDifferences += "origin minimum cardinality " + oR.OriginMinimumCardinality + " ";
+                    sDifferences += "origin maximum cardinality " + oR.OriginMaximumCardinality + " ";
+                    sDifferences += "destination ID " + oR.DestinationClassID + " ";
+                    sDifferences += "destination subtype code " + oR.DestinationSubtypeCode + " ";
+                    sDifferences += "destination minimum cardinality " + oR.DestinationMinimumCardinality + " ";
+                    sDifferences += "destination maximum cardinality " + oR.DestinationMaximumCardinality + " ";
                 }
             }
 
@@ -437,33 +437,33 @@ namespace UpdateGeodatabaseSchema
                     DatabaseRelationshipRule databaseRelationshipRule = oDatabaseRelationshipClass.RelationshipRules.Find(o=>o.RuleID == oDatabaseRelationshipRule.RuleID);
                     if(databaseRelationshipRule == null)
                     {
-                        sAffatrix += " - missing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID;
+                        sDifferences += " - missing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID;
                     }
                     else
                     {
                         if(oDatabaseRelationshipRule.OriginSubtypeCode != databaseRelationshipRule.OriginSubtypeCode)
                         {
-                            sAffatrix += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema origin subtype code is " + oDatabaseRelationshipRule.OriginSubtypeCode + " while target is " + databaseRelationshipRule.OriginSubtypeCode;
+                            sDifferences += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema origin subtype code is " + oDatabaseRelationshipRule.OriginSubtypeCode + " while target is " + databaseRelationshipRule.OriginSubtypeCode;
                         }
                         if (oDatabaseRelationshipRule.OriginMinimumCardinality != databaseRelationshipRule.OriginMinimumCardinality)
                         {
-                            sAffatrix += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema origin minimum cardinality is " + oDatabaseRelationshipRule.OriginMinimumCardinality + " while target is " + databaseRelationshipRule.OriginMinimumCardinality;
+                            sDifferences += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema origin minimum cardinality is " + oDatabaseRelationshipRule.OriginMinimumCardinality + " while target is " + databaseRelationshipRule.OriginMinimumCardinality;
                         }
                         if (oDatabaseRelationshipRule.OriginMaximumCardinality != databaseRelationshipRule.OriginMaximumCardinality)
                         {
-                            sAffatrix += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema origin maximum cardinality is " + oDatabaseRelationshipRule.OriginMaximumCardinality + " while target is " + databaseRelationshipRule.OriginMaximumCardinality;
+                            sDifferences += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema origin maximum cardinality is " + oDatabaseRelationshipRule.OriginMaximumCardinality + " while target is " + databaseRelationshipRule.OriginMaximumCardinality;
                         }
                         if (oDatabaseRelationshipRule.DestinationSubtypeCode != databaseRelationshipRule.DestinationSubtypeCode)
                         {
-                            sAffatrix += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema destination subtype code is " + oDatabaseRelationshipRule.DestinationSubtypeCode + " while target is " + databaseRelationshipRule.DestinationSubtypeCode;
+                            sDifferences += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema destination subtype code is " + oDatabaseRelationshipRule.DestinationSubtypeCode + " while target is " + databaseRelationshipRule.DestinationSubtypeCode;
                         }
                         if (oDatabaseRelationshipRule.DestinationMinimumCardinality != databaseRelationshipRule.DestinationMinimumCardinality)
                         {
-                            sAffatrix += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema destination minimum cardinality is " + oDatabaseRelationshipRule.DestinationMinimumCardinality + " while target is " + databaseRelationshipRule.DestinationMinimumCardinality;
+                            sDifferences += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema destination minimum cardinality is " + oDatabaseRelationshipRule.DestinationMinimumCardinality + " while target is " + databaseRelationshipRule.DestinationMinimumCardinality;
                         }
                         if (oDatabaseRelationshipRule.DestinationMaximumCardinality != databaseRelationshipRule.DestinationMaximumCardinality)
                         {
-                            sAffatrix += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema destination maximum cardinality is " + oDatabaseRelationshipRule.DestinationMaximumCardinality + " while target is " + databaseRelationshipRule.DestinationMaximumCardinality;
+                            sDifferences += " - differing relationship rule: rule ID " + oDatabaseRelationshipRule.RuleID + " schema destination maximum cardinality is " + oDatabaseRelationshipRule.DestinationMaximumCardinality + " while target is " + databaseRelationshipRule.DestinationMaximumCardinality;
                         }
                     }
                 }
@@ -471,9 +471,9 @@ namespace UpdateGeodatabaseSchema
 
             // The header is added only when at least one difference was found, so callers can test
             // for an empty result.
-            if (!string.IsNullOrEmpty(sAffatrix))
+            if (!string.IsNullOrEmpty(sDifferences))
             {
-                sResult = "Relationship Class - Difference - " + Name + sAffatrix;
+                sResult = "Relationship Class - Difference - " + Name + sDifferences;
             }
 
             return sResult;
@@ -533,7 +533,7 @@ namespace UpdateGeodatabaseSchema
 
                 }
             }
-            List<string> listAffatrix = new List<string>();
+            List<string> listDifferences = new List<string>();
 
             // MissingSubtypes is set only in this case; otherwise it keeps whatever value it had
             // before, which starts as null.
@@ -544,25 +544,25 @@ namespace UpdateGeodatabaseSchema
             string sSubtypeInfo = Utilities.CompareSubtype(Subtypes, oDatabaseRelationshipClass.Subtypes, "Subtypes");
             if (!string.IsNullOrEmpty(sSubtypeInfo))
             {
-                listAffatrix.Add(sSubtypeInfo);
+                listDifferences.Add(sSubtypeInfo);
             }
 
             if (ipMissingFieldsName.Count > 0)
             {
                 // The inner Format inserts an empty string on each side of "---". For example,
                 // missing fields A and B give ". Fields Missing ---A B".
-                listAffatrix.Add(string.Format(". Fields Missing {0}{1}", string.Format("{0}---{0}",""), string.Join(" ", ipMissingFieldsName.ToArray())));
+                listDifferences.Add(string.Format(". Fields Missing {0}{1}", string.Format("{0}---{0}",""), string.Join(" ", ipMissingFieldsName.ToArray())));
             }
             if (listFieldsDifference.Count > 0)
             {
-                listAffatrix.Add(string.Format(". Fields Difference{0}{1}", string.Format("{0}---{0}",""), string.Join(" ", listFieldsDifference.ToArray())));
+                listDifferences.Add(string.Format(". Fields Difference{0}{1}", string.Format("{0}---{0}",""), string.Join(" ", listFieldsDifference.ToArray())));
             }
 
-            if (listAffatrix.Count > 0)
+            if (listDifferences.Count > 0)
             {
                 // Name is followed by two spaces, and the sections are joined with three spaces.
                 // For example, "Relationship Class  R  . Fields Missing ---A".
-                sResult = string.Format("Relationship Class  {0}{1}{1}{2}", Name, " ", string.Join(string.Format("{0}{0}{0}", " "), listAffatrix.ToArray()));
+                sResult = string.Format("Relationship Class  {0}{1}{1}{2}", Name, " ", string.Join(string.Format("{0}{0}{0}", " "), listDifferences.ToArray()));
             }
 
             return sResult;
