@@ -1145,8 +1145,8 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
     {
       try
       {
-        IPolygon ipOpatialFilterExtent = new PolygonClass();
-        ipOpatialFilterExtent.SpatialReference = ipScreenDisplay.DisplayTransformation.SpatialReference;
+        IPolygon ipSymbolBoundary = new PolygonClass();
+        ipSymbolBoundary.SpatialReference = ipScreenDisplay.DisplayTransformation.SpatialReference;
         IGeometry ipGeometry = ipPointFeature.ShapeCopy;
 
         //Setting Rotaion to 0 while querying the symbol boundary.
@@ -1156,15 +1156,15 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
         ipScreenDisplay.DisplayTransformation.Rotation = 0;
 
         ipScreenDisplay.StartDrawing(0, -1);
-        ipPointSymbol.QueryBoundary(ipScreenDisplay.hDC, (ITransformation)ipScreenDisplay.DisplayTransformation, ipGeometry, ipOpatialFilterExtent);
+        ipPointSymbol.QueryBoundary(ipScreenDisplay.hDC, (ITransformation)ipScreenDisplay.DisplayTransformation, ipGeometry, ipSymbolBoundary);
         ipScreenDisplay.FinishDrawing();
 
         ipScreenDisplay.DisplayTransformation.Rotation = iRotationAngle;
 
-        ipOpatialFilterExtent.Project(ipSpatialReference);
+        ipSymbolBoundary.Project(ipSpatialReference);
 
         // Envelope width is used as the symbol diameter once it is in map units.
-        return ipOpatialFilterExtent.Envelope.Width;
+        return ipSymbolBoundary.Envelope.Width;
       }
       catch (Exception ex)
       {

@@ -329,9 +329,9 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
                             IToolResultStatistic resultItem = new ToolResultStatisticClass();
                             resultItem.GroupKeyword = AeronauticalEngine.LineBypassGroupKeyword;
                             resultItem.LayerName = AeronauticalEngine.LineBypassClearLines;
-                            IPropertySet pAProns = new PropertySetClass();
-                            pAProns.SetProperty(AeronauticalEngine.LineBypassLinesCleared, linesProcessed);
-                            resultItem.PropertySet = pAProns;
+                            IPropertySet pResultProperties = new PropertySetClass();
+                            pResultProperties.SetProperty(AeronauticalEngine.LineBypassLinesCleared, linesProcessed);
+                            resultItem.PropertySet = pResultProperties;
                             ipToolResults.Add(resultItem);
                         }
                     }
@@ -597,11 +597,11 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
                     IToolResultStatistic resultItem = new ToolResultStatisticClass();
                     resultItem.GroupKeyword = AeronauticalEngine.LineBypassGroupKeyword;
                     resultItem.LayerName = AeronauticalEngine.LineBypassCreateBypasses;
-                    IPropertySet pAProns = new PropertySetClass();
-                    pAProns.SetProperty(AeronauticalEngine.LineBypassLinesProcessed, oProcessedLinesSet.Count);
-                    pAProns.SetProperty(AeronauticalEngine.LineBypassPointsProcessed, linesProcessed);
-                    pAProns.SetProperty(AeronauticalEngine.LineBypassBypassesCreated, bypassesCreated);
-                    resultItem.PropertySet = pAProns;
+                    IPropertySet pResultProperties = new PropertySetClass();
+                    pResultProperties.SetProperty(AeronauticalEngine.LineBypassLinesProcessed, oProcessedLinesSet.Count);
+                    pResultProperties.SetProperty(AeronauticalEngine.LineBypassPointsProcessed, linesProcessed);
+                    pResultProperties.SetProperty(AeronauticalEngine.LineBypassBypassesCreated, bypassesCreated);
+                    resultItem.PropertySet = pResultProperties;
                     ipToolResults.Add(resultItem);
                 }
             }

@@ -256,7 +256,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
 
                 int iHeadingRowIndex = 0;
                 int iDataRowIndex = 1;
-                int iAndherentResultsRowIndex = 2;
+                int iAirportNameRowIndex = 2;
                 double dTotalWidth = 0.0;
 
                 this.PopulateCell(0, 0, strADHPServicingCity_TXT, m_ipAeroAncillaryInformationSettings.ServicingCityTextSymbol, gteCEVertAlignmentType.gteCEVertAbove);
@@ -287,10 +287,10 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                 dctColumnWidth[3] = dColumnWidth;
 
                 this.PopulateCell(iDataRowIndex, 5, strTerminalProceduresDesignator, m_ipAeroAncillaryInformationSettings.RunwayTextSymbol, gteCEVertAlignmentType.gteCEVertAbove);
-                this.PopulateCell(iAndherentResultsRowIndex, 5, strADHPNameAndIdent, m_ipAeroAncillaryInformationSettings.AirportTextSymbol, gteCEVertAlignmentType.gteCEVertAbove);
+                this.PopulateCell(iAirportNameRowIndex, 5, strADHPNameAndIdent, m_ipAeroAncillaryInformationSettings.AirportTextSymbol, gteCEVertAlignmentType.gteCEVertAbove);
                 // Column 5 is measured across rows 1 and 2, so it fits both the designator and the
                 // airport name.
-                dColumnWidth = m_ipGteGenericTableTemplate.CalcColumnOptimalWidth(5, iDataRowIndex, iAndherentResultsRowIndex, true);
+                dColumnWidth = m_ipGteGenericTableTemplate.CalcColumnOptimalWidth(5, iDataRowIndex, iAirportNameRowIndex, true);
                 dTotalWidth += m_ipUnitsConverter.ConvertUnits(dColumnWidth, esriUnits.esriPoints, eUnits);
                 dctColumnWidth[5] = dColumnWidth;
 
@@ -298,7 +298,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                 // The lower rows are sized from column 5, the only one with separate cells in rows
                 // 1 and 2.
                 double dDataRowHeight = m_ipGteGenericTableTemplate.CalcRowOptimalHeight(iDataRowIndex, 5, 5, true);
-                double dAndherentResultsRowHeight = m_ipGteGenericTableTemplate.CalcRowOptimalHeight(iAndherentResultsRowIndex, 5, 5, true);
+                double dAirportNameRowHeight = m_ipGteGenericTableTemplate.CalcRowOptimalHeight(iAirportNameRowIndex, 5, 5, true);
 
                 // Column 4 is left blank and takes up the remaining width. Example: with a width
                 // of 7 in and measured columns totalling 5.5 in, column 4 gets 1.5 in, which is
@@ -321,26 +321,26 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
 
                 m_ipGteGenericTableTemplate.set_RowHeight(iHeadingRowIndex, dRowHeight);
                 m_ipGteGenericTableTemplate.set_RowHeight(iDataRowIndex, dDataRowHeight);
-                m_ipGteGenericTableTemplate.set_RowHeight(iAndherentResultsRowIndex, dAndherentResultsRowHeight);
+                m_ipGteGenericTableTemplate.set_RowHeight(iAirportNameRowIndex, dAirportNameRowHeight);
 
                 // Columns 0 to 3 get top, right and bottom edges on both lower rows. For a merged
                 // cell, this gives one box around both rows.
                 for (int i = 0; i < 4; i++)
                 {
                     m_ipGteGenericTableTemplate.SetCellBorder(iDataRowIndex, i, gteBorderType.gteBorderTRB, m_ipBorderSymbol);
-                    m_ipGteGenericTableTemplate.SetCellBorder(iAndherentResultsRowIndex, i, gteBorderType.gteBorderBRB, m_ipBorderSymbol);
+                    m_ipGteGenericTableTemplate.SetCellBorder(iAirportNameRowIndex, i, gteBorderType.gteBorderBRB, m_ipBorderSymbol);
                 }
                 for (int i = 0; i < 2; i++)
                 {
                     m_ipGteGenericTableTemplate.SetCellBorder(iDataRowIndex, i, gteBorderType.gteBorderTopBorder, m_ipBorderSymbol);
-                    m_ipGteGenericTableTemplate.SetCellBorder(iAndherentResultsRowIndex, i, gteBorderType.gteBorderTopBorder, m_ipBorderSymbol);
+                    m_ipGteGenericTableTemplate.SetCellBorder(iAirportNameRowIndex, i, gteBorderType.gteBorderTopBorder, m_ipBorderSymbol);
                     m_ipGteGenericTableTemplate.SetCellBorder(iDataRowIndex, i, gteBorderType.gteBorderRightBorder, m_ipBorderSymbol);
-                    m_ipGteGenericTableTemplate.SetCellBorder(iAndherentResultsRowIndex, i, gteBorderType.gteBorderRightBorder, m_ipBorderSymbol);
+                    m_ipGteGenericTableTemplate.SetCellBorder(iAirportNameRowIndex, i, gteBorderType.gteBorderRightBorder, m_ipBorderSymbol);
                 }
                 // Column 3 gets its right edge set again on its own so that it closes off the
                 // bordered block before the blank column 4.
                 m_ipGteGenericTableTemplate.SetCellBorder(iDataRowIndex, 3, gteBorderType.gteBorderRightBorder, m_ipBorderSymbol);
-                m_ipGteGenericTableTemplate.SetCellBorder(iAndherentResultsRowIndex, 3, gteBorderType.gteBorderRightBorder, m_ipBorderSymbol);
+                m_ipGteGenericTableTemplate.SetCellBorder(iAirportNameRowIndex, 3, gteBorderType.gteBorderRightBorder, m_ipBorderSymbol);
 
                 ((IGteInteractiveTableBuilder)ipTableBuilder).Template = m_ipGteGenericTableTemplate;
             }

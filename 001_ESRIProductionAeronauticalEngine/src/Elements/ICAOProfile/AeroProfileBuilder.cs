@@ -1948,13 +1948,13 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
 
             foreach (var oConstraint in m_oGeometryConstraintRules)
             {
-                IElement ipConLele = this.m_ipAeroProfileBaseElementList.FirstOrDefault(o => o.ID == oConstraint.ConstrainedId);
-                IElement ipByLele = this.m_ipAeroProfileBaseElementList.FirstOrDefault(o => o.ID == oConstraint.ConstrainedById);
+                IElement ipConstrainedElement = this.m_ipAeroProfileBaseElementList.FirstOrDefault(o => o.ID == oConstraint.ConstrainedId);
+                IElement ipConstrainedByElement = this.m_ipAeroProfileBaseElementList.FirstOrDefault(o => o.ID == oConstraint.ConstrainedById);
 
                 // A rule whose elements are not both present in the list is skipped.
-                if (ipConLele != null && ipByLele != null)
+                if (ipConstrainedElement != null && ipConstrainedByElement != null)
                 {
-                    int index = this.ElementConstrainerEnvironment.Add(ipConLele, ipByLele, oConstraint.GeometryContraint, oConstraint.PropertySet);
+                    int index = this.ElementConstrainerEnvironment.Add(ipConstrainedElement, ipConstrainedByElement, oConstraint.GeometryContraint, oConstraint.PropertySet);
                     // Rules marked disabled, such as offset rules, are still registered but do not
                     // push changes forward. They follow the target without driving it.
                     if (oConstraint.Disabled)

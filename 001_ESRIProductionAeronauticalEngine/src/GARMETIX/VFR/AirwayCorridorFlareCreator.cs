@@ -375,9 +375,9 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
                 double dblDistAlong = -999.0;
                 IPoint ipPointAlong = new PointClass();
                 double dblDistanceFromCurve = -999.0;
-                Boolean blnBround = false;
+                Boolean blnRightSide = false;
                 // asRatio false means the distance along is in map units, not a fraction.
-                ipPath.QueryPointAndDistance(esriSegmentExtension.esriNoExtension, ipQueryPoint, false, ipPointAlong, ref dblDistAlong, ref dblDistanceFromCurve, ref blnBround);
+                ipPath.QueryPointAndDistance(esriSegmentExtension.esriNoExtension, ipQueryPoint, false, ipPointAlong, ref dblDistAlong, ref dblDistanceFromCurve, ref blnRightSide);
                 if (dblDistanceFromCurve < dblTempDistance)
                 {
                     dblTempDistance = dblDistanceFromCurve;
