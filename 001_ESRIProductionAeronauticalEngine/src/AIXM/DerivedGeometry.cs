@@ -42,8 +42,8 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 List<string> ipQueriedFIGUIDList = new List<string>();
 
                 //open the table;
-                bool blnUsfDataGuidRepository = GeodatabaseUtilities.Workspace_DatasetExists(ipWorkspace, "AirspaceAssociation");
-                bool blnUsfDataGuidRepository2 = GeodatabaseUtilities.Workspace_DatasetExists(ipWorkspace, "Airspace");
+                bool blnAirspaceAssociationExists = GeodatabaseUtilities.Workspace_DatasetExists(ipWorkspace, "AirspaceAssociation");
+                bool blnAirspaceExists = GeodatabaseUtilities.Workspace_DatasetExists(ipWorkspace, "Airspace");
 
                 ITable ipAirspaceAssociationTable = null;
                 IFeatureClass ipDGAirspaceFeatureClass = null;
@@ -51,20 +51,20 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                 // names are tried again as qualified names, and the table and feature class are
                 // opened from those here. The opens further down then happen only for what is
                 // still null.
-                if ((!blnUsfDataGuidRepository2 && !blnUsfDataGuidRepository) && ipWorkspace.Type == esriWorkspaceType.esriRemoteDatabaseWorkspace)
+                if ((!blnAirspaceExists && !blnAirspaceAssociationExists) && ipWorkspace.Type == esriWorkspaceType.esriRemoteDatabaseWorkspace)
                 {
                     IAeroQualifiedName oQualifiedName = new AeroQualifiedName(ipWorkspace, false);
-                    blnUsfDataGuidRepository = oQualifiedName.DatasetExists("AirspaceAssociation");
-                    blnUsfDataGuidRepository2 = oQualifiedName.DatasetExists("Airspace");
-                    if (blnUsfDataGuidRepository)
+                    blnAirspaceAssociationExists = oQualifiedName.DatasetExists("AirspaceAssociation");
+                    blnAirspaceExists = oQualifiedName.DatasetExists("Airspace");
+                    if (blnAirspaceAssociationExists)
                         ipAirspaceAssociationTable = oQualifiedName.GetTable("AirspaceAssociation");
-                    if (blnUsfDataGuidRepository2)
+                    if (blnAirspaceExists)
                         ipDGAirspaceFeatureClass = oQualifiedName.GetFeatureClass("Airspace");
                 }
                 List<string> oInputMissingList = new List<string>();
-                if (!blnUsfDataGuidRepository)
+                if (!blnAirspaceAssociationExists)
                     oInputMissingList.Add(string.Format(AeronauticalEngine.DG_Missing, "AirspaceAssociation", AeronauticalEngine.DG_Table));
-                if (!blnUsfDataGuidRepository2)
+                if (!blnAirspaceExists)
                     oInputMissingList.Add(string.Format(AeronauticalEngine.DG_Missing, "Airspace", AeronauticalEngine.DG_FeatureClass));
 
                 // Both datasets must exist. Every missing one is listed in a single error before

@@ -43,37 +43,37 @@ namespace ESRI.Production.Aeronautical.Engine.Cartographic
 
                         IFeatureCursor ipFeatureCur = ipCursor as IFeatureCursor;
 
-                        IFeature ipAirportFeature = ipFeatureCur.NextFeature();
-                        IFeature ipMabasFeature = null;
+                        IFeature ipFeature = ipFeatureCur.NextFeature();
+                        IFeature ipMasterFeature = null;
                         IPropertySet ipPropertySet;
                         IToolResultStatistic ipToolResultStat = null;
 
-                        while (blnRunTool && ipAirportFeature != null)
+                        while (blnRunTool && ipFeature != null)
                         {
                             //update the line counter for the statistics
                             lngLinesReset++;
 
                             // Returns null when no master feature is found; such features are left
                             // unchanged and are not written back.
-                            ipMabasFeature = CartographicUtilities.GetAISMasterFeature(ipAirportFeature);
+                            ipMasterFeature = CartographicUtilities.GetAISMasterFeature(ipFeature);
 
-                            if (ipMabasFeature != null)
+                            if (ipMasterFeature != null)
                             {
-                                CopyGeometry(ipMabasFeature, ref ipAirportFeature);
+                                CopyGeometry(ipMasterFeature, ref ipFeature);
 
                                 //we need to set the RouteOffSet equal to 0. Since the original lines will not be smoothed or short changed during processing
-                                int fieldIndex = ipAirportFeature.Fields.FindField("RouteOffset_Val");
+                                int fieldIndex = ipFeature.Fields.FindField("RouteOffset_Val");
                                 if (fieldIndex >= 0)
                                 {
-                                    ipAirportFeature.set_Value(fieldIndex, 0);
+                                    ipFeature.set_Value(fieldIndex, 0);
                                 }
 
                                 // Writes the new shape and offset through the update cursor; this
                                 // only persists if the caller has an edit session open.
-                                ipFeatureCur.UpdateFeature(ipAirportFeature);
+                                ipFeatureCur.UpdateFeature(ipFeature);
                             }
 
-                            ipAirportFeature = ipFeatureCur.NextFeature();
+                            ipFeature = ipFeatureCur.NextFeature();
                             // Cancellation is checked after the next feature is fetched, so the
                             // current feature is always finished before the loop stops.
                             if (trackCancel != null)

@@ -104,17 +104,17 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
             // last non-empty segment, "ObstacleGroup", is used as the scratch class name.
             string sTemp = (ipObstacleGroupFeatureClass as IDataset).BrowseName.Split(".".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).Last();
             // Clone feature class
-            IFeatureClass ipLload_Obstacle_Item_Pnt = ipAeroUtilities.Geodatabase_CloneFeatureClass(ipObstacleGroupFeatureClass, ipScratchWorkspace, sTemp);
+            IFeatureClass ipScratchObstacleGroupFeatureClass = ipAeroUtilities.Geodatabase_CloneFeatureClass(ipObstacleGroupFeatureClass, ipScratchWorkspace, sTemp);
 
             // The scratch class gets its own edit session, separate from the one opened later on
             // the target class.
-            EditSessionHelper oNewFeatureClassHelper = new EditSessionHelper(ipLload_Obstacle_Item_Pnt);
+            EditSessionHelper oNewFeatureClassHelper = new EditSessionHelper(ipScratchObstacleGroupFeatureClass);
             oNewFeatureClassHelper.StartEditing(false);
             bool blnIsZAwareFC = ESRI.Production.Engine.GeodatabaseUtilities.FeatureClass_IsZAware(ipObstacleGroupFeatureClass);
 
             foreach (ObstacleGroupFeature feature in ipGroupedObstacles)
             {
-                IFeature ipFeature = ipLload_Obstacle_Item_Pnt.CreateFeature();
+                IFeature ipFeature = ipScratchObstacleGroupFeatureClass.CreateFeature();
                 // Clone the geometry so that setting or dropping Z changes only the scratch copy,
                 // not the geometry held by the grouping.
                 IGeometry ipTempGeometry = (feature.ObstacleGeometry as IClone).Clone() as IGeometry;
@@ -155,7 +155,7 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
             VFRUtilities.RunGP(mfl);
 
             ESRI.ArcGIS.DataManagementTools.MakeFeatureLayer mflScratch
-                = new ESRI.ArcGIS.DataManagementTools.MakeFeatureLayer(ipLload_Obstacle_Item_Pnt, sPolygonScratchFeatureLayer);
+                = new ESRI.ArcGIS.DataManagementTools.MakeFeatureLayer(ipScratchObstacleGroupFeatureClass, sPolygonScratchFeatureLayer);
             VFRUtilities.RunGP(mflScratch);
 
             // Defines where the output near table will be written.
