@@ -422,10 +422,10 @@ namespace ESRI.Production.Aviation.WelreTo
                     List<AeroNotesATSRouteRow> lstATSRoutes = new List<AeroNotesATSRouteRow>();
                     List<AeroNotesMRA_MCARow> lstMRAMCA = new List<AeroNotesMRA_MCARow>();
                     List<AeroNotesOffRouteMCARow> lstOffRoutes = new List<AeroNotesOffRouteMCARow>();
-                    PLTSAlphanumericComparer oAlphaLite = new PLTSAlphanumericComparer();
-                    oAlphaLite.Ascending = true;
-                    SortedDictionary<string, AeroNotesRow> oupdatedMRAS = new SortedDictionary<string, AeroNotesRow>(oAlphaLite);
-                    SortedDictionary<string, AeroNotesRow> oupdatedMCAS = new SortedDictionary<string, AeroNotesRow>(oAlphaLite);
+                    PLTSAlphanumericComparer oAlphaComparer = new PLTSAlphanumericComparer();
+                    oAlphaComparer.Ascending = true;
+                    SortedDictionary<string, AeroNotesRow> oupdatedMRAS = new SortedDictionary<string, AeroNotesRow>(oAlphaComparer);
+                    SortedDictionary<string, AeroNotesRow> oupdatedMCAS = new SortedDictionary<string, AeroNotesRow>(oAlphaComparer);
 
                     m_pStepProg.Message = string.Format("{0} - {1}", Properties.Resources.WaypointNotes, sMapId);
                     m_pStepProg.Position = 0;

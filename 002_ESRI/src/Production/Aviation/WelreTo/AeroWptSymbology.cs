@@ -87,8 +87,8 @@ namespace ESRI.Production.Aviation.WelreTo
             // With no charts selected, the process returns Skipped before any table is opened or
             // an edit session is started.
             if (m_ipPCatInstanceList.Count == 0) return aeroProcessExecuteResult.aeroProcessExecuteResultSkipped;
-            ITable pATS, pWPT, pNavaax;
-            pATS = pWPT = pNavaax = null;
+            ITable pATS, pWPT, pNavaids;
+            pATS = pWPT = pNavaids = null;
             IQueryFilter navFilter = null;
             ICursor navCursor = null;
             IFeature pNavFeature = null;
@@ -111,7 +111,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 m_pDebugger.PrintDebug(Properties.Resources.OFC_ATS_Way_Nav);
                 pATS = (ITable)GeodatabaseUtilities.Workspace_OpenFeatureClass(AeroReferenceUtilities.ProductionDatabase.Workspace, "ATSRoutes");
                 pWPT = (ITable)GeodatabaseUtilities.Workspace_OpenFeatureClass(AeroReferenceUtilities.ProductionDatabase.Workspace, "Waypoints");
-                pNavaax = (ITable)GeodatabaseUtilities.Workspace_OpenFeatureClass(AeroReferenceUtilities.ProductionDatabase.Workspace, "NAVAIDS");
+                pNavaids = (ITable)GeodatabaseUtilities.Workspace_OpenFeatureClass(AeroReferenceUtilities.ProductionDatabase.Workspace, "NAVAIDS");
                 m_pDebugger.PrintDebug(Properties.Resources.OFC_Exe);
 
                 IPCatInstance pPCatInstance;
@@ -195,14 +195,14 @@ namespace ESRI.Production.Aviation.WelreTo
                                                         "fc_subtype","MapID", "client_key", "NavFlagKey" }
                                                       : new string[]{
                                                         "fc_subtype", "MapID", "client_key" }; 
-                    Dictionary<string, int> navFileds = SummaryTableUtilities.GetFieldIndices(pNavaax.Fields, navAttributes, true);
+                    Dictionary<string, int> navFileds = SummaryTableUtilities.GetFieldIndices(pNavaids.Fields, navAttributes, true);
                     IQueryFilter pNavFilter = new QueryFilterClass();
                     pNavFilter.WhereClause = "MAPID = '" + (sMapId ?? string.Empty).Replace("'", "''") + "'";
                     pNavFilter.SubFields = "*";
 
                     // Navaid rows for the chart are loaded the same way. They are matched only
                     // when a waypoint has no connecting route.
-                    pNavCursor = pNavaax.Search(pNavFilter, false);
+                    pNavCursor = pNavaids.Search(pNavFilter, false);
                     IRow pNavRow = pNavCursor.NextRow();
                     List<NavaidsRow> aeroNavaidTable = new List<NavaidsRow>();
                     while (pNavRow != null)
@@ -297,7 +297,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     navUpdateCursor = null;
                     // LastUpdate is optional. When the column is missing, FindField gives -1 and
                     // the timestamp is skipped.
-                    int iNLidField = pWPT.FindField("LastUpdate");
+                    int iLastUpdateField = pWPT.FindField("LastUpdate");
                     // The field-index map may come back empty. In that case no update cursor is
                     // opened and the chart is left unchanged.
                     if (wptFields.Count > 0)
@@ -357,9 +357,9 @@ namespace ESRI.Production.Aviation.WelreTo
                                 // changed, so untouched waypoints keep their LastUpdate.
                                 if (bEdit)
                                 {
-                                    if (iNLidField >= 0)
+                                    if (iLastUpdateField >= 0)
                                     {
-                            			pNavFeature.set_Value(iNLidField, System.DateTime.Now);
+                            			pNavFeature.set_Value(iLastUpdateField, System.DateTime.Now);
                                     }
                                     pNavFeature.Store();
                                 }
@@ -445,10 +445,10 @@ namespace ESRI.Production.Aviation.WelreTo
                     Marshal.ReleaseComObject(pWPT);
                     pWPT = null;
                 }
-                if (pNavaax != null)
+                if (pNavaids != null)
                 {
-                    Marshal.ReleaseComObject(pNavaax);
-                    pNavaax = null;
+                    Marshal.ReleaseComObject(pNavaids);
+                    pNavaids = null;
                 }
                 if (navFilter != null)
                 {

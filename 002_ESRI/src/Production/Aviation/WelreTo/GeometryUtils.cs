@@ -579,9 +579,9 @@ namespace ESRI.Production.Aviation.WelreTo
                 if (pLine.Length > m_Toler)
                 {
                     numSeg = 0; //zero tells densify function to use the default (Maximum Deviation)
-                    int machinMaxSeg = (Int32)(pLine.Length / m_Toler + 1);
+                    int maxSeg = (Int32)(pLine.Length / m_Toler + 1);
                     ESRI.ArcGIS.Geometry.ILine[] cLine;
-                    ESRI.ArcGIS.Geometry.ILine[] cLines = new ESRI.ArcGIS.Geometry.Line[machinMaxSeg - 1];
+                    ESRI.ArcGIS.Geometry.ILine[] cLines = new ESRI.ArcGIS.Geometry.Line[maxSeg - 1];
                     cLine = cLines;
 
                     ESRI.ArcGIS.Geometry.ISegment segment;
@@ -707,7 +707,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                         ESRI.ArcGIS.Geometry.ISegment segment;
 
-                        int machinMaxSeg = (Int32)(pLine.Length / m_Toler + 1);
+                        int maxSeg = (Int32)(pLine.Length / m_Toler + 1);
                         segment = pLine as ESRI.ArcGIS.Geometry.ISegment;
 
                         ESRI.ArcGIS.Geometry.IGeometryBridge pGB = new ESRI.ArcGIS.Geometry.GeometryEnvironment();

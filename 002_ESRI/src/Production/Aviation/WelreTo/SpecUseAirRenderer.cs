@@ -631,10 +631,10 @@ namespace ESRI.Production.Aviation.WelreTo
 				// want a polygon offset from the master boundary
 	            
 				IGeometry pSourceFeature = new GeometryBagClass();
-				IGeometryCollection pInterBaggage = (IGeometryCollection) pSourceFeature;
+				IGeometryCollection pSourceBag = (IGeometryCollection) pSourceFeature;
 				pSourceFeature.SpatialReference = pGeo.SpatialReference;
 				object m_oMissing = Type.Missing;
-				pInterBaggage.AddGeometry(pGeo, ref m_oMissing, ref m_oMissing);
+				pSourceBag.AddGeometry(pGeo, ref m_oMissing, ref m_oMissing);
 
 				// get buffer zone
 				pBuffer.ConstructBuffers((IEnumGeometry) pSourceFeature, dblTolerance, pGeoBufferColl);

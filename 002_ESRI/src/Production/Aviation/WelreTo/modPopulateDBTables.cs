@@ -1567,11 +1567,11 @@ namespace ESRI.Production.Aviation.WelreTo
         /// Maps a note-type name to its code. Unknown names return -1, and the match is
         /// case-sensitive.
         /// </summary>
-        private long? CNoteType(string sValor)
+        private long? CNoteType(string sNoteType)
         {
             try
             {
-                switch (sValor)
+                switch (sNoteType)
                 {
                     case "GENERAL":
                         return 0;

@@ -325,11 +325,11 @@ namespace ESRI.Production.Aviation.WelreTo.Forms
                             //-- Update if necessary
                             //--
                             WorkFlowProcessesRow oWFPl = oaNewToBeAdded[sKey];
-                            int iAccoidatedProcessIndex = oWFPl.ProcessIndex;
+                            int iCurrentProcessIndex = oWFPl.ProcessIndex;
                             int iStoredProcessIndex = oWFPl.ProcessOriginalIndex;
-                            if (iAccoidatedProcessIndex != iStoredProcessIndex)
+                            if (iCurrentProcessIndex != iStoredProcessIndex)
                             {
-                                ipRow.Value[iWorkflowIndexProcIndexFieldNameFieldOrdinal] = iAccoidatedProcessIndex;
+                                ipRow.Value[iWorkflowIndexProcIndexFieldNameFieldOrdinal] = iCurrentProcessIndex;
                                 ipRow.Store(); 
                             }
 

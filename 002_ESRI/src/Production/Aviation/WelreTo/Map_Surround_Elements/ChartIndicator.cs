@@ -445,7 +445,7 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
             {
                 IGraphicsContainer pGraphicsContainer;
                 pGraphicsContainer = pMxDoc.ActiveView.GraphicsContainer;
-                Boolean bIsBeingUsed = false;
+                Boolean bFinished = false;
                 Int32 i = 0;
                 Boolean bNameExist = false;
                 object Obj;
@@ -454,7 +454,7 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
                 // Tries the resource name first, then the name with 2, 3 and so on appended. It
                 // stops at the first candidate that no chart indicator in the container already
                 // uses.
-                while (!bIsBeingUsed)
+                while (!bFinished)
                 {
                     i += 1;
                     if (i == 1)
@@ -483,7 +483,7 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
                     // bNameExist keeps its last value when no element matches. It is set only when
                     // an IChartIndicator is found, so with no indicators present the first
                     // candidate is accepted.
-                    bIsBeingUsed = !bNameExist;
+                    bFinished = !bNameExist;
                 }
                 return sName;
             }

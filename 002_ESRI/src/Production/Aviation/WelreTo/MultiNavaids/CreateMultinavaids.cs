@@ -265,7 +265,7 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                 {
                     // Keyed by OID: a stored record has one pending row at most, as records created
                     // in this run are never matched.
-                    Dictionary<int, MultiNavaidsRow> oMulyNavToUpdate = oMultiNavaidRows.Where(oRow => oRow.RowStatus != MultiNavaidsRowStatus.Current && oRow.RowStatus != MultiNavaidsRowStatus.New).ToDictionary(oRow => oRow.OID, oRow => oRow);
+                    Dictionary<int, MultiNavaidsRow> oMultiNavToUpdate = oMultiNavaidRows.Where(oRow => oRow.RowStatus != MultiNavaidsRowStatus.Current && oRow.RowStatus != MultiNavaidsRowStatus.New).ToDictionary(oRow => oRow.OID, oRow => oRow);
                     (ipTrackCancel.Progressor as IStepProgressor).Message = string.Format("Updating MultiNavaids for {0}",ipPCatInstance.Name);
 
                     // Update or Delete the ones that exist:  note that this is shared processing so there is a global edit session -- but this
@@ -283,9 +283,9 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                             ipTrackCancel.Progressor.Step();
                             // Records not in the dictionary (Current or New) are passed over
                             // untouched.
-                            if (oMulyNavToUpdate.ContainsKey(ipMultiNavaidFeature.OID))
+                            if (oMultiNavToUpdate.ContainsKey(ipMultiNavaidFeature.OID))
                             {
-                                MultiNavaidsRow oUpdatedRow = oMulyNavToUpdate[ipMultiNavaidFeature.OID];
+                                MultiNavaidsRow oUpdatedRow = oMultiNavToUpdate[ipMultiNavaidFeature.OID];
                                 if (oUpdatedRow.RowStatus == MultiNavaidsRowStatus.Obsolete)
                                 {
                                     ipMultiNavaidFeature.Delete();

@@ -329,13 +329,13 @@ namespace ESRI.Production.Aviation.WelreTo.NavaidSymbology
                                         featuresUpToDate--;
 
                                         // get a feature and set the new id                                             
-                                        IFeature pStayingFeature = fcNavaid.GetFeature(oNavaidFC.ObjectID);
+                                        IFeature pNavaidFeature = fcNavaid.GetFeature(oNavaidFC.ObjectID);
 
                                         // The rule ID goes into the representation's rule ID
                                         // field, whose index comes from Validate.
-                                        WorkspaceUtilities.SetValue(pStayingFeature, m_iSymbologyFieldIndex, iId, false);
-                                        WorkspaceUtilities.SetValue(pStayingFeature, fieldIndexDictionaryNavaid["LastUpdate"], DateTime.Now, false);
-                                        pStayingFeature.Store();
+                                        WorkspaceUtilities.SetValue(pNavaidFeature, m_iSymbologyFieldIndex, iId, false);
+                                        WorkspaceUtilities.SetValue(pNavaidFeature, fieldIndexDictionaryNavaid["LastUpdate"], DateTime.Now, false);
+                                        pNavaidFeature.Store();
                                     }
                                 }
                             }
