@@ -2192,14 +2192,14 @@ namespace ESRI.Production.Nautical.Dialogs
 							Math.Sqrt(Math.Pow((dLongtitude - dX), 2) + Math.Pow((dLatitude - dB), 2));
 						double dSub_1 = pNtmProps.Width/2*(dLatitude-dB)/ipXY_Distance;
 						double dSub_2 = pNtmProps.Width/2*(dLongtitude-dX)/ipXY_Distance;
-						IPoint ipPraticalA = NTMForm.CreatePoint(ipApp, dX - dSub_1, dB + dSub_2, bZAware);
-						IPoint ipPraticalB = NTMForm.CreatePoint(ipApp, dX + dSub_1, dB - dSub_2, bZAware);
-						IPoint ipPraticalC = NTMForm.CreatePoint(ipApp, dLongtitude + dSub_1, dLatitude - dSub_2, bZAware);
-						IPoint ipPraticalD = NTMForm.CreatePoint(ipApp, dLongtitude - dSub_1, dLatitude + dSub_2, bZAware);
-						ipPointCollection.AddPoint(ipPraticalA, ref oMissing, ref oMissing);
-						ipPointCollection.AddPoint(ipPraticalB, ref oMissing, ref oMissing);
-						ipPointCollection.AddPoint(ipPraticalC, ref oMissing, ref oMissing);
-						ipPointCollection.AddPoint(ipPraticalD, ref oMissing, ref oMissing);
+						IPoint ipCornerA = NTMForm.CreatePoint(ipApp, dX - dSub_1, dB + dSub_2, bZAware);
+						IPoint ipCornerB = NTMForm.CreatePoint(ipApp, dX + dSub_1, dB - dSub_2, bZAware);
+						IPoint ipCornerC = NTMForm.CreatePoint(ipApp, dLongtitude + dSub_1, dLatitude - dSub_2, bZAware);
+						IPoint ipCornerD = NTMForm.CreatePoint(ipApp, dLongtitude - dSub_1, dLatitude + dSub_2, bZAware);
+						ipPointCollection.AddPoint(ipCornerA, ref oMissing, ref oMissing);
+						ipPointCollection.AddPoint(ipCornerB, ref oMissing, ref oMissing);
+						ipPointCollection.AddPoint(ipCornerC, ref oMissing, ref oMissing);
+						ipPointCollection.AddPoint(ipCornerD, ref oMissing, ref oMissing);
 						IGeometry ipGeom = (IGeometry)ipPointCollection;
 						ipGeom.SpatialReference = ipProjectedCoordinateSystem;
 						ipGeom.Project(ipNTMSpatialReference);
@@ -2455,11 +2455,11 @@ namespace ESRI.Production.Nautical.Dialogs
 						double dOBLatitude = dB - Math.Sin(dBearing1RadDeg * 2 * Math.PI / 360) * 
 							pNtmProps.Distance/2;
 						// Third Point
-						double dPAY_Long = ipOBLongtitude + Math.Cos((dBearing1RadDeg+90) * 2 * Math.PI / 360) * 
+						double dPA_Long = ipOBLongtitude + Math.Cos((dBearing1RadDeg+90) * 2 * Math.PI / 360) * 
 							pNtmProps.Width/2;
 						double dPA_Lat = dOBLatitude + Math.Sin((dBearing1RadDeg+90) * 2 * Math.PI / 360) * 
 							pNtmProps.Width/2;
-						IPoint ipPA = NTMForm.CreatePoint(ipApp, dPAY_Long, dPA_Lat, bZAware);
+						IPoint ipPA = NTMForm.CreatePoint(ipApp, dPA_Long, dPA_Lat, bZAware);
 						// Fourth Point
 						double dPBLong = ipOBLongtitude - Math.Cos((dBearing1RadDeg+90) * 2 * Math.PI / 360) * 
 							pNtmProps.Width/2;
@@ -2473,7 +2473,7 @@ namespace ESRI.Production.Nautical.Dialogs
 							pNtmProps.Distance;
 						IPoint ipQB = NTMForm.CreatePoint(ipApp, pQB_Long, dQB_Lat, bZAware);
 						// Sixth Point
-						double dQA_Long = dPAY_Long + Math.Cos(dBearing1RadDeg*2 * Math.PI / 360) * 
+						double dQA_Long = dPA_Long + Math.Cos(dBearing1RadDeg*2 * Math.PI / 360) * 
 							pNtmProps.Distance;
 						double dQA_Lat = dPA_Lat + Math.Sin(dBearing1RadDeg*2 * Math.PI / 360) * 
 							pNtmProps.Distance;
@@ -2509,19 +2509,19 @@ namespace ESRI.Production.Nautical.Dialogs
 						dLongtitude_2 = ipPointTwo.X;
 						dLatitude_2 = ipPointTwo.Y;
 					
-						double dGirth = Math.Sqrt(Math.Pow(dLongtitude_2 - dLongtitude, 2) + 
+						double dXY_Distance = Math.Sqrt(Math.Pow(dLongtitude_2 - dLongtitude, 2) + 
 							Math.Pow(dLatitude_2 - dLatitude, 2));
-						double dSub_1 = pNtmProps.Width/2*(dLatitude_2-dLatitude)/dGirth;
-						double dSub_2 = pNtmProps.Width/2*(dLongtitude_2-dLongtitude)/dGirth;
+						double dSub_1 = pNtmProps.Width/2*(dLatitude_2-dLatitude)/dXY_Distance;
+						double dSub_2 = pNtmProps.Width/2*(dLongtitude_2-dLongtitude)/dXY_Distance;
 					
-						IPoint ipPracticalA = NTMForm.CreatePoint(ipApp, dLongtitude - dSub_1, dLatitude + dSub_2, bZAware);
-						IPoint ipPracticalB = NTMForm.CreatePoint(ipApp, dLongtitude + dSub_1, dLatitude - dSub_2, bZAware);
-						IPoint ipPracticalC = NTMForm.CreatePoint(ipApp, dLongtitude_2 + dSub_1, dLatitude_2 - dSub_2, bZAware);
-						IPoint ipPracticalD = NTMForm.CreatePoint(ipApp, dLongtitude_2 - dSub_1, dLatitude_2 + dSub_2, bZAware);
-						ipPointCollection.AddPoint(ipPracticalA, ref oMissing, ref oMissing);
-						ipPointCollection.AddPoint(ipPracticalB, ref oMissing, ref oMissing);
-						ipPointCollection.AddPoint(ipPracticalC, ref oMissing, ref oMissing);
-						ipPointCollection.AddPoint(ipPracticalD, ref oMissing, ref oMissing);
+						IPoint ipCornerA = NTMForm.CreatePoint(ipApp, dLongtitude - dSub_1, dLatitude + dSub_2, bZAware);
+						IPoint ipCornerB = NTMForm.CreatePoint(ipApp, dLongtitude + dSub_1, dLatitude - dSub_2, bZAware);
+						IPoint ipCornerC = NTMForm.CreatePoint(ipApp, dLongtitude_2 + dSub_1, dLatitude_2 - dSub_2, bZAware);
+						IPoint ipCornerD = NTMForm.CreatePoint(ipApp, dLongtitude_2 - dSub_1, dLatitude_2 + dSub_2, bZAware);
+						ipPointCollection.AddPoint(ipCornerA, ref oMissing, ref oMissing);
+						ipPointCollection.AddPoint(ipCornerB, ref oMissing, ref oMissing);
+						ipPointCollection.AddPoint(ipCornerC, ref oMissing, ref oMissing);
+						ipPointCollection.AddPoint(ipCornerD, ref oMissing, ref oMissing);
 						IPolygon ipPolygon = (IPolygon)NTMForm.CreatePolygonFromPolyline((IPolyline)ipPointCollection, ipApp);
 						IGeometry ipGeom = ipPolygon as IGeometry;
 						ipGeom.SpatialReference = ipProjectedCoordinateSystem;
@@ -3542,23 +3542,23 @@ namespace ESRI.Production.Nautical.Dialogs
 			int nWorkspaceCounter = 0;
 			string sWorkspace;
 			string sGetWorkspace = string.Empty;
-			IFeatureLayer ipBigL = null;
+			IFeatureLayer ipFeatureLayer = null;
 
 			IEnumLayer ipEnumLayer = m_ipMxDoc.ActiveView.FocusMap.get_Layers(null, true);
 			ipEnumLayer.Reset();
 			ILayer ipTestLayer = ipEnumLayer.Next();
 			while(null != ipTestLayer)
 			{
-				ipBigL = ipTestLayer as IFeatureLayer;
-				if(null != ipBigL)
+				ipFeatureLayer = ipTestLayer as IFeatureLayer;
+				if(null != ipFeatureLayer)
 				{
-					if(null != ipBigL.FeatureClass.FeatureDataset)
+					if(null != ipFeatureLayer.FeatureClass.FeatureDataset)
 					{
-						sWorkspace = ipBigL.FeatureClass.FeatureDataset.Workspace.PathName;
+						sWorkspace = ipFeatureLayer.FeatureClass.FeatureDataset.Workspace.PathName;
 					}
 					else
 					{
-						sWorkspace = ((IDataset)ipBigL.FeatureClass).Workspace.PathName;
+						sWorkspace = ((IDataset)ipFeatureLayer.FeatureClass).Workspace.PathName;
 					}
 					// A workspace path is counted when it is not already a substring of the joined
 					// string. A path contained in an earlier one is therefore not counted again.
