@@ -656,7 +656,7 @@ namespace ESRI.Production.Nautical
                 string sFID;
                 string sLayerName;
                 string sFailureList = "";
-                string sNonSluppyList = "";
+                string sNonSlaveList = "";
                 bool bIsEmpty = true;
                 bool bInValidFIDs = false;
                 IFeatureClass pClass = null;
@@ -753,14 +753,14 @@ namespace ESRI.Production.Nautical
                                 nFieldIndex = feature.Fields.FindField(sFieldToCheck);
                                 if (nFieldIndex < 0)
                                 {
-                                    sNonSluppyList = sNonSluppyList + "\r\n" + sLayerName;
+                                    sNonSlaveList = sNonSlaveList + "\r\n" + sLayerName;
                                 }
                                 else
                                 {
-                                    sNonSluppyList = sNonSluppyList + "\r\n" + sLayerName + " " + RelationManagerUtility.GetSecondaryFieldDisplayValue(ipSubtypes.get_SubtypeName((int)feature.get_Value(nFieldIndex)), fieldLength);
+                                    sNonSlaveList = sNonSlaveList + "\r\n" + sLayerName + " " + RelationManagerUtility.GetSecondaryFieldDisplayValue(ipSubtypes.get_SubtypeName((int)feature.get_Value(nFieldIndex)), fieldLength);
                                 }
                                 sFieldToCheck = ProductConfig.RelationshipConfig.PrimaryDisplayField;
-                                sNonSluppyList = sNonSluppyList + " (" + System.Convert.ToString(feature.get_Value(feature.Fields.FindField(sFieldToCheck))) + ")";
+                                sNonSlaveList = sNonSlaveList + " (" + System.Convert.ToString(feature.get_Value(feature.Fields.FindField(sFieldToCheck))) + ")";
                                 continue;
                             }
 
@@ -774,14 +774,14 @@ namespace ESRI.Production.Nautical
                                 nFieldIndex = feature.Fields.FindField(sFieldToCheck);
                                 if (nFieldIndex < 0)
                                 {
-                                    sNonSluppyList = sNonSluppyList + "\r\n" + sLayerName;
+                                    sNonSlaveList = sNonSlaveList + "\r\n" + sLayerName;
                                 }
                                 else
                                 {
-                                    sNonSluppyList = sNonSluppyList + "\r\n" + sLayerName + " " + RelationManagerUtility.GetSecondaryFieldDisplayValue(ipSubtypes.get_SubtypeName((int)feature.get_Value(nFieldIndex)), fieldLength);
+                                    sNonSlaveList = sNonSlaveList + "\r\n" + sLayerName + " " + RelationManagerUtility.GetSecondaryFieldDisplayValue(ipSubtypes.get_SubtypeName((int)feature.get_Value(nFieldIndex)), fieldLength);
                                 }
                                 sFieldToCheck = ProductConfig.RelationshipConfig.PrimaryDisplayField;
-                                sNonSluppyList = sNonSluppyList + " (" + System.Convert.ToString(feature.get_Value(feature.Fields.FindField(sFieldToCheck))) + ")";
+                                sNonSlaveList = sNonSlaveList + " (" + System.Convert.ToString(feature.get_Value(feature.Fields.FindField(sFieldToCheck))) + ")";
                                 continue;
                             }
 
@@ -847,9 +847,9 @@ namespace ESRI.Production.Nautical
                 {
                     MessageBox.Show(oNW, Properties.Resources.AppendWarningMessage + sFailureList, Properties.Resources.RelationshipManagerCommandCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
-                if (sNonSluppyList != "")
+                if (sNonSlaveList != "")
                 {
-                    MessageBox.Show(oNW, Properties.Resources.InvalidSlavesMessage + sNonSluppyList, Properties.Resources.RelationshipManagerCommandCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(oNW, Properties.Resources.InvalidSlavesMessage + sNonSlaveList, Properties.Resources.RelationshipManagerCommandCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 // The tree is refreshed with the final master, which may be the swapped-in
                 // feature.
