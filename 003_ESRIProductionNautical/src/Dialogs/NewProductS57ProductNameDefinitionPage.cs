@@ -981,10 +981,10 @@ namespace ESRI.Production.Nautical.Dialogs
 
                     // The agency combo is assumed to be the first dynamic control. A default that
                     // matches no item text exactly falls back to item 0.
-                    int iComboboxTuple = ((ComboBox)m_propertyControlArray[0]).Items.Count;
+                    int iComboboxCount = ((ComboBox)m_propertyControlArray[0]).Items.Count;
 
                     string sAgencyDefault = propertyManager.GetStringProperty(Constants.PM_PROJECT_NAUTICAL_PROPERTIES, Constants.PM_PROPERTY_AGENCY);
-                    for (iTemp = 0; iTemp < iComboboxTuple; iTemp++)
+                    for (iTemp = 0; iTemp < iComboboxCount; iTemp++)
                     {
                         if (sAgencyDefault == ((ComboBox)m_propertyControlArray[0]).Items[iTemp].ToString())
                         {
@@ -993,7 +993,7 @@ namespace ESRI.Production.Nautical.Dialogs
                     }
 
                     int iSetAgencyIndex = -1;
-                    if (iTemp == iComboboxTuple)
+                    if (iTemp == iComboboxCount)
                     {
                         iSetAgencyIndex = 0;
                     }

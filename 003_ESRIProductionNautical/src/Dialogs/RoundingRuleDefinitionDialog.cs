@@ -796,10 +796,10 @@ namespace ESRI.Production.Nautical.Dialogs
 
                 //Find the mapping with the given ID, if one was not found, the row no longer exists
                 //on the internal list remove it
-                int iMarIndex = m_MappingsList.IndexOfKey(iMappingID);
+                int iMappingIndex = m_MappingsList.IndexOfKey(iMappingID);
 
                 //No mapping was found, this row no longer exists
-                if (iMarIndex == -1)
+                if (iMappingIndex == -1)
                 {
                     // The mapping ID is no longer in the list, so its interval or its secondary
                     // mapping was removed.
@@ -808,7 +808,7 @@ namespace ESRI.Production.Nautical.Dialogs
                 else
                 {
                     //A mapping was found, start by getting the mapping
-                    List<tagMappingAbstraction> Mappings = m_MappingsList.Values[iMarIndex];
+                    List<tagMappingAbstraction> Mappings = m_MappingsList.Values[iMappingIndex];
 
                     //Test to see if this row's oid is still present within the given mappings
                     if (!IsOIDInMappings(iOID, Mappings))

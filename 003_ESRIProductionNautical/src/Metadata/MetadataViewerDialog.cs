@@ -176,14 +176,14 @@ namespace ESRI.Production.Nautical.Metadata
             {
                 IMouseCursor ipFormerCursor = NauticalUtils.SetHourglassMouseCursor();
 
-                INauticalMetadataInfo ipNavetMetadataInfo = e.Node.Tag as INauticalMetadataInfo;
+                INauticalMetadataInfo ipNauticalMetadataInfo = e.Node.Tag as INauticalMetadataInfo;
                 
                 // A separate manager is created per selection. The shared one is used by the menu
                 // handlers.
                 IProductMetadataManager ipProductMetadataManager = new ProductMetadataManagerClass();
                 ipProductMetadataManager.Initialize();
 
-                INauticalMetadata ipNauticalMetadata = ipProductMetadataManager.GetMetadataByInfo(ipNavetMetadataInfo);
+                INauticalMetadata ipNauticalMetadata = ipProductMetadataManager.GetMetadataByInfo(ipNauticalMetadataInfo);
                 bool editOffsetEnabled = m_ipNauticalEngineUtils.IsBsbEnabled(this.m_ipPCatProduct);
 
                 m_metadataControl.InitializeForWholeProductDisplay(m_ipPCatProduct, ipNauticalMetadata, true, editOffsetEnabled);
