@@ -51,5 +51,29 @@ namespace Tests.P001
             Assert.Null(notLinked.GetItem(0).SourceFeatureLayer);
             Assert.Same(freeLayer, notLinked.GetItem(0).AnnoSubLayer.Parent);
         }
+
+        [Fact]
+        public void CopyAnnotationProperties_GivesTheCopyTheSublayersClassIdAndLeavesTheSublayerAlone()
+        {
+            IFeatureClass airports, annotation;
+            IMap map = AnnotateFeaturesTests.AirportMap(Path.Combine(TestStore.NewDirectory(), "airports.gdb"), out airports, out annotation);
+            IAnnotateLayerPropertiesCollection classes = ((IAnnotationClassExtension)annotation.Extension).AnnoProperties;
+            ILabelEngineLayerProperties2 second = new LabelEngineLayerPropertiesClass();
+            second.Expression = "[NAME_TXT]";
+            classes.Add((IAnnotateLayerProperties)second);
+            IGeoFeatureLayer airportLayer = (IGeoFeatureLayer)map.get_Layer(1);
+            IAnnotationLayerMappingCollection mappings = new AnnotationLayerMappingCollection();
+            mappings.Add(new AnnotationLayerMapping(airportLayer, new AnnotationSublayerClass((IAnnotationLayer)map.get_Layer(0), 1),
+                true, false, "", "", false, "MAPID_TXT"));
+
+            new AnnotationPropertiesToLabelingProperties(mappings).CopyAnnotationPropertiesToSourceFeatureLayers();
+
+            IAnnotateLayerProperties copied;
+            IElementCollection placed, unplaced;
+            airportLayer.AnnotationProperties.QueryItem(0, out copied, out placed, out unplaced);
+            Assert.NotSame(second, copied);
+            Assert.Equal(1, ((ILabelEngineLayerProperties2)copied).AnnotationClassID);
+            Assert.Equal(0, second.AnnotationClassID);
+        }
     }
 }

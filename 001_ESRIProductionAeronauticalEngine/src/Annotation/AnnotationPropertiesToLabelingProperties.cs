@@ -49,10 +49,10 @@ namespace ESRI.Production.Aeronautical.Engine.Annotation
                             AnnotateLayerPropertiesCollectionClass();
 
                         IComAnnotationUtilities comAnnotationUtilities = new ComAnnotationUtilitiesClass();
-                        IClone ipAnnoClone = (IClone)comAnnotationUtilities.GetAnnotateLayerPropertiesForSublayer(ipAnnotationLayerMapping.AnnoSubLayer);
-                        // A clone goes into the new collection; the class id set below changes
-                        // only the uncloned copy.
-                        ipNewAnnotateLayerPropertiesCollection.Add((IAnnotateLayerProperties)ipAnnoClone.Clone());
+                        IClone ipAnnoClone = ((IClone)comAnnotationUtilities.GetAnnotateLayerPropertiesForSublayer(ipAnnotationLayerMapping.AnnoSubLayer)).Clone();
+                        // A clone goes into the new collection and takes the sublayer's class id
+                        // below; the sublayer's own properties are left as they are.
+                        ipNewAnnotateLayerPropertiesCollection.Add((IAnnotateLayerProperties)ipAnnoClone);
                         ILabelEngineLayerProperties2 ipLabelEngineLayerProperties = (ILabelEngineLayerProperties2)ipAnnoClone;
                         ipLabelEngineLayerProperties.AnnotationClassID = ipAnnotationLayerMapping.AnnoSubLayer.AnnotationClassID;
 
