@@ -145,5 +145,26 @@ namespace Tests.P001
             Assert.True(x("ROSSO") > x("VERDE"));
             Assert.True(x("VERDE") > group.get_Element(names.IndexOf("Runway")).Geometry.Envelope.XMax);
         }
+
+        [Fact]
+        public void DrawTurn_CurvesThroughTheMidpointOfTheLegPath()
+        {
+            new ESRI.ArcGIS.Framework.ApplicationClass("profile.mxd");
+            foreach (double[] ends in new[] { new double[] { 0, 0, 10, 4 }, new double[] { 10, 4, 0, 0 } })
+            {
+                IPolyline line = new PolylineClass();
+                line.FromPoint = Point(ends[0], ends[1]);
+                line.ToPoint = Point(ends[2], ends[3]);
+                AeroProfileProcedureLegPathElement leg = new AeroProfileProcedureLegPathElement("{F0000000-0000-0000-0000-000000000001}");
+                leg.LineElement = new LineElementClass();
+                ((IElement)leg.LineElement).Geometry = line;
+
+                leg.DrawTurn();
+
+                IPoint middle = ((IPointCollection)((IElement)leg.LineElement).Geometry).get_Point(1);
+                Assert.Equal(5, middle.X, 9);
+                Assert.Equal(2, middle.Y, 9);
+            }
+        }
     }
 }

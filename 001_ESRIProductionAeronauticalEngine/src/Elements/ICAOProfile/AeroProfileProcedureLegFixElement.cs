@@ -377,15 +377,15 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
                 double dMidY;
                 int iXDirection = 1;
 
-                // In both branches the smaller X minus half the X gap equals the halfway X. For X
-                // values 10 and 0, this gives 10 - 5 = 5.
+                // In both branches the smaller X plus half the X gap equals the halfway X. For X
+                // values 10 and 0, this gives 0 + 5 = 5.
                 if (pFromPoint.X > pToPoint.X)
                     iXDirection = -1;
 
                 if (iXDirection == 1)
-                    dMidX = pFromPoint.X - Math.Abs((pFromPoint.X - pToPoint.X) / 2);
+                    dMidX = pFromPoint.X + Math.Abs((pFromPoint.X - pToPoint.X) / 2);
                 else
-                    dMidX = pToPoint.X - Math.Abs((pFromPoint.X - pToPoint.X) / 2);
+                    dMidX = pToPoint.X + Math.Abs((pFromPoint.X - pToPoint.X) / 2);
 
                 if (pFromPoint.Y > pToPoint.Y)
                     dMidY = pToPoint.Y + (pFromPoint.Y - pToPoint.Y) / 2;
