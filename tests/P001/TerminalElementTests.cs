@@ -332,5 +332,17 @@ namespace Tests.P001
             Assert.Null(loaded.AeroPreference);
             Assert.Equal(stream.Stream.Length, stream.Stream.Position);
         }
+
+        [Fact]
+        public void ElementData_ReadsAnIntegerFieldAsAnotherNumberType()
+        {
+            AeroFieldData sequence = new AeroFieldData(null, "ARINCSEQUENCE_VAL", null, eFieldType: esriFieldType.esriFieldTypeInteger);
+            sequence.UpdatedValue = 42;
+            AeroElementData data = new AeroElementData("ProcedureLeg", null, new List<AeroFieldData> { sequence }, 1);
+
+            Assert.Equal(42L, data.GetFieldValue<long>("ARINCSEQUENCE_VAL"));
+            Assert.Equal(42d, data.GetFieldValue<double>("ARINCSEQUENCE_VAL", -999d));
+            Assert.Equal(42, data.GetFieldValue<int>("ARINCSEQUENCE_VAL"));
+        }
     }
 }

@@ -266,9 +266,8 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                     return oDefault == null ? default(T) : (T)oDefault;
                 object oValue = oAeroFieldData.UpdatedValue;
 
-                // The value is first converted to the CLR type of the field, so T must match that
-                // type exactly; for example, an Integer field read as long unboxes an Int32 into
-                // long, throws, and returns default(T).
+                // The value is first converted to the CLR type of the field, then to T when T is
+                // another type; for example, an Integer field read as long gives the Int32 as long.
                 switch (oAeroFieldData.FieldType)
 	            {
 		            case esriFieldType.esriFieldTypeSmallInteger:
@@ -295,7 +294,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements
                 }
                 // A failed conversion or cast is swallowed, so errors look the same as a stored
                 // default(T).
-                return (T)oValue;
+                return oValue is T ? (T)oValue : (T)Convert.ChangeType(oValue, typeof(T));
             }
             catch
             {
