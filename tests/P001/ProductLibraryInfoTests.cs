@@ -159,6 +159,35 @@ namespace Tests.P001
         }
 
         [Fact]
+        public void MigrateProductLibraryInfo_WritesAQueryWithASeriesTypeAndAProductTypeForTheProductsOfThatTypeInThatSeries()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace library = Library(Path.Combine(dir, "library.gdb"));
+            // A series High of series type S with products H-1 of product type P and H-2 of another type, and a route
+            // query for the products of type P in a series of type S.
+            const string SeriesType = "{55555555-0000-0000-0000-000000000001}", ProductType = "{55555555-0000-0000-0000-000000000002}",
+                High = "{11111111-0000-0000-0000-000000000008}";
+            TestStore.Add(library, "PL_ENR_SERIES", null, "GFID", High, "NAME", "High", "PARENTID", Class, "ENTRYTYPEID", SeriesType);
+            TestStore.Add(library, "PL_ENR_PRODUCT", null, "GFID", "{11111111-0000-0000-0000-000000000009}", "NAME", "H-1", "PARENTID", High, "ENTRYTYPEID", ProductType);
+            TestStore.Add(library, "PL_ENR_PRODUCT", null, "GFID", "{11111111-0000-0000-0000-00000000000A}", "NAME", "H-2", "PARENTID", High, "ENTRYTYPEID", "{55555555-0000-0000-0000-000000000003}");
+            TestStore.Add(library, "PL_ClassVersionQuery", null, "CLASSVERSIONDATASETID", ToRoutes, "SERIESTYPEID", SeriesType, "PRODUCTTYPEID", ProductType,
+                "QUERY", Query("ROUTE_TYPE = 'HIGH'", "ATSRoute"));
+            IFeatureWorkspace ais = TestStore.Create(Path.Combine(dir, "ais.gdb"),
+                "AIS_AOI:polygon:MapID,Rotation=d,ReferenceScale=d,SpatialRef,UseGeographicExtent=i,Tag",
+                "AIS_ExtractionQuery:table:Tag,WhereClause,TableName,FromClause");
+
+            Assert.Equal("", new ProductLibraryInfoUtility().MigrateProductLibraryInfo((IWorkspace)library, (IWorkspace)ais));
+
+            IQueryFilter filter = new QueryFilterClass();
+            filter.WhereClause = "WhereClause = 'ROUTE_TYPE = ''HIGH'''";
+            ITable queries = ais.OpenTable("AIS_ExtractionQuery");
+            Assert.Equal(1, queries.RowCount(filter));
+            IRow query = queries.Search(filter, false).NextRow();
+            Assert.Equal("ENR;HIGH;H-1", query.get_Value(queries.FindField("Tag")));
+            Assert.Equal("ATSROUTE", query.get_Value(queries.FindField("TableName")));
+        }
+
+        [Fact]
         public void MigrateProductLibraryInfo_NamesADestinationWithoutTheAISClassesInvalid()
         {
             string dir = TestStore.NewDirectory();

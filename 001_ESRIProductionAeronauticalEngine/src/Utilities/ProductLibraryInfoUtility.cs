@@ -777,27 +777,29 @@ namespace ESRI.Production.Aeronautical.Engine.Utilities
                         bool hasInstanceTypeID = false;
                         bool hasProductTypeID = false;
                         bool hasSeriesTypeID = false;
-                        // Each non-empty type ID keeps only the entries of that entry type. Empty
+                        // Each non-empty type ID keeps only the entries of that entry type and the
+                        // entries below one of them, so several type IDs keep, for example, the
+                        // products of the product type in a series of the series type. Empty
                         // type IDs filter nothing.
                         if (!string.IsNullOrEmpty(oQueryInfo.AOITypeID))
                         {
                             hasAOITypeID = true;
-                            oEntryInfoList.RemoveAll(o => o.EntryTypeID != oQueryInfo.AOITypeID);
+                            oEntryInfoList.RemoveAll(o => !entryList.Any(e => e.EntryTypeID == oQueryInfo.AOITypeID && (o.EntryPath + "::").StartsWith(e.EntryPath + "::")));
                         }
                         if (!string.IsNullOrEmpty(oQueryInfo.InstanceTypeID))
                         {
                             hasInstanceTypeID = true;
-                            oEntryInfoList.RemoveAll(o => o.EntryTypeID != oQueryInfo.InstanceTypeID);
+                            oEntryInfoList.RemoveAll(o => !entryList.Any(e => e.EntryTypeID == oQueryInfo.InstanceTypeID && (o.EntryPath + "::").StartsWith(e.EntryPath + "::")));
                         }
                         if (!string.IsNullOrEmpty(oQueryInfo.ProductTypeID))
                         {
                             hasProductTypeID = true;
-                            oEntryInfoList.RemoveAll(o => o.EntryTypeID != oQueryInfo.ProductTypeID);
+                            oEntryInfoList.RemoveAll(o => !entryList.Any(e => e.EntryTypeID == oQueryInfo.ProductTypeID && (o.EntryPath + "::").StartsWith(e.EntryPath + "::")));
                         }
                         if (!string.IsNullOrEmpty(oQueryInfo.SeriesTypeID))
                         {
                             hasSeriesTypeID = true;
-                            oEntryInfoList.RemoveAll(o => o.EntryTypeID != oQueryInfo.SeriesTypeID);
+                            oEntryInfoList.RemoveAll(o => !entryList.Any(e => e.EntryTypeID == oQueryInfo.SeriesTypeID && (o.EntryPath + "::").StartsWith(e.EntryPath + "::")));
                         }
                         // A query with all four type IDs empty is not written here.
                         if (hasSeriesTypeID || hasProductTypeID || hasInstanceTypeID || hasAOITypeID)
