@@ -83,6 +83,27 @@ namespace Tests.P001
         }
 
         [Fact]
+        public void AggregateObstacles_GivesANewGroupZValuesInAZAwareGroupClass()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "obst.gdb");
+            IFeatureWorkspace workspace = MakeStore(gdb);
+            // The group class is Z-aware (as every class of the test store); the obstacle's point has no Z values.
+            AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000021}", 10.0, 50.0, 300, "TOWER");
+
+            AggregateObstacleEngine engine = new AggregateObstacleEngine();
+            Assert.Equal("", engine.Initialize((IWorkspace)workspace));
+            string message = engine.AggregateObstacles(null, null, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1",
+                new ToolResultStatisticCollectionClass(), new ESRI.ArcGIS.Display.CancelTrackerClass());
+            Assert.Equal("", message);
+
+            IFeatureClass groups = TestStore.Reopen(gdb).OpenFeatureClass("ObstacleGroup");
+            Assert.Equal(1, groups.FeatureCount(null));
+            IPoint group = (IPoint)groups.GetFeature(1).Shape;
+            Assert.True(((IZAware)group).ZAware);
+            Assert.Equal(0.0, group.Z);
+        }
+
+        [Fact]
         public void AggregateWindmills_GroupsAClusterIntoAnAreaAndALoneWindmillIntoAPoint()
         {
             string gdb = Path.Combine(TestStore.NewDirectory(), "mills.gdb");

@@ -340,9 +340,11 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
                         // Dictionary.Add throws if the key is already present. The key is a
                         // freshly generated GUID rather than an existing group GFID.
                         lstNewAssociations.Add(sNewGFID, oFeature.ObstacleGFIDList);                        
-                        // The original geometry is inserted here, not the Z-adjusted scratch
-                        // clone.
-                        ipNewFeatureBuffer.Shape = oFeature.ObstacleGeometry;
+                        // A clone of the geometry is inserted, with its Z awareness set to the
+                        // class's as for the scratch copy.
+                        IGeometry ipNewGeometry = (oFeature.ObstacleGeometry as IClone).Clone() as IGeometry;
+                        SetZForGeometry(blnIsZAwareFC, ref ipNewGeometry);
+                        ipNewFeatureBuffer.Shape = ipNewGeometry;
                         ipNewGroupCursor.InsertFeature(ipNewFeatureBuffer);
                         // Commit every 1000 obstacles on the ObstacleGroup FC.
                         if (iCommitCounter++ > 999)
