@@ -174,6 +174,38 @@ namespace Tests.P001
             Assert.Equal(1, Count(reopened, "NavaidAssociation", ""));
         }
 
+        [Fact]
+        public void AIXM51Geometry_DrawsAnArcThatIsOnePieceOfABoundaryTheSameWayRoundAsALoneArc()
+        {
+            // An arc from 0 to 90 degrees around 10 E 50 N with a radius of 10 km, in lon-lat order (CRS84, so no flip);
+            // alone it makes a sector, and as one piece of a boundary it is closed by a line from its end at the east
+            // through the centre back to its start at the north; both enclose the same area.
+            ESRI.ArcGIS.StandIn.ComObjectRelease.Install();
+            System.Xml.Linq.XNamespace gml = "http://www.opengis.net/gml/3.2";
+            var namespaces = new System.Collections.Generic.Dictionary<string, string>();
+            System.Xml.Linq.XElement arc = new System.Xml.Linq.XElement(gml + "ArcByCenterPoint",
+                new System.Xml.Linq.XElement(gml + "pos", "10 50"),
+                new System.Xml.Linq.XElement(gml + "radius", new System.Xml.Linq.XAttribute("uom", "KM"), "10"),
+                new System.Xml.Linq.XElement(gml + "startAngle", new System.Xml.Linq.XAttribute("uom", "deg"), "0"),
+                new System.Xml.Linq.XElement(gml + "endAngle", new System.Xml.Linq.XAttribute("uom", "deg"), "90"));
+            System.Xml.Linq.XElement closing = new System.Xml.Linq.XElement(gml + "GeodesicString",
+                new System.Xml.Linq.XElement(gml + "posList", "10.13975 50 10 50 10 50.08993"));
+            ISpatialReference wgs84 = new SpatialReferenceEnvironmentClass().CreateGeographicCoordinateSystem((int)esriSRGeoCSType.esriSRGeoCS_WGS1984);
+            ILinearUnit metre = (ILinearUnit)new SpatialReferenceEnvironmentClass().CreateUnit((int)esriSRUnitType.esriSRUnit_Meter);
+
+            IPointCollection sector = new PolygonClass();
+            new AIXM51GeometryCreator(wgs84, metre).GetSegmentCollection(
+                new System.Collections.Generic.List<AIXM_51_Geometry> { new AIXM_51_Geometry(arc, namespaces, false, 2) }, sector, true);
+            IPointCollection boundary = new PolygonClass();
+            new AIXM51GeometryCreator(wgs84, metre).GetSegmentCollection(
+                new System.Collections.Generic.List<AIXM_51_Geometry> { new AIXM_51_Geometry(arc, namespaces, false, 2), new AIXM_51_Geometry(closing, namespaces, false, 2) }, boundary, true);
+            ((IPolygon)sector).Close();
+            ((IPolygon)boundary).Close();
+
+            double sectorArea = System.Math.Abs(((IArea)sector).Area);
+            Assert.Equal(1.0, System.Math.Abs(((IArea)boundary).Area) / sectorArea, 1);
+        }
+
         internal static IFeature Single(IFeatureClass featureClass)
         {
             IFeatureCursor cursor = featureClass.Search(null, false);

@@ -363,8 +363,11 @@ namespace ESRI.Production.Aeronautical.Engine.AIXM
                                 double startAngleInDeg = oGeom.StartAngle.Angle;
                                 double endAngleInDeg = oGeom.EndAngle.Angle;
 
+                                // The sweep is chosen as for a lone arc, Flip reversing the test.
                                 IPolyline4 arc = (IPolyline4)GeodesyUtilities.BuildArc(
-                                                    oGeom.StartAngle.AngleInDeg < oGeom.EndAngle.AngleInDeg,
+                                                    oGeom.Flip
+                                                        ? oGeom.StartAngle.AngleInDeg < oGeom.EndAngle.AngleInDeg
+                                                        : oGeom.EndAngle.AngleInDeg < oGeom.StartAngle.AngleInDeg,
                                                         startAngle,
                                                         endAngle,
                                                         radius,
