@@ -166,5 +166,40 @@ namespace Tests.P001
                 Assert.Equal(2, middle.Y, 9);
             }
         }
+
+        [Fact]
+        public void LoadData_ReadsALegWhoseNavaidSystemIsReachedOnlyThroughAnIndication()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "profile.gdb");
+            IFeatureWorkspace workspace = TestStore.Create(gdb,
+                "TerminalProcedure:table:DESIGNATOR_TXT,ADHP_ID,APPROACHCOURSE_VAL=d",
+                "ProcedureLeg:polyline:TERMINALPROCEDURE_ID,TRANSITIONIDENT_TXT,TYPE_CODE,ROLEFIX_CODE,DIST_VAL=d,ARINCSEQUENCE_VAL=d,IDENT_TXT",
+                "ProcedureLegPoint:point:TERMINALPROCEDURE_ID,PROCEDURELEG_ID,ROLEFIX_CODE,REFERENCEPOINT_ID,REFERENCEPOINTCLASS_CODE=h,POSITION_CODE,ANGLEINDICATION_ID",
+                "NavaidIndication:table:SUBTYPE_CODE=i,BEARING_VAL=d,NAVAIDSYSTEM_ID",
+                "NavaidSystem:point:IDENT_TXT,SUBTYPE_CODE=i", "DesignatedPoint:point:IDENT_TXT");
+            string[] id = Enumerable.Range(1, 6).Select(i => "{F1000000-0000-0000-0000-00000000000" + i + "}").ToArray();
+            string procedure = id[0], rosso = id[1], verde = id[2], indication = id[3], navaid = id[4], leg = id[5];
+            TestStore.Add(workspace, "TerminalProcedure", null, "GFID", procedure, "DESIGNATOR_TXT", "VOR RWY 27", "APPROACHCOURSE_VAL", 272.0);
+            TestStore.Add(workspace, "DesignatedPoint", Point(10.3, 50), "GFID", rosso, "IDENT_TXT", "ROSSO");
+            TestStore.Add(workspace, "DesignatedPoint", Point(10.15, 50), "GFID", verde, "IDENT_TXT", "VERDE");
+            TestStore.Add(workspace, "NavaidSystem", Point(10, 50), "GFID", navaid, "IDENT_TXT", "DON", "SUBTYPE_CODE", 6);
+            // The end fix is given as a bearing from the navaid; no leg point names the navaid itself.
+            TestStore.Add(workspace, "NavaidIndication", null, "GFID", indication, "SUBTYPE_CODE", 2, "BEARING_VAL", 90.0, "NAVAIDSYSTEM_ID", navaid);
+            IPolyline line = new PolylineClass();
+            line.FromPoint = Point(10.3, 50);
+            line.ToPoint = Point(10.15, 50);
+            TestStore.Add(workspace, "ProcedureLeg", line, "GFID", leg, "TERMINALPROCEDURE_ID", procedure, "TRANSITIONIDENT_TXT", "APPROACH", "TYPE_CODE", "TF",
+                "ROLEFIX_CODE", "IAF", "DIST_VAL", 6.0, "ARINCSEQUENCE_VAL", 10.0, "IDENT_TXT", "D27");
+            TestStore.Add(workspace, "ProcedureLegPoint", Point(10.3, 50), "TERMINALPROCEDURE_ID", procedure, "PROCEDURELEG_ID", leg, "ROLEFIX_CODE", "IAF",
+                "REFERENCEPOINT_ID", rosso, "REFERENCEPOINTCLASS_CODE", (short)2, "POSITION_CODE", "START");
+            TestStore.Add(workspace, "ProcedureLegPoint", Point(10.15, 50), "TERMINALPROCEDURE_ID", procedure, "PROCEDURELEG_ID", leg,
+                "REFERENCEPOINT_ID", verde, "REFERENCEPOINTCLASS_CODE", (short)2, "POSITION_CODE", "END", "ANGLEINDICATION_ID", indication);
+
+            AeroProfileBuilder builder = new AeroProfileBuilder((IWorkspace)workspace, "DESIGNATOR_TXT = 'VOR RWY 27'", new PageLayoutClass());
+
+            AeroProfileProcedureLegFixData read = Assert.Single(builder.ProcedureLegDatabaseData);
+            Assert.Equal("VERDE", read.EndReferencePointData.Ident);
+            Assert.Equal("DON", read.EndAngleIndicationData.NavaidSystemInfo.Ident);
+        }
     }
 }

@@ -1848,7 +1848,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
                 {
                     // Gives the ident field name for this reference class. When NavaidSystem was
                     // added only because of an indication, no point carries that class, so this
-                    // lookup finds nothing.
+                    // lookup finds nothing and the field is IDENT_TXT, as a NavaidSystem point gives.
                     AeroProfileProcedureLegPointData oProcedureLegPoint = ipProcedureLegPointList.FirstOrDefault(o => o.ReferenceClass == strRefClass);
                     string sWhereClause = string.Format("{0} IN ({1})", "GFID", string.Join(",", ipProcedureLegPointList.Where(o => o.ReferenceClass == strRefClass).Select(o => string.Format("'{0}'", EscapeSqlLiteral(o.ReferenceID))).ToArray()));
 
@@ -1868,7 +1868,7 @@ namespace ESRI.Production.Aeronautical.Engine.Elements.ICAOProfile
                         GetDataList<AeroProfileReferenceClassInfo>(ipReferenceClassTable, ipReferenceClassTableDefinition.GetAllFields(),
                         sWhereClause,
                         strRefClass,
-                        oProcedureLegPoint.IdentFieldName,
+                        oProcedureLegPoint != null ? oProcedureLegPoint.IdentFieldName : "IDENT_TXT",
                         AeroProfileReferenceClassInfo.Create));
                 }
 
