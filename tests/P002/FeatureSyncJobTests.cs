@@ -83,5 +83,29 @@ namespace Tests.P002
             Assert.Equal(new[] { "Feature Change: K1; (A); Name=ALPHA", "Feature Delete: K3" },
                 StoreAndDialogTestSupport.Rows(data, RevSessionManagerClass.ResultsTableName, "", "PARAMETERS").Select(r => r.Substring("PARAMETERS=".Length)).ToArray());
         }
+
+        /// <summary>The feature count of the sync is the count of every feature of the selected charts in the chosen
+        /// classes.</summary>
+        [Fact]
+        public void FeatureCountCountsEveryFeatureOfTheCharts()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace data = TestStore.Create(Path.Combine(dir, "aero.gdb"), "NAVAIDS:point:MAPID,CLIENT_KEY", "Waypoints:point:MAPID,CLIENT_KEY");
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "L-1A", "CLIENT_KEY", "K1");
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(2, 2), "MAPID", "L-1A", "CLIENT_KEY", "K2");
+            TestStore.Add(data, "NAVAIDS", TestStore.Point(3, 3), "MAPID", "L-2A", "CLIENT_KEY", "K3");
+            TestStore.Add(data, "Waypoints", TestStore.Point(1, 1), "MAPID", "L-1A", "CLIENT_KEY", "W1");
+            IPCatInstanceList charts = StartOn(dir, data);
+            ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing.TableSyncCriteriaCollection tables =
+                new ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing.TableSyncCriteriaCollection();
+            foreach (string name in new[] { "NAVAIDS", "Waypoints" })
+                tables.AddTableSyncCriteria(new ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing.TableSyncCriteria { table = (ITable)data.OpenFeatureClass(name) });
+            ExceptionHandler.Clear();
+
+            ISyncCharts sync = new ESRI.PLTS.Aeronautical.Engine.Aeronautical.DataProcessing.SyncCharts(null, null, charts, Cancel());
+            sync.TableSyncCriteriaCollection = tables;
+            Assert.Equal(3, sync.FeatureCount());
+            Assert.Null(ExceptionHandler.LastException);
+        }
     }
 }

@@ -485,7 +485,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Aeronautical.DataProcessing
                         }
                         IQueryFilter ipQueryFilter = new QueryFilterClass();
                         ipQueryFilter.WhereClause = "MAPID in (" + sMapIDs + ")";
-                        ISelectionSet ipSelectionSet = ipFeatureClass.Select(ipQueryFilter, esriSelectionType.esriSelectionTypeSnapshot, esriSelectionOption.esriSelectionOptionOnlyOne, ipTargetWorkspace);
+                        ISelectionSet ipSelectionSet = ipFeatureClass.Select(ipQueryFilter, esriSelectionType.esriSelectionTypeSnapshot, esriSelectionOption.esriSelectionOptionNormal, ipTargetWorkspace);
                         i += ipSelectionSet.Count;
                     }
                 }
