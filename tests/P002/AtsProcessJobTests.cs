@@ -192,5 +192,12 @@ namespace Tests.P002
             Assert.Equal(new object[] { 1, "A", 0, 4 }, fields.Select(f => Value(ws, "Waypoints", 2, f)).ToArray());
             Assert.Equal(new object[] { 0, "A", 0, 0 }, fields.Select(f => Value(ws, "Waypoints", 3, f)).ToArray());
         }
+
+        /// <summary>The T status updater that has no debugger yet hands out one of its own.</summary>
+        [Fact]
+        public void TStatusUpdaterWithoutADebuggerHandsOutOne()
+        {
+            Assert.NotNull(new ATSRouteTStatusUpdater().Debugger);
+        }
     }
 }

@@ -51,18 +51,18 @@ namespace ESRI.Production.Aviation.WelreTo
         {
             get
             {
-                // The log location is set on the debugger currently held before it is returned, so
-                // a caller always gets a debugger aimed at the T status update log.
-                AeroLogPaths.InitDebugFileLocation(this.m_pDebugger,
+                // When no debugger is held, one aimed at the T status update log is made and held
+                // before it is returned, so a caller always gets a debugger.
+                AeroLogPaths.InitDebugFileLocation(ref this.m_pDebugger,
                     AeroPostLoadUtilities.GetATSTStatusUpdateLogFilePath());
 
                 return this.m_pDebugger;
             }
             set
             {
-                // This runs on the old debugger before the new value is stored, so a newly
-                // assigned debugger is only aimed at the log path on the next get or set.
-                AeroLogPaths.InitDebugFileLocation(this.m_pDebugger,
+                // This runs before the new value is stored, so a debugger made here is replaced
+                // by the assigned one, which keeps its own log file.
+                AeroLogPaths.InitDebugFileLocation(ref this.m_pDebugger,
                     AeroPostLoadUtilities.GetATSTStatusUpdateLogFilePath());
 
                 this.m_pDebugger = value;

@@ -74,12 +74,12 @@ namespace ESRI.Production.Aviation.WelreTo
         /// <summary>
         /// Init the Debug log file location.
         /// </summary>
-        public static string InitDebugFileLocation(ITraceDebugger pDebugger, string DEBUG_LOG_FILE_NAME)
+        public static string InitDebugFileLocation(ref ITraceDebugger pDebugger, string DEBUG_LOG_FILE_NAME)
         {
             try
             {
-                // A debugger is created only when none is passed in. It is created locally and the
-                // caller never receives it; only the path is returned.
+                // A debugger is created only when none is passed in; the caller receives it through
+                // the reference, and the path is returned.
                 if (pDebugger == null)
                 {
                     pDebugger = new TraceDebuggerClass();
@@ -110,7 +110,7 @@ namespace ESRI.Production.Aviation.WelreTo
         /// <summary>
         /// Init the user log file location.
         /// </summary>
-        public string InitUserLogFileLocation(ITraceDebugger pLogFile, string USER_LOG_FILE_NAME)
+        public string InitUserLogFileLocation(ref ITraceDebugger pLogFile, string USER_LOG_FILE_NAME)
         {
             try
             {
