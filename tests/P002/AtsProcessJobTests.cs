@@ -199,5 +199,16 @@ namespace Tests.P002
         {
             Assert.NotNull(new ATSRouteTStatusUpdater().Debugger);
         }
+
+        /// <summary>The debugger the T status updater makes writes to the T status update log.</summary>
+        [Fact]
+        public void TStatusUpdaterDebuggerWritesToTheTStatusLog()
+        {
+            ITraceDebugger debugger = new ATSRouteTStatusUpdater().Debugger;
+            string line = "T status " + Guid.NewGuid();
+            debugger.TurnOn();
+            debugger.PrintDebug(line);
+            Assert.Contains(line, File.ReadAllText(AeroPostLoadUtilities.GetATSTStatusUpdateLogFilePath()));
+        }
     }
 }

@@ -54,7 +54,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 // When no debugger is held, one aimed at the T status update log is made and held
                 // before it is returned, so a caller always gets a debugger.
                 AeroLogPaths.InitDebugFileLocation(ref this.m_pDebugger,
-                    AeroPostLoadUtilities.GetATSTStatusUpdateLogFilePath());
+                    Resources.AeroUpdateTStatus);
 
                 return this.m_pDebugger;
             }
@@ -63,7 +63,7 @@ namespace ESRI.Production.Aviation.WelreTo
                 // This runs before the new value is stored, so a debugger made here is replaced
                 // by the assigned one, which keeps its own log file.
                 AeroLogPaths.InitDebugFileLocation(ref this.m_pDebugger,
-                    AeroPostLoadUtilities.GetATSTStatusUpdateLogFilePath());
+                    Resources.AeroUpdateTStatus);
 
                 this.m_pDebugger = value;
             }
