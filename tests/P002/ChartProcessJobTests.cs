@@ -128,6 +128,30 @@ namespace Tests.P002
             Assert.Equal("L", Value(saved.OpenFeatureClass("Airports"), airport, "ChartType"));
         }
 
+        /// <summary>Chart type, MTR point on/off route, navaid route status and waypoint symbology do not validate
+        /// while the product library has no workspace, though the production database has one.</summary>
+        [Fact]
+        public void ChartProcessesDoNotValidateWithoutTheProductLibrary()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace data = TestStore.Create(Path.Combine(dir, "aero.gdb"), "ATSRoutes:polyline:MAPID,ChartType,LastUpdate=t");
+            IPCatInstanceList charts = StartOn(dir, data);
+            ChartLeadTextTests.StartEngine(null, (IWorkspace)data);
+
+            // Each process shows its message for a missing workspace, and no other.
+            foreach (Tuple<IAeroProcess, string> run in new[] {
+                Tuple.Create((IAeroProcess)new AeroPopulateChartType(), ESRI.Production.Aviation.WelreTo.Properties.Resources.MapIdMissing),
+                Tuple.Create((IAeroProcess)new AeroMTRPointOffSet(), ESRI.Production.Aviation.WelreTo.Properties.Resources.ProcessCancle),
+                Tuple.Create((IAeroProcess)new AeroNavCalcRouteStatus(), ESRI.Production.Aviation.WelreTo.Properties.Resources.WSNotValid),
+                Tuple.Create((IAeroProcess)new AeroWptSymbology(), ESRI.Production.Aviation.WelreTo.Properties.Resources.WSNotValid) })
+            {
+                run.Item1.Init(charts, 0, Cancel());
+                List<string> messages = StoreAndDialogTestSupport.RunDialogs(() =>
+                    Assert.Equal(aeroProcessValidateResult.eAeroValidatedFailed, run.Item1.Validate()), form => false);
+                Assert.Equal(new[] { run.Item2 }, messages.ToArray());
+            }
+        }
+
         /// <summary>
         /// Chart lead text (ChartLeadTextCalculatorAP): a route of the chart that leaves it gets, at its end off the
         /// chart, the ident of the waypoint there; the run is reported done without errors.

@@ -318,9 +318,9 @@ namespace ESRI.Production.Aviation.WelreTo
             {
                   try
                   {
-                              // Fails only when both workspaces are missing. Later code opens the
+                              // Fails when either workspace is missing. Later code opens the
                               // feature class from the production workspace.
-                              if (m_pProductionDatabase.Workspace == null && m_pProductLibrary.Workspace == null)
+                              if (m_pProductionDatabase.Workspace == null || m_pProductLibrary.Workspace == null)
                               {
                                     MessageBox.Show(Resources.ProcessCancle, Resources.MTRPPointOff, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                     return aeroProcessValidateResult.aeroProcessValidateFailure;

@@ -478,7 +478,7 @@ namespace ESRI.Production.Aviation.WelreTo
             try
             {
                 // Check input connection not NULL
-                if ( (m_pProductionDatabase.Workspace == null) && (m_pProductLibrary.Workspace == null) )
+                if ( (m_pProductionDatabase.Workspace == null) || (m_pProductLibrary.Workspace == null) )
                 {
                     MessageBox.Show(ESRI.Production.Aviation.WelreTo.Properties.Resources.WSNotValid , ESRI.Production.Aviation.WelreTo.Properties.Resources.NavOnOffStatus , MessageBoxButtons.OK,MessageBoxIcon.Warning);
                     return aeroProcessValidateResult.eAeroValidatedFailed;

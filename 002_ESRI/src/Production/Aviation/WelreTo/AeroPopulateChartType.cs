@@ -375,7 +375,7 @@ namespace ESRI.Production.Aviation.WelreTo
             try
             {
                 // Check input connection
-                if ((m_pProductionDatabase.Workspace == null) && (m_pProductLibrary.Workspace == null))
+                if ((m_pProductionDatabase.Workspace == null) || (m_pProductLibrary.Workspace == null))
                 {
                     MessageBox.Show(ESRI.Production.Aviation.WelreTo.Properties.Resources.MapIdMissing);
                     return aeroProcessValidateResult.eAeroValidatedFailed;

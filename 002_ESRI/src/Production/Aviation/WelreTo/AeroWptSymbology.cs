@@ -524,9 +524,8 @@ namespace ESRI.Production.Aviation.WelreTo
         {
             try
             {
-                // This fails only when both workspaces are null. One valid workspace is enough to
-                // go on.
-                if ((m_pProductionDatabase.Workspace == null) && (m_pProductLibrary.Workspace == null))
+                // This fails when either workspace is null; both are needed to go on.
+                if ((m_pProductionDatabase.Workspace == null) || (m_pProductLibrary.Workspace == null))
                 {
                     System.Windows.Forms.MessageBox.Show(Properties.Resources.WSNotValid,
                         Properties.Resources.Waypointsymbology, System.Windows.Forms.MessageBoxButtons.OK,
