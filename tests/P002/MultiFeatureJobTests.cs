@@ -299,6 +299,36 @@ namespace Tests.P002
                 StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", null, "Name", "MapID", "N_1_OID", "N_1_nav_ident", "N_2_OID", "N_2_nav_ident"));
         }
 
+        /// <summary>
+        /// J2.8 multi-navaids: a run that deletes the multi-navaid of a deleted navaid keeps the rest of its edits
+        /// (the new frequency of another navaid written into that navaid's multi-navaid).
+        /// </summary>
+        [Fact]
+        public void AnObsoleteMultiNavaidIsDeletedAndTheOtherEditsOfTheRunAreKept()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = MultiNavaidStore(path);
+            AddChart(ws, "ENROUTE", "LOW", "E-1", TestStore.Polygon(0, 40, 20, 40, 20, 60, 0, 60), 500000);
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.5, 47.5), "Name", "ZURICH", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.VOR_DME, "nav_ident", "ZUE",
+                "freq", "110.05", "wpt_nav_flg", 1, "special_exclusion", 0);
+            TestStore.Add(ws, "NAVAIDS", TestStore.Point(8.6, 47.45), "Name", "KLOTEN", "MAPID", "E-1", "fc_subtype", (int)aeroNavaidsSubtype.LF_NDB, "nav_ident", "KLO",
+                "freq", "320", "wpt_nav_flg", 0, "special_exclusion", 0);
+            StringWriter log = new StringWriter();
+            ApplicationClass app = Start(ws, log);
+            RunOnChart(app, "clsCrteMultiNavaids_NET.clsCrteMultiNavaids", "E-1", log);
+            Assert.Equal(2, ws.OpenFeatureClass("MultiNavaids").FeatureCount(null));
+
+            ws.OpenFeatureClass("NAVAIDS").GetFeature(2).Delete();
+            IFeature vor = ws.OpenFeatureClass("NAVAIDS").GetFeature(1);
+            vor.set_Value(vor.Fields.FindField("freq"), "110.50");
+            vor.Store();
+            RunOnChart(app, "clsCrteMultiNavaids_NET.clsCrteMultiNavaids", "E-1", log);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { "Name=ZURICH,N_1_OID=1,N_1_freq=110.50" },
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "MultiNavaids", null, "Name", "N_1_OID", "N_1_freq"));
+        }
+
         [Fact]
         public void CreateBoundaryLinesWritesTheLinesBetweenAreasWithTheirLabels()
         {

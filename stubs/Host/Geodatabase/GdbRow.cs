@@ -134,10 +134,8 @@ namespace ESRI.ArcGIS.Geodatabase
             {
                 throw new COMException("A row buffer cannot be stored; insert it with a cursor.", unchecked((int)0x80040951));
             }
-            // A row this object deleted stores nothing.
-            if (m_deleted) return;
             DataRow dr = StoredRow();
-            if (dr == null) throw new COMException("The row was deleted.", unchecked((int)0x80040950));
+            if (dr == null || m_deleted) throw new COMException("The row was deleted.", unchecked((int)0x80040950));
             Widen();
             Owner.UpdateDataRow(dr, (object[])Values.Clone());
             m_row = dr;

@@ -293,8 +293,8 @@ namespace ESRI.Production.Aviation.WelreTo.MultiNavaids
                                 else
                                 {
                                     UpdateMultinavaidFeature(ipPCatInstance, ipMultiNavaidFeature, oUpdatedRow, oDicMultiNavaidFields, oDicInternalNavaidsDictionary);
+                                    ipMultiNavaidFeature.Store();
                                 }
-                                ipMultiNavaidFeature.Store();
                             }
                             // Each feature is released before the next fetch so that COM objects
                             // do not build up over a large chart.
