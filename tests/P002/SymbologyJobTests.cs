@@ -218,6 +218,29 @@ namespace Tests.P002
                 StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "SpecialUseAirspace", null, "Ident", "RuleID"));
         }
 
+        /// <summary>J2.6 SUA symbology run twice by one process: the second run counts each shown airspace of the chart
+        /// once, all four up to date.</summary>
+        [Fact]
+        public void SuaSymbologyRunAgainCountsEachAirspaceOnce()
+        {
+            IFeatureWorkspace ws = SuaStore(Path.Combine(TestStore.NewDirectory(), "aero.gdb"));
+            Represent(ws, "SpecialUseAirspace", new[] { "SUA", "MOA", "SUA_POINT", "MOA_POINT" });
+            MultiFeatureJobTests.Start(ws, new StringWriter());
+            ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer process = new ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer();
+            ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
+            charts.Add((ESRI.Production.Engine.IPCatInstance)ESRI.Production.Aeronautical.Engine.Utilities.AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("E-1"));
+            process.Init(charts, 0, new CancelTrackerClass { Progressor = new StepProgressorClass() });
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.aeroProcessValidateSucceeded, process.Validate());
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.aeroProcessExecuteResultSucceeded, process.Execute());
+
+            process.ResultStatisticCollection = new ESRI.Production.Engine.ToolResultStatisticCollectionClass();
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.aeroProcessExecuteResultSucceeded, process.Execute());
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            ESRI.ArcGIS.esriSystem.IPropertySet counts = process.ResultStatisticCollection.GetItem(0).PropertySet;
+            Assert.Equal(new object[] { 4, 0, 4 }, new[] { "Features to Process", "Features Updated", "Features Up-to-date" }.Select(counts.GetProperty));
+        }
+
         [Fact]
         public void TheSuaRendererDrawsAreasWithItsLegendSymbolsWhichItSavesAndLoads()
         {

@@ -484,12 +484,12 @@ namespace ESRI.Production.Aviation.WelreTo.SpecialUseRenderer
             m_pStepProg.MaxRange = (ipSpecialUseAirspaceFC.FeatureCount(pQueryFilter) > 0 ? ipSpecialUseAirspaceFC.FeatureCount(pQueryFilter) : 1);
             m_pStepProg.StepValue = 1;
             m_pStepProg.Show();
+            // Each Execute call loads the features afresh, without what earlier calls loaded.
+            m_listSUA.Clear();
             while (ipFeature != null)
             {
                 m_pStepProg.Step();
                 SUAFC oSUAFC = new SUAFC(ipFeature, ipSpecialUseAirspaceFieldIndices, m_iRuleIDFieldIndex);
-                // The list is a field that is never cleared, so each Execute call adds to whatever
-                // earlier calls loaded.
                 m_listSUA.Add(oSUAFC);
                 ipFeature = ipFeatureCursor.NextFeature();
             }
