@@ -198,6 +198,31 @@ namespace Tests.P002
         }
 
         /// <summary>
+        /// J2.17 MTR turn (modGeometryUtilities.BuildMTRTurn): a left turn of 5 nm radius between two points 6 nm apart
+        /// is a polyline of one circular arc from the one point to the other.
+        /// </summary>
+        [Fact]
+        public void AnMtrTurnIsAPolylineOfItsArc()
+        {
+            IFeatureWorkspace ws = TestStore.Create(Path.Combine(TestStore.NewDirectory(), "aero.gdb"));
+            MultiFeatureJobTests.CreateInDataset(ws, "Aero", "MTR:polyline:client_key");
+            DataTable turns = new DataTable();
+            turns.Columns.Add("turn_direct");
+            turns.Columns.Add("turn_radius", typeof(double));
+            turns.Columns.Add("client_key");
+            DataRow turn = turns.Rows.Add("L", 5.0, "MTR-1");
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            object built = modGeometryUtilities.BuildMTRTurn(turn, TestStore.Point(8, 47), TestStore.Point(8, 47.1), ws.OpenFeatureClass("MTR"));
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            ESRI.ArcGIS.Geometry.IPolyline polyline = Assert.IsAssignableFrom<ESRI.ArcGIS.Geometry.IPolyline>(built);
+            Assert.IsAssignableFrom<ESRI.ArcGIS.Geometry.ICircularArc>(((ESRI.ArcGIS.Geometry.ISegmentCollection)polyline).get_Segment(0));
+            Assert.Equal(47.0, polyline.FromPoint.Y, 6);
+            Assert.Equal(47.1, polyline.ToPoint.Y, 6);
+        }
+
+        /// <summary>
         /// J2.17 on an updated route (ChangeOver, as the update's route processing calls it): a route whose changeover is
         /// taken away (below 1) loses its changeover waypoint, and that deletion is saved.
         /// </summary>

@@ -342,7 +342,7 @@ namespace ESRI.Production.Aviation.WelreTo
         /// <param name="pToPoint">The Ending Point</param>
         /// <param name="FC">The FeatureClass to Operate On</param>
         /// <returns></returns>
-        public static ILine BuildMTRTurn(DataRow Flds, IPoint pFromPoint, IPoint pToPoint, IFeatureClass FC)
+        public static IPolyline BuildMTRTurn(DataRow Flds, IPoint pFromPoint, IPoint pToPoint, IFeatureClass FC)
         {
             ICircularArc pCircularArc;
             ESRI.ArcGIS.Geometry.ICurve oCurve;
@@ -393,7 +393,7 @@ namespace ESRI.Production.Aviation.WelreTo
                     }
                 }
 
-                ESRI.ArcGIS.Geometry.ILine oPolyLine;
+                ESRI.ArcGIS.Geometry.IPolyline oPolyLine;
 
                 oSegCal = new ESRI.ArcGIS.Geometry.PolylineClass();
                 oCurve = (ESRI.ArcGIS.Geometry.ICurve)pCircularArc;
@@ -404,7 +404,7 @@ namespace ESRI.Production.Aviation.WelreTo
 
                 object missing = Type.Missing;
                 oSegCal.AddSegment(oSeg, ref missing, ref missing);
-                oPolyLine = (ESRI.ArcGIS.Geometry.ILine)oSegCal;
+                oPolyLine = (ESRI.ArcGIS.Geometry.IPolyline)oSegCal;
                 return oPolyLine;
             }
             catch (Exception ex)
