@@ -77,5 +77,23 @@ namespace Tests.P003
                 Assert.Equal(saved, settings.DivideMethod);
             }
         }
+
+        // Candidate points chained from a start to an end point give one segment per point, none of zero length.
+        [Fact]
+        public void PolylineBetweenPointsHasNoZeroLengthSegment()
+        {
+            PolylinePoints points = new PolylinePoints();
+            points.SpatialReference = NauticalStore.Point(0, 0).SpatialReference;
+            IPointCollection candidates = new MultipointClass();
+            object missing = Type.Missing;
+            candidates.AddPoint(NauticalStore.Point(1, 0), ref missing, ref missing);
+            candidates.AddPoint(NauticalStore.Point(2, 0), ref missing, ref missing);
+            points.AddPoints(candidates);
+
+            ISegmentCollection line = (ISegmentCollection)points.CreatePolylineBetweenPoints(NauticalStore.Point(0, 0), NauticalStore.Point(3, 0));
+
+            Assert.Equal(3, line.SegmentCount);
+            Assert.All(Enumerable.Range(0, line.SegmentCount), i => Assert.Equal(1.0, line.get_Segment(i).Length, 6));
+        }
     }
 }

@@ -87,7 +87,7 @@ namespace ESRI.Production.Nautical.Commands
                     ipSegment = new ESRI.ArcGIS.Geometry.LineClass();
                     ipSegment.SpatialReference = m_ipSpatialReference;
 
-                    IProximityOperator ipProximityOperator = RemovePoint(ipMultipoint, ipFromPoint) as IProximityOperator;
+                    IProximityOperator ipProximityOperator = RemovePoint(ipMultipoint, ipToPoint) as IProximityOperator;
                     ipFromPoint = ipToPoint;
                     ipSegment.FromPoint = ipFromPoint;
 
