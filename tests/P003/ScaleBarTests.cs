@@ -111,5 +111,17 @@ namespace Tests.P003
             site.Apply();
             Assert.Equal(new[] { "METRES", "200", "0", "200", "400", "600", "METRES" }, Labels(table));
         }
+
+        // A graphic-table scale bar just created is offered its scale-bar property page.
+        [Fact]
+        public void NewGraphicTableScaleBarIsOfferedItsPropertyPage()
+        {
+            var app = LayoutAt(20000);
+            ((IMxDocument)app.Document).FocusMap.ReferenceScale = 20000;
+            GTEScaleBarPropertyPage page = new GTEScaleBarPropertyPage();
+            ESRI.ArcGIS.esriSystem.ISet objects = new ESRI.ArcGIS.esriSystem.SetClass();
+            objects.Add(new GTEScaleBarsTableFormat().CreateTable());
+            Assert.True(((ESRI.ArcGIS.Framework.IComPropertyPage)page).Applies(objects));
+        }
     }
 }

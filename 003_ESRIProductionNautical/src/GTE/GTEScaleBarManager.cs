@@ -77,7 +77,7 @@ namespace ESRI.Production.Nautical.GTE
             GTEScaleBarWoker barWoker = new GTEScaleBarWoker(scaleBarSettings, scaleBarStyleSettings);
             IGraphicTable graphicTable = new GraphicTableClass();
             barWoker.BuildGraphicTable(graphicTable);
-            ((IGraphicTableCustom)graphicTable).StandardPages = gtePropertyPage.gtepropPageScaleBar;
+            ((IGraphicTableCustom)graphicTable).StandardPages = gtePropertyPage.gteNone;
             // The updater gets clones so later changes to these settings objects do not affect the
             // table's stored state.
             graphicTable.TableUpdater = new GTEScaleBarUpdater((GTEScaleBarSettings)scaleBarSettings.Clone(), (GTEScaleBarStyleSettings)scaleBarStyleSettings.Clone());
