@@ -123,5 +123,20 @@ namespace Tests.P003
             objects.Add(new GTEScaleBarsTableFormat().CreateTable());
             Assert.True(((ESRI.ArcGIS.Framework.IComPropertyPage)page).Applies(objects));
         }
+
+        // The background colour of a graphic-table scale bar's style is kept through saving and loading.
+        [Fact]
+        public void GraphicTableScaleBarKeepsItsBackgroundColourThroughSaving()
+        {
+            GTEScaleBarUpdater updater = new GTEScaleBarUpdater();
+            updater.GteScaleBarStyleSettings.FontName = "Arial";
+            updater.GteScaleBarStyleSettings.BackgroundColor = System.Drawing.Color.White.ToArgb();
+            ESRI.ArcGIS.esriSystem.MemoryBlobStreamClass stream = new ESRI.ArcGIS.esriSystem.MemoryBlobStreamClass();
+            updater.Save(stream, 0);
+            stream.Stream.Position = 0;
+            GTEScaleBarUpdater loaded = new GTEScaleBarUpdater();
+            loaded.Load(stream);
+            Assert.Equal(System.Drawing.Color.White.ToArgb(), loaded.GteScaleBarStyleSettings.BackgroundColor);
+        }
     }
 }

@@ -20,9 +20,10 @@ namespace ESRI.Production.Nautical.GTE
     public sealed class GTEScaleBarUpdater : IGTEScaleBarUpdater, IGteTableUpdater, IGteTableUpdaterGenerate, IClone, IPersistStream, IPersist
     {
         /// <summary>
-        /// Written first in the stream. Load reads it and then ignores it.
+        /// Written first in the stream. Load reads the background color only from version 2 on,
+        /// which version 1 did not write.
         /// </summary>
-        private const short c_gteSCaleBarVersion = 1;
+        private const short c_gteSCaleBarVersion = 2;
 
         #region IGTEScaleBarUpdater Members
 
@@ -183,8 +184,8 @@ namespace ESRI.Production.Nautical.GTE
         {
             IPersistStreamHelper ipPersistStreamHelper = new PersistStreamHelperClass();
 
-            // Read the version and discard.
-            ipPersistStreamHelper.ReadInt16(ipPstm);
+            // Read the version.
+            short shtVersion = ipPersistStreamHelper.ReadInt16(ipPstm);
 
             // GteScaleBarSettings
             GteScaleBarSettings.m_strTypeName = ipPersistStreamHelper.ReadString(ipPstm);
@@ -205,6 +206,10 @@ namespace ESRI.Production.Nautical.GTE
             GteScaleBarStyleSettings.FontName = ipPersistStreamHelper.ReadString(ipPstm);
             GteScaleBarStyleSettings.FontSize = ipPersistStreamHelper.ReadInt32(ipPstm);
             GteScaleBarStyleSettings.FontColor = ipPersistStreamHelper.ReadInt32(ipPstm);
+            if (shtVersion > 1)
+            {
+                GteScaleBarStyleSettings.BackgroundColor = ipPersistStreamHelper.ReadInt32(ipPstm);
+            }
         }
 
         /// <summary>
@@ -236,6 +241,7 @@ namespace ESRI.Production.Nautical.GTE
             oPersistStreamHelper.SaveString(ipPstm, GteScaleBarStyleSettings.FontName);
             oPersistStreamHelper.SaveInt32(ipPstm, GteScaleBarStyleSettings.FontSize);
             oPersistStreamHelper.SaveInt32(ipPstm, GteScaleBarStyleSettings.FontColor);
+            oPersistStreamHelper.SaveInt32(ipPstm, GteScaleBarStyleSettings.BackgroundColor);
         }
 
         #endregion
