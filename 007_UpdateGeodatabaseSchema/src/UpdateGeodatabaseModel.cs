@@ -536,14 +536,15 @@ namespace UpdateGeodatabaseSchema
                         }
 
                         // An attributed class that differs in both properties and fields is added
-                        // to the difference list twice.
+                        // to the difference list once, so its missing fields are added once.
                         if (ipDatabaseRelationshipClass.IsAttributed)
                         {
                             string sFieldDifferenceString = ipDatabaseRelationshipClass.CompareRelationshipClassFields(ipDBRelClassofTargetDB);
                             if (!string.IsNullOrEmpty(sFieldDifferenceString))
                             {
                                 m_ipMissingFieldStringList.Add(sFieldDifferenceString);
-                                m_ipDifferenceRelationshipClassList.Add(ipDatabaseRelationshipClass);
+                                if (!m_ipDifferenceRelationshipClassList.Contains(ipDatabaseRelationshipClass))
+                                    m_ipDifferenceRelationshipClassList.Add(ipDatabaseRelationshipClass);
                             }
                         }
                     }

@@ -257,5 +257,29 @@ namespace Tests.P007
             Assert.Contains("differing relationship rule: rule ID 7 schema destination maximum cardinality is 5 while target is 3", difference);
             Assert.DoesNotContain("origin", difference);
         }
+
+        [Fact]
+        public void AnAttributedRelationshipClassDifferingInRuleAndFieldsIsUpdatedOnce()
+        {
+            string schema = Path.Combine(m_dir, "attributed.xml");
+            File.WriteAllText(schema, File.ReadAllText(Schema).Replace("<IsAttributed>false</IsAttributed>", "<IsAttributed>true</IsAttributed>"
+                + "<Fields><FieldArray><Field><Name>SINCE</Name><Type>esriFieldTypeInteger</Type><IsNullable>true</IsNullable><Length>4</Length><Precision>0</Precision><Scale>0</Scale></Field></FieldArray></Fields>"));
+            IWorkspace ws = Target((fws, sr) =>
+            {
+                IFeatureClass roads = fws.CreateFeatureDataset("Transport", sr).CreateFeatureClass("Roads",
+                    Fields(Shape(esriGeometryType.esriGeometryPolyline, sr), Field("ROADTYPE", esriFieldType.esriFieldTypeSmallInteger)), null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
+                ITable signs = fws.CreateTable("Signs", Fields(Field("ROAD_ID", esriFieldType.esriFieldTypeInteger)), null, null, "");
+                fws.CreateRelationshipClass("RoadsHaveSigns", roads, (IObjectClass)signs, "Sign", "Road",
+                    esriRelCardinality.esriRelCardinalityOneToMany, esriRelNotification.esriRelNotificationNone, false, true, null, "OBJECTID", "", "ROAD_ID", "");
+            });
+            UpdateGeodatabaseModel model = new UpdateGeodatabaseModel { TargetWorkspace = ws, InputSchema = schema };
+            model.Log.SetLogfile(Path.Combine(m_dir, "log.txt"));
+            Run(model.Compare);
+
+            Assert.Single(model.DifferenceRelationshipClassList);
+            Run(model.Update);
+            Assert.Empty(m_dialogs);
+            Assert.True(((ITable)((IFeatureWorkspace)ws).OpenRelationshipClass("RoadsHaveSigns")).FindField("SINCE") >= 0);
+        }
     }
 }
