@@ -107,6 +107,29 @@ namespace Tests.P002
             Assert.Equal(DBNull.Value, Value(navaids, other, "LastUpdate"));
         }
 
+        /// <summary>A navaid not yet flagged (wpt_nav_flg null) is flagged too: on route where a waypoint names it, else off.</summary>
+        [Fact]
+        public void NavaidsWithoutARouteFlagAreFlagged()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace data = TestStore.Create(Path.Combine(dir, "aero.gdb"),
+                "Waypoints:point:MAPID,nav_coflag=i,NavFlagKey,secondary_nav_key,usage_code,LastUpdate=t",
+                "NAVAIDS:point:MAPID,wpt_nav_flg=i,rose_status=i,client_key,Name,RNav,usage_code,LastUpdate=t");
+            TestStore.Add(data, "Waypoints", TestStore.Point(1, 1), "MAPID", "L-1A", "nav_coflag", 1, "NavFlagKey", "N1", "usage_code", "H");
+            int n1 = TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "L-1A", "client_key", "N1", "Name", "ONE", "RNav", "0");
+            int n2 = TestStore.Add(data, "NAVAIDS", TestStore.Point(2, 2), "MAPID", "L-1A", "client_key", "N2", "Name", "TWO", "RNav", "0");
+            AeroNavCalcRouteStatus process = new AeroNavCalcRouteStatus();
+            process.Init(StartOn(dir, data), 0, Cancel());
+            ExceptionHandler.Clear();
+
+            Assert.Equal(aeroProcessExecuteResult.eAeroSuccess, process.Execute());
+
+            Assert.Null(ExceptionHandler.LastException);
+            IFeatureClass navaids = TestStore.Reopen(Path.Combine(dir, "aero.gdb")).OpenFeatureClass("NAVAIDS");
+            Assert.Equal(1, Value(navaids, n1, "wpt_nav_flg"));
+            Assert.Equal(0, Value(navaids, n2, "wpt_nav_flg"));
+        }
+
         /// <summary>
         /// Collocated FSS (FSSProximityProcessor): a navaid of the selected charts that lies within the buffer of a flight
         /// service station note (NOTE_TYPE 10) of its chart gets collocatedfss 1, the others 0; navaids of other

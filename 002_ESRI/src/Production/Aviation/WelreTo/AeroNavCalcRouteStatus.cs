@@ -248,10 +248,9 @@ namespace ESRI.Production.Aviation.WelreTo
                         // Query if feature is Route Waypoint and process accordingly
                         if (atsArrayWPT.ContainsKey(pNavFeature.get_Value(ncoCxidx).ToString()))
                         {
-                            // Convert.ToInt32 on a DBNull value throws before the null test on the
-                            // right is reached.
-                            if (System.Convert.ToInt32(pNavFeature.get_Value(ncoIDx)) != System.Convert.ToInt32(aeroNavaidOnATSRoute.OnRoute) ||
-                                Utilities.GetValueIsNull(pNavFeature.get_Value(ncoIDx)))
+                            // The null test comes first, as Convert.ToInt32 throws on a DBNull value.
+                            if (Utilities.GetValueIsNull(pNavFeature.get_Value(ncoIDx)) ||
+                                System.Convert.ToInt32(pNavFeature.get_Value(ncoIDx)) != System.Convert.ToInt32(aeroNavaidOnATSRoute.OnRoute))
                             {
                                 // A null rose status is defaulted to full rose only when the route
                                 // flag also changes; the later check covers navaids already
@@ -301,8 +300,8 @@ namespace ESRI.Production.Aviation.WelreTo
                         }
                         else
                         {
-                            if (System.Convert.ToInt32(pNavFeature.get_Value(ncoIDx)) != System.Convert.ToInt32(aeroNavaidOnATSRoute.OffRoute) ||
-                                Utilities.GetValueIsNull(pNavFeature.get_Value(ncoIDx)))
+                            if (Utilities.GetValueIsNull(pNavFeature.get_Value(ncoIDx)) ||
+                                System.Convert.ToInt32(pNavFeature.get_Value(ncoIDx)) != System.Convert.ToInt32(aeroNavaidOnATSRoute.OffRoute))
                             {
                                 pNavFeature.set_Value(ncoIDx,
                                         (int)aeroNavaidOnATSRoute.OffRoute);
