@@ -131,6 +131,28 @@ namespace Tests.P002
                 StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "NAVAIDS", "nav_ident = 'KLO'", "client_key", "RuleID"));
         }
 
+        /// <summary>J2.5 navaid symbology run twice by one process (as the process runner keeps it): the second run
+        /// counts the chart's three navaids once, all up to date.</summary>
+        [Fact]
+        public void NavaidSymbologyRunAgainCountsEachNavaidOnce()
+        {
+            IFeatureWorkspace ws = NavaidStore(Path.Combine(TestStore.NewDirectory(), "aero.gdb"));
+            Represent(ws, "NAVAIDS", NavaidRules());
+            MultiFeatureJobTests.Start(ws, new StringWriter());
+            ESRI.Production.Aviation.WelreTo.NavaidSymbology.apNavaidSymbology process = new ESRI.Production.Aviation.WelreTo.NavaidSymbology.apNavaidSymbology();
+            ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
+            charts.Add((ESRI.Production.Engine.IPCatInstance)ESRI.Production.Aeronautical.Engine.Utilities.AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("E-1"));
+            process.Init(charts, 0, new CancelTrackerClass { Progressor = new StepProgressorClass() });
+            process.ResultStatistic = new ESRI.Production.Engine.ToolResultStatisticClass();
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.aeroProcessValidateSuccess, process.Validate());
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, process.Execute());
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, process.Execute());
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            ESRI.ArcGIS.esriSystem.IPropertySet counts = process.ResultStatistic.PropertySet;
+            Assert.Equal(new object[] { 3, 0, 3 }, new[] { "Features to Process", "Features Updated", "Features Up-to-date" }.Select(counts.GetProperty));
+        }
+
         [Fact]
         public void RulesMissingFromTheRepresentationAreTakenFromTheStyleOrRefused()
         {

@@ -816,6 +816,10 @@ namespace ESRI.Production.Aviation.WelreTo.NavaidSymbology
             m_pStepProg.MaxRange = (pNavaidFC.FeatureCount(null) > 0) ? pNavaidFC.FeatureCount(null) : 1;
             m_pStepProg.StepValue = 1;
             m_pStepProg.Show();
+            // Each Execute call loads the features afresh, without what earlier calls loaded.
+            m_listWaypoint.Clear();
+            m_listNavaid.Clear();
+            m_listFFR.Clear();
             while (pNavFeature != null)
             {
                 WayPointFC oWayPoint = new WayPointFC(pNavFeature, ipWayPointFieldIndices);
