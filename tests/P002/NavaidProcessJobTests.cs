@@ -62,6 +62,14 @@ namespace Tests.P002
             return feature.get_Value(feature.Fields.FindField(field));
         }
 
+        /// <summary>The waypoints and navaids the navaid route status reads.</summary>
+        private static IFeatureWorkspace RouteStatusStore(string dir)
+        {
+            return TestStore.Create(Path.Combine(dir, "aero.gdb"),
+                "Waypoints:point:MAPID,nav_coflag=i,NavFlagKey,secondary_nav_key,usage_code,LastUpdate=t",
+                "NAVAIDS:point:MAPID,wpt_nav_flg=i,rose_status=i,client_key,Name,RNav,usage_code,LastUpdate=t");
+        }
+
         /// <summary>
         /// J2.30 navaid route status (AeroNavCalcRouteStatus): a navaid that a waypoint of the chart names (by its
         /// navaid key or its secondary navaid key) is on route with a full compass rose; one that none names is off
@@ -72,9 +80,7 @@ namespace Tests.P002
         public void NavaidsNamedByTheChartsWaypointsAreOnRouteTheOthersOff()
         {
             string dir = TestStore.NewDirectory();
-            IFeatureWorkspace data = TestStore.Create(Path.Combine(dir, "aero.gdb"),
-                "Waypoints:point:MAPID,nav_coflag=i,NavFlagKey,secondary_nav_key,usage_code,LastUpdate=t",
-                "NAVAIDS:point:MAPID,wpt_nav_flg=i,rose_status=i,client_key,Name,RNav,usage_code,LastUpdate=t");
+            IFeatureWorkspace data = RouteStatusStore(dir);
             TestStore.Add(data, "Waypoints", TestStore.Point(1, 1), "MAPID", "L-1A", "nav_coflag", 1, "NavFlagKey", "N1", "usage_code", "H");
             TestStore.Add(data, "Waypoints", TestStore.Point(3, 3), "MAPID", "L-1A", "nav_coflag", 0, "secondary_nav_key", "R1", "usage_code", "L");
             TestStore.Add(data, "Waypoints", TestStore.Point(4, 4), "MAPID", "L-2A", "nav_coflag", 1, "NavFlagKey", "N2", "usage_code", "H");
@@ -112,9 +118,7 @@ namespace Tests.P002
         public void NavaidsWithoutARouteFlagAreFlagged()
         {
             string dir = TestStore.NewDirectory();
-            IFeatureWorkspace data = TestStore.Create(Path.Combine(dir, "aero.gdb"),
-                "Waypoints:point:MAPID,nav_coflag=i,NavFlagKey,secondary_nav_key,usage_code,LastUpdate=t",
-                "NAVAIDS:point:MAPID,wpt_nav_flg=i,rose_status=i,client_key,Name,RNav,usage_code,LastUpdate=t");
+            IFeatureWorkspace data = RouteStatusStore(dir);
             TestStore.Add(data, "Waypoints", TestStore.Point(1, 1), "MAPID", "L-1A", "nav_coflag", 1, "NavFlagKey", "N1", "usage_code", "H");
             int n1 = TestStore.Add(data, "NAVAIDS", TestStore.Point(1, 1), "MAPID", "L-1A", "client_key", "N1", "Name", "ONE", "RNav", "0");
             int n2 = TestStore.Add(data, "NAVAIDS", TestStore.Point(2, 2), "MAPID", "L-1A", "client_key", "N2", "Name", "TWO", "RNav", "0");
