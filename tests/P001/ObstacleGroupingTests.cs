@@ -35,6 +35,16 @@ namespace Tests.P001
                 "ACTION_CODE", "A", "QUANTITY_VAL", 1, "GROUP_CODE", (short)0, "LIGHTED_CODE", (short)0);
         }
 
+        /// <summary>Groups the obstacles of the store for chart VFR-1 with a search radius of 1 NM; the run ends without a message.</summary>
+        private static void AggregateWithinOneNauticalMile(IFeatureWorkspace workspace)
+        {
+            AggregateObstacleEngine engine = new AggregateObstacleEngine();
+            Assert.Equal("", engine.Initialize((IWorkspace)workspace));
+            string message = engine.AggregateObstacles(null, null, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1",
+                new ToolResultStatisticCollectionClass(), new ESRI.ArcGIS.Display.CancelTrackerClass());
+            Assert.Equal("", message);
+        }
+
         [Fact]
         public void AggregateObstacles_GroupsTheObstaclesWithinTheSearchRadius()
         {
@@ -45,11 +55,7 @@ namespace Tests.P001
             AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000002}", 10.0, 50.005, 250, "TOWER");
             AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000003}", 10.5, 50.0, 400, "TOWER");
 
-            AggregateObstacleEngine engine = new AggregateObstacleEngine();
-            Assert.Equal("", engine.Initialize((IWorkspace)workspace));
-            IToolResultStatisticCollection statistics = new ToolResultStatisticCollectionClass();
-            string message = engine.AggregateObstacles(null, null, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1", statistics, new ESRI.ArcGIS.Display.CancelTrackerClass());
-            Assert.Equal("", message);
+            AggregateWithinOneNauticalMile(workspace);
 
             IFeatureWorkspace stored = TestStore.Reopen(gdb);
             Assert.Equal(2, stored.OpenFeatureClass("ObstacleGroup").FeatureCount(null));
@@ -70,11 +76,7 @@ namespace Tests.P001
             AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000012}", 10.015, 50.0, 300, "TOWER");
             AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000013}", 10.03, 50.0, 350, "TOWER");
 
-            AggregateObstacleEngine engine = new AggregateObstacleEngine();
-            Assert.Equal("", engine.Initialize((IWorkspace)workspace));
-            string message = engine.AggregateObstacles(null, null, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1",
-                new ToolResultStatisticCollectionClass(), new ESRI.ArcGIS.Display.CancelTrackerClass());
-            Assert.Equal("", message);
+            AggregateWithinOneNauticalMile(workspace);
 
             IFeatureWorkspace stored = TestStore.Reopen(gdb);
             Assert.Equal(2, stored.OpenFeatureClass("ObstacleGroup").FeatureCount(null));
@@ -90,11 +92,7 @@ namespace Tests.P001
             // The group class is Z-aware (as every class of the test store); the obstacle's point has no Z values.
             AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000021}", 10.0, 50.0, 300, "TOWER");
 
-            AggregateObstacleEngine engine = new AggregateObstacleEngine();
-            Assert.Equal("", engine.Initialize((IWorkspace)workspace));
-            string message = engine.AggregateObstacles(null, null, 1, esriUnits.esriNauticalMiles, 0, esriUnits.esriMeters, "VFR-1",
-                new ToolResultStatisticCollectionClass(), new ESRI.ArcGIS.Display.CancelTrackerClass());
-            Assert.Equal("", message);
+            AggregateWithinOneNauticalMile(workspace);
 
             IFeatureClass groups = TestStore.Reopen(gdb).OpenFeatureClass("ObstacleGroup");
             Assert.Equal(1, groups.FeatureCount(null));
