@@ -108,47 +108,42 @@ namespace Tests.P002
         /// A geodatabase of the aeronautical schema as the migration wizard asks for it: the classes in the Aeronautical
         /// feature dataset (those it checks for, Airports with a MasterOID), and CartoFeatureCreateLUT.
         /// </summary>
-        private static IFeatureWorkspace MigrationStore(string path)
+        private static IFeatureWorkspace MigrationStore(string path, params string[] classes)
         {
             IFeatureWorkspace ws = TestStore.Create(path, "CartoFeatureCreateLUT:table:MapID,FeatureClassName");
-            IFeatureWorkspace definitions = TestStore.Create(path + ".definitions", "Airports:point:MAPID,client_key,NAME,MasterOID=i",
-                "ATSRoutes:polyline:MAPID", "ORTCA:point:MAPID", "Airspace:polygon:MAPID", "MultiNavaids:point:MAPID", "Waypoints:point:MAPID,fc_subtype=i");
+            string[] all = new[] { "Airports:point:MAPID,client_key,NAME,MasterOID=i", "ATSRoutes:polyline:MAPID", "ORTCA:point:MAPID", "Airspace:polygon:MAPID",
+                "MultiNavaids:point:MAPID,N_1_OID=i,N_2_OID=i,N_3_OID=i,N_4_OID=i,N_5_OID=i", "Waypoints:point:MAPID,fc_subtype=i" }.Concat(classes).ToArray();
+            IFeatureWorkspace definitions = TestStore.Create(path + ".definitions", all);
             IFeatureDataset dataset = ws.CreateFeatureDataset("Aeronautical", TestStore.Polygon(0, 0, 1, 0, 1, 1).SpatialReference);
-            foreach (string name in new[] { "Airports", "ATSRoutes", "ORTCA", "Airspace", "MultiNavaids", "Waypoints" })
+            foreach (string name in all.Select(c => c.Split(':')[0]))
                 dataset.CreateFeatureClass(name, definitions.OpenFeatureClass(name).Fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
             GdbStore.Save((IWorkspace)ws);
             return ws;
         }
 
-        /// <summary>
-        /// J2.20 (CartoFeatMigrationBtn opens frmWizard): the chart's cartographic features of
-        /// the classes chosen are copied from the source geodatabase into the target, replacing the target's, each
-        /// linked to the target's master of the same client key; the chart's lookup rows are copied too.
-        /// </summary>
-        [Fact]
-        public void TheWizardMigratesTheChartsCartoFeatures()
+        /// <summary>The five slots of MultiNavaids (N_1_OID ... N_5_OID), each the key of a relationship from the navaid class.</summary>
+        private static void LinkNavaidSlots(IFeatureWorkspace ws, string navaids)
         {
-            string dir = TestStore.NewDirectory();
-            IFeatureWorkspace source = MigrationStore(Path.Combine(dir, "source.gdb"));
-            TestStore.Add(source, "Airports", TestStore.Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
-            TestStore.Add(source, "Airports", TestStore.Point(5.1, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", " ZURICH NEW ", "MasterOID", 1);
-            TestStore.Add(source, "Airports", TestStore.Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2", "MasterOID", 1);
-            TestStore.Add(source, "Airports", TestStore.Point(6, 6), "MAPID", "ENR-1", "client_key", "A7", "NAME", "NO MASTER IN TARGET");
-            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
-            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-2", "FeatureClassName", "Airports");
-            string targetPath = Path.Combine(dir, "target.gdb");
-            IFeatureWorkspace target = MigrationStore(targetPath);
-            TestStore.Add(target, "Airports", TestStore.Point(0, 0), "MAPID", "MASTER", "client_key", "B9", "NAME", "OTHER");
-            int master = TestStore.Add(target, "Airports", TestStore.Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
-            TestStore.Add(target, "Airports", TestStore.Point(5, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", "ZURICH OLD", "MasterOID", master);
-            TestStore.Add(target, "Airports", TestStore.Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2 KEPT", "MasterOID", master);
-            TestStore.Add(target, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
+            IFeatureClass origin = ws.OpenFeatureClass(navaids), multi = ws.OpenFeatureClass("MultiNavaids");
+            for (int i = 1; i <= 5; i++)
+                ws.CreateRelationshipClass(navaids + "_MultiNavaids_" + i, origin, multi, "MultiNavaids", navaids, esriRelCardinality.esriRelCardinalityOneToMany,
+                    esriRelNotification.esriRelNotificationNone, false, false, null, origin.OIDFieldName, "", "N_" + i + "_OID", "");
+            GdbStore.Save((IWorkspace)ws);
+        }
+
+        /// <summary>
+        /// Runs the wizard from its command, as the user does: source.gdb and target.gdb of the directory picked, the
+        /// classes and then the charts checked, the deletion agreed to. Gives the messages shown, and the charts listed.
+        /// </summary>
+        private static System.Collections.Generic.List<string> RunWizard(string dir, string[] classNames, string[] charts, out object[] listed)
+        {
             IFeatureWorkspace production = AviationStore(Path.Combine(dir, "aero.gdb"), new string[0]);
             ApplicationClass app = StartAviation(production);
             ESRI.Production.Engine.ExceptionHandler.Clear();
 
             int stage = 0;
             string browseFor = null;
+            object[] items = null;
             System.Collections.Generic.List<string> messages = StoreAndDialogTestSupport.RunDialogs(
                 () => AddInHost.Run(app, "CartoFeatMigrationBtn_NET.CartoFeatMigrationBtn", new RunOptions(), TextWriter.Null),
                 form =>
@@ -186,19 +181,51 @@ namespace Tests.P002
                             return true;
                         case 3:
                             CheckedListBox classes = (CheckedListBox)Named("lstFeatClasses");
-                            classes.SetItemChecked(classes.Items.IndexOf("Airports"), true);
+                            foreach (string name in classNames)
+                                classes.SetItemChecked(classes.Items.IndexOf(name), true);
                             ((Button)Named("cmdNext")).PerformClick();
                             return true;
                         case 4:
                             CheckedListBox maps = (CheckedListBox)Named("lstMapIDs");
-                            Assert.Equal(new object[] { "ENR-1", "ENR-2" }, maps.Items.Cast<object>().ToArray());
-                            maps.SetItemChecked(maps.Items.IndexOf("ENR-1"), true);
+                            items = maps.Items.Cast<object>().ToArray();
+                            foreach (string chart in charts)
+                                maps.SetItemChecked(maps.Items.IndexOf(chart), true);
                             ((Button)Named("cmdNext")).PerformClick();
                             return true;
                     }
                     return false;
                 });
+            listed = items;
+            return messages;
+        }
 
+        /// <summary>
+        /// J2.20 (CartoFeatMigrationBtn opens frmWizard): the chart's cartographic features of
+        /// the classes chosen are copied from the source geodatabase into the target, replacing the target's, each
+        /// linked to the target's master of the same client key; the chart's lookup rows are copied too.
+        /// </summary>
+        [Fact]
+        public void TheWizardMigratesTheChartsCartoFeatures()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace source = MigrationStore(Path.Combine(dir, "source.gdb"));
+            TestStore.Add(source, "Airports", TestStore.Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
+            TestStore.Add(source, "Airports", TestStore.Point(5.1, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", " ZURICH NEW ", "MasterOID", 1);
+            TestStore.Add(source, "Airports", TestStore.Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2", "MasterOID", 1);
+            TestStore.Add(source, "Airports", TestStore.Point(6, 6), "MAPID", "ENR-1", "client_key", "A7", "NAME", "NO MASTER IN TARGET");
+            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
+            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-2", "FeatureClassName", "Airports");
+            string targetPath = Path.Combine(dir, "target.gdb");
+            IFeatureWorkspace target = MigrationStore(targetPath);
+            TestStore.Add(target, "Airports", TestStore.Point(0, 0), "MAPID", "MASTER", "client_key", "B9", "NAME", "OTHER");
+            int master = TestStore.Add(target, "Airports", TestStore.Point(5, 5), "MAPID", "MASTER", "client_key", "A1", "NAME", "ZURICH");
+            TestStore.Add(target, "Airports", TestStore.Point(5, 5), "MAPID", "ENR-1", "client_key", "A1", "NAME", "ZURICH OLD", "MasterOID", master);
+            TestStore.Add(target, "Airports", TestStore.Point(5, 5), "MAPID", "ENR-2", "client_key", "A1", "NAME", "ZURICH 2 KEPT", "MasterOID", master);
+            TestStore.Add(target, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
+            object[] listed;
+            System.Collections.Generic.List<string> messages = RunWizard(dir, new[] { "Airports" }, new[] { "ENR-1" }, out listed);
+
+            Assert.Equal(new object[] { "ENR-1", "ENR-2" }, listed);
             Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
             Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.CFMigComplete }, messages);
             IFeatureWorkspace saved = TestStore.Reopen(targetPath);
@@ -210,6 +237,28 @@ namespace Tests.P002
                 "MAPID=ENR-2,NAME=ZURICH 2 KEPT,MasterOID=" + master,
             }, StoreAndDialogTestSupport.Rows(saved, "Airports", "MAPID <> 'MASTER'", "MAPID", "NAME", "MasterOID"));
             Assert.Equal(new[] { "MapID=ENR-1,FeatureClassName=Airports" }, StoreAndDialogTestSupport.Rows(saved, "CartoFeatureCreateLUT", null, "MapID", "FeatureClassName"));
+        }
+
+        /// <summary>
+        /// A chosen class without MAPID (Navaids here), first in the list, copies nothing and deletes nothing: the
+        /// multi-navaids of another chart stay in the target.
+        /// </summary>
+        [Fact]
+        public void AClassWithoutMapIDLeavesTheMultiNavaidsOfOtherCharts()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace source = MigrationStore(Path.Combine(dir, "source.gdb"), "Navaids:point:client_key");
+            LinkNavaidSlots(source, "Navaids");
+            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Airports");
+            string targetPath = Path.Combine(dir, "target.gdb");
+            IFeatureWorkspace target = MigrationStore(targetPath, "Navaids:point:client_key");
+            LinkNavaidSlots(target, "Navaids");
+            TestStore.Add(target, "MultiNavaids", TestStore.Point(5, 5), "MAPID", "ENR-2");
+
+            object[] listed;
+            RunWizard(dir, new[] { "Navaids" }, new[] { "ENR-1" }, out listed);
+
+            Assert.Equal(new[] { "MAPID=ENR-2" }, StoreAndDialogTestSupport.Rows(TestStore.Reopen(targetPath), "MultiNavaids", null, "MAPID"));
         }
     }
 }

@@ -1178,10 +1178,10 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                         this.DeleteCartoFeaturesAndAnnos(pTargetFC, this.m_sWhereClause, pProcessedFCs);
                     }
 
-                    //delete those relating to the multi features
+                    //delete those relating to the multi features, by the same MapID clause only: an empty clause would delete them all
                     List<IFeatureClass> colMultiFCs = this.GetLinkedMultiFeatureFCs(pTargetFC);
 
-                    for (int k = 0; k < (colMultiFCs.Count()); k++)
+                    for (int k = 0; !string.IsNullOrEmpty(this.m_sWhereClause) && k < (colMultiFCs.Count()); k++)
                     {
                         IFeatureClass pMultiFC = colMultiFCs[k];
                         this.DeleteCartoFeaturesAndAnnos(pMultiFC, this.m_sWhereClause, pProcessedFCs);
