@@ -2267,7 +2267,6 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                     {
                         this.m_pTraceDebugger.PrintDebug(string.Format(ESRI.Production.Aviation.WelreTo.Properties.Resources.CFMigErrCopyField, sSrcAliasName, pSrcFeat.OID, pSourceAnnoFC.ShapeFieldName));
                         bProc = false;
-                        continue;
                     }
 
                     if (bProc)
