@@ -1701,7 +1701,7 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                                 {
                                     if (!(pTargetMaster == null))
                                     {
-                                        Marshal.ReleaseComObject(pTargetMaster);
+                                        // Not released: the master stays in dicTrgMasters for later features and MapID groups.
                                         pTargetMaster = null;
                                     }                                    
                                     pTargetMaster = dicTrgMasters[pSrcFeat.get_Value(iMastersClientKeyIndex).ToString()];
@@ -1828,7 +1828,7 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
             {
                 if (!(pTargetMaster == null))
                 {
-                    Marshal.ReleaseComObject(pTargetMaster);
+                    // The masters belong to dicTrgMasters, which the next MapID group reads, so they are not released.
                     pTargetMaster = null;
                 }
 
@@ -1858,7 +1858,6 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
 
                 if (!(pLinkedSrcMaster == null))
                 {
-                    Marshal.ReleaseComObject(pLinkedSrcMaster);
                     pLinkedSrcMaster = null;
                 }
             }
