@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
@@ -259,6 +260,61 @@ namespace Tests.P002
             RunWizard(dir, new[] { "Navaids" }, new[] { "ENR-1" }, out listed);
 
             Assert.Equal(new[] { "MAPID=ENR-2" }, StoreAndDialogTestSupport.Rows(TestStore.Reopen(targetPath), "MultiNavaids", null, "MAPID"));
+        }
+
+        /// <summary>An annotation class with a MAPID, related to the feature class by its FeatureID.</summary>
+        private static void LinkedAnnotation(IFeatureWorkspace ws, string featureClass, string name)
+        {
+            IFeatureClass annotation = AnnotationConversionTests.CreateAnnotationClass(ws, name);
+            IFieldEdit mapID = new FieldClass();
+            mapID.Name_2 = "MAPID";
+            mapID.Type_2 = esriFieldType.esriFieldTypeString;
+            annotation.AddField(mapID);
+            IFeatureClass origin = ws.OpenFeatureClass(featureClass);
+            ws.CreateRelationshipClass(name + "_" + featureClass, origin, annotation, "Annotation", "Feature", esriRelCardinality.esriRelCardinalityOneToMany,
+                esriRelNotification.esriRelNotificationForward, true, false, null, origin.OIDFieldName, "", "FeatureID", "");
+            GdbStore.Save((IWorkspace)ws);
+        }
+
+        /// <summary>An annotation of the chart with the text, linked to the feature.</summary>
+        private static void Annotation(IFeatureWorkspace ws, string className, string text, int feature, string chart)
+        {
+            ITextElement element = new TextElementClass { Text = text };
+            ((IElement)element).Geometry = TestStore.Point(5, 5);
+            IFeature anno = ws.OpenFeatureClass(className).CreateFeature();
+            ((IAnnotationFeature)anno).Annotation = (IElement)element;
+            anno.set_Value(anno.Fields.FindField("FeatureID"), feature);
+            anno.set_Value(anno.Fields.FindField("MAPID"), chart);
+            anno.Store();
+            GdbStore.Save((IWorkspace)ws);
+        }
+
+        /// <summary>
+        /// The chart's contour annotation is copied, relinked to the new contours; one whose contour is gone is copied
+        /// too, unlinked, and the annotation after it is still copied.
+        /// </summary>
+        [Fact]
+        public void ContourAnnotationWithoutItsContourIsCopiedWithTheRest()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace source = MigrationStore(Path.Combine(dir, "source.gdb"), "Contours:polyline:MAPID");
+            LinkedAnnotation(source, "Contours", "Contour_anno");
+            int contour = TestStore.Add(source, "Contours", TestStore.Line(5, 5, 6, 6), "MAPID", "ENR-1");
+            Annotation(source, "Contour_anno", "ORPHAN", 99, "ENR-1");
+            Annotation(source, "Contour_anno", "500", contour, "ENR-1");
+            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Contours");
+            string targetPath = Path.Combine(dir, "target.gdb");
+            IFeatureWorkspace target = MigrationStore(targetPath, "Contours:polyline:MAPID");
+            LinkedAnnotation(target, "Contours", "Contour_anno");
+
+            object[] listed;
+            RunWizard(dir, new[] { "Contours" }, new[] { "ENR-1" }, out listed);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            IFeatureWorkspace saved = TestStore.Reopen(targetPath);
+            int copied = saved.OpenFeatureClass("Contours").Search(null, false).NextFeature().OID;
+            Assert.Equal(new[] { "TextString=500,FeatureID=" + copied, "TextString=ORPHAN,FeatureID=" },
+                StoreAndDialogTestSupport.Rows(saved, "Contour_anno", null, "TextString", "FeatureID"));
         }
     }
 }

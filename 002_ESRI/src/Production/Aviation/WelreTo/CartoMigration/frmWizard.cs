@@ -1580,7 +1580,8 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                                 // A non-null key is written as the parent's new OID. Example: key
                                 // 120 with the map entry 120 → 845 is written as 845. When neither
                                 // the map nor the name lists below apply, the value is logged as
-                                // bad and the feature is dropped.
+                                // bad and the feature is dropped. A feature of a listed class whose
+                                // parent is not in the map is still copied, its key left at the target's default.
                                 if (dicInOrigFeatOIDMap.ContainsKey(iSourceClassOID) ||
                                     sTgtAliasName =="IsogonicLine_anno" ||
                                     sTgtAliasName =="LandLine_Left_Cntry_anno" ||
@@ -1594,8 +1595,11 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                                     sTgtAliasName == "LandBoundaryArea_Overlap_anno"||
                                     sTgtAliasName=="Contour_anno")
                                 {
-                                    iFldLinkedOID = dicInOrigFeatOIDMap[iSourceClassOID];
-                                    pNewFeature.set_Value(iTargetIndex, iFldLinkedOID);
+                                    if (dicInOrigFeatOIDMap.ContainsKey(iSourceClassOID))
+                                    {
+                                        iFldLinkedOID = dicInOrigFeatOIDMap[iSourceClassOID];
+                                        pNewFeature.set_Value(iTargetIndex, iFldLinkedOID);
+                                    }
                                 }
                                 else if (Function.IsMultiFeatureFCByName(sTgtAliasName))
                                 {
