@@ -316,5 +316,31 @@ namespace Tests.P002
             Assert.Equal(new[] { "TextString=500,FeatureID=" + copied, "TextString=ORPHAN,FeatureID=" },
                 StoreAndDialogTestSupport.Rows(saved, "Contour_anno", null, "TextString", "FeatureID"));
         }
+
+        /// <summary>
+        /// The chart's multi-navaid is copied with the navaid class, its slot of the navaid relinked to the navaid's
+        /// copy, its empty slots left empty (-9999).
+        /// </summary>
+        [Fact]
+        public void AMultiNavaidsEmptySlotStaysEmpty()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace source = MigrationStore(Path.Combine(dir, "source.gdb"), "Navaids:point:MAPID");
+            LinkNavaidSlots(source, "Navaids");
+            int navaid = TestStore.Add(source, "Navaids", TestStore.Point(5, 5), "MAPID", "ENR-1");
+            TestStore.Add(source, "MultiNavaids", TestStore.Point(5, 5), "MAPID", "ENR-1", "N_1_OID", navaid, "N_2_OID", -9999, "N_3_OID", -9999, "N_4_OID", -9999, "N_5_OID", -9999);
+            TestStore.Add(source, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Navaids");
+            string targetPath = Path.Combine(dir, "target.gdb");
+            IFeatureWorkspace target = MigrationStore(targetPath, "Navaids:point:MAPID");
+            LinkNavaidSlots(target, "Navaids");
+            TestStore.Add(target, "Navaids", TestStore.Point(1, 1), "MAPID", "ENR-2");
+
+            object[] listed;
+            RunWizard(dir, new[] { "Navaids" }, new[] { "ENR-1" }, out listed);
+
+            IFeatureWorkspace saved = TestStore.Reopen(targetPath);
+            int copied = saved.OpenFeatureClass("Navaids").Search(new QueryFilterClass { WhereClause = "MAPID = 'ENR-1'" }, false).NextFeature().OID;
+            Assert.Equal(new[] { "MAPID=ENR-1,N_1_OID=" + copied + ",N_2_OID=-9999" }, StoreAndDialogTestSupport.Rows(saved, "MultiNavaids", null, "MAPID", "N_1_OID", "N_2_OID"));
+        }
     }
 }

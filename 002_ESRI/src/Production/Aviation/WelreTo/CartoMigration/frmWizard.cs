@@ -1603,7 +1603,9 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                                 }
                                 else if (Function.IsMultiFeatureFCByName(sTgtAliasName))
                                 {
-                                    pNewFeature.set_Value(iTargetIndex, iFldLinkedOID);
+                                    // A slot whose feature is not in the map is written empty (-9999), as the
+                                    // multi-feature classes mark an empty slot.
+                                    pNewFeature.set_Value(iTargetIndex, -9999);
                                 }
                                 else
                                 {
