@@ -172,6 +172,31 @@ namespace Tests.P002
             Assert.Equal("MRA 5000", Value(ws, "Waypoints", 2, "notes"));
         }
 
+        /// <summary>A waypoint with two MRAs is labelled MRA once; one whose note has an MCA label gets its MRA labelled.</summary>
+        [Fact]
+        public void EachWaypointNoteLabelsItsMinimumReceptionAltitudesOnce()
+        {
+            IFeatureWorkspace ws = MakeStore(
+                "Waypoints:point:MAPID,client_key,wpt_ident,original_note,notes,usage_code,LastUpdate=t",
+                "ATSRoutes:polyline:MAPID,client_key,ats_ident,wpt1_key,wpt2_key,wpt_mra=i,wpt_mca=i,wpt1_brg,wpt2_brg,direction,wpt1_desc_1,wpt2_desc_1",
+                "MRA_MCALUT:table:client_key,mra1_alt,mra2_alt,mca1_alt,mca2_alt",
+                "OffRouteMCALUT:table:client_key,wpt_ident,wpt_country,mca,direction,ats_ident");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(1, 1), "MAPID", Chart, "client_key", "W1", "wpt_ident", "ALPHA");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(2, 1), "MAPID", Chart, "client_key", "W2", "wpt_ident", "BRAVO", "original_note", "MCA E V9 8000");
+            TestStore.Add(ws, "Waypoints", TestStore.Point(3, 1), "MAPID", Chart, "client_key", "W3", "wpt_ident", "CHARLIE");
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(1, 1, 2, 1), "MAPID", Chart, "client_key", "R1", "ats_ident", "V23", "wpt1_key", "W1", "wpt2_key", "W2",
+                "wpt_mra", 3, "wpt_mca", 0);
+            TestStore.Add(ws, "ATSRoutes", TestStore.Line(3, 1, 1, 1), "MAPID", Chart, "client_key", "R2", "ats_ident", "V24", "wpt1_key", "W3", "wpt2_key", "W1",
+                "wpt_mra", 2, "wpt_mca", 0);
+            TestStore.Add(ws, "MRA_MCALUT", null, "client_key", "R1", "mra1_alt", "5000", "mra2_alt", "5500");
+            TestStore.Add(ws, "MRA_MCALUT", null, "client_key", "R2", "mra2_alt", "6000");
+
+            Assert.Equal(aeroProcessExecuteResult.aeroProcessExecuteResultSuccess, Run(() => new AeroWaypointNotes(), ws));
+
+            Assert.Equal("MRA 5000 6000", Value(ws, "Waypoints", 1, "notes"));
+            Assert.Equal("MCA E V9 8000 MRA 5500", Value(ws, "Waypoints", 2, "notes"));
+        }
+
         [Fact]
         public void WaypointSymbologyFollowsTheRoutesThroughEachWaypoint()
         {

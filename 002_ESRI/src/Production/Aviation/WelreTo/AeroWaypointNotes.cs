@@ -675,7 +675,7 @@ namespace ESRI.Production.Aviation.WelreTo
                                 {
                                     strFinalNote = Properties.Resources.MRA + " " + oMRANotesRow.altitude;
                                 }
-                                else if (strWptNotes.IndexOf(Properties.Resources.MCA) < 0) //Don't me write MRA in wrong section
+                                else if (strWptNotes.IndexOf(Properties.Resources.MRA) < 0) //write the MRA label only once
                                 {
                                     strFinalNote = strWptNotes + " " + Properties.Resources.MRA + " " + oMRANotesRow.altitude;
                                 }
