@@ -454,7 +454,7 @@ namespace ESRI.Production.Aviation.WelreTo.ATSRouteHider
                     // client_key get the same visibility. Entries are added only when absent, so
                     // repeat calls leave no duplicates.
                     List<ATSRouteHiderRow> pChartATSSegments = m_ATSRoutesList.Where(oATSRouteRow => ((oATSRouteRow.FC_Subtype == 7 || oATSRouteRow.FC_Subtype == 8)
-                                                                                                        && oATSRouteRow.MapId == mapID && oATSRouteRow.Client_Key == pChartATSRoute.Client_Key)).ToList();
+                                                                                                        && oATSRouteRow.MapId == pChartATSRoute.MapId && oATSRouteRow.Client_Key == pChartATSRoute.Client_Key)).ToList();
                     foreach (ATSRouteHiderRow pChartATSRouteSegment in pChartATSSegments)
                     {
                         if (bhide)
