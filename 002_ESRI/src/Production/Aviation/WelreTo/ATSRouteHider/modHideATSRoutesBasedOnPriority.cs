@@ -234,10 +234,10 @@ namespace ESRI.Production.Aviation.WelreTo.ATSRouteHider
 
                 // Reset ShowIt flags in corresponding waypoints
                 IQueryFilter pQueryFilter = new QueryFilterClass();
-                // Only waypoint rows of subtype 3 on the given map are updated. Single quotes in
-                // mapID are doubled so the value stays one SQL string literal, and a null mapID is
-                // treated as an empty string.
-                pQueryFilter.WhereClause = string.Format("{0} = 3 AND {1} = '{2}'", "fc_subtype", 
+                // Only waypoint rows of subtype 3 on the given map (on every map for "All") are
+                // updated. Single quotes in mapID are doubled so the value stays one SQL string
+                // literal, and a null mapID is treated as an empty string.
+                pQueryFilter.WhereClause = mapID == "All" ? "fc_subtype = 3" : string.Format("{0} = 3 AND {1} = '{2}'", "fc_subtype", 
                                                                                     "MAPID", (mapID ?? string.Empty).Replace("'", "''"));
                 pQueryFilter.SubFields = "ShowIt,ATS_OID,LastUpdate";
 
