@@ -1343,7 +1343,8 @@ namespace ESRI.Production.Aviation.WelreTo
                 pWSEdit.StartEditing(false);
                 pWSEdit.StartEditOperation();
                 // A buffered insert cursor is used. Rows are written as InsertRow fills the
-                // buffer, and a single row buffer is reused for every insert.
+                // buffer and when it is flushed after the loop, and a single row buffer is reused
+                // for every insert.
                 ICursor pInsertCursor = modGlobalVars.g_OffRouteMCALUT.Insert(true);
                 IRowBuffer pOffMCALUTRB = modGlobalVars.g_OffRouteMCALUT.CreateRowBuffer();
 
@@ -1370,6 +1371,8 @@ namespace ESRI.Production.Aviation.WelreTo
                         pInsertCursor.InsertRow(pOffMCALUTRB);
                     }
                 }
+                pInsertCursor.Flush();
+                Marshal.ReleaseComObject(pInsertCursor);
 
                 pWSEdit.StopEditOperation();
 
