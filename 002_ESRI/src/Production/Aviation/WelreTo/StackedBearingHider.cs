@@ -88,10 +88,8 @@ namespace ESRI.Production.Aviation.WelreTo
                     return;
                 }
 
-                // This step also runs when a CancelTracker was created above. In that case
-                // pStepProgressor is still null, so setting its message depends on the progressor
-                // having been set up by the caller.
-                if (pTrackCancel.Progressor != null)
+                // As above, only a step progressor set up by the caller is updated.
+                if (pStepProgressor != null)
                 {
                     modPublicUtils.InitProgDialog(pTrackCancel.Progressor, "", dctSortedRouteLists.Count);
                     pStepProgressor.Message = Properties.Resources.HidingOverlape;
