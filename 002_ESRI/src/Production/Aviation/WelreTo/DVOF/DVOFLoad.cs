@@ -411,6 +411,7 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
                     IRevResultEnum reviewerResults = new RevResultEnumClass();
 
                     JavaScriptSerializer oJSSerializer = new JavaScriptSerializer();
+                    Dictionary<string, string> oNewOIDs = new Dictionary<string, string>();
                     EditSessionHelper oEdit = new EditSessionHelper(m_ipDVOFFeatureClass);
                     oEdit.StartEditing(false);
                     try
@@ -503,6 +504,11 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
                                     // Store must run before the reviewer resource is attached, so
                                     // that a newly created feature has its OID and final shape.
                                     ipFeatureCreated.Store();
+                                    if (oFeature.OID < 0)
+                                    {
+                                        oNewOIDs.Add(oFeature.OID.ToString(), ipFeatureCreated.OID.ToString());
+                                        oFeature.OID = ipFeatureCreated.OID;
+                                    }
 
                                     // Create the ReviewerResult location info		
                                     ipRevResource.Resource = ipFeatureCreated;
@@ -511,6 +517,22 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
 
                                     System.Runtime.InteropServices.Marshal.ReleaseComObject(ipFeatureCreated);
                                     ipFeatureCreated = null;
+                                }
+                            }
+                        }
+                        // The collocated lists written above hold the placeholder OIDs of the new
+                        // features; now that these are stored, their OIDs replace them.
+                        if (oNewOIDs.Count > 0 && oFieldIndices["CollocatedFeature"] >= 0)
+                        {
+                            foreach (DVOFFeature oFeature in updatedFeatures.Where(o => o.IsDelete == false && o.CollocatedFeature != null))
+                            {
+                                string sCollocatedFeature = String.Join(",", oFeature.CollocatedFeature.Split(',').Select(o => oNewOIDs.ContainsKey(o) ? oNewOIDs[o] : o).ToArray());
+                                if (sCollocatedFeature != oFeature.CollocatedFeature)
+                                {
+                                    IFeature ipFeature = m_ipDVOFFeatureClass.GetFeature(oFeature.OID);
+                                    ipFeature.set_Value(oFieldIndices["CollocatedFeature"], sCollocatedFeature);
+                                    ipFeature.Store();
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(ipFeature);
                                 }
                             }
                         }
@@ -799,8 +821,10 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
                         {
                             // New features go into the existing list tagged with this chart path.
                             // They have no stored OID yet, and UpdateFeatures treats OID < 0 as a
-                            // feature to create.
+                            // feature to create. Each gets a placeholder OID of its own, which
+                            // UpdateFeatures replaces in the collocated lists once it is stored.
                             DVOFFeature ipFeature = new DVOFFeature(ipDVOFFeature, sMapID);
+                            ipFeature.OID = -1 - ipExistingDVOFFeatureList.Count;
                             ipExistingDVOFFeatureList.Add(ipFeature);
                         }
                     }
@@ -841,8 +865,8 @@ namespace ESRI.Production.Aviation.WelreTo.DVOF
                                                                                                                       && ipRelOpForHighestFeature.Disjoint(oRow.BufferedGeometry) == false).ToList();
 
                         // The same comma-separated OID list is stored on every member of the
-                        // cluster. New features carry negative OIDs here, because they are not yet
-                        // stored.
+                        // cluster. New features carry their negative placeholder OIDs here,
+                        // because they are not yet stored.
                         string sCollocatedFeature = String.Join(",", lstDVOFFeaturesWithinBufferedGeometry.Where(oRow => !lstLatestDVOFFeatureClientKey.Contains(oRow.ClientKey.ToLower())).Select(o => o.OID.ToString()).ToArray());
 
                         foreach (DVOFFeature oFeatureNearby in lstDVOFFeaturesWithinBufferedGeometry)
