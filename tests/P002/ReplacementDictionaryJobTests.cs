@@ -78,5 +78,19 @@ namespace Tests.P002
             Assert.Equal("ARPT", entry.ReplacementText);
             Assert.Equal(pltsRegularExpressionMatchType.pltsRegularExpresstion, entry.MatchType);
         }
+
+        [Fact]
+        public void APeriodInAnExactEntryMatchesOnlyAPeriod()
+        {
+            IFeatureWorkspace workspace = MakeStore(Path.Combine(TestStore.NewDirectory(), "charts.gdb"));
+            int saints = TestStore.Add(workspace, "pltsDictionaryNames", null, "Name", "Saints");
+            TestStore.Add(workspace, "pltsDictionaryEntries", null, "Search_Text", "ST.", "Replacement_Text", "SAINT",
+                "Type", (int)pltsRegularExpressionMatchType.pltsExactMatch, "DictionaryOID", saints);
+            PLTSDictionaryManager manager = new PLTSDictionaryManager();
+            manager.Clear();
+
+            Assert.True(manager.Load((IWorkspace)workspace));
+            Assert.Equal("SAINT LOUIS STOCKHOLM", manager.GetDictionary("Saints").ApplyToString("ST. LOUIS STOCKHOLM"));
+        }
     }
 }

@@ -359,7 +359,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
                                 break;
                             case pltsRegularExpressionMatchType.pltsExactMatch:
                                 {
-                                    searchPattern = entry.SearchText;
+                                    searchPattern = System.Text.RegularExpressions.Regex.Escape(entry.SearchText);
                                     System.Text.RegularExpressions.Regex regEx = new System.Text.RegularExpressions.Regex(searchPattern);
                                     m_regularExpressions.Add(regEx);
                                     m_replacementText.Add(entry.ReplacementText);
@@ -379,7 +379,7 @@ namespace ESRI.PLTS.Aeronautical.Engine.Foundation.DataProcessing
                                 {
                                     // Add match start and end characters around the search text to
                                     // force it to match the whole word.
-                                    searchPattern = "\\b" + entry.SearchText+"\\b";
+                                    searchPattern = "\\b" + System.Text.RegularExpressions.Regex.Escape(entry.SearchText)+"\\b";
                                     System.Text.RegularExpressions.Regex regEx = new System.Text.RegularExpressions.Regex(searchPattern);
                                     m_regularExpressions.Add(regEx);
                                     m_replacementText.Add(entry.ReplacementText);                                    
