@@ -263,6 +263,27 @@ namespace Tests.P002
             Assert.Equal(new object[] { 4, 0, 4 }, new[] { "Features to Process", "Features Updated", "Features Up-to-date" }.Select(counts.GetProperty));
         }
 
+        /// <summary>J2.6 SUA symbology on a chart with an airspace that has no shape yet: its area cannot be measured, so
+        /// the run fails for the chart rather than storing -1 as the airspace's rule.</summary>
+        [Fact]
+        public void SuaSymbologyFailsRatherThanStoringNoRuleForAnAirspaceWithoutShape()
+        {
+            string path = Path.Combine(TestStore.NewDirectory(), "aero.gdb");
+            IFeatureWorkspace ws = SuaStore(path);
+            TestStore.Add(ws, "SpecialUseAirspace", null, "Ident", "R-5", "fc_subtype", 0, "MAPID", "E-1", "ShowIt", 1);
+            Represent(ws, "SpecialUseAirspace", new[] { "SUA", "MOA", "SUA_POINT", "MOA_POINT" });
+            MultiFeatureJobTests.Start(ws, new StringWriter());
+            ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer process = new ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer();
+            ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
+            charts.Add((ESRI.Production.Engine.IPCatInstance)ESRI.Production.Aeronautical.Engine.Utilities.AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("E-1"));
+            process.Init(charts, 0, new CancelTrackerClass { Progressor = new StepProgressorClass() });
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.aeroProcessValidateSucceeded, process.Validate());
+
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.aeroProcessExecuteResultFailed, process.Execute());
+            Assert.Equal(new[] { "Ident=R-5,RuleID=" }, StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "SpecialUseAirspace", "Ident = 'R-5'", "Ident", "RuleID"));
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+        }
+
         [Fact]
         public void TheSuaRendererDrawsAreasWithItsLegendSymbolsWhichItSavesAndLoads()
         {

@@ -389,9 +389,10 @@ namespace ESRI.Production.Aviation.WelreTo.SpecialUseRenderer
             }
             catch (Exception exc)
             {
-                // Any failure here returns -1. Execute then sees -1 as different from the stored
-                // rule and writes -1 to the rule field.
+                // A failure is passed on to Execute, which records it against the chart, discards
+                // the edits and fails the run, rather than storing -1 as the feature's rule.
                 ExceptionHandler.HandleException(typeof(SpecUseAirRenderer).Namespace, exc);
+                throw;
             }
 
             // -1 means no rule could be chosen.
