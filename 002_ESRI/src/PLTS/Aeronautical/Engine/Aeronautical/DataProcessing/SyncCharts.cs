@@ -47,6 +47,9 @@ namespace ESRI.PLTS.Aeronautical.Engine.Aeronautical.DataProcessing
                 }
                 catch
                 {
+                    // Passed on to the handler below, so a missing key field or a failed cache is
+                    // reported rather than dropped.
+                    throw;
                 }
             }
             catch (Exception ex)
