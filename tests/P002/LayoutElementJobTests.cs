@@ -154,6 +154,34 @@ namespace Tests.P002
             Assert.Same(fill, rebuilt.FillSymbol);
         }
 
+        [Fact]
+        public void AddingTheIndicatorToTheDisplayReplacesTheElementByItsGraphics()
+        {
+            IFeatureWorkspace store = TestStore.Create(Path.Combine(TestStore.NewDirectory(), "charts.gdb"), "Navaids:point:IDENT");
+            ApplicationClass app = Start(store);
+            ChartIndicator indicator = new ChartIndicator();
+            ((IGraphicsContainer)((IMxDocument)app.Document).PageLayout).AddElement(indicator, 0);
+            ESRI.Production.Engine.ExceptionHandler.Clear();
+
+            // The element's property page, as the host shows it for the selected element: "Add to display".
+            ChartIndicatorsPage page = new ChartIndicatorsPage();
+            ISet selected = new SetClass();
+            selected.Add(indicator);
+            page.SetObjects(selected);
+            page.Show();
+            Form pageForm = Application.OpenForms.OfType<ChartIndicatorProperties>().Single();
+            List<string> messages = Tests.P003.StoreAndDialogTestSupport.RunDialogs(((Button)pageForm.Controls.Find("cmdAdd", true).Single()).PerformClick, form => false);
+            pageForm.Close();
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { ESRI.Production.Aviation.WelreTo.Properties.Resources.ElementAddedtoDisplay }, messages);
+            // The indicator is gone from the layout; its arrow and its text are there as plain graphics.
+            List<IElement> elements = LayoutElements(app);
+            Assert.Empty(elements.OfType<ChartIndicator>());
+            Assert.Single(elements.OfType<IFillShapeElement>());
+            Assert.Single(elements.OfType<ITextElement>());
+        }
+
         /// <summary>A chart store that is also its product library: the chart L-1A of the catalog, its waypoints.</summary>
         internal static IFeatureWorkspace ChartStore(string path, params string[] classes)
         {

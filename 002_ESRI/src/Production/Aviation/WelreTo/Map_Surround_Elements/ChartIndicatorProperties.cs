@@ -25,6 +25,8 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
     #region Private Members
 
     IChartIndicator m_pCI;
+    // The element the page was opened for, which is the one in the graphics container.
+    IChartIndicator m_pOriginalCI;
 
     private System.Drawing.Bitmap m_oChartIndicatorsUpLeftBitmap;
     private System.Drawing.Bitmap m_oChartIndicatorsUpRightBitmap;
@@ -57,6 +59,7 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
     public override void Initialize(object ipUnknown)
     {
       IChartIndicator pOriginalProperties = (IChartIndicator)ipUnknown;
+      m_pOriginalCI = pOriginalProperties;
 
       m_pCI = (pOriginalProperties as IClone).Clone() as IChartIndicator;
       // The fill symbol and orientation are copied again on top of the clone.
@@ -104,15 +107,15 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
     {
       try
       {
-        // The element's graphics are added first, and only then is the element itself deleted from
-        // the active view's graphics container.
+        // The element's graphics are added first, and only then is the element the page was opened
+        // for (not the page's clone) deleted from the active view's graphics container.
         IElementGraphics pEG = (IElementGraphics)m_pCI;
         pEG.AddElementGraphics();
 
         IMxDocument pDoc = FrameworkUtilities.GetCurrentDocument() as IMxDocument;
 
         IGraphicsContainer pGC = pDoc.ActiveView.GraphicsContainer;
-        IElement pChartIndicatorElement = (IElement)m_pCI;
+        IElement pChartIndicatorElement = (IElement)m_pOriginalCI;
 
         pGC.DeleteElement(pChartIndicatorElement);
 
