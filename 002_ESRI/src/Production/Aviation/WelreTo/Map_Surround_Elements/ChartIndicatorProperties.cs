@@ -124,9 +124,9 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
 
         if (pEG != null)
         {
-          // The COM references are released only on the success path. If an exception occurs, they
-          // are left to the runtime.
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(pEG);
+          // The page's own element and the original are only let go here, not released: the page
+          // keeps them in its fields for later edits and Apply. The document references are
+          // released only on the success path; if an exception occurs, they are left to the runtime.
           pEG = null;
         }
         if (pDoc != null)
@@ -141,7 +141,6 @@ namespace ESRI.Production.Aviation.WelreTo.Map_Surround_Elements
         }
         if (pChartIndicatorElement != null)
         {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(pChartIndicatorElement);
           pChartIndicatorElement = null;
         }
       }
