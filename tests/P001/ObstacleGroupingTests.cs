@@ -102,6 +102,24 @@ namespace Tests.P001
         }
 
         [Fact]
+        public void AggregateObstacles_RemovesTheAssociationsOfAGroupWhoseObstacleIsGone()
+        {
+            string gdb = Path.Combine(TestStore.NewDirectory(), "obst.gdb");
+            IFeatureWorkspace workspace = MakeStore(gdb);
+            // Two towers 20 NM apart, each a group of its own; the second is then removed and the groups made again.
+            AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000031}", 10.0, 50.0, 300, "TOWER");
+            AddObstacle(workspace, "{0B000000-0000-0000-0000-000000000032}", 10.5, 50.0, 400, "TOWER");
+            AggregateWithinOneNauticalMile(workspace);
+            workspace.OpenFeatureClass("Obstacle").GetFeature(2).Delete();
+
+            AggregateWithinOneNauticalMile(workspace);
+
+            IFeatureWorkspace stored = TestStore.Reopen(gdb);
+            Assert.Equal(1, stored.OpenFeatureClass("ObstacleGroup").FeatureCount(null));
+            Assert.Equal(1, stored.OpenTable("ObstacleAssociation").RowCount(null));
+        }
+
+        [Fact]
         public void AggregateWindmills_GroupsAClusterIntoAnAreaAndALoneWindmillIntoAPoint()
         {
             string gdb = Path.Combine(TestStore.NewDirectory(), "mills.gdb");

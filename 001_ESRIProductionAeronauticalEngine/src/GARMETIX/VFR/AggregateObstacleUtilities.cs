@@ -298,7 +298,12 @@ namespace ESRI.Production.Aeronautical.Engine.GARMETIX.VFR
                     {
                         iDeleteGroupFeatures++;
                         // An existing group with no acceptable match is deleted through the update
-                        // cursor. The cursor then moves on with NextFeature.
+                        // cursor, and its association rows are queued for deletion. The cursor then
+                        // moves on with NextFeature.
+                        if (dictGroupAssociation.ContainsKey(sGFID))
+                        {
+                            lstDeleteAssociations.AddRange(dictGroupAssociation[sGFID].Select(o => o.RID));
+                        }
                         ipGroupFeature.Delete();
                     }
                     if (ipGroupFeature != null)
