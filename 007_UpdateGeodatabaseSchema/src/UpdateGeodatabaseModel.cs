@@ -1323,6 +1323,7 @@ namespace UpdateGeodatabaseSchema
                         MessageBox.Show("Creating the " + ipMissingRelationshipClass.Name + " relationship class threw a COM exception because it is incompatible with an existing relationship class. Click OK to continue.","Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         continue;
                     }
+                    throw;
                 }
 
                 // Add the relationship rules, if any...

@@ -259,6 +259,21 @@ namespace Tests.P007
         }
 
         [Fact]
+        public void ARelationshipClassWhoseOriginClassIsMissingIsReportedAsAnError()
+        {
+            string schema = Path.Combine(m_dir, "noorigin.xml");
+            string xml = File.ReadAllText(Schema).Replace("<OriginClassNames xsi:type=\"esri:Names\"><Name>Roads</Name>", "<OriginClassNames xsi:type=\"esri:Names\"><Name>Rivers</Name>");
+            File.WriteAllText(schema, System.Text.RegularExpressions.Regex.Replace(xml, "<RelationshipRules .*?</RelationshipRules>", "", System.Text.RegularExpressions.RegexOptions.Singleline));
+            IWorkspace ws = Target();
+            UpdateGeodatabaseModel model = new UpdateGeodatabaseModel { TargetWorkspace = ws, InputSchema = schema };
+            model.Log.SetLogfile(Path.Combine(m_dir, "log.txt"));
+            Run(model.Compare);
+
+            Run(model.Update);
+            Assert.Equal(new[] { "Error!" }, m_dialogs);
+        }
+
+        [Fact]
         public void AnAttributedRelationshipClassDifferingInRuleAndFieldsIsUpdatedOnce()
         {
             string schema = Path.Combine(m_dir, "attributed.xml");
