@@ -34,8 +34,8 @@ namespace ESRI.Production.Aeronautical.Engine
         /// <summary>
         /// Builds one offset quadrilateral for each segment of the generalized line, plus the outer
         /// ring of all miter points. The bearing list pairs one-to-one with the polygon list.
-        /// Returns false when a polygon needed simplifying or a bisector came out empty, and true
-        /// when an exception is handled.
+        /// Returns false when a polygon needed simplifying, a bisector came out empty or an
+        /// exception is handled.
         /// </summary>
         public static bool GetNewPolygonsFromGeometry(IGeometry ipLineGeometry, double dblOffsetDistance, double dblGeneralize, bool blnIsZAware, ISpatialReference ipOriginalSpatialReference, ISpatialReference ipNewSpatialReference, out List<IPolygon> ipNewPolygonList, out List<double> ipAngleList)
         {
@@ -301,7 +301,7 @@ namespace ESRI.Production.Aeronautical.Engine
             catch (Exception ex)
             {
                 ExceptionHandler.HandleException(typeof(SUAEngine).Namespace, ex);
-                return true;
+                return false;
             }
         }
 

@@ -58,6 +58,17 @@ namespace Tests.P001
         }
 
         [Fact]
+        public void SUAOffsetPolygons_AreNotReportedSimpleWhenBuildingThemFails()
+        {
+            // An empty boundary line has no segment to offset, so building its polygons fails.
+            bool simple = ESRI.Production.Aeronautical.Engine.SUAEngine.GetNewPolygonsFromGeometry(new PolylineClass(), 1, 0, false, null, null,
+                out System.Collections.Generic.List<IPolygon> polygons, out System.Collections.Generic.List<double> angles);
+
+            Assert.Empty(polygons);
+            Assert.False(simple);
+        }
+
+        [Fact]
         public void DerivedGeometry_ScriptEndsOnAirspacesDerivedFromEachOther()
         {
             // A is made the derived airspace's part and the derived airspace A's base: neither can go first.
