@@ -154,11 +154,7 @@ namespace ESRI.Production.Nautical.Common.Utilities
                 }
             }
 
-            // release styleGallery to avoid memory leaks
-            DotNETUtility.Release(styleGallery);
-
-            // ToArray above materialises each result, so the items stay valid after the gallery is
-            // released.
+            // The gallery is the caller's and stays in use there, so it is not released here.
             return styleGalleryItems;
         }
 
