@@ -270,6 +270,8 @@ namespace Tests.P007
             Run(model.Compare);
 
             Run(model.Update);
+            // The error report ends with Application.Exit; its quit message is taken here, not by the next test's dialogs.
+            Application.DoEvents();
             Assert.Equal(new[] { "Error!" }, m_dialogs);
         }
 
