@@ -86,48 +86,15 @@ namespace Tests.P002
             // The obstacle off the chart is not loaded; the two 5.5 km apart are grouped, the higher one shown.
             Assert.Equal(new[]
             {
-                "client_key=OBST0000001,MAPID=ENR-1,hgt=150,elev=600,ShowIt=1,IsMult=1",
-                "client_key=OBST0000002,MAPID=ENR-1,hgt=120,elev=300,ShowIt=0,IsMult=1",
-            }, StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "DVOF", null, "client_key", "MAPID", "hgt", "elev", "ShowIt", "IsMult"));
+                "client_key=OBST0000001,MAPID=ENR-1,hgt=150,elev=600,ShowIt=1,IsMult=1,CollocatedFeature=1,3",
+                "client_key=OBST0000002,MAPID=ENR-1,hgt=120,elev=300,ShowIt=0,IsMult=1,CollocatedFeature=1,3",
+            }, StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "DVOF", null, "client_key", "MAPID", "hgt", "elev", "ShowIt", "IsMult", "CollocatedFeature"));
             Assert.Equal(new[]
             {
                 "ORIGINOBJECTID=1,REVSTATUS=Attribute modified,Mapid_Txt=ENR-1",
                 "ORIGINOBJECTID=2,REVSTATUS=Deleted,Mapid_Txt=ENR-1",
                 "ORIGINOBJECTID=3,REVSTATUS=Added,Mapid_Txt=ENR-1",
             }, StoreAndDialogTestSupport.Rows((IFeatureWorkspace)reviewer, "REVTABLEMAIN", "SESSIONID = " + session.SessionID, "ORIGINOBJECTID", "REVSTATUS", "Mapid_Txt"));
-        }
-
-        /// <summary>J2.19: collocated obstacles each list the stored OIDs of their group, a newly added one's too.</summary>
-        [Fact]
-        public void CollocatedObstaclesListTheStoredOidsOfTheirGroup()
-        {
-            string dir = TestStore.NewDirectory();
-            string path = Path.Combine(dir, "aero.gdb");
-            IFeatureWorkspace ws = CartoFeaturesJobTests.AviationStore(path, new[] { "ENR-1:0,0,10,10" },
-                "DVOF:point:fc_subtype=i,LastUpdate=t,ShowIt=i,IsMult=i,hgt=i,elev=i,client_key,MAPID,CollocatedFeature");
-            TestStore.Add(ws, "DVOF", TestStore.Point(5, 5), "client_key", "OBST0000001", "MAPID", "ENR-1", "hgt", 150, "elev", 500, "ShowIt", 1, "IsMult", 0);
-            IRevSession session = new RevSessionManagerClass().NewRevSession((IWorkspace)TestStore.Create(Path.Combine(dir, "reviewer.gdb")), null, "user", null, null);
-            ApplicationClass app = CartoFeaturesJobTests.StartAviation(ws);
-            RevExtensionClass revExtension = new RevExtensionClass();
-            app.AddExtension(revExtension);
-            revExtension.RevEngineExtension.StartSession(session);
-            ESRI.Production.Engine.ExceptionHandler.Clear();
-
-            bool started = false;
-            StoreAndDialogTestSupport.RunDialogs(() => AddInHost.Run(app, "{DED56C77-46F4-4C31-81F8-1D35551B9B3F}", new RunOptions(), TextWriter.Null), form =>
-            {
-                DVOFLoad load = form as DVOFLoad;
-                if (load == null || started) return false;
-                started = true;
-                load.ChartTree.CheckInstance("ENR-1");
-                load.Controls.Find("txtDVOFDB", true)[0].Text = DataFile("DataLoadJobTests.dvof.txt");
-                CartoFeaturesJobTests.Find<Button>(load, "OK").PerformClick();
-                return true;
-            });
-
-            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
-            Assert.Equal(new[] { "OBJECTID=1,CollocatedFeature=1,2", "OBJECTID=2,CollocatedFeature=1,2" },
-                StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "DVOF", null, "OBJECTID", "CollocatedFeature"));
         }
 
         /// <summary>
