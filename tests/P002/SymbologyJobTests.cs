@@ -240,6 +240,18 @@ namespace Tests.P002
                 StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "SpecialUseAirspace", null, "Ident", "RuleID"));
         }
 
+        /// <summary>The SUA symbology process of the store's chart E-1, started, initialised and validated.</summary>
+        private static ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer ValidatedSuaProcess(IFeatureWorkspace ws)
+        {
+            MultiFeatureJobTests.Start(ws, new StringWriter());
+            ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer process = new ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer();
+            ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
+            charts.Add((ESRI.Production.Engine.IPCatInstance)ESRI.Production.Aeronautical.Engine.Utilities.AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("E-1"));
+            process.Init(charts, 0, new CancelTrackerClass { Progressor = new StepProgressorClass() });
+            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.aeroProcessValidateSucceeded, process.Validate());
+            return process;
+        }
+
         /// <summary>J2.6 SUA symbology run twice by one process: the second run counts each shown airspace of the chart
         /// once, all four up to date.</summary>
         [Fact]
@@ -247,12 +259,7 @@ namespace Tests.P002
         {
             IFeatureWorkspace ws = SuaStore(Path.Combine(TestStore.NewDirectory(), "aero.gdb"));
             Represent(ws, "SpecialUseAirspace", new[] { "SUA", "MOA", "SUA_POINT", "MOA_POINT" });
-            MultiFeatureJobTests.Start(ws, new StringWriter());
-            ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer process = new ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer();
-            ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
-            charts.Add((ESRI.Production.Engine.IPCatInstance)ESRI.Production.Aeronautical.Engine.Utilities.AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("E-1"));
-            process.Init(charts, 0, new CancelTrackerClass { Progressor = new StepProgressorClass() });
-            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.aeroProcessValidateSucceeded, process.Validate());
+            ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer process = ValidatedSuaProcess(ws);
             Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.aeroProcessExecuteResultSucceeded, process.Execute());
 
             process.ResultStatisticCollection = new ESRI.Production.Engine.ToolResultStatisticCollectionClass();
@@ -272,12 +279,7 @@ namespace Tests.P002
             IFeatureWorkspace ws = SuaStore(path);
             TestStore.Add(ws, "SpecialUseAirspace", null, "Ident", "R-5", "fc_subtype", 0, "MAPID", "E-1", "ShowIt", 1);
             Represent(ws, "SpecialUseAirspace", new[] { "SUA", "MOA", "SUA_POINT", "MOA_POINT" });
-            MultiFeatureJobTests.Start(ws, new StringWriter());
-            ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer process = new ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer();
-            ESRI.Production.Aeronautical.Engine.IPCatInstanceList charts = new ESRI.Production.Aeronautical.Engine.PCat.ComPCatInstanceList();
-            charts.Add((ESRI.Production.Engine.IPCatInstance)ESRI.Production.Aeronautical.Engine.Utilities.AeroReferenceUtilities.PCatEnvironment.GetPCatEntryByPath("E-1"));
-            process.Init(charts, 0, new CancelTrackerClass { Progressor = new StepProgressorClass() });
-            Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessValidateResult.aeroProcessValidateSucceeded, process.Validate());
+            ESRI.Production.Aviation.WelreTo.SpecialUseRenderer.apSpecialUseRenderer process = ValidatedSuaProcess(ws);
 
             Assert.Equal(ESRI.Production.Aeronautical.Engine.aeroProcessExecuteResult.aeroProcessExecuteResultFailed, process.Execute());
             Assert.Equal(new[] { "Ident=R-5,RuleID=" }, StoreAndDialogTestSupport.Rows(TestStore.Reopen(path), "SpecialUseAirspace", "Ident = 'R-5'", "Ident", "RuleID"));
