@@ -134,6 +134,24 @@ namespace Tests.P002
             Assert.Equal(0, Value(navaids, n2, "wpt_nav_flg"));
         }
 
+        /// <summary>A chart that fails part way (its waypoints lack usage_code) fails the run and closes its edit session.</summary>
+        [Fact]
+        public void AFailedRunClosesItsEditSession()
+        {
+            string dir = TestStore.NewDirectory();
+            IFeatureWorkspace data = TestStore.Create(Path.Combine(dir, "aero.gdb"), "Waypoints:point:MAPID,nav_coflag=i,NavFlagKey,secondary_nav_key",
+                "NAVAIDS:point:MAPID,wpt_nav_flg=i,rose_status=i,client_key,Name,RNav,usage_code,LastUpdate=t");
+            TestStore.Add(data, "Waypoints", TestStore.Point(1, 1), "MAPID", "L-1A", "NavFlagKey", "N1");
+            AeroNavCalcRouteStatus process = new AeroNavCalcRouteStatus();
+            process.Init(StartOn(dir, data), 0, Cancel());
+            ExceptionHandler.Clear();
+
+            Assert.Equal(aeroProcessExecuteResult.eAeroUnSuccessful, process.Execute());
+
+            Assert.NotNull(ExceptionHandler.LastException);
+            Assert.False(((IWorkspaceEdit)AeroReferenceUtilities.ProductionDatabase.Workspace).IsBeingEdited());
+        }
+
         /// <summary>
         /// Collocated FSS (FSSProximityProcessor): a navaid of the selected charts that lies within the buffer of a flight
         /// service station note (NOTE_TYPE 10) of its chart gets collocatedfss 1, the others 0; navaids of other

@@ -408,6 +408,9 @@ namespace ESRI.Production.Aviation.WelreTo
 
             catch(Exception exc)
             {
+                // The edits of the failed run are discarded and its edit session closed.
+                if (pNavEditSessionHelper != null)
+                    pNavEditSessionHelper.StopEditing(false);
                 // Handle error accordingly
                 ESRI.Production.Engine.ExceptionHandler.HandleException(this.GetType().Namespace, exc);
                 return aeroProcessExecuteResult.eAeroUnSuccessful;
