@@ -1937,8 +1937,13 @@ namespace ESRI.Production.Aviation.WelreTo
                                     }
                                     break;
                             }
-                            // fc_subtype may be unset for boundary types with no case, and
-                            // converting an empty value then throws.
+                            // A boundary type or subgroup with no case leaves fc_subtype unset;
+                            // that record is skipped and the rest of the table goes on.
+                            if (CheckNull(dr["fc_subtype"]))
+                            {
+                                modGlobalVars.g_Debugger.PrintDebug("client_key: " + sClientKey + " : Found BDRY_TYPE " + dt_row["BDRY_TYPE"].ToString() + " with no subtype. Record skipped.");
+                                continue;
+                            }
                             int subtype = Convert.ToInt32(dr["fc_subtype"].ToString());
                             if (!CheckNull(dt_row["icao_rgn"]))
                             {
