@@ -240,6 +240,30 @@ namespace Tests.P002
             Assert.Equal(new[] { "MapID=ENR-1,FeatureClassName=Airports" }, StoreAndDialogTestSupport.Rows(saved, "CartoFeatureCreateLUT", null, "MapID", "FeatureClassName"));
         }
 
+        /// <summary>A class standalone in the target, outside any feature dataset, has its masters too: the copy is linked to its master.</summary>
+        [Fact]
+        public void AStandaloneClassIsLinkedToItsMasters()
+        {
+            string dir = TestStore.NewDirectory();
+            int master = 0;
+            foreach (string name in new[] { "source.gdb", "target.gdb" })
+            {
+                IFeatureWorkspace store = MigrationStore(Path.Combine(dir, name));
+                IFeatureClass definition = TestStore.Create(Path.Combine(dir, name + ".heliports"), "Heliports:point:MAPID,client_key,MasterOID=i").OpenFeatureClass("Heliports");
+                store.CreateFeatureClass("Heliports", definition.Fields, null, null, esriFeatureType.esriFTSimple, "SHAPE", "");
+                master = TestStore.Add(store, "Heliports", TestStore.Point(5, 5), "MAPID", "MASTER", "client_key", "H1");
+                TestStore.Add(store, "Heliports", TestStore.Point(5, 5), "MAPID", "ENR-1", "client_key", "H1", "MasterOID", master);
+                TestStore.Add(store, "CartoFeatureCreateLUT", null, "MapID", "ENR-1", "FeatureClassName", "Heliports");
+            }
+
+            object[] listed;
+            RunWizard(dir, new[] { "Heliports" }, new[] { "ENR-1" }, out listed);
+
+            Assert.Null(ESRI.Production.Engine.ExceptionHandler.LastException);
+            Assert.Equal(new[] { "MAPID=ENR-1,MasterOID=" + master },
+                StoreAndDialogTestSupport.Rows(TestStore.Reopen(Path.Combine(dir, "target.gdb")), "Heliports", "MAPID <> 'MASTER'", "MAPID", "MasterOID"));
+        }
+
         /// <summary>
         /// A chosen class without MAPID (Navaids here), first in the list, copies nothing and deletes nothing: the
         /// multi-navaids of another chart stay in the target.

@@ -2802,7 +2802,7 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                     dicTrgMasters = new Dictionary<string, IFeature>();
 
                     IQueryFilter packagesQF = new QueryFilterClass();
-                    if (!pTargetFC.FeatureDataset.Name.ToUpper().Contains("LandFeatures".ToUpper()))
+                    if (pTargetFC.FeatureDataset == null || !pTargetFC.FeatureDataset.Name.ToUpper().Contains("LandFeatures".ToUpper()))
                     {
                         packagesQF.SubFields = pTargetFC.OIDFieldName + ",MAPID," + TARGET_KEY_FIELD;
                     }
@@ -2828,7 +2828,7 @@ namespace ESRI.Production.Aviation.WelreTo.CartoMigration
                         }
                     }
 
-                    if (!pTargetFC.FeatureDataset.Name.ToUpper().Contains("LandFeatures".ToUpper()))
+                    if (pTargetFC.FeatureDataset == null || !pTargetFC.FeatureDataset.Name.ToUpper().Contains("LandFeatures".ToUpper()))
                     {
                         packagesQF.WhereClause = string.Format("{0} = '{1}' AND NOT {2} IS NULL", "MAPID", "MASTER", TARGET_KEY_FIELD);
                     }
